@@ -1,0 +1,44 @@
+using ZalroRix.Shared.Core;
+using ZalroRix.Shared.DAL.DalShared;
+using System.Data.SqlClient;
+using VistaDB.DDA;
+using VistaDB.Provider;
+
+namespace ZalroRix.Shared.DAL.VistaDBMigration.PmMandator
+{
+    /// <summary>
+    /// Upgrades a PmMandator database to schema version 16 by running one script for each backend.
+    /// </summary>
+    public class UpgradeToVersion16 : PmMandatorUpgrade
+    {
+        public override int VersionNumber => 16;
+
+        protected override void UpgradeVistaDB(IVistaDBDatabase db1)
+        {
+            using (var connection = new VistaDBConnection(db1))
+            {
+                connection.Open();
+                {
+
+                    // Step is set before the script runs, so a failure inside the script reports
+                    // step 1.
+                    Step = 1;
+                    VistaDBFunctions.ExecuteVistaDBScript("16", SQLQueries.VistaDBVersion16, connection, KindOfDB.PmMandator);
+
+                    connection.Close();
+                }
+            }
+        }
+
+        /// <summary>
+        /// The caller supplies an open connection; the script and the commit share one transaction,
+        /// so nothing is committed unless the script call returns.
+        /// </summary>
+        protected override void UpgradeSqlServer(SqlConnection connection)
+        {
+            var transaction = connection.BeginTransaction("Upgrade");
+            SqlServerFunctions.ExecuteSqlServerScript("16", SQLQueries.SQLServerVersion16, transaction, connection, KindOfDB.PmMandator);
+            transaction.Commit();
+        }
+    }
+}

@@ -1,0 +1,443 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace ZalroRix.Shared.Core
+{
+	/// <summary>
+	/// The first member of each of these enums is 0, so an unset field reads as undefined/Unknown.
+	/// </summary>
+	public enum UsedDatabase
+	{
+		undefined,
+		SQLServer,
+		VistaDB,
+		SQLite
+	}
+
+	public enum DocumentState
+	{
+		Unknown,
+		New,
+		Downloaded
+	}
+
+	public enum DbOpenMode
+	{
+		ReadOnly,
+		ReadWrite
+	}
+
+	public enum KindOfDB
+	{
+		undefined,
+		PmConfiguration,
+		PmShared,
+		PmMandator,
+		PmWelletro,
+		PmUserData
+	}
+
+	/// <summary>
+	/// Unknown is -1 so that Bank starts at 0. The All* members are filter choices rather than
+	/// account kinds.
+	/// </summary>
+	public enum DebitAccountType
+	{
+		Unknown = -1,
+		Bank,
+		Post,
+		WIR,
+		Cash,
+		All,
+		AllbutCash,
+		AllbutCashWIR,
+		AllbutCashPost,
+		SwissOnly
+	}
+
+	public enum DriveType
+	{
+		Unknown,
+		NoRootDirectory,
+		RemoveableDisk,
+		LocalDisk,
+		NetworkDrive,
+		CompactDisk,
+		RamDisk
+	}
+
+	public enum Filestatus
+	{
+		undefined,
+		Pendent,
+		Downloaded,
+		Error
+	}
+
+	public enum PrinterOutput
+	{
+		undefined,
+		Printer,
+		Preview,
+		PDF,
+		HTML
+	}
+
+	public enum CategoryType
+	{
+		undefined,
+		CategoryAssets,
+		CategoryDepts,
+		CategoryIncome,
+		CategoryExpenditure,
+		CategorySpecial
+	}
+
+	/// <summary>
+	/// Positions match the Win32 WH_* hook ids 0 to 14. Reordering these members changes the ids
+	/// passed to the hook API.
+	/// </summary>
+	public enum HookType
+	{
+		WH_JOURNALRECORD,
+		WH_JOURNALPLAYBACK,
+		WH_KEYBOARD,
+		WH_GETMESSAGE,
+		WH_CALLWNDPROC,
+		WH_CBT,
+		WH_SYSMSGFILTER,
+		WH_MOUSE,
+		WH_HARDWARE,
+		WH_DEBUG,
+		WH_SHELL,
+		WH_FOREGROUNDIDLE,
+		WH_CALLWNDPROCRET,
+		WH_KEYBOARD_LL,
+		WH_MOUSE_LL
+	}
+
+	/// <summary>
+	/// Positions match the Win32 HCBT_* codes 0 to 9 that a CBT hook receives.
+	/// </summary>
+	public enum CbtHookAction
+	{
+		HCBT_MOVESIZE,
+		HCBT_MINMAX,
+		HCBT_QS,
+		HCBT_CREATEWND,
+		HCBT_DESTROYWND,
+		HCBT_ACTIVATE,
+		HCBT_CLICKSKIPPED,
+		HCBT_KEYSKIPPED,
+		HCBT_SYSCOMMAND,
+		HCBT_SETFOCUS
+	}
+
+	/// <summary>
+	/// Mirrors HookType by position, so both enums must keep the same order.
+	/// </summary>
+	public enum InterceptorType
+	{
+		JOURNALRECORD,
+		JOURNALPLAYBACK,
+		KEYBOARD,
+		GETMESSAGE,
+		CALLWNDPROC,
+		CBT,
+		SYSMSGFILTER,
+		MOUSE,
+		HARDWARE,
+		DEBUG,
+		SHELL,
+		FOREGROUNDIDLE,
+		CALLWNDPROCRET,
+		KEYBOARD_LL,
+		MOUSE_LL
+	}
+
+	/// <summary>
+	/// The values are explicit and have gaps. Existing numbers must never be reused or renumbered.
+	/// </summary>
+	public enum Feature
+	{
+		Interfaces = 1,
+
+		ESRDownload = 3,
+
+		GoOnline = 4,
+
+		Household = 6,
+
+		Salary = 7,
+
+		CollectivlySigning = 8,
+
+		IndividualDTAId = 9,
+
+		ManualDTAUpload = 10,
+
+		ListLabelDesigner = 12,
+		ThemeEditor = 13,
+
+		IntraDay = 14,
+
+		InternetInterface = 15,
+
+		DirectInterface = 16,
+
+		MandatoryUserPassword = 19,
+		MandatoryMandatorPassword = 20,
+
+		EDocumentsBackupToFile = 21,
+		Payments = 22,
+		AccountStatementDownload = 23,
+		MigratePM16Data = 24,
+
+		ChangeProductCode = 25,
+		EDocumentCenter = 26,
+		YellowbillDownload = 27,
+
+		PaynetDownload = 28,
+		MigratePM14_15Data = 29,
+		DoNotPrintLogo = 30,
+		FinanceLink = 31,
+		LSVPlus = 32,
+		AXL = 33,
+		YellowbillUpload = 34,
+		VKanal = 35,
+		ImportPaymentstudioData = 36,
+		WinFIBUIntegrated = 37,
+
+		ConcurrentUsers = 38,
+
+		IOS_Scanner = 39,
+
+		Upgrade = 40
+	}
+
+	public enum ValnerelBankConnectionType
+	{
+		All,
+		OnlyDirect,
+		OnlyInternet
+	}
+
+	public enum CreateBackupOnExit
+	{
+		DoNotCreateBackup,
+		AutoCreateBackup,
+		RemindUserToCreateBackup
+	}
+
+	public interface IPaymentComponent : IDisposable
+	{
+		event PaymentComponentSignalHandler PaymentComponentSignalHandler;
+
+		object GetNavigateButton();
+
+		Bitmap GetNavigateButtonImage();
+
+		Bitmap GetNavigateButtonMouseOverImage();
+
+		Bitmap GetNavigateButtonSelectedImage();
+
+		UserControl GetNavigatePanel();
+
+		UserControl GetViewPanel();
+
+		void ReloadComponent();
+
+		void PaintComponent();
+
+		void Activate();
+
+		bool ApplicationCloseSignal();
+
+		int ProcessCommand(PaymentComponentCommandType cmd);
+
+		ToolStrip GetToolStrip();
+
+		void RemoveAllToolStrips(ToolStripPanel panel);
+
+		ToolStripMenuItem GetMenuStripItem(int index);
+
+		int GetMenuStripItemCount();
+
+		void RestoreMenuItem(ToolStripItem item);
+
+		StatusStrip GetStatusStrip();
+
+		string GetCaption();
+
+		string GetCaptionDescription();
+
+		string GetMenuCaption();
+
+		string GetNavigateButtonKey();
+
+		string GetNavigateButtonToolTipText();
+	}
+
+	public interface ICancelableWorker
+	{
+		bool CancellationPending { get; }
+
+		void CheckCancellationPending(string message = null);
+	}
+
+	public interface IConfigurationComponent
+	{
+		event PaymentComponentSignalHandler PaymentComponentSignalHandler;
+
+		string GetComponentName();
+
+		string GetTreeLeafText();
+
+		Image GetTreeLeafIcon();
+
+		Image GetNavigationImage();
+
+		UserControl GetPropertiesPanel();
+
+		ToolStrip GetToolStrip();
+
+		void RemoveAllToolStrips(ToolStripPanel panel);
+
+		void ReloadSettings();
+	}
+
+	public interface IServiceLocator
+	{
+		T Resolve<T>() where T : class;
+	}
+
+	public enum ComponentPermission
+	{
+		undefined,
+		ConfigurationUser,
+		ConfigurationContract,
+		ConfigurationMandator,
+		PaymentsView,
+		PaymentsEdit,
+		PaymentsTransfer,
+		StatementsView,
+		StatementsEdit,
+		StatementsTransfer,
+		PaymentsSign,
+		HouseHoldView,
+		EDocView,
+		EDocTransfer,
+		PaymentsInternal,
+		SingleSignature
+	}
+
+	public enum PayNetNumberStatus
+	{
+		Unknown,
+		OK,
+		LengthNot17,
+		Empty
+	}
+
+	public enum WinFibuMWStArt
+	{
+		MWST_Keine,
+		MWST_Vereinbart,
+		MWST_Vereinnahmt
+	}
+
+	/// <summary>
+	/// NotComparable is -2, which lies outside the usual sign range of -1, 0 and 1.
+	/// </summary>
+	public enum CompareResult
+	{
+		NotComparable = -2,
+		Less = -1,
+		Equal = 0,
+		Greater = 1
+	}
+
+	/// <summary>
+	/// The options are bit values, so combine them with | and test them with HasFlag or a mask.
+	/// </summary>
+	[Flags]
+	public enum OnetimePasswordOptions
+	{
+		None = 0,
+		ShowSecretOnInitialization = 1,
+		Login = 2,
+		SignPayment = 4,
+		SubmitPaymentViaDirectContract = 8
+	}
+
+	public enum TwoFactorAuthentificationState
+	{
+		Disabled,
+		WaitingForInitialization,
+		Enabled
+	}
+
+	public delegate void AssemblyLoadProgressChangedHandler(string strText);
+
+	/// <summary>
+	/// Unknown is pinned at 255, so new formats can be added before it without moving it.
+	/// </summary>
+	public enum PaymentFormat
+	{
+		DTA,
+		EZAG,
+		SEPA,
+		Unknown = 255
+	}
+
+	internal enum EnumKomprimierungArt
+	{
+		ZIP,
+		GZIP
+	}
+
+	/// <summary>
+	/// These are bit values. SharedCost, OurCost and BeneficiaryCost are separate bits and are not
+	/// enforced as exclusive here.
+	/// </summary>
+	[Flags]
+	public enum PaymentFlag
+	{
+		Nothing = 0,
+		Salaer = 1,
+		Urgent = 2,
+		Eigenhaendig = 4,
+		OurCost = 8,
+		SharedCost = 0x10,
+		BeneficiaryCost = 0x20,
+		UseInHousehold = 0x40
+	}
+
+	public enum PaymentComponentCommandType
+	{
+		OCRReaderInput,
+		ReloadDesigns,
+		ShowNewContractDlg
+	}
+
+	public enum PaymentComponentSignalType
+	{
+		TransferStarted,
+		TransferStopped,
+		ContractAdded,
+		ReloadMenuAndToolbar,
+		RefreshPendent,
+		RefreshArchive
+	}
+
+	public enum QRDialogTypes
+	{
+		CreatedWithDevice,
+		CreatedManually,
+		CreatedThroughWizard,
+		Edit
+	}
+
+	public delegate void PaymentComponentSignalHandler(PaymentComponentSignalType signal, object param);
+}

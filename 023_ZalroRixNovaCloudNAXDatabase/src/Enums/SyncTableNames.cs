@@ -1,0 +1,19 @@
+namespace ZalroRix.NovaCloud.NAXDatabase.Enums
+{
+    /// <summary>
+    /// Unknown is 0, so an unset value reads as Unknown.
+    /// </summary>
+    public enum SyncTableNames
+    {
+        Unknown = 0,
+        All,
+        NovaUser,
+        NovaUserPermission,
+        Payment,
+        Account,
+        AccountTransaction,
+        AccountPerMandator,
+        EDocFile,
+        Customer
+    }
+}

@@ -1,0 +1,73 @@
+namespace ZalroRix.Shared.DAL.DalUserData
+{
+	using System;
+	using System.Data.SqlClient;
+	using System.Data.Common;
+	using System.Diagnostics;
+	using System.ComponentModel;
+	using System.Linq.Expressions;
+	using EntitySpaces.Core;
+	using EntitySpaces.Interfaces;
+	using EntitySpaces.DynamicQuery;
+    using ZalroRix.Shared.Core;
+    using ZalroRix.Shared.DAL.DalShared;
+    using ZalroRix.Shared.DAL.DalUserData;
+	
+	[Serializable]
+	[DebuggerDisplay("Query = {Parse()}")]
+	public class PaymentListQuery : esPaymentListQuery
+	{
+		public PaymentListQuery()
+		{
+		}
+		
+		/// <summary>
+		/// Without an open mode the query's connection is read-only.
+		/// </summary>
+		public PaymentListQuery(KindOfDB kindOfDB)
+		{
+			ZalroRix.Shared.DAL.DalShared.DalDBManager.SetConnectionString(this.es2.Connection, kindOfDB, DbOpenMode.ReadOnly);
+		}
+		
+		public PaymentListQuery(KindOfDB kindOfDB, DbOpenMode dbOpenMode)
+		{
+			ZalroRix.Shared.DAL.DalShared.DalDBManager.SetConnectionString(this.es2.Connection, kindOfDB, dbOpenMode);
+		}
+		
+		public PaymentListQuery(string joinAlias)
+		{
+			this.es.JoinAlias = joinAlias;
+		}
+
+        /// <summary>
+        /// Load goes through the retry helper so a transient database failure does not fail the
+        /// query at once.
+        /// </summary>
+        public override bool Load()
+        {
+            return DalDBManager.LoadWithRetry(this, base.Load);
+        }
+		
+		protected override string GetQueryName()
+        {
+            return "PaymentListQuery";
+        }
+        
+		#region Parameters
+
+        /// <summary>
+        /// The query is turned to and from XML text so it can be passed around as a string.
+        /// </summary>
+        public static explicit operator string(PaymentListQuery query)
+        {
+            return esDynamicQuerySerializable.SerializeHelper.ToXml(query);
+        }
+
+        public static explicit operator PaymentListQuery(string query)
+        {
+            return (PaymentListQuery)esDynamicQuerySerializable.SerializeHelper.FromXml(query, typeof(PaymentListQuery));
+        }
+
+		#endregion
+	}
+}

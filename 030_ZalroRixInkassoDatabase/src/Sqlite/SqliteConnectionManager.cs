@@ -1,0 +1,38 @@
+#region namespaces
+
+using System.Data.SQLite;
+using ZalroRix.InkassoDatabase.Interfaces.Sqlite;
+using ZalroRix.Shared.Core;
+
+#endregion
+
+namespace ZalroRix.InkassoDatabase.Sqlite
+{
+    /// <summary>
+    /// Connection manager for sqlite databases.
+    /// </summary>
+    public class SqliteConnectionManager : ISqliteConnectionManager
+    {
+        public SQLiteConnection GetConnectionString(string fileName)
+        {
+            var builder = new SQLiteConnectionStringBuilder
+            {
+                ReadOnly = false
+            };
+            // In case it's UNC path, there should be two \ in front.
+            if (Constants.UNC_REG.IsMatch(fileName)) fileName = @"\\" + fileName;
+            builder.DataSource = fileName;
+            builder.BinaryGUID = false;
+            // Opening a missing file fails instead of quietly creating an empty database; files
+            // are created only through the creator.
+            builder.FailIfMissing = true;
+            builder.UseUTF16Encoding = false;
+            builder.PageSize = 4096;
+            // Foreign key enforcement is off by default in SQLite and is set for each connection
+            // here.
+            builder.ForeignKeys = true;
+
+            return new SQLiteConnection(builder.ConnectionString);
+        }
+    }
+}

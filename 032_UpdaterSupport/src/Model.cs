@@ -1,0 +1,9 @@
+namespace UpdaterSupport
+{
+    /// <summary>
+    /// Declares no members.
+    /// </summary>
+    public class Model
+    {
+    }
+}

@@ -1,0 +1,55 @@
+namespace ZalroRix.NovaCloud.NAXGUI.Commands
+{
+    using System;
+    using System.Windows.Forms;
+    using ZalroRix.Shared.Core;
+    using ZalroRix.Shared.Core.Log;
+    using ZalroRix.NovaCloud.NAXBusinessLogic.Interfaces;
+    using ZalroRix.NovaCloud.NAXGUI.Forms;
+
+    /// <summary>
+    /// Command to register services at the NovaCloud
+    /// </summary>
+    class NovaCloudServiceRegistrationCommand : CommandBase
+    {
+        /// <summary>
+        /// NovaCloudServiceRegistrationCommand Constructor
+        /// </summary>
+        /// <param name="serviceLocator">Service locator to provide access to registered services</param>
+        /// <param name="parent">Form, that should be the parent of any forms created by this command</param>
+        internal NovaCloudServiceRegistrationCommand(IServiceLocator serviceLocator, Control parent)
+            : base(serviceLocator, parent)
+        {
+        }
+
+        /// <summary>
+        /// Starts the registration wizard for the NovaCloud where the user can perform a prepared service registration.
+        /// </summary>
+        public override void Execute()
+        {
+            try
+            {
+                // Resolve runs inside the try, so a failure to resolve IServiceRegistration is
+                // logged and shown like a wizard failure.
+                using (CloudServiceRegistrationWizard serviceRegistrationWizard = new CloudServiceRegistrationWizard(ServiceLocator.Resolve<IServiceRegistration>()))
+                {
+                    // The dialog result is ignored; cancelling and finishing the wizard look the
+                    // same to this command.
+                    serviceRegistrationWizard.ShowDialog();
+                }
+            }
+            catch (Exception e)
+            {
+                // Exceptions are caught, logged and shown, never rethrown, so callers of Execute
+                // see no failure.
+                LogManager.Instance.WriteLogMsg(LogManager.LogLevel.Error, LogManager.LogType.Trace, "NovaCloudServiceRegistrationCommand.Execute() failed", e);
+
+                // The exception message fills the placeholder in the resource format string, and
+                // the box is owned by Parent.
+                string errorMessage = string.Format(CloudServiceRegistrationWizardResource.RegistrationFailedDetail, e.Message);
+                MessageBox.Show(Parent, errorMessage, CloudServiceRegistrationWizardResource.NovaCloudServiceRegistrationTitle,
+                    MessageBoxButtons.OK, MessageBoxIcon.Error); 
+            }
+        }
+    }
+}

@@ -1,0 +1,45 @@
+using System;
+using System.Threading.Tasks;
+using System.Windows.Input;
+
+namespace ZalroRix.InkassoApp.Commands
+{
+    public class AsyncRelayCommand : ICommand
+    {
+        private Func<Task> _targetExcecuteMethod;
+        private Func<bool> _targetCanExecuteMethod;
+
+        public event EventHandler CanExecuteChanged;
+
+        public AsyncRelayCommand(Func<Task> executeMethod, Func<bool> canExecuteMethod = null)
+        {
+            _targetExcecuteMethod = executeMethod;
+            _targetCanExecuteMethod = canExecuteMethod;
+        }
+
+        public void RaiseCanExecuteChanged()
+        {
+            CanExecuteChanged?.Invoke(this, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// Without a predicate, enabled exactly when an execute function exists; a function
+        /// returning a null task is tolerated.
+        /// </summary>
+        public bool CanExecute(object parameter)
+        {
+            if (_targetCanExecuteMethod != null)
+            {
+                return _targetCanExecuteMethod();
+            }
+            return _targetExcecuteMethod != null;
+        }
+
+        public void Execute(object parameter)
+        {
+            // Wait blocks the calling thread until the task finishes and wraps any failure in an
+            // AggregateException; on the UI thread a task that resumes there can deadlock.
+            _targetExcecuteMethod?.Invoke()?.Wait();
+        }
+    }
+}

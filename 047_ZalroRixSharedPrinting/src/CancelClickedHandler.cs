@@ -1,0 +1,7 @@
+namespace ZalroRix.Shared.Printing 
+{	
+	/// <summary>
+	/// Parameterless callback with no return value.
+	/// </summary>
+	public delegate void CancelClickedHandler();
+}

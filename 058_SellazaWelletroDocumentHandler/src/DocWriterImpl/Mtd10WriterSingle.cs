@@ -1,0 +1,15 @@
+using System.IO;
+using Sellaza.Welletro.DocumentHandler.DirectDebits;
+
+namespace Sellaza.Welletro.DocumentHandler.DocWriterImpl
+{
+    /// <summary>
+    /// Adds nothing to the base writer beyond passing the stream and info through.
+    /// </summary>
+    class Mtd10WriterSingle : Mtd10Writer
+    {
+        public Mtd10WriterSingle(Stream output, IDirectDebitInfo cb) : base(output, cb)
+        {
+        }
+    }
+}

@@ -1,0 +1,30 @@
+using System.Runtime.Serialization;
+using Sellaza.Welletro.Valnerel.DataContracts.MetaData;
+
+namespace Sellaza.Welletro.Valnerel.DataContracts
+{
+    /// <summary>
+    /// Single choice shown as radio buttons; handled by the same visitor method as other choices.
+    /// </summary>
+    [DataContract]
+    public class MetaDataChoiceRadioDTO : MetaDataSingleChoiceDTO
+    {
+        #region - Copy functionality
+        public override MetaDataBaseDTO Clone()
+        {
+            var tgt = new MetaDataChoiceRadioDTO();
+
+            CopyTo(tgt);
+
+            return tgt;
+        }
+        #endregion
+
+        #region - IVisitor pattern
+        public override void Accept(IMetaDataVisitor v)
+        {
+            v?.HandleChoice(this);
+        }
+        #endregion
+    }
+}

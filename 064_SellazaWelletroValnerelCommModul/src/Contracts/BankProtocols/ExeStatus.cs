@@ -1,0 +1,15 @@
+namespace Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols
+{
+    /// <summary>
+    /// The values are explicit and 3 is not used. Keep each existing number as it is when adding
+    /// members.
+    /// </summary>
+    public enum ExeStatus
+    {
+        IspContinue = 0,
+        IspTerminate = 1,
+        IspError = 2,
+        IspFatalError = 4,
+        IspNoMoreData = 5
+    }
+}

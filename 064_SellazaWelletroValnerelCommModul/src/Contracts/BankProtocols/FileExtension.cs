@@ -1,0 +1,18 @@
+namespace Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols
+{
+    /// <summary>
+    /// File formats used for upload and download. The ordinal values are implicit.
+    /// </summary>
+    public enum FileExtension
+    {
+        DTA,
+        EZAG,
+        MT10X,
+        DD,
+        P001,
+        P008,
+        FREE,
+        XML,
+        PDF
+    }
+}

@@ -1,0 +1,17 @@
+namespace Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols
+{
+    /// <summary>
+    /// Numeric code plus readable text describing the module's own outcome.
+    /// </summary>
+    public class Result
+    {
+        public int ResultCode { get; set; }
+
+        public string ResultDescription { get; set; }
+
+        public override string ToString()
+        {
+            return $"ResultCode = \"{ResultCode}\" ResultDescription = \"{ResultDescription}\"";
+        }
+    }
+}

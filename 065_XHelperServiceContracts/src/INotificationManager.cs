@@ -1,0 +1,10 @@
+namespace XHelper.ServiceContracts
+{
+    /// <summary>
+    /// Shows a platform notification.
+    /// </summary>
+    public interface INotificationManager
+    {
+        void SendNotification(string title, string text);
+    }
+}

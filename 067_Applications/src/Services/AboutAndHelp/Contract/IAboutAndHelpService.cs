@@ -1,0 +1,11 @@
+namespace Applications.Services.AboutAndHelp.Contract
+{
+    /// <summary>
+    /// This is the contract behind AboutAndHelpService.
+    /// </summary>
+    public interface IAboutAndHelpService
+    {
+        string GetLastAccessedData();
+        string GetClientID();
+    }
+}

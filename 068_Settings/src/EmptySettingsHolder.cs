@@ -1,0 +1,9 @@
+namespace Settings
+{
+    /// <summary>
+    /// Declares no members, so instances carry no state or behavior.
+    /// </summary>
+    class EmptySettingsHolder
+    {
+    }
+}

@@ -1,0 +1,51 @@
+namespace ZalroRix.Shared.FinancialBusinessFunctions
+{
+    /// <summary>
+    /// OK is 0 and failures are negative, but UNINITIALIZED (100) and UnknownResult (14) are
+    /// positive. A sign test alone does not separate success from failure.
+    /// </summary>
+    public enum BankGatewayResponse
+    {
+        UNINITIALIZED = 100,
+        OK = 0,
+        Failed = -1,
+        UserCanceled = -2,
+        LoginFailed = -3,
+        NoData = -5,
+        BadData = -8,
+        SystemNotAvailable = -9,
+        InvalidResponse = -10,
+        DuplicateData = -12,
+        UnknownInterface = -13,
+        UnknownResult = 14,
+    }
+
+    /// <summary>
+    /// Values are grouped by hundreds: 1–3 session, 1xx downloads, 2xx uploads, and higher blocks
+    /// for other operations.
+    /// </summary>
+    public enum WorkCommand
+    {
+        Login = 1,
+        Logout = 2,
+        IsSessionActive = 3,
+        MT940Download = 101,
+        ESRDownload = 102,
+        IPIDownload = 103,
+        LSVDownload = 104,
+        EDocsOverviewDownload = 105,
+        EDocsDownload = 106,
+        LSVFeedbackDownload = 107,
+        DTAUpload = 201,
+        LSVUpload = 202,
+        GoOnline = 300,
+        EBillDownload = 400,
+        EDIActivation = 501,
+        EDIDeActivation = 502,
+        AuthentCredentialsImport = 601,
+        AuthentCredentialsDeletion = 602,
+        IsAuthentCredentialsImported = 603,
+        DTAProtocolDownload = 700,
+        MT940Import = 800,
+    }
+}

@@ -1,0 +1,17 @@
+using System.Text;
+
+namespace ZalroRix.Shared.FinancialBusinessFunctions
+{
+  /// <summary>
+  /// Carries only base request data; the type alone selects deactivation.
+  /// </summary>
+  public class EDIDeActivationRequestBag : RequestBag
+  {
+    public override string ToString()
+    {
+      StringBuilder sb = new StringBuilder();
+      sb.Append(base.ToString());
+      return sb.ToString();
+    }
+  }
+}
