@@ -11,7 +11,7 @@ namespace UpdaterSupport
             {
                 // The database file sits in Strings.DcoumentPath, so that path must be set before
                 // this is called.
-                SQLiteConnection db = new SQLiteConnection("Data Source=" + Strings.DcoumentPath + "\\fgcrlx_migration.db3");
+                SQLiteConnection db = new SQLiteConnection("Data Source=" + System.IO.Path.Combine(Strings.DcoumentPath, "fgcrlx_migration.db3"));
                 string sql = "select value from fg_seltedor_meta where param = @param";
                 db.Open();
                 SQLiteCommand cmd = new SQLiteCommand(db);

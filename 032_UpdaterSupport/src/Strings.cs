@@ -6,7 +6,7 @@ namespace UpdaterSupport
     public class Strings
     {
         /// <summary>
-        /// Used as the folder for the database and the JSON file, joined with a backslash.
+        /// Used as the folder for the database and the JSON file.
         /// </summary>
         public static string DcoumentPath { get; set; }
         public static string JsonFileName { get; set; }
