@@ -9,7 +9,7 @@ using System.Runtime.InteropServices;
 /// P/Invoke wrappers for Win32 INI-file access. The ...A entry points use the ANSI code page, so
 /// non-ASCII paths, keys or values may not round-trip.
 /// </summary>
-public class Kernel32
+public partial class Kernel32
 {
     [DllImport("kernel32.dll", CharSet = CharSet.Unicode)]
     public static extern int IsDebuggerPresent();
@@ -40,7 +40,7 @@ public class Kernel32
         try
         {
             System.Text.StringBuilder key_value = new System.Text.StringBuilder(255);
-            Kernel32.GetPrivateProfileStringA(Section, KeyName, "", key_value, 255, fileName);
+            Kernel32.ReadIniString(Section, KeyName, "", key_value, 255, fileName);
             return key_value.ToString();
         }
         catch(Exception)
@@ -53,7 +53,7 @@ public class Kernel32
     {
         try
         {
-            Kernel32.WritePrivateProfileStringA(Section, KeyName, KeyValue, fileName);
+            Kernel32.WriteIniString(Section, KeyName, KeyValue, fileName);
             return true;
         }
         catch(Exception)
@@ -73,7 +73,7 @@ public class Kernel32
         try
         {
             byte[] buf = new byte[1024];
-            Kernel32.GetPrivateProfileSectionNamesA(buf,buf.Length,fileName);
+            Kernel32.ReadIniSectionNames(buf,buf.Length,fileName);
             string[] tmp = System.Text.Encoding.Default.GetString(buf).Split((char) 0);
            
             foreach(string entry in tmp)
@@ -102,7 +102,7 @@ public class Kernel32
         {
             // Sections larger than 8192 bytes are silently truncated.
             byte[] buf = new byte[8192];
-            Kernel32.GetPrivateProfileSectionA(section, buf, buf.Length, fileName);
+            Kernel32.ReadIniSection(section, buf, buf.Length, fileName);
             string[] entries = System.Text.Encoding.Default.GetString(buf).Split(new char[]{(char)0}, StringSplitOptions.RemoveEmptyEntries);
             if(entries.Length >= 1)
             {
