@@ -77,7 +77,7 @@ namespace WelleTro.SELLAZAUpdate.Client
                 if (updateFileInfo.MD5Hash != null && ArrayEquals(FileHash(filePath), updateFileInfo.MD5Hash) == false)
                 {
                     retVal = false;
-                    errorMsg = string.Format(Strings.WrongUpdateSize, filePath);
+                    errorMsg = string.Format(Strings.DownloadHashMismatch, filePath);
                     break;
                 }
             }
