@@ -3,6 +3,7 @@ using System.Runtime.Serialization;
 using Sellaza.Welletro.Common.Constants;
 using Sellaza.Welletro.Common.DataContracts;
 using Sellaza.Welletro.DotNetExtensions;
+using SettingType = Sellaza.Welletro.Common.Constants.SettingType;
 
 namespace Sellaza.Welletro.Core.Service.DataContracts
 {

@@ -4,7 +4,6 @@ using System.Runtime.Serialization;
 using Sellaza.Welletro.Common.Constants;
 
 using Sellaza.Welletro.Common.DataContracts;
-using DotNetSupport;
 
 namespace Sellaza.Welletro.Core.Service.DataContracts
 {

@@ -4,8 +4,6 @@ using System.Runtime.Serialization;
 using Sellaza.Welletro.Common.Constants;
 
 using Sellaza.Welletro.Common.DataContracts;
-using DotNetSupport;
-using CollectionDTO = Sellaza.Welletro.Common.DataContracts.CollectionDTO;
 
 namespace Sellaza.Welletro.Core.Service.DataContracts
 {

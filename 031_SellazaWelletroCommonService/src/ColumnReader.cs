@@ -15,7 +15,7 @@ namespace Sellaza.Welletro.Common.Service
 		private string lineId;
 
 		public ColumnReader(string path, Encoding encoding, bool hasHeader = true)
-			: base(path, encoding, skipEmptyLines: true, unwrapLines: true, removeRemarks: true, remarkStart: remarkStart, endMark: endMark)
+			: base(path, encoding, skipEmptyLines: true, remarkStart: remarkStart, endMark: endMark)
 		{
 			if (hasHeader)
 			{
@@ -29,7 +29,7 @@ namespace Sellaza.Welletro.Common.Service
 		}
 
 		public ColumnReader(string path, Encoding encoding, StringList header)
-			: base(path, encoding, skipEmptyLines: true, unwrapLines: true, removeRemarks: true, remarkStart: remarkStart, endMark: endMark)
+			: base(path, encoding, skipEmptyLines: true, remarkStart: remarkStart, endMark: endMark)
 		{
 			this.header = header;
 			if (!End && (values.Count != header.Count))

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Security.Cryptography;
 using Sellaza.Welletro.DotNetExtensions.Interfaces;
+using XHelper.ServiceContracts;
 
 namespace Sellaza.Welletro.Common.Service
 {

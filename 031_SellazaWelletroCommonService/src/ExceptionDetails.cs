@@ -5,6 +5,7 @@ using System.Text;
 using Sellaza.Welletro.DotNetExtensions;
 using Sellaza.Welletro.DotNetExtensions.Exceptions;
 using Sellaza.Welletro.DotNetExtensions.Interfaces;
+using ICryptographer = XHelper.ServiceContracts.ICryptographer;
 
 namespace Sellaza.Welletro.Common.Service
 {

@@ -4,6 +4,7 @@ using Sellaza.Welletro.Common.DataContracts;
 using Sellaza.Welletro.DotNetExtensions;
 using Sellaza.Welletro.DotNetExtensions.Exceptions;
 using Sellaza.Welletro.DotNetExtensions.Interfaces;
+using ICryptographer = XHelper.ServiceContracts.ICryptographer;
 using System.Diagnostics;
 using System.Runtime.CompilerServices;
 using System.Text;

@@ -7,8 +7,6 @@ using Sellaza.Welletro.Common.Constants;
 using Sellaza.Welletro.Common.Communication;
 using Sellaza.Welletro.DotNetExtensions.Interfaces;
 using Sellaza.Welletro.DotNetExtensions;
-using Sellaza.Welletro.Common.Communication.Attributes;
-using Sellaza.Welletro.Common.Communication.Constants;
 using System.ServiceModel.Channels;
 
 namespace Sellaza.Welletro.Common.Service

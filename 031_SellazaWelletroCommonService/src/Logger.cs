@@ -1,6 +1,5 @@
 using Sellaza.Welletro.DotNetExtensions;
 using Sellaza.Welletro.DotNetExtensions.Interfaces;
-using Sellaza.Tracker.Messages;
 using System;
 using System.Reflection;
 using System.Text;

@@ -1,5 +1,4 @@
 using Sellaza.Welletro.Common.DataContracts;
-using Sellaza.Welletro.Common.Attributes.Serialization;
 
 namespace Sellaza.Welletro.Valnerel.DataContracts
 {
@@ -68,6 +67,7 @@ namespace Sellaza.Welletro.Valnerel.DataContracts
     {
         H003 = 0,
         H004,
+        Two5 = H004,
         H004F,
         H005
     }
@@ -91,6 +91,7 @@ namespace Sellaza.Welletro.Valnerel.DataContracts
     public enum EbicsInitStateDTO
     {
         Start = 0,
+        KeyGenerated = Start,
         InitSent,
         ClientKeysSent,
         KeyLetterSent,

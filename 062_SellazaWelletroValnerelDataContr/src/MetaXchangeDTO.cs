@@ -1,4 +1,3 @@
-using Sellaza.Welletro.Common.Attributes.Serialization;
 using Sellaza.Welletro.Common.Constants;
 using Sellaza.Welletro.Common.DataContracts;
 using Sellaza.Welletro.Valnerel.DataContracts.MetaData;

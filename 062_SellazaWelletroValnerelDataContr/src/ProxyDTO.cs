@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using Sellaza.Welletro.Common.DataContracts;
-using Sellaza.Welletro.Common.Attributes.Serialization;
 using Sellaza.Welletro.Valnerel.DataContracts;
 
 namespace Sellaza.Welletro.Valnerel.DataContracts

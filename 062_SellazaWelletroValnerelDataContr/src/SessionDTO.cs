@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using Sellaza.Welletro.Common.DataContracts;
-using Sellaza.Welletro.Common.Attributes.Serialization;
 using System.Runtime.Serialization;
 using System.ComponentModel.DataAnnotations;
 

@@ -1,0 +1,10 @@
+namespace Sellaza.Welletro.Common.Constants
+{
+    /// <summary>
+    /// Minimal password strength a mandator requires (stored by name).
+    /// </summary>
+    public enum PasswordStrength
+    {
+        PasswordStrengthEightDigitWithSpecialCharAndCapital
+    }
+}

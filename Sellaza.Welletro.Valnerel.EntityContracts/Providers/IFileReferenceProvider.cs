@@ -1,0 +1,15 @@
+using System;
+using System.Linq;
+using Sellaza.Welletro.Valnerel.EntityContracts.Entities;
+
+namespace Sellaza.Welletro.Valnerel.EntityContracts.Providers
+{
+    public interface IFileReferenceProvider
+    {
+        IFileReference Get(Guid id);
+        IQueryable<IFileReference> Query(string sort = "", int skip = 0, int take = int.MaxValue);
+        IFileReference Find(Guid id);
+        IFileReference FindOrCreate(Guid id);
+        void Delete(Guid id);
+    }
+}
