@@ -1,4 +1,3 @@
-using ClientApp.WPF_LocalizeExtension.Engine;
 using ClientApp.NinjectModules;
 using DataAccess.External.LanrelorIntermediateServer.Model;
 using Ninject;
@@ -26,7 +25,6 @@ using Applications.Services.Migration.Contract;
 using Infrastructure.Encryption;
 using NLog;
 using System.Configuration;
-using Applications.Services.Registration.Contract;
 using Applications.Services.VersionControl.Contract;
 using Applications.DTO.Version;
 using System.Windows.Media.Animation;

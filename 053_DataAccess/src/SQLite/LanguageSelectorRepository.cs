@@ -1,5 +1,4 @@
 using DataAccess.Model;
-using DataAccess.Model.ConfigurationFile;
 using DataAccess.SQLite.Common.Contract;
 using System.Data;
 using Infrastructure.Cache.Contract;

@@ -384,7 +384,7 @@ namespace DataAccess.External.LanrelorIntermediateServer
                 log.SetProperty("data", migrationApiRelativeUrl + JsonConvert.SerializeObject(migrateDataServerInput).ToString());
                 log.Debug("Migrating data to server");
 
-                var migrationResponse = await _externalProvider.CallRestNotesAttachment<MigrateDataServerInput>(migrateDataServerInput, migrationApiRelativeUrl, token, fileName).ConfigureAwait(false);
+                var migrationResponse = await _externalProvider.CallRestNotesAttachment(migrateDataServerInput, migrationApiRelativeUrl, token, fileName).ConfigureAwait(false);
                 if (migrationResponse == null)
                     return null;
                 if (migrationResponse.Status == null)
@@ -433,7 +433,7 @@ namespace DataAccess.External.LanrelorIntermediateServer
                 log.SetProperty("data", migrationApiRelativeUrl + JsonConvert.SerializeObject(migrateDataServerInput).ToString());
                 log.Debug("Migrating data to server");
 
-                var migrationResponse = await _externalProvider.CallRestNotesAttachment<MigrateDataServerInput>(migrateDataServerInput, migrationApiRelativeUrl, token, fileName).ConfigureAwait(false);
+                var migrationResponse = await _externalProvider.CallRestNotesAttachment(migrateDataServerInput, migrationApiRelativeUrl, token, fileName).ConfigureAwait(false);
                 if (migrationResponse == null)
                 {
                     return null;

@@ -4,12 +4,8 @@ using System.Data;
 using System.Linq;
 using System.Text;
 using DataAccess.External.LanrelorIntermediateServer.Model;
-using DataAccess.Model.Common;
 using DataAccess.Model.Registration;
 using DataAccess.SQLite.Common.Contract;
-using DataAccess.SQLite.RegistrationDataAccess.Mapper;
-using Infrastructure.Common.Extensions;
-using Infrastructure.Common.Utils.Json;
 using Infrastructure.Cache.Contract;
 using Newtonsoft.Json;
 

@@ -1,7 +1,5 @@
-using Applications.DTO.Contact;
 using Applications.DTO.ErrorHandlers;
 using Applications.DTO.Registration;
-using Applications.Mapper;
 using Applications.Services.AuthTokenGeneration;
 using DataAccess.External;
 using DataAccess.External.Contract;

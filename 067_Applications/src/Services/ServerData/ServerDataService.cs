@@ -1,8 +1,5 @@
-using Applications.DTO.Contact;
 using Applications.DTO.Registration;
 using Applications.Services.AuthTokenGeneration;
-using Contracts;
-using DataAccess.Custom_Entity;
 using DataAccess.External;
 using DataAccess.External.Contract;
 using DataAccess.External.LanrelorIntermediateServer.Model;
