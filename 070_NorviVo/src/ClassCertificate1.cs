@@ -121,7 +121,7 @@ namespace NorviVo
             // The cast to RSACryptoServiceProvider throws if the public key is not RSA or comes
             // from another provider.
             RSAParameters rsaParams = ((RSACryptoServiceProvider)theCert.PublicKey.Key).ExportParameters(false);
-            RSACng rsaCNG = new RSACng();
+            RSA rsaCNG = RSA.Create();
             rsaCNG.ImportParameters(rsaParams);
             return rsaCNG.VerifyData(source, signature, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
         }
@@ -138,7 +138,7 @@ namespace NorviVo
             byte[] source = new ASCIIEncoding().GetBytes(originalText);
             RSACryptoServiceProvider rsaCSP = (RSACryptoServiceProvider)GetPrivateKey();
             //via: https://stackoverflow.com/questions/57655944/rsa-does-not-support-sha256-within-a-microsoft-enhanced-rsa-aes-cryptographic-pr
-            RSACng rsaCNG = new RSACng();
+            RSA rsaCNG = RSA.Create();
             // This export needs a private key that can be exported, which is why every import asks
             // for Exportable.
             rsaCNG.ImportParameters(rsaCSP.ExportParameters(true));

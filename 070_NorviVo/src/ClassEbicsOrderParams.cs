@@ -701,7 +701,7 @@ namespace NorviVo
 		/// <summary>
 		/// The job XML is parsed again on every call, and invalid XML throws XmlException.
 		/// </summary>
-		private string GetValueFromParameters(string nodeName, string defaultValue, string jobParameter)
+		internal static string GetValueFromParameters(string nodeName, string defaultValue, string jobParameter)
 		{
 			if (string.IsNullOrWhiteSpace(jobParameter)) { return defaultValue; }
 

@@ -30,9 +30,9 @@ namespace NorviVo
         {
             try
             {
-                // Every call builds a new RSACng from the given parameters. PKCS#1 v1.5 padding
+                // Every call builds a new RSA object from the given parameters. PKCS#1 v1.5 padding
                 // with SHA-256 is used, as in A005.
-                RSACng rsaCng = new RSACng();
+                RSA rsaCng = RSA.Create();
                 rsaCng.ImportParameters(Key);
                 return rsaCng.SignData(DataToSign, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
             }
@@ -59,7 +59,7 @@ namespace NorviVo
         {
             try
             {
-                RSACng rsaCng = new RSACng();
+                RSA rsaCng = RSA.Create();
                 rsaCng.ImportParameters(Key);
                 // SignData reads the stream to its end while hashing, so the stream position is at
                 // the end afterwards.
@@ -171,7 +171,7 @@ namespace NorviVo
                 // euKey. The result only reaches the debug log and never changes the returned XML.
                 byte[] signatureByteArray = Convert.FromBase64String(signatureValue);
                 byte[] fileContentByteArray = new byte[] { 32 };
-                RSACng rsaCng = new RSACng();
+                RSA rsaCng = RSA.Create();
                 RSAParameters euKeyParameters = new RSAParameters();
 
                 byte[] userSigPubKey_Modulus;
@@ -366,7 +366,7 @@ namespace NorviVo
         /// <param name="hostId">Host Identification from KeyRingManager or INI/HIA/HPB</param>
         /// <param name="isFileContent">true if fileHashOrContent holds the file content</param>
         /// <returns></returns>
-        public string GetFileSignatureDataDoc(string partnerId, string userId, SignVersion signVersion, string fileHashOrContent, string hostId, bool isFileContent)
+        public string GetFileSignatureDataDoc(string partnerId, string userId, SignVersion signVersion, string fileHashOrContent, string hostId, bool isFileContent = false)
         {
             if (ebicsVersion.CompareTo("H004") <= 0)
             {
@@ -444,7 +444,7 @@ namespace NorviVo
         {
             try
             {
-                RSACng rsaCng = new RSACng();
+                RSA rsaCng = RSA.Create();
                 rsaCng.ImportParameters(key);
 
                 if (isFileContent)

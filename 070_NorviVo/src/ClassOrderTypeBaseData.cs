@@ -1196,7 +1196,7 @@ namespace NorviVo
         {
             try
             {
-                RSACng rsa = new RSACng();
+                RSA rsa = RSA.Create();
                 rsa.ImportParameters(schluessel);   // Crypto-Provider mit EWS-PublicKey parametrieren
                 byte[] verschluesselt = rsa.Encrypt(klartext, mitOaepPadding ? RSAEncryptionPadding.OaepSHA1 : RSAEncryptionPadding.Pkcs1);
 

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
 using System.Xml;
-using Org.BouncyCastle.Utilities.Encoders;
 
 namespace NorviVo
 {
@@ -24,7 +23,7 @@ namespace NorviVo
         protected string           ebicsVersion;
         protected string           ebicsNameSpace;
 
-        protected const string     EbicsDigestMethod    ="http://www.w3.org/2001/04/xmlenc#sha256";
+        protected readonly string  EbicsDigestMethod    ="http://www.w3.org/2001/04/xmlenc#sha256";
         protected const string     DsNameSpace          ="http://www.w3.org/2000/09/xmldsig#";
         protected const string     XmldsiGsharp         = "http://www.w3.org/2000/09/xmldsig#";
 
@@ -38,7 +37,7 @@ namespace NorviVo
             try
             {
                 this.ebicsVersion            = ebicsVersion;
-                this.ebicsNameSpace          = ClassEbicsNameSpaces.GetEbicsXmlns(ebicsVersion);
+                this.ebicsNameSpace          = ClassEbicsNameSpaces1.GetEbicsXmlns(ebicsVersion);
 
                 responseDoc            = new XmlDocument();
                 responseDoc.PreserveWhitespace = true;
@@ -333,7 +332,7 @@ namespace NorviVo
         {
             try
             {
-                RSACng rsaCryptoServiceProvider = new RSACng();
+                RSA rsaCryptoServiceProvider = RSA.Create();
                 rsaCryptoServiceProvider.ImportParameters(schluessel);
                 byte[] hashedText = rsaCryptoServiceProvider.Decrypt(cryptedText, mitOaepPadding ? RSAEncryptionPadding.OaepSHA1 : RSAEncryptionPadding.Pkcs1);
                 rsaCryptoServiceProvider.Clear();

@@ -2792,7 +2792,7 @@ namespace NorviVo
         /// </summary>
         /// <param name="stringData"></param>
         /// <returns></returns>
-        private static Stream GenerateStreamFromString(string stringData)
+        internal static Stream GenerateStreamFromString(string stringData)
         {
             // The writer is not disposed, because disposing it would also close the MemoryStream.
             // Flush pushes the text into the stream, and Position = 0 lets ReadXml read from the
