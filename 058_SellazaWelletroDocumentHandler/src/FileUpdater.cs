@@ -1,7 +1,7 @@
 using Sellaza.Welletro.Common.Constants;
 using Sellaza.Welletro.DocumentHandler.DataContracts;
 using Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022;
-using Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.Enums;
+using static Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.Enums;
 using Sellaza.Welletro.DocumentHandler.DirectDebits;
 using Sellaza.Welletro.DocumentHandler.DocReaderImpl;
 using Sellaza.Welletro.DocumentHandler.DocWriterImpl;

@@ -9,7 +9,6 @@ namespace DocHandlerInterface
     using Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022;
     using Sellaza.Welletro.DocumentHandler.Statements;
     using Sellaza.Welletro.DocumentHandler.DataContracts;
-    using Sellaza.Welletro.DocumentHandler.Encodings;
 
 
     /// <summary>

@@ -1,7 +1,7 @@
 using Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022;
 using Sellaza.Welletro.DocumentHandler.DocReaderImpl;
 using Sellaza.Welletro.DocumentHandler.DocWriterImpl;
-using Sellaza.Welletro.DocumentHandler.FileChecker;
+using static Sellaza.Welletro.DocumentHandler.FileChecker;
 using Sellaza.Welletro.DocumentHandler.Helper;
 using Sellaza.Welletro.DocumentHandler.Payments;
 using SELLAZA.Logger;
@@ -493,12 +493,21 @@ namespace DocHandlerInterface
             StringBuilder lpszPC = new StringBuilder(32);       // erhält Prüfziffer der IBAN-Norm
             StringBuilder lpszRESERVED = new StringBuilder(32); // enthält Platzhalter für zusätzliche Ausgabeparameter!!!
 
-            res = IT_IBANConvert(account,
+            try
+            {
+                res = IT_IBANConvert(account,
                                  bc,
                                  lpszIBAN, lpszIBAN.Capacity,
                                  lpszBC, lpszBC.Capacity,
                                  lpszPC, lpszPC.Capacity,
                                  lpszRESERVED, lpszRESERVED.Capacity);
+            }
+            catch (DllNotFoundException)
+            {
+                // Without the native IBAN kernel (it exists only on Windows) the FormatHandler converts the account.
+                account = Sellaza.Welletro.Portable.FormatHandler.Account.ConvertToIBAN("CH", bc, account);
+                return IBANToolResponse.IbanConv_Converted;
+            }
 
             // Codes under 10 mean converted, 22 maps to NativePZBad, and any other code means not
             // converted.

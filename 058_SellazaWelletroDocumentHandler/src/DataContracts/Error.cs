@@ -29,9 +29,9 @@ namespace Sellaza.Welletro.DocumentHandler.DataContracts
             WriteError(code, errorText, null, null, position);
         }
 
-        public Error(string code, string errorText, string field, string value)
+        public Error(string code, string errorText, string elementNames = null, string elementValues = null)
         {
-            WriteError(code, errorText, field, value, null);
+            WriteError(code, errorText, elementNames, elementValues, null);
         }
 
         public Error(string code, string errorText, string field, string value, int? position)

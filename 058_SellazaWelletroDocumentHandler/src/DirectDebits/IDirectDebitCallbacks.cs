@@ -15,14 +15,14 @@ namespace Sellaza.Welletro.DocumentHandler.DirectDebits
         /// </summary>
         /// <param name="d"></param>
         /// <param name="data"></param>
-        void Document(DirectDebitDocument d, byte[] data);
+        void Document(DirectDebitDocument d, byte[] data = null);
 
         /// <summary>
         /// Called for every new batch.
         /// </summary>
         /// <param name="b"></param>
         /// <param name="data"></param>
-        void Batch(DirectDebitBatchInformation b, byte[] data);
+        void Batch(DirectDebitBatchInformation b, byte[] data = null);
 
         /// <summary>
         /// Called for every new invoice.
@@ -36,7 +36,7 @@ namespace Sellaza.Welletro.DocumentHandler.DirectDebits
         /// </summary>
         /// <param name="t"></param>
         /// <param name="data"></param>
-        void Total(Total t, byte[] data);
+        void Total(Total t, byte[] data = null);
 
         /// <summary>
         /// Called when all records are extracted or error occurred.

@@ -31,7 +31,7 @@ namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl
         protected override SchemaHelper.NamespaceAndVersion ValidateSchema(Stream input)
         {
              // Schema validation runs without debug output.
-             return SchemaHelper.Validate(input, FileFormat.Camt052, debug:false);
+             return SchemaHelper.Validate(input, FileFormat.Camt052, checkOnlyLatestVersion: false);
         }
 
         /// <summary>

@@ -28,7 +28,7 @@ namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl
         /// </summary>
         protected override SchemaHelper.NamespaceAndVersion ValidateSchema(Stream input)
         {
-            return SchemaHelper.Validate(input, FileFormat.Camt054, debug: false);
+            return SchemaHelper.Validate(input, FileFormat.Camt054, checkOnlyLatestVersion: false);
         }
 
         /// <summary>

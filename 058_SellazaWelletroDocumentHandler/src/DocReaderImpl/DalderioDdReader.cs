@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Sellaza.Welletro.DocumentHandler.Payments;
 using Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022;
-using Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.Enums;
+using static Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.Enums;
 using DDCallbacks = Sellaza.Welletro.DocumentHandler.DirectDebits.IDirectDebitCallbacks;
 using static Sellaza.Welletro.DocumentHandler.Helper.FlatTextParser;
 using Error = Sellaza.Welletro.DocumentHandler.DataContracts.Error;

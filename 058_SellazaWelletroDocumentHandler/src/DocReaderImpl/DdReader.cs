@@ -6,7 +6,7 @@ namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl
 
     using DataContracts;
     using DataContracts.Iso20022;
-    using DataContracts.Iso20022.Enums;
+    using static DataContracts.Iso20022.Enums;
     using Helper;
     using DotNetExtensions.Exceptions;
     using Payments;

@@ -2,7 +2,7 @@ namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl
 {
     using Sellaza.Welletro.DocumentHandler.DataContracts;
     using Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022;
-    using Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.Enums;
+    using static Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.Enums;
     using Sellaza.Welletro.DocumentHandler.Helper;
     using Sellaza.Welletro.DocumentHandler.Payments;
     using Sellaza.Welletro.DotNetExtensions.Exceptions;

@@ -6,11 +6,12 @@ using System.Text;
 using System.Text.RegularExpressions;
 using Sellaza.Welletro.DocumentHandler.DataContracts;
 using Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022;
-using Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.Enums;
+using static Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.Enums;
 using Sellaza.Welletro.DocumentHandler.Helper;
 using Sellaza.Welletro.DocumentHandler.Payments;
 using Sellaza.Welletro.DotNetExtensions.Exceptions;
 using Sellaza.Welletro.Portable.FormatHandler;
+using Account = Sellaza.Welletro.Portable.FormatHandler.Account;
 
 namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl
 {

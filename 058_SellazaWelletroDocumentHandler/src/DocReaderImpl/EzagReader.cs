@@ -9,10 +9,11 @@ namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl
 
     using Sellaza.Welletro.DocumentHandler.DataContracts;
     using Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022;
-    using Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.Enums;
+    using static Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.Enums;
     using Sellaza.Welletro.DocumentHandler.Helper;
     using Sellaza.Welletro.DocumentHandler.Payments;
     using Sellaza.Welletro.Portable.FormatHandler;
+    using Account = Sellaza.Welletro.Portable.FormatHandler.Account;
 
     using DotNetExtensions.Exceptions;
 
@@ -909,7 +910,7 @@ namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl
                                    : Expenses.Shared;
 
             // Only 'U' marks a payment as urgent. Any other character means normal priority.
-            trx.Priority = FlatTextParser.CharToken(record, ref pos) == 'U' ? PaymentPriority.Urgent : PaymentPriority.Normal;
+            trx.Priority = FlatTextParser.CharToken(record, ref pos) == 'U' ? PaymentPriority.Express : PaymentPriority.Normal;
             trx.Debitor = this.ParseParty(trx.Debitor, record, ref pos);
 
             // Goes to IntPaymentSepa only when all three hold: EUR, a valid BIC and a valid bank

@@ -15,6 +15,6 @@ namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl
         /// <param name="fileName"></param>
         /// <param name="culture"></param>
         /// <param name="defaultClearingNumber"></param>
-        void ReadStream(Stream input, bool rewind, string fileName = null, string culture = null, string defaultClearingNumber = null);
+        void ReadStream(Stream input, bool rewind = true, string fileName = null, string culture = null, string defaultClearingNumber = null);
     }
 }

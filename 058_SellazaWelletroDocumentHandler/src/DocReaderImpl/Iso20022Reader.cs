@@ -521,7 +521,7 @@ namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl
 
             // The type is returned only when something was found. With neither a proprietary text
             // nor a known code, callers get null instead of an empty holder.
-            if (String.IsNullOrEmpty(val.Proprietary) && val.Code == CashAccountTypeCode.Undefined)
+            if (String.IsNullOrEmpty(val.Proprietary) && val.Code == CashAccountTypeCode.Proprietary)
                 return null;
 
             return val;
@@ -2784,8 +2784,8 @@ namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl
             }
 
             // The same rule holds for the service level: proprietary text wins, and the result is
-            // null when the code is Undefined and there is no text.
-            if (String.IsNullOrEmpty(val.Proprietary) && val.Code == ServiceLevelCode.Undefined)
+            // null when the code is Proprietary and there is no text.
+            if (String.IsNullOrEmpty(val.Proprietary) && val.Code == ServiceLevelCode.Proprietary)
                 return null;
 
             return val;
@@ -2806,7 +2806,7 @@ namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl
 
             // The local instrument follows the same rule: Prtry first, then Cd, and null if both
             // yield nothing.
-            if (String.IsNullOrEmpty(val.Proprietary) && val.Code == LocalInstrumentCode.Undefined)
+            if (String.IsNullOrEmpty(val.Proprietary) && val.Code == LocalInstrumentCode.Proprietary)
                 return null;
 
             return val;
@@ -2827,7 +2827,7 @@ namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl
 
             // The category purpose follows the same rule, returning null when neither a
             // proprietary text nor a defined code is present.
-            if (String.IsNullOrEmpty(val.Proprietary) && val.Code == CategoryPurposeCode.Undefined)
+            if (String.IsNullOrEmpty(val.Proprietary) && val.Code == CategoryPurposeCode.Proprietary)
                 return null;
 
             return val;

@@ -146,7 +146,7 @@ namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl
                 {
                     return IsIsrRecord(ParseIsrFileContent(record)[1]);
                 }
-                if (IsrRecord.GetTransactionType(record) != IsrRecord.TransactionType.Undefined && 
+                if (IsrRecord.GetTransactionType(record) != IsrRecord.TransactionType.Unknown && 
                     Account.IsValidEsrAccount(record.Substring(3, 9)) && 
                     ESRNumber.IsValid(record.Substring(12, 27)))
                 {
@@ -164,7 +164,7 @@ namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl
         {
             switch (transactionType)
             {
-                case IsrRecord.TransactionType.Undefined:
+                case IsrRecord.TransactionType.Unknown:
                 case IsrRecord.TransactionType.Total:
                 case IsrRecord.TransactionType.Credit:
                 case IsrRecord.TransactionType.Correction:

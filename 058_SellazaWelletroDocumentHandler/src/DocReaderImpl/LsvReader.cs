@@ -6,11 +6,12 @@ namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl {
   using Sellaza.Welletro.Common.Constants;
   using Sellaza.Welletro.DocumentHandler.DataContracts;
   using Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022;
-  using Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.Enums;
+  using static Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.Enums;
   using Sellaza.Welletro.DocumentHandler.DirectDebits;
   using Sellaza.Welletro.DocumentHandler.Helper;
   using Sellaza.Welletro.DotNetExtensions.Exceptions;
   using Sellaza.Welletro.Portable.FormatHandler;
+  using Account = Sellaza.Welletro.Portable.FormatHandler.Account;
 
   // LSV+/BDD format description
   // 875 LSV+ Identification Record

@@ -12,6 +12,10 @@ namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl
     #region Mt940
     internal class Mt940Reader : Mt94xReader
     {
+        public Mt940Reader(IStatementCallbacks cb) : base(cb, "Mt940")
+        {
+        }
+
         /// <summary>
         /// Complete statements are handed to the Statement callback. Any exception from the
         /// callback is wrapped so that the reader can tell it apart from parse errors.

@@ -9,7 +9,7 @@ using System.Xml.Linq;
 using Sellaza.Welletro.Common.Constants;
 using Sellaza.Welletro.DocumentHandler.DataContracts;
 using Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022;
-using Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.Enums;
+using static Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.Enums;
 using Sellaza.Welletro.DocumentHandler.Helper;
 using Sellaza.Welletro.DocumentHandler.Payments;
 using Sellaza.Welletro.DocumentHandler.Schemas;
@@ -100,7 +100,7 @@ namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl
                     // Any other failure is reported as E9999 with the full exception text and
                     // stack through EndOfFile(errors). If that callback throws too, it is rethrown
                     // like any other callback failure.
-                    EarlyExit(new Error("E9999", ex.ToText(recursively: true, includeStack: true)));
+                    EarlyExit(new Error("E9999", ex.ToText(null, true, true)));
                 }
                 catch (CallbackException cex)
                 {
@@ -251,7 +251,7 @@ namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl
             if (pmtTpInfElem != null)
             {
                 // Any value other than exactly "HIGH", including a missing one, gives Normal.
-                paymentInformation.Priority = pmtTpInfElem.GetXmlValue("InstrPrty") == "HIGH" ? PaymentPriority.Urgent : PaymentPriority.Normal;
+                paymentInformation.Priority = pmtTpInfElem.GetXmlValue("InstrPrty") == "HIGH" ? PaymentPriority.Express : PaymentPriority.Normal;
                 paymentInformation.CategoryPurpose = GetCategoryPurpose(pmtTpInfElem.GetXmlValue("CtgyPurp/Cd"));
                 // If no Cd child yields a category, the CtgyPurp element's own value is tried.
                 if (!paymentInformation.CategoryPurpose.HasValue)

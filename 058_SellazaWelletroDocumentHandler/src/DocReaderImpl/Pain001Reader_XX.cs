@@ -1,6 +1,6 @@
 using Sellaza.Welletro.DocumentHandler.DataContracts;
 using Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022;
-using Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.Enums;
+using static Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.Enums;
 using Sellaza.Welletro.DocumentHandler.Helper;
 using Sellaza.Welletro.DocumentHandler.Payments;
 using Sellaza.Welletro.DocumentHandler.Schemas;
@@ -14,7 +14,6 @@ using System.Text;
 using System.Diagnostics.CodeAnalysis;
 using System.Xml.Schema;
 using Sellaza.Welletro.Common.Constants;
-using Sellaza.Welletro.DocumentHandler.DataContracts.Interfaces;
 using Sellaza.Welletro.DotNetExtensions.Exceptions;
 
 namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl
@@ -305,7 +304,7 @@ namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl
             if (xElemTmp != null)
             {
                 batch.Priority = (XmlTextHelper.GetXmlValue(xElemTmp, "InstrPrty") == "HIGH") ? 
-                    PaymentPriority.High : PaymentPriority.Normal;
+                    PaymentPriority.Express : PaymentPriority.Normal;
 
                 // Category Purpose
                 batch.CategoryPurpose = GetCategoryPurpose(XmlTextHelper.GetXmlValue(xElemTmp, "CtgyPurp/Cd"));
@@ -375,7 +374,7 @@ namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl
                 // is also missing. This mirrors the amount logic in ReadPaymentTransaction, so the
                 // two must change together.
                 if (str.IsNullOrWhiteSpace())
-                    str = XmlTextHelper.GetXmlValue(xElemTmp, "EqvtAmt/Amt", defaultValue: "0");
+                    str = XmlTextHelper.GetXmlValue(xElemTmp, "EqvtAmt/Amt", defaultReturnValue: "0");
 
                 totalAmountR = FlatTextParser.DecTokenR("InstdAmt", str, '.');
                 if (totalAmountR.HasError)
@@ -450,7 +449,7 @@ namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl
 
             var str = XmlTextHelper.GetXmlValue(xElemTmp, "InstdAmt");
             if (str.IsNullOrWhiteSpace())
-                str = XmlTextHelper.GetXmlValue(xElemTmp, "EqvtAmt/Amt", defaultValue: "0");
+                str = XmlTextHelper.GetXmlValue(xElemTmp, "EqvtAmt/Amt", defaultReturnValue: "0");
 
             amountR = FlatTextParser.DecTokenR("InstdAmt", str, '.');
             if (amountR.HasError)
@@ -464,7 +463,7 @@ namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl
             totalAmount += trx.Amount;
 
             // Read exchange rate
-            amountR = FlatTextParser.DecTokenR("XchgRateInf", XmlTextHelper.GetXmlValue(xElem, "XchgRateInf", defaultValue: "0"), '.');
+            amountR = FlatTextParser.DecTokenR("XchgRateInf", XmlTextHelper.GetXmlValue(xElem, "XchgRateInf", defaultReturnValue: "0"), '.');
             if (amountR.HasError)
                 EarlyExit(amountR.Error);
             if (earlyExit)

@@ -7,12 +7,11 @@ using System.Xml.Linq;
 using Sellaza.Welletro.Common.Constants;
 using Sellaza.Welletro.DocumentHandler.DataContracts;
 using Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022;
-using Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.Enums;
+using static Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.Enums;
 using Sellaza.Welletro.DocumentHandler.DirectDebits;
 using Sellaza.Welletro.DocumentHandler.Helper;
 using Sellaza.Welletro.DocumentHandler.Payments;
 using Sellaza.Welletro.DocumentHandler.Schemas;
-using Sellaza.Welletro.DocumentHandler.Schemas.Pain;
 using Sellaza.Welletro.DotNetExtensions.Exceptions;
 
 namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl

@@ -17,7 +17,7 @@ using Error = Sellaza.Welletro.DocumentHandler.DataContracts.Error;
 
 namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl
 {
-    internal abstract class Pain008Reader_XX : Iso20022Reader
+    internal abstract class Pain008Reader_XX : Iso20022Reader, IReader
     {
         /// <summary>
         /// Receives every result and every error; each call to it is wrapped so that its exceptions
@@ -123,7 +123,7 @@ namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl
                 // rethrown like a callback failure.
                 try
                 {
-                    EarlyExit(new Error("E9999", ex.ToText(flat: true, includeStackTrace: true)));
+                    EarlyExit(new Error("E9999", ex.ToText(null, true, true)));
                 }
                 catch (CallbackException ex2)
                 {
@@ -208,7 +208,7 @@ namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl
             pain008Stream.Type = "Pain008";
             pain008Stream.CreatedAt = dateTimeResult.Value;
             pain008Stream.Initiator = GetInitParty(xElem.GetXElement("InitgPty"));
-            pain008Stream.Schema = info.GetDirectDebitSchemaEnum();
+            pain008Stream.Schema = SchemaHelper.GetDirectDebitSchemaEnum(info);
 
             // The header sent to the caller is a copy of the whole document without its PmtInf
             // blocks; batches and transactions are delivered separately.
@@ -274,7 +274,7 @@ namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl
                     return;
                 xNbOfTxs = nbOfTxsRes.Value;
             }
-            ctrlSumRes = FlatTextParser.OptDecTokenR("CtrlSum", xElem.GetXmlValue("CtrlSum"), decimalIdentifier: '.');
+            ctrlSumRes = FlatTextParser.OptDecTokenR("CtrlSum", xElem.GetXmlValue("CtrlSum"), decimalPoint: '.');
 
             if (ctrlSumRes != null)
             {
@@ -358,7 +358,7 @@ namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl
             foreach (XElement cUnit in dbTxInf)
             {
                 ctrlSumRes = FlatTextParser.DecTokenR("InstdAmt", cUnit.GetXmlValue("InstdAmt"),
-                    decimalIdentifier: '.');
+                    decimalPoint: '.');
                 if (ctrlSumRes.HasError)
                 {
                     EarlyExit(ctrlSumRes.Error);
@@ -428,7 +428,7 @@ namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl
             }
 
             debitTx.Currency = xElem.GetXmlValue("InstdAmt", "Ccy");
-            drmResult = FlatTextParser.DecTokenR("InstdAmt", xElem.GetXmlValue("InstdAmt"), decimalIdentifier: '.');
+            drmResult = FlatTextParser.DecTokenR("InstdAmt", xElem.GetXmlValue("InstdAmt"), decimalPoint: '.');
             if (drmResult.HasError)
             {
                 EarlyExit(drmResult.Error);
@@ -526,7 +526,7 @@ namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl
 
             if (ctrlSumMessage != null)
             {
-                err = FlatTextParser.DecTokenR("CtrlSum", ctrlSumMessage.Value, decimalIdentifier: '.');
+                err = FlatTextParser.DecTokenR("CtrlSum", ctrlSumMessage.Value, decimalPoint: '.');
                 if (err.HasError)
                 {
                     EarlyExit(err.Error);

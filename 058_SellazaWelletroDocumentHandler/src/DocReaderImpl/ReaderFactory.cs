@@ -11,7 +11,7 @@ using Sellaza.Welletro.DocumentHandler.Statements;
 using System;
 using System.Collections.Generic;
 using System.IO;
-using static Sellaza.Welletro.DocumentHandler.Statements.FileChecker;
+using static Sellaza.Welletro.DocumentHandler.FileChecker;
 
 namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl
 {

@@ -6,10 +6,8 @@ namespace Sellaza.Welletro.DocumentHandler.DocViewerImpl
     using System.IO;
     using System.Collections.Generic;
     using Common.Constants;
-    using Helper.Compression;
     using Sellaza.Welletro.DocumentHandler.DocReaderImpl;
     using Sellaza.Welletro.DocumentHandler.DataContracts;
-    using Sellaza.Welletro.DocumentHandler.Localization;
     using Sellaza.Welletro.DocumentHandler.Resources;
     using System.Threading;
     using System.Globalization;

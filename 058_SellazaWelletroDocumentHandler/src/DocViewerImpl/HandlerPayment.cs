@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022;
-using Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.Enums;
+using static Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.Enums;
 using Sellaza.Welletro.DocumentHandler.Payments;
 using Sellaza.Welletro.DocumentHandler.DataContracts;
 
@@ -63,9 +63,9 @@ namespace Sellaza.Welletro.DocumentHandler.DocViewerImpl
         public void ChIntPayment(Transaction t, PaymentCountry c, byte[] data)
         {
             var trxType = TransactionExt.TrxTypeCode.ChIntPayment;
-            // Switzerland and ForeignCountries narrow the combined type; Undefined and any other
+            // HomeCountry and ForeignCountries narrow the combined type; Undefined and any other
             // value keep ChIntPayment.
-            if (c == PaymentCountry.Switzerland)
+            if (c == PaymentCountry.HomeCountry)
             {
                 trxType = TransactionExt.TrxTypeCode.ChPayment;
             }

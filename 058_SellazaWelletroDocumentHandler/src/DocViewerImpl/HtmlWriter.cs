@@ -5,7 +5,7 @@ using System.Text;
 using System.IO;
 using System.Net;
 using Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022;
-using Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.Enums;
+using static Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.Enums;
 using Sellaza.Welletro.DocumentHandler.DocViewerImpl.Resources;
 using Sellaza.Welletro.DocumentHandler.Payments;
 using Sellaza.Welletro.DocumentHandler.Helper;
@@ -293,7 +293,7 @@ namespace Sellaza.Welletro.DocumentHandler.DocViewerImpl
                 WriteTableEntry(new Row(RowType.General) { Cells = new List<Cell>() { new Cell(DocViewerResources.OrgnlMsgNmId, FormatType.Header), new Cell(Encode(grpReport.MessageNameIdentification), FormatType.Text) } });
 
             // document status
-            if (grpReport.GroupStatus != GroupStatus.Unknown)
+            if (grpReport.GroupStatus != TransactionGroupStatusCode.Undefined)
                 WriteTableEntry(new Row(RowType.General) { Cells = new List<Cell>() { new Cell(DocViewerResources.Status, FormatType.Header), new Cell(string.Format("<b>{0}</b>", Sellaza.Welletro.DocumentHandler.Resources.ExternalCodeSetTranslation.Get(grpReport.GroupStatus.ToString(), null)), FormatType.Text) } });
             str = GetStatusReasonInformations(grpReport.StatusReasonInformations);
             if (!str.IsNullOrWhiteSpace())
@@ -308,7 +308,7 @@ namespace Sellaza.Welletro.DocumentHandler.DocViewerImpl
                     {
                         WriteTableEntry(new Row(RowType.General) { Cells = new List<Cell>() { new Cell(DocViewerResources.OrgnlPmtInfId, FormatType.Header), new Cell(Encode(trxReport.PaymentInformationId), FormatType.Text) } });
                         if (trxReport.PaymentStatus.HasValue)
-                            if (trxReport.PaymentStatus.Value != PaymentStatus.Unknown)
+                            if (trxReport.PaymentStatus.Value != TransactionGroupStatusCode.Undefined)
                                 WriteTableEntry(new Row(RowType.General) { Cells = new List<Cell>() { new Cell(DocViewerResources.Status, FormatType.Header), new Cell(string.Format("<b>{0}</b>", Sellaza.Welletro.DocumentHandler.Resources.ExternalCodeSetTranslation.Get(trxReport.PaymentStatus.Value.ToString(), null)), FormatType.Text) } });
                         str = GetStatusReasonInformations(trxReport.StatusReasonInformations);
                         if (!str.IsNullOrWhiteSpace())

@@ -3,6 +3,7 @@ using Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022;
 using Sellaza.Welletro.DocumentHandler.Helper;
 using Sellaza.Welletro.DocumentHandler.Resources;
 using Sellaza.Welletro.Portable.FormatHandler;
+using Account = Sellaza.Welletro.Portable.FormatHandler.Account;
 
 namespace Sellaza.Welletro.DocumentHandler.DocViewerImpl
 {

@@ -11,6 +11,7 @@ using Sellaza.Welletro.DocumentHandler.Statements;
 using Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022;
 using Sellaza.Welletro.DocumentHandler.DataContracts;
 using Sellaza.Welletro.Portable.FormatHandler;
+using Account = Sellaza.Welletro.Portable.FormatHandler.Account;
 
 namespace Sellaza.Welletro.DocumentHandler.DocWriterImpl
 {

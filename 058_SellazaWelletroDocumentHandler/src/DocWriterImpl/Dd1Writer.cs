@@ -10,6 +10,7 @@ using Sellaza.Welletro.DocumentHandler.Helper;
 using Sellaza.Welletro.DocumentHandler.Statements;
 using Sellaza.Welletro.DocumentHandler.Converter;
 using Sellaza.Welletro.Portable.FormatHandler;
+using Account = Sellaza.Welletro.Portable.FormatHandler.Account;
 
 // ReSharper disable once CheckNamespace
 namespace Sellaza.Welletro.DocumentHandler.DocWriterImpl

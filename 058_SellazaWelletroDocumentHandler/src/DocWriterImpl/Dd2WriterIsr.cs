@@ -8,6 +8,7 @@ using Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022;
 using Sellaza.Welletro.DocumentHandler.DataContracts;
 using Sellaza.Welletro.DocumentHandler.Converter;
 using Sellaza.Welletro.Portable.FormatHandler;
+using Account = Sellaza.Welletro.Portable.FormatHandler.Account;
 using Sellaza.Welletro.DocumentHandler.Statements;
 
 namespace Sellaza.Welletro.DocumentHandler.DocWriterImpl

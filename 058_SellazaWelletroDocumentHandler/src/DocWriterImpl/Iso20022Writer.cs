@@ -208,7 +208,7 @@ namespace Sellaza.Welletro.DocumentHandler.DocWriterImpl
         }
 
 
-        public static void WriteAccount(string elemName, Account acc, XElement parent, string bicElemName)
+        public static void WriteAccount(string elemName, Account acc, XElement parent, string bicElemName = null)
         {
             if (acc == null) { return; }
 

@@ -9,7 +9,7 @@ using Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022;
 using Sellaza.Welletro.DocumentHandler.Helper;
 using Sellaza.Welletro.DocumentHandler.Payments;
 using Sellaza.Welletro.DocumentHandler.DirectDebits;
-using Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.Enums;
+using static Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.Enums;
 using Sellaza.Welletro.DocumentHandler.DataContracts;
 using Sellaza.Welletro.DocumentHandler.DocReaderImpl;
 using Sellaza.Welletro.Common.Constants;
@@ -62,7 +62,7 @@ namespace Sellaza.Welletro.DocumentHandler.DocWriterImpl
 
             XElement child;
 
-            FileChecker checker = new Helper.FileChecker();
+            FileChecker checker = new FileChecker();
 
 
             doc = new XDocument();

@@ -707,7 +707,7 @@ namespace Sellaza.Welletro.DocumentHandler.DocWriterImpl
         #endregion
 
         #region EndOfFile
-        public void EndOfFile(List<DataContract.Error> errorList = null)
+        public void EndOfFile(List<DataContracts.Error> errorList = null)
         {
         }
         #endregion

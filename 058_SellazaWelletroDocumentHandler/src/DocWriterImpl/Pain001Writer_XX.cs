@@ -6,12 +6,13 @@ using System.Xml.Linq;
 using Sellaza.Welletro.Common.Constants;
 using Sellaza.Welletro.DocumentHandler.DataContracts;
 using Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022;
-using Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.Enums;
+using static Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.Enums;
 using Sellaza.Welletro.DocumentHandler.Helper;
 using Sellaza.Welletro.DocumentHandler.Payments;
 using Sellaza.Welletro.DocumentHandler.Resources;
 using Sellaza.Welletro.DocumentHandler.Schemas;
 using Sellaza.Welletro.Portable.FormatHandler;
+using Account = Sellaza.Welletro.Portable.FormatHandler.Account;
 
 namespace Sellaza.Welletro.DocumentHandler.DocWriterImpl
 {

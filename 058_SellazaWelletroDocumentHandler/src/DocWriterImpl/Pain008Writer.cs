@@ -11,6 +11,7 @@ using Sellaza.Welletro.DocumentHandler.Payments;
 using Sellaza.Welletro.DocumentHandler.Schemas;
 using Sellaza.Welletro.Common.Constants;
 using Sellaza.Welletro.Portable.FormatHandler;
+using Account = Sellaza.Welletro.Portable.FormatHandler.Account;
 
 namespace Sellaza.Welletro.DocumentHandler.DocWriterImpl
 {

@@ -3,7 +3,7 @@ using Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022;
 using Sellaza.Welletro.DocumentHandler.DirectDebits;
 using Sellaza.Welletro.DocumentHandler.Helper;
 using Sellaza.Welletro.DocumentHandler.Payments;
-using Sellaza.Welletro.DocumentHandler.Schemas.SchemaHelper;
+using static Sellaza.Welletro.DocumentHandler.Schemas.SchemaHelper;
 using System;
 using System.IO;
 using System.Linq;

@@ -148,6 +148,19 @@ namespace Sellaza.Welletro.DocumentHandler.Helper
 			return value;
 		}
 
+		/// <summary>
+		/// Next fixed-width field of a flat-text record, see FlatTextParser.StrToken.
+		/// </summary>
+		public static string StrToken(this string record, int len, ref int iPos, bool trim = true)
+		{
+			return FlatTextParser.StrToken(record, len, ref iPos, trim);
+		}
+
+		public static string StrToken(this string record, ref int iPos)
+		{
+			return FlatTextParser.StrToken(record, ref iPos);
+		}
+
 		public static bool IsNullOrWhiteSpace(this string value)
 		{
 			if (value == null)

@@ -441,6 +441,14 @@ namespace Sellaza.Welletro.DocumentHandler.Helper
         }
 
         /// <summary>
+        /// Takes '.' or ',' as decimal point (SWIFT amounts are written with ',', XML amounts with '.').
+        /// </summary>
+        public static DecimalResult DecTokenR(string fieldName, string record)
+        {
+            return DecTokenR(fieldName, record?.Replace(',', '.'), '.');
+        }
+
+        /// <summary>
         /// Returns a result with error E1016 instead of throwing; Value stays 0 on failure.
         /// </summary>
         public static DecimalResult DecTokenR(string fieldName, string record, char decimalPoint)
@@ -524,7 +532,7 @@ namespace Sellaza.Welletro.DocumentHandler.Helper
         /// A blank field returns null rather than a result object, so callers must null-check
         /// before reading HasError.
         /// </summary>
-        public static DecimalResult OptDecTokenR(string fieldName, string record, char decimalPoint)
+        public static DecimalResult OptDecTokenR(string fieldName, string record, char decimalPoint = '.')
         {
             var res = new DecimalResult();
 

@@ -10,14 +10,14 @@ namespace Sellaza.Welletro.DocumentHandler.Helper
     /// Zip helpers built on DotNetZip; every method rewinds the input to position 0 afterwards, so
     /// input must be seekable.
     /// </summary>
-    internal class GlobalFunctions
+    internal static class GlobalFunctions
     {
         /// <summary>
         /// Checks a file for valid zip signature.
         /// </summary>
         /// <param name="checkFile">Reference to filestream.(Must be Seekable!)</param>
         /// <returns>True if the file has valid zip signature.</returns>
-        public static bool IsStreamZipped(Stream checkFile)
+        public static bool IsStreamZipped(this Stream checkFile)
         {
             try
             {
@@ -42,7 +42,7 @@ namespace Sellaza.Welletro.DocumentHandler.Helper
         /// <param name="input">Reference to filestream.</param>
         /// <param name="fileName">Output Parameter, returns ZIP filename.</param>
         /// <returns>Unzipped MemoryStream.</returns>
-        public static MemoryStream TryToUnzipStream(Stream input, out string fileName)
+        public static MemoryStream TryToUnzipStream(this Stream input, out string fileName)
         {
             fileName = string.Empty;
             try

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Sellaza.Welletro.DocumentHandler.DataContracts;
 using Iso20022 = Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022;
-using Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.Enums;
+using static Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.Enums;
 using Sellaza.Welletro.DocumentHandler.Statements;
 using System.IO;
 

@@ -9,7 +9,7 @@ namespace Sellaza.Welletro.DocumentHandler.Helper
     /// <summary>
     /// <see cref="XmlTextHelper"/> provides basic Xml manipulation functions.
     /// </summary>
-    internal class XmlTextHelper
+    internal static class XmlTextHelper
     {
         /// <summary>
         /// Returns an XML element's value.
@@ -46,7 +46,7 @@ namespace Sellaza.Welletro.DocumentHandler.Helper
         /// <param name="attribute">Return the value of the given attribute instead of the element value.</param>
         /// <param name="defaultReturnValue">Default return value, that will be returned if the element was not found.</param>
         /// <returns>Returns a string with the element's value or attribute.</returns>
-        public static string GetXmlValue(XElement element, string tree = "", string attribute = "", string defaultReturnValue = "")
+        public static string GetXmlValue(this XElement element, string tree = "", string attribute = "", string defaultReturnValue = "")
         {
             try
             {
@@ -164,7 +164,7 @@ namespace Sellaza.Welletro.DocumentHandler.Helper
         /// <param name="element">The sourceElement</param>
         /// <param name="tree">The tree, as one string. Leave string empty for the root element.</param>
         /// <returns>Returns a <see cref="List{T}"/> of strings with the values you searched for.</returns>
-        public static List<string> GetXmlValues(XElement element, string tree)
+        public static List<string> GetXmlValues(this XElement element, string tree)
         {
             try
             {
@@ -220,7 +220,7 @@ namespace Sellaza.Welletro.DocumentHandler.Helper
         /// <param name="element">The sourceElement</param>
         /// <param name="tree">The tree, as one string. Leave string empty for the root element.</param>
         /// <returns>Returns an XML <see cref="XElement"/>.</returns>
-        public static XElement GetXElement(XElement element, string tree)
+        public static XElement GetXElement(this XElement element, string tree)
         {
             try
             {
@@ -263,7 +263,7 @@ namespace Sellaza.Welletro.DocumentHandler.Helper
         /// <param name="element">The sourceElement</param>
         /// <param name="tree">The tree, as one string. Leave string empty for the root element.</param>
         /// <returns>Returns a <see cref="List{T}"/> with the elements you searched for.</returns>
-        public static List<XElement> GetXElements(XElement element, string tree)
+        public static List<XElement> GetXElements(this XElement element, string tree)
         {
             try
             {
@@ -288,7 +288,7 @@ namespace Sellaza.Welletro.DocumentHandler.Helper
         /// <param name="element"><see cref="XElement"/> object to search in.</param>
         /// <param name="name">Name to search for.</param>
         /// <returns>An Element with the specified name, or null if no element could be found.</returns>
-        public static XElement GetXElementByLocalName(XElement element, string name)
+        public static XElement GetXElementByLocalName(this XElement element, string name)
         {
             if (element == null)
             {
@@ -312,7 +312,7 @@ namespace Sellaza.Welletro.DocumentHandler.Helper
         /// <param name="element"><see cref="XElement"/> object to search in.</param>
         /// <param name="name">Name to search for.</param>
         /// <returns>A list with the elements found or null if no element could be found.</returns>
-        public static List<XElement> GetXElementsByLocalName(XElement element, string name)
+        public static List<XElement> GetXElementsByLocalName(this XElement element, string name)
         {
             if (element == null)
             {
@@ -335,7 +335,7 @@ namespace Sellaza.Welletro.DocumentHandler.Helper
         /// </summary>
         /// <param name="xdoc"><see cref="XDocument"/> to remove namespaces from.</param>
         /// <returns><see cref="XDocument"/> without namespaces.</returns>
-        public static XDocument RemoveNamespace(XDocument xdoc)
+        public static XDocument RemoveNamespace(this XDocument xdoc)
         { 
             foreach (XElement e in xdoc.Root.DescendantsAndSelf())
             {

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Sellaza.Welletro.DocumentHandler.DataContracts;
-using Sellaza.Welletro.DocumentHandler.Resources.BankMasterData;
+using static Sellaza.Welletro.DocumentHandler.Resources.BankMasterData;
 
 namespace Sellaza.Welletro.DocumentHandler.Interfaces
 {

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Sellaza.Welletro.DocumentHandler.DataContracts;
 using Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022;
-using Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.Enums;
+using static Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.Enums;
 
 namespace Sellaza.Welletro.DocumentHandler.Payments
 {
@@ -16,28 +16,28 @@ namespace Sellaza.Welletro.DocumentHandler.Payments
         /// </summary>
         /// <param name="d"></param>
         /// <param name="data"></param>
-        void Document(PaymentDocument d, byte[] data);
+        void Document(PaymentDocument d, byte[] data = null);
 
         /// <summary>
         /// Returns the 'Batch' part from the 'Container' messages
         /// </summary>
         /// <param name="b"></param>
         /// <param name="data"></param>
-        void Batch(PaymentBatchInformation b, byte[] data);
+        void Batch(PaymentBatchInformation b, byte[] data = null);
 
         /// <summary>
         /// Returns the 'Payment' part with ESR information from the 'Container' messages
         /// </summary>
         /// <param name="t"></param>
         /// <param name="data"></param>
-        void EsrPayment(Transaction t, byte[] data);
+        void EsrPayment(Transaction t, byte[] data = null);
 
         /// <summary>
         /// Returns the 'Payment' part from the 'Container' messages with information about internal postfinance account
         /// </summary>
         /// <param name="t"></param>
         /// <param name="data"></param>
-        void PcPayment(Transaction t, byte[] data);
+        void PcPayment(Transaction t, byte[] data = null);
 
         /// <summary>
         /// Returns the 'Payment' part from the 'Container' messages with information about internal bank account
@@ -45,7 +45,7 @@ namespace Sellaza.Welletro.DocumentHandler.Payments
         /// <param name="t"></param>
         /// <param name="c"></param>
         /// <param name="data"></param>
-        void ChIntPayment(Transaction t, PaymentCountry c, byte[] data);
+        void ChIntPayment(Transaction t, PaymentCountry c, byte[] data = null);
 
         /// <summary>
         /// Returns the 'Payment' part from the 'Container' messages with information about Euro payments
@@ -59,7 +59,7 @@ namespace Sellaza.Welletro.DocumentHandler.Payments
         /// </summary>
         /// <param name="t"></param>
         /// <param name="data"></param>
-        void MoneyOrder(Transaction t, byte[] data);
+        void MoneyOrder(Transaction t, byte[] data = null);
 
         /// <summary>
         /// Returns the 'Payment' part from the 'Container' messages with information about cheques
@@ -81,7 +81,7 @@ namespace Sellaza.Welletro.DocumentHandler.Payments
         /// </summary>
         /// <param name="t"></param>
         /// <param name="data"></param>
-        void Total(Total t, byte[] data);
+        void Total(Total t, byte[] data = null);
 
         /// <summary>
         /// Called when all messages are extracted from the 'Container' message or an error occurred

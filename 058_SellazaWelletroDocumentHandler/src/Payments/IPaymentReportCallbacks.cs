@@ -23,14 +23,14 @@ namespace Sellaza.Welletro.DocumentHandler.Payments
         /// </summary>
         /// <param name="g"></param>
         /// <param name="data"></param>
-        void Group(PaymentGroupReport g, byte[] data);
+        void Group(PaymentGroupReport g, byte[] data = null);
 
         /// <summary>
         /// Called for every new payment.
         /// </summary>
         /// <param name="p"></param>
         /// <param name="data"></param>
-        void Payment(PaymentReport p, byte[] data);
+        void Payment(PaymentReport p, byte[] data = null);
 
         /// <summary>
         /// Called with a raw record of the report as a string, next to the parsed document, group

@@ -84,7 +84,7 @@ namespace Sellaza.Welletro.DocumentHandler.Payments
 		/// ta picks the rule set for a DTA record type. Types 828, 829, 831 and any unlisted value
 		/// get no checks at all, not even ValidateBase.
 		/// </summary>
-		public static void ValidateDta(Transaction t, int ta, string defaultClearingNumber, int? recCounter)
+		public static void ValidateDta(Transaction t, int ta, string defaultClearingNumber, int? recCounter = null)
 		{
 
 			switch (ta)

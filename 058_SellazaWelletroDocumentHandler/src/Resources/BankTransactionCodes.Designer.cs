@@ -9,7 +9,7 @@ namespace Sellaza.Welletro.DocumentHandler.Resources {
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "16.0.0.0")]
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
-    public class BankTransactionCodes {
+    public partial class BankTransactionCodes {
         
         private static global::System.Resources.ResourceManager resourceMan;
         

@@ -15,7 +15,7 @@ namespace Sellaza.Welletro.DocumentHandler.Statements
         /// <param name="d"></param>
         /// <param name="header"></param>
         /// <param name="trailer"></param>
-        void Document(StatementDocument d, byte[] header, byte[] trailer);
+        void Document(StatementDocument d, byte[] header = null, byte[] trailer = null);
 
         /// <summary>
         /// Called for every new statement
@@ -50,7 +50,7 @@ namespace Sellaza.Welletro.DocumentHandler.Statements
         /// </summary>
         /// <param name="det"></param>
         /// <param name="data"></param>
-        void MovementDetails(MovementDetails det, byte[] data);
+        void MovementDetails(MovementDetails det, byte[] data = null);
 
         /// <summary>
         /// Called when all messages are extracted or on error

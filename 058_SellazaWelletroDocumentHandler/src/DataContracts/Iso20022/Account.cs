@@ -1,5 +1,5 @@
 using System;
-using Enums = Sellaza.Welletro.Common.Constants.Enums;
+using Enums = Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.Enums;
 
 namespace Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022
 {

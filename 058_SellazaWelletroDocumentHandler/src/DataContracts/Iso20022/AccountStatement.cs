@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Sellaza.Welletro.DotNetExtensions;
-using Enums = Sellaza.Welletro.Common.Constants.Enums;
+using Enums = Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.Enums;
 
 namespace Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022
 {

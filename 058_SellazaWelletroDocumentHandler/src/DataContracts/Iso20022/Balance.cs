@@ -1,6 +1,6 @@
 using System;
 using Sellaza.Welletro.Common.Constants;
-using Enums = Sellaza.Welletro.Common.Constants.Enums;
+using Enums = Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.Enums;
 
 namespace Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022
 {

@@ -78,7 +78,7 @@ namespace Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022
         /// </summary>
         /// <param name="format">Filename to use in Error message.</param>
         /// <returns>Error if errors were recognized. Otherwise null.</returns>
-        internal DataContracts.Common.Error CheckTotals(string format)
+        internal DataContracts.Error CheckTotals(string format)
         {
             // Only the first mismatch is reported; when both count and sum differ, the count error
             // wins and the sum is not checked.
@@ -94,7 +94,7 @@ namespace Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022
                     s = $"Incorrect {format} Format. Number of transaction ({NumberOfTrx.Value}) is different to counted transactions ({CalcNumberOfTrx}) in batch ({PaymentInformationId})!";
                     // The last argument puts calculated before declared, e.g. 12 counted against
                     // 10 declared gives "12/10".
-                    return new Common.Error("E1007", s, null, $"{CalcNumberOfTrx}/{NumberOfTrx.Value}");
+                    return new DataContracts.Error("E1007", s, null, $"{CalcNumberOfTrx}/{NumberOfTrx.Value}");
                 }
             }
 
@@ -108,7 +108,7 @@ namespace Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022
                     s = $"Incorrect {format} Format. Control sum ({TotalAmount.Value.ToStringWithPoint()}) is different to the calculated total ({CalcTotalAmount.ToStringWithPoint()}) in batch ({PaymentInformationId})!";
                     // Same calculated/declared order as the count error, with point-formatted
                     // amounts such as "250.00/249.99".
-                    return new Common.Error("E1008", s, null, $"{CalcTotalAmount.ToStringWithPoint()}/{TotalAmount.Value.ToStringWithPoint()}");
+                    return new DataContracts.Error("E1008", s, null, $"{CalcTotalAmount.ToStringWithPoint()}/{TotalAmount.Value.ToStringWithPoint()}");
                 }
             }
 

@@ -1,4 +1,4 @@
-using Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.Enums;
+using static Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.Enums;
 using System;
 
 namespace Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022

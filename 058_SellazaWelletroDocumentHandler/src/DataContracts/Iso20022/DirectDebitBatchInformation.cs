@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.Enums;
+using static Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.Enums;
 
 namespace Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022
 {

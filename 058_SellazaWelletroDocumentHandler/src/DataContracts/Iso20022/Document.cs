@@ -28,7 +28,7 @@ namespace Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022
         /// <summary>
         /// Errors list in the document.
         /// </summary>
-        public List<Common.Error> ErrorList { get; set; }
+        public List<DataContracts.Error> ErrorList { get; set; }
 
         /// <summary>
         /// Constructor.
@@ -37,7 +37,7 @@ namespace Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022
         {
             // Starts with an empty list so errors can be added without a null check; Clone can
             // still set it to null when the source list is null.
-            ErrorList = new List<Common.Error>();
+            ErrorList = new List<DataContracts.Error>();
         }
 
         /// <summary>
@@ -75,7 +75,7 @@ namespace Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022
             // from the constructor for a fresh target.
             if (source.ErrorList != null)
             {
-                target.ErrorList = new List<Common.Error>();
+                target.ErrorList = new List<DataContracts.Error>();
                 // Each error is cloned, so errors added to or changed in the copy do not reach the
                 // source document.
                 source.ErrorList.ForEach(x => target.ErrorList.Add(x.Clone()));

@@ -1281,7 +1281,10 @@ namespace Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022
             ValueAddedTaxPayment,
 
             [Description("WHLD")]
-            WithHolding
+            WithHolding,
+
+            // Has no code and is never written.
+            Unsupported
         }
 
         /// <summary>

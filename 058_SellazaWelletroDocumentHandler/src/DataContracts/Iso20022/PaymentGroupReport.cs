@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Sellaza.Welletro.Common.Constants;
-using Enums = Sellaza.Welletro.Common.Constants.Enums;
+using Enums = Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.Enums;
 
 namespace Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022
 {

@@ -6,13 +6,11 @@ using System.Xml.Linq;
 
 using Sellaza.Welletro.DocumentHandler.DataContracts;
 using Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022;
-using Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.Enums;
+using static Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.Enums;
 using Sellaza.Welletro.DocumentHandler.Helper;
 using Sellaza.Welletro.DocumentHandler.EDocuments;
 
-using Sellaza.Welletro.DotNetExtensions.Constants;
 using Sellaza.Welletro.DotNetExtensions.Exceptions;
-using Sellaza.Welletro.DotNetExtensions.Parsers;
 
 
 using Ionic.Zip;

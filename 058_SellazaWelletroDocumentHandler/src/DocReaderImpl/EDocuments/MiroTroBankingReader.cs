@@ -8,15 +8,12 @@ using System.Xml.Linq;
 using Sellaza.Welletro.Common.Constants;
 using Sellaza.Welletro.DotNetExtensions.Exceptions;
 using Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022;
-using Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.Enums;
-using Sellaza.Welletro.DocumentHandler.DataContracts.Settings;
+using static Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.Enums;
 using Sellaza.Welletro.DocumentHandler.EDocuments;
-using Sellaza.Welletro.DocumentHandler.Formats;
 using Sellaza.Welletro.DocumentHandler.Interfaces;
 using Ionic.Zip;
 using DataContractError = Sellaza.Welletro.DocumentHandler.DataContracts.Error;
 using Sellaza.Welletro.DocumentHandler.Helper;
-using Sellaza.Welletro.FormatHandler;
 
 namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl.EDocuments
 {

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 
 using Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022;
-using Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.Enums;
+using static Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.Enums;
 using Sellaza.Welletro.DocumentHandler.Helper;
 
 using iTextSharp.text.pdf;
@@ -13,6 +13,7 @@ using System.Text;
 using iTextSharp.xmp;
 using iTextSharp.xmp.properties;
 using Sellaza.Welletro.Portable.FormatHandler;
+using Account = Sellaza.Welletro.Portable.FormatHandler.Account;
 
 namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl.EDocuments
 {

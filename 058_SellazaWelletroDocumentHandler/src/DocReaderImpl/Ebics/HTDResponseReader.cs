@@ -325,7 +325,7 @@ namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl.Ebics
                                     new Error(
                                         "E1625",
                                         "Invalid Format. The following elements cannot be null or empty: "
-                                        + missingList.ToString(",")));
+                                        + string.Join(",", missingList)));
                                 // This return is needed because the earlyExit check used elsewhere
                                 // is not repeated after this call.
                                 return;

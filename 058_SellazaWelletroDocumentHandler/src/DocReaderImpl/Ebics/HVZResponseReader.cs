@@ -52,7 +52,7 @@ namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl.Ebics
 
                     // Namespaces are stripped so that plain local names such as "OrderDetails"
                     // match whatever namespace the bank response uses.
-                    XElement xel = XmlTextHelper.RemoveNamespace(XDocument.Load(rdr));
+                    XElement xel = XmlTextHelper.RemoveNamespace(XDocument.Load(rdr)).Root;
                     // ToList takes a snapshot of all order elements before any callback runs.
                     // Descendants also finds OrderDetails nested at any depth.
                     foreach (XElement xe in xel.Descendants("OrderDetails").ToList())

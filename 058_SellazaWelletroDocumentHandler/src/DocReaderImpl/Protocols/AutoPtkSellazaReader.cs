@@ -10,7 +10,7 @@ namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl.Protocols
     using Common.Constants;
     using DataContracts;
     using DataContracts.Iso20022;
-    using DataContracts.Iso20022.Enums;
+    using static DataContracts.Iso20022.Enums;
     using DotNetExtensions.Exceptions;
     using Helper;
     using Payments;

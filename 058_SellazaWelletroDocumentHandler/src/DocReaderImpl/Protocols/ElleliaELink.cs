@@ -10,13 +10,10 @@ using Sellaza.Welletro.Common.Constants;
 using Sellaza.Welletro.DotNetExtensions.Exceptions;
 using Sellaza.Welletro.DocumentHandler.DataContracts;
 using Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022;
-using Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.Enums;
-using Sellaza.Welletro.DocumentHandler.DataContracts.Settings;
-using Sellaza.Welletro.DocumentHandler.Formats;
+using static Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.Enums;
 using Sellaza.Welletro.DocumentHandler.Helper;
 using Sellaza.Welletro.DocumentHandler.Interfaces;
 using Sellaza.Welletro.DocumentHandler.Payments;
-using Sellaza.Welletro.FormatHandler;
 
 namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl.Protocols
 {

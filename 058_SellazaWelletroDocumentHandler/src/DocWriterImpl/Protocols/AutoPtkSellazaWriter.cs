@@ -5,7 +5,6 @@ using System.Xml.Linq;
 using Sellaza.Welletro.DocumentHandler.DataContracts;
 using Sellaza.Welletro.DocumentHandler.Helper;
 using Sellaza.Welletro.DocumentHandler.Resources;
-using Sellaza.Welletro.DocumentHandler.Translator;
 
 namespace Sellaza.Welletro.DocumentHandler.DocWriterImpl.Protocols
 {

@@ -1,11 +1,7 @@
 using Sellaza.Welletro.Common.Constants;
 using Sellaza.Welletro.DocumentHandler.DataContracts;
 using Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022;
-using Sellaza.Welletro.DocumentHandler.DataContracts.Transactions;
 using Sellaza.Welletro.DocumentHandler.Payments;
-using Sellaza.Welletro.DocumentHandler.Payments.Iso20022;
-using Sellaza.Welletro.DocumentHandler.Payments.Iso20022.CT;
-using Sellaza.Welletro.DocumentHandler.Payments.Iso20022.DD;
 using System;
 using System.Collections.Generic;
 using System.Linq;
