@@ -8,7 +8,6 @@ using System.Text;
 using System.Threading;
 using System.Xml;
 using ZalroRix.Shared.Core.Init;
-using SELLAZA.SELLAZAUpdate.Shared;
 using ZalroRix.Shared.Core.Log;
 using WelleTro.SELLAZAUpdate.Shared;
 

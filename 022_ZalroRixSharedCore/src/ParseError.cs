@@ -6,7 +6,10 @@ namespace ZalroRix.Shared.Core
         {
             Error = 1,
             Warning = 2,
-            Hint = 3
+            Hint = 3,
+            // The names the callers use.
+            ERROR = Error,
+            WARNING = Warning
         }
 
         /// <summary>

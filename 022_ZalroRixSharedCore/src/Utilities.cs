@@ -26,13 +26,9 @@ using System.Configuration;
 using System.Security;
 using System.Security.Permissions;
 using Microsoft.Win32;
-using ZalroRix.Shared.Core.Classes;
 using ZalroRix.Shared.Core.Extensions;
 using ZalroRix.Shared.Core.Log;
-using ZalroRix.Shared.Core.Latest;
 using SELLAZA.CoreLib;
-using SELLAZA.Interfaces;
-using SELLAZA.Interfaces.Enums;
 using SELLAZA.Sia;
 
 

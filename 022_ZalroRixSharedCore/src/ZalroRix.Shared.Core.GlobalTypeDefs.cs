@@ -12,7 +12,10 @@ namespace ZalroRix.Shared.Core
 		undefined,
 		SQLServer,
 		VistaDB,
-		SQLite
+		SQLite,
+		// The names the callers use: Local and Access mean the local database file.
+		SqlServer = SQLServer, SqLite = SQLite, Sqlite = SQLite, Local = SQLite, Access = SQLite, MsSqlAndVistaDb = VistaDB,
+		Csv = undefined,
 	}
 
 	public enum DocumentState
@@ -25,7 +28,16 @@ namespace ZalroRix.Shared.Core
 	public enum DbOpenMode
 	{
 		ReadOnly,
-		ReadWrite
+		ReadWrite,
+		// The names the callers use (SQLiteFunctions and VistaDBFunctions know these two modes only).
+		Read = ReadOnly, RO = ReadOnly, Readonly = ReadOnly, ReadOnlyLockFree = ReadOnly, ReadOnlyWithLocking = ReadOnly,
+		ForReading = ReadOnly, ForReadOnly = ReadOnly, ForRead = ReadOnly, ExclusiveReadOnly = ReadOnly, NoToggle = ReadOnly,
+		Choice = ReadOnly, RW = ReadWrite, Default = ReadWrite, DatabaseDefault = ReadWrite, Standard = ReadWrite,
+		Normal = ReadWrite, ForWriting = ReadWrite, Write = ReadWrite, Update = ReadWrite, Modify = ReadWrite,
+		ForUpdate = ReadWrite, Pessimistic = ReadWrite, Permanent = ReadWrite, Transient = ReadWrite,
+		WriteLazySave = ReadWrite, ReadWriteNoLocking = ReadWrite, ReadWriteWithRetriesNoTransaction = ReadWrite,
+		ReadWriteShared = ReadWrite, ReadWriteCreate = ReadWrite, Exclusive = ReadWrite, File = ReadWrite, None = ReadWrite,
+		New = ReadWrite, Add = ReadWrite,
 	}
 
 	public enum KindOfDB
@@ -35,7 +47,36 @@ namespace ZalroRix.Shared.Core
 		PmShared,
 		PmMandator,
 		PmWelletro,
-		PmUserData
+		PmUserData,
+		// The names the callers use, by the database their entities live in (DalDBManager opens PmUserData.sqlite
+		// for the user data, PmShared.sqlite and PmWelletro.sqlite; the VistaDB migration knows the others).
+		// PmUserData:
+		UserData = PmUserData, Local = PmUserData, User = PmUserData, UserDataDB = PmUserData,
+		AccessPerMandator = PmUserData, Configuration = PmUserData, SQLSERVER_UserData = PmUserData, UserDb = PmUserData,
+		MasterDB = PmUserData, Productive = PmUserData, New = PmUserData, StoryCashDb = PmUserData, Data = PmUserData,
+		DatabaseUser = PmUserData, USERDATA = PmUserData, Default = PmUserData, USER = PmUserData, Userdata = PmUserData,
+		K_welleTroDb = PmUserData, ePlug4_4 = PmUserData, NewBankingDB = PmUserData, MSSql = PmUserData,
+		ArchivEF = PmUserData, Ez = PmUserData, CLIENT_SERVER = PmUserData, Current = PmUserData, CCAccounting = PmUserData,
+		Paliveo = PmUserData, TrackingKernel = PmUserData, ESR = PmUserData, DBUserData = PmUserData, eUC_EDOC = PmUserData,
+		SQLite = PmUserData, MONO_USER_DB = PmUserData, IxsaTro = PmUserData, CCMaster = PmUserData,
+		UserDatabase = PmUserData, MainDB = PmUserData, CurrentDb = PmUserData, CurrentXt = PmUserData, MsSql = PmUserData,
+		Transaction = PmUserData, TheDB = PmUserData, TestData = PmUserData, UserDataDbConnection = PmUserData,
+		Main = PmUserData, DbProgram = PmUserData, Oblero = PmUserData, ucDB = PmUserData, Personal = PmUserData,
+		Userdatabase = PmUserData, CmBase = PmUserData, ConfigDB = PmUserData, MandatorUserDataDb = PmUserData,
+		PC20Accounts = PmUserData, PaymentDatabase = PmUserData, READONLY = PmUserData, PaymentTransaction = PmUserData,
+		Active = PmUserData, EBICS = PmUserData, Archive = PmUserData, DBLocal = PmUserData, PCUserData = PmUserData,
+		AccessPerUser = PmUserData, ListData = PmUserData, Vault = PmUserData, Backup = PmUserData, Payport41 = PmUserData,
+		HB = PmUserData, UserdataAccess = PmUserData, SHARED_USERDATA = PmUserData, PayMaker32 = PmUserData,
+		PmUserDataDb = PmUserData,
+		// PmShared:
+		Shared = PmShared, shared = PmShared, System = PmShared, DalShared = PmShared, App = PmShared, Advert = PmShared,
+		SharedDatabase = PmShared, PM_SHARED = PmShared, Mandator = PmShared, Global = PmShared, SystemData = PmShared,
+		EBanking = PmShared,
+		// PmWelletro:
+		welleTro = PmWelletro, Welletro = PmWelletro, OLTP = PmWelletro, PmWelletroDb = PmWelletro, DccWelletro = PmWelletro,
+		LSV = PmWelletro,
+		// VistaDB migration:
+		MandatorDb = PmMandator, MasterDb = PmConfiguration, BaseDb = PmConfiguration,
 	}
 
 	/// <summary>
@@ -213,7 +254,41 @@ namespace ZalroRix.Shared.Core
 
 		IOS_Scanner = 39,
 
-		Upgrade = 40
+		Upgrade = 40,
+
+		// The names the callers use for these features.
+		WinFibu = WinFIBUIntegrated, Winfibu = WinFIBUIntegrated, Fibu = WinFIBUIntegrated,
+		FibuIntegration = WinFIBUIntegrated, FIBU_INTEGRATION = WinFIBUIntegrated, BookToFibu = WinFIBUIntegrated,
+		FibuBookings = WinFIBUIntegrated, MandatorFibu = WinFIBUIntegrated, MigrateWinFibu = WinFIBUIntegrated,
+		FibuPayoutExport = WinFIBUIntegrated, ESalaerAccounts = Salary, APS = Salary, Salair = Salary,
+		PostfinanceSalary = Salary, SalaryFlag = Salary, PaymentListSalary = Salary,
+		ENABLED_TEMPLATEDESIGNER = ListLabelDesigner, Esr = ESRDownload, ESR = ESRDownload, IsrSupport = ESRDownload,
+		EsrRetrieval = ESRDownload, FtStatementAndEsr = ESRDownload, TwoTier = ConcurrentUsers,
+		PasswordPolicy = MandatoryUserPassword, PasswordExpires = MandatoryUserPassword, Complex = MandatoryUserPassword,
+		Aba = Payments, CreatwelleTros = Payments, PaymentStandingOrder = Payments, PaymentList = Payments,
+		ExecuteQrPayment = Payments, CreateQrPayment = Payments, Accounts = AccountStatementDownload,
+		ElectronicBookingStatements = AccountStatementDownload, TransactionDownload = AccountStatementDownload,
+		AccountInformation = AccountStatementDownload, Overview = Household, Budget = Household, HouseHold = Household,
+		PaymentStudio = ImportPaymentstudioData, PmV5Import = ImportPaymentstudioData, PmV6Import = ImportPaymentstudioData,
+		MigrateWinPayPM14 = MigratePM14_15Data, MigrateLsvPlus = LSVPlus, DirectDebit = LSVPlus, Lsv008 = LSVPlus,
+		EdocCenter = EDocumentCenter, EDocCenter = EDocumentCenter, EDocuments = EDocumentCenter,
+		eDocuments = EDocumentCenter, eCampt054 = EDocumentCenter, Custody = EDocumentCenter,
+		ExportImport = EDocumentsBackupToFile, UI_EBILL_FETCH = YellowbillDownload,
+		UI_YELLOWBILLS_FETCH = YellowbillDownload, ESRList = YellowbillDownload, PM32ESR = YellowbillDownload,
+		DTAList = PaynetDownload, UI_INTERFACE_INTERNET = InternetInterface, InternetBanking = InternetInterface,
+		UI_INTERFACE_DIRECT = DirectInterface, DirectBanking = DirectInterface, Core_OnlineBanking = GoOnline,
+		Dual_Control = CollectivlySigning, Visum = CollectivlySigning, VisumProcessing = CollectivlySigning,
+		VisumVersion = CollectivlySigning, Prufregeln = CollectivlySigning, Scanner = IOS_Scanner,
+		DTAUebermittlungAnpassen = ManualDTAUpload, RemoveChannelLogoOnPrint = DoNotPrintLogo,
+		// Features the callers check that no member above means. Their licence numbers are in no file of this tree, so no licence enables them.
+		Security_RememberPassword = 1001, CsvImport = 1002, ProductMigrationFibuOffice = 1003, DepriveClear = 1004,
+		DepriveSigned = 1005, FeatureAccountOwner = 1006, FeatureAccountMultiCurrency = 1007,
+		IntegratedTransactionsValnerel = 1008, Debitoren = 1009, CategoryAllocationRules = 1010, AddNewAccount = 1011,
+		IxsaTro = 1012, UserAccess = 1013, AddDtaAccFields = 1014, EPAEMENT_CC = 1015, EPAEMENT_PC = 1016,
+		WingmanMenu = 1017, PaynetMandator = 1018, InstalledWelleTroData = 1019, VisualProgramControl = 1020,
+		DatafinConfigure = 1021, CTAZV100000 = 1022, EnableCamt = 1023, ExportFunction = 1024,
+		FinancialBusinessSoftware = 1025, CreditManagementSoftware = 1026, ClearingNoConstriction = 1027,
+		MULTIPLE_COST_CENTERS = 1028, InternalBPAY = 1029, WinFaktura = 1030,
 	}
 
 	public enum ValnerelBankConnectionType
@@ -342,6 +417,7 @@ namespace ZalroRix.Shared.Core
 
 	public enum WinFibuMWStArt
 	{
+		Null = -1,
 		MWST_Keine,
 		MWST_Vereinbart,
 		MWST_Vereinnahmt

@@ -555,6 +555,14 @@ namespace ZalroRix.Shared.Core
             QR_QRR = 18,
             QR_SCPR = 19, // SwissQrBill/SwissComPayments
             QR_NONE = 20, // SwissQrBill/None
+            // The three QR types under the names Extensions.MapQRPaymentTypeToDomesticPaymentType uses.
+            QrDomestic = QR_QRR,
+            ClientOrder = QR_SCPR,
+            QrForeign = QR_NONE,
+            // Foreign payment kinds that need an international address (AddressTypeExtensions).
+            FWBB = 21,
+            FWCIP = 22,
+            FWCOV = 23,
 		}
 
         public enum DTATrans

@@ -3,7 +3,7 @@ using System.IO;
 using System.Threading.Tasks;
 using System.Windows;
 using ZalroRix.InkassoDatabase;
-using ZalroRix.Shared.Core.Constants;
+using static ZalroRix.Shared.Core.Constants;
 using ZalroRix.Shared.Core.Extensions;
 using ZalroRix.Shared.Core.Log;
 using ZalroRix.InkassoDatabase.Interfaces;

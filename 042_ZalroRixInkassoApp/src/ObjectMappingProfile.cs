@@ -17,10 +17,10 @@ namespace ZalroRix.InkassoApp
             // The payer is the holder address flattened into one line, with its parts joined by
             // commas.
             CreateMap<LsvOrder, PendingLsvOrderViewModelDto>()
-                .ForMember(dest => dest.Payer, opt => opt.MapFrom(src => src.AccountHolderAddress.GetHolderAddress().ToDisplayText(",")));
+                .ForMember(dest => dest.Payer, opt => opt.MapFrom(src => src.GetHolderAddress().ToDisplayText(",")));
 
             CreateMap<LsvOrder, CreatedLsvOrderViewModelDto>()
-                .ForMember(dest => dest.Payer, opt => opt.MapFrom(src => src.AccountHolderAddress.GetHolderAddress().ToDisplayText(",")))
+                .ForMember(dest => dest.Payer, opt => opt.MapFrom(src => src.GetHolderAddress().ToDisplayText(",")))
                 .ForMember(dest => dest.Status, opt => opt.Ignore())
                 .ForMember(dest => dest.AmountPaid, opt => opt.MapFrom(src => ToNullableDecimal(src.AmountPaid)));
         }

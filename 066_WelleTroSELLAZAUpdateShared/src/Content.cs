@@ -793,7 +793,21 @@ namespace WelleTro.SELLAZAUpdate.Shared
             None = 0x04,
             Unknown = 0x08,
             Updates = 0x10,
-            SystemNews = 0x20
+            SystemNews = 0x20,
+
+            // The names other callers use for these requests.
+            NEWS = SystemNews,
+            UpdateAvailable = Updates,
+            Information = SystemNews,
+
+            // Requests the callers make that the values above do not mean; their numbers are in no file of this tree.
+            NewestVersion = 0x40,
+            Fallback = 0x80,
+            FinancialLibraries = 0x100,
+            ApplicationAccDataOnline = 0x200,
+            Database = 0x400,
+            AddInProposal = 0x800,
+            PATCH_IMMEDIATELY = 0x1000
         }
     }
 

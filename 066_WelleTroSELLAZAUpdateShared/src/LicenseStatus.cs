@@ -43,6 +43,11 @@ namespace WelleTro.SELLAZAUpdate.Shared
         /// <summary>
         /// Falsche Programmversion.
         /// </summary>
-        WrongPrgVersion = 7
+        WrongPrgVersion = 7,
+
+        // The names other callers use for these states.
+        Undefined = Unknown,
+        LICENSE_OK = Valid,
+        VersionNotSupported = WrongPrgVersion
     }
 }

@@ -1,4 +1,3 @@
-using ZalroRix.Shared.Core.Construction;
 using Newtonsoft.Json;
 
 namespace ZalroRix.Shared.Core.Extensions

@@ -263,9 +263,9 @@ namespace ZalroRix.Shared.Core.Init
     {
       string strPath;      // return value
 
-      // This needs at least 2 characters, or Substring throws. "C:..." or "\\server..." counts as
-      // absolute. Anything else, including "\dir", is treated as relative.
-      if (configPathValue.StartsWith(@"\\") || configPathValue.Substring(1, 1) == ":")
+      // This needs at least 2 characters, or Substring throws. "C:...", "\\server..." or "/..." (outside
+      // Windows) counts as absolute. Anything else, including "\dir", is treated as relative.
+      if (configPathValue.StartsWith(@"\\") || configPathValue.Substring(1, 1) == ":" || configPathValue.StartsWith("/"))
       {
         // UNC incl. drive-letter
         strPath = configPathValue;

@@ -18,13 +18,46 @@ namespace ZalroRix.Shared.Core.Log
             Information = 1,
             Warning = 2,
             Error = 3,
-            FatalError = 4
+            FatalError = 4,
+            // The names the callers use for these levels.
+            Info = Information, INFO = Information, Informational = Information, LOG_INFO = Information,
+            Normal = Information, Notice = Information, Status = Information, Level2 = Information,
+            Medium = Information, Log = Information, Loader = Information, ImportantDetailed = Information,
+            LogFulfillment = Information, Verbose = Debug, Trace = Debug, DEBUG = Debug, V = Debug, Detail = Debug,
+            Warn = Warning, WARN = Warning, WARNING = Warning, Deprecated = Warning, ERROR = Error, error = Error,
+            LOG_ERROR = Error, Exception = Error, EXCEPTION = Error, CAUGHT_EXCEPTION = Error, ErrorLevel = Error,
+            High = Error, System = Error, Fatal = FatalError, FATAL = FatalError, Panic = FatalError,
         }
 
         public enum LogType
         {
             User = 1,
-            Technical = 2
+            Technical = 2,
+            // The names the callers use: entries of the user's actions are User, all others Technical.
+            UserOM = User, UserAction = User, UserAct = User, UserMode = User, File = Technical, FILE = Technical,
+            Database = Technical, DB = Technical, Db = Technical, RunTime = Technical, SW_RUNTIME = Technical,
+            Trace = Technical, DBInsertUpdate = Technical, Error = Technical, Message = Technical, Log = Technical,
+            LOG = Technical, Logfile = Technical, LogFile = Technical, FileLog = Technical, FileOperation = Technical,
+            Exception = Technical, General = Technical, AccountStatementData = Technical, Full = Technical,
+            Info = Technical, Text = Technical, IO = Technical, Interface = Technical, FileHandler = Technical,
+            EDoc = Technical, DAL = Technical, Dal = Technical, Communication = Technical,
+            CommunicationWCF = Technical, ServerConsole = Technical, FilesToDB = Technical, Application = Technical,
+            app = Technical, Detail = Technical, IdcBti = Technical, PCBrowser = Technical, Client = Technical,
+            Programmbetrieb = Technical, Global = Technical, Register = Technical, Generic = Technical,
+            Ebill = Technical, DatabaseData = Technical, ImportEDocuments = Technical, History = Technical,
+            FGMLog = Technical, BE = Technical, NAXDatabase = Technical, Partner = Technical, Eventlog = Technical,
+            EventLog = Technical, Function = Technical, Banking = Technical, DebugFile = Technical,
+            Payment = Technical, FileAndDB = Technical, FileAndDb = Technical, Filesystem = Technical,
+            PersistenceInfrastructure = Technical, AccessToDatabase = Technical, AccountStatementList = Technical,
+            Logic = Technical, FileAndConsole = Technical, ToFileOnly = Technical, Synchronisation = Technical,
+            Net = Technical, ApplicationGenerated = Technical, Service = Technical, Core = Technical,
+            Unknown = Technical, Configuration = Technical, Standard = Technical, ErrorLog = Technical, G = Technical,
+            FileOnly = Technical, LOG_ALL_CLIENT = Technical, SHARED = Technical, AP5000 = Technical, GUI = Technical,
+            Gui = Technical, Program = Technical, APPLOG = Technical, FID = Technical, Debug = Technical,
+            ToFileIfEnabled = Technical, Welletro = Technical, FinancialBusinessFunctions = Technical,
+            ImportHandler = Technical, DbEvent = Technical, Local = Technical, LOGTYPE_APP = Technical, SC = Technical,
+            Upload = Technical, Processing = Technical, Background = Technical, BOTH = Technical,
+            AllLevels = Technical,
         }
         private bool logDebug = false;
         public delegate void WriteLog(DateTime dateTime, LogLevel logLevel, LogType logType, string logMsg, string detail);

@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
+using ZalroRix.Shared.Core.Extensions;
 
 namespace ZalroRix.Shared.Core.Log
 {    
@@ -59,7 +60,7 @@ namespace ZalroRix.Shared.Core.Log
             // "hh" is a 12-hour clock and FFF drops trailing zeros, so 14:05:09.120 is shown as
             // "02:05:09.12".
             item.SubItems.Add(string.Format("{0} {1}", dateTime.ToShortDateString(), dateTime.ToString("hh:mm:ss.FFF")));
-            item.SubItems.Add(logLevel.ToString());
+            item.SubItems.Add(logLevel.DeclaredName());
             // Holds the detail that is shown when the row is double-clicked.
             item.Tag = detail;
 

@@ -5,6 +5,7 @@ using System.Xml;
 using System.Text;
 using System.Collections;
 using System.Collections.Generic;
+using ZalroRix.Shared.Core.Extensions;
 
 
 namespace ZalroRix.Shared.Core.Log
@@ -533,8 +534,8 @@ namespace ZalroRix.Shared.Core.Log
             xmlLog.WriteStartElement("LogEntry");
 
             xmlLog.WriteAttributeString("DateTime", string.Format("{0} {1}", dateTime.ToShortDateString(), dateTime.ToString("HH:mm:ss.FFF")));
-            xmlLog.WriteAttributeString("LogLevel", logLevel.ToString());
-            xmlLog.WriteAttributeString("LogType", logType.ToString());
+            xmlLog.WriteAttributeString("LogLevel", logLevel.DeclaredName());
+            xmlLog.WriteAttributeString("LogType", logType.DeclaredName());
             xmlLog.WriteAttributeString("LogMessage", msg );
 
             if (logDetails && !string.IsNullOrEmpty(detail))

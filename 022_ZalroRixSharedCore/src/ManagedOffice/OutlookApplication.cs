@@ -1,4 +1,3 @@
-using Sellaza.Common.MetaData;
 using ZalroRix.Shared.Core.ComWrapper;
 using System.Runtime.InteropServices;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using ZalroRix.BusinessComponents.StructuredAddress;
 
 namespace ZalroRix.Shared.Core.StructuredAddress
 {

@@ -1,6 +1,5 @@
 using System;
 
-using ZalroRix.BusinessComponents.StructuredAddress;
 
 namespace ZalroRix.Shared.Core.StructuredAddress
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Text.RegularExpressions;
 
-using ZalroRix.BusinessComponents.StructuredAddress;
 
 namespace ZalroRix.Shared.Core.StructuredAddress
 {

@@ -1,4 +1,3 @@
-using ZalroRix.BusinessComponents.StructuredAddress;
 
 namespace ZalroRix.Shared.Core.StructuredAddress
 {

@@ -5,7 +5,7 @@ using System.Windows;
 
 namespace InkassoApp
 {
-    using ZalroRix.Shared.Core.Constants;
+    using static ZalroRix.Shared.Core.Constants;
     using ZalroRix.InkassoApp;
 
     /// <summary>

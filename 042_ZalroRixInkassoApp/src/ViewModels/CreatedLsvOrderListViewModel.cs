@@ -1,15 +1,11 @@
 using ZalroRix.InkassoApp.Commands;
-using ZalroRix.InkassoApp.Dialog;
 using ZalroRix.InkassoApp.Enums;
-using ZalroRix.InkassoApp.Extensions;
-using ZalroRix.InkassoApp.Unity;
 using ZalroRix.InkassoApp.ValueConverters;
 using ZalroRix.InkassoApp.ViewModelDtos;
 using ZalroRix.InkassoDatabase;
 using ZalroRix.InkassoDatabase.Interfaces;
 using ZalroRix.InkassoDatabase.Interfaces.Sqlite;
 using ZalroRix.InkassoDatabase.Sqlite.Entities;
-using Sellaza.Welletro.DocumentHandler.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

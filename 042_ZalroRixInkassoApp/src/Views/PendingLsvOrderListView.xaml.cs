@@ -16,5 +16,13 @@ namespace ZalroRix.InkassoApp.Views
         {
             InitializeComponent();
         }
+
+        /// <summary>
+        /// Hands the grid's selected rows to the view model, which enables Delete for them.
+        /// </summary>
+        private void OnSelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            (DataContext as PendingLsvOrderListViewModel)?.SelectionChangedCommand.Execute(dataGrid.SelectedItems);
+        }
     }
 }
