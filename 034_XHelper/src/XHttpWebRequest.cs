@@ -682,7 +682,7 @@ namespace XHelper
             httpClientHandler.CookieContainer = new CookieContainer();
             if (myRequest.Cookies.Count > 0)
             {
-                foreach (var cookie in myRequest.Cookies)
+                foreach (Cookie cookie in myRequest.Cookies)
                 {
                     httpClientHandler.CookieContainer.Add(cookie);
                 }

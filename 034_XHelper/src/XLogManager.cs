@@ -1,5 +1,6 @@
 using XHelper.ServiceContracts;
 using NLog;
+using ILogger = XHelper.ServiceContracts.ILogger;
 
 namespace XHelper
 {

@@ -129,6 +129,8 @@ namespace XHelper.ServiceContracts
     public enum LoginTypes
     {
         SOAP,
-        REST
+        REST,
+        Portal,
+        Oauth
     }
 }

@@ -1,4 +1,5 @@
 using Sellaza.Welletro.Common.Database;
+using Cryptographer = Sellaza.Welletro.Common.Service.Cryptographer;
 
 namespace Sellaza.Welletro.Valnerel.Data
 {

@@ -2,7 +2,6 @@ using Sellaza.Welletro.Common.Database;
 using Sellaza.Welletro.Common.Database.Common;
 using Sellaza.Welletro.Common.Database.Entities;
 using Sellaza.Welletro.Common.Database.Interfaces;
-using Sellaza.Welletro.Common.Database.Members;
 using Sellaza.Welletro.Valnerel.Data.Entities;
 using System.Linq.Expressions;
 

@@ -10,6 +10,7 @@ namespace Sellaza.Welletro.Valnerel.EntityContracts.Providers
         IQueryable<IAttachedFile> Query(string sort = "", int skip = 0, int take = int.MaxValue);
         IAttachedFile Find(Guid id);
         IAttachedFile FindOrCreate(Guid id);
+        IAttachedFile Create(Guid id = default(Guid));
         void Delete(Guid id);
         IQueryable<IAttachedFile> QueryByParentId(Guid parentId);
         IQueryable<IAttachedFile> QueryByParentId(Guid parentId, string tag);

@@ -10,6 +10,7 @@ namespace Sellaza.Welletro.Valnerel.EntityContracts.Providers
         IQueryable<IBatchLogItem> Query(string sort = "", int skip = 0, int take = int.MaxValue);
         IBatchLogItem Find(Guid id);
         IBatchLogItem FindOrCreate(Guid id);
+        IBatchLogItem Create(Guid id = default(Guid));
         void Delete(Guid id);
         IQueryable<IBatchLogItem> QueryByBatchLogId(Guid batchLogId);
     }

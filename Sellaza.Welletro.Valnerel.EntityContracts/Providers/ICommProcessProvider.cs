@@ -10,6 +10,7 @@ namespace Sellaza.Welletro.Valnerel.EntityContracts.Providers
         IQueryable<ICommProcess> Query(string sort = "", int skip = 0, int take = int.MaxValue);
         ICommProcess Find(Guid id);
         ICommProcess FindOrCreate(Guid id);
+        ICommProcess Create(Guid id = default(Guid));
         void Delete(Guid id);
     }
 }

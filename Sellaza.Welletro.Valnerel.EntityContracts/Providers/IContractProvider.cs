@@ -10,6 +10,7 @@ namespace Sellaza.Welletro.Valnerel.EntityContracts.Providers
         IQueryable<IContract> Query(string sort = "", int skip = 0, int take = int.MaxValue);
         IContract Find(Guid id);
         IContract FindOrCreate(Guid id);
+        IContract Create(Guid id = default(Guid));
         void Delete(Guid id);
         void DeleteAllSessions(Guid id);
         void DeleteAllMetaDatas(Guid id);
@@ -18,7 +19,7 @@ namespace Sellaza.Welletro.Valnerel.EntityContracts.Providers
         IQueryable<IContract> QueryObsolete();
         IQueryable<IContract> QueryAll(string sort);
         IQueryable<IContract> QueryByProxy(Guid proxyId);
-        IContract FindByNumber(string contractNo, string  bankId);
+        IContract FindByNumber(string contractNo, string bankId);
         IContract FindByUniqueNumber(string uniqueNo, string bankId);
     }
 }

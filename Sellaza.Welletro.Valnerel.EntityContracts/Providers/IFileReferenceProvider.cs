@@ -10,6 +10,7 @@ namespace Sellaza.Welletro.Valnerel.EntityContracts.Providers
         IQueryable<IFileReference> Query(string sort = "", int skip = 0, int take = int.MaxValue);
         IFileReference Find(Guid id);
         IFileReference FindOrCreate(Guid id);
+        IFileReference Create(Guid id = default(Guid));
         void Delete(Guid id);
     }
 }

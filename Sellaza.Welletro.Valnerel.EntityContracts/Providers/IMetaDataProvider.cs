@@ -1,6 +1,6 @@
 using System;
-using System.Linq;
 using System.Collections.Generic;
+using System.Linq;
 using Sellaza.Welletro.Valnerel.EntityContracts.Entities;
 
 namespace Sellaza.Welletro.Valnerel.EntityContracts.Providers
@@ -11,6 +11,7 @@ namespace Sellaza.Welletro.Valnerel.EntityContracts.Providers
         IQueryable<IMetaData> Query(string sort = "", int skip = 0, int take = int.MaxValue);
         IMetaData Find(Guid id);
         IMetaData FindOrCreate(Guid id);
+        IMetaData Create(Guid id = default(Guid));
         void Delete(Guid id);
         IQueryable<IMetaData> QueryByContract(Guid contractId);
         void AddRange(List<IMetaData> items);

@@ -10,6 +10,7 @@ namespace Sellaza.Welletro.Valnerel.EntityContracts.Providers
         IQueryable<IMetaXchange> Query(string sort = "", int skip = 0, int take = int.MaxValue);
         IMetaXchange Find(Guid id);
         IMetaXchange FindOrCreate(Guid id);
+        IMetaXchange Create(Guid id = default(Guid));
         void Delete(Guid id);
         IQueryable<IMetaXchange> QueryObsolete();
         IQueryable<IMetaXchange> QueryByBatchLog(Guid batchLogId);

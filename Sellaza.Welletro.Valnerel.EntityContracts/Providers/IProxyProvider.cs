@@ -12,6 +12,7 @@ namespace Sellaza.Welletro.Valnerel.EntityContracts.Providers
         IProxy Find(Guid id);
         IProxy FindByName(string name);
         IProxy FindOrCreate(Guid id);
+        IProxy Create(Guid id = default(Guid));
         void Delete(Guid id);
         bool Exists(Guid id);
         IProxy GetByNameExt(string name);

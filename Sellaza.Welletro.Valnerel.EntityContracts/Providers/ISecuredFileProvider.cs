@@ -10,6 +10,7 @@ namespace Sellaza.Welletro.Valnerel.EntityContracts.Providers
         IQueryable<ISecuredFile> Query(string sort = "", int skip = 0, int take = int.MaxValue);
         ISecuredFile Find(Guid id);
         ISecuredFile FindOrCreate(Guid id);
+        ISecuredFile Create(Guid id = default(Guid));
         void Delete(Guid id);
     }
 }

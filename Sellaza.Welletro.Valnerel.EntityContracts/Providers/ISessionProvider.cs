@@ -11,6 +11,7 @@ namespace Sellaza.Welletro.Valnerel.EntityContracts.Providers
         ISession Find(Guid id);
         ISession FindByContract(Guid contractId, SessionType t);
         ISession FindOrCreate(Guid id);
+        ISession Create(Guid id = default(Guid));
         void Delete(Guid id);
         IQueryable<ISession> QueryByContract(Guid contractId);
     }

@@ -1,18 +1,12 @@
 using Sellaza.Welletro.Valnerel.DataContracts;
 using Sellaza.Welletro.Valnerel.EntityContracts;
 using Sellaza.Welletro.Valnerel.EntityContracts.Entities;
-using Sellaza.Welletro.Valnerel.Implementation.EntityProviders;
-using XHelper.ExtensionClasses;
-using Sellaza.Welletro.Common.XmlDataContracts;
 using Sellaza.Welletro.Valnerel.InternalContracts;
-using Sellaza.Welletro.Valnerel.Implementation.EntityProviders.FileReferenceProvider;
-using Sellaza.Welletro.Valnerel.Implementation.Extensions;
 using Sellaza.Welletro.Valnerel.Implementation.Resources;
 using Sellaza.Welletro.Valnerel.Implementation.MetaData;
 using System.Collections.Generic;
 using Sellaza.Welletro.SystemAccess.Service.DataContracts;
 using XHelper.ServiceContracts;
-using XHelper.ExtensionClasses.XMLSerializer;
 
 namespace Sellaza.Welletro.Valnerel.Implementation.Contracts
 {

@@ -264,9 +264,9 @@ namespace Sellaza.Welletro.Valnerel.Implementation.Contracts
             {
                 // Failure states offer only SendKeys, marked as failed. The later steps stay
                 // read-only until a send succeeds.
-                case EbicsBaseContractDTO.EbicsInitState.Invalid:
-                case EbicsBaseContractDTO.EbicsInitState.PartialKeysAcceptedExBanksig:
-                case EbicsBaseContractDTO.EbicsInitState.PartialKeysAcceptedExKeyletter:
+                case EbicsInitStateDTO.Invalid:
+                case EbicsInitStateDTO.PartialKeysAcceptedExBanksig:
+                case EbicsInitStateDTO.PartialKeysAcceptedExKeyletter:
                     p.Items.Add(new MetaDataActivityDTO()
                         {
                             PropertyName = "SendKeys", Label = StringResource.LabelSendClientKeys, InfoText = StringResource.InfoSendClientKeys, State = ExecStateDTO.Failure,
@@ -291,7 +291,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.Contracts
 
                 // New contracts, and any state not listed, show the same four steps with only
                 // SendKeys enabled.
-                case EbicsBaseContractDTO.EbicsInitState.None:
+                case EbicsInitStateDTO.None:
                 default:
                     p.Items.Add(new MetaDataActivityDTO()
                         {
@@ -315,7 +315,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.Contracts
                         });
                      break;
 
-                case EbicsBaseContractDTO.EbicsInitState.KeysSent:
+                case EbicsInitStateDTO.KeysSent:
                     p.Items.Add(new MetaDataActivityDTO()
                         {
                             PropertyName = "SendKeys", Label = StringResource.LabelSendClientKeys, InfoText = StringResource.InfoSendClientKeys, 
@@ -347,8 +347,8 @@ namespace Sellaza.Welletro.Valnerel.Implementation.Contracts
 
                     break;
 
-                case EbicsBaseContractDTO.EbicsInitState.KeysExchange:
-                case EbicsBaseContractDTO.EbicsInitState.PartialKeysAcceptedExAuth:
+                case EbicsInitStateDTO.KeysExchange:
+                case EbicsInitStateDTO.PartialKeysAcceptedExAuth:
                     p.Items.Add(new MetaDataActivityDTO()
                         {
                             PropertyName = "SendKeys", Label = StringResource.LabelSendClientKeys, InfoText = StringResource.InfoSendClientKeys, 
@@ -368,7 +368,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.Contracts
                     p.Items.Add(new MetaDataActivityDTO()
                         {
                             PropertyName = "ReceiveKeys", Label = StringResource.LabelReceiveBankKeys, InfoText = StringResource.InfoReceiveBankKeys, 
-                            State = this.data.InitState == EbicsBaseContractDTO.EbicsInitState.PartialKeysAcceptedExAuth ? ExecStateDTO.Success : ExecStateDTO.NotStarted,
+                            State = this.data.InitState == EbicsInitStateDTO.PartialKeysAcceptedExAuth ? ExecStateDTO.Success : ExecStateDTO.NotStarted,
                             LastExecution = this.data.KeysReceivedAt, ResultMsg = this.data.KeysReceivedResultText, IsSystem = true
                         });
                     p.Items.Add(new MetaDataActivityDTO()
@@ -378,7 +378,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.Contracts
                         });
                     break;
 
-                case EbicsBaseContractDTO.EbicsInitState.KeysAcceptedExVerify:
+                case EbicsInitStateDTO.KeysAcceptedExVerify:
                     p.Items.Add(new MetaDataActivityDTO()
                         {
                             PropertyName = "SendKeys", Label = StringResource.LabelSendClientKeys, InfoText = StringResource.InfoSendClientKeys, 
@@ -428,7 +428,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.Contracts
                     }
                     break;
 
-                case EbicsBaseContractDTO.EbicsInitState.KeysAccepted:
+                case EbicsInitStateDTO.KeysAccepted:
                     p.Items.Add(new MetaDataActivityDTO()
                         {
                             PropertyName = "SendKeys", Label = StringResource.LabelSendClientKeys, InfoText = StringResource.InfoSendClientKeys, 
@@ -544,8 +544,8 @@ namespace Sellaza.Welletro.Valnerel.Implementation.Contracts
                         // means a client key send.
                         status.result.CurrentProcess = 
                             new Sellaza.Welletro.Valnerel.DataContracts.InitContractDTO.ProcessDescription() {
-                                Title = this.data.InitState == EbicsBaseContractDTO.EbicsInitState.KeysExchange ? Resources.StringResource.LabelReceiveBankKeys : Resources.StringResource.LabelSendClientKeys,
-                                Description = this.data.InitState == EbicsBaseContractDTO.EbicsInitState.KeysExchange ? Resources.StringResource.TextReceiveBankKeys : Resources.StringResource.TextSendClientKeys };
+                                Title = this.data.InitState == EbicsInitStateDTO.KeysExchange ? Resources.StringResource.LabelReceiveBankKeys : Resources.StringResource.LabelSendClientKeys,
+                                Description = this.data.InitState == EbicsInitStateDTO.KeysExchange ? Resources.StringResource.TextReceiveBankKeys : Resources.StringResource.TextSendClientKeys };
 
                         status.result.LogId = logId;
 
@@ -578,9 +578,9 @@ namespace Sellaza.Welletro.Valnerel.Implementation.Contracts
                         // Printing involves no batch and completes at once. It advances the state
                         // only from KeysSent, so a repeated click in a later state changes
                         // nothing.
-                        if (this.data.InitState == EbicsBaseContractDTO.EbicsInitState.KeysSent)
+                        if (this.data.InitState == EbicsInitStateDTO.KeysSent)
                         {
-                            this.data.InitState = EbicsBaseContractDTO.EbicsInitState.KeysExchange;
+                            this.data.InitState = EbicsInitStateDTO.KeysExchange;
                             this.data.KeysPrintedAt = DateTime.Now;
                             this.data.KeysPrintedResult = true;
                             // Contracts whose InitState is None stay None. Only contracts already
@@ -609,9 +609,9 @@ namespace Sellaza.Welletro.Valnerel.Implementation.Contracts
                         // Acceptance is accepted only after the bank keys were received, in
                         // KeysAcceptedExVerify. It also ends the contract's init flow by setting
                         // InitState to None.
-                        if (this.data.InitState == EbicsBaseContractDTO.EbicsInitState.KeysAcceptedExVerify)
+                        if (this.data.InitState == EbicsInitStateDTO.KeysAcceptedExVerify)
                         {
-                            this.data.InitState = EbicsBaseContractDTO.EbicsInitState.KeysAccepted;
+                            this.data.InitState = EbicsInitStateDTO.KeysAccepted;
                             this.data.KeysAcceptedAt = DateTime.Now;
                             this.data.KeysAcceptedResult = true;
                             this.data.Contract.InitState = InitStateDTO.None;
@@ -666,9 +666,9 @@ namespace Sellaza.Welletro.Valnerel.Implementation.Contracts
                         {
                             // A first send attempt that fails moves None to Invalid. Invalid is
                             // the state that makes the Init page show SendKeys as failed.
-                            if (this.data.InitState == EbicsBaseContractDTO.EbicsInitState.None)
+                            if (this.data.InitState == EbicsInitStateDTO.None)
                             {
-                                this.data.InitState = EbicsBaseContractDTO.EbicsInitState.Invalid;
+                                this.data.InitState = EbicsInitStateDTO.Invalid;
                                 if (this.data.Contract.InitState != InitStateDTO.None)
                                 {
                                     this.data.Contract.InitState = InitStateDTO.Error;
@@ -677,9 +677,9 @@ namespace Sellaza.Welletro.Valnerel.Implementation.Contracts
                             // A failed resend from PartialKeysAcceptedExKeyletter drops to
                             // PartialKeysAcceptedExBanksig. Other states keep their InitState and
                             // only record the failed result.
-                            if (this.data.InitState == EbicsBaseContractDTO.EbicsInitState.PartialKeysAcceptedExKeyletter)
+                            if (this.data.InitState == EbicsInitStateDTO.PartialKeysAcceptedExKeyletter)
                             {
-                                this.data.InitState = EbicsBaseContractDTO.EbicsInitState.PartialKeysAcceptedExBanksig;
+                                this.data.InitState = EbicsInitStateDTO.PartialKeysAcceptedExBanksig;
                                 if (this.data.Contract.InitState != InitStateDTO.None)
                                 {
                                     this.data.Contract.InitState = InitStateDTO.Error;
@@ -699,9 +699,9 @@ namespace Sellaza.Welletro.Valnerel.Implementation.Contracts
                             // A failed bank key download during KeysExchange moves to
                             // PartialKeysAcceptedExAuth. On the Init page, that state shows
                             // ReceiveKeys as done and editable.
-                            if (this.data.InitState == EbicsBaseContractDTO.EbicsInitState.KeysExchange)
+                            if (this.data.InitState == EbicsInitStateDTO.KeysExchange)
                             {
-                                this.data.InitState = EbicsBaseContractDTO.EbicsInitState.PartialKeysAcceptedExAuth;
+                                this.data.InitState = EbicsInitStateDTO.PartialKeysAcceptedExAuth;
                             }
                             this.data.KeysReceivedResult = false;
                             this.data.KeysReceivedResultText = ExtractCommMessage(it.DetailInfo);
@@ -721,12 +721,12 @@ namespace Sellaza.Welletro.Valnerel.Implementation.Contracts
                             // A successful send from any of these four states restarts the flow at
                             // KeysSent. From later states only the timestamp and result are
                             // refreshed.
-                            if (this.data.InitState == EbicsBaseContractDTO.EbicsInitState.None ||
-                                this.data.InitState == EbicsBaseContractDTO.EbicsInitState.PartialKeysAcceptedExKeyletter ||
-                                this.data.InitState == EbicsBaseContractDTO.EbicsInitState.Invalid ||
-                                this.data.InitState == EbicsBaseContractDTO.EbicsInitState.PartialKeysAcceptedExBanksig)
+                            if (this.data.InitState == EbicsInitStateDTO.None ||
+                                this.data.InitState == EbicsInitStateDTO.PartialKeysAcceptedExKeyletter ||
+                                this.data.InitState == EbicsInitStateDTO.Invalid ||
+                                this.data.InitState == EbicsInitStateDTO.PartialKeysAcceptedExBanksig)
                             {
-                                this.data.InitState = EbicsBaseContractDTO.EbicsInitState.KeysSent;
+                                this.data.InitState = EbicsInitStateDTO.KeysSent;
                             }
                             this.data.KeysSentAt = it.FinishedAt;
                             this.data.KeysSentResult = true;
@@ -737,10 +737,10 @@ namespace Sellaza.Welletro.Valnerel.Implementation.Contracts
                             // Bank keys received successfully move to KeysAcceptedExVerify. From
                             // there the user still has to accept them, which happens in
                             // ContinueInit.
-                            if (this.data.InitState == EbicsBaseContractDTO.EbicsInitState.KeysExchange ||
-                                this.data.InitState == EbicsBaseContractDTO.EbicsInitState.PartialKeysAcceptedExAuth)
+                            if (this.data.InitState == EbicsInitStateDTO.KeysExchange ||
+                                this.data.InitState == EbicsInitStateDTO.PartialKeysAcceptedExAuth)
                             {
-                                this.data.InitState = EbicsBaseContractDTO.EbicsInitState.KeysAcceptedExVerify;
+                                this.data.InitState = EbicsInitStateDTO.KeysAcceptedExVerify;
                                 if (this.data.Contract.InitState != InitStateDTO.None)
                                 {
                                     this.data.Contract.InitState = InitStateDTO.Processing;

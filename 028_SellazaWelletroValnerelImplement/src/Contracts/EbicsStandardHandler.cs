@@ -95,7 +95,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.Contracts
         {
           // Casts the stored integer straight to the enum, so any number is accepted, including
           // ones with no named member.
-          this.data.InitState = (EbicsBaseContractDTO.EbicsInitState)i.Data.Value;
+          this.data.InitState = (EbicsInitStateDTO)i.Data.Value;
         }
       }
 

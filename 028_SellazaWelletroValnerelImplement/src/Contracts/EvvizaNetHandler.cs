@@ -2,15 +2,11 @@ using System.Collections.Generic;
 using System.Linq.Expressions;
 using XHelper.ServiceContracts;
 using Sellaza.Welletro.Valnerel.DataContracts;
-using Sellaza.Welletro.Valnerel.DataContracts.Enums;
 using Sellaza.Welletro.Valnerel.Implementation.MetaData;
 using Sellaza.Welletro.Valnerel.Implementation.Resources;
 using Sellaza.Welletro.Valnerel.ServiceContracts;
 using Sellaza.Welletro.Valnerel.EntityContracts;
-using Sellaza.Welletro.Valnerel.EntityContracts.DomainModels;
-using Sellaza.Welletro.Valnerel.EntityContracts.DomainModels.Filters;
 using Sellaza.Welletro.Valnerel.InternalContracts;
-using Sellaza.Welletro.Valnerel.Implementation.Files;
 using Sellaza.Welletro.SystemAccess.Service.DataContracts;
 
 namespace Sellaza.Welletro.Valnerel.Implementation.Contracts

@@ -16,6 +16,13 @@ namespace Sellaza.Welletro.Valnerel.Implementation.Contracts
     /// </summary>
     internal class FinnovaSoftCertHandler : HandlerBase
     {
+        // Page and property names of the contract wizard.
+        private const string Common = MetaDataDefinitions.PageCommon;
+        private const string Other = MetaDataDefinitions.PageOther;
+        private const string Cert = MetaDataDefinitions.PageCert;
+        private const string Number = MetaDataDefinitions.PropNumber;
+        private const string Name = MetaDataDefinitions.PropName;
+
 
         #region Constructors
         public FinnovaSoftCertHandler(IHelperManager hlpMgr, IEntityProvider ctx, FinnovaSoftCertContractDTO c) : base(hlpMgr, ctx)

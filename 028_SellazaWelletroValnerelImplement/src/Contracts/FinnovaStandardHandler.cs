@@ -14,6 +14,13 @@ namespace Sellaza.Welletro.Valnerel.Implementation.Contracts
     /// </summary>
     internal class FinnovaStandardHandler : HandlerBase
     {
+        // Page and property names of the contract wizard.
+        private const string Common = MetaDataDefinitions.PageCommon;
+        private const string Other = MetaDataDefinitions.PageOther;
+        private const string Number = MetaDataDefinitions.PropNumber;
+        private const string Name = MetaDataDefinitions.PropName;
+        private const string Pass = MetaDataDefinitions.PropPass;
+
 
         #region Constructors
         public FinnovaStandardHandler(IHelperManager hlpMgr, IEntityProvider ctx, FinnovaStandardContractDTO c) : base(hlpMgr, ctx)

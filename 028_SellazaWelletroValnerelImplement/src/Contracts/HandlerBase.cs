@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
-using Sellaza.Welletro.Valnerel.Implementation.Contracts.Bank;
 using Sellaza.Welletro.Valnerel.Implementation.MetaData;
 using Sellaza.Welletro.Valnerel.Implementation.ProcessLogic;
 using Sellaza.Welletro.Valnerel.Implementation.Resources;

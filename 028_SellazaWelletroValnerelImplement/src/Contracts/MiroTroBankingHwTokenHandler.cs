@@ -4,10 +4,7 @@ using Sellaza.Welletro.Valnerel.DataContracts;
 using Sellaza.Welletro.Valnerel.Implementation.MetaData;
 using Sellaza.Welletro.Valnerel.Implementation.Resources;
 using Sellaza.Welletro.Valnerel.EntityContracts;
-using Sellaza.Welletro.Valnerel.EntityContracts.DomainModels;
-using Sellaza.Welletro.Valnerel.EntityContracts.DomainModels.Filters;
 using Sellaza.Welletro.Valnerel.InternalContracts;
-using Sellaza.Welletro.Valnerel.Implementation.Files;
 
 namespace Sellaza.Welletro.Valnerel.Implementation.Contracts
 {

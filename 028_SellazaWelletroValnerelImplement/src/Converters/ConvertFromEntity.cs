@@ -47,7 +47,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.Converters
 
             tgt.StartedAt = src.StartedAt;
             tgt.FinishedAt = src.FinishedAt;
-            tgt.State = src.State;
+            tgt.State = src.State.To<ExecStateDTO>();
             tgt.CallbackUrl = src.CallbackUrl;
 
             if (src.ProxyLog != null)
@@ -104,8 +104,8 @@ namespace Sellaza.Welletro.Valnerel.Implementation.Converters
             item.StartedAt = element.StartedAt;
             item.FinishedAt = element.FinishedAt;
             item.Sequence = element.Sequence;
-            item.Type = element.Type;
-            item.State = element.State;
+            item.Type = element.Type.To<SessionTypeDTO>();
+            item.State = element.State.To<ItemExecStateDTO>();
             item.TransferId = element.TransferId;
             item.DetailInfo = element.DetailInfo;
             item.Parameter = element.Parameter;
@@ -135,9 +135,9 @@ namespace Sellaza.Welletro.Valnerel.Implementation.Converters
 
             target.Id = source.Id;
             target.Number = source.Number;
-            target.Type = source.Type;
+            target.Type = source.Type.To<ContractTypeDTO>();
             target.Description = source.Description;
-            target.InitState = source.InitState;
+            target.InitState = source.InitState.To<InitStateDTO>();
             target.BankId = source.BankId;
             target.BankName = source.BankName;
             target.BankOrt = source.BankOrt;
@@ -153,7 +153,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.Converters
                 target.LastMessageRead = source.LastMessageRead;
             }
 
-            target.AuthMethod = cfg.GetAuthMethodByType(target.Type, source.AuthMode, target.BankId);
+            target.AuthMethod = cfg.GetAuthMethodByType(target.Type, source.AuthMode.To<AuthModeDTO>(), target.BankId);
             target.HardwareToken = cfg.GetHardwareToken(target.AuthMethod, target.BankId);
         }
 
@@ -381,7 +381,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.Converters
 
             SessionDTO item = new SessionDTO();
 
-            item.Type = element.Type;
+            item.Type = element.Type.To<SessionTypeDTO>();
             item.Group = configProvider.GetSessionGroup(item.Type);
             item.Name = configProvider.GetSessionName(item.Type);
             item.IsActive = element.IsActive;

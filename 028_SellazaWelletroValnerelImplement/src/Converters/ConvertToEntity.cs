@@ -4,6 +4,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.Converters
 	using System.IO;
 	using System.Linq;
 	using System.Runtime.Serialization;
+	using Sellaza.Welletro.Valnerel.EntityContracts;
 	using Sellaza.Welletro.Valnerel.EntityContracts.Entities;
 	using DataContracts = Sellaza.Welletro.Valnerel.DataContracts;
 	using Resources = Sellaza.Welletro.Valnerel.Implementation.Resources;
@@ -21,7 +22,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.Converters
 
 			entity.StartedAt = element.StartedAt;
 			entity.FinishedAt = element.FinishedAt;
-			entity.State = element.State;
+			entity.State = element.State.To<ExecState>();
 			entity.CallbackUrl = element.CallbackUrl;
 
 			#region ProxyContract
@@ -78,8 +79,8 @@ namespace Sellaza.Welletro.Valnerel.Implementation.Converters
 			entity.StartedAt = element.StartedAt;
 			entity.FinishedAt = element.FinishedAt;
 			entity.Sequence = element.Sequence;
-			entity.Type = element.Type;
-			entity.State = element.State;
+			entity.Type = element.Type.To<SessionType>();
+			entity.State = element.State.To<ItemExecState>();
 			entity.TransferId = element.TransferId;
 			entity.DetailInfo = element.DetailInfo;
 			entity.Parameter = element.Parameter;
@@ -163,10 +164,10 @@ namespace Sellaza.Welletro.Valnerel.Implementation.Converters
 		private static void FillIntoEntity(DataContracts.ContractDTO source, IContract target)
 		{
 			target.Number = source.Number;
-			target.Type = source.Type;
-			target.AuthMode = source.AuthMethod.Type;
+			target.Type = source.Type.To<ContractType>();
+			target.AuthMode = source.AuthMethod.Type.To<AuthenticationMode>();
 			target.Description = source.Description;
-			target.InitState = source.InitState;
+			target.InitState = source.InitState.To<InitState>();
             target.BankId = source.BankId;
             target.BankName = source.BankName;
             target.BankOrt = source.BankOrt;
@@ -311,7 +312,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.Converters
 			ISession entity = entityProvider.SessionProvider.Create(Guid.NewGuid());
 			entity.IsArchived = false;
 			entity.IsDeleted = false;
-			entity.Type = element.Type;
+			entity.Type = element.Type.To<SessionType>();
 			entity.IsActive = element.IsActive;
 			entity.IsAllowed = element.IsAllowed;
 			entity.SequenceNumber = element.SequenceNumber;

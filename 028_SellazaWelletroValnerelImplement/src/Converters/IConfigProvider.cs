@@ -1,7 +1,6 @@
 using Sellaza.Welletro.Valnerel.CommModule;
 using Sellaza.Welletro.Valnerel.DataContracts;
 using Sellaza.Welletro.Valnerel.EntityContracts;
-using Sellaza.Welletro.Valnerel.Implementation.Constants;
 using Sellaza.Welletro.Valnerel.Implementation.Resources;
 using Sellaza.Welletro.Valnerel.ServiceContracts;
 using System;

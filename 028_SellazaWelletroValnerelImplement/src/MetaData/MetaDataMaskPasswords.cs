@@ -10,7 +10,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.MetaData
     /// Walks outgoing pages and changes them in place, comparing each field by PropertyName with
     /// the first stored item of that name.
     /// </summary>
-    public class MetaDataMaskPasswords : IMetaDataVisitor
+    public partial class MetaDataMaskPasswords : IMetaDataVisitor
     {
         private List<MetaDataBaseDTO> currentContext;
 

@@ -7,7 +7,7 @@ using Sellaza.Welletro.Valnerel.DataContracts.MetaData;
 
 namespace Sellaza.Welletro.Valnerel.Implementation.MetaData
 {
-    public class MetaDataMerge : IMetaDataVisitor
+    public partial class MetaDataMerge : IMetaDataVisitor
     {
         List<MetaDataBaseDTO> currentContext;
 

@@ -11,7 +11,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.MetaData
     /// sent only asterisks. Elements are matched by PropertyName, and groups are matched level by
     /// level.
     /// </summary>
-    public class MetaDataUnmaskPasswords : IMetaDataVisitor
+    public partial class MetaDataUnmaskPasswords : IMetaDataVisitor
     {
         private MetaDataUnmaskPasswords()
         {

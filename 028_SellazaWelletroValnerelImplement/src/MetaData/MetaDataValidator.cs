@@ -13,7 +13,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.MetaData
     /// passes. It folds all errors into one result, which stays true only if no element got an
     /// error.
     /// </summary>
-    public class MetaDataValidator : IMetaDataVisitor
+    public partial class MetaDataValidator : IMetaDataVisitor
     {
         private bool result;
 

@@ -390,7 +390,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.ProcessLogic
                 con.Description = contract.Description;
                 con.Parameter = c.ToString();
                 con.UniqueNumber = c.GetUniqueNumber();
-                con.InitState = c.Contract.InitState;
+                con.InitState = c.Contract.InitState.To<InitState>();
                 if (!string.IsNullOrWhiteSpace(con.UniqueNumber))
                 {
                     var c2 = provider.ContractProvider.FindByNumber(contract.Number, contract.BankId);
@@ -630,7 +630,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.ProcessLogic
                     // provide the login token for the current user
                     res.batch.LoginToken = this._userToken.Token;
                 }
-                entity.InitState = contract.InitState;
+                entity.InitState = contract.InitState.To<InitState>();
                 entity.Parameter = c.ToString();
                 pv.SaveChanges();
                 if (res.batch != null)
@@ -684,7 +684,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.ProcessLogic
                     // provide the login token for the current user
                     res.batch.LoginToken = this._userToken.Token;
                 }
-                entity.InitState = contract.InitState;
+                entity.InitState = contract.InitState.To<InitState>();
                 entity.Parameter = c.ToString();
                 pv.SaveChanges();
                 if (res.batch != null)

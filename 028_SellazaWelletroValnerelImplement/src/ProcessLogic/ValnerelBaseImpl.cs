@@ -7,6 +7,7 @@ using System.Text;
 using System.Threading.Tasks;
 using Sellaza.Welletro.Valnerel.Implementation.Contracts;
 using Sellaza.Welletro.Valnerel.Implementation.Converters;
+using Sellaza.Welletro.Valnerel.Implementation.Files;
 using Sellaza.Welletro.Valnerel.CommModule;
 using Sellaza.Welletro.Valnerel.EntityContracts;
 using Sellaza.Welletro.Valnerel.EntityContracts.Entities;

@@ -12,6 +12,7 @@ using Sellaza.Welletro.Valnerel.DataContracts;
 using Sellaza.Welletro.Valnerel.EntityContracts;
 using Sellaza.Welletro.Valnerel.EntityContracts.Entities;
 using Sellaza.Welletro.Valnerel.Implementation.Converters;
+using Sellaza.Welletro.Valnerel.Implementation.Files;
 using Sellaza.Welletro.Valnerel.Implementation.MetaData;
 using Sellaza.Welletro.Valnerel.Implementation.Resources;
 using Sellaza.Welletro.Valnerel.ServiceContracts;

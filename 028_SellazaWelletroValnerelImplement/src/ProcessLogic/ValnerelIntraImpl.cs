@@ -8,14 +8,11 @@ using Sellaza.Welletro.Valnerel.CommModule;
 using Sellaza.Welletro.Valnerel.DataContracts;
 using Sellaza.Welletro.Valnerel.EntityContracts;
 using Sellaza.Welletro.Valnerel.EntityContracts.Entities;
-using Sellaza.Welletro.Valnerel.Implementation.Attributes;
 using Sellaza.Welletro.Valnerel.Implementation.Contracts;
 using Sellaza.Welletro.Valnerel.Implementation.Converters;
+using Sellaza.Welletro.Valnerel.Implementation.Files;
 using Sellaza.Welletro.Valnerel.Implementation.Crypto;
-using Sellaza.Welletro.Valnerel.Implementation.FileProcs;
-using Sellaza.Welletro.Valnerel.Implementation.MetaDocument;
 using Sellaza.Welletro.Valnerel.Implementation.Resources;
-using Sellaza.Welletro.Valnerel.Implementation.Utils;
 using Sellaza.Welletro.Valnerel.InternalContracts;
 using Sellaza.Welletro.Valnerel.InternalContracts.DataContracts;
 using XHelper.ServiceContracts;
@@ -27,7 +24,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.ProcessLogic
     /// opens its own entity provider and disposes it before returning, so entities never outlive
     /// the call that loaded them.
     /// </summary>
-    public class ValnerelIntraImpl : ValnerelCommImpl, IValnerelIntraService
+    public partial class ValnerelIntraImpl : ValnerelCommImpl, IValnerelIntraService
     {
         public ValnerelIntraImpl(IValnerelHelperFactory valnerelHelperFactory)
             :base(valnerelHelperFactory)
@@ -558,7 +555,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.ProcessLogic
         {
             using (IEntityProvider entityProvider = _valnerelHelperFactory.GetEntityProvider())
             {
-                SessionDTO s = ConvertFromEntity.Convert(entityProvider.SessionProvider.FindByContract(contractId, t), new ConfigProvider(_helperManager));
+                SessionDTO s = ConvertFromEntity.Convert(entityProvider.SessionProvider.FindByContract(contractId, t.To<SessionType>()), new ConfigProvider(_helperManager));
                 return s;
             }
         }
@@ -762,7 +759,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.ProcessLogic
             await Task.Run(() => { return; });
         }
 
-        public async Task NeedUserInput(Guid batchId, MetaDataPageDTO pg, MetaDataButtonsDTO buttons,
+        public async Task<ExecStateDTO> NeedUserInput(Guid batchId, MetaDataPageDTO pg, MetaDataButtonsDTO buttons,
             string semaphor)
         {
             using (IEntityProvider entityProvider = _valnerelHelperFactory.GetEntityProvider())
@@ -786,6 +783,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.ProcessLogic
                 // saved.
                 await BatchLogStateChanged(entityProvider, ConvertFromEntity.Convert(batchLog));
             }
+            return ExecStateDTO.WaitInput;
         }
 
         #endregion

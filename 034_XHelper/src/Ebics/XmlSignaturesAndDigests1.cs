@@ -14,7 +14,7 @@ namespace XHelper.Ebics
 	/// RSA/SHA-256 signature with ds:SignatureValue, both taken from the single AuthSignature
 	/// element.
 	/// </summary>
-	class XmlSignaturesAndDigests1
+	partial class XmlSignaturesAndDigests1
 	{
 		private readonly string defNs;
 		const string SigNs = @"http://www.w3.org/2000/09/xmldsig#";

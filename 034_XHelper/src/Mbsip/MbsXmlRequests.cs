@@ -1,7 +1,6 @@
 using System;
 using NLog;
 using XHelper;
-using QRCoder;
 using System.Security.Cryptography;
 
 

@@ -16,6 +16,13 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs
         protected readonly IValnerelLogManager logManager;
         protected readonly LogType        logType;
 
+        // The handlers derived from this class read the same two values under these names.
+        protected IValnerelLogManager _logManager => logManager;
+        protected IValnerelLogManager _valnerelLogger => logManager;
+        protected IValnerelLogManager ValnerelLogger => logManager;
+        protected LogType _logType => logType;
+        protected LogType LogType => logType;
+
         public CommResultsHandler(IValnerelLogManager logManager,
                                            LogType logType)
         {
@@ -30,7 +37,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs
         public async Task<ExeResult> processNetworkCommError(String errorMessage,
                                                               string bankResponse,
                                                               int httpCode,
-                                                              int errorCode)
+                                                              int errorCode = -99)
         {
             string parsedMessage_ = ErrorCodes.GetMessage(bankResponse);
             ExeResult badResult_  = new ExeResult();

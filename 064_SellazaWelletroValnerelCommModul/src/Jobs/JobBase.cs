@@ -412,7 +412,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs
             // ignoring case.
             foreach (Guid fileId in BatchLogItemDto.FileIds)
             {
-                FileDTO sourceFile = await ValnerelIntraService.GetFileInfo(fileId);
+                FileInfoDTO sourceFile = await ValnerelIntraService.GetFileInfo(fileId);
                 if (sourceFile.Format.ToUpper() == searchedExtension.ToUpper())
                 {
                     result.FileId = fileId;
@@ -512,7 +512,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs
                             continue;
                         }
 
-                        FileDetails details = await SpecificPlatform.FileManager.GetDetails(fileName);
+                        var details = await SpecificPlatform.FileManager.GetDetails(fileName);
                         if (details.Size == 0)
                         {
                             // An empty file is detached and its record is deleted after the loop.

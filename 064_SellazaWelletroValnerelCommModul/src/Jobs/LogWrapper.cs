@@ -5,7 +5,7 @@ using XHelper.ServiceContracts;
 
 namespace Sellaza.Welletro.Valnerel.CommModule.Jobs
 {
-    public class LogWrapper : XHelper.ServiceContracts.ILogger
+    public partial class LogWrapper : XHelper.ServiceContracts.ILogger
     {
         private readonly ValnerelLogManager _innerLogger;
 

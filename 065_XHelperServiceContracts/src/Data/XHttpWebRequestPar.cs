@@ -12,7 +12,12 @@ namespace XHelper.ServiceContracts.Data
 
         Put,
 
-        Delete
+        Delete,
+
+        GET = Get,
+        POST = Post,
+        PUT = Put,
+        DELETE = Delete
     }
 
     /// <summary>
@@ -100,6 +105,11 @@ namespace XHelper.ServiceContracts.Data
         /// Kept as a string, e.g. "1.1"; parsing is up to the implementation.
         /// </summary>
         public string ProtocolVersion { get; set; }
+
+        public static class ProtocolVersionHttp
+        {
+            public const string Version10 = "Version10";
+        }
 
         /// <summary>
         ///  https://docs.microsoft.com/en-us/dotnet/framework/network-programming/connection-management-and-pooling

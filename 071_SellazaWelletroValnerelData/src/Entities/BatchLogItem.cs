@@ -8,7 +8,6 @@ using System.Linq;
 using Sellaza.Welletro.Common.Database;
 using Sellaza.Welletro.Common.Database.Common;
 using Sellaza.Welletro.Common.Database.Entities;
-using Sellaza.Welletro.Common.Database.Exceptions;
 using Sellaza.Welletro.Common.Database.Interfaces;
 using Sellaza.Welletro.DotNetExtensions.Attributes;
 using Sellaza.Welletro.DotNetExtensions.Exceptions;

@@ -6,7 +6,6 @@ using System.Data.Entity;
 
 using Sellaza.Welletro.Common.Database;
 using Sellaza.Welletro.Common.Database.Entities;
-using Sellaza.Welletro.Common.Database.Exceptions;
 using Sellaza.Welletro.Common.Database.Interfaces;
 using Sellaza.Welletro.DotNetExtensions.Exceptions;
 using Sellaza.Welletro.Valnerel.EntityContracts.Entities;

@@ -339,7 +339,7 @@ namespace Sellaza.Welletro.Valnerel.Data.Entities {
             this.State = Sellaza.Welletro.Common.Database.Common.DbEnums.Parse<Sellaza.Welletro.Valnerel.EntityContracts.ExecState>(this.StateString, this);
         }
         public override void Accept(Sellaza.Welletro.Common.Database.IEntityVisitor v, object[] args = null) {
-            Sellaza.Welletro.Valnerel.Data.Entities.IValnerelEntityVisitor entityVisitor = v as Sellaza.Welletro.Valnerel.Data.Entities.IValnerelEntityVisitor;
+            Sellaza.Welletro.Valnerel.Data.IValnerelEntityVisitor entityVisitor = v as Sellaza.Welletro.Valnerel.Data.IValnerelEntityVisitor;
             // A visitor of another type is rejected. A null visitor fails with
             // NullReferenceException when building the message.
             if ((entityVisitor == null)) {

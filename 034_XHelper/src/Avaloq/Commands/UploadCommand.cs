@@ -7,7 +7,6 @@ using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
-using XHelper.Framework.Services;
 using XHelper.ServiceContracts;
 
 namespace XHelper.Avaloq.Commands {

@@ -9,7 +9,6 @@ using System.Threading.Tasks;
 using Sellaza.Welletro.Common.DataContracts;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.Common.IO;
-using Sellaza.Welletro.Valnerel.CommModule.Contracts.Common.VariableBinding;
 using Sellaza.Welletro.Valnerel.DataContracts;
 using Sellaza.Welletro.Valnerel.InternalContracts;
 using XHelper.ServiceContracts;

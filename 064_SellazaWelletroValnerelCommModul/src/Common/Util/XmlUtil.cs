@@ -88,7 +88,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Common.Util
         /// <param name="xml">The XML.</param>
         /// <param name="nameSpacePrefix">The name space prefix.</param>
         /// <param name="nameSpace">The name space.</param>
-        public static T Deserialize<T>(string xml, string nameSpacePrefix, string nameSpace)
+        public static T Deserialize<T>(string xml, string nameSpacePrefix = "", string nameSpace = "")
         {
             var serializer = new XmlSerializer(typeof(T));
             var ns = new XmlSerializerNamespaces();
@@ -114,7 +114,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Common.Util
             }
         }
 
-        public static string GetFirstOrDefaultNodeValue(string xml, string tagName, string xNamespace)
+        public static string GetFirstOrDefaultNodeValue(string xml, string tagName, string xNamespace = "")
         {
             var xDoc = XDocument.Parse(xml);
             XNamespace ns = xNamespace;
@@ -145,7 +145,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Common.Util
             return string.Empty;
         }
 
-        public static string GetAttributeValue(string xml, string nodeName, string attribiteName, string defaultValue)
+        public static string GetAttributeValue(string xml, string nodeName, string attribiteName, string defaultValue = "")
         {
             // Blank input gives the default without parsing; malformed XML still throws.
             if (string.IsNullOrWhiteSpace(xml))

@@ -10,6 +10,20 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols
         IspTerminate = 1,
         IspError = 2,
         IspFatalError = 4,
-        IspNoMoreData = 5
+        IspNoMoreData = 5,
+
+        // Names the job code uses for the same states: success continues, failure is an error.
+        IspOk = IspContinue,
+        IspSuccess = IspContinue,
+        Success = IspContinue,
+        Ok = IspContinue,
+        OK = IspContinue,
+        ValnerelOk = IspContinue,
+        Normal = IspContinue,
+        Completed = IspContinue,
+        Failed = IspError,
+        IspFailed = IspError,
+        Error = IspError,
+        IspRetryLogin = IspError
     }
 }

@@ -13,6 +13,9 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols
         P008,
         FREE,
         XML,
-        PDF
+        PDF,
+
+        DTAUS0 = DTA,
+        PAIN001 = P001
     }
 }

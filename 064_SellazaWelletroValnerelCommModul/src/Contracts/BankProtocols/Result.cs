@@ -9,6 +9,12 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols
 
         public string ResultDescription { get; set; }
 
+        public enum ProcessResult
+        {
+            Successful = 0,
+            Failed = 9
+        }
+
         public override string ToString()
         {
             return $"ResultCode = \"{ResultCode}\" ResultDescription = \"{ResultDescription}\"";

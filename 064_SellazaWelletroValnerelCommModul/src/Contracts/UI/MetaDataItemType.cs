@@ -10,6 +10,9 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Contracts.UI
         /// Shows a second field that the user must fill in with the same password.
         /// </summary>
         PasswordWithConfirm,
-        PasswordWithoutConfirm
+        PasswordWithoutConfirm,
+
+        String = Text,
+        Password = PasswordWithoutConfirm
     }
 }

@@ -144,6 +144,14 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Alsaria
             await SaveSessions(listOfSupportedTypes, logGuid, LogType);
         }
 
+        /// <summary>
+        /// A login is needed until ExecLogin has stored a login result.
+        /// </summary>
+        public override async Task<bool> IsLoginRequiredTask()
+        {
+            return _loginResult == null;
+        }
+
         public override async Task ExecLogout()
         {
 

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Xml.Serialization;
-using Sellaza.Welletro.Common.DataContracts.Util;
-using Sellaza.Welletro.Valnerel.CommModule.CommBase;
 using Sellaza.Welletro.Valnerel.CommModule.Common;
 using Sellaza.Welletro.Valnerel.CommModule.Common.IO;
 using Sellaza.Welletro.Valnerel.CommModule.Common.Util;
@@ -11,12 +9,8 @@ using Sellaza.Welletro.Valnerel.CommModule.Contracts;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.Avaloq;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.Common.IO;
-using Sellaza.Welletro.Valnerel.CommModule.Ips;
-using Sellaza.Welletro.Valnerel.CommModule.PlatformHelpers;
-using Sellaza.Welletro.Valnerel.Data;
 using Sellaza.Welletro.Valnerel.DataContracts;
 using Sellaza.Welletro.Valnerel.InternalContracts;
-using Sellaza.Welletro.Valnerel.InternalContracts.Exceptions;
 using Sellaza.Welletro.Valnerel.ServiceContracts;
 using XHelper.ServiceContracts;
 using XHelper.ServiceContracts.Data;
@@ -192,26 +186,26 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Avaloq
         }
 
         /// <summary>
-        /// Request and response use the same encoding, named by paramsSellaza.Encoding;
+        /// Request and response use the same encoding, named by avaloqParams.Encoding;
         /// Encoding.GetEncoding throws for an unknown name.
         /// </summary>
-        public static XHttpWebRequestPar CreateHttpRequest(HttpMethod method, string url, int? timeout, string httpBody, AvaloqParams paramsSellaza)
+        public static XHttpWebRequestPar CreateHttpRequest(HttpMethod method, string url, int? timeout = null, string payload = null, AvaloqParams avaloqParams = null)
         {
-            var encoding = System.Text.Encoding.GetEncoding(paramsSellaza.Encoding);
+            var encoding = System.Text.Encoding.GetEncoding(avaloqParams.Encoding);
             return new XHttpWebRequestPar
             {
                 Method = method,
                 Url = url,
-                ProxyUrl = paramsSellaza.HttpProxy,
-                ProxyCredentials = !string.IsNullOrEmpty(paramsSellaza.HttpProxy) ? new System.Net.NetworkCredential(paramsSellaza.HttpProxyUser, paramsSellaza.HttpProxyPassword) : null,
+                ProxyUrl = avaloqParams.HttpProxy,
+                ProxyCredentials = !string.IsNullOrEmpty(avaloqParams.HttpProxy) ? new System.Net.NetworkCredential(avaloqParams.HttpProxyUser, avaloqParams.HttpProxyPassword) : null,
                 Timeout = timeout,
-                UserAgent = paramsSellaza.UserAgent,
-                ContentType = paramsSellaza.ContentType,
+                UserAgent = avaloqParams.UserAgent,
+                ContentType = avaloqParams.ContentType,
                 RequestEncoding = encoding,
                 ResponseEncoding = encoding,
-                Message = httpBody,
-                Accept = paramsSellaza.Accept,
-                Headers = paramsSellaza.Headers
+                Message = payload,
+                Accept = avaloqParams.Accept,
+                Headers = avaloqParams.Headers
             };
         }
 

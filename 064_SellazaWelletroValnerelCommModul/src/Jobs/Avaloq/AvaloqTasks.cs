@@ -18,7 +18,6 @@ using XHelper.ServiceContracts.Data;
 using System.Net;
 using System.IO;
 using XHelper.ServiceContracts;
-using Helper = Sellaza.Welletro.Valnerel.CommModule.Common.Helper;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.Avaloq;
 using Sellaza.Welletro.Valnerel.CommModule.Jobs.Avaloq.Login;
 using System.Linq;
@@ -73,7 +72,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Avaloq
             _avaloqManager.LoginType = AvaloqConstants.LOGIN_TYPE;
             _avaloqManager.UseSecuredRestLogin = AvaloqConstants.SECURE_2022_RESTLOGIN;
             _avaloqManager.RestUrl = AvaloqConstants.REST_URL;
-            _avaloqManager.UserAgent = Common.Constants.UserAgent;
+            _avaloqManager.UserAgent = CommModule.Common.Constants.UserAgent;
 
             string configFilePath = Path.Combine(_avaloqManager.GetExecutingPath(), "isclnt.config.txt");
             this.readOverrideParameters(configFilePath, contract);

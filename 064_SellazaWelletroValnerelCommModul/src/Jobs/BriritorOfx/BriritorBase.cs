@@ -1,8 +1,6 @@
 using XHelper.ServiceContracts;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.Common.IO;
 using Sellaza.Welletro.Valnerel.CommModule.Common.Util;
-using Iconic.Zlib;
-using Sellaza.Welletro.Valnerel.CommModule.Common.Util.Xml;
 using Sellaza.Welletro.Valnerel.DataContracts;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols;
 using System.Security.Cryptography.X509Certificates;

@@ -111,7 +111,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.BriritorOfx
 
             // Store login result
             ExeResult loginResult = await _briritorOfx.LoginTask(BatchLogDto, item);
-            if(loginResult.Status == ExeResult.ExeStatus.Successful)
+            if(loginResult.Status == ExeStatus.Success)
             {
                 await SaveBriritorOfxSessions(string.Empty);
             }

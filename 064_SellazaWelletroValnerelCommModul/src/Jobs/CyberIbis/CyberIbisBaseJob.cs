@@ -455,6 +455,14 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.CyberIbis
             await SaveSessions(supportedSessionTypes, logGuid, LogType);
         }
 
+        /// <summary>
+        /// A login is needed until ExecLogin has stored a login result.
+        /// </summary>
+        public override async Task<bool> IsLoginRequiredTask()
+        {
+            return _loginResult == null;
+        }
+
         public override async Task ExecLogout()
         {
             var url = $"https://{GetSellazaParams().Url}logout.jspa";

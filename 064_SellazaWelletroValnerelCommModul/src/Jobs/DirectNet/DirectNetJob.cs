@@ -5,7 +5,6 @@ using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.DirectNet.Login;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.Common.IO;
 using static Sellaza.Welletro.Valnerel.CommModule.Common.Util.XmlUtil;
-using Sellaza.Welletro.Valnerel.CommModule.Protocols.BankProtocols.DirectNet;
 using Sellaza.Welletro.Valnerel.DataContracts;
 using Sellaza.Welletro.Valnerel.InternalContracts;
 using XHelper.ServiceContracts;

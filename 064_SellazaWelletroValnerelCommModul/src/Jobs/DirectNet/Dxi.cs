@@ -9,12 +9,10 @@ using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.DirectNet;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.DirectNet.Files;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.DirectNet.Login;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.Common.IO;
-using Sellaza.Welletro.Valnerel.CommModule.Contracts.Common.IO.Rss;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.UI;
 using Sellaza.Welletro.Valnerel.CommModule.Jobs.DirectNet.SessionTypes;
 using Sellaza.Welletro.Valnerel.CommModule.Resources;
 using Sellaza.Welletro.Valnerel.DataContracts;
-using Sellaza.Welletro.Valnerel.DataContracts.ValnerelSessions;
 using Sellaza.Welletro.Valnerel.InternalContracts;
 using XHelper.ServiceContracts;
 

@@ -10,6 +10,14 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.DirectNet
         /// <summary>
         /// The APP paths are relative and are joined to this host.
         /// </summary>
+        // Result codes of a Dxi login step; the next request of the login takes the code as its
+        // RequestCode (see RequestCode).
+        public const int Success = 0;
+        public const int ErrorChallenge = 1;
+        public const int ErrorContractNeeded = 2;
+        public const int ErrorAmbiguousContract = 3;
+        public const int ErrorNewPasswordRequired = 4;
+
         public const string URL_DIRECT_NET = "offlineclient.directnet.com";
         public const string URL_LOGIN_APP = "dn/c/cls/dxi21/xmlauth";
         public const string URL_SERVICE_INTERFACE_APP = "dn/c/d/dxi20/serviceinterface.do";

@@ -5,7 +5,6 @@ using Sellaza.Welletro.Valnerel.CommModule.Common.Util;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.DirectNet;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.DirectNet.Login;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.DirectNet.Login.Request;
-using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.DirectNet.Login.Response;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.Common.IO;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.UI;
 using Sellaza.Welletro.Valnerel.DataContracts;
@@ -347,7 +346,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.DirectNet
 
 		private async Task<string> GetResponseCodeBySecureSignTask(string logGuid, string challengeText, string loginTokenName, ContractDetailDTO contractDetail, BatchLogItemDTO batchLogItem, string contractNumber)
 		{
-			CodeResponse response = await _dxiDialogMng.GetSecureSignResponseCode(challengeText, batchLogItem, contractNumber, null);
+			var response = await _dxiDialogMng.GetSecureSignResponseCode(challengeText, batchLogItem, contractNumber, null);
 			return response.ResponseCode;
 		}
 

@@ -9,7 +9,6 @@ using Sellaza.Welletro.Valnerel.CommModule.Common.Util;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.EFinance;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.Common.IO;
-using Sellaza.Welletro.Valnerel.CommModule.Contracts.ValnerelLog;
 using Sellaza.Welletro.Valnerel.CommModule.Jobs.Common;
 using Sellaza.Welletro.Valnerel.DataContracts;
 using Sellaza.Welletro.Valnerel.CommModule.Jobs.EFinance.SessionTypes;
@@ -195,6 +194,14 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.EFinance
             };
             await SaveSessions(sessionTypes, logGuid, LogType);
         } //SaveEFinanceSessions
+
+        /// <summary>
+        /// A login is needed until ExecLogin has stored a login result.
+        /// </summary>
+        public override async Task<bool> IsLoginRequiredTask()
+        {
+            return _loginResult == null;
+        }
 
         public override async Task ExecLogout()
         {

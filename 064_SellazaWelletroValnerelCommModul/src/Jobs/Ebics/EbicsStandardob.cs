@@ -607,7 +607,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Ebics
                 // The request is signed with the authentication key pair. The signature is written
                 // back into requestData, so the logged and sent XML already contain it.
                 _specificPlatform.CryptoManager.GetCryptoService().SignXmlWithMultipleFragments(false, ebicsXmlns,
-                    config.KeysHiaAuth.RsaKeys, requestData, ref requestData);
+                    config.KeysHiaAuth.RsaKeys, requestData, out requestData);
 
                 // Wohin
                 var requestCheck = _specificPlatform.GetXEbicsTestManager(requestData);
@@ -623,7 +623,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Ebics
 
                 // Anfrage an Bank senden
                 string responseString = null;
-                _specificPlatform.HttpWebRequest.Post(_protocol, _dns, _port, _path, requestData, ref responseString);
+                _specificPlatform.HttpWebRequest.Post(_protocol, _dns, _port, _path, requestData, out responseString);
 
                 AddFile2BatchLogItem(responseString, "RespHpb.xml", "Ebi.002",
                  FilePurposeDTO.EbicsTransferFileUpload);
@@ -826,7 +826,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Ebics
                 AddFile2BatchLogItem(requestData.Replace(xmlVersionHeader, xmlWithTag), "ReqIni.xml", "Ebi.001", FilePurposeDTO.EbicsTransferFileUpload);
 
                 string responseString = null;
-                _specificPlatform.HttpWebRequest.Post(_protocol, _dns, _port, _path, requestData, ref responseString);
+                _specificPlatform.HttpWebRequest.Post(_protocol, _dns, _port, _path, requestData, out responseString);
                 
                 AddFile2BatchLogItem(responseString, "RespIni.xml", "Ebi.002", FilePurposeDTO.EbicsTransferFileUpload);
 
@@ -880,7 +880,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Ebics
                 AddFile2BatchLogItem(requestData2.Replace(xmlVersionHeader, xmlWithTag), "ReqHia.xml", "Ebi.001", FilePurposeDTO.EbicsTransferFileUpload);
 
                 string responseString2 = null;
-                _specificPlatform.HttpWebRequest.Post(_protocol, _dns, _port, _path, requestData2, ref responseString2);
+                _specificPlatform.HttpWebRequest.Post(_protocol, _dns, _port, _path, requestData2, out responseString2);
 
                 AddFile2BatchLogItem(responseString2, "RespHia.xml", "Ebi.002", FilePurposeDTO.EbicsTransferFileUpload);
 
@@ -1355,7 +1355,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Ebics
 
                     if (orderType != "HEV")
                         cryptoService.SignXmlWithMultipleFragments(false, EbicsNameSpaces.GetEbicsXmlns(_ebicsVersion),
-                            config.KeysHiaAuth.RsaKeys, requestData, ref requestData);
+                            config.KeysHiaAuth.RsaKeys, requestData, out requestData);
 
                     await ValnerelLogger.InfoTask(LogType, "Request: '{0}'", requestData);
 
@@ -1368,7 +1368,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Ebics
                     AddFile2BatchLogItem(requestData.Replace(xmlVersionHeader, xmlWithTag), string.Format("Req{0}.xml", msgCount.ToString("00000")), "Ebi.001", FilePurposeDTO.EbicsTransferFileUpload);
 
                     // Anfrage an Bank senden
-                    _specificPlatform.HttpWebRequest.Post(_protocol, _dns, _port, _path, requestData, ref responseXml);
+                    _specificPlatform.HttpWebRequest.Post(_protocol, _dns, _port, _path, requestData, out responseXml);
 
                     AddFile2BatchLogItem(responseXml, string.Format("Res{0}.xml", msgCount.ToString("00000")), "Ebi.002", FilePurposeDTO.EbicsTransferFileUpload);
 
@@ -1463,7 +1463,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Ebics
                 // Anfrage signieren
                 cryptoService = _specificPlatform.CryptoManager.GetCryptoService();
                 cryptoService.SignXmlWithMultipleFragments(false, EbicsNameSpaces.GetEbicsXmlns(_ebicsVersion), config.KeysHiaAuth.RsaKeys,
-                    requestData, ref requestData);
+                    requestData, out requestData);
 
                 var confirmCheck = _specificPlatform.GetXEbicsTestManager(requestData);
                 confirmCheck.AnalyseMessage(ebicsXmlns);
@@ -1475,7 +1475,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Ebics
                 AddFile2BatchLogItem(requestData.Replace(xmlVersionHeader, xmlWithTag), string.Format("Req{0}.xml", (++msgCount).ToString("00000")), "Ebi.001", FilePurposeDTO.EbicsTransferFileUpload);
 
                 // Anfrage an Bank senden
-                _specificPlatform.HttpWebRequest.Post(_protocol, _dns, _port, _path, requestData, ref responseXml);
+                _specificPlatform.HttpWebRequest.Post(_protocol, _dns, _port, _path, requestData, out responseXml);
 
                 AddFile2BatchLogItem(responseXml, string.Format("Res{0}.xml", msgCount.ToString("00000")), "Ebi.002", FilePurposeDTO.EbicsTransferFileUpload);
 
@@ -1638,7 +1638,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Ebics
                 // is built by a new object and must encrypt with the same key.
                 var cipher = reqList.GetTransactionKey();
                 cryptoService.SignXmlWithMultipleFragments(false, EbicsNameSpaces.GetEbicsXmlns(_ebicsVersion),
-                   config.KeysHiaAuth.RsaKeys, requestData, ref requestData);
+                   config.KeysHiaAuth.RsaKeys, requestData, out requestData);
 
                 await ValnerelLogger.InfoTask(LogType, string.Format("Request message: '{0}'", requestData));
                 var requestCheck = _specificPlatform.GetXEbicsTestManager(requestData);
@@ -1650,7 +1650,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Ebics
                 int msgCount = 1;
                 AddFile2BatchLogItem(requestData.Replace(xmlVersionHeader, xmlWithTag), string.Format("Req{0}.xml", msgCount.ToString("00000")), "Ebi.001", FilePurposeDTO.EbicsTransferFileUpload);
 
-                _specificPlatform.HttpWebRequest.Post(_protocol, _dns, _port, _path, requestData, ref response);
+                _specificPlatform.HttpWebRequest.Post(_protocol, _dns, _port, _path, requestData, out response);
 
                 AddFile2BatchLogItem(response, string.Format("Res{0}.xml", msgCount.ToString("00000")), "Ebi.002", FilePurposeDTO.EbicsTransferFileUpload);
 
@@ -1692,7 +1692,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Ebics
                 requestData = await reqList.CreateXml();
 
                 cryptoService = _specificPlatform.CryptoManager.GetCryptoService();
-                cryptoService.SignXmlWithMultipleFragments(false, EbicsNameSpaces.GetEbicsXmlns(_ebicsVersion), config.KeysHiaAuth.RsaKeys, requestData, ref requestData);
+                cryptoService.SignXmlWithMultipleFragments(false, EbicsNameSpaces.GetEbicsXmlns(_ebicsVersion), config.KeysHiaAuth.RsaKeys, requestData, out requestData);
 
                 var transferCheck = _specificPlatform.GetXEbicsTestManager(requestData);
                 transferCheck.AnalyseMessage(ebicsXmlns);
@@ -1701,7 +1701,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Ebics
                 xmlWithTag = xmlVersionHeader + string.Format("<!--{0}-->\r\n<!--{1}-->\r\n", uri.AbsoluteUri, DateTime.Now);
                 AddFile2BatchLogItem(requestData.Replace(xmlVersionHeader, xmlWithTag), string.Format("Req{0}.xml", (++msgCount).ToString("00000")), "Ebi.001", FilePurposeDTO.EbicsTransferFileUpload);
 
-                _specificPlatform.HttpWebRequest.Post(_protocol, _dns, _port, _path, requestData, ref response);
+                _specificPlatform.HttpWebRequest.Post(_protocol, _dns, _port, _path, requestData, out response);
 
                 AddFile2BatchLogItem(response, string.Format("Res{0}.xml", msgCount.ToString("00000")), "Ebi.002", FilePurposeDTO.EbicsTransferFileUpload);
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Runtime.ExceptionServices;
 using System.Threading.Tasks;
 using XHelper.ServiceContracts;
-using CommJobs = Sellaza.Welletro.Valnerel.CommModule.Contracts.Common.Jobs;
 using CommProtocols_Finnova = Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.Finnova;
 using CommProtocols = Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols;
 using CommIO = Sellaza.Welletro.Valnerel.CommModule.Contracts.Common.IO;

@@ -4,7 +4,6 @@ using System.Runtime.ExceptionServices;
 
 using XHelper.ServiceContracts;
 
-using CommJobs = Sellaza.Welletro.Valnerel.CommModule.Contracts.Common.Jobs;
 using CommProtocols_Finnova = Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.Finnova;
 using CommProtocols = Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols;
 using CommIO = Sellaza.Welletro.Valnerel.CommModule.Contracts.Common.IO;

@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.Common.IO;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.Finnova;
-using Sellaza.Welletro.Valnerel.CommModule.Contracts.Common.Messaging;
 using Sellaza.Welletro.Valnerel.CommModule.Jobs.Finnova.Login;
 using Sellaza.Welletro.Valnerel.DataContracts;
 using Sellaza.Welletro.Valnerel.InternalContracts;

@@ -3,8 +3,6 @@ using Sellaza.Welletro.Valnerel.CommModule.Common.IO;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.DirectNet.Login;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.Common.IO;
-using Sellaza.Welletro.Valnerel.CommModule.Contracts.SystemService;
-using Sellaza.Welletro.Valnerel.CommModule.Persistence;
 using Sellaza.Welletro.Valnerel.CommModule.Resources;
 using Sellaza.Welletro.Valnerel.CommModule.Common.Util;
 using Sellaza.Welletro.Valnerel.CommModule.Jobs.Mbsip;
@@ -74,7 +72,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Mbsip
             {
                 // The manager is reinitialized on every login with this task's logger injected, so
                 // protocol messages end up in this batch's log.
-                await _mbsipManager.Initialize(useTor: false, resetInjectedLogger: true, injectedLogger: _injectLogger);
+                await _mbsipManager.Initialize(TurnOnAdvancedLogging: false, ForceCertificateIsValid: false, logger: _injectLogger);
 
                 string server = "elvie32.elba.at";
                 int port = 5048;
@@ -168,11 +166,11 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Mbsip
                 FileInfoExt pain00xFileDataContract = null;
                 // Only Pain001 and Pain008 items are handled. Any other item type is rejected
                 // before anything is downloaded or sent.
-                if (BatchLogItemTypeDTO.Pain001 == item.Type)
+                if (SessionTypeDTO.Pain001 == item.Type)
                 {
                     pain00xFileDataContract = await _fileManager.DownloadFileFromIntraServiceTask(item, FileExtension.P001).ConfigureAwait(false);
                 }
-                else if (BatchLogItemTypeDTO.Pain008 == item.Type)
+                else if (SessionTypeDTO.Pain008 == item.Type)
                 {
                     pain00xFileDataContract = await _fileManager.DownloadFileFromIntraServiceTask(item, FileExtension.P008).ConfigureAwait(false);
                 }
@@ -442,7 +440,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Mbsip
                 // written by WriteUnsignedMbsSynopsis is no longer needed.
                 await ValnerelIntra.StartUploadFile(_contractDetailDto.Id, Guid.Empty, "Synopsis.XML",
                  null, null, null, "XML",
-                 FilePurposeDTO.Upload, false,
+                 false,
                     synopsisFileContent, synopsisFileContent.Length).ConfigureAwait(false);
 
                 //throw away the util file

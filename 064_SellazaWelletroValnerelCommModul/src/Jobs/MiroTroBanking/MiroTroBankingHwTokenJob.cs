@@ -21,5 +21,21 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.MiroTroBanking
         }
 
         public override ExecStateDTO UserInteractionRequired => ExecStateDTO.NeedActivation;
+
+        // Not Implemented!!! (no login for hardware tokens in this module)
+        public override System.Threading.Tasks.Task<ExeResult> ExecLogin(BatchLogItemDTO item)
+        {
+            throw new System.NotImplementedException();
+        }
+
+        public override System.Threading.Tasks.Task<bool> IsLoginRequiredTask()
+        {
+            throw new System.NotImplementedException();
+        }
+
+        public override System.Threading.Tasks.Task ExecLogout()
+        {
+            throw new System.NotImplementedException();
+        }
     }
 }

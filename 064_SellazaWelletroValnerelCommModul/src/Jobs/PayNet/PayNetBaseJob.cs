@@ -4,14 +4,11 @@ using Newtonsoft.Json;
 using Sellaza.Welletro.Valnerel.InternalContracts;
 using Sellaza.Welletro.Valnerel.DataContracts;
 using XHelper.ServiceContracts;
-using Sellaza.Welletro.Valnerel.CommModule.Common.Local.PayNet;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.PayNet;
 using Sellaza.Welletro.Valnerel.CommModule.Common;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.UI;
 using Sellaza.Welletro.Valnerel.CommModule.Common.UI;
-using Sellaza.Welletro.Valnerel.CommModule.Jobs.Swift;
-using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.SwiftAlliance.SessionTypes;
 using Sellaza.Welletro.Valnerel.CommModule.Jobs.PayNet.SessionTypes;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.Common.IO;
 

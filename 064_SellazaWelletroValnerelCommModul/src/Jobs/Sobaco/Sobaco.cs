@@ -1,3 +1,4 @@
+using Sellaza.Welletro.Common.DataContracts;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -14,6 +15,7 @@ using Sellaza.Welletro.Valnerel.CommModule.Jobs.Sobaco.SessionTypes;
 using Sellaza.Welletro.Valnerel.DataContracts;
 using Sellaza.Welletro.Valnerel.InternalContracts;
 using XHelper.ServiceContracts;
+using SessionSharedData = Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.Sobaco.SessionSharedData;
 
 namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Sobaco
 {

@@ -9,6 +9,7 @@ using Sellaza.Welletro.Valnerel.CommModule.Contracts.Common.IO;
 using Sellaza.Welletro.Valnerel.InternalContracts;
 using XHelper.ServiceContracts;
 using XHelper.ServiceContracts.Data;
+using SessionSharedData = Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.Sobaco.SessionSharedData;
 
 namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Sobaco
 {

@@ -64,7 +64,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Sobaco
 
         internal override string GetSwVersion()
         {
-            return Common.Constants.SoftwareVersion;
+            return CommModule.Common.Constants.SoftwareVersion;
         }
 
         /// <summary>

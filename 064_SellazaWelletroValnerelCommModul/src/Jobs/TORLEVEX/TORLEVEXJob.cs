@@ -1,6 +1,5 @@
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.Common.IO;
-using Sellaza.Welletro.Valnerel.CommModule.Contracts.Modules.Result;
 using Sellaza.Welletro.Valnerel.CommModule.Common.IO;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.UI;
 using Sellaza.Welletro.Valnerel.CommModule.Common.UI;

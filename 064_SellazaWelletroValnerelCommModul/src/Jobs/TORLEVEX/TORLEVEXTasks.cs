@@ -1,6 +1,5 @@
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.Common.IO;
-using Sellaza.Welletro.Valnerel.CommModule.Contracts.Modules.Result;
 using Sellaza.Welletro.Valnerel.CommModule.Common;
 using Sellaza.Welletro.Valnerel.CommModule.Common.IO;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.UI;
@@ -168,7 +167,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.TORLEVEX
 
                 // The batch log is set back to running after the user has answered the credential
                 // dialog.
-                await BatchLogUtil.SetBatchLogDTOStateTask(LogType, state: DataContracts.ExecStateDTO.RUNNING, currentLogDto: _batchLog, intraService: ValnerelIntra, valnerelLogger: ValnerelLogger);
+                await BatchLogUtil.SetBatchLogDTOStateTask(LogType, DataContracts.ExecStateDTO.RUNNING, _batchLog, ValnerelIntra, ValnerelLogger);
             }
             else
             {

@@ -26,6 +26,11 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.EvvizaNet
     {
         eCreateSession,
         eSendPassword,
-        eSendChallenge
+        eSendChallenge,
+
+        // The session step is the one that learns the authentication type; the password step
+        // sends the credentials.
+        eGetAuthType = eCreateSession,
+        eSendCredentials = eSendPassword
     }
 }

@@ -1,6 +1,4 @@
 using System;
-using XHelper.ServiceContracts.Logging;
-using XHelper.ServiceContracts.Configuration;
 using Sellaza.Welletro.Valnerel.DataContracts;
 
 namespace Sellaza.Welletro.Valnerel.CommModule.Contracts.Common.IO

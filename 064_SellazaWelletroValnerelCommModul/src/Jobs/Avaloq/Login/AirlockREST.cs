@@ -8,21 +8,19 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using Sellaza.Welletro.Valnerel.CommModule.Common.IO;
-using Sellaza.Welletro.Valnerel.CommModule.Common.Schedule;
 using Sellaza.Welletro.Valnerel.CommModule.Common.UI;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.Avaloq;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.DirectNet.Login;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.Common.IO;
-using Sellaza.Welletro.Valnerel.CommModule.Contracts.Exceptions;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.UI;
 using Sellaza.Welletro.Valnerel.CommModule.Resources;
 using Sellaza.Welletro.Valnerel.DataContracts;
-using Sellaza.Welletro.Valnerel.DataContracts.Enums;
 using Sellaza.Welletro.Valnerel.InternalContracts;
 using Sellaza.Welletro.Valnerel.ServiceContracts;
 using XHelper.ServiceContracts;
 using XHelper.ServiceContracts.Data;
+using LoginRequest = Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.Avaloq.LoginRequest;
 
 namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Avaloq.Login
 {
@@ -62,7 +60,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Avaloq.Login
         {
             // loginStep is an instance field and is never reset, so the step numbers in the log
             // keep counting across repeated logins on the same object.
-            await adb.DebugTask (adc, "Entered AirlockRest.ExecuteLogin").ConfigureAwait (true);
+            await logManager.DebugTask (logType, "Entered AirlockRest.ExecuteLogin").ConfigureAwait (true);
             AuthenticatedResult authenticatedResult = new AuthenticatedResult();
             string url = _avaloqManager.BaseUrl + AvaloqConstants.PASS_AUTH_URL;
 
@@ -85,7 +83,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Avaloq.Login
 
                 if (!string.IsNullOrWhiteSpace(AvaloqConstants.ACCESS_CALL))
                 {
-                    await adb.DebugTask (adc, "Login step {0} request (access call), url: \"{1}\", user: \"{2}\"", ++loginStep, _avaloqManager.BaseUrl + AvaloqConstants.ACCESS_CALL,
+                    await logManager.DebugTask (logType, "Login step {0} request (access call), url: \"{1}\", user: \"{2}\"", ++loginStep, _avaloqManager.BaseUrl + AvaloqConstants.ACCESS_CALL,
                         request.username).ConfigureAwait (true);
                     httpRequest = AvaloqJob.CreateHttpRequest (HttpMethod.POST, _avaloqManager.BaseUrl + AvaloqConstants.ACCESS_CALL, payload: string.Empty,
                         avaloqParams: _avaloqParams);
@@ -101,12 +99,12 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Avaloq.Login
                     }
                 }
 
-                await adb.DebugTask (adc, "Login step {0} request (check username/password), url: \"{1}\", user: \"{2}\"", ++loginStep, url, request.username).ConfigureAwait (true);
+                await logManager.DebugTask (logType, "Login step {0} request (check username/password), url: \"{1}\", user: \"{2}\"", ++loginStep, url, request.username).ConfigureAwait (true);
                 httpRequest = AvaloqJob.CreateHttpRequest (HttpMethod.POST, url, payload: requestSerialized, avaloqParams: _avaloqParams);
 
                 httpResponse = await _specificPlatform.HttpWebRequest.Post (httpRequest).ConfigureAwait (true);
 
-                await adb.DebugTask (adc, "Login step {0} response (check username/password), StatusCode: \"{1}\", Message: \"{2}\"", ++loginStep, httpResponse.StatusCode.ToString (), httpResponse.XmlData)
+                await logManager.DebugTask (logType, "Login step {0} response (check username/password), StatusCode: \"{1}\", Message: \"{2}\"", ++loginStep, httpResponse.StatusCode.ToString (), httpResponse.XmlData)
                     .ConfigureAwait (true);
 
                 if (httpResponse.StatusCode == HttpStatusCode.OK)
@@ -127,15 +125,15 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Avaloq.Login
                     // step is handled by the if/else chain below.
                     if (resultJObject.data.attributes.nextAuthStep == "SELECTION_REQUIRED")
                     {
-                        await adb.DebugTask (adc, "Login step {0} response (authentication choice detected), Logintype: \"{1}\"", ++loginStep, resultJObject.data.attributes.nextAuthStep).ConfigureAwait (true);
+                        await logManager.DebugTask (logType, "Login step {0} response (authentication choice detected), Logintype: \"{1}\"", ++loginStep, resultJObject.data.attributes.nextAuthStep).ConfigureAwait (true);
 
                         url = _avaloqManager.BaseUrl + AvaloqConstants.OPTIONS_RETRIEVE;
-                        await adb.DebugTask (adc, "POST, url = {0}, payload = {1}", url, string.Empty).ConfigureAwait (true);
+                        await logManager.DebugTask (logType, "POST, url = {0}, payload = {1}", url, string.Empty).ConfigureAwait (true);
                         httpRequest = AvaloqJob.CreateHttpRequest (HttpMethod.POST, url, payload: string.Empty, avaloqParams: _avaloqParams);
                         httpResponse = await _specificPlatform.HttpWebRequest.Post (httpRequest).ConfigureAwait (true);
                         if (httpResponse.StatusCode == HttpStatusCode.OK)
                         {
-                            await adb.DebugTask (adc, "Login step {0} response (retrieve authentication options), StatusCode: \"{1}\", Message: \"{2}\"",
+                            await logManager.DebugTask (logType, "Login step {0} response (retrieve authentication options), StatusCode: \"{1}\", Message: \"{2}\"",
                                     ++loginStep, httpResponse.StatusCode.ToString (), httpResponse.XmlData)
                                 .ConfigureAwait (true);
                             var optionsRetrieveResult = JsonConvert.DeserializeObject<OptionsRetrieveResponse>(httpResponse.XmlData);
@@ -186,12 +184,12 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Avaloq.Login
                             }
 
                             url = _avaloqManager.BaseUrl + string.Format(AvaloqConstants.OPTIONS_SELECT, deviceChallenge);
-                            await adb.DebugTask (adc, "POST, url = {0}, payload = {1}", url, string.Empty).ConfigureAwait (true);
+                            await logManager.DebugTask (logType, "POST, url = {0}, payload = {1}", url, string.Empty).ConfigureAwait (true);
                             httpRequest = AvaloqJob.CreateHttpRequest (HttpMethod.POST, url, payload: string.Empty, avaloqParams: _avaloqParams);
                             httpResponse = await _specificPlatform.HttpWebRequest.Post (httpRequest).ConfigureAwait (true);
                             if (httpResponse.StatusCode == HttpStatusCode.OK)
                             {
-                                await adb.DebugTask (adc, "Login step {0} response (select authentication option), StatusCode: \"{1}\", Message: \"{2}\"", ++loginStep,
+                                await logManager.DebugTask (logType, "Login step {0} response (select authentication option), StatusCode: \"{1}\", Message: \"{2}\"", ++loginStep,
                                     httpResponse.StatusCode.ToString (), httpResponse.XmlData).ConfigureAwait (true);
                                 try
                                 {
@@ -220,15 +218,15 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Avaloq.Login
 
                     if (resultJObject.data.attributes.nextAuthStep == "MTAN_TOKEN_CHOICE_REQUIRED")
                     {
-                        await adb.DebugTask (adc, "Login step {0} response (mtan choice detected), Logintype: \"{1}\"", ++loginStep, resultJObject.data.attributes.nextAuthStep).ConfigureAwait (true);
+                        await logManager.DebugTask (logType, "Login step {0} response (mtan choice detected), Logintype: \"{1}\"", ++loginStep, resultJObject.data.attributes.nextAuthStep).ConfigureAwait (true);
 
                         url = _avaloqManager.BaseUrl + AvaloqConstants.MTAN_TOKENS_RETRIEVE;
-                        await adb.DebugTask (adc, "POST, url = {0}, payload = {1}", url, string.Empty).ConfigureAwait (true);
+                        await logManager.DebugTask (logType, "POST, url = {0}, payload = {1}", url, string.Empty).ConfigureAwait (true);
                         httpRequest = AvaloqJob.CreateHttpRequest (HttpMethod.POST, url, payload: string.Empty, avaloqParams: _avaloqParams);
                         httpResponse = await _specificPlatform.HttpWebRequest.Post (httpRequest).ConfigureAwait (true);
                         if (httpResponse.StatusCode == HttpStatusCode.OK)
                         {
-                            await adb.DebugTask (adc, "Login step {0} response (retrieve mtan tokens), StatusCode: \"{1}\", Message: \"{2}\"", ++loginStep, httpResponse.StatusCode.ToString (),
+                            await logManager.DebugTask (logType, "Login step {0} response (retrieve mtan tokens), StatusCode: \"{1}\", Message: \"{2}\"", ++loginStep, httpResponse.StatusCode.ToString (),
                                 httpResponse.XmlData)
                                 .ConfigureAwait (true);
                             MtanRetrieveResponse mtanRetrieveResult = JsonConvert.DeserializeObject<MtanRetrieveResponse>(httpResponse.XmlData);
@@ -272,12 +270,12 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Avaloq.Login
                             }
 
                             url = _avaloqManager.BaseUrl + string.Format(AvaloqConstants.MTAN_TOKENS_SELECT, mTanChallenge);
-                            await adb.DebugTask (adc, "POST, url = {0}, payload = {1}", url, string.Empty).ConfigureAwait (true);
+                            await logManager.DebugTask (logType, "POST, url = {0}, payload = {1}", url, string.Empty).ConfigureAwait (true);
                             httpRequest = AvaloqJob.CreateHttpRequest (HttpMethod.POST, url, payload: string.Empty, avaloqParams: _avaloqParams);
                             httpResponse = await _specificPlatform.HttpWebRequest.Post (httpRequest).ConfigureAwait (true);
                             if (httpResponse.StatusCode == HttpStatusCode.OK)
                             {
-                                await adb.DebugTask (adc, "Login step {0} response (select token), StatusCode: \"{1}\", Message: \"{2}\"", ++loginStep, httpResponse.StatusCode.ToString (),
+                                await logManager.DebugTask (logType, "Login step {0} response (select token), StatusCode: \"{1}\", Message: \"{2}\"", ++loginStep, httpResponse.StatusCode.ToString (),
                                     httpResponse.XmlData).ConfigureAwait (true);
                                 try
                                 {
@@ -306,15 +304,15 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Avaloq.Login
 
                     if (resultJObject.data.attributes.nextAuthStep == "CRONTO_DEVICE_CHOICE_REQUIRED")
                     {
-                        await adb.DebugTask (adc, string.Format ("Login step {0} response (cronto device choice detected), Logintype: '{1}'", loginStep, resultJObject.data.attributes.nextAuthStep)).ConfigureAwait (false);
+                        await logManager.DebugTask (logType, string.Format ("Login step {0} response (cronto device choice detected), Logintype: '{1}'", loginStep, resultJObject.data.attributes.nextAuthStep)).ConfigureAwait (false);
 
                         url = _avaloqManager.BaseUrl + AvaloqConstants.CRONTO_TOKENS_RETRIEVE;
-                        await adb.DebugTask (adc, string.Format ("POST, url = {0}, no payload", url)).ConfigureAwait (false);
+                        await logManager.DebugTask (logType, string.Format ("POST, url = {0}, no payload", url)).ConfigureAwait (false);
                         httpRequest = AvaloqJob.CreateHttpRequest (HttpMethod.POST, url, payload: string.Empty, avaloqParams: _avaloqParams);
                         httpResponse = await _specificPlatform.HttpWebRequest.Post (httpRequest).ConfigureAwait (true);
                         if (httpResponse.StatusCode == HttpStatusCode.OK)
                         {
-                            await adb.DebugTask (adc, string.Format ("Login step {0} response (retrieve cronto tokens), StatusCode: \"{1}\", Message: \"{2}\"", loginStep,
+                            await logManager.DebugTask (logType, string.Format ("Login step {0} response (retrieve cronto tokens), StatusCode: \"{1}\", Message: \"{2}\"", loginStep,
                                     httpResponse.StatusCode, httpResponse.XmlData))
                                 .ConfigureAwait (true);
                             CrontoRetrieveResponse crontoRetrieveResult = JsonConvert.DeserializeObject<CrontoRetrieveResponse>(httpResponse.XmlData);
@@ -356,12 +354,12 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Avaloq.Login
                             }
 
                             url = _avaloqManager.BaseUrl + string.Format(AvaloqConstants.CRONTO_TOKENS_SELECT, crontoChallenge);
-                            await adb.DebugTask (adc, "POST, url = " + url + ", no payload", url, string.Empty).ConfigureAwait (false);
+                            await logManager.DebugTask (logType, "POST, url = " + url + ", no payload", url, string.Empty).ConfigureAwait (false);
                             httpRequest = AvaloqJob.CreateHttpRequest (HttpMethod.POST, url, payload: string.Empty, avaloqParams: _avaloqParams);
                             httpResponse = await _specificPlatform.HttpWebRequest.Post (httpRequest).ConfigureAwait (true);
                             if (httpResponse.StatusCode == HttpStatusCode.OK)
                             {
-                                await adb.DebugTask (adc, string.Format ("Login step {0} response (select cronto device), StatusCode: \"{1}\", Message: \"{2}\"", ++loginStep, httpResponse.StatusCode,
+                                await logManager.DebugTask (logType, string.Format ("Login step {0} response (select cronto device), StatusCode: \"{1}\", Message: \"{2}\"", ++loginStep, httpResponse.StatusCode,
                                         httpResponse.XmlData))
                                     .ConfigureAwait (false);
                                 try
@@ -391,7 +389,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Avaloq.Login
 
                     if (resultJObject.data.attributes.nextAuthStep == "CRONTO_OTP_REQUIRED")
                     {
-                        await adb.DebugTask (adc, "Login step {0} response (login type detected), Logintype: \"{1}\"", ++loginStep, resultJObject.data.attributes.nextAuthStep).ConfigureAwait (true);
+                        await logManager.DebugTask (logType, "Login step {0} response (login type detected), Logintype: \"{1}\"", ++loginStep, resultJObject.data.attributes.nextAuthStep).ConfigureAwait (true);
 
                         CrontoChallengeResponse crontoChallengeResponse = await GetCrontoChallengeResponse(_avaloqParams).ConfigureAwait (true);
                         if (crontoChallengeResponse != null)
@@ -411,18 +409,18 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Avaloq.Login
                                 // limit on the number of polls.
                                 while (waitingForPushResponse)
                                 {
-                                    await adb.DebugTask (adc, "Login step {0} response (polling to cath the WELVALIA Login App response)", ++loginStep).ConfigureAwait (true);
+                                    await logManager.DebugTask (logType, "Login step {0} response (polling to cath the WELVALIA Login App response)", ++loginStep).ConfigureAwait (true);
 
                                     string url1 = _avaloqManager.BaseUrl + AvaloqConstants.CRONTO_OTP_POLL;
                                     HttpMethod requestType1 = HttpMethod.POST;
 
                                     XHttpWebRequestPar httpRequest1 = AvaloqJob.CreateHttpRequest (requestType1, url1, payload: null, avaloqParams: _avaloqParams);
 
-                                    await adb.DebugTask (adc, "Login step {0} request (poll - await 'Login App' response), url: \"{1}\", no payload", ++loginStep, url1).ConfigureAwait (true);
+                                    await logManager.DebugTask (logType, "Login step {0} request (poll - await 'Login App' response), url: \"{1}\", no payload", ++loginStep, url1).ConfigureAwait (true);
 
                                     httpResponse1 = await _specificPlatform.HttpWebRequest.Post (httpRequest1).ConfigureAwait (true);
 
-                                    await adb.DebugTask (adc, "Login step {0} response (poll - await 'Login App' response), StatusCode: \"{1}\", Message: \"{2}\"", loginStep, httpResponse1.StatusCode,
+                                    await logManager.DebugTask (logType, "Login step {0} response (poll - await 'Login App' response), StatusCode: \"{1}\", Message: \"{2}\"", loginStep, httpResponse1.StatusCode,
                                             httpResponse1.XmlData)
                                         .ConfigureAwait (true);
 
@@ -485,15 +483,15 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Avaloq.Login
                             }
                             else
                             {
-                                await adb.DebugTask (adc, "Login step {0} response (show dialog for cronto image)", ++loginStep).ConfigureAwait (true);
+                                await logManager.DebugTask (logType, "Login step {0} response (show dialog for cronto image)", ++loginStep).ConfigureAwait (true);
 
-                                ChallengeUserInput userResponse = await _dialogManager.GetPhotoTanChallenge(adc, _specificPlatform,
+                                ChallengeUserInput userResponse = await _dialogManager.GetPhotoTanChallenge(logType, _specificPlatform,
                                     crontoChallengeResponse.crontoData.crontoAttrs.challengeImage, "PhotoTan.000.png", _avaloqContract.Contract, batchLogItem, _batchLog).ConfigureAwait (true);
 
                                 // An empty code from the photo dialog counts as a user cancel.
                                 if (!string.IsNullOrEmpty (userResponse.ResponseCode))
                                 {
-                                    await adb.DebugTask (adc, "Login step {0} response (show dialog for cronto image), code: \"{1}\"", loginStep, userResponse.ResponseCode).ConfigureAwait (false);
+                                    await logManager.DebugTask (logType, "Login step {0} response (show dialog for cronto image), code: \"{1}\"", loginStep, userResponse.ResponseCode).ConfigureAwait (false);
 
                                     OtpCheckRequest otpCheckRequest = new OtpCheckRequest {otp = userResponse.ResponseCode};
                                     string url1 = _avaloqManager.BaseUrl + AvaloqConstants.CRONTO_OTP_CHECK;
@@ -501,9 +499,9 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Avaloq.Login
 
                                     XHttpWebRequestPar httpRequest1 = AvaloqJob.CreateHttpRequest (requestType1, url1, payload: JsonConvert.SerializeObject(otpCheckRequest), avaloqParams: _avaloqParams);
 
-                                    await adb.DebugTask (adc, "Login step {0} request (check mTan), url: \"{1}\", payload: \"{2}\"", ++loginStep, url1, otpCheckRequest.otp).ConfigureAwait (false);
+                                    await logManager.DebugTask (logType, "Login step {0} request (check mTan), url: \"{1}\", payload: \"{2}\"", ++loginStep, url1, otpCheckRequest.otp).ConfigureAwait (false);
                                     httpResponse = await _specificPlatform.HttpWebRequest.Post (httpRequest1).ConfigureAwait (true);
-                                    await adb.DebugTask (adc, "Login step {0} response (check mTan), StatusCode: \"{1}\", Message: \"{2}\"", loginStep, httpResponse.StatusCode.ToString (),
+                                    await logManager.DebugTask (logType, "Login step {0} response (check mTan), StatusCode: \"{1}\", Message: \"{2}\"", loginStep, httpResponse.StatusCode.ToString (),
                                             httpResponse.XmlData)
                                         .ConfigureAwait (false);
 
@@ -552,8 +550,8 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Avaloq.Login
                     }
                     else if (resultJObject.data.attributes.nextAuthStep == "MTAN_OTP_REQUIRED")
                     {
-                        await adb.DebugTask (adc, "Login step {0} response (login type detected), Logintype: \"{1}\"", ++loginStep, "MTAN_OTP_REQUIRED").ConfigureAwait (false);
-                        await adb.DebugTask (adc, "Login step {0} (show dialog for mTan)", ++loginStep).ConfigureAwait (false);
+                        await logManager.DebugTask (logType, "Login step {0} response (login type detected), Logintype: \"{1}\"", ++loginStep, "MTAN_OTP_REQUIRED").ConfigureAwait (false);
+                        await logManager.DebugTask (logType, "Login step {0} (show dialog for mTan)", ++loginStep).ConfigureAwait (false);
                         var userResponse = await _dialogManager.GetTanTask(QuestionType.SmsTan, _avaloqContract.Contract, _batchLog, StringResource.EVVIZA_SMSCodeLabel).ConfigureAwait (true);
                         if (!userResponse.IsCanceled && !string.IsNullOrEmpty (userResponse.Code))
                         {
@@ -566,7 +564,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Avaloq.Login
 
                                 XHttpWebRequestPar httpRequest1 = AvaloqJob.CreateHttpRequest(requestType1, url1, payload: JsonConvert.SerializeObject(otpCheckRequest), avaloqParams: _avaloqParams);
 
-                                await adb.DebugTask (adc, "POST, url = {0}, payload = {1}", url1, otpCheckRequest.otp).ConfigureAwait (true);
+                                await logManager.DebugTask (logType, "POST, url = {0}, payload = {1}", url1, otpCheckRequest.otp).ConfigureAwait (true);
                                 XHttpWebResponse challengeResponse = await _specificPlatform.HttpWebRequest.Post (httpRequest1).ConfigureAwait (true);
 
                                 if (challengeResponse.StatusCode == HttpStatusCode.OK)
@@ -619,14 +617,14 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Avaloq.Login
                     }
                     else if (resultJObject.data.attributes.nextAuthStep == "MATRIX_RESPONSE_REQUIRED")
                     {
-                        await adb.DebugTask (adc, "Login step {0} response (login type detected), Logintype: \"{1}\"", ++loginStep, "MATRIX_RESPONSE_REQUIRED").ConfigureAwait (false);
+                        await logManager.DebugTask (logType, "Login step {0} response (login type detected), Logintype: \"{1}\"", ++loginStep, "MATRIX_RESPONSE_REQUIRED").ConfigureAwait (false);
 
                         MatrixChallengeResponse matrixChallengeResponse = await GetMatrixChallengeResponse(_avaloqParams).ConfigureAwait (false);
                         // A null response or an empty challenge array at any level sends the login
                         // to the "Matrix response was null" error.
                         if (matrixChallengeResponse?.matrixData?.matrixAttrs?.challenges?.Length > 0)
                         {
-				            await adb.DebugTask (adc, "Login step {0} (show dialog for matrix)", ++loginStep).ConfigureAwait (false);
+				            await logManager.DebugTask (logType, "Login step {0} (show dialog for matrix)", ++loginStep).ConfigureAwait (false);
                             string listId = matrixChallengeResponse.matrixData.matrixAttrs.listId;
                             // Only the first matrix challenge is asked. The answer is sent as a
                             // one-entry map from challenge to code.
@@ -646,7 +644,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Avaloq.Login
 
                                     XHttpWebRequestPar httpRequest1 = AvaloqJob.CreateHttpRequest (requestType1, url1, payload: JsonConvert.SerializeObject(matrixCheckRequest), avaloqParams: _avaloqParams);
 
-                                    await adb.DebugTask (adc, "POST, url = {0}, payload = {1}", url1, matrixCheckRequest.challengeResponse).ConfigureAwait (true);
+                                    await logManager.DebugTask (logType, "POST, url = {0}, payload = {1}", url1, matrixCheckRequest.challengeResponse).ConfigureAwait (true);
 
                                     XHttpWebResponse challengeResponse = await _specificPlatform.HttpWebRequest.Post (httpRequest1).ConfigureAwait (true);
 
@@ -737,7 +735,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Avaloq.Login
                 // Any exception that escapes, including null members in a deserialized response,
                 // becomes a general error result. It is not rethrown.
                 authenticatedResult.ExecutionResult = await processGeneralError ("Generic exception caught while trying to authenticate!", ex).ConfigureAwait (true);
-                await adb.FatalExceptionTask(adc, ex, "Generic exception caught while trying to authenticate!").ConfigureAwait (true);
+                await logManager.FatalExceptionTask(logType, ex, "Generic exception caught while trying to authenticate!").ConfigureAwait (true);
 
             }
 
@@ -751,7 +749,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Avaloq.Login
             // blank, any stored XSRF cookie is cleared instead.
             if(_avaloqManager.UseSecuredRestLogin || string.IsNullOrWhiteSpace(AvaloqConstants.XSRF_COOKIE))
             {
-                await adb.DebugTask(adc, "Get XSRF cookie is disabled! (Use Secured Rest-Login: " + (_avaloqManager.UseSecuredRestLogin ? "true" : "false") + ")").ConfigureAwait(true);
+                await logManager.DebugTask(logType, "Get XSRF cookie is disabled! (Use Secured Rest-Login: " + (_avaloqManager.UseSecuredRestLogin ? "true" : "false") + ")").ConfigureAwait(true);
                 if (!_avaloqManager.UseSecuredRestLogin)
                 {
                     _avaloqManager.XsrfCookie = null;
@@ -761,7 +759,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Avaloq.Login
 
             string url = _avaloqManager.BaseUrl + AvaloqConstants.XSRF_COOKIE;
 
-            await adb.DebugTask(adc, string.Format("Entered AirlockRest.GetXsrfCookieAsync, URL: \"{0}\"", url)).ConfigureAwait(true);
+            await logManager.DebugTask(logType, string.Format("Entered AirlockRest.GetXsrfCookieAsync, URL: \"{0}\"", url)).ConfigureAwait(true);
 
             XHttpWebRequestPar httpRequest = AvaloqJob.CreateHttpRequest(HttpMethod.GET, url, avaloqParams: _avaloqParams);
 
@@ -775,21 +773,21 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Avaloq.Login
                 _avaloqManager.XsrfCookie = GetFirstCookie(response.Cookies);
                 if (_avaloqManager.XsrfCookie == null)
                 {
-                    await adb.DebugTask(adc, "XSRF cookie not exists!").ConfigureAwait(true);
+                    await logManager.DebugTask(logType, "XSRF cookie not exists!").ConfigureAwait(true);
                     return false;
                 }
                 else
                 {
-                    await adb.DebugTask(adc, "XSRF cookie value " + _avaloqManager.XsrfCookie.Value).ConfigureAwait(true);
+                    await logManager.DebugTask(logType, "XSRF cookie value " + _avaloqManager.XsrfCookie.Value).ConfigureAwait(true);
                 }
             }
             catch (WebException webExc)
             {
-                await adb.FatalExceptionTask(adc, webExc, "Error in AvaloqProtocol.GetXsrfCookieAsync").ConfigureAwait(true);
+                await logManager.FatalExceptionTask(logType, webExc, "Error in AvaloqProtocol.GetXsrfCookieAsync").ConfigureAwait(true);
                 return false;
             }
 
-            await adb.DebugTask(adc, "Leaving AvaloqProtocol.getXsrfCookieAsync").ConfigureAwait(true);
+            await logManager.DebugTask(logType, "Leaving AvaloqProtocol.getXsrfCookieAsync").ConfigureAwait(true);
 
             return true;
         }
@@ -798,7 +796,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Avaloq.Login
         {
             if (!_avaloqManager.UseSecuredRestLogin)
             {
-                await adb.DebugTask(adc, "Secured Rest Login is NOT used. No request for the CSRFT759-S cookie is called.").ConfigureAwait(true);
+                await logManager.DebugTask(logType, "Secured Rest Login is NOT used. No request for the CSRFT759-S cookie is called.").ConfigureAwait(true);
                 return true;
             }
 
@@ -806,7 +804,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Avaloq.Login
             // Bank id "769" asks for the cookie with POST. All other banks use GET.
             HttpMethod verb = _avaloqContract.Contract.BankId.Equals("769") ? HttpMethod.POST : HttpMethod.GET;
 
-            await adb.DebugTask(adc, string.Format("Entered AirlockREST.GetCsrfT759sCookieAsync, URL: '{0}' (Verb: '{1}')", url, verb)).ConfigureAwait(true);
+            await logManager.DebugTask(logType, string.Format("Entered AirlockREST.GetCsrfT759sCookieAsync, URL: '{0}' (Verb: '{1}')", url, verb)).ConfigureAwait(true);
 
             XHttpWebRequestPar httpRequest = AvaloqJob.CreateHttpRequest(verb, url, avaloqParams: _avaloqParams);
 
@@ -822,14 +820,14 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Avaloq.Login
                     // so GetXsrfCookieAsync and later logins see it as disabled. The method still
                     // reports success.
                     _avaloqManager.UseSecuredRestLogin = false;
-                    await adb.DebugTask(adc, "Maintenance request returns http status 400: Secured Rest Login is NOT used. The CSRFT759-S cookie is not used.").ConfigureAwait(true);
+                    await logManager.DebugTask(logType, "Maintenance request returns http status 400: Secured Rest Login is NOT used. The CSRFT759-S cookie is not used.").ConfigureAwait(true);
                     return true;
                 }
 
                 Cookie csrft759sCookie = GetFirstCookie(httpResponse.Cookies, "CSRFT759-S");
                 if (csrft759sCookie == null)
                 {
-                    await adb.DebugTask(adc, string.Format("Error: No CSRFT759-S cookie found! http state: {0} ({1})", (int)httpResponse.StatusCode, httpResponse.StatusCode)).ConfigureAwait(true);
+                    await logManager.DebugTask(logType, string.Format("Error: No CSRFT759-S cookie found! http state: {0} ({1})", (int)httpResponse.StatusCode, httpResponse.StatusCode)).ConfigureAwait(true);
                     return false;
                 }
                 // The header value is added to the shared _avaloqParams, so every request built
@@ -839,14 +837,14 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Avaloq.Login
                 // In secured mode the protection cookie is stored as XsrfCookie.
                 // GetXsrfCookieAsync leaves that value alone when UseSecuredRestLogin is true.
                 _avaloqManager.XsrfCookie = csrft759sCookie;
-                await adb.DebugTask(adc, "CSRFT759-S  cookie value: '" + csrft759sCookie.Value + "'").ConfigureAwait(true);
+                await logManager.DebugTask(logType, "CSRFT759-S  cookie value: '" + csrft759sCookie.Value + "'").ConfigureAwait(true);
             }
             catch (WebException webExc)
             {
-                await adb.FatalExceptionTask(adc, webExc, "Error in AirlockREST.GetCsrfT759sCookieAsync").ConfigureAwait(true);
+                await logManager.FatalExceptionTask(logType, webExc, "Error in AirlockREST.GetCsrfT759sCookieAsync").ConfigureAwait(true);
                 return false;
             }
-            await adb.DebugTask(adc, "Leaving AirlockREST.GetCsrfT759sCookieAsync").ConfigureAwait(true);
+            await logManager.DebugTask(logType, "Leaving AirlockREST.GetCsrfT759sCookieAsync").ConfigureAwait(true);
 
             return true;
         }
@@ -898,13 +896,13 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Avaloq.Login
 
             string url = _avaloqManager.BaseUrl + AvaloqConstants.CRONTO_CHALLENGE;
 
-            await adb.DebugTask(adc, "Login step {0} request (cronto challenge), url: '{1}'", ++loginStep, url).ConfigureAwait(true);
+            await logManager.DebugTask(logType, "Login step {0} request (cronto challenge), url: '{1}'", ++loginStep, url).ConfigureAwait(true);
             try
             {
                 XHttpWebRequestPar httpRequest = AvaloqJob.CreateHttpRequest(HttpMethod.POST, url, payload: string.Empty, avaloqParams: params_);
 
                 XHttpWebResponse response = await _specificPlatform.HttpWebRequest.Post(httpRequest).ConfigureAwait(true);
-                await adb.DebugTask(adc, "Login step {0} response (cronto challenge), StatusCode: \"{1}\", Message: \"{2}\"", ++loginStep, response.StatusCode.ToString(), response.XmlData).ConfigureAwait(true);
+                await logManager.DebugTask(logType, "Login step {0} response (cronto challenge), StatusCode: \"{1}\", Message: \"{2}\"", ++loginStep, response.StatusCode.ToString(), response.XmlData).ConfigureAwait(true);
                 if (response.StatusCode == HttpStatusCode.OK)
                 {
                     // The untyped parse fails on malformed JSON before the typed parse runs.
@@ -915,7 +913,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Avaloq.Login
             }
             catch (Exception exc)
             {
-                await adb.FatalExceptionTask(adc, exc, string.Format("Login step {0} (cronto challenge) failed!", ++loginStep)).ConfigureAwait(true);
+                await logManager.FatalExceptionTask(logType, exc, string.Format("Login step {0} (cronto challenge) failed!", ++loginStep)).ConfigureAwait(true);
             }
 
             return crontoChallengeResponse;
@@ -929,13 +927,13 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Avaloq.Login
             MatrixChallengeResponse matrixChallengeResponse = null;
 
             string url = _avaloqManager.BaseUrl + AvaloqConstants.MATRIX_CHALLENGE;
-            await adb.DebugTask(adc, string.Format("Login step {0} request (matrix challenge), url: \"{1}\"", ++loginStep, url));
+            await logManager.DebugTask(logType, string.Format("Login step {0} request (matrix challenge), url: \"{1}\"", ++loginStep, url));
             try
             {
                 XHttpWebRequestPar httpRequest = AvaloqJob.CreateHttpRequest(HttpMethod.POST, url, payload: string.Empty, avaloqParams: params_);
 
                 XHttpWebResponse response = await _specificPlatform.HttpWebRequest.Post(httpRequest).ConfigureAwait(true);
-                await adb.DebugTask(adc, string.Format("Login step {0} response (matrix challenge), StatusCode: \"{1}\", Message: \"{2}\"", ++loginStep, response.StatusCode.ToString(), response.XmlData));
+                await logManager.DebugTask(logType, string.Format("Login step {0} response (matrix challenge), StatusCode: \"{1}\", Message: \"{2}\"", ++loginStep, response.StatusCode.ToString(), response.XmlData));
                 if (response.StatusCode == HttpStatusCode.OK)
                 {
                     JsonConvert.DeserializeObject(response.XmlData);
@@ -944,7 +942,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Avaloq.Login
             }
             catch (Exception exc)
             {
-                await adb.FatalExceptionTask(adc, exc, string.Format("Login step {0} (matrix challenge) failed!", ++loginStep));
+                await logManager.FatalExceptionTask(logType, exc, string.Format("Login step {0} (matrix challenge) failed!", ++loginStep));
             }
 
             return matrixChallengeResponse;
@@ -982,11 +980,11 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Avaloq.Login
             XHttpWebRequestPar request = AvaloqJob.CreateHttpRequest(HttpMethod.DELETE, url, 4000, payload: string.Empty, avaloqParams: _avaloqParams);
             request.Cookies.Add(_avaloqManager.LoginCookie);
             
-            await adb.InfoTask(adc, "Log out: DELETE session Url = \"{0}\" ProxyUrl = \"{1}\"", request.Url, request.ProxyUrl);
+            await logManager.InfoTask(logType, "Log out: DELETE session Url = \"{0}\" ProxyUrl = \"{1}\"", request.Url, request.ProxyUrl);
 
             XHttpWebResponse response = await _specificPlatform.HttpWebRequest.Delete(request);
 
-            await adb.InfoTask(adc, "Logged out from the session: StatusCode = \"{0}\" Response = \"{1}\"", response.StatusCode, response.XmlData);
+            await logManager.InfoTask(logType, "Logged out from the session: StatusCode = \"{0}\" Response = \"{1}\"", response.StatusCode, response.XmlData);
         }
 
         /// <summary>

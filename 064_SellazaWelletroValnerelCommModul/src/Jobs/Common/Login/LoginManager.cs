@@ -15,7 +15,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Common.Login
     /// Picks a login step factory from the contract type via the visitor and then runs the steps in
     /// a chain until one fails or no step follows.
     /// </summary>
-    public class LoginManager : IContractVisitor<ILoginStepFactory>
+    public partial class LoginManager : IContractVisitor<ILoginStepFactory>
     {
         private readonly IValnerelIntraService _valnerelIntraService;
         private readonly IValnerelLogManager _valnerelLogger;
@@ -49,7 +49,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Common.Login
         }
 
         public async Task<BaseLoginResult> LoginTask(string logGuid, string password, ContractDetailDTO contractDetailDto, BatchLogDTO batchLogDto, BatchLogItemDTO batchLogItem,
-            FileInfoDTO certInfo, string certPassword)
+            FileInfoDTO certInfo = null, string certPassword = null)
         {
             BaseLoginResult lastLoginResult = null;
             var currStep = _loginStapsFactory.GetFirstStep();

@@ -1,3 +1,4 @@
+using HttpMethod = XHelper.ServiceContracts.Data.HttpMethod;
 using System;
 using System.IO;
 using System.Net;

@@ -69,7 +69,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.DirectNet.SessionTypes
 
             // Only error-retry batch items of the e-docs download type are handled. Any other type
             // throws, so the caller must route its items by type.
-            if (batchLogItem.Type != BatchLogItemTypeDTO.EDocsDownloadError)
+            if (batchLogItem.Type != SessionTypeDTO.EDocsDownloadError)
             {
                 await _logger.FatalTask(LogType.Application,
                        "LogGuid = \"{0}\" Exception in EDocsHandler.Download: Message = \"BatchLogItemDTO.Type not supported!\"",

@@ -13,7 +13,6 @@ using Sellaza.Welletro.Valnerel.CommModule.Common.Util;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.Common.IO;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.EFinance;
-using Sellaza.Welletro.Valnerel.CommModule.Contracts.ValnerelLog;
 using Sellaza.Welletro.Valnerel.DataContracts;
 
 namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.EFinance.SessionTypes

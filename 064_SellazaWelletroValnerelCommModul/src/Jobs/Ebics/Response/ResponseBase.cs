@@ -1,5 +1,4 @@
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.Ebics;
-using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.Ebics.Rsa;
 using System;
 using System.Linq;
 using XHelper.ServiceContracts;

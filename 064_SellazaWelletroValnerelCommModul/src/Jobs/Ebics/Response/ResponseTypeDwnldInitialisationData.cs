@@ -2,7 +2,6 @@ using System;
 using System.Xml.Linq;
 using Sellaza.Welletro.Valnerel.CommModule.Jobs.Ebics.Crypto;
 using XHelper.ServiceContracts;
-using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.Ebics.Rsa;
 
 namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Ebics.Response
 {
@@ -79,7 +78,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Ebics.Response
             {
                 encoding = "UTF-8";
             }
-            _specificPlatform.EbicsManager.ParseDownloadEbicsResponse(ResponseXml, ebicsNamespace, encoding, _hostId, bankKeyAuthExp, bankKeyAuthModulus, exponentCryptB64, modulusCryptB64, Config.KeysHiaCryp.RsaKeys, out _resultHeaderReturnCode, out _resultHeaderReportText, out _resultBodyReturnCode, out _resultTransactionId, out _resultTransactionPhase, out _resultNumSegments, out _resultSegmentNumber, out _resultLastSegment, out _resultOrderData, out SignProofString);
+            _specificPlatform.EbicsManager.ParseDownloadEbicsResponse(ResponseXml, ebicsNamespace, encoding, _hostId, bankKeyAuthExp, bankKeyAuthModulus, exponentCryptB64, modulusCryptB64, Config.KeysHiaCryp.RsaKeys, ref _resultHeaderReturnCode, ref _resultHeaderReportText, ref _resultBodyReturnCode, ref _resultTransactionId, ref _resultTransactionPhase, ref _resultNumSegments, ref _resultSegmentNumber, ref _resultLastSegment, ref _resultOrderData, ref SignProofString);
             return 0;
         }
 

@@ -1,7 +1,6 @@
 using System;
 using System.Xml.Linq;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.Ebics;
-using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.Ebics.Rsa;
 using Sellaza.Welletro.Valnerel.CommModule.Jobs.Ebics.Crypto;
 using XHelper.ServiceContracts;
 using System.Linq;

@@ -1,6 +1,5 @@
 using System;
 using System.Xml.Linq;
-using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.Ebics.Rsa;
 using Sellaza.Welletro.Valnerel.CommModule.Jobs.Ebics.Crypto;
 using XHelper.ServiceContracts;
 
@@ -55,7 +54,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Ebics.Response
         {
             // The return value of the platform parser is passed straight back to the caller of
             // ParseResponse.
-            return _specificPlatform.EbicsManager.ParseUploadEbicsResponse(ResponseXml, EbicsNameSpace, out _resultHeaderReturnCode, out _resultHeaderReportText, out _resultBodyReturnCode, out _resultTransactionId, out _resultTransactionPhase);
+            return _specificPlatform.EbicsManager.ParseUploadEbicsResponse(ResponseXml, EbicsNameSpace, ref _resultHeaderReturnCode, ref _resultHeaderReportText, ref _resultBodyReturnCode, ref _resultTransactionId, ref _resultTransactionPhase);
         }
 
         internal void GetResultDetails(out string headerReturnCode, out string headerReportText, out string bodyReturnCode, out string transactionId, out string transactionPhase)

@@ -6,7 +6,6 @@ using Sellaza.Welletro.Valnerel.DataContracts;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.Common.IO;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.EvvizaNet;
-using Sellaza.Welletro.Valnerel.CommModule.Common.File;
 using Sellaza.Welletro.Valnerel.CommModule.Common.IO;
 using Sellaza.Welletro.Valnerel.CommModule.Common.UI;
 using Sellaza.Welletro.Valnerel.CommModule.Jobs.EvvizaNet.Login.CalcLogin;

@@ -5,7 +5,6 @@ using Sellaza.Welletro.Valnerel.CommModule.Common.IO;
 using Sellaza.Welletro.Valnerel.CommModule.Common.UI;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.EvvizaNet;
-using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.Cms;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.Common.IO;
 using Sellaza.Welletro.Valnerel.CommModule.Resources;
 using Sellaza.Welletro.Valnerel.DataContracts;

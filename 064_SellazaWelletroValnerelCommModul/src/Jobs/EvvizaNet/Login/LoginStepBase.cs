@@ -3,7 +3,6 @@ using Sellaza.Welletro.Valnerel.CommModule.Common.UI;
 using Sellaza.Welletro.Valnerel.CommModule.Common.Util;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.EvvizaNet;
-using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.Cms;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.Common;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.Common.IO;
 using System.Security.Cryptography;

@@ -9,7 +9,6 @@ using Sellaza.Welletro.Valnerel.DataContracts;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.Common.IO;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.EvvizaNet;
-using Sellaza.Welletro.Valnerel.CommModule.Common.File;
 using Sellaza.Welletro.Valnerel.CommModule.Common.IO;
 using Sellaza.Welletro.Valnerel.CommModule.Common.UI;
 using Sellaza.Welletro.Valnerel.CommModule.Jobs.EvvizaNet.Login.SmsLogin;
@@ -128,7 +127,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.EvvizaNet.SessionTypes
               if (isResponsePositive(webResponse_.StatusCode)) {
                 // Success closes the scan dialog from here, which is what makes
                 // BackgroundCloseDialog relevant to the caller.
-                await _evvizaNetDialogManager.CloseModalDialog();
+                await _evvizaNetDialogManager.CloseModalDialog(string.Empty);
                 break;
               }
               evvizaResponse_ = JsonConvert.DeserializeObject<EvvizaResponse>(webResponse_.XmlData);

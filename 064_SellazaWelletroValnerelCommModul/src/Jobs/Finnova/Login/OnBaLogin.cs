@@ -12,7 +12,6 @@ using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.Finnova;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.Common.IO;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.UI;
 using Sellaza.Welletro.Valnerel.CommModule.Jobs.DirectNet;
-using Sellaza.Welletro.Valnerel.CommModule.Jobs.PostFinance;
 using Sellaza.Welletro.Valnerel.DataContracts;
 using Sellaza.Welletro.Valnerel.ServiceContracts;
 using Sellaza.Welletro.Valnerel.CommModule.Common.IO;
@@ -40,7 +39,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Finnova.Login
 
         #region public methods
         public async Task<LoginResult> LoginTask(string logGuid, string password, ContractDetailDTO contractDetailDto, BatchLogDTO batchLogDto,
-            BatchLogItemDTO batchLogItem, FileInfoDTO certInfo, string certPassword)
+            BatchLogItemDTO batchLogItem, FileInfoDTO certInfo = null, string certPassword = null)
         {
             if (contractDetailDto == null)
             {

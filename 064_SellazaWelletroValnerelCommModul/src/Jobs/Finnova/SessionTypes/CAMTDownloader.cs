@@ -4,7 +4,6 @@ using Sellaza.Welletro.Valnerel.CommModule.Common.Util;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.Common.IO;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.Finnova;
-using Sellaza.Welletro.Valnerel.CommModule.Contracts.Common.Messaging;
 using Sellaza.Welletro.Valnerel.DataContracts;
 using Sellaza.Welletro.Valnerel.InternalContracts;
 using XHelper.ServiceContracts;

@@ -6,7 +6,6 @@ using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.Common;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.Common.IO;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.Finnova;
-using Sellaza.Welletro.Valnerel.CommModule.Contracts.Common.Messaging;
 using Sellaza.Welletro.Valnerel.DataContracts;
 using Sellaza.Welletro.Valnerel.InternalContracts;
 using System.Linq;

@@ -8,7 +8,7 @@ using XHelper.ServiceContracts;
 
 namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Finnova.SessionTypes
 {
-    public class Mt571DownloadHandler : Downloader
+    public class Mt571DownloadHandler : Mt940DownloadHandler
     {
         public Mt571DownloadHandler(IHelperManager specificPlatform, IValnerelIntraService valnerelIntraService, IValnerelLogManager valnerelLogger, LogType logType, FinnovaParams finnovaParams)
             : base(specificPlatform, valnerelIntraService, valnerelLogger, logType, finnovaParams)
@@ -42,6 +42,11 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Finnova.SessionTypes
         protected override string GetDownloadString()
         {
             return "FUNCTION=MT571GET";
+        }
+
+        protected override string GetConfirmString()
+        {
+            return "FUNCTION=MT571CONFIRM";
         }
     }
 }

@@ -8,7 +8,6 @@ using System.Threading.Tasks;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.MiroTroBanking;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.Common.IO;
-using Sellaza.Welletro.Valnerel.CommModule.Jobs.MiroTroBanking.Util;
 using XHelper.ServiceContracts;
 using XHelper.ServiceContracts.Data;
 using static System.FormattableString;

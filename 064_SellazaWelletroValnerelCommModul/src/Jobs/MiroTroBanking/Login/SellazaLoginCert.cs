@@ -331,7 +331,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.MiroTroBanking.Login
             var httpBody = String.Format("lang={0}&codeA={1}&codeB={2}", _languageCode, codeA, codeB);
             Encoding encoding = Encoding.GetEncoding(ENCODING);
             int? timeout = null;
-            var userAgent = Common.Constants.UserAgent;
+            var userAgent = CommModule.Common.Constants.UserAgent;
 
             // The log copy of the request masks both codes as "xxx", and a code that is empty
             // stays empty.

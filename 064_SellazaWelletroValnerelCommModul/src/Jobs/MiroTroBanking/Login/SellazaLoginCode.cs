@@ -1,5 +1,4 @@
 using Sellaza.Welletro.Valnerel.CommModule.Common;
-using Sellaza.Welletro.Valnerel.CommModule.Common.Exceptions;
 using Sellaza.Welletro.Valnerel.CommModule.Common.IO;
 using Sellaza.Welletro.Valnerel.CommModule.Common.UI;
 using Sellaza.Welletro.Valnerel.CommModule.Common.Util;

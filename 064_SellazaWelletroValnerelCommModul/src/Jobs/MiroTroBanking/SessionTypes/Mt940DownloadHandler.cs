@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.MiroTroBanking;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.Common.IO;
-using Sellaza.Welletro.Valnerel.CommModule.Jobs.MiroTroBanking.Util;
 using Sellaza.Welletro.Valnerel.DataContracts;
 using Sellaza.Welletro.Valnerel.InternalContracts;
 using XHelper.ServiceContracts;
@@ -41,7 +40,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.MiroTroBanking.SessionTypes
 			var downloadParameter = GetMt940DownloadParameter(batchLogItem);
 			// Unlike the LSV/ESR handler, padding is on and the request carries the type and date
 			// range read from the batch parameters.
-			var downloadResponse = await DownloadTask(logGuid, batchLogItem.Type, padding: true, downloadParameter).ConfigureAwait(continueOnCapturedContext: false);
+			var downloadResponse = await DownloadTask(logGuid, batchLogItem.Type, useDownloadParameters: true, downloadParameter).ConfigureAwait(continueOnCapturedContext: false);
 			if (downloadResponse == null || downloadResponse.Result == null)
 			{
 				retVal.Result.ResultCode = 99;

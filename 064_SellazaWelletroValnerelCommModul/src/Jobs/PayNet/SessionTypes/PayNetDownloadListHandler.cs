@@ -8,7 +8,6 @@ using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.PayNet;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.Common;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.Common.IO;
-using Sellaza.Welletro.Valnerel.CommModule.Enums;
 using Sellaza.Welletro.Valnerel.CommModule.PayNetClient;
 using Sellaza.Welletro.Valnerel.DataContracts;
 using Sellaza.Welletro.Valnerel.InternalContracts;

@@ -11,15 +11,13 @@ using XHelper.ServiceContracts.Data;
 using Sellaza.Welletro.Valnerel.CommModule.Common.UI;
 using Sellaza.Welletro.Valnerel.DataContracts;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.UI;
-using Sellaza.Welletro.Valnerel.CommModule.Jobs.Swift;
-using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.SwiftAlliance;
-using Sellaza.Welletro.Valnerel.Miscellaneous;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.QuickLink;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.TORLEVEX;
 using Newtonsoft.Json;
 using Sellaza.Welletro.Valnerel.CommModule.Resources;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.Common.IO;
+using LoginRequest = Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.QuickLink.LoginRequest;
 
 namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.QuickLink.Login
 {

@@ -53,7 +53,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.QuickLink.Sessions
                 requestPar_.Cookies.Add(this.AuthCookies);
             }
 
-            await adb.DebugTask(adc, "UploadPayment SessionType = \"{0}\" OriginalFileName = \"{1}\" - POST Url = \"{2}\" ProxyUrl =\"{3}\" Timeout = \"{4}\"",
+            await logManager.DebugTask(logType, "UploadPayment SessionType = \"{0}\" OriginalFileName = \"{1}\" - POST Url = \"{2}\" ProxyUrl =\"{3}\" Timeout = \"{4}\"",
                 "DTA file",
                 _fileInfoExt != null && _fileInfoExt.ValnerelFileInfo != null ? _fileInfoExt.ValnerelFileInfo.OriginalName : string.Empty,
                 requestPar_.Url, requestPar_.ProxyUrl, requestPar_.Timeout);
@@ -90,7 +90,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.QuickLink.Sessions
             {
                 result_ = await processNetworkCommError("General error in file upload - failed", response_.XmlData, (int)response_.StatusCode, 0);
             }
-            await adb.DebugTask(adc, "UploadPayment StatusCode = \"{0}\" Data =\"{1}\"", (int)response_.StatusCode, response_.XmlData);
+            await logManager.DebugTask(logType, "UploadPayment StatusCode = \"{0}\" Data =\"{1}\"", (int)response_.StatusCode, response_.XmlData);
 
 
             return result_;

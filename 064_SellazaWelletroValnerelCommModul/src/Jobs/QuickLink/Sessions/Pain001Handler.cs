@@ -1,3 +1,4 @@
+using System.Net;
 using System;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
@@ -5,7 +6,6 @@ using Sellaza.Welletro.Valnerel.CommModule.Contracts.Common.IO;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.QuickLink;
 using Sellaza.Welletro.Valnerel.CommModule.Resources;
-using Sellaza.Welletro.Valnerel.CommModule.Common.SettingsDb;
 using Sellaza.Welletro.Valnerel.DataContracts;
 using Sellaza.Welletro.Valnerel.InternalContracts;
 using XHelper.ServiceContracts;

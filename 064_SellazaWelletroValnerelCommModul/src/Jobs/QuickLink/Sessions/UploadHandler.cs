@@ -5,7 +5,6 @@ using Sellaza.Welletro.Valnerel.CommModule.Contracts.Common.IO;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.QuickLink;
 using Sellaza.Welletro.Valnerel.CommModule.Common.IO;
-using Sellaza.Welletro.Valnerel.CommModule.Common.SettingsDb;
 using Sellaza.Welletro.Valnerel.CommModule.Resources;
 using Sellaza.Welletro.Valnerel.DataContracts;
 using Sellaza.Welletro.Valnerel.InternalContracts;

@@ -9,11 +9,10 @@ using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.Sobaco;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.Common.IO;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.UI;
 using Sellaza.Welletro.Valnerel.DataContracts;
-using Sellaza.Welletro.Valnerel.CommModule.Common.UI.UI;
 using Sellaza.Welletro.Valnerel.InternalContracts;
 using Sellaza.Welletro.Valnerel.ServiceContracts;
-using Sellaza.Welletro.Valnerel.CommModule.Common.Struct;
 using XHelper.ServiceContracts;
+using SessionSharedData = Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.Sobaco.SessionSharedData;
 using ExeStatus = Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.ExeStatus;
 
 namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Sobaco.Login
@@ -25,6 +24,8 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Sobaco.Login
     /// </summary>
     public class LoginManager : SobacoBaseService
     {
+        // GetServerAnswer reports a successful server answer as result code 0.
+        private const int OK = 0;
         private readonly DialogManager _dialogManager;
 
         public LoginManager(IHelperManager specificPlatform,

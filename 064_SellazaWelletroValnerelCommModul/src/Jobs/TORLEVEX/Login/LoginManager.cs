@@ -1,14 +1,12 @@
+using XHelper.ServiceContracts.Data;
 using System;
 using System.Threading.Tasks;
 using System.Net;
-using Sellaza.Welletro.Valnerel.CommModule.Common.Enums;
 using Sellaza.Welletro.Valnerel.CommModule.Common.UI;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.TORLEVEX;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.Common.IO;
-using Sellaza.Welletro.Valnerel.CommModule.Financial;
 using Sellaza.Welletro.Valnerel.CommModule.Resources;
-using Sellaza.Welletro.Valnerel.Contracts.ServiceContracts;
 using Sellaza.Welletro.Valnerel.DataContracts;
 using Sellaza.Welletro.Valnerel.InternalContracts;
 using Newtonsoft.Json;

@@ -1,3 +1,4 @@
+using XHelper.ServiceContracts.Data;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.EvvizaNet;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.UI;
 using Sellaza.Welletro.Valnerel.DataContracts;

@@ -1,4 +1,4 @@
-using Sellaza.Welletro.Valnerel.CommModule.BankProtocols.EvvizaNet;
+using Sellaza.Welletro.Valnerel.CommModule.Contracts.Common.IO;
 using Sellaza.Welletro.Valnerel.CommModule.Common.IO;
 using Sellaza.Welletro.Valnerel.CommModule.Common.UI;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols;

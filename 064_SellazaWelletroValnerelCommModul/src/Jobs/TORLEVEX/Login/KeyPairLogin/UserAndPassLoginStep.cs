@@ -39,7 +39,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.TORLEVEX.Login.KeyPairLogin
             var requestParams = new TORLEVEXParams();
             var url = _manager.BaseUrl + _actionUrl;
             var reqBodyStr = JsonConvert.SerializeObject(new LoginRequest { username = _username, password = _password });
-            XHttpWebRequestPar webRequest = TORLEVEXJob.CreateHttpRequest(HttpMethod.POST, url, bodyData: reqBodyStr, sellazaParams: requestParams);
+            XHttpWebRequestPar webRequest = TORLEVEXJob.CreateHttpRequest(HttpMethod.POST, url, null, reqBodyStr, requestParams);
             try
             {
                 await _manager.LogManager.DebugTask(_manager.ManagerLogType, "UserAndPassLoginStep, url={0} ", url);
@@ -67,6 +67,11 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.TORLEVEX.Login.KeyPairLogin
                 await _manager.processGeneralError("UserAndPassLoginStep - Sending a request caused an exception ", ex);
             }
             return loginStep;
+        }
+
+        public override Response ExecuteWebMethod()
+        {
+            throw new NotImplementedException();
         }
     }
 }

@@ -1,5 +1,4 @@
 using System.Text.RegularExpressions;
-using Sellaza.Welletro.Valnerel.CommModule.Common.PseudoDialog;
 
 namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.BriritorOfx.Version211.Login.AccessKey
 {

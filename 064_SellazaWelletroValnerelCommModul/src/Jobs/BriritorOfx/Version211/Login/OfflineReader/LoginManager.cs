@@ -15,7 +15,6 @@ using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.BriritorOfx.V
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.Common.IO;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.UI;
 using Sellaza.Welletro.Valnerel.CommModule.Jobs.EvvizaNet;
-using Sellaza.Welletro.Valnerel.CommModule.Jobs.BriritorOfx.Version211.Hklv;
 using Sellaza.Welletro.Valnerel.CommModule.Properties;
 using Sellaza.Welletro.Valnerel.CommModule.Resources;
 using Sellaza.Welletro.Valnerel.DataContracts;
@@ -277,6 +276,14 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.BriritorOfx.Version211.Login
         }
 
         /// <summary>
+        /// Not supported for the offline reader, as for the access key.
+        /// </summary>
+        public Task<bool> IsLoginRequiredTask()
+        {
+            throw new NotSupportedException();
+        }
+
+        /// <summary>
         /// Signs out by posting an OFX sign-on request flagged for logout to the current _url.
         /// Failures are logged and never thrown, so logout cannot break the caller.
         /// </summary>
@@ -289,7 +296,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.BriritorOfx.Version211.Login
                 var request = new OfxLogOutRequest();
                 request.SignOnMsgsRqV1 = new SignonRequestMessageSetV1();
                 request.SignOnMsgsRqV1.SignOnRequest = new SignonRequest(contract.Number, _briritorOfxParams,
-                    isForLogOut: true);
+                    isLogOut: true);
                 await Post2BankTask(request);
             }
             catch (Exception ex)

@@ -14,7 +14,6 @@ using Sellaza.Welletro.Valnerel.CommModule.Jobs.BriritorOfx;
 using Sellaza.Welletro.Valnerel.DataContracts;
 using Sellaza.Welletro.Valnerel.InternalContracts;
 using Sellaza.Welletro.Valnerel.ServiceContracts;
-using Sellaza.Welletro.Valnerel.ServiceContracts.Results;
 using XHelper.ServiceContracts;
 using XHelper.ServiceContracts.Data;
 

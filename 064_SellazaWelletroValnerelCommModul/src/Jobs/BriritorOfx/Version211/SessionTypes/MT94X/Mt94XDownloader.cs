@@ -4,9 +4,7 @@ using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.BriritorOfx.V
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.BriritorOfx.Version211.Accounts.Comm;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.Common.IO;
 using Sellaza.Welletro.Valnerel.CommModule.Common.IO;
-using Sellaza.Welletro.Valnerel.CommModule.Contracts.ContractDetail;
 using Sellaza.Welletro.Valnerel.CommModule.Jobs.BriritorOfx.Version211.SessionTypes.FileFormat;
-using Sellaza.Welletro.Valnerel.CommModule.Jobs.BriritorOfx.Version211.SessionTypes.Login;
 using Sellaza.Welletro.Valnerel.DataContracts;
 using System;
 using System.Collections.Generic;

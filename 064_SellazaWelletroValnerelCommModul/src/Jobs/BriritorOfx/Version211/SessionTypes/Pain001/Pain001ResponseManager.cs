@@ -8,8 +8,6 @@ using System.Threading.Tasks;
 using Sellaza.Welletro.Valnerel.CommModule.Common.Util;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.BriritorOfx.Version211.SessionTypes.PAIN001;
-using Sellaza.Welletro.Valnerel.CommModule.Jobs.BriritorOfx.Resources;
-using Sellaza.Welletro.Valnerel.CommModule.Errors;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.Common.IO;
 using Sellaza.Welletro.Valnerel.CommModule.Resources;
 

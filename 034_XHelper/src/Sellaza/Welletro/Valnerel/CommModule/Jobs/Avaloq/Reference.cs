@@ -60,6 +60,12 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Avaloq {
         
         /// <remarks/>
         NEW_TOKEN_REQUEST,
+
+        /// <remarks/>
+        RESPONSE_TO_CHALLENGE,
+
+        /// <remarks/>
+        MATRIX_CHALLENGE,
     }
     
     /// <remarks/>

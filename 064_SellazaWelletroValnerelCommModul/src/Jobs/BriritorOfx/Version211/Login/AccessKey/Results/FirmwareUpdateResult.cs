@@ -1,4 +1,3 @@
-using Sellaza.Welletro.Valnerel.CommModule.Common.PseudoDialog;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols;
 using Sellaza.Welletro.Valnerel.CommModule.Resources;
 

@@ -1,0 +1,123 @@
+using System;
+using System.IO;
+using System.Security.Cryptography;
+using System.Text;
+using System.Threading.Tasks;
+using Ionic.Zlib;
+using Sellaza.Welletro.Valnerel.CommModule;
+using Sellaza.Welletro.Valnerel.CommModule.Common.Crypto;
+using Sellaza.Welletro.Valnerel.CommModule.Common.IO;
+using Sellaza.Welletro.Valnerel.CommModule.Common.Util;
+using Sellaza.Welletro.Valnerel.CommModule.Contracts.Common.IO;
+using Sellaza.Welletro.Valnerel.CommModule.Jobs.DirectNet;
+using Sellaza.Welletro.Valnerel.CommModule.Jobs.QuickLink;
+using Sellaza.Welletro.Valnerel.DataContracts;
+using Sellaza.Welletro.Valnerel.InternalContracts;
+using XHelper;
+using XHelper.Crypto;
+using Xunit;
+
+namespace Valnerel.Tests.CommModule
+{
+    /// <summary>
+    /// The local rules the CommModule bank jobs rest on, with XHelper as their platform.
+    /// </summary>
+    public class CommModuleTests
+    {
+        [Fact]
+        public void Worker_ChoosesTheJobForTheContractType_NotImplementedTypesThrow()
+        {
+            var worker = new Worker(new XHelperManager(), null);
+
+            Assert.IsType<DirectNetJob>(new DirectNetContractDTO().Accept(worker));
+            Assert.IsType<QuickLinkJob>(new QuickLinkContractDTO().Accept(worker));
+            Assert.Throws<NotImplementedException>(() => new AlvierContractDTO().Accept(worker));
+            Assert.Throws<NotImplementedException>(() => new InterSysContractDTO().Accept(worker));
+        }
+
+        [Fact]
+        public void IsclntConfig_OverridesOnlyListedBanksThatSwitchThemOn()
+        {
+            string config = @".\isclnt.config.txt";
+            File.WriteAllLines(config, new[] { "[790]", "OverwriteParameters=Y", "Fqdn=test.bank.example", "StartDate=20240101", "IBAN=CH0000000000000000000", "[8307]", "OverwriteParameters=N", "Fqdn=other.example" });
+            try
+            {
+                var listed = Tasks("790");
+                Assert.True(listed.OverrideParams.Initialized);
+                Assert.Equal("test.bank.example", listed.OverrideParams.Fqdn);
+                Assert.Equal("20240101", listed.OverrideParams.StartDate);
+                Assert.Equal("CH0000000000000000000", listed.OverrideParams.IBAN);
+
+                Assert.False(Tasks("8307").OverrideParams.Initialized);
+                Assert.False(Tasks("1234").OverrideParams.Initialized);
+            }
+            finally
+            {
+                File.Delete(config);
+            }
+        }
+
+        private static QuickLinkTasks Tasks(string bankId)
+        {
+            var platform = new XHelperManager();
+            var contract = new QuickLinkContractDTO(new ContractDetailDTO { BankId = bankId });
+            return new QuickLinkTasks(new ValnerelLogManager(platform), LogType.Application, null, contract, new BatchLogDTO(), platform, "de");
+        }
+
+        [Fact]
+        public void PainFile_FirstTagBeforeTheStopTag()
+        {
+            byte[] pain = Encoding.UTF8.GetBytes("<Document><CstmrCdtTrfInitn><GrpHdr><MsgId>M1</MsgId><NbOfTxs>2</NbOfTxs></GrpHdr>" +
+                "<PmtInf><PmtInfId>P1</PmtInfId><InstrPrty>HIGH</InstrPrty></PmtInf></CstmrCdtTrfInitn></Document>");
+
+            Assert.Equal("2", PainFileParser.ExtractFirstOf(pain, "NbOfTxs", "PmtInf"));
+            Assert.Equal("", PainFileParser.ExtractFirstOf(pain, "InstrPrty", "PmtInf"));
+            Assert.Equal("DETAIL_ADVICE_SINGLE", PainFileParser.XmlTagToAdviceType("SIA"));
+            Assert.Equal("NO_ADVICE", PainFileParser.XmlTagToAdviceType("XYZ"));
+        }
+
+        [Fact]
+        public void EbicsOrderData_AesWithTransactionKey_RoundTrip()
+        {
+            var platform = new XHelperManager();
+            using (var bank = new RSACryptoServiceProvider(2048))
+            {
+                var p = bank.ExportParameters(false);
+                var response = new AESManager(platform.CryptoManager).Encrypt("<Document>order data</Document>", Convert.ToBase64String(p.Modulus), Convert.ToBase64String(p.Exponent));
+
+                byte[] key = bank.Decrypt(Convert.FromBase64String(response.TransactionKeyB64), false);
+                Assert.Equal(response.Key, key);
+                var aes = new XAES { Key = key, IV = new byte[16] };
+                byte[] compressed = aes.Decrypt(Convert.FromBase64String(response.CipherB64));
+                Assert.Equal("<Document>order data</Document>", ZlibStream.UncompressString(compressed));
+            }
+        }
+
+        [Fact]
+        public async Task BatchLogFileLogger_WritesTheBatchLogAndTakesOverTheTempLog()
+        {
+            string root = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(root);
+            try
+            {
+                var platform = new XHelperManager(root);
+                string batchLog = Path.Combine(root, "batch.log");
+                var log = new ValnerelLogManager(platform, batchLog);
+
+                Assert.True(await log.DebugTask(LogType.LogByBatchLogId, "step {0} of {1}", 1, 2));
+                Assert.True(await log.InfoTask(LogType.Temporary, "before the batch log was known"));
+                Assert.True(await log.AppendAllTextFromTempLogTask());
+                Assert.False(await log.InfoTask(LogType.LogByBatchLogId, "missing {1}", "argument"));
+
+                string text = File.ReadAllText(batchLog);
+                Assert.Contains("step 1 of 2", text);
+                Assert.Contains("before the batch log was known", text);
+                Assert.DoesNotContain("missing", text);
+            }
+            finally
+            {
+                Directory.Delete(root, true);
+            }
+        }
+    }
+}
