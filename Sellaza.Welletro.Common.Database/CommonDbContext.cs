@@ -67,6 +67,11 @@ namespace Sellaza.Welletro.Common.Database
             }
         }
 
+        public int ExecuteSqlCommand(string sql, params object[] parameters)
+        {
+            return Database.ExecuteSqlCommand(sql, parameters);
+        }
+
         private static void OnObjectMaterialized(object sender, ObjectMaterializedEventArgs e)
         {
             (e.Entity as Entity)?.Materialized();

@@ -9,7 +9,7 @@ namespace Sellaza.Welletro.Valnerel.DataContracts
     /// Field offering a list of items to choose from.
     /// </summary>
     [DataContract]
-    public abstract class MetaDataChoiceDTO : MetaDataBaseDTO
+    public class MetaDataChoiceDTO : MetaDataBaseDTO
     {
         #region   - DTO group
         #region    - MetaDataChoice.Item DTO group
@@ -137,6 +137,8 @@ namespace Sellaza.Welletro.Valnerel.DataContracts
         #endregion
 
         private List<Item> items;
+        private Item data;
+        private bool useRadioButtons;
 
         #region - Properties
 
@@ -160,6 +162,46 @@ namespace Sellaza.Welletro.Valnerel.DataContracts
             }
         }
         #endregion
+
+        /// <summary>
+        /// The chosen item of a plain choice; single choices keep it with its selection flag.
+        /// </summary>
+        [DataMember]
+        public virtual Item Data
+        {
+            get
+            {
+                return data;
+            }
+            set
+            {
+                if (data != value)
+                {
+                    data = value;
+                    NotifyPropertyChanged();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Whether a plain choice shows its items as radio buttons instead of a list.
+        /// </summary>
+        [DataMember]
+        public bool UseRadioButtons
+        {
+            get
+            {
+                return useRadioButtons;
+            }
+            set
+            {
+                if (useRadioButtons != value)
+                {
+                    useRadioButtons = value;
+                    NotifyPropertyChanged();
+                }
+            }
+        }
         #endregion
 
         #region  - Copy functionality

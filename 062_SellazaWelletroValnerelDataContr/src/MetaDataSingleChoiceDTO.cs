@@ -13,7 +13,7 @@ namespace Sellaza.Welletro.Valnerel.DataContracts
         private MetaDataChoiceDTO.Item data;
 
         [DataMember]
-        public MetaDataChoiceDTO.Item Data
+        public override MetaDataChoiceDTO.Item Data
         {
             get
             {

@@ -19,6 +19,7 @@ namespace Sellaza.Welletro.Valnerel.DataContracts
         private string bic;
         private string name;
 		private string city;
+        private int clearingNumber;
         private List<PartnerProtocolDTO> protocols;
 
         [DataMember(IsRequired = true)]
@@ -86,6 +87,19 @@ namespace Sellaza.Welletro.Valnerel.DataContracts
                 }
             }
         }
+        [DataMember]
+        public int ClearingNumber
+        {
+            get { return this.clearingNumber; }
+            set
+            {
+                if (this.clearingNumber != value)
+                {
+                    this.clearingNumber = value;
+                    this.NotifyPropertyChanged("ClearingNumber");
+                }
+            }
+        }
         [DataMember(IsRequired = true)]
         public List<PartnerProtocolDTO> Protocols
         {
@@ -116,6 +130,7 @@ namespace Sellaza.Welletro.Valnerel.DataContracts
             tgt.Bic = this.Bic;
             tgt.Name = this.Name;
             tgt.City = this.City;
+            tgt.ClearingNumber = this.ClearingNumber;
             tgt.Protocols = new List<PartnerProtocolDTO>();
             // Throws when Protocols is null, even though the property can be set to null.
             foreach (PartnerProtocolDTO pp in this.Protocols)

@@ -11,5 +11,6 @@ namespace Sellaza.Welletro.Common.Database.Interfaces
         DbSet Set(Type entityType);
         System.Data.Entity.Database Database { get; }
         int SaveChanges();
+        int ExecuteSqlCommand(string sql, params object[] parameters);
     }
 }

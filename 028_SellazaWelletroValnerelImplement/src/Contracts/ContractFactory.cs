@@ -67,7 +67,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.Contracts
                 case ContractTypeDTO.DirectNet:
                     cOut = new DirectNetContractDTO(c);
                     break;
-                case ContractTypeDTO.EbicsTS:
+                case ContractTypeDTO.Ebics:
                     // Only Standard and Certificate are handled, so any other login method leaves
                     // cOut null and it is returned as null.
                     switch (c.AuthMethod.Type)
@@ -81,7 +81,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.Contracts
                             break;
                     }
                     break;
-                case ContractTypeDTO.EFinanceNet:
+                case ContractTypeDTO.EFinance:
                     cOut = new EFinanceContractDTO(c);
                     break;
                 case ContractTypeDTO.Finnova:
@@ -99,13 +99,13 @@ namespace Sellaza.Welletro.Valnerel.Implementation.Contracts
                 case ContractTypeDTO.Alsaria:
                     cOut = new AlsariaContractDTO(c);
                     break;
-                case ContractTypeDTO.InterSys:
+                case ContractTypeDTO.InterSystem:
                     cOut = new InterSysContractDTO(c);
                     break;
                 case ContractTypeDTO.Onba:
                     cOut = new OnbaContractDTO(c);
                     break;
-                case ContractTypeDTO.PayNet:
+                case ContractTypeDTO.Paynet:
                     cOut = new PayNetContractDTO(c);
                     break;
                 case ContractTypeDTO.Sbs5:
@@ -114,7 +114,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.Contracts
                 case ContractTypeDTO.Sobaco:
                     cOut = new SobacoContractDTO(c);
                     break;
-                case ContractTypeDTO.BriritorOFX:
+                case ContractTypeDTO.BriritorOfx:
                     cOut = new BriritorOfxContractDTO(c);
                     break;
                 case ContractTypeDTO.YellowBill:

@@ -89,7 +89,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.ProcessLogic
     {
       switch (contractType)
       {
-        case ContractTypeDTO.Intersys:
+        case ContractTypeDTO.InterSystem:
           return new AuthenticationMethodDTO
           {
             Type = AuthModeDTO.KeyFile,
@@ -119,7 +119,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.ProcessLogic
             HasKeys = true
           };
 
-        case ContractTypeDTO.CycBis:
+        case ContractTypeDTO.MiroTroBanking:
           switch (authMode)
           {
             case AuthModeDTO.Sentinel:
@@ -236,7 +236,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.ProcessLogic
 
           break;
 
-        case ContractTypeDTO.EBics:
+        case ContractTypeDTO.Ebics:
           switch (authMode)
           {
             case AuthModeDTO.Ebics:
@@ -262,7 +262,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.ProcessLogic
 
           break;
 
-        case ContractTypeDTO.HmiEFin:
+        case ContractTypeDTO.BriritorOfx:
           switch (authMode)
           {
             case AuthModeDTO.Sentinel:
@@ -326,7 +326,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.ProcessLogic
 
           break;
 
-        case ContractTypeDTO.OnBa:
+        case ContractTypeDTO.Onba:
           switch (authMode)
           {
             case AuthModeDTO.Matrix:
@@ -435,7 +435,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.ProcessLogic
 
           break;
 
-        case ContractTypeDTO.PayNetCh:
+        case ContractTypeDTO.Paynet:
           switch (authMode)
           {
             case AuthModeDTO.NetSoftCert:
@@ -602,7 +602,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.ProcessLogic
       // A protocol with no case here, such as HmiEFin, adds no protocol entry to the partner.
       switch (protocolCode)
       {
-        case ContractTypeDTO.Intersys:
+        case ContractTypeDTO.InterSystem:
           authModes.Add(AuthModeDTO.KeyFile, StringResource.AuthIntersys);
           // Bc 4835 and 5881 share one display name, and 9000 has its own. Every other Intersys
           // clearing number gets the default name.
@@ -632,7 +632,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.ProcessLogic
           targetPartner.Protocols.Add(new PartnerProtocolDTO { Type = protocolCode, Name = StringResource.ContractAlvierDefault, AuthModes = authModes });
           break;
 
-        case ContractTypeDTO.OnBa:
+        case ContractTypeDTO.Onba:
           // Certificate is always "Y" or "N" here, because the ini loader normalizes it. The fixed
           // entries set it directly.
           if (bank.Certificate == "Y")
@@ -649,13 +649,13 @@ namespace Sellaza.Welletro.Valnerel.Implementation.ProcessLogic
           targetPartner.Protocols.Add(new PartnerProtocolDTO { Type = protocolCode, Name = StringResource.ContractYellowBillDefault, AuthModes = authModes });
           break;
 
-        case ContractTypeDTO.PayNetCh:
+        case ContractTypeDTO.Paynet:
           authModes.Add(AuthModeDTO.NetSoftCert, StringResource.AuthSoftCert);
           authModes.Add(AuthModeDTO.UserIdPass, StringResource.AuthUserIdPass);
           targetPartner.Protocols.Add(new PartnerProtocolDTO { Type = protocolCode, Name = StringResource.ContractPaynetDefault, AuthModes = authModes });
           break;
 
-        case ContractTypeDTO.EBics:
+        case ContractTypeDTO.Ebics:
           // Only clearing number 8705 gets the EbicsTest mode. GetAuthMethodByType accepts both
           // Ebics and EbicsTest for EBics, and GetSessionList gives 8705 its own session set.
           if (bank.Bc == 8705)
@@ -681,7 +681,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.ProcessLogic
           targetPartner.Protocols.Add(new PartnerProtocolDTO { Type = protocolCode, Name = StringResource.ContractDirectNetDefault, AuthModes = authModes });
           break;
 
-        case ContractTypeDTO.CycBis:
+        case ContractTypeDTO.MiroTroBanking:
           authModes.Add(AuthModeDTO.Matrix, StringResource.AuthMatrix);
           authModes.Add(AuthModeDTO.EMatrix, StringResource.AuthEMatrix);
           authModes.Add(AuthModeDTO.MTan, StringResource.AuthMTan);
@@ -768,19 +768,19 @@ namespace Sellaza.Welletro.Valnerel.Implementation.ProcessLogic
       {
         switch (sc)
         {
-          case ContractTypeDTO.Intersys:
+          case ContractTypeDTO.InterSystem:
           case ContractTypeDTO.Sbs5:
-          case ContractTypeDTO.OnBa:
+          case ContractTypeDTO.Onba:
           case ContractTypeDTO.YellowBill:
-          case ContractTypeDTO.PayNetCh:
+          case ContractTypeDTO.Paynet:
             iniSectionName = "-";
             break;
 
-          case ContractTypeDTO.EBics:
+          case ContractTypeDTO.Ebics:
             iniSectionName = "ebics";
             break;
 
-          case ContractTypeDTO.HmiEFin:
+          case ContractTypeDTO.BriritorOfx:
             iniSectionName = "PhoenixOfx";
             break;
 
@@ -792,7 +792,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.ProcessLogic
             iniSectionName = "DirectNet";
             break;
 
-          case ContractTypeDTO.CycBis:
+          case ContractTypeDTO.MiroTroBanking:
             iniSectionName = "hmi";
             break;
 
@@ -901,7 +901,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.ProcessLogic
         }
 
         // ELLELIA ASP Protokoll
-        bank.Protocol = bank.Bc == 700 && contractType == ContractTypeDTO.Finnova ? (int)ContractTypeDTO.OnBa : (int)contractType;
+        bank.Protocol = bank.Bc == 700 && contractType == ContractTypeDTO.Finnova ? (int)ContractTypeDTO.Onba : (int)contractType;
 
         // This must run after Bc is parsed. If the master data knows the clearing number, it
         // overwrites the name, city and Bic read from the ini file.
@@ -947,7 +947,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.ProcessLogic
       bank.DialogType = 1;
       bank.Bic = "3";
       bank.Certificate = "N";
-      bank.Protocol = (int)ContractTypeDTO.PayNetCh;
+      bank.Protocol = (int)ContractTypeDTO.Paynet;
       bank.Bc = 3;
       this.UseBankenstammData(bank, bankenstamm);
 
@@ -968,7 +968,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.ProcessLogic
       bank.DialogType = 0;
       bank.Bic = "1";
       bank.Certificate = "N";
-      bank.Protocol = (int)ContractTypeDTO.Intersys;
+      bank.Protocol = (int)ContractTypeDTO.InterSystem;
       bank.Bc = 9000;
       this.UseBankenstammData(bank, bankenstamm);
       institutes.Add(bank);
@@ -979,7 +979,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.ProcessLogic
       bank.DialogType = 0;
       bank.Bic = "761";
       bank.Certificate = "N";
-      bank.Protocol = (int)ContractTypeDTO.Intersys;
+      bank.Protocol = (int)ContractTypeDTO.InterSystem;
       bank.Bc = 761;
       this.UseBankenstammData(bank, bankenstamm);
       institutes.Add(bank);
@@ -990,7 +990,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.ProcessLogic
       bank.DialogType = 0;
       bank.Bic = "765";
       bank.Certificate = "N";
-      bank.Protocol = (int)ContractTypeDTO.Intersys;
+      bank.Protocol = (int)ContractTypeDTO.InterSystem;
       bank.Bc = 765;
       this.UseBankenstammData(bank, bankenstamm);
       institutes.Add(bank);
@@ -1001,7 +1001,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.ProcessLogic
       bank.DialogType = 0;
       bank.Bic = "766";
       bank.Certificate = "N";
-      bank.Protocol = (int)ContractTypeDTO.Intersys;
+      bank.Protocol = (int)ContractTypeDTO.InterSystem;
       bank.Bc = 766;
       this.UseBankenstammData(bank, bankenstamm);
       institutes.Add(bank);
@@ -1012,7 +1012,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.ProcessLogic
       bank.DialogType = 0;
       bank.Bic = "767";
       bank.Certificate = "N";
-      bank.Protocol = (int)ContractTypeDTO.Intersys;
+      bank.Protocol = (int)ContractTypeDTO.InterSystem;
       bank.Bc = 767;
       this.UseBankenstammData(bank, bankenstamm);
       institutes.Add(bank);
@@ -1023,7 +1023,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.ProcessLogic
       bank.DialogType = 0;
       bank.Bic = "769";
       bank.Certificate = "N";
-      bank.Protocol = (int)ContractTypeDTO.Intersys;
+      bank.Protocol = (int)ContractTypeDTO.InterSystem;
       bank.Bc = 769;
       this.UseBankenstammData(bank, bankenstamm);
       institutes.Add(bank);
@@ -1034,7 +1034,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.ProcessLogic
       bank.DialogType = 0;
       bank.Bic = "777";
       bank.Certificate = "N";
-      bank.Protocol = (int)ContractTypeDTO.Intersys;
+      bank.Protocol = (int)ContractTypeDTO.InterSystem;
       bank.Bc = 777;
       this.UseBankenstammData(bank, bankenstamm);
       institutes.Add(bank);
@@ -1045,7 +1045,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.ProcessLogic
       bank.DialogType = 0;
       bank.Bic = "788";
       bank.Certificate = "N";
-      bank.Protocol = (int)ContractTypeDTO.Intersys;
+      bank.Protocol = (int)ContractTypeDTO.InterSystem;
       bank.Bc = 788;
       this.UseBankenstammData(bank, bankenstamm);
       institutes.Add(bank);
@@ -1056,7 +1056,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.ProcessLogic
       bank.DialogType = 0;
       bank.Bic = "790";
       bank.Certificate = "N";
-      bank.Protocol = (int)ContractTypeDTO.Intersys;
+      bank.Protocol = (int)ContractTypeDTO.InterSystem;
       bank.Bc = 790;
       this.UseBankenstammData(bank, bankenstamm);
       institutes.Add(bank);
@@ -1067,7 +1067,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.ProcessLogic
       bank.DialogType = 0;
       bank.Bic = "4835";
       bank.Certificate = "N";
-      bank.Protocol = (int)ContractTypeDTO.Intersys;
+      bank.Protocol = (int)ContractTypeDTO.InterSystem;
       bank.Bc = 4835;
       this.UseBankenstammData(bank, bankenstamm);
       institutes.Add(bank);
@@ -1078,7 +1078,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.ProcessLogic
       bank.DialogType = 0;
       bank.Bic = "5881";
       bank.Certificate = "N";
-      bank.Protocol = (int)ContractTypeDTO.Intersys;
+      bank.Protocol = (int)ContractTypeDTO.InterSystem;
       bank.Bc = 5881;
       this.UseBankenstammData(bank, bankenstamm);
       institutes.Add(bank);
@@ -1089,7 +1089,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.ProcessLogic
       bank.DialogType = 0;
       bank.Bic = "6808";
       bank.Certificate = "N";
-      bank.Protocol = (int)ContractTypeDTO.Intersys;
+      bank.Protocol = (int)ContractTypeDTO.InterSystem;
       bank.Bc = 6808;
       this.UseBankenstammData(bank, bankenstamm);
       institutes.Add(bank);
@@ -1100,7 +1100,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.ProcessLogic
       bank.DialogType = 0;
       bank.Bic = "8307";
       bank.Certificate = "N";
-      bank.Protocol = (int)ContractTypeDTO.Intersys;
+      bank.Protocol = (int)ContractTypeDTO.InterSystem;
       bank.Bc = 8307;
       this.UseBankenstammData(bank, bankenstamm);
       institutes.Add(bank);
@@ -1111,7 +1111,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.ProcessLogic
       bank.DialogType = 0;
       bank.Bic = "8686";
       bank.Certificate = "N";
-      bank.Protocol = (int)ContractTypeDTO.Intersys;
+      bank.Protocol = (int)ContractTypeDTO.InterSystem;
       bank.Bc = 8686;
       this.UseBankenstammData(bank, bankenstamm);
       institutes.Add(bank);
@@ -1122,7 +1122,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.ProcessLogic
       bank.DialogType = 0;
       bank.Bic = "8710";
       bank.Certificate = "N";
-      bank.Protocol = (int)ContractTypeDTO.Intersys;
+      bank.Protocol = (int)ContractTypeDTO.InterSystem;
       bank.Bc = 8710;
       this.UseBankenstammData(bank, bankenstamm);
       institutes.Add(bank);
@@ -1133,7 +1133,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.ProcessLogic
       bank.DialogType = 0;
       bank.Bic = "80000";
       bank.Certificate = "N";
-      bank.Protocol = (int)ContractTypeDTO.Intersys;
+      bank.Protocol = (int)ContractTypeDTO.InterSystem;
       bank.Bc = 80000;
       this.UseBankenstammData(bank, bankenstamm);
       institutes.Add(bank);
@@ -1154,7 +1154,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.ProcessLogic
       bank.DialogType = 3;
       bank.Bic = "80001";
       bank.Certificate = "Y";
-      bank.Protocol = (int)ContractTypeDTO.CycBis;
+      bank.Protocol = (int)ContractTypeDTO.MiroTroBanking;
       bank.Bc = 80001;
       institutes.Add(bank);
     }
@@ -1356,7 +1356,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.ProcessLogic
           retList.Add(CreateSession(SessionTypeDTO.OutDta));
           break;
 
-        case ContractTypeDTO.CycBis:
+        case ContractTypeDTO.MiroTroBanking:
           // The partner id is parsed as a clearing number. A non-numeric or empty id gives 0,
           // which falls to the default branch.
           var bc = GetBcFromPartnerId(partnerId);
@@ -1409,7 +1409,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.ProcessLogic
           break;
 
         case ContractTypeDTO.YellowBill:
-        case ContractTypeDTO.PayNetCh:
+        case ContractTypeDTO.Paynet:
           retList.Add(CreateSession(SessionTypeDTO.ShipList));
           retList.Add(CreateSession(SessionTypeDTO.InBillListXml));
           retList.Add(CreateSession(SessionTypeDTO.OutBillDownload));
@@ -1420,7 +1420,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.ProcessLogic
           retList.Add(CreateSession(SessionTypeDTO.OutDta));
           break;
 
-        case ContractTypeDTO.Intersys:
+        case ContractTypeDTO.InterSystem:
           retList.Add(CreateSession(SessionTypeDTO.InMt940));
           break;
 
@@ -1445,7 +1445,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.ProcessLogic
           retList.Add(CreateSession(SessionTypeDTO.OutLsv));
           break;
 
-        case ContractTypeDTO.OnBa:
+        case ContractTypeDTO.Onba:
           retList.Add(CreateSession(SessionTypeDTO.InMt940));
           retList.Add(CreateSession(SessionTypeDTO.InMt942Vm));
           retList.Add(CreateSession(SessionTypeDTO.InEsrPaymentInfo));
@@ -1464,7 +1464,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.ProcessLogic
           retList.Add(CreateSession(SessionTypeDTO.OutLsv));
           break;
 
-        case ContractTypeDTO.HmiEFin:
+        case ContractTypeDTO.BriritorOfx:
           retList.Add(CreateSession(SessionTypeDTO.InMt940));
           retList.Add(CreateSession(SessionTypeDTO.InEsrPaymentInfo));
           retList.Add(CreateSession(SessionTypeDTO.OutDta));

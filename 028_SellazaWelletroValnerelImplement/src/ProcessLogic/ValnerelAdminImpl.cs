@@ -471,10 +471,10 @@ namespace Sellaza.Welletro.Valnerel.Implementation.ProcessLogic
             switch (type)
             {
                 case ContractTypeDTO.EPS:
-                case ContractTypeDTO.MBS:
+                case ContractTypeDTO.Mbsip:
                     result.InitState = InitStateDTO.Created;
                     break;
-                case ContractTypeDTO.EMatrix:
+                case ContractTypeDTO.MiroTroBanking:
                     if (result.AuthMethod.Type == AuthModeDTO.SoftCertificate)
                     {
                         result.InitState = InitStateDTO.Created;

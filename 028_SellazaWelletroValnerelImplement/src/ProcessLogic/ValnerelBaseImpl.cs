@@ -262,7 +262,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.ProcessLogic
 
             // Lists one session per enum value, each marked active and allowed. No contract or
             // database is consulted.
-            foreach (SessionTypeDTO item in Enum.GetValues(typeof(SessionTypeDTO)))
+            foreach (SessionTypeDTO item in Enum.GetValues(typeof(SessionTypeDTO)).Cast<SessionTypeDTO>().Distinct())
             {
                 SessionDTO session = new SessionDTO
                 {

@@ -567,7 +567,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs
                     case SessionTypeDTO.ElleliaDef221:
                         return new GetFileDefRc {Extension = "EDOC.CONTENT.ELLELIA", FileName = "Content.xml"};
                 }
-            } else if (ContractDetailDto.Type == ContractTypeDTO.ClientServer)
+            } else if (ContractDetailDto.Type == ContractTypeDTO.InterSystem)
             {
                 if (ContractDetailDto.BankId == "4835"
                     || ContractDetailDto.BankId == "5881"

@@ -83,7 +83,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Common.IO
                     res.FileExtension = "xml";
                     // For this contract type the PDF name and extension replace the XML defaults
                     // set just above.
-                    if (contractDetail.Type == ContractTypeDTO.XfiAqDocument)
+                    if (contractDetail.Type == ContractTypeDTO.Avaloq)
                     {
                         res.FileName = "Content.pdf";
                         res.FileExtension = "pdf";
@@ -213,21 +213,21 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Common.IO
                             break;
                         case ContractTypeDTO.CsPaymentMultiDebit:
                             break;
-                        case ContractTypeDTO.CsPaymentMultiCredit:
+                        case ContractTypeDTO.MiroTroBanking:
                             res = "EDOC.CONTENT.SELLAZA";
                             break;
-                        case ContractTypeDTO.SinglwelleTroPaymorrow:
+                        case ContractTypeDTO.EFinance:
                             res = "PF.PDF";
                             break;
-                        case ContractTypeDTO.SwiftwelleTrosCs:
+                        case ContractTypeDTO.InterSystem:
                             // Only a bank id of exactly "1" selects the PDF extension; any other
                             // value, including null, selects the content extension.
                             res = contractDetail.BankId == "1" ? "PF.PDF" : "EDOC.CONTENT.CS";
                             break;
-                        case ContractTypeDTO.IrmaEcommercwelleTro:
+                        case ContractTypeDTO.DirectNet:
                             res = "DXI.PDF";
                             break;
-                        case ContractTypeDTO.XfiAqDocument:
+                        case ContractTypeDTO.Avaloq:
                             res = "AQ.PDF";
                             break;
                     }
@@ -323,10 +323,10 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Common.IO
                     // types; all others get an empty string.
                     switch (contractDetail.Type)
                     {
-                        case ContractTypeDTO.SwiftwelleTrosCs:
+                        case ContractTypeDTO.InterSystem:
                             res = "AUTO.PTK.IS";
                             break;
-                        case ContractTypeDTO.CsPaymentMultiCredit:
+                        case ContractTypeDTO.MiroTroBanking:
                             res = "AUTO.PTK.SELLAZA";
                             break;
                         default:
