@@ -33,8 +33,8 @@ namespace ZalroRix.Shared.DAL.DalShared
       /// </summary>
       private const int SqlErrorNumberTimeout = -2;
 
-      private static readonly int MaxKindOfDb = typeof(KindOfDB).GetMaxValue();
-      private static readonly int MaxDbOpenMode = typeof(DbOpenMode).GetMaxValue();
+      private static readonly int MaxKindOfDb = Enumerations.GetMaxValue(typeof(KindOfDB));
+      private static readonly int MaxDbOpenMode = Enumerations.GetMaxValue(typeof(DbOpenMode));
 
       private static readonly Dictionary<string, string> connectionStringLookup = new Dictionary<string, string>();
 
@@ -45,6 +45,11 @@ namespace ZalroRix.Shared.DAL.DalShared
       public static string SpecialDbPassword;
 
       public static DbTransaction ActiveTransaction = null;
+
+      /// <summary>
+      /// The database the user-data views open when no kind is given.
+      /// </summary>
+      public const KindOfDB DefaultKindOfDB = KindOfDB.PmUserData;
 
       static DalDBManager()
       {
@@ -63,11 +68,9 @@ namespace ZalroRix.Shared.DAL.DalShared
          
          switch(kindOfDB)
          {
-            case KindOfDB.CurrentDb:
-            case KindOfDB.Shared:
-            case KindOfDB.welleTro:
-            case KindOfDB.UserData:
-            case KindOfDB.CurrentXt:
+            case KindOfDB.PmUserData:
+            case KindOfDB.PmShared:
+            case KindOfDB.PmWelletro:
                return UserContext.Instance.UsedDatabase;
             default:
                throw new InvalidEnumValueException("kindOfDB", kindOfDB);
@@ -85,9 +88,7 @@ namespace ZalroRix.Shared.DAL.DalShared
 
          switch(kindOfDB)
          {
-            case KindOfDB.CurrentDb:
-            case KindOfDB.UserData:
-            case KindOfDB.CurrentXt:
+            case KindOfDB.PmUserData:
                switch(usedDatabase)
                {
                   case UsedDatabase.SqlServer:
@@ -101,7 +102,7 @@ namespace ZalroRix.Shared.DAL.DalShared
                      throw new InvalidEnumValueException("UserContext.Instance.UsedDatabase", UserContext.Instance.UsedDatabase);
                }
                break;
-            case KindOfDB.Shared:
+            case KindOfDB.PmShared:
                switch(usedDatabase)
                {
                   case UsedDatabase.SqlServer:
@@ -115,7 +116,7 @@ namespace ZalroRix.Shared.DAL.DalShared
                      throw new InvalidEnumValueException("UserContext.Instance.UsedDatabase", UserContext.Instance.UsedDatabase);
                }
                break;
-            case KindOfDB.welleTro:
+            case KindOfDB.PmWelletro:
                switch(usedDatabase)
                {
                   case UsedDatabase.SqlServer:
@@ -150,9 +151,7 @@ namespace ZalroRix.Shared.DAL.DalShared
 
          switch(kindOfDB)
          {
-            case KindOfDB.CurrentDb:
-            case KindOfDB.UserData:
-            case KindOfDB.CurrentXt:
+            case KindOfDB.PmUserData:
                switch(usedDatabase)
                {
                   case UsedDatabase.SqlServer:
@@ -172,7 +171,7 @@ namespace ZalroRix.Shared.DAL.DalShared
                      throw new InvalidEnumValueException("UserContext.Instance.UsedDatabase", UserContext.Instance.UsedDatabase);
                }
                break;
-            case KindOfDB.Shared:
+            case KindOfDB.PmShared:
                switch(usedDatabase)
                {
                   case UsedDatabase.SqlServer:
@@ -193,7 +192,7 @@ namespace ZalroRix.Shared.DAL.DalShared
                      throw new InvalidEnumValueException("UserContext.Instance.UsedDatabase", UserContext.Instance.UsedDatabase);
                }
                break;
-            case KindOfDB.welleTro:
+            case KindOfDB.PmWelletro:
                switch(usedDatabase)
                {
                   case UsedDatabase.SqlServer:

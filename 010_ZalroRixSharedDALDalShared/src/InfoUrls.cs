@@ -43,13 +43,13 @@ namespace ZalroRix.Shared.DAL.DalShared
 				// including German, reads UrlDe.
 				switch (ZalroRix.Shared.Core.UserContext.Instance.Language)
 				{
-					case Constants.UserLanguage.En:
+					case Constants.UserLanguage.English:
 						url = urlCollection[0].UrlEn;
 						break;
-					case Constants.UserLanguage.Fr:
+					case Constants.UserLanguage.French:
 						url = urlCollection[0].UrlFr;
 						break;
-					case Constants.UserLanguage.It:
+					case Constants.UserLanguage.Italian:
 						url = urlCollection[0].UrlIt;
 						break;
 					default:

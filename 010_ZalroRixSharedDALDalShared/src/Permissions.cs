@@ -52,13 +52,13 @@ namespace ZalroRix.Shared.DAL.DalShared
 			{
 				if (this.ComponentPermission == null)
 				{
-					return ZalroRix.Shared.Core.ComponentPermission.None;
+					return ZalroRix.Shared.Core.ComponentPermission.undefined;
 				}
 				return (ComponentPermission)this.ComponentPermission.Value;
 			}
 			set
 			{
-				if (value == ZalroRix.Shared.Core.ComponentPermission.None)
+				if (value == ZalroRix.Shared.Core.ComponentPermission.undefined)
 				{
 					this.ComponentPermission = null;
 				}

@@ -150,7 +150,7 @@ namespace ZalroRix.Shared.DAL.DalShared
 		/// <summary>
 		/// Walks the whole InnerException chain; any match marks the database as corrupt.
 		/// </summary>
-		public static bool IsDatabaseCorrupt(Exception ex)
+		public static bool IsDatabaseCorrupt(this Exception ex)
 		{
 			bool isDbCorrupt = false;
 			for (Exception exception = ex; exception != null; exception = exception.InnerException)

@@ -61,7 +61,7 @@ namespace ZalroRix.Shared.DAL.DalShared
 			if(this.RetryOperations == true)
 			{
 				this.RetryOperations = false;
-                try { DalDBManager.SaveCollectionWithRetry<BankFeature>(this); } finally { this.RetryOperations = true; }
+                try { DalDBManager.SaveCollectionWithRetry(this); } finally { this.RetryOperations = true; }
 			}
 			else
 			{

@@ -7,6 +7,7 @@ using System.Xml.Serialization;
 
 using EntitySpaces.Core;
 using EntitySpaces.Interfaces;
+using EntitySpaces.DynamicQuery;
 
 
 namespace ZalroRix.Shared.DAL.DalShared

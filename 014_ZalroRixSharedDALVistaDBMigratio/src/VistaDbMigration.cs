@@ -752,7 +752,7 @@ namespace ZalroRix.Shared.DAL.VistaDBMigration
                     {
                         // Accounts of type Money are never merged. A matching one is imported as a
                         // separate new account.
-                        if ((DebitAccountType)importedAccount["Type"] == DebitAccountType.Money)
+                        if ((DebitAccountType)importedAccount["Type"] == DebitAccountType.Cash)
                         {
                             importNewAccount = true;
                         }
@@ -1818,9 +1818,19 @@ namespace ZalroRix.Shared.DAL.VistaDBMigration
 
         public static string GetVistaDbFileName(KindOfDB kindOfDb)
         {
-            // The file name is the enum member name, for example MasterDb.vdb4.
-            var fileName = kindOfDb + ".vdb4";
+            // The file name is the declared name of the kind, for example PmMandator.vdb4.
+            var fileName = GetFileBaseName(kindOfDb) + ".vdb4";
             return fileName;
+        }
+
+        /// <summary>
+        /// The declared name of a kind (KindOfDB also carries other spellings of the same value, and ToString may
+        /// return any of them): PmUserData, PmWelletro, PmMandator, PmConfiguration, as the files are named.
+        /// </summary>
+        private static string GetFileBaseName(KindOfDB kindOfDb)
+        {
+            return typeof(KindOfDB).GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static)
+                .First(field => Equals(field.GetValue(null), kindOfDb)).Name;
         }
 
         public static string GetVistaDbConnectionString(string pathName, string password)
@@ -1851,7 +1861,7 @@ namespace ZalroRix.Shared.DAL.VistaDBMigration
 
         public static string GetSqLiteFileName(KindOfDB kindOfDb)
         {
-            var fileName = kindOfDb + ".sqlite";
+            var fileName = GetFileBaseName(kindOfDb) + ".sqlite";
             // During a complete migration the user-data and e-payment files get a ".migrate"
             // suffix until they are renamed.
             if (CurrentMode == Mode.CompleteMigration)

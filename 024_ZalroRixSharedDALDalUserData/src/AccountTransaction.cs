@@ -10,12 +10,15 @@ using System.Xml.Serialization;
 using ZalroRix.Shared.Core;
 using ZalroRix.Shared.DAL.DalShared;
 using Sellaza.Welletro.Common.Constants;
+using FileFormat = Sellaza.Welletro.Common.Constants.FileFormat;
 using Sellaza.Welletro.DocumentHandler;
 using Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022;
-using Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.Enums;
-using Sellaza.Welletro.DocumentHandler.FileChecker;
+using static Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.Enums;
+using static Sellaza.Welletro.DocumentHandler.FileChecker;
 using SELLAZA.CoreLib;
 using EntitySpaces.Interfaces;
+using EntitySpaces.Core;
+using EntitySpaces.DynamicQuery;
 using System.Runtime.Serialization;
 
 namespace ZalroRix.Shared.DAL.DalUserData
@@ -880,7 +883,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
                                 case Movement.MovementState.Booked:
                                     bookFlag = TransactionType.Booked;
                                     break;
-                                case Movement.MovementState.IntraDay:
+                                case Movement.MovementState.Pending:
                                     bookFlag = TransactionType.IntraDay;
                                     break;
                                 case Movement.MovementState.Information:

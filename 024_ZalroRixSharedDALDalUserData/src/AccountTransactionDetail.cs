@@ -8,12 +8,10 @@ using System.Xml;
 using System.Transactions;
 using EntitySpaces.DynamicQuery;
 using EntitySpaces.Interfaces;
-using ZalroRix.Shared.Core.Security;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;
 using System.ComponentModel;
 using System.Diagnostics;
-using Swiss.QRCode;
 using ZalroRix.Shared.DAL.DalShared;
 
 namespace ZalroRix.Shared.DAL.DalUserData

@@ -5,12 +5,10 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Collections;
 using EntitySpaces.DynamicQuery;
-using ZalroRix.Shared.Core.Security;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;
 using System.ComponentModel;
 using System.Diagnostics;
-using Swiss.QRCode;
 using ZalroRix.Shared.DAL.DalShared;
 
 namespace ZalroRix.Shared.DAL.DalUserData

@@ -1,10 +1,8 @@
 using System;
 using System.Data.SqlClient;
 using EntitySpaces.DynamicQuery;
-using ZalroRix.Shared.Core.Security;
 using System.Xml.Serialization;
 using System.Diagnostics;
-using Swiss.QRCode;
 using ZalroRix.Shared.DAL.DalShared;
 
 namespace ZalroRix.Shared.DAL.DalUserData

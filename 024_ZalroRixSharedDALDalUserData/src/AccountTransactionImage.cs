@@ -3,11 +3,9 @@ using System.Data;
 using System.Data.SqlClient;
 using EntitySpaces.DynamicQuery;
 using EntitySpaces.Interfaces;
-using ZalroRix.Shared.Core.Security;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;
 using System.Diagnostics;
-using Swiss.QRCode;
 using ZalroRix.Shared.DAL.DalShared;
 using System.Transactions;
 

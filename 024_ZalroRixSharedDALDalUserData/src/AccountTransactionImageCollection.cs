@@ -7,8 +7,6 @@ using EntitySpaces.Interfaces;
 using ZalroRix.Shared.DAL.DalUserData;
 using ZalroRix.Shared.DAL.DalShared;
 
-using ZalroRix.Shared.DAL.DalUserData.Interfaces;
-using ZalroRix.Shared.DAL.DalUserData.Factory;
 
 namespace ZalroRix.Shared.DAL.DalUserData
 {

@@ -3,8 +3,6 @@ using EntitySpaces.Core;
 using System.Runtime.Serialization;
 
 
-using ZalroRix.Shared.DAL.DalUserData.Interfaces;
-using ZalroRix.Shared.DAL.DalUserData.Factory;
 
 namespace ZalroRix.Shared.DAL.DalUserData
 {

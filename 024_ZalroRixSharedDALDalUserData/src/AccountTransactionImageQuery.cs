@@ -3,8 +3,6 @@ using ZalroRix.Shared.DAL.DalShared;
 
 using EntitySpaces.Interfaces;
 
-using ZalroRix.Shared.DAL.DalUserData.Interfaces;
-using ZalroRix.Shared.DAL.DalUserData.Factory;
 
 namespace ZalroRix.Shared.DAL.DalUserData
 {

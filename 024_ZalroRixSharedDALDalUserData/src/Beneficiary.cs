@@ -1001,7 +1001,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
             string clearingNr = string.Empty;
             switch (swissQRType)
             {
-                case SELLAZA.CoreLib.IBANType.ForgeinIBAN:
+                case SELLAZA.CoreLib.IBANType.InvalidCountryCode:
                     paymentType = Constants.PaymentType.BankAbroad;
                 break;
                 case SELLAZA.CoreLib.IBANType.SwissIBAN:

@@ -1,6 +1,6 @@
 using System;
 using ZalroRix.Shared.Core;
-using ZalroRix.Shared.Core.Constants;
+using static ZalroRix.Shared.Core.Constants;
 using ZalroRix.Shared.Core.StructuredAddress;
 
 namespace ZalroRix.Shared.DAL.DalUserData

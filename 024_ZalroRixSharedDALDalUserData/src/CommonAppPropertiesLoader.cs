@@ -63,7 +63,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
             get
             {
                 string lastUpdate = GlobalSettings.GetProfileString(OnlineUpdateSection,
-                    LastUpdateValue);
+                    LastUpdateValue, null);
                 DateTime lastUpdateDate;
                 // The format must stay identical to the one the setter writes. A missing or
                 // unparsable entry yields null rather than throwing.

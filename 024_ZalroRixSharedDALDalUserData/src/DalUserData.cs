@@ -17,7 +17,6 @@ using SELLAZA.CoreLib;
 using ZalroRix.Shared.Core.Log;
 using System.Linq;
 using System.Text;
-using Sellaza.Welletro.DocumentHandler.Utilities;
 
 namespace ZalroRix.Shared.DAL.DalUserData
 {

@@ -9,6 +9,7 @@ using ZalroRix.Shared.Core;
 using ZalroRix.Shared.DAL.DalShared;
 using ZalroRix.Shared.DAL.DalUserData.Extensions;
 using EntitySpaces.Interfaces;
+using EntitySpaces.Core;
 using System.Xml.Serialization;
 
 namespace ZalroRix.Shared.DAL.DalUserData

@@ -3,6 +3,7 @@ using System.Xml.Serialization;
 using System.Collections;
 using System.Collections.Generic;
 using EntitySpaces.Interfaces;
+using EntitySpaces.Core;
 using EntitySpaces.DynamicQuery;
 
 namespace ZalroRix.Shared.DAL.DalUserData

@@ -14,7 +14,6 @@ using ZalroRix.Shared.DAL.DalShared;
 
 namespace ZalroRix.Shared.DAL.DalUserData
 {
-    using ZalroRix.Shared.DAL.DalUserData.esInterfaces;
     using System.Linq;
     using System.Data.SQLite;
     using System.Collections.Generic;
@@ -105,7 +104,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
         public static EDocFile GetMainFileFromDocumentId(Guid documentId)
         {
             EDocFile ret = null;
-            EDocDocumentFileCollection coll = EDocDocumentFile.GetCollectionFromDocumentId(documentId);
+            EDocDocumentFileCollection coll = EDocDocumentFile.GetCollectionFromDocumentId(documentId, DbOpenMode.ReadOnly);
             if(coll != null)
             {
                 foreach (var r in coll)

@@ -14,7 +14,10 @@ namespace ZalroRix.Shared.DAL.DalUserData
 [Serializable]
 [XmlType(TypeName = @"EsrFileCollectionProxyStub")]
 public class EsrFileCollectionProxyStub 
-{	
+{
+	/// <summary>Data contract namespace of the EsrFile types.</summary>
+	public const string Library = "http://schemas.datacontract.org/2004/07/ZalroRix.Shared.DAL.DalUserData";
+	
 	[NonSerialized]
 	[XmlIgnore]
 	private EsrFileCollection _coll;

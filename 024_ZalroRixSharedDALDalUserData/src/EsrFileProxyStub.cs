@@ -15,7 +15,10 @@ namespace ZalroRix.Shared.DAL.DalUserData
 [Serializable]
 [XmlType(TypeName = @"EsrFileProxyStub")]
 public class EsrFileProxyStub
-{	
+{
+	/// <summary>Data contract namespace of the EsrFile types.</summary>
+	public const string Library = "http://schemas.datacontract.org/2004/07/ZalroRix.Shared.DAL.DalUserData";
+	
 	[NonSerialized]
 	[XmlIgnore]
 	[CLSCompliant(false)]
@@ -102,7 +105,7 @@ public class EsrFileProxyStub
             {
 			    // Returns null for excluded columns, so an included null and an omitted column
 			    // look the same to the receiver.
-			    if (IncludeColumn(EsrFile.ColumnNames.FileNumber))
+			    if (IncludeColumn(EsrFileMetadata.ColumnNames.FileNumber))
 			        return this.Entity.FileNumber;
 			    else
 			        return null;	            
@@ -125,7 +128,7 @@ public class EsrFileProxyStub
         {
             get
             {
-			    if (IncludeColumn(EsrFile.ColumnNames.Type))
+			    if (IncludeColumn(EsrFileMetadata.ColumnNames.Type))
 			        return this.Entity.Type;
 			    else
 			        return null;	            
@@ -148,7 +151,7 @@ public class EsrFileProxyStub
         {
             get
             {
-			    if (IncludeColumn(EsrFile.ColumnNames.Created))
+			    if (IncludeColumn(EsrFileMetadata.ColumnNames.Created))
 			        return this.Entity.Created;
 			    else
 			        return null;	            
@@ -171,7 +174,7 @@ public class EsrFileProxyStub
         {
             get
             {
-			    if (IncludeColumn(EsrFile.ColumnNames.UserName))
+			    if (IncludeColumn(EsrFileMetadata.ColumnNames.UserName))
 			        return this.Entity.UserName;
 			    else
 			        return null;	            
@@ -194,7 +197,7 @@ public class EsrFileProxyStub
         {
             get
             {
-			    if (IncludeColumn(EsrFile.ColumnNames.Count))
+			    if (IncludeColumn(EsrFileMetadata.ColumnNames.Count))
 			        return this.Entity.Count;
 			    else
 			        return null;	            
@@ -217,7 +220,7 @@ public class EsrFileProxyStub
         {
             get
             {
-			    if (IncludeColumn(EsrFile.ColumnNames.TechBankName))
+			    if (IncludeColumn(EsrFileMetadata.ColumnNames.TechBankName))
 			        return this.Entity.TechBankName;
 			    else
 			        return null;	            
@@ -241,7 +244,7 @@ public class EsrFileProxyStub
             get
             {
 			    // The byte array is returned as the entity holds it; nothing here copies it.
-			    if (IncludeColumn(EsrFile.ColumnNames.FileData))
+			    if (IncludeColumn(EsrFileMetadata.ColumnNames.FileData))
 			        return this.Entity.FileData;
 			    else
 			        return null;	            

@@ -12,7 +12,7 @@ using EntitySpaces.Interfaces;
 using EntitySpaces.DynamicQuery;
 
 using ZalroRix.Shared.Core;
-using ZalroRix.Shared.Core.Constants;
+using static ZalroRix.Shared.Core.Constants;
 using ZalroRix.Shared.Core.Log;
 using ZalroRix.Shared.DAL.DalShared;
 using ZalroRix.Shared.SwissQRCode;
@@ -20,10 +20,10 @@ using Sellaza.Welletro.Common.Constants;
 using Sellaza.Welletro.DocumentHandler;
 using Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022;
 using Account = ZalroRix.Shared.DAL.DalUserData.Account;
+using PaymentInformation = Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.PaymentInformation;
 using SELLAZA.CoreLib;
 using Sellaza.Welletro.Portable.FormatHandler;
 using Sellaza.Welletro.DocumentHandler.Resources;
-using Sellaza.Welletro.DotNetExtensions.Crypto;
 
 namespace ZalroRix.Shared.DAL.DalUserData
 {

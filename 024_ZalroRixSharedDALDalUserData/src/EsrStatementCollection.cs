@@ -11,7 +11,7 @@ using EntitySpaces.Interfaces;
 using EntitySpaces.DynamicQuery;
 
 using ZalroRix.Shared.Core;
-using ZalroRix.Shared.Core.Constants;
+using static ZalroRix.Shared.Core.Constants;
 using ZalroRix.Shared.Core.Log;
 using ZalroRix.Shared.DAL.DalShared;
 

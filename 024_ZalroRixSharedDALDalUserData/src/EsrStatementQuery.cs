@@ -4,7 +4,7 @@ using EntitySpaces.DynamicQuery;
 using EntitySpaces.Interfaces;
 
 using ZalroRix.Shared.Core;
-using ZalroRix.Shared.Core.Constants;
+using static ZalroRix.Shared.Core.Constants;
 using ZalroRix.Shared.Core.Log;
 using ZalroRix.Shared.DAL.DalShared;
 

@@ -39,7 +39,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		/// Check if required permission is granted to current user
 		/// </summary>
 		/// <param name="message">can be null if you don't want an error message</param>
-		public static bool PermissionGranted(ComponentPermission perm, String message)
+		public static bool PermissionGranted(ComponentPermission perm, String message = null)
 		{
 
 			// The admin shortcut applies only to CompleteAccess; admins are checked like anyone

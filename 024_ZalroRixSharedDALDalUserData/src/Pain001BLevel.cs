@@ -286,7 +286,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
                             _Pain001CLevelCollectionByPain001BLevelId.Query.Where(_Pain001CLevelCollectionByPain001BLevelId.Query.Pain001BLevelId == this.Pain001BLevelId);
                             _Pain001CLevelCollectionByPain001BLevelId.Query.Load();
                         }
-                        _Pain001CLevelCollectionByPain001BLevelId.fks.Add(Pain001CLevel.ColumnNames.Pain001BLevelId, this.Pain001BLevelId);
+                        _Pain001CLevelCollectionByPain001BLevelId.fks.Add(Pain001CLevelMetadata.ColumnNames.Pain001BLevelId, this.Pain001BLevelId);
                     }
                 }
 

@@ -9,7 +9,6 @@ using EntitySpaces.Interfaces;
 using ZalroRix.Shared.DAL.DalShared;
 using EntitySpaces.Core;
 using ZalroRix.Shared.Core;
-using ZalroRix.Shared.DAL.DalShared.DalProviderTypeConverters;
 
 namespace ZalroRix.Shared.DAL.DalUserData
 {

@@ -1,9 +1,7 @@
 using System;
 using System.Diagnostics;
 using EntitySpaces.Interfaces;
-using ZalroRix.Shared.DAL.DalProviders;
 using ZalroRix.Shared.DAL.DalShared;
-using ZalroRix.Shared.DAL.DalShared.DalProviderTypeConverters;
 using EntitySpaces.Core;
 using ZalroRix.Shared.Core;
 

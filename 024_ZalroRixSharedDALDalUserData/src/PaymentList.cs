@@ -113,7 +113,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			catch (Exception ex)
 			{
 				UserContext.Instance.LastErrorMessage = ex.Message;
-				ex.LogException();
+				Utilities.LogException(ex);
 				return Guid.Empty;
 			}
 		}
@@ -295,7 +295,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			catch (Exception ex)
 			{
 				UserContext.Instance.LastErrorMessage = ex.Message;
-				ex.LogException();
+				Utilities.LogException(ex);
 				return null;
 			}
 		}
@@ -325,7 +325,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			catch (Exception ex)
 			{
 				UserContext.Instance.LastErrorMessage = ex.Message;
-				ex.LogException();
+				Utilities.LogException(ex);
 				return false;
 			}
 		}

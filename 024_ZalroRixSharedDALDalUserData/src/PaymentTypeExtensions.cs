@@ -1,6 +1,6 @@
 namespace ZalroRix.Shared.DAL.DalUserData
 {
-  using ZalroRix.Shared.Core.Constants;
+  using static ZalroRix.Shared.Core.Constants;
 
   /// <summary>
   /// Maps each payment order kind to the display label shown for it; several kinds share one label.

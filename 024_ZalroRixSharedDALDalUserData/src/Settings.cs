@@ -8,7 +8,7 @@ using System.Xml.Serialization;
 using System.Diagnostics;
 
 using ZalroRix.Shared.Core;
-using ZalroRix.Shared.Core.Defaults;
+using static ZalroRix.Shared.Core.Defaults;
 using ZalroRix.Shared.DAL.DalShared;
 using ZalroRix.Shared.DAL.DalUserData;
 

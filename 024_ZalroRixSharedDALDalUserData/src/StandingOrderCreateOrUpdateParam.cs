@@ -1,4 +1,5 @@
 using ZalroRix.Shared.Core;
+using StructuredAddress = ZalroRix.Shared.Core.StructuredAddress;
 using System;
 using EntitySpaces.Core;
 

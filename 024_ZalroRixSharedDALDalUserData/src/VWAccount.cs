@@ -7,6 +7,7 @@ using EntitySpaces.DynamicQuery;
 using System.Xml.Serialization;
 using EntitySpaces.Core;
 using ZalroRix.Shared.Core;
+using StructuredAddress = ZalroRix.Shared.Core.StructuredAddress;
 using ZalroRix.Shared.DAL.DalShared;
 
 namespace ZalroRix.Shared.DAL.DalUserData

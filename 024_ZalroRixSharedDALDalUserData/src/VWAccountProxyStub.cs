@@ -173,7 +173,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		{
 			get
 			{
-				bool include = this.IncludeColumn(VWAccountMetadata.ColumnNames.BC);
+				bool include = this.IncludeColumn(VWAccountMetadata.ColumnNames.Bc);
 				if (include)
 				{
 					return Entity.Bc;

@@ -121,7 +121,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
                     }
 
                     vta.ValutaDate = (DateTime)row["BookingDate"];
-                    vta.BookingFlag = (int)BRIRITOR_BookingFlag.Virtual;
+                    vta.BookingFlag = (int)AccountTransaction.TransactionType.Planned;
                     vta.Amount = (decimal)row["Amount"];
                     currentBalance += (decimal)row["Amount"];
                     vta.ClosingBalance = currentBalance;
@@ -318,7 +318,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
                     // For debit, the entered range is positive and is mirrored to negative
                     // amounts. For example, AmountFrom 10 and AmountTo 50 select amounts from -50
                     // to -10.
-                    if (filter.AmountType == AmountType.Debit)
+                    if (filter.AmountType == StatementFilter.AmountFilterType.Debit)
                     {
                         act.Where(act.Amount.LessThanOrEqual(filter.AmountFrom * -1));
                         act.Where(act.Amount.GreaterThanOrEqual(filter.AmountTo * -1));

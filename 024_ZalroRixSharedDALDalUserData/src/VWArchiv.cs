@@ -17,7 +17,6 @@ namespace ZalroRix.Shared.DAL.DalUserData
     using EntitySpaces.DynamicQuery;
 
     using ZalroRix.Shared.Core;
-    using ZalroRix.Shared.Core.DataBaseObjects;
     using ZalroRix.Shared.Core.Extensions;
     using ZalroRix.Shared.DAL.DalShared;
 

@@ -19,7 +19,6 @@ namespace ZalroRix.Shared.DAL.DalUserData
     using EntitySpaces.DynamicQuery;
 
     using ZalroRix.Shared.Core;
-    using ZalroRix.Shared.Core.DataBaseObjects;
     using ZalroRix.Shared.DAL.DalShared;
 
     using SELLAZA.CoreLib;

@@ -12,7 +12,6 @@ namespace ZalroRix.Shared.DAL.DalUserData
     using EntitySpaces.DynamicQuery;
 
     using ZalroRix.Shared.Core;
-    using ZalroRix.Shared.Core.DataBaseObjects;
     using ZalroRix.Shared.DAL.DalShared;
     #endregion
 

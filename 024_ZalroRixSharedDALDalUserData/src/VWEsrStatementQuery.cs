@@ -1,7 +1,6 @@
 using System;
 using System.Xml.Serialization;
 using EntitySpaces.Interfaces;
-using ZalroRix.Shared.DAL.DalData;
 
 namespace ZalroRix.Shared.DAL.DalUserData
 {

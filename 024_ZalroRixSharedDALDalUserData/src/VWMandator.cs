@@ -2,7 +2,6 @@ using System;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;
 using EntitySpaces.Interfaces;
-using ZalroRix.Shared.DAL.DalData;
 
 namespace ZalroRix.Shared.DAL.DalUserData
 {

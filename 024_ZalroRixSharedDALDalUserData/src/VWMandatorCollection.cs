@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;
 using EntitySpaces.Interfaces;
-using ZalroRix.Shared.DAL.DalData;
 
 namespace ZalroRix.Shared.DAL.DalUserData
 {

@@ -6,7 +6,6 @@ using System.Diagnostics;
 using System.Xml.Serialization;
 using EntitySpaces.Interfaces;
 using ZalroRix.Shared.Core;
-using ZalroRix.Shared.DAL.DalDBCommon;
 using ZalroRix.Shared.DAL.DalShared;
 using ZalroRix.Shared.DAL.DalUserData;
 using EntitySpaces.Core;

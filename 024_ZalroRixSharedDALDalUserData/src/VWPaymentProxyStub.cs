@@ -1258,7 +1258,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				else
 					return null;
 			}
-			set { this.Entity.QRManuallyCreated = ( ZalroRix.Shared.Core.Types.TriState?)value; }
+			set { this.Entity.QRManuallyCreated = ( System.Int32? )value; }
 		}
 
 		#endregion

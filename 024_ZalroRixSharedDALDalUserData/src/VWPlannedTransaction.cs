@@ -8,7 +8,6 @@ using System.Runtime.Serialization;
 using System.Xml.Serialization;
 using EntitySpaces.Interfaces;
 using ZalroRix.Shared.Core;
-using ZalroRix.Shared.DAL.DalDBCommon;
 using ZalroRix.Shared.DAL.DalShared;
 using ZalroRix.Shared.DAL.DalUserData;
 using EntitySpaces.Core;

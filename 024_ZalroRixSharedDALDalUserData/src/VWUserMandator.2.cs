@@ -437,7 +437,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				// Lazily creates an entity after deserialization, because the field is
 				// NonSerialized. theEntity is set at the same time so row state and IncludeColumn
 				// have a target.
-				return this.entity = ( this.entity == null ) ? this.theEntity = new VWUserMandator() : this.entity;
+				return this.entity = ( this.entity == null ) ? (VWUserMandator)(this.theEntity = new VWUserMandator()) : this.entity;
 			}
 			
 			set 

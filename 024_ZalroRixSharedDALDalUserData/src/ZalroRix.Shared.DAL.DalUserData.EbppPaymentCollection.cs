@@ -6,6 +6,7 @@ using System.Linq;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;
 using EntitySpaces.Interfaces;
+using EntitySpaces.Core;
 using ZalroRix.Shared.Core;
 using ZalroRix.Shared.DAL.DalShared;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ZalroRix.Shared.Core;
-using SELLAZAUpdateShared;
 
 namespace ZalroRix.Shared.DAL.DalUserData
 {

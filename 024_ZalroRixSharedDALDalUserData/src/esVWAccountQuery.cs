@@ -49,7 +49,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		public esQueryItem Bc
 		{
 			// The property is named Bc while the metadata column constant is BC.
-			get { return new esQueryItem(this, VWAccountMetadata.ColumnNames.BC, esSystemType.String); }
+			get { return new esQueryItem(this, VWAccountMetadata.ColumnNames.Bc, esSystemType.String); }
 		} 
 	
 		public esQueryItem Type

@@ -5,7 +5,6 @@ using EntitySpaces.Interfaces;
 using EntitySpaces.Core;
 using EntitySpaces.DynamicQuery;
 using ZalroRix.Shared.DAL.DalShared;
-using SELLAZAUpdateShared;
 
 namespace ZalroRix.Shared.DAL.DalUserData
 {

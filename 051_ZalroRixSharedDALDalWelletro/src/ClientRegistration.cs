@@ -2,8 +2,8 @@ using System;
 using System.Data;
 using EntitySpaces.DynamicQuery;
 using EntitySpaces.Interfaces;
+using EntitySpaces.Core;
 using ZalroRix.Shared.DAL.DalShared;
-using ZalroRix.Shared.DAL.ProxyStubs;
 using ZalroRix.Shared.Core;
 using ZalroRix.Shared.Core.Log;
 

@@ -1,8 +1,8 @@
 using System;
 using EntitySpaces.DynamicQuery;
 using EntitySpaces.Interfaces;
+using EntitySpaces.Core;
 using ZalroRix.Shared.DAL.DalShared;
-using ZalroRix.Shared.DAL.ProxyStubs;
 using ZalroRix.Shared.Core;
 using System.Collections.Generic;
 using System.Linq;

@@ -5,13 +5,12 @@ using System.Text.RegularExpressions;
 using ZalroRix.Shared.Core;
 using ZalroRix.Shared.Core.Log;
 using static ZalroRix.Shared.Core.NovaClient;
-using ZalroRix.Shared.DAL.ProxyStubs;
 using ZalroRix.Shared.Core.Init;
 using ZalroRix.Shared.DAL.DalShared;
-using ZalroRix.Shared.Core.BoundaryLogic;
 using WelleTro.SELLAZAUpdate.Client;
 using System.Xml.Serialization;
 using WelleTro.SELLAZAUpdate.Shared;
+using Feature = ZalroRix.Shared.Core.Feature;
 
 namespace ZalroRix.Shared.DAL.DalWelletro
 {
@@ -250,7 +249,7 @@ namespace ZalroRix.Shared.DAL.DalWelletro
                         }
                         if (
                             !UserContext.Instance.IsBindingEnabled(Feature.ChangeProductCode,
-                                Convert.ToString(productId.Value)))
+                                Convert.ToString(productId.Value), null))
                         {
                             LogManager.Instance.WriteLogMsg(LogManager.LogLevel.WARNING, LogManager.LogType.FILE,
                                               "No 'ChangeProductCode' feature for a product change to " +
@@ -395,17 +394,17 @@ namespace ZalroRix.Shared.DAL.DalWelletro
         /// Returns the max software version the license is valid for.
         /// </summary>
         /// <returns>Returns the Max-SoftwareVersion as Version. NULL if not set or couldn't parse.</returns>
-        public static Version GetMaxVersion()
+        public static System.Version GetMaxVersion()
         {
             string maxVersionString = UserContext.Instance.XmlConfig.Settings[LicenseSectionKey][LicenseMaxVersionValueKey].Value;
-            Version maxVersion = null;
+            System.Version maxVersion = null;
 
             // An unparsable version is logged and treated as not set.
             if (!String.IsNullOrEmpty(maxVersionString))
             {
                 try
                 {
-                    maxVersion = new Version(maxVersionString);
+                    maxVersion = new System.Version(maxVersionString);
                 }
                 catch (Exception ex)
                 {

@@ -197,7 +197,7 @@ namespace ZalroRix.Shared.DAL.DalShared.Migration
                 // with existing handles.
                 DalDBManager.CloseAllConnections();
 
-                using (var sqliteConnection = new SQLiteConnection(DalDBManager.GetConnectionString(KindOfDB.Global, DbOpenMode.ReadWrite, checkForeignKeys, true)))
+                using (var sqliteConnection = new SQLiteConnection(DalDBManager.GetConnectionString(this.kindOfDb, DbOpenMode.ReadWrite, checkForeignKeys, true)))
                 {
                     sqliteConnection.Open();
 

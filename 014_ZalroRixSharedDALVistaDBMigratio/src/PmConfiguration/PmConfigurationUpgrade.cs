@@ -6,6 +6,7 @@ using ZalroRix.Shared.DAL.DalShared;
 using VistaDB;
 using VistaDB.DDA;
 using VistaDB.Provider;
+using ZalroRix.Shared.DAL.VistaDBMigration.PmMandator;
 
 namespace ZalroRix.Shared.DAL.VistaDBMigration.PmConfiguration
 {

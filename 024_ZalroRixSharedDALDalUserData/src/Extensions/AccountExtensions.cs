@@ -60,7 +60,7 @@ namespace ZalroRix.Shared.DAL.DalUserData.Extensions
             var result = new Dictionary<Guid, Account>();
             if (accounts != null && accounts.Any())
             {
-                accounts.ForEach(a => result[a.AccountId.Value] = a);
+                accounts.ToList().ForEach(a => result[a.AccountId.Value] = a);
             }
             return result;
         }

@@ -4,7 +4,6 @@ using System.Linq;
 using ZalroRix.Shared.Core;
 using ZalroRix.Shared.Core.StructuredAddress;
 using System.Windows.Forms;
-using SELLAZA.Core;
 using SELLAZA.CoreLib;
 
 namespace ZalroRix.Shared.DAL.DalUserData.Extensions

@@ -15,8 +15,16 @@ namespace EntitySpaces.Interfaces
         Guid DataID { get; }
     }
 
+    /// <summary>A column of a table's metadata (esColumnMetadata).</summary>
+    public interface IColumn
+    {
+        string Name { get; }
+        string PropertyName { get; }
+        Type Type { get; }
+    }
+
     [Serializable]
-    public class esColumnMetadata
+    public class esColumnMetadata : IColumn
     {
         public esColumnMetadata()
         {

@@ -62,6 +62,14 @@ namespace ZalroRix.Shared.DAL.Database.PmUserData.Implementation
             throw new InvalidOperationException(string.Format("{0} is not supported!", key.Name));
         }
 
+        /// <summary>
+        /// The user data service knows no Access database types; NaxPersistenceService overrides this.
+        /// </summary>
+        public virtual T Resolve<T>(string databasePath) where T : class
+        {
+            throw new InvalidOperationException(string.Format("{0} is not supported!", GetType<T>().Name));
+        }
+
         protected Type GetType<T>()
         {
             var interfaceType = typeof(T);

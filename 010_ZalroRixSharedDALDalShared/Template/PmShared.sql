@@ -1,0 +1,139 @@
+CREATE TABLE [BankFeature] (
+  [BankFeatureId] uniqueidentifier NOT NULL,
+  [VALNERELClearingNo] nvarchar(50) NOT NULL,
+  [IBANConverterDebit] boolean NOT NULL,
+  [IBANConverterCredit] boolean NOT NULL,
+  [DTA] boolean,
+  [EZAG] boolean,
+  [Pain001] boolean NOT NULL,
+  [Pain002] boolean NOT NULL,
+  [Pain007] boolean NOT NULL,
+  [Pain008] boolean NOT NULL,
+  [Camt052] boolean NOT NULL,
+  [Camt053] boolean NOT NULL,
+  [Camt054] boolean NOT NULL,
+  PRIMARY KEY ([BankFeatureId])
+);
+
+CREATE TABLE [Currency] (
+  [CurrencyID] integer PRIMARY KEY AUTOINCREMENT,
+  [IsoCode] nvarchar(50),
+  [Name] nvarchar(50),
+  [Rate] numeric,
+  [LastUpdate] datetime
+);
+
+CREATE TABLE [EzagLand] (
+  [EzagLandId] integer PRIMARY KEY AUTOINCREMENT,
+  [Kennzeichen] nvarchar(2) NOT NULL,
+  [LandG] nvarchar(50) NOT NULL,
+  [LandF] nvarchar(50),
+  [LandI] nvarchar(50),
+  [LandE] nvarchar(50)
+);
+
+CREATE TABLE [InfoUrl] (
+  [InfoUrlId] uniqueidentifier NOT NULL,
+  [Key] nchar(100) NOT NULL,
+  [Description] nchar(100),
+  [UrlDe] nchar(254) NOT NULL,
+  [UrlFr] nchar(254),
+  [UrlIt] nchar(254),
+  [UrlEn] nchar(254),
+  PRIMARY KEY ([InfoUrlId])
+);
+
+CREATE TABLE [LkpPaymentMethod] (
+  [IdPaymentMethod] integer NOT NULL DEFAULT 0,
+  [Code] nvarchar(20),
+  [Description] nvarchar(100),
+  [Percentage] decimal DEFAULT 1,
+  [IsDownloadMinUsages] boolean,
+  PRIMARY KEY ([IdPaymentMethod])
+);
+
+CREATE TABLE [Permission] (
+  [PermissionID] integer PRIMARY KEY AUTOINCREMENT,
+  [Description] nvarchar(50) NOT NULL,
+  [ComponentPermission] integer NOT NULL,
+  [Type] integer
+);
+
+CREATE TABLE [PlzOrt] (
+  [PlzOrtID] integer PRIMARY KEY AUTOINCREMENT,
+  [Plz] nvarchar(8) NOT NULL,
+  [Ort] nvarchar(80) NOT NULL,
+  [Kanton] nvarchar(2)
+);
+
+CREATE TABLE [ProductCodes] (
+  [CodeName] nvarchar(50) NOT NULL,
+  [OnlineShopName] nvarchar(50) NOT NULL,
+  [CodeId] integer NOT NULL,
+  [Description] ntext,
+  [IsOpenLicence] boolean NOT NULL,
+  [IsRetail] boolean NOT NULL,
+  PRIMARY KEY ([CodeName], [OnlineShopName])
+);
+
+CREATE TABLE [TBFinanceLinks] (
+  [DSN] integer PRIMARY KEY AUTOINCREMENT,
+  [Typ] integer,
+  [BankId] integer,
+  [Icon] nvarchar(250),
+  [Bezeichnung] nvarchar(250),
+  [URLDe] nvarchar(250),
+  [URLFr] nvarchar(250),
+  [URLIt] nvarchar(250),
+  [URLEn] nvarchar(250),
+  [VALNERELClearingNo] nvarchar(50)
+);
+
+CREATE TABLE [Theme] (
+  [ThemeId] integer PRIMARY KEY AUTOINCREMENT,
+  [Protected] boolean,
+  [DefaultTheme] boolean,
+  [Name] nvarchar(50) NOT NULL,
+  [ButtonHeight] integer NOT NULL,
+  [OverflowPanelHeight] integer NOT NULL,
+  [DialogBackground] integer NOT NULL,
+  [PanelColor] integer NOT NULL,
+  [BorderColor] integer NOT NULL,
+  [ButtonDialogBack] integer NOT NULL,
+  [ButtonMouseOverBegin] integer NOT NULL,
+  [ButtonMouseOverEnd] integer NOT NULL,
+  [ButtonMouseOverMiddleBegin] integer NOT NULL,
+  [ButtonMouseOverMiddleEnd] integer NOT NULL,
+  [ButtonNormalBegin] integer NOT NULL,
+  [ButtonNormalEnd] integer NOT NULL,
+  [ButtonNormalMiddleBegin] integer NOT NULL,
+  [ButtonNormalMiddleEnd] integer NOT NULL,
+  [ButtonSelectedBegin] integer NOT NULL,
+  [ButtonSelectedEnd] integer NOT NULL,
+  [ButtonSelectedMiddleBegin] integer NOT NULL,
+  [ButtonSelectedMiddleEnd] integer NOT NULL,
+  [CaptionBegin] integer NOT NULL,
+  [CaptionDescBegin] integer NOT NULL,
+  [CaptionDescEnd] integer NOT NULL,
+  [CaptionEnd] integer NOT NULL,
+  [CaptionTextColor] integer NOT NULL,
+  [MenuBackColor] integer NOT NULL,
+  [SelectedTextColor] integer NOT NULL,
+  [SeparatorDark] integer NOT NULL,
+  [SeparatorLight] integer NOT NULL,
+  [TextColor] integer NOT NULL,
+  [AlternateData] integer NOT NULL,
+  [PaintAngle] integer NOT NULL,
+  [PaintRatio] float NOT NULL,
+  [ButtonDialogOuterBorder] integer NOT NULL,
+  [ButtonDialogInnerBorder] integer,
+  [GrouperTitleBack] integer NOT NULL,
+  [GrouperBorder] integer NOT NULL
+);
+
+CREATE TABLE [Version] (
+  [VersionId] uniqueidentifier NOT NULL,
+  [Version] integer NOT NULL,
+  [MigrationDate] datetime NOT NULL,
+  PRIMARY KEY ([VersionId])
+);

@@ -1,0 +1,12 @@
+using ZalroRix.Shared.DAL.Database.Infrastructure.Interface;
+using ZalroRix.Shared.DAL.Database.PmUserData.Entity;
+
+namespace ZalroRix.Shared.DAL.Database.PmUserData.Interface
+{
+    /// <summary>
+    /// The AccountTransaction repository of the unit of work: the read-only queries plus adding, changing and deleting.
+    /// </summary>
+    public interface IAccountTransactionRepository : IReadOnlyAccountTransactionRepository, IRepository<AccountTransaction>
+    {
+    }
+}

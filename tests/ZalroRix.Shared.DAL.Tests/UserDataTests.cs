@@ -1,0 +1,135 @@
+using System;
+using System.Linq;
+using EntitySpaces.Interfaces;
+using Xunit;
+using ZalroRix.Shared.Core;
+using ZalroRix.Shared.DAL.DalUserData;
+using ZalroRix.Shared.DAL.DalUserData.Migration;
+
+namespace ZalroRix.Shared.DAL.Tests
+{
+    public class UserDataTests : IDisposable
+    {
+        private readonly TestDatabases databases = new TestDatabases();
+
+        public void Dispose() => databases.Dispose();
+
+        internal static int SaveMandator(string name, int number)
+        {
+            var mandator = new Mandator(KindOfDB.UserData, DbOpenMode.ReadWrite);
+            mandator.AddNew();
+            mandator.Name = name;
+            mandator.Number = number;
+            mandator.DBType = 0;
+            mandator.Id = Guid.NewGuid();
+            mandator.Save();
+            return mandator.MandatorId.Value;
+        }
+
+        internal static Guid SaveAccountWithPayment(int mandatorId, string number, decimal amount)
+        {
+            var account = new Account(KindOfDB.UserData, DbOpenMode.ReadWrite);
+            account.AddNew();
+            account.AccountId = Guid.NewGuid();
+            account.Number = number;
+            account.Bc = "762";
+            account.Type = (int)DebitAccountType.Bank;
+            account.HolderAddr1 = "Muster AG";
+            account.Currency = "CHF";
+            account.HolderAddressType = 0;
+            account.Save();
+            AccountPerMandator.BindAccountPerMandator(account.AccountId.Value, mandatorId, true);
+
+            var payment = new Payment(KindOfDB.UserData, DbOpenMode.ReadWrite);
+            payment.AddNew();
+            payment.AccountId = account.AccountId;
+            payment.PaymentType = 0;
+            payment.DueDate = new DateTime(2026, 12, 14);
+            payment.Amount = amount;
+            payment.Abroad = false;
+            payment.Currency = "CHF";
+            payment.MandatorId = mandatorId;
+            payment.BenAddressType = 0;
+            payment.BankAddressType = 0;
+            payment.QRManuallyCreated = 0;
+            payment.Save();
+            return payment.PaymentId.Value;
+        }
+
+        [Fact]
+        public void Entities_are_saved_loaded_queried_changed_and_deleted()
+        {
+            int mandatorId = SaveMandator("Muster AG", 1);
+            var user = new User(KindOfDB.UserData, DbOpenMode.ReadWrite);
+            user.AddNew();
+            user.Name = "anna";
+            user.Type = 0;
+            user.Id = Guid.NewGuid();
+            user.OTPWOptions = 0;
+            user.Save();
+            Guid paymentId = SaveAccountWithPayment(mandatorId, "CH9300762011623852957", 120.50m);
+            SaveAccountWithPayment(mandatorId, "CH5604835012345678009", 30.25m);
+
+            // by key
+            var payment = new Payment(KindOfDB.UserData);
+            Assert.True(payment.LoadByPrimaryKey(paymentId));
+            Assert.Equal(120.50m, payment.Amount);
+            Assert.True(new User(KindOfDB.UserData).LoadByPrimaryKey(user.UserId.Value));
+
+            // a join, an aggregate and a Top
+            var payments = new PaymentCollection(KindOfDB.UserData);
+            var p = payments.Query;
+            var a = new AccountQuery("a");
+            p.InnerJoin(a).On(p.AccountId == a.AccountId).Where(a.Number == "CH9300762011623852957");
+            Assert.True(p.Load());
+            Assert.Equal(paymentId, payments.Single().PaymentId);
+
+            var sum = new Payment(KindOfDB.UserData);
+            sum.Query.Select(sum.Query.Amount.Sum().As("Total"), sum.Query.PaymentId.Count().As("Count")).Where(sum.Query.MandatorId == mandatorId);
+            Assert.True(sum.Query.Load());
+            Assert.Equal(150.75m, Convert.ToDecimal(sum.GetColumn("Total")));
+            Assert.Equal(2, Convert.ToInt32(sum.GetColumn("Count")));
+
+            var top = new PaymentCollection(KindOfDB.UserData);
+            top.Query.OrderBy(top.Query.Amount.Descending).es.Top = 1;
+            Assert.True(top.Query.Load());
+            Assert.Equal(paymentId, top.Single().PaymentId);
+
+            // the view joins the account
+            var view = new VWPaymentCollection(KindOfDB.UserData);
+            view.Query.Where(view.Query.PaymentId == paymentId);
+            Assert.True(view.Query.Load());
+            Assert.Equal("CH9300762011623852957", view[0].Number);
+
+            // changed and deleted
+            payment = new Payment(KindOfDB.UserData, DbOpenMode.ReadWrite);
+            payment.LoadByPrimaryKey(paymentId);
+            payment.Amount = 99m;
+            payment.Save();
+            Assert.Equal(99m, Payment.Get(paymentId).Amount);
+            Assert.True(Payment.Delete(paymentId));
+            Assert.Null(Payment.Get(paymentId));
+        }
+
+        [Fact]
+        public void A_transaction_scope_that_is_not_completed_leaves_nothing_behind()
+        {
+            using (new esTransactionScope())
+            {
+                SaveMandator("Entwurf", 7);
+                Assert.Equal(1, Mandator.CountMandators());
+            }
+
+            Assert.Equal(0, Mandator.CountMandators());
+        }
+
+        [Fact]
+        public void A_fresh_template_is_at_the_version_the_program_expects()
+        {
+            Assert.Equal(MigratePmUserData.ExpectedVersion(), ZalroRix.Shared.DAL.DalUserData.Version.GetMajorVersion());
+            Assert.Equal(ZalroRix.Shared.DAL.DalShared.MigratePmShared.ExpectedVersion(), ZalroRix.Shared.DAL.DalShared.Version.GetMajorVersion());
+            Assert.Equal(ZalroRix.Shared.DAL.DalWelletro.MigratePmWelletro.ExpectedVersion(), ZalroRix.Shared.DAL.DalWelletro.Version.GetMajorVersion());
+            Assert.True(MigratePmUserData.MigrateDatabase(ZalroRix.Shared.DAL.DalUserData.Version.GetMajorVersion(), null));
+        }
+    }
+}
