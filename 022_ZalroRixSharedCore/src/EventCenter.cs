@@ -45,7 +45,9 @@ namespace ZalroRix.Shared.Core
             /// </summary>
             NEW, 
             UPDATE, 
-            DELETE 
+            DELETE,
+            // The names Contract uses:
+            New = NEW, Modified = UPDATE, Deleted = DELETE,
         }
         public delegate void CostCentersModifiedHandler();
         public delegate void DeleteEDocumentsHandler(string valnerelClearingNo, Guid accountId);

@@ -94,7 +94,15 @@ namespace ZalroRix.Shared.Core
 		AllbutCash,
 		AllbutCashWIR,
 		AllbutCashPost,
-		SwissOnly
+		SwissOnly,
+		// The names the callers use, by the member they mean (DalUserData's account filters: "None"
+		// leaves out cash and WIR accounts, "Save" cash and postal accounts; ESR participant numbers
+		// sit on postal accounts).
+		Card = Bank, Account = WIR, ESR = Post, Postal7 = Post, Save = AllbutCashPost, None = AllbutCashWIR,
+		Undefined = Unknown,
+		// An account kept in euro, which no member above stands for:
+		EuroAccount = 9,
+		VL = EuroAccount,
 	}
 
 	public enum DriveType
@@ -132,7 +140,9 @@ namespace ZalroRix.Shared.Core
 		CategoryDepts,
 		CategoryIncome,
 		CategoryExpenditure,
-		CategorySpecial
+		CategorySpecial,
+		// The name VWCategory uses for a category without a type (a null column):
+		NullObject = undefined,
 	}
 
 	/// <summary>
@@ -302,7 +312,11 @@ namespace ZalroRix.Shared.Core
 	{
 		DoNotCreateBackup,
 		AutoCreateBackup,
-		RemindUserToCreateBackup
+		RemindUserToCreateBackup,
+		// The names GlobalSettings uses: ZipCopy is the automatic backup, ZipIntern the default
+		// that only reminds.
+		ZipCopy = AutoCreateBackup,
+		ZipIntern = RemindUserToCreateBackup,
 	}
 
 	public interface IPaymentComponent : IDisposable
@@ -404,7 +418,9 @@ namespace ZalroRix.Shared.Core
 		EDocView,
 		EDocTransfer,
 		PaymentsInternal,
-		SingleSignature
+		SingleSignature,
+		// Everything, which administrators hold (MandatorUserPermission.PermissionGranted):
+		CompleteAccess = SingleSignature + 1,
 	}
 
 	public enum PayNetNumberStatus
@@ -487,7 +503,18 @@ namespace ZalroRix.Shared.Core
 		OurCost = 8,
 		SharedCost = 0x10,
 		BeneficiaryCost = 0x20,
-		UseInHousehold = 0x40
+		UseInHousehold = 0x40,
+		// The names the PayMaker32 imports of Payment and PaymentListItem use, by the bit they set
+		// (SALAER marks a salary; CHG/OUR, CHG/BEN and SHA the charges; AddToImpact the budget).
+		None = Nothing,
+		Salary = Salaer, FeeAGB = Salaer, SalaryNotice = Salaer, AddVatTax = Salaer,
+		SwiftFees = OurCost, ExpenseOur = OurCost, SepaUse = OurCost,
+		CostOrderByRecipient = BeneficiaryCost, OurCommissionCurrency = BeneficiaryCost,
+		CostOrderByDebitor = SharedCost, ExpenseBen = SharedCost,
+		AddToImpact = UseInHousehold,
+		// SALAER on a foreign payment: the amount is given in euro (advice of the currency).
+		PaymentInEuro = 0x80,
+		PreAdvice = PaymentInEuro,
 	}
 
 	public enum PaymentComponentCommandType

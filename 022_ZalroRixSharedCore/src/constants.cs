@@ -563,7 +563,60 @@ namespace ZalroRix.Shared.Core
             FWBB = 21,
             FWCIP = 22,
             FWCOV = 23,
+            // The names the callers use, by the member each one means (the PayMaker32 import codes,
+            // the payee icons and account formats, the ISO 20022 and QR handling around them).
+            // ESR, orange slip to a participant number with reference:
+            Bvr = ESR, IntraTransfer = ESR, zb = ESR,
+            // ES, red slip to a postal account:
+            ESRP = ES, Direct = ES, IsrPayment = ES, sr = ES,
+            // ESR+, reference in BenAccount and the slip account in BankAccount:
+            ESR5 = ESRI, Iso = ESRI,
+            // Domestic bank payment by clearing number, and abroad:
+            Bank = BC, Sic = BC, IntraCountryTransfer = BC, m500_nat = BC,
+            BankAbroad = FW, Dta = FW, ForeignPayment = FW, m250_int = FW,
+            // From a euro account, plain or SEPA:
+            EuroPayment = FWAccount, vl = FWAccount, SepaPayment = FWSEPA, vl_sepa = FWSEPA,
+            // The post payees, by their icons (PGI, PCA, BGI, GIP):
+            Post = PGI, PostAddress = PCA, My_PostCard = PCA, PostAbroad = BGI, _7 = BGI, NationalPayment = BGI, VALUE_A = BGI,
+            PostAddressAbroad = GIP, _8 = GIP, PrwelletroMask = GIP, VALUE_B = GIP,
+            // Payment instruction to an address:
+            Invoice = ZA, TaxInvoice = ZA, zs = ZA, My_PostBook = ZA,
+            // WIR:
+            IsrPaymentWIR = WIRESR, Distribution = WIRDIR, Distribution1_1 = WIRDIR, IntraCountryTransferWIR = WIRDIR, My_Elegos = WIRDIR,
+            // Others:
+            Qr = IPI, Level = UTrag, Debit = IU,
+            SwissQrCodeIsrPayment = QR_QRR, SwissQrCodeIsrDebit = QR_SCPR, SwissQrCodeIsrCredit = QR_NONE,
+            SwissQR_Iso = QR_QRR, SwissQR_Postcard = QR_SCPR, SwissQR_PostBook = QR_NONE,
+            Undefined = Unknown, UNDEFINED = Unknown,
+            // Kinds no member above stands for: no type (PaymentTypeExtensions lists it beside
+            // Unknown), US wire payees, tax office payees, and the two payee filters of
+            // Beneficiary.GetBeneficiaryCollection.
+            None = -2,
+            UsWire = 24,
+            TaxAccount = 25,
+            TaxAccountInst = 26,
+            TaxAccountCustodianFees = 27,
+            BankAddress = 28,
+            Debitor = 29,
 		}
+
+        /// <summary>
+        /// Positions of the payee pictures in the payee image lists (Beneficiary.GetTypeIconIndex).
+        /// </summary>
+        public enum BeneficiariesIconIndices
+        {
+            Empty,
+            PostAccount,
+            EsrAccount,
+            BankAccount,
+            InvoiceAddress,
+            Post,
+            PostAddress,
+            PostAbroad,
+            PostAddressAbroad,
+            DistributionAddress,
+            TaxationOfficeAccount
+        }
 
         public enum DTATrans
         {

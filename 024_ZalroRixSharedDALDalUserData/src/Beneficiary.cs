@@ -620,8 +620,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
                     return (int)Constants.BeneficiariesIconIndices.PostAbroad;
                 case Constants.PaymentType.PostAddressAbroad:
                     return (int)Constants.BeneficiariesIconIndices.PostAddressAbroad;
+                // Distribution1_1 is stored as Distribution (FreshUpAccount), one value.
                 case Constants.PaymentType.Distribution:
-                case Constants.PaymentType.Distribution1_1:
                     return (int)Constants.BeneficiariesIconIndices.DistributionAddress;
                 case Constants.PaymentType.TaxAccount:
                 case Constants.PaymentType.TaxAccountInst:

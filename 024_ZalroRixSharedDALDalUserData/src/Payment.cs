@@ -1398,9 +1398,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				PaymentCollection collPayments = GetCollectionFromGuidArray(DSNs, DbOpenMode.ReadWrite);
 			    if (collPayments != null)
 			    {
-			        Boolean permissionDebitRelease = MandatorUserPermission.PermissionGranted(ComponentPermission.PENDING_COLLECTIVE_RELEASE_DEBIT_ORDER, null);
-			        Boolean permissionPaymentReleaseSingle = MandatorUserPermission.PermissionGranted(ComponentPermission.PENDING_RELEASE_PAYMENT);
-			        Boolean permissionPaymentReleaseCollective = MandatorUserPermission.PermissionGranted(ComponentPermission.PENDING_COLLECTIVE_RELEASE_PAYMENT);
+			        Boolean permissionDebitRelease = MandatorUserPermission.PermissionGranted(ComponentPermission.SingleSignature, null);
+			        Boolean permissionPaymentReleaseSingle = MandatorUserPermission.PermissionGranted(ComponentPermission.PaymentsInternal);
+			        Boolean permissionPaymentReleaseCollective = MandatorUserPermission.PermissionGranted(ComponentPermission.PaymentsSign);
 
 			        Utilities.LogDebug("SignAllPayments: Records found to be signed", string.Empty);
 			        foreach (Payment payment in collPayments)

@@ -10,6 +10,13 @@ namespace ZalroRix.Shared.Core.StructuredAddress
         Structured = 1,
         International = 2,
         Unknown=255,
+        // The names the entity classes use: the free lines (their default and a legacy row), and
+        // a null column.
+        Format1 = Unstructured, Hybrid = Unstructured, NotDefined = Unstructured, NOT_SET = Unstructured,
+        Undetermined = Unstructured, Legacy = Unstructured, Undefined = Unstructured,
+        Nonexisting = Unknown, None = Unknown, eUnknown = Unknown, UNKNOWN = Unknown,
+        // A type Account.Save refuses, which no member above stands for:
+        Invalid = -1,
     }
 
     /// <summary>

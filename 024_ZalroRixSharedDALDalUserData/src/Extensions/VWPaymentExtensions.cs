@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ZalroRix.Shared.Core;
+using static ZalroRix.Shared.Core.ProtocolFiles;
 using ZalroRix.Shared.Core.StructuredAddress;
 using System.Windows.Forms;
 using SELLAZA.CoreLib;
