@@ -140,6 +140,14 @@ namespace ZalroRix.Shared.Core
 
         }
 
+        public string LanrelorFinanceMigrationFolderPath
+        {
+            get
+            {
+                return UserDataPath + @"Migrations\finance\";
+            }
+        }
+
         public LanrelorData LanrelorBaseDataObject { get; set; }
 
         public bool LanrelorBaseDataStored { get; set; }

@@ -276,6 +276,9 @@ namespace Sellaza.Welletro.MakerConnector.Service.DataContracts
 
         [EnumMember]
         Payment = 2,
+
+        [EnumMember]
+        NAXLoyalty = 3,
     }
 
     [DataContract(Namespace = "Sellaza.Welletro.MakerConnector")]

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using ZalroRix.Shared.Core;
-using ZalroRix.Shared.Core.Constants;
+using static ZalroRix.Shared.Core.Constants;
 using Sellaza.Welletro.MakerConnector.Service.DataContracts;
 
 namespace ZalroRix.NovaCloud.NAXDatabase.Extensions
@@ -15,9 +15,9 @@ namespace ZalroRix.NovaCloud.NAXDatabase.Extensions
         {
             switch (serviceType)
             {
-                case ServiceType.ADDRESS_ADMINISTRATION:
+                case ServiceType.Address:
                     return "NAX";
-                case ServiceType.PAYMENT_ADMINISTRATION:
+                case ServiceType.Payment:
                     return "X-Maker App";
                 default:
                     return $"Unknown App ({serviceType})";
@@ -33,9 +33,9 @@ namespace ZalroRix.NovaCloud.NAXDatabase.Extensions
         {
             switch (serviceType)
             {
-                case ServiceType.ADDRESS_ADMINISTRATION:
+                case ServiceType.Address:
                     return "Adressservice";
-                case ServiceType.PAYMENT_ADMINISTRATION:
+                case ServiceType.Payment:
                     return "Zahlungservice";
                 default:
                     return serviceType.ToString();
@@ -51,7 +51,7 @@ namespace ZalroRix.NovaCloud.NAXDatabase.Extensions
             UserLanguage userLanguage = UserContext.Instance.Language;
             switch (userLanguage)
             {
-                case UserLanguage.GERMAN:
+                case UserLanguage.German:
                     return GetGermanTranslation(permission);
             }
             return GetGermanTranslation(permission);
@@ -70,7 +70,7 @@ namespace ZalroRix.NovaCloud.NAXDatabase.Extensions
                 UserLanguage userLanguage = UserContext.Instance.Language;
                 switch (userLanguage)
                 {
-                    case UserLanguage.GERMAN:
+                    case UserLanguage.German:
                         returnValue.Add(GetGermanTranslation(p));
                         break;
                     default:
@@ -91,27 +91,27 @@ namespace ZalroRix.NovaCloud.NAXDatabase.Extensions
         {
             switch (permission)
             {
-                case Permissions.NONE:
+                case Permissions.None:
                     return "Keine Berechtigung";
-                case Permissions.AddressAdministration:
+                case Permissions.AddressServiceAdmin:
                     return "Administrator";
-                case Permissions.ReadAddresses:
+                case Permissions.ReadOnlyAllAddresses:
                     return "Alle Adressen lesen";
-                case Permissions.WriteAddresses:
+                case Permissions.ModifyAllAddresses:
                     return "Alle Adressen lesen und schreiben";
-                case Permissions.WriteOwnAddress:
+                case Permissions.ModifyOwnAddress:
                     return "Eigene Adresse ändern";
-                case Permissions.PaymentAdministration:
+                case Permissions.PaymentServiceAdmin:
                     return "Administrator";
-                case Permissions.Release:
+                case Permissions.ReleaswelleTros:
                     return "Zahlungen freigeben";
-                case Permissions.EvaluateRequests:
+                case Permissions.ViewAccountPaymentInfo:
                     return "Konten- und Zahlungsinformationen lesen";
-                case Permissions.ReadAccountInformation:
+                case Permissions.ViewAccountingReports:
                     return "Konteninformationen lesen";
-                case Permissions.DeleteAddresses:
+                case Permissions.DeleteAllAddresses:
                     return "Adressen löschen";
-                case Permissions.AddPayment:
+                case Permissions.ModifyPayments:
                     return "Zahlung erfassen";
                 default:
                     return "Unbekannte Berechtigung";

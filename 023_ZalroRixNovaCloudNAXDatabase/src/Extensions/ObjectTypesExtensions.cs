@@ -16,10 +16,10 @@ namespace ZalroRix.NovaCloud.NAXDatabase.Extensions
 
             switch (objectType)
             {
-                case ObjectType.NovaUser:
+                case ObjectType.User:
                     tableNames.Add(SyncTableNames.NovaUser);
                     break;
-                case ObjectType.NovaUserPermission:
+                case ObjectType.Permission:
                     tableNames.Add(SyncTableNames.NovaUserPermission);
                     break;
                 // An account change touches both the account table and its per-mandator link
@@ -28,7 +28,7 @@ namespace ZalroRix.NovaCloud.NAXDatabase.Extensions
                     tableNames.Add(SyncTableNames.Account);
                     tableNames.Add(SyncTableNames.AccountPerMandator);
                     break;
-                case ObjectType.Transaction:
+                case ObjectType.AccountTransaction:
                     tableNames.Add(SyncTableNames.AccountTransaction);
                     break;
                 case ObjectType.Payment:
@@ -44,22 +44,22 @@ namespace ZalroRix.NovaCloud.NAXDatabase.Extensions
 
         /// <summary>
         /// The reverse map is partial: tables for transactions, payments and customers return
-        /// ObjectType.None, and both account tables map back to Account.
+        /// ObjectType.Unknown, and both account tables map back to Account.
         /// </summary>
         public static ObjectType ToObjectType(this SyncTableNames tableName)
         {
             switch (tableName)
             {
                 case SyncTableNames.NovaUser:
-                    return ObjectType.NovaUser;
+                    return ObjectType.User;
                 case SyncTableNames.NovaUserPermission:
-                    return ObjectType.NovaUserPermission;
+                    return ObjectType.Permission;
                 case SyncTableNames.Account:
                     return ObjectType.Account;
                 case SyncTableNames.AccountPerMandator:
                     return ObjectType.Account;
                 default:
-                    return ObjectType.None;
+                    return ObjectType.Unknown;
             }
         }
     }

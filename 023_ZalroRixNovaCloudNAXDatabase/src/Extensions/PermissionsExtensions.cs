@@ -25,7 +25,7 @@ namespace ZalroRix.NovaCloud.NAXDatabase.Extensions
             }
             if (returnValue.Count > 1)
             {
-                returnValue.Remove(Permissions.NONE);
+                returnValue.Remove(Permissions.None);
             }
             return returnValue;
         }
@@ -35,16 +35,16 @@ namespace ZalroRix.NovaCloud.NAXDatabase.Extensions
         /// </summary>
         public static Permissions GetDefaultPermissions(this ServiceType serviceType)
         {
-            if (serviceType == ServiceType.PAYMENT_ADMINISTRATION)
+            if (serviceType == ServiceType.Payment)
             {
-                return Permissions.EvaluateRequests;
+                return Permissions.ViewAccountPaymentInfo;
             }
-            if (serviceType == ServiceType.ADDRESS_ADMINISTRATION)
+            if (serviceType == ServiceType.Address)
             {
-                return Permissions.WriteAddresses;
+                return Permissions.ModifyAllAddresses;
             }
 
-            return Permissions.NONE;
+            return Permissions.None;
         }
 
         /// <summary>
@@ -52,16 +52,16 @@ namespace ZalroRix.NovaCloud.NAXDatabase.Extensions
         /// </summary>
         public static Permissions GetServicePermissions(this ServiceType serviceType)
         {
-            if (serviceType == ServiceType.PAYMENT_ADMINISTRATION)
+            if (serviceType == ServiceType.Payment)
             {
-                return Permissions.AddPayment | Permissions.Release | Permissions.EvaluateRequests | Permissions.PaymentAdministration;
+                return Permissions.ModifyPayments | Permissions.ReleaswelleTros | Permissions.ViewAccountPaymentInfo | Permissions.PaymentServiceAdmin;
             }
-            if (serviceType == ServiceType.ADDRESS_ADMINISTRATION)
+            if (serviceType == ServiceType.Address)
             {
-                return Permissions.ReadAccountInformation | Permissions.ReadAddresses | Permissions.WriteAddresses | Permissions.WriteOwnAddress | Permissions.DeleteAddresses | Permissions.AddressAdministration;
+                return Permissions.ViewAccountingReports | Permissions.ReadOnlyAllAddresses | Permissions.ModifyAllAddresses | Permissions.ModifyOwnAddress | Permissions.DeleteAllAddresses | Permissions.AddressServiceAdmin;
             }
 
-            return Permissions.NONE;
+            return Permissions.None;
         }
 
         /// <summary>
@@ -69,10 +69,10 @@ namespace ZalroRix.NovaCloud.NAXDatabase.Extensions
         /// </summary>
         public static Permissions GetServiceAdminPermission(this ServiceType serviceType)
         {
-            if (serviceType == ServiceType.PAYMENT_ADMINISTRATION)
-                return Permissions.PaymentAdministration;
-            if (serviceType == ServiceType.ADDRESS_ADMINISTRATION)
-                return Permissions.AddressAdministration;
+            if (serviceType == ServiceType.Payment)
+                return Permissions.PaymentServiceAdmin;
+            if (serviceType == ServiceType.Address)
+                return Permissions.AddressServiceAdmin;
 
             throw new Exception("Invalid operation exception");
         }
@@ -87,12 +87,12 @@ namespace ZalroRix.NovaCloud.NAXDatabase.Extensions
         /// </summary>
         public static bool IsAddressServiceAdmin(this Permissions permission)
         {
-            return (permission & Permissions.AddressAdministration) == Permissions.AddressAdministration;
+            return (permission & Permissions.AddressServiceAdmin) == Permissions.AddressServiceAdmin;
         }
 
         public static bool IsPaymentServiceAdmin(this Permissions permission)
         {
-            return (permission & Permissions.PaymentAdministration) == Permissions.PaymentAdministration;
+            return (permission & Permissions.PaymentServiceAdmin) == Permissions.PaymentServiceAdmin;
         }
 
         /// <summary>

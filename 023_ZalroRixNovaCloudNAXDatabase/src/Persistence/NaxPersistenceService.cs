@@ -3,10 +3,8 @@ namespace ZalroRix.NovaCloud.NAXDatabase.Persistence
    using System;
    using System.Collections.Generic;
    using ZalroRix.NovaCloud.NAXDatabase.Entities;
-   using ZalroRix.NovaCloud.NAXDatabase.Internal;
    using ZalroRix.NovaCloud.NAXDatabase.Interfaces;
    using ZalroRix.Shared.Core;
-   using ZalroRix.Shared.DAL.Database.Infrastructure.Attributes;
    using ZalroRix.Shared.DAL.Database.Infrastructure.Implementation;
    using ZalroRix.Shared.DAL.Database.Infrastructure.Interface;
    using ZalroRix.Shared.DAL.Database.PmUserData.Implementation;

@@ -21,9 +21,9 @@ namespace ZalroRix.NovaCloud.NAXDatabase.Persistence
         {
         }
 
-        public int DeleteByCreationRange(SyncTableNames tableName, DateTime rangeStartLocalTime, DateTime rangeEndLocalTime, int mandatorId = -1, ServiceType serviceType = ServiceType.OnlineExpress)
+        public int DeleteByCreationRange(SyncTableNames tableName, DateTime rangeStartLocalTime, DateTime rangeEndLocalTime, int mandatorId = -1, ServiceType serviceType = ServiceType.None)
         {
-            if (tableName == SyncTableNames.None)
+            if (tableName == SyncTableNames.Unknown)
             {
                 throw new ArgumentException($"{tableName} is not a valid argument for NovaCloudSyncMetaRepository.DeleteByCreationRange");
             }
@@ -47,11 +47,11 @@ namespace ZalroRix.NovaCloud.NAXDatabase.Persistence
                     list = list.Where(r => r.TableName == tableName.ToString());
                 }
 
-                if (serviceType != ServiceType.OnlineExpress)
+                if (serviceType != ServiceType.None)
                 {
                     // A narrower service type still matches rows stored as OnlineExpress, so
                     // shared records are deleted together with those of the given type.
-                    list = list.Where(r => r.ServiceType == (int)serviceType || r.ServiceType == (int)ServiceType.OnlineExpress);
+                    list = list.Where(r => r.ServiceType == serviceType || r.ServiceType == ServiceType.None);
                 }
 
                 // Only positive ids narrow the query, so the default -1, zero and negative values
@@ -78,7 +78,7 @@ namespace ZalroRix.NovaCloud.NAXDatabase.Persistence
             }
         }
 
-        public int DeleteByObjectIds(SyncTableNames tableName, IEnumerable<Guid> objectIds, int mandatorId = -1, ServiceType serviceType = ServiceType.OnlineExpress)
+        public int DeleteByObjectIds(SyncTableNames tableName, IEnumerable<Guid> objectIds, int mandatorId = -1, ServiceType serviceType = ServiceType.None)
         {
             try
             {
@@ -98,8 +98,8 @@ namespace ZalroRix.NovaCloud.NAXDatabase.Persistence
                         // Passing OnlineExpress as serviceType switches the service-type filter
                         // off. Any other value keeps rows of that type plus OnlineExpress rows.
                         var toBeRemoved = mandatorId == -1 ?
-                         _dbContext.Set<NovaCloudChangeTracking>().Where(p => p.TableName == tableNameAsString && subIds.Contains(p.ObjectId) && (serviceType == ServiceType.OnlineExpress || p.ServiceType == (int)serviceType || p.ServiceType == (int)ServiceType.OnlineExpress)).ToList() :
-                         _dbContext.Set<NovaCloudChangeTracking>().Where(p => p.TableName == tableNameAsString && p.MandatorId == mandatorId && subIds.Contains(p.ObjectId) && (serviceType == ServiceType.OnlineExpress || p.ServiceType == (int)serviceType || p.ServiceType == (int)ServiceType.OnlineExpress)).ToList();
+                         _dbContext.Set<NovaCloudChangeTracking>().Where(p => p.TableName == tableNameAsString && subIds.Contains(p.ObjectId) && (serviceType == ServiceType.None || p.ServiceType == serviceType || p.ServiceType == ServiceType.None)).ToList() :
+                         _dbContext.Set<NovaCloudChangeTracking>().Where(p => p.TableName == tableNameAsString && p.MandatorId == mandatorId && subIds.Contains(p.ObjectId) && (serviceType == ServiceType.None || p.ServiceType == serviceType || p.ServiceType == ServiceType.None)).ToList();
 
                         if (toBeRemoved.Any())
                         {
@@ -117,14 +117,14 @@ namespace ZalroRix.NovaCloud.NAXDatabase.Persistence
             }
         }
 
-        public void DeleteByPayMakerMandatorId(SyncTableNames tableName, int payMakerMandatorId, ServiceType serviceType = ServiceType.OnlineExpress)
+        public void DeleteByPayMakerMandatorId(SyncTableNames tableName, int payMakerMandatorId, ServiceType serviceType = ServiceType.None)
         {
             try
             {
                 var tableNameAsString = tableName.ToString();
                 // Deletes every row of one table for one mandator, with no batching and no count
                 // returned.
-                var toBeRemoved = _dbContext.Set<NovaCloudChangeTracking>().Where(p => p.TableName == tableNameAsString && p.MandatorId == payMakerMandatorId && (serviceType == ServiceType.OnlineExpress || p.ServiceType == (int)serviceType || p.ServiceType == (int)ServiceType.OnlineExpress)).ToList();
+                var toBeRemoved = _dbContext.Set<NovaCloudChangeTracking>().Where(p => p.TableName == tableNameAsString && p.MandatorId == payMakerMandatorId && (serviceType == ServiceType.None || p.ServiceType == serviceType || p.ServiceType == ServiceType.None)).ToList();
                 if (toBeRemoved.Any())
                 {
                     toBeRemoved.ForEach(r => Remove(r));
@@ -137,7 +137,7 @@ namespace ZalroRix.NovaCloud.NAXDatabase.Persistence
             }
         }
 
-        public void DeleteByMandatorIdAndAdditionalField1(SyncTableNames tableName, int payMakerMandatorId, IEnumerable<string> additionalField1, ServiceType serviceType = ServiceType.OnlineExpress)
+        public void DeleteByMandatorIdAndAdditionalField1(SyncTableNames tableName, int payMakerMandatorId, IEnumerable<string> additionalField1, ServiceType serviceType = ServiceType.None)
         {
             try
             {
@@ -147,7 +147,7 @@ namespace ZalroRix.NovaCloud.NAXDatabase.Persistence
                 // and rethrown.
                 foreach (var subAdditionalFields in additionalField1.Partition(200))
                 {
-                    var toBeRemoved = _dbContext.Set<NovaCloudChangeTracking>().Where(p => p.TableName == tableNameAsString && p.MandatorId == payMakerMandatorId && subAdditionalFields.Contains(p.AdditionalField1) && (serviceType == ServiceType.OnlineExpress || p.ServiceType == (int)serviceType || p.ServiceType == (int)ServiceType.OnlineExpress)).ToList();
+                    var toBeRemoved = _dbContext.Set<NovaCloudChangeTracking>().Where(p => p.TableName == tableNameAsString && p.MandatorId == payMakerMandatorId && subAdditionalFields.Contains(p.AdditionalField1) && (serviceType == ServiceType.None || p.ServiceType == serviceType || p.ServiceType == ServiceType.None)).ToList();
                     if (toBeRemoved.Any())
                     {
                         toBeRemoved.ForEach(r => Remove(r));

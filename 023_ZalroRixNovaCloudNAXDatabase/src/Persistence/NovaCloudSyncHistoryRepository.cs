@@ -22,9 +22,9 @@ namespace ZalroRix.NovaCloud.NAXDatabase.Persistence
         public void DeleteHistoriesOlderThanXDaysButKeepAtLeastN(Guid payMakermandatorId, ObjectType objectType, int olderThan = 60, int minToKeep = 60)
         {
             List<NovaCloudSyncHistory> syncHistories;
-            // ObjectType.undefined means every object type of the mandator is included. Newest
+            // ObjectType.Unknown means every object type of the mandator is included. Newest
             // runs come first, so the skip below keeps the most recent ones.
-            syncHistories = objectType == ObjectType.undefined
+            syncHistories = objectType == ObjectType.Unknown
                 ? GetQueryable().Where(h => h.PayMakerMandatorId == payMakermandatorId).OrderByDescending(r => r.SynchStart)
                     .ToList()
                 : GetQueryable().Where(h => h.PayMakerMandatorId == payMakermandatorId && h.ObjectType == objectType).OrderByDescending(r => r.SynchStart)

@@ -21,7 +21,7 @@ namespace ZalroRix.NovaCloud.NAXDatabase.Persistence
         /// <summary>
         /// Opens the repository over the given context in read-only mode.
         /// </summary>
-        internal ReadOnlyNovaUserPermissionRepository(IDatabaseContext dbContext) : base(dbContext, readOnlyAccess: true)
+        internal ReadOnlyNovaUserPermissionRepository(IDatabaseContext dbContext) : base(dbContext, ownsDBContext: true)
         {
         }
 

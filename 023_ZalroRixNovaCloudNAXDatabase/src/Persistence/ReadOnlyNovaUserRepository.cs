@@ -21,7 +21,7 @@ namespace ZalroRix.NovaCloud.NAXDatabase.Persistence
         /// <summary>
         /// Opens the repository over the given context in read-only mode.
         /// </summary>
-        internal ReadOnlyNovaUserRepository(IDatabaseContext dbContext) : base(dbContext, readOnlyAccess: true)
+        internal ReadOnlyNovaUserRepository(IDatabaseContext dbContext) : base(dbContext, ownsDBContext: true)
         {
         }
 

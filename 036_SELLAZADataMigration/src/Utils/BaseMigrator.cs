@@ -43,7 +43,7 @@ namespace SELLAZA.DataMigration.Utils
             LogManager.Instance.WriteLogMsg(LogManager.LogLevel.Status, LogManager.LogType.Application, $"{type} Migration starting.");
 
             // Loads every mandator of the user-data database in read-only mode.
-            var allMandators = new MandatorCollection(whereClauseKindOfDB: KindOfDB.UserData, whereClauseDbOpenMode: DbOpenMode.ReadOnly);
+            var allMandators = new MandatorCollection(kindOfDB: KindOfDB.UserData, dbOpenMode: DbOpenMode.ReadOnly);
             allMandators.LoadAll();
             var isSuccess = MigrateSpecificMandators(allMandators.ToArray());
 

@@ -1,6 +1,5 @@
 using System;
 using System.Data.OleDb;
-using NAXDatabase.Database;
 using System.IO;
 using ZalroRix.Shared.Core.Log;
 

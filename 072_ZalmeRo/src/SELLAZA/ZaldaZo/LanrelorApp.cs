@@ -443,11 +443,11 @@ namespace SELLAZA.ZaldaZo
             // Any unlisted language maps to "de".
             switch (UserContext.Instance.Language)
             {
-                case Constants.UserLanguage.ffrancaise:
+                case Constants.UserLanguage.French:
                     return "fr";
-                case Constants.UserLanguage.fitaliano:
+                case Constants.UserLanguage.Italian:
                     return "it";
-                case Constants.UserLanguage.fenglish:
+                case Constants.UserLanguage.English:
                     return "en";
                 default:
                     return "de";

@@ -1,6 +1,6 @@
-using ZalroRix.NovaCloud.TelviVo.Entities;
-using ZalroRix.NovaCloud.TelviVo.Enums;
-using ZalroRix.NovaCloud.TelviVo.Interfaces;
+using ZalroRix.NovaCloud.NAXDatabase.Entities;
+using ZalroRix.NovaCloud.NAXDatabase.Enums;
+using ZalroRix.NovaCloud.NAXDatabase.Interfaces;
 using ZalroRix.Shared.Core.Log;
 using ZalroRix.Shared.DAL.Database.Infrastructure.Implementation;
 using ZalroRix.Shared.DAL.Database.Infrastructure.Interface;
@@ -9,7 +9,7 @@ using Sellaza.Welletro.MakerConnector.Service.DataContracts;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-namespace ZalroRix.NovaCloud.TelviVo.Persistence
+namespace ZalroRix.NovaCloud.NAXDatabase.Persistence
 {
     /// <summary>
     /// Query-only repository over change-tracking rows; every lookup logs and rethrows database
@@ -25,10 +25,10 @@ namespace ZalroRix.NovaCloud.TelviVo.Persistence
         
         internal ReadOnlyNovaCloudChangeTrackingRepository(IBaseRepositories baseRepositories) : base(baseRepositories) { }
 
-        public List<NovaCloudChangeTracking> FindByCreatedAfter(SyncTableNames tableName, DateTime localTime, ServiceType serviceType = ServiceType.Undefined, int mandatorId = -1)
+        public List<NovaCloudChangeTracking> FindByCreatedAfter(SyncTableNames tableName, DateTime localTime, ServiceType serviceType = ServiceType.None, int mandatorId = -1)
         {
             // Undefined is rejected before any query; All is the value that selects every table.
-            if (tableName == SyncTableNames.Undefined)
+            if (tableName == SyncTableNames.Unknown)
             {
                 throw new ArgumentException(string.Format("{0} is not a valid argument for NovaCloudSyncMetaRepository.FindByCreatedAfter", tableName));
             }
@@ -47,11 +47,11 @@ namespace ZalroRix.NovaCloud.TelviVo.Persistence
                     query = query.Where(r => r.TableName == tableName.ToString());
                 }
 
-                if (serviceType != ServiceType.Undefined)
+                if (serviceType != ServiceType.None)
                 {
                     // Rows stored with ServiceType Undefined count as shared and are returned for
                     // every requested service type.
-                    query = query.Where(r => (int)r.ServiceType == (int)serviceType || (int)r.ServiceType == (int)ServiceType.Undefined);
+                    query = query.Where(r => (int)r.ServiceType == (int)serviceType || (int)r.ServiceType == (int)ServiceType.None);
                 }
 
                 // Zero or a negative mandator id means all mandators; only a positive id filters.
@@ -71,9 +71,9 @@ namespace ZalroRix.NovaCloud.TelviVo.Persistence
             }
         }
 
-        public List<NovaCloudChangeTracking> FindByCreatedBefore(SyncTableNames tableName, DateTime localTime, ServiceType serviceType = ServiceType.Undefined, int mandatorId = -1)
+        public List<NovaCloudChangeTracking> FindByCreatedBefore(SyncTableNames tableName, DateTime localTime, ServiceType serviceType = ServiceType.None, int mandatorId = -1)
         {
-            if (tableName == SyncTableNames.Undefined)
+            if (tableName == SyncTableNames.Unknown)
             {
                 throw new ArgumentException(string.Format("{0} is not a valid argument for NovaCloudSyncMetaRepository.FindByCreatedBefore", tableName));
             }
@@ -88,9 +88,9 @@ namespace ZalroRix.NovaCloud.TelviVo.Persistence
                     query = query.Where(r => r.TableName == tableName.ToString());
                 }
 
-                if (serviceType != ServiceType.Undefined)
+                if (serviceType != ServiceType.None)
                 {
-                    query = query.Where(r => (int)r.ServiceType == (int)serviceType || (int)r.ServiceType == (int)ServiceType.Undefined);
+                    query = query.Where(r => (int)r.ServiceType == (int)serviceType || (int)r.ServiceType == (int)ServiceType.None);
                 }
 
                 if (mandatorId > 0)
@@ -107,9 +107,9 @@ namespace ZalroRix.NovaCloud.TelviVo.Persistence
             }
         }
 
-        public List<NovaCloudChangeTracking> FindByTableName(SyncTableNames tableName, ServiceType serviceType = ServiceType.Undefined, int mandatorId = -1)
+        public List<NovaCloudChangeTracking> FindByTableName(SyncTableNames tableName, ServiceType serviceType = ServiceType.None, int mandatorId = -1)
         {
-            if (tableName == SyncTableNames.Undefined)
+            if (tableName == SyncTableNames.Unknown)
             {
                 throw new ArgumentException(string.Format("{0} is not a valid argument for NovaCloudSyncMetaRepository.FindByTableName", tableName));
             }
@@ -123,9 +123,9 @@ namespace ZalroRix.NovaCloud.TelviVo.Persistence
                     query = query.Where(r => r.TableName == tableName.ToString());
                 }
 
-                if (serviceType != ServiceType.Undefined)
+                if (serviceType != ServiceType.None)
                 {
-                    query = query.Where(r => (int)r.ServiceType == (int)serviceType || (int)r.ServiceType == (int)ServiceType.Undefined);
+                    query = query.Where(r => (int)r.ServiceType == (int)serviceType || (int)r.ServiceType == (int)ServiceType.None);
                 }
 
                 if (mandatorId > 0)
@@ -142,7 +142,7 @@ namespace ZalroRix.NovaCloud.TelviVo.Persistence
             }
         }
 
-        public IEnumerable<NovaCloudChangeTracking> GetByObjectIds(SyncTableNames tableName, DatabaseOperations dbOpeartion, IEnumerable<Guid> objectIds, ServiceType serviceType = ServiceType.Undefined)
+        public IEnumerable<NovaCloudChangeTracking> GetByObjectIds(SyncTableNames tableName, DatabaseOperations dbOpeartion, IEnumerable<Guid> objectIds, ServiceType serviceType = ServiceType.None)
         {
             try
             {
@@ -161,7 +161,7 @@ namespace ZalroRix.NovaCloud.TelviVo.Persistence
                         var tmp = _dbContext.Set<NovaCloudChangeTracking>()
                             .Where(p => p.TableName == tableNameAsString
                             && p.DatabaseOperation == dbOpeartion
-                            && (serviceType == ServiceType.Undefined || p.ServiceType == serviceType || p.ServiceType == ServiceType.Undefined)
+                            && (serviceType == ServiceType.None || p.ServiceType == serviceType || p.ServiceType == ServiceType.None)
                             && subIds.Contains(p.ObjectId)
                         ).ToList();
 
@@ -198,9 +198,9 @@ namespace ZalroRix.NovaCloud.TelviVo.Persistence
         /// Returns DateTime.MinValue when no row matches, which callers can treat as never
         /// synchronised.
         /// </summary>
-        public DateTime GetMaxCreationLocalDate(SyncTableNames tableName, ServiceType serviceType = ServiceType.Undefined, int mandatorId = -1)
+        public DateTime GetMaxCreationLocalDate(SyncTableNames tableName, ServiceType serviceType = ServiceType.None, int mandatorId = -1)
         {
-            if (tableName == SyncTableNames.Undefined)
+            if (tableName == SyncTableNames.Unknown)
             {
                 throw new ArgumentException(string.Format("{0} is not a valid argument for NovaCloudSyncMetaRepository.FindByTableName", tableName));
             }
@@ -214,9 +214,9 @@ namespace ZalroRix.NovaCloud.TelviVo.Persistence
                     // passed, an empty match returns DateTime.MinValue instead.
                     if (tableName == SyncTableNames.All ||
                         (mandatorId <=0 && GetQueryable().FirstOrDefault(r=>r.TableName == tableName.ToString() 
-                             && (serviceType == ServiceType.Undefined || r.ServiceType == serviceType || r.ServiceType == ServiceType.Undefined)) != null ||
+                             && (serviceType == ServiceType.None || r.ServiceType == serviceType || r.ServiceType == ServiceType.None)) != null ||
                              (mandatorId > 0 && GetQueryable().FirstOrDefault(r=>r.MandatorId == mandatorId && r.TableName == tableName.ToString()
-                             && (serviceType == ServiceType.Undefined || r.ServiceType == serviceType || r.ServiceType == ServiceType.Undefined)) != null )
+                             && (serviceType == ServiceType.None || r.ServiceType == serviceType || r.ServiceType == ServiceType.None)) != null )
                         ))
                    {
                         var query = GetQueryable();
@@ -229,7 +229,7 @@ namespace ZalroRix.NovaCloud.TelviVo.Persistence
                         // Unlike the existence check above, this filter drops rows whose
                         // ServiceType is Undefined, so a table whose matching rows are all
                         // Undefined passes the check but reaches Max with no rows.
-                        if (serviceType != ServiceType.Undefined)
+                        if (serviceType != ServiceType.None)
                         {
                             query = query.Where(r => (int)r.ServiceType == (int)serviceType);
                         }

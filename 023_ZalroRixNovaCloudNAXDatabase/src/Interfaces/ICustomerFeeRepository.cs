@@ -1,0 +1,12 @@
+using ZalroRix.NovaCloud.NAXDatabase.Entities;
+using ZalroRix.Shared.DAL.Database.Infrastructure.Interface;
+
+namespace ZalroRix.NovaCloud.NAXDatabase.Interfaces
+{
+    /// <summary>
+    /// Repository over the CustomerFee rows of the address service Access database.
+    /// </summary>
+    public interface ICustomerFeeRepository : IAccessDbRepository<CustomerFee>
+    {
+    }
+}
