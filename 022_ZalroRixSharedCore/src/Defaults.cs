@@ -82,7 +82,10 @@ namespace ZalroRix.Shared.Core
         {
             Payment = 0,
             AccountMovements = 1,
-            None = 2
+            None = 2,
+            // The names the callers use: booked per payment, or per account movement.
+            Payments = Payment, ByUser = Payment, PerPayment = Payment, OnPaymentGeneration = Payment,
+            Buchhaltung = AccountMovements, Normal = AccountMovements,
         }
 
         public enum WinFibuBookingDateEnum

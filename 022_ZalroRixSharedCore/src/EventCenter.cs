@@ -48,6 +48,8 @@ namespace ZalroRix.Shared.Core
             DELETE,
             // The names Contract uses:
             New = NEW, Modified = UPDATE, Deleted = DELETE,
+            // The name BrowserNavigation uses for a new contract:
+            Create = NEW,
         }
         public delegate void CostCentersModifiedHandler();
         public delegate void DeleteEDocumentsHandler(string valnerelClearingNo, Guid accountId);

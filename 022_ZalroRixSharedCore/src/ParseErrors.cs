@@ -18,7 +18,9 @@ namespace ZalroRix.Shared.Core
         public enum ErrorDetails
         {
             WithCallerInfo = 1,
-            WithoutCallerInfo = 2
+            WithoutCallerInfo = 2,
+            // The names the statement readers use:
+            IncludeUnexpectedValue = WithCallerInfo, Parse = WithoutCallerInfo,
         }
 
         #region Contructors and Destructors

@@ -333,7 +333,9 @@ namespace ZalroRix.Shared.Core
         public enum NodeType
         { 
             Optional = 1,
-            Mandatory = 2
+            Mandatory = 2,
+            // The names the statement readers use: nodes that must be present.
+            Required = Mandatory, MandatoryWith0 = Mandatory, CurrencyCode = Mandatory, EsrCustomerNo = Mandatory,
         }
 
         /// <summary>

@@ -103,6 +103,26 @@ namespace ZalroRix.Shared.Core
 		// An account kept in euro, which no member above stands for:
 		EuroAccount = 9,
 		VL = EuroAccount,
+		// The names the callers use for the account kinds (clearing 9000 is Post, 8391 WIR).
+		BankAccount = Bank, InHouse = Bank, Standard = Bank, StandardAccount = Bank, CurrentAccount = Bank,
+		CreditCard = Bank, CreditAccounting = Bank, BankOnly = Bank, LB = Bank, Dta = Bank, DTA = Bank, External = Bank,
+		Current = Bank,
+		PostAccount = Post, PostalCheck = Post, Postomat = Post, FormPost = Post, WinLiveAccount = Post,
+		EsrHistorisch = Post, EsrAccount = Post, Esr = Post, EsrOnly = Post, BVR = Post, ES = Post, EES = Post,
+		ESR_ESR_PLUS = Post, WirAccount = WIR, Wir = WIR, WIRWIR = WIR, Classic = WIR, FormPrint = WIR,
+		WinCardAccount = WIR, DtaHistorisch = WIR, SBB = WIR, CASH = Cash, MiriLix = Cash, BookingAccountCcp = Cash,
+		EnumInsurance = Cash, CashAndInvoicingWithQrIbanAndEsr = Cash, UNKNOWN = Unknown, Na = Unknown, Nothing = Unknown,
+		NotSpecified = Unknown,
+		// The names the callers use for the account filters:
+		Legacy = All, Normal = AllbutCash, AllPaymentAccounts = AllbutCash, PaymentAccount = AllbutCash,
+		SaldoAccount = AllbutCash, StandingOrder = AllbutCash, Abroad = AllbutCashWIR, FOREIGN = AllbutCashWIR,
+		BankEsr = AllbutCashWIR, BankEsrPlus = AllbutCashWIR, AccountESRYellow = AllbutCashWIR,
+		AccountESRRed = AllbutCashWIR, AccountESRIBAN = AllbutCashWIR, NoEsrOrSepa = AllbutCashPost,
+		Other = AllbutCashPost, DOMESTIC = SwissOnly, Domestic = SwissOnly, Inland = SwissOnly,
+		NoSepaNoInternational = SwissOnly, SepaOnly = EuroAccount,
+		// Filters and kinds no member above stands for: all but cash and euro accounts, and the sight and deposit
+		// accounts of DlgSelectInternalAccount.
+		NoSepa = 10, Sight = 11, Deposit = 12, DepositAndOther = 13, SightAndOther = 14,
 	}
 
 	public enum DriveType
@@ -130,7 +150,11 @@ namespace ZalroRix.Shared.Core
 		Printer,
 		Preview,
 		PDF,
-		HTML
+		HTML,
+		// The names the list panels use:
+		Print = Printer, PrintToPrinter = Printer, T01_PRINTER = Printer, PrintToPreview = Preview, T02_PREVIEW = Preview,
+		File = PDF, PdfFile = PDF, PrintToPDF = PDF, T03_PDF = PDF, Html = HTML, HtmlFile = HTML, PrintToHTML = HTML,
+		T04_HTML = HTML,
 	}
 
 	public enum CategoryType
@@ -299,6 +323,7 @@ namespace ZalroRix.Shared.Core
 		DatafinConfigure = 1021, CTAZV100000 = 1022, EnableCamt = 1023, ExportFunction = 1024,
 		FinancialBusinessSoftware = 1025, CreditManagementSoftware = 1026, ClearingNoConstriction = 1027,
 		MULTIPLE_COST_CENTERS = 1028, InternalBPAY = 1029, WinFaktura = 1030,
+		Feature4Eyes = CollectivlySigning,
 	}
 
 	public enum ValnerelBankConnectionType
@@ -317,6 +342,9 @@ namespace ZalroRix.Shared.Core
 		// that only reminds.
 		ZipCopy = AutoCreateBackup,
 		ZipIntern = RemindUserToCreateBackup,
+		// The names MainForm and CommonApplicationProperties use:
+		NoBackup = DoNotCreateBackup, OptDontCreateBackup = DoNotCreateBackup, OptCreateBackup = AutoCreateBackup,
+		BackupAskOnExit = RemindUserToCreateBackup, OptAsk = RemindUserToCreateBackup,
 	}
 
 	public interface IPaymentComponent : IDisposable
@@ -421,6 +449,26 @@ namespace ZalroRix.Shared.Core
 		SingleSignature,
 		// Everything, which administrators hold (MandatorUserPermission.PermissionGranted):
 		CompleteAccess = SingleSignature + 1,
+		// The names the components use. The codes A007, M004, P006 ... carry the member's value.
+		P004 = PaymentsView, M004 = PaymentsView, M005 = PaymentsEdit, P006 = PaymentsTransfer, A007 = StatementsView,
+		A009 = StatementsTransfer, A012 = EDocView, A013 = EDocTransfer, H001 = HouseHoldView, ReadPayments = PaymentsView,
+		Payments = PaymentsView, Transfers = PaymentsView, ArchiveView = PaymentsView, PAccView = PaymentsView,
+		PaymentHistory = PaymentsView, PayBasicFunctionality = PaymentsView, View = PaymentsView,
+		PaymentEdit = PaymentsEdit, EditPayment = PaymentsEdit, PaymentModify = PaymentsEdit, PAccModify = PaymentsEdit,
+		MAINT_PAYMENTLIST = PaymentsEdit, PaymChIafwZahlungsstapel = PaymentsEdit,
+		PaymentManagement_ChangeState = PaymentsEdit, PaymentRecord = PaymentsEdit, PaymentRecordChange = PaymentsEdit,
+		PaymentTransfer = PaymentsTransfer, TransmitPayment = PaymentsTransfer, TransferCanTransfer = PaymentsTransfer,
+		ExecutwelleTroList = PaymentsTransfer, MANUEL_WELLETRO = PaymentsTransfer, OnlineUpdate = PaymentsTransfer,
+		EsrUploadCredit = PaymentsTransfer, EsrUploadDebitCredit = PaymentsTransfer, SepaUploadCredit = PaymentsTransfer,
+		TransferFourEyes = PaymentsSign, VisaAllow = PaymentsSign, InternalPaymentEntry = PaymentsInternal,
+		InternalTransfer = PaymentsInternal, Accounts = StatementsView, AccountStatements = StatementsView,
+		ReadAccountDownloads = StatementsView, Balances = StatementsView, AvalAllAccounts = StatementsView,
+		Edit = StatementsEdit, BookingsEdit = StatementsEdit, AccountsProtocolEdit = StatementsEdit,
+		Transfer = StatementsTransfer, EsrDownload = StatementsTransfer, Export = StatementsTransfer,
+		AvalESRActivities = StatementsTransfer, Budget = HouseHoldView, Category = HouseHoldView,
+		PostingRules = HouseHoldView, COST_CENTER_VIEW_EXECUTE = HouseHoldView, EDocCenter = EDocView,
+		OpenEdoccenter = EDocView, Download = EDocTransfer, ChangeContractssData = ConfigurationContract,
+		CreateCreditContract = ConfigurationContract, BankAccountGuess = ConfigurationMandator,
 	}
 
 	public enum PayNetNumberStatus
@@ -460,14 +508,21 @@ namespace ZalroRix.Shared.Core
 		ShowSecretOnInitialization = 1,
 		Login = 2,
 		SignPayment = 4,
-		SubmitPaymentViaDirectContract = 8
+		SubmitPaymentViaDirectContract = 8,
+		// The names the callers use (the login check, signing and submitting payments):
+		PortalLogIn = Login, NoUpdate = Login, TransactionSigning = SignPayment, VisaPaymentMod = SignPayment,
+		SubmitPayment = SubmitPaymentViaDirectContract,
+		// Set once the user has set up an authenticator app, which no option above stands for:
+		AuthenticatorAppUsed = 16,
 	}
 
 	public enum TwoFactorAuthentificationState
 	{
 		Disabled,
 		WaitingForInitialization,
-		Enabled
+		Enabled,
+		// The names UserListPanel and DlgUser use:
+		None = Disabled, NotConfigured = Disabled, Initialized = WaitingForInitialization, Confirmed = Enabled,
 	}
 
 	public delegate void AssemblyLoadProgressChangedHandler(string strText);
@@ -480,7 +535,11 @@ namespace ZalroRix.Shared.Core
 		DTA,
 		EZAG,
 		SEPA,
-		Unknown = 255
+		Unknown = 255,
+		// The names the callers use: PostFinance gets EZAG (the EZG session; TransferPendingPaymentsManager builds the
+		// EZAG stream for Sepa), the other banks DTA, and the ISO 20022 pain.001 files are SEPA.
+		Dta = DTA, Briritor = DTA, PostFinance = EZAG, Esr = EZAG, ESR = EZAG, Sepa = EZAG, Pain001 = SEPA, Iso = SEPA,
+		Bc = SEPA, None = Unknown, Undefined = Unknown,
 	}
 
 	internal enum EnumKomprimierungArt
@@ -515,13 +574,27 @@ namespace ZalroRix.Shared.Core
 		// SALAER on a foreign payment: the amount is given in euro (advice of the currency).
 		PaymentInEuro = 0x80,
 		PreAdvice = PaymentInEuro,
+		// The names the payment dialogs use, by the bit they set.
+		Default = Nothing, FlagNone = Nothing, NoFlag = Nothing, NormalFlag = Nothing, StandardPayment = Nothing,
+		Salair = Salaer, ESalerPayment = Salaer, ZAInland_Salaer = Salaer, UrgentPayment = Urgent, IZV_EXPRESS = Urgent,
+		SDVA = Urgent, PU_Eigenhaendig = Eigenhaendig, ZAInland_Eigenhaendig = Eigenhaendig, BenDlvPerson = Eigenhaendig,
+		SelfApproved = Eigenhaendig, CostPayedByUs = OurCost, AllChargesBorneByUs = OurCost, FeeDebit = OurCost,
+		IZV_CHARGES = OurCost, FeeNoDispute = SharedCost, IZV_SHARED = SharedCost, DetractedNotAllowed = SharedCost,
+		AllChargesBorneByBeneficiary = BeneficiaryCost, FeeBen = BeneficiaryCost, IZV_RECEIVER = BeneficiaryCost,
+		UseInBalance = UseInHousehold, BalanceIsToBeUsed = UseInHousehold, BalanceRelevant = UseInHousehold,
+		NotIncludeInBalance = UseInHousehold, MARK_AS_BOOKED = UseInHousehold, FlagSwissQrHousehold = UseInHousehold,
+		// GiroPlus from a SEPA debit account (DlgBankAusland), which no bit above stands for:
+		CreateAutomaticCrossAccountTransaction = 0x100,
 	}
 
 	public enum PaymentComponentCommandType
 	{
 		OCRReaderInput,
 		ReloadDesigns,
-		ShowNewContractDlg
+		ShowNewContractDlg,
+		// The names the callers use: F8 (CTRLP_PRESSED in the payment component) opens a new transfer.
+		CTRLP_PRESSED = OCRReaderInput, CreateTransferScreen = OCRReaderInput,
+		ReloadQueryAndAccountDesigns = ReloadDesigns, AddContract = ShowNewContractDlg,
 	}
 
 	public enum PaymentComponentSignalType
@@ -531,7 +604,15 @@ namespace ZalroRix.Shared.Core
 		ContractAdded,
 		ReloadMenuAndToolbar,
 		RefreshPendent,
-		RefreshArchive
+		RefreshArchive,
+		// The names the components use for these signals.
+		Busy = TransferStarted, Ready = TransferStopped, PaymentControlClicked = ReloadMenuAndToolbar,
+		ControlClosed = ReloadMenuAndToolbar, ArchivListRefresh = RefreshArchive, PendentListRefresh = RefreshPendent,
+		RefreshPayments = RefreshPendent, ReloadPaymentList = RefreshPendent,
+		// Signals no member above stands for: reload the configuration, the payment templates, and the update file
+		// transfers.
+		ReloadDMConfigFieldEnumTemplateCommand = 6, ReloadPaymentTemplates = 7, DownloadUpdateFiles = 8,
+		UploadUpdateFiles = 9,
 	}
 
 	public enum QRDialogTypes
@@ -539,7 +620,13 @@ namespace ZalroRix.Shared.Core
 		CreatedWithDevice,
 		CreatedManually,
 		CreatedThroughWizard,
-		Edit
+		Edit,
+		// The names the QR dialogs use; SetCreationType's numbers 0, 1, 2 match the members' values.
+		DEPT = CreatedWithDevice, InvoiceCreateNewFromArchive = CreatedWithDevice, LETTER = CreatedWithDevice,
+		CODE_LINE_QRCODE = CreatedWithDevice, QRPayment = CreatedWithDevice, QRStandingOrder = CreatedWithDevice,
+		BILL = CreatedManually, InvoiceCreateNew = CreatedManually, CREATE_NEW = CreatedManually, New = CreatedManually,
+		BETRAGSFELDER = CreatedManually, StandingOrder = CreatedManually, DEPTANDORDER = CreatedThroughWizard,
+		InvoiceCreateFromStandingOrder = CreatedThroughWizard, InvoiceEditGenerated = Edit, PARSE_EXISTING = Edit,
 	}
 
 	public delegate void PaymentComponentSignalHandler(PaymentComponentSignalType signal, object param);

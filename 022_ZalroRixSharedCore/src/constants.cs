@@ -511,7 +511,10 @@ namespace ZalroRix.Shared.Core
 			German,
 			French,
 			Italian,
-			English
+			English,
+			English_US,
+			// The names the callers use:
+			GermanCH = German, FrenchCH = French, French_CH = French, ItalianCH = Italian, Italian_CH = Italian,
 		}
 
 		/// <summary>
@@ -598,6 +601,63 @@ namespace ZalroRix.Shared.Core
             TaxAccountCustodianFees = 27,
             BankAddress = 28,
             Debitor = 29,
+            // The names the payment component (015), the search (056) and the PayMaker32 imports use, by the dialog,
+            // export or handler each one is routed to. ESR, orange slip with reference:
+            Esr = ESR, esr = ESR, ESRWithRef = ESR, ESR_Z = ESR, ESR_ES = ESR, CHF_ESR = ESR, EpoESR = ESR, ExpenseEsr = ESR,
+            ES_Einzahlung = ESR, EsrDebitAdvice = ESR, ESR_Overbooking = ESR, NavQr = ESR, Ch = ESR,
+            // ES, red slip to a postal account:
+            Credit = ES, Payment = ES, BVR_ESP_Zahlung = ES, ESParticipantNumber = ES, NAV = ES, Pc = ES, AhvQr = ES,
+            CHPost = ES, InEinzahlung = ES, bills = ES,
+            // ESR+ to a bank, participant number beside it:
+            ESRB = ESRI, BankESR = ESRI, Esrplus = ESRI, EsrCredit = ESRI, EsrSepa = ESRI, ESScr = ESRI,
+            // Domestic bank payments:
+            BANK = BC, bank = BC, BankDomestic = BC, CHBank = BC, BankTransfer = BC, BankTransferZa = BC,
+            BankTransferAv = BC, Kreditbuchung = BC, InlandZahlung = BC, InlandPayment = BC, ESRL = BC, BankCHIBAN = BC,
+            BankCHAccountNumber = BC, BankBC = BC, CHVIREMENT = BC, Fichier_SAG_BEDAG_BC = BC, InDTAUberweisung = BC,
+            ESRVirement = BC, InDTAUberweisungSalaer = BC, EUR_ESR_S = BC, Cash = BC, Urgent = BC, Giro = BC,
+            PPXML_CHFBC = BC,
+            // Credit transfer order (056 shows it as UTrag):
+            CreditTransfer = UTrag, EVVIZA = UTrag, ESRWithoutRef = UTrag,
+            // Payments abroad:
+            BankAusland = FW, PaymentAbroad = FW, IATPayment = FW, InternationalPayment_SWIFT = FW,
+            InternationalBankTransfer = FW, CollectionTransfer = FW, Worldwide = FW, InternationalAccount = FW,
+            BankCHABA = FW, BankCHBC = FW, BankCHBIC = FW, BankIBAN = FW, BankAccountNumber = FW, BankCHSWIFT = FW, BCN = FW,
+            Fichier_SAG_BEDAG_DTA = FW, CBillAbroad = FW, CheckAuslandCost = FW,
+            VolumeDocument = FW, PPXML_EURBC = FW, SEPA = FWSEPA, Sepa = FWSEPA, SepaCreditTransfer = FWSEPA,
+            BankAbroadSepa = FWSEPA, EUR_SEPA = FWSEPA, Fichier_SAG_BEDAG_DTA_SEPA = FWSEPA,
+            iConnect_Payment_SEPA_CT = FWSEPA, InpaySEPAIBAN = FWSEPA, ESRSEPAWithPostAccount = FWSEPA, QRSEPA = FWSEPA,
+            EUR_PTA = FWAccount, ForeignInternalTransfer = FWAccount, CBillDDAbroad = FWAccount, BCNCOV = FWCOV, BCR = FWBB,
+            InternationalBillPayment = FWCIP,
+            // Postal payments and money orders (PGI, PCA, BGI, GIP, ZA):
+            BankGiroPlusInland = PGI, postgiro = PGI, Postscheck = PGI, PostForeign = PGI, PostPayments = PGI,
+            postgiroplus = BGI, postcashplus = GIP, PostAuftragInland = PCA, PostESR_InCHF = PCA, postcash = PCA,
+            CashOnlyPost = PCA, OpBv = PCA,
+            CheckAusland = GIP, CHF_GIP = GIP, EUR_GIP = GIP, BCNCASH = GIP, Zahlungsauftrag = ZA, ZahlungsauftragInland = ZA,
+            InternalAccount = ZA, doubtful = ZA, CreditAccounting = ZA, CashOnlyBank = ZA, Check = ZA, Bv = ZA, DauerInv = ZA,
+            // WIR:
+            WIR = WIRESR, WIR_ESR = WIRESR, WirESR = WIRESR, WireESR = WIRESR, ReferenceEvidenceWireTransfer = WIRESR,
+            WIRPayment = WIRESR, StandingOrder = WIRESR, Wir = WIRDIR, Wir3 = WIRDIR, WIRD = WIRDIR, WIR_DIR = WIRDIR,
+            WireESRDirect = WIRDIR, NoReferenceWireTransfer = WIRDIR, WirDebitbuchung = WIRDIR, WirKreditbuchung = WIRDIR,
+            // Transfers between own accounts:
+            AccountTransfer = IU, BankCH = IU, ACCTRF = IU, CHINTRAN = IU, INTERNALTRANSFER = IU,
+            // QR bills (QR reference, creditor reference, none):
+            QRRef = QR_QRR, QrPaymentQrr = QR_QRR, FiQrQrr = QR_QRR, SwissQRStandingOrderQrr = QR_QRR, QRSR = QR_QRR,
+            CHF_QRCode = QR_QRR, EPF_Edoc = QR_QRR, QRCodeQRDomain = QR_QRR, SwissQRBill = QR_QRR, QrInvoice = QR_QRR,
+            QRESR = QR_SCPR, QrPaymentScor = QR_SCPR, FiQrScor = QR_SCPR, SwissQRStandingOrderScor = QR_SCPR,
+            SCORRF = QR_SCPR, INVOICE_BILL_Edoc = QR_SCPR, QRCodeCCDomain = QR_SCPR, QRPayment = QR_NONE,
+            QrPaymentNonQrr = QR_NONE, FiQrNon = QR_NONE, SwissQRStandingOrderNon = QR_NONE, PcQr = QR_NONE,
+            INVOICE_PROT_Edoc = QR_NONE, BancomatQRBill = QR_NONE,
+            // Others:
+            Ipi = IPI, Uninitialized = Unknown, UNKNOWN = Unknown, TaxAuthority = TaxAccount, Iso20022 = QR_NONE, All = None,
+            Any = None, AddressBook = None, AllAbroad = BankAddress,
+            // Kinds no member above stands for: LSV direct debits, instant payments, the debit advice, salary payments
+            // (the DTA export tells them apart from the other domestic ones), the PayMaker32 booking texts, and the
+            // kinds that the DTA export and the PayMaker32 import list apart and skip:
+            LSV = 30, LSV_International = 31, DD = LSV, DD_International = LSV_International, BankVzkLsv = LSV,
+            InstantPayment = 32, DebitAdvise = 33, BOOKINGTEXT = 34, Message = BOOKINGTEXT, PData = 35, PPP = 36,
+            INPAS = 37, GiroMobileInterbank = 38, eBill = 39, PAIN = 40,
+            ORANGE_ESR = 41, OrangeFinancialDocument_ESR = ORANGE_ESR, iConnect_Payment_International = 42, DDA = 43,
+            BESR = 44, Salary = 45, SalaryESR = Salary,
 		}
 
         /// <summary>

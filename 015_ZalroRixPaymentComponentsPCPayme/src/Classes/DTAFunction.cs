@@ -222,8 +222,6 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
                         }
                     case PaymentType.Salary:
                     case PaymentType.InlandPayment:
-                    case PaymentType.ESRVirement:
-                    case PaymentType.SalaryESR:
                         transaction.PaymentReason = new PaymentInformationUnstructured { Value = payment.Message };    
                         transaction.ChargesAccount = payment.ComReference;
                         transaction.Amount = payment.Amount.Value;
@@ -320,7 +318,6 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
 
                         break;
                     case PaymentType.IATPayment:
-                    case PaymentType.InternationalPayment_SWIFT:
                         // The converted account in kto is not passed on, because CreditorAccount
                         // below still uses BenAccount as it was.
                         if (IBANFunc.IsIBAN(payment.BenAccount, offline: false) != IBANType.IS_VALID_IBAN_WITH_BLZ_CODE)
@@ -386,7 +383,6 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
                       
                         break;
                     case PaymentType.ORANGE_ESR:
-                    case PaymentType.OrangeFinancialDocument_ESR:
 
                         break;
                 }

@@ -186,7 +186,6 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
                     switch (pt)
                     {
                         case PaymentType.Esr:           // 0
-                        case PaymentType.NavQr:         // 12
                             transaction.CreditorAccount = paymentRecord.BenAccount.DisplayFormatTN ();
                             PaymentInformationStructured st = new PaymentInformationStructured()
                             {
@@ -217,8 +216,6 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
                             break;
 
                         case PaymentType.NAV:           // 1
-                        case PaymentType.Pc:            // 5
-                        case PaymentType.AhvQr:         // 13
                             // A bank clearing number above zero sends the payment as a domestic
                             // bank transfer; zero or unreadable sends it as a giro payment.
                             if (Utilities.GetSafeInt(paymentRecord.BankBc) > 0)
@@ -269,8 +266,6 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
 
                             break;
 
-                        case PaymentType.Cash:          // 4
-                        case PaymentType.Urgent:        // 8
                         case PaymentType.Bank:          // 9
                         case PaymentType.Sepa:          //10
                         case PaymentType.Worldwide:     //17

@@ -319,22 +319,13 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
           };
 
         case PaymentType.BankCHIBAN:
-        case PaymentType.BankCHAccountNumber:
           dialog = new DlgStandingOrderBankCH(createParam);
           break;
         case PaymentType.BankCHABA:
-        case PaymentType.BankCHBC:
-        case PaymentType.BankCHBIC:
-        case PaymentType.BankIBAN:
-        case PaymentType.BankAccountNumber:
-        case PaymentType.BankCHSWIFT:
           dialog = new DlgStandingOrderBankAusland(createParam);
           break;
         case PaymentType.WIR:
           dialog = new DlgStandingOrderWIR(createParam);
-          break;
-        case PaymentType.BankBC:
-          dialog = new DlgStandingOrderBankCH(createParam);
           break;
 
         case PaymentType.ACCTRF:

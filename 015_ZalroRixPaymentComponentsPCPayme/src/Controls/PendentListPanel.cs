@@ -274,13 +274,11 @@ namespace ZalroRix.PaymentComponents.PCPayments.Controls
                             break;
                         }
                     case Constants.PaymentType.BankTransferZa:
-                    case Constants.PaymentType.BankTransferAv:
                         {
                             AddBank(dlgNewPayment.DebitAccount, dlgNewPayment.AccountNumber, dlgNewPayment.Amount, dlgNewPayment.Currency, dlgNewPayment.DebitAccount.Length == 0, Guid.Empty);
                             break;
                         }
                     case Constants.PaymentType.InternationalBankTransfer:
-                    case Constants.PaymentType.CollectionTransfer:
                         {
                             AddBankAusland(dlgNewPayment.DebitAccount, dlgNewPayment.AccountNumber, dlgNewPayment.Amount, dlgNewPayment.Currency, dlgNewPayment.DebitAccount.Length == 0, Guid.Empty);
                             break;

@@ -697,10 +697,8 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
 
                     case (int)PaymentType.PaymentAbroad:
                     case (int)PaymentType.ESRWithoutRef:
-                    case (int)PaymentType.CBillAbroad:
                     case (int)PaymentType.CBillDDAbroad:
                     case (int)PaymentType.ESRSEPAWithPostAccount:
-                    case (int)PaymentType.InpaySEPAIBAN:
                         radioButton1.Checked = false;
                         radioButton2.Checked = true;
                         radioButton1.Visible = true;

@@ -93,8 +93,6 @@ namespace ZalroRix.PaymentComponents.PCPayments.Managers
                         case PaymentType.Postscheck:
                         case PaymentType.Check:
                         case PaymentType.CheckAusland:
-                        case PaymentType.VolumeDocument:
-                        case PaymentType.CheckAuslandCost:
                             using (var dlg = new DlgBankAusland(paymentId, Guid.Empty))
                             {
                                 dlg.ReadOnlyMode = readOnly;
@@ -247,8 +245,6 @@ namespace ZalroRix.PaymentComponents.PCPayments.Managers
                 case PaymentType.Postscheck:
                 case PaymentType.Check:
                 case PaymentType.CheckAusland:
-                case PaymentType.VolumeDocument:
-                case PaymentType.CheckAuslandCost:
                     result = pm.AddBankAusland(owner,
                         out paymentId,
                         string.Empty,

@@ -802,13 +802,19 @@ namespace ZalroRix.Shared.Core.Init
     {
       DefaultLogo,
       SplashBackground,
-      NavigationBackground
+      NavigationBackground,
+      // The names the components use: their logos, the splash screen and the navigation picture.
+      AboutPicture = DefaultLogo, LogoConfig = DefaultLogo, ZalroRixStartImage = DefaultLogo,
+      Image48x38 = DefaultLogo, Header40x40PictureSecondaryCC = DefaultLogo, ItBusinessMenu = DefaultLogo,
+      ConfigAccounts = DefaultLogo, splashScreen = SplashBackground, TreeNavigationImage = NavigationBackground,
     }
     public enum ProductString
     {
       DefaultHelpTopicID,
       DifferentEditionsMessageLink,
-      RestrictDataImport
+      RestrictDataImport,
+      // The link DlgMigratePayMaker32EditionInfo opens about the editions:
+      ProductShopUrl = DifferentEditionsMessageLink,
     }
     public enum ProductBool
     {

@@ -17,6 +17,7 @@ namespace ZalroRix.Shared.Core.StructuredAddress
         Nonexisting = Unknown, None = Unknown, eUnknown = Unknown, UNKNOWN = Unknown,
         // A type Account.Save refuses, which no member above stands for:
         Invalid = -1,
+        STRUCTURED = Structured, StructureAddress = Structured, InternationalAddress = International,
     }
 
     /// <summary>
