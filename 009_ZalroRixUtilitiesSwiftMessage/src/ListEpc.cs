@@ -1,5 +1,5 @@
 using ZalroRix.Shared.Core;
-using ZalroRix.Shared.Core.Constants;
+using static ZalroRix.Shared.Core.Constants;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -169,13 +169,13 @@ namespace ZalroRix.Utilities.SwiftMessage
                     {
                         switch (UserContext.Instance.Language)
                         {
-                            case UserLanguage.ENGLISH:
+                            case UserLanguage.English:
                                 epcText = epc.descriptionEnglish;
                                 break;
-                            case UserLanguage.FRENCH:
+                            case UserLanguage.French:
                                 epcText = epc.descriptionFrench;
                                 break;
-                            case UserLanguage.ITALIAN:
+                            case UserLanguage.Italian:
                                 epcText = epc.descriptionItalian;
                                 break;
                             // Any language other than English, French or Italian falls back to

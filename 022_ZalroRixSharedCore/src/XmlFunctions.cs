@@ -334,8 +334,8 @@ namespace ZalroRix.Shared.Core
         { 
             Optional = 1,
             Mandatory = 2,
-            // The names the statement readers use: nodes that must be present.
-            Required = Mandatory, MandatoryWith0 = Mandatory, CurrencyCode = Mandatory, EsrCustomerNo = Mandatory,
+            // The names the statement readers use; EsrCustomerNo marks the IPI nodes that may be missing.
+            Required = Mandatory, MandatoryWith0 = Mandatory, CurrencyCode = Mandatory, EsrCustomerNo = Optional,
         }
 
         /// <summary>

@@ -1193,6 +1193,20 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			DebitorAusfuehrungsbestaetigung = 108,
 			DebitorVerarbeitungsmeldung = 109,
 			DebitorListeTransaktionen = 110,
+
+			// The names the PostFinance statement reader (043) gives by file number: ZV = credit transfers, AV = direct debits.
+			KontoExport = Kontoauszug,
+			Unknown = Undefined,
+			ZVConfirmationOrderData = KreditorListeTransaktionen,
+			ZVConfirmationOrder = KreditorAuftragsbestaetigung,
+			ZVConfirmationPre = KreditorEinzelbestaetigung,
+			ZVConfirmationProcessing = KreditorVerarbeitungsmeldung,
+			ZVConfirmationPayment = KreditorZahlungsbestaetigung,
+			ZVConfirmationRejection = KreditorAusfuehrungsbestaetigung,
+			AVConfirmationOrderData = DebitorListeTransaktionen,
+			AVConfirmationOrder = DebitorAuftragsbestaetigung,
+			AVConfirmationProcessing = DebitorVerarbeitungsmeldung,
+			AVConfirmationRejection = DebitorAusfuehrungsbestaetigung,
         }
 
 		/// <summary>

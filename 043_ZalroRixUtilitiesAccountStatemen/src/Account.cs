@@ -2,7 +2,7 @@ using ZalroRix.Shared.Core;
 using ZalroRix.Utilities.SwiftMessage.Common;
 using ZalroRix.Utilities.SharedUtilities;
 using System.Security.Cryptography;
-using ZalroRix.Shared.Compression.Targz;
+using static ZalroRix.Shared.Compression.Targz;
 
 namespace ZalroRix.Utilities.AccountStatements
 {

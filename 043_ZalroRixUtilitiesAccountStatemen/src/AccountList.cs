@@ -1,4 +1,4 @@
-using ZalroRix.Shared.Compression.Targz;
+using static ZalroRix.Shared.Compression.Targz;
 using ZalroRix.Shared.Core;
 using ZalroRix.Utilities.SharedUtilities;
 using ZalroRix.Utilities.SwiftMessage.Common;

@@ -506,10 +506,10 @@ namespace ZalroRix.Utilities.AccountStatements
                                 details = string.Format(Resource1.DataConversionStartDetails3, inputFile.ToLogString(), inputFile.DataFormat);
                                 LogManager.Instance.WriteLogMsg(LogManager.LogLevel.Info, LogManager.LogType.AccountStatementData, mainMsg, details);
 
-                                if ((inputFile is TextInputFile) && (!string.IsNullOrEmpty(((TextInputFile)inputFile).Data)))
+                                if ((inputFile is TextInputFile) && (string.IsNullOrEmpty(((TextInputFile)inputFile).Data)))
                                 {
-                                    // A text input file that still carries data at this point is
-                                    // counted as failed and is not parsed.
+                                    // A text input file without data is counted as failed and is
+                                    // not parsed.
                                     numberFailed++;
                                 }
                                 else
@@ -805,7 +805,7 @@ namespace ZalroRix.Utilities.AccountStatements
                                 string errorMessageEncoding = null;
                                 // Entries that are not SWIFT are dropped without a log entry and
                                 // without affecting ok.
-                                if (SwiftMessage.Common.SwiftMessage.IsSwiftMessage(xmlContent, EncodingInputFile, ref errorMessageEncoding))
+                                if (SwiftMessage.Common.SwiftMessage.IsSwiftMessage(xmlContent, EncodingInputFile, out errorMessageEncoding))
                                 {
                                     bool okSwiftMessage;
                                     IEnumerable<InputFile> listInputFilesSwiftMessage = GetListInputFiles(xmlContent, indexListEntry, 0, out okSwiftMessage);
@@ -851,7 +851,7 @@ namespace ZalroRix.Utilities.AccountStatements
                 {
                     // Swift-Message / Preprocessing
                     string text = null;
-                    if (SwiftMessage.Common.SwiftMessage.IsSwiftMessage(inputFileContent, EncodingInputFile, ref text))
+                    if (SwiftMessage.Common.SwiftMessage.IsSwiftMessage(inputFileContent, EncodingInputFile, out text))
                     {
                         InputFile inputFile = new TextInputFile(text, DataFormat.SwiftMessage);
                         listInputFiles.Add(inputFile);

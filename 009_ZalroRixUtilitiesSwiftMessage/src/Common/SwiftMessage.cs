@@ -1,4 +1,4 @@
-using ZalroRix.Shared.Compression.Targz;
+using static ZalroRix.Shared.Compression.Targz;
 using ZalroRix.Shared.Core;
 using ZalroRix.Shared.Core.Log;
 using ZalroRix.Utilities.SharedUtilities.Data.AccountTransactions;
@@ -23,7 +23,9 @@ namespace ZalroRix.Utilities.SwiftMessage.Common
         public enum SwiftMessageType
         {
             UnknownSwiftMessageType = -1,
-            SwiftMessageMt940 = 940
+            SwiftMessageMt940 = 940,
+            // No type expected: the type is taken from the message.
+            NONE = UnknownSwiftMessageType
         }
         private const int MinNumberOfTagsFoundForSwiftMessageRecognition = 4;
         private const int MaxTextLengthForSwiftMessageRecognition = 10000;

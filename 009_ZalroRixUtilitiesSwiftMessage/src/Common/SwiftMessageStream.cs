@@ -1,4 +1,4 @@
-using ZalroRix.Shared.Compression.Targz;
+using static ZalroRix.Shared.Compression.Targz;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,7 +1,8 @@
 namespace ZalroRix.Utilities.SwiftMessage.Common
 {
     using global::ZalroRix.Shared.Core;
-    using global::ZalroRix.Shared.Compression.Targz;
+    using static global::ZalroRix.Shared.Compression.Targz;
+    using global::SELLAZA.CoreLib;
     using global::ZalroRix.Utilities.SharedUtilities;
     using global::ZalroRix.Utilities.SharedUtilities.Data.AccountTransactions;
 
@@ -12,7 +13,7 @@ namespace ZalroRix.Utilities.SwiftMessage.Common
     /// Text that keeps the line and column where it starts in the source, so that substrings and
     /// trims can still point error reports at the right place.
     /// </summary>
-    public class SwiftMessageText
+    public partial class SwiftMessageText
     {
         public readonly string text;
 

@@ -1,4 +1,5 @@
 using ZalroRix.Shared.Core;
+using ZalroRix.Utilities.SharedUtilities.Data.AccountTransactions;
 
 namespace ZalroRix.Utilities.EsrStatements.Data
 {

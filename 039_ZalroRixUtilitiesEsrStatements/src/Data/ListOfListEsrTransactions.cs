@@ -5,6 +5,7 @@ using System.Text;
 using System.Xml;
 
 using ZalroRix.Shared.Core;
+using ZalroRix.Utilities.SharedUtilities.Data.AccountTransactions;
 using ZalroRix.Utilities.SharedUtilities.Data.AccountInfos;
 
 
@@ -357,7 +358,7 @@ namespace ZalroRix.Utilities.EsrStatements.Data
                 XmlElement xmlNode = xmlDocument.CreateElement("Data");
                 xmlDocument.AppendChild(xmlNode);
 
-                xmlNodeTransactionType = XmlFunctions.AddElement(ref xmlDocument, ref xmlNode, "TransactionType");
+                xmlNodeTransactionType = XmlFunctions.AddElement(ref xmlDocument, ref xmlNode, "TransactionType", null);
                 XmlFunctions.AddAttribute(ref xmlDocument, ref xmlNodeTransactionType, "Origin", "MELBETRA");
                 XmlFunctions.AddAttribute(ref xmlDocument, ref xmlNodeTransactionType, "Type", "EsrStatements");
                 XmlFunctions.AddAttribute(ref xmlDocument, ref xmlNodeTransactionType, "SchemaVersion", "1.0");

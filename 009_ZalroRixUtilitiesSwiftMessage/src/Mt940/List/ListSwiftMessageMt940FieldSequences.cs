@@ -4,7 +4,7 @@ using ZalroRix.Utilities.SharedUtilities.Data.AccountTransactions;
 using ZalroRix.Utilities.SwiftMessage.Common;
 using ZalroRix.Utilities.SwiftMessage.Common.List;
 using ZalroRix.Utilities.SwiftMessage.Common.Structure;
-using ZalroRix.Utilities.SwiftMessage.Common.SwiftMessage;
+using static ZalroRix.Utilities.SwiftMessage.Common.SwiftMessage;
 using ZalroRix.Utilities.SwiftMessage.Mt940.Structure;
 using SELLAZA.CoreLib;
 using System;
@@ -364,7 +364,7 @@ namespace ZalroRix.Utilities.SwiftMessage.Mt940.List
 				openingBalance = new Balance();
 				openingBalance.balance = new Amount(swiftMessageMt940Field6xBalance.amount);
 				openingBalance.balanceType = swiftMessageMt940Field6xBalance.balanceType;
-				openingBalance.balanceSource = AccountTransaction.ValueSource.SwiftFile;
+				openingBalance.balanceSource = AccountTransaction.ValueSource.FromBank;
 			}
 
 			if (swiftMessageMt940FieldSBS != null)
@@ -550,7 +550,7 @@ namespace ZalroRix.Utilities.SwiftMessage.Mt940.List
 			{
 				this.parseErrors.AddRange(swiftMessageMt940Field61.GetParseErrors());
 
-				accountTransaction.valutaDate = new Date(swiftMessageMt940Field61.subFields.subfield1_ValueDate, AccountTransaction.ValueSource.SwiftFile);
+				accountTransaction.valutaDate = new Date(swiftMessageMt940Field61.subFields.subfield1_ValueDate, AccountTransaction.ValueSource.FromBank);
 
 				// Bookingdate muss ergänzt werden, da im Swiftfile nur MMDD -> Eine Jahreszahl für die Einlesung wird vom aktuellen Datum genommen
 				if ((swiftMessageMt940Field61.subFields.subfield1_ValueDate != null) && (swiftMessageMt940Field61.subFields.subfield2_BookingDate != null))
@@ -559,7 +559,7 @@ namespace ZalroRix.Utilities.SwiftMessage.Mt940.List
 					// value date.
 					String expandedBookingDate = SwiftMessageText.ExpandBookingDate(swiftMessageMt940Field61.subFields.subfield2_BookingDate, swiftMessageMt940Field61.subFields.subfield1_ValueDate);
 
-					accountTransaction.bookingDate = new Date(expandedBookingDate, AccountTransaction.ValueSource.SwiftFile);
+					accountTransaction.bookingDate = new Date(expandedBookingDate, AccountTransaction.ValueSource.FromBank);
 				}
 
 				if (swiftMessageMt940Field61.subFields.subfield9_SupplementaryDetails != null)
@@ -678,7 +678,7 @@ namespace ZalroRix.Utilities.SwiftMessage.Mt940.List
 				closingBalance = new Balance();
 				closingBalance.balance = new Amount(swiftMessageMt940Field6xBalance.amount);
 				closingBalance.balanceType = swiftMessageMt940Field6xBalance.balanceType;
-				closingBalance.balanceSource = AccountTransaction.ValueSource.SwiftFile;
+				closingBalance.balanceSource = AccountTransaction.ValueSource.FromBank;
 			}
 		}
 

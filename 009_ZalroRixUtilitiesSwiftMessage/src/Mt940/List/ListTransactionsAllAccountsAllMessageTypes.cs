@@ -2,7 +2,7 @@ using ZalroRix.Shared.Core;
 using ZalroRix.Utilities.SharedUtilities.Data.AccountTransactions;
 using ZalroRix.Utilities.SwiftMessage.Common.List;
 using ZalroRix.Utilities.SwiftMessage.Common.Structure;
-using ZalroRix.Utilities.SwiftMessage.Common.SwiftMessage;
+using static ZalroRix.Utilities.SwiftMessage.Common.SwiftMessage;
 using System.Collections.Generic;
 
 namespace ZalroRix.Utilities.SwiftMessage.Mt940.List

@@ -1,5 +1,5 @@
 using ZalroRix.Utilities.SharedUtilities.Data.AccountTransactions;
-using ZalroRix.Utilities.SwiftMessage.Common.SwiftMessage;
+using static ZalroRix.Utilities.SwiftMessage.Common.SwiftMessage;
 using System.Collections.Generic;
 
 namespace ZalroRix.Utilities.SwiftMessage.Mt940.List

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
-using ZalroRix.Shared.Compression.Targz;
+using static ZalroRix.Shared.Compression.Targz;
 using ZalroRix.Shared.Core;
 using ZalroRix.Utilities.SharedUtilities.Data.AccountTransactions;
 using ZalroRix.Utilities.SwiftMessage.Common;

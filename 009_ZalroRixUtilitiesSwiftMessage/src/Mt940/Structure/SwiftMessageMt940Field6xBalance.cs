@@ -320,11 +320,11 @@ namespace ZalroRix.Utilities.SwiftMessage.Mt940.Structure
             if (swiftMessageFieldTag.text == "60F" ||
                 swiftMessageFieldTag.text == "62F")
             {
-                this.balanceType = Balance.BalanceType.FINAL;
+                this.balanceType = Balance.BalanceType.FinalBalance;
             }
             else
             {
-                this.balanceType = Balance.BalanceType.TRANSACTION;
+                this.balanceType = Balance.BalanceType.IntermediateBalance;
             }
         }
 

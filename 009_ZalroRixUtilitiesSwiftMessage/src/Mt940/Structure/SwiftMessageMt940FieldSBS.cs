@@ -1,8 +1,6 @@
 using ZalroRix.Shared.Core;
 using System.Collections.Generic;
 using ZalroRix.Utilities.SwiftMessage.Common;
-using ZalroRix.Utilities.SwiftMessage.Exceptions;
-using ZalroRix.Utilities.SwiftMessage.Wrappers;
 
 namespace ZalroRix.Utilities.SwiftMessage.Mt940.Structure
 {

@@ -3,6 +3,7 @@ using ZalroRix.Utilities.EsrStatements.Common;
 using ZalroRix.Utilities.EsrStatements.Data;
 using ZalroRix.Utilities.SharedUtilities;
 using ZalroRix.Utilities.SharedUtilities.Data.AccountInfos;
+using ZalroRix.Utilities.SharedUtilities.Data.AccountTransactions;
 using System;
 using System.Collections.Generic;
 using System.Xml;

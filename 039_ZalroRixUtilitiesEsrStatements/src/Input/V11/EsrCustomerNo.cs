@@ -30,7 +30,7 @@ namespace ZalroRix.Utilities.EsrStatements.Input.V11
                     success = (checkSumExpected == checkSum);
                     if(!success)
                     {
-                        parseErrors.Add(ParseError.ErrorLevel.Error, esrFieldValue.firstPos_LineNumber, esrFieldValue.firstPos_ColumnNumber, esrFieldName, string.Format(ResourceV11.EsrFieldError_WrongCheckDigit2, checkSumExpected, checkSum));
+                        parseErrors.Add(ParseError.ErrorLevel.Error, esrFieldValue.firstPos_LineNumber, esrFieldValue.firstPos_ColumnNumber, esrFieldName, string.Format(ResourceV11.EsrFieldError_WrongCheckDigit2, checkSumExpected, checkSum, esrFieldValue.text));
                     }
                 }
                 else

@@ -1,6 +1,7 @@
 using System;
 using ZalroRix.Shared.Core;
 using ZalroRix.Utilities.SharedUtilities;
+using SELLAZA.CoreLib;
 using ZalroRix.Utilities.EsrStatements.Common;
 
 namespace ZalroRix.Utilities.EsrStatements.Input.V11

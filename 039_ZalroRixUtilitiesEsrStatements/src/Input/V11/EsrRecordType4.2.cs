@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using ZalroRix.Shared.Core;
 using ZalroRix.Utilities.EsrStatements.Data;
+using ZalroRix.Utilities.SharedUtilities.Data.AccountTransactions;
 
 namespace ZalroRix.Utilities.EsrStatements.Input.V11
 {
@@ -225,9 +226,9 @@ namespace ZalroRix.Utilities.EsrStatements.Input.V11
                 esrCreditTransaction.currencyAmount = this.currencyAmount.ToString();
                 esrCreditTransaction.amount = new Amount(this.amount.ToDouble());
                 esrCreditTransaction.referenceFinancialInstitution = this.referenceFinancialInstitution.ToString();
-                esrCreditTransaction.datwelleTro = new ZalroRix.Utilities.EsrStatements.Data.Date(this.datwelleTro.ToDate());
-                esrCreditTransaction.dateProcessing = new ZalroRix.Utilities.EsrStatements.Data.Date(this.dateProcessing.ToDate());
-                esrCreditTransaction.dateCrediting = new ZalroRix.Utilities.EsrStatements.Data.Date(this.dateCrediting.ToDate());
+                esrCreditTransaction.datwelleTro = new Date(this.datwelleTro.ToDate());
+                esrCreditTransaction.dateProcessing = new Date(this.dateProcessing.ToDate());
+                esrCreditTransaction.dateCrediting = new Date(this.dateCrediting.ToDate());
                 esrCreditTransaction.rejectCode = this.rejectCode.ToString();
                 esrCreditTransaction.currencyFees = this.currencyFees.ToString();
                 esrCreditTransaction.feesInpayment = new Amount(this.fees.ToDouble());

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Text;
 using ZalroRix.Shared.Core;
+using ZalroRix.Utilities.SharedUtilities.Data.AccountTransactions;
 
 
 namespace ZalroRix.Utilities.EsrStatements.Input.V11
@@ -117,7 +118,7 @@ namespace ZalroRix.Utilities.EsrStatements.Input.V11
 
                                 listEsrTransactions.esrTotalTransaction = esrTotalTransaction;
 
-                                Data.Amount amountRounded = new Data.Amount(dAmount);
+                                Amount amountRounded = new Amount(dAmount);
                                 // The running sum is rounded before comparing, so that
                                 // floating-point drift from adding many amounts does not raise a
                                 // mismatch.
@@ -128,7 +129,7 @@ namespace ZalroRix.Utilities.EsrStatements.Input.V11
                                     parseErrors.Add(ParseError.ErrorLevel.Warning, esrRecord.firstPos_LineNumber, esrRecord.firstPos_ColumnNumber, ResourceV11.EsrRecord, string.Format(ResourceV11.EsrFieldError_InvalidTotalAmount, esrTotalTransaction.amount.ToString(), amountRounded.ToString()));
                                 }
 
-                                Data.Amount feesInpaymentRounded = new Data.Amount(dFeesInpayment);
+                                Amount feesInpaymentRounded = new Amount(dFeesInpayment);
                                 if (feesInpaymentRounded.GetRoundedValue() != esrTotalTransaction.feesInpayment.ToDouble())
                                 {
                                     parseErrors.Add(ParseError.ErrorLevel.Warning, esrRecord.firstPos_LineNumber, esrRecord.firstPos_ColumnNumber, ResourceV11.EsrRecord, string.Format(ResourceV11.EsrFieldError_InvalidTotalFees, esrTotalTransaction.feesInpayment.ToString(), feesInpaymentRounded.ToString()));

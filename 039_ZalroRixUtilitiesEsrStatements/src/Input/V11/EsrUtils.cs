@@ -31,6 +31,12 @@ namespace ZalroRix.Utilities.EsrStatements.Input.V11
             this.firstPos_LineNumber = esrText.firstPos_LineNumber;
             this.firstPos_ColumnNumber = esrText.firstPos_ColumnNumber;
         }
+        /// <summary>
+        /// A whole text that starts at line 1, column 1.
+        /// </summary>
+        public EsrText(string esrText) : this(esrText, 1, 1)
+        {
+        }
         public EsrText(string esrText, int firstPos_LineNumber, int firstPos_ColumnNumber)
         {
             this.text = esrText;
@@ -466,7 +472,7 @@ namespace ZalroRix.Utilities.EsrStatements.Input.V11
                     res = (checkNumber_assigned == checkNumber_calculated);
                     if ( ! res)
                     {
-                        parseErrors.Add(ParseError.ErrorLevel.Error, this.esrFieldValue.firstPos_LineNumber, this.esrFieldValue.firstPos_ColumnNumber, esrFieldName, string.Format(ResourceV11.EsrFieldError_WrongCheckDigit2, checkNumber_assigned, checkNumber_calculated));
+                        parseErrors.Add(ParseError.ErrorLevel.Error, this.esrFieldValue.firstPos_LineNumber, this.esrFieldValue.firstPos_ColumnNumber, esrFieldName, string.Format(ResourceV11.EsrFieldError_WrongCheckDigit2, checkNumber_assigned, checkNumber_calculated, this.esrFieldValue.text));
                     }
                 }
                 else

@@ -1,8 +1,7 @@
-using ZalroRix.Shared.Compression.Targz;
+using static ZalroRix.Shared.Compression.Targz;
 using ZalroRix.Shared.Core;
 using ZalroRix.Utilities.SharedUtilities.Data.AccountInfos;
 using ZalroRix.Utilities.SharedUtilities.Data.AccountTransactions;
-using ZalroRix.Utilities.SharedUtilities.Log;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,5 +1,4 @@
 using ZalroRix.Shared.Core;
-using ZalroRix.Utilities.AccountStatements.Properties;
 using ZalroRix.Utilities.SharedUtilities.Data.AccountInfos;
 using ZalroRix.Utilities.SharedUtilities.Data.AccountTransactions;
 using System;
@@ -307,7 +306,7 @@ namespace ZalroRix.Utilities.AccountStatements.Input.Xml
                                 // transactions exist: add closing balance to last transaction
                                 AccountTransaction accountTransaction = listAccountTransactions[listAccountTransactions.Count - 1];
                                 Amount amount = new Amount(closingBalance);
-                                accountTransaction.closingBalance = new Balance(amount, Balance.BalanceType.Closing, AccountTransaction.ValueSource.Origin);
+                                accountTransaction.closingBalance = new Balance(amount, Balance.BalanceType.Closing, AccountTransaction.ValueSource.FromBank);
                             }
                         }
                     }
@@ -405,19 +404,19 @@ namespace ZalroRix.Utilities.AccountStatements.Input.Xml
                     if (string.IsNullOrEmpty(bookingDate))
                     {
                         // entry with value date but no booking date [MT-940 = subtype STS]
-                        accountTransaction.transactionType = AccountTransaction.TransactionType.Preview;
+                        accountTransaction.transactionType = AccountTransaction.TransactionType.PreBooking;
                     }
                     else
                     {
                         // entry with value date and with booking date [MT-940 = subtype BTS]
-                        accountTransaction.transactionType = AccountTransaction.TransactionType.Intermediary;
+                        accountTransaction.transactionType = AccountTransaction.TransactionType.IntraDay;
                     }
                 }
 
-                accountTransaction.valutaDate = new Date(valutaDate, AccountTransaction.ValueSource.Origin);
+                accountTransaction.valutaDate = new Date(valutaDate, AccountTransaction.ValueSource.FromBank);
                 if (!string.IsNullOrEmpty(bookingDate))
                 {
-                    accountTransaction.bookingDate = new Date(bookingDate, AccountTransaction.ValueSource.Origin);
+                    accountTransaction.bookingDate = new Date(bookingDate, AccountTransaction.ValueSource.FromBank);
                 }
                 accountTransaction.listStatementDescriptions = GetListStatementDescriptions(contentText, additionalText);
                 accountTransaction.listStatementDescriptionDetails = null;
@@ -427,12 +426,12 @@ namespace ZalroRix.Utilities.AccountStatements.Input.Xml
                 {
                     Amount openingBalanceAmount = new Amount(openingBalance);
                     // The opening balance is stored with the Closing balance type.
-                    accountTransaction.openingBalance = new Balance(openingBalanceAmount, Balance.BalanceType.Closing, AccountTransaction.ValueSource.Origin);
+                    accountTransaction.openingBalance = new Balance(openingBalanceAmount, Balance.BalanceType.Closing, AccountTransaction.ValueSource.FromBank);
                 }
                 accountTransaction.closingBalance = null;
                 if (!string.IsNullOrEmpty(statementDate))
                 {
-                    accountTransaction.statementDate = new Date(statementDate, AccountTransaction.ValueSource.Origin);
+                    accountTransaction.statementDate = new Date(statementDate, AccountTransaction.ValueSource.FromBank);
                 }
                 accountTransaction.statementNumber = statementNumber;
                 accountTransaction.transactionIdBank = transactionNumber;
