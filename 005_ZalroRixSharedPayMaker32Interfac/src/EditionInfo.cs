@@ -1,7 +1,7 @@
 namespace ZalroRix.Shared.PayMaker32Interface
 {
     using ZalroRix.Shared.Core;
-    using ZalroRix.Shared.Core.Constants;
+    using static ZalroRix.Shared.Core.Constants;
     using ZalroRix.Shared.SDK;
     using System;
     using System.Collections.Generic;

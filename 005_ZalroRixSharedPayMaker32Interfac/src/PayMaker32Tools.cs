@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Data;
 using ZalroRix.Shared.Core;
 using ZalroRix.Shared.Core.Log;
-using ZalroRix.Shared.Core.dotLZW;
 
 namespace ZalroRix.Shared.PayMaker32Interface
 {

@@ -27,10 +27,10 @@ namespace ZalroRix.Shared.PayMaker32Interface
         {
             var migration = new WinFakturaDBMigration();
             var key = String.Format("InfoListAndLabelTemplate_{0}_{1}", PROFILE_KEY_NUMBER_OF_SHOWS, UserContext.Instance.CurrentMandatorId);
-            var numOfShow = GlobalSettings.GetProfileInt(PROFILE_SECTION, key);
+            var numOfShow = GlobalSettings.GetProfileInt(PROFILE_SECTION, key, 0);
             numOfShow = ShowListLableInfo(migration, key, numOfShow);
             key = String.Format("MigrateCH_{0}_{1}", PROFILE_KEY_NUMBER_OF_SHOWS, UserContext.Instance.CurrentMandatorId);
-            numOfShow = GlobalSettings.GetProfileInt(PROFILE_SECTION, key);
+            numOfShow = GlobalSettings.GetProfileInt(PROFILE_SECTION, key, 0);
             numOfShow = ShowMigrationInfo(owner, migration, key, numOfShow);
         }
         private static int ShowMigrationInfo(IWin32Window owner, WinFakturaDBMigration migration, string key, int numOfShow)

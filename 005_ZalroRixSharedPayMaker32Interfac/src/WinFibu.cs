@@ -9,10 +9,11 @@ using ZalroRix.Shared.DAL.DalShared;
 using SELLAZA.CoreLib;
 using ZalroRix.Shared.SDK;
 using ZalroRix.Shared.DAL.DalUserData;
+using DalUserData = ZalroRix.Shared.DAL.DalUserData;
 using ZalroRix.Shared.Core.Log;
 using ZalroRix.Shared.Core;
 using static ZalroRix.Shared.Core.Log.LogManager;
-using ZalroRix.Shared.Core.Constants;
+using static ZalroRix.Shared.Core.Constants;
 
 namespace ZalroRix.Shared.PayMaker32Interface {
 
@@ -472,9 +473,9 @@ namespace ZalroRix.Shared.PayMaker32Interface {
 		public static Process WFStartWinFaktura() {
 
 			try {
-				string _dblog = Path.Combine(UserContext.Instance.UserDataPath, "BaseData.mdb");
+				string _dblog = System.IO.Path.Combine(UserContext.Instance.UserDataPath, "BaseData.mdb");
 				if (!File.Exists(_dblog)) {
-					File.Copy(Path.Combine(UserContext.Instance.ProgramPath, @"Template\BaseData.mdb"), Path.Combine(UserContext.Instance.UserDataPath, "BaseData.mdb"));
+					File.Copy(System.IO.Path.Combine(UserContext.Instance.ProgramPath, @"Template\BaseData.mdb"), System.IO.Path.Combine(UserContext.Instance.UserDataPath, "BaseData.mdb"));
 				}
 			}
 			catch (Exception e) {

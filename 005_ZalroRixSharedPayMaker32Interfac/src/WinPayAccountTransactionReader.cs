@@ -9,7 +9,6 @@ using System.Data;
 using System.Data.OleDb;
 using ZalroRix.Shared.Core;
 using ZalroRix.Shared.Core.Log;
-using ZalroRix.Shared.Core.dotLZW;
 
 namespace ZalroRix.Shared.PayMaker32Interface
 {

@@ -4,6 +4,7 @@ using ZalroRix.Shared.Core.StructuredAddress;
 using ZalroRix.Shared.DAL;
 using ZalroRix.Shared.DAL.DalUserData;
 using SELLAZA.CoreLib;
+using DocHandlerInterface;
 using System;
 using System.Collections;
 using System.IO;
@@ -107,21 +108,21 @@ namespace ZalroRix.Shared.PayMaker32Interface
                 string accountNo = row["KONTO"].ToString();
                 string oldIban = string.Empty;
                 string bankClearingNo = row["BC"].ToString();
-                DebitAccountType debitAccountType = DebitAccountType.Dta;
+                DebitAccountType debitAccountType = DebitAccountType.Bank;
                 // TYP 2 and 3 select the historical account types; any other value, including
                 // empty, is treated as Dta.
                 if (row["TYP"].ToString() == "2")
-                    debitAccountType = DebitAccountType.EsrHistorisch;
+                    debitAccountType = DebitAccountType.Post;
                 else if (row["TYP"].ToString() == "3")
-                    debitAccountType = DebitAccountType.DtaHistorisch;
+                    debitAccountType = DebitAccountType.WIR;
 
                 switch (debitAccountType)
                 {
-                    case DebitAccountType.EsrHistorisch:
+                    case DebitAccountType.Post:
                         bankClearingNo = "9000";
                         accountNo = ESRFunc.TransferFormatPK(accountNo);
                         break;
-                    case DebitAccountType.DtaHistorisch:
+                    case DebitAccountType.WIR:
                         bankClearingNo = "8391";
                         break;
                 }
@@ -132,7 +133,7 @@ namespace ZalroRix.Shared.PayMaker32Interface
                 {
                     string iban = accountNo;
                     if (DAL.DalShared.BankFeature.IBANConverterForDebit(bankClearingNo))
-                        if (IBANToolInterface.ConvertAccount(ref iban, bankClearingNo) == IBANToolInterface.IBANToolResponse.OK)
+                        if (IBANToolInterface.ConvertAccount(ref iban, bankClearingNo) == IBANToolInterface.IBANToolResponse.IbanConv_Converted)
                         {
                             oldIban = accountNo;
                             accountNo = iban;
@@ -301,7 +302,7 @@ namespace ZalroRix.Shared.PayMaker32Interface
                     }
                 }
                 newMandatorId = DAL.DalUserData.Mandator.InsertFromDataRow(row, password, WinFibuLinked(row, mandantRootPath), number, oldPassword,
-                    ref mandNumber, ref newMandantName, ref sDebugOutputMandantPassword);
+                    out mandNumber, out newMandantName, out sDebugOutputMandantPassword);
                 if (newMandatorId <= 0)
                     return PayMaker32ImportState.MandatorDBError;
 

@@ -7,7 +7,7 @@ using System.Runtime.InteropServices;
 using SELLAZA.CoreLib;
 using ZalroRix.Shared.Core;
 using ZalroRix.Shared.Core.Log;
-using ZalroRix.Shared.Core.Constants;
+using static ZalroRix.Shared.Core.Constants;
 using ZalroRix.Shared.DAL.DalShared;
 using ZalroRix.Shared.DAL.DalUserData;
 

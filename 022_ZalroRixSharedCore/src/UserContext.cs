@@ -651,7 +651,7 @@ namespace ZalroRix.Shared.Core
             return features.IsEnabled(Feature.Interfaces, feature, bcNr, typeID);
         }
 
-        public bool IsBindingEnabled(Feature feature, string bindingName, string type)
+        public bool IsBindingEnabled(Feature feature, string bindingName, string type = null)
         {
             return features.IsEnabled(feature, bindingName, type);
         }

@@ -59,7 +59,7 @@ namespace ZalroRix.Shared.Core
         /// <param name="elementValue">The element value.</param>
         /// <returns></returns>
         /// <exception cref="Exception">nodeName must be defined!</exception>
-        public static XmlElement AddElement(ref XmlDocument xmlDocument, ref XmlElement xmlNode, String nodeName, object elementValue)
+        public static XmlElement AddElement(ref XmlDocument xmlDocument, ref XmlElement xmlNode, String nodeName, object elementValue = null)
         {
             // The node name is checked before anything is created, so an invalid call never adds a
             // partial element.

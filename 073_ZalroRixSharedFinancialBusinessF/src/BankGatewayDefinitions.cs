@@ -18,6 +18,11 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions
         DuplicateData = -12,
         UnknownInterface = -13,
         UnknownResult = 14,
+        // The names the callers use, by the result each one means.
+        Success = OK, ResponseOkay = OK, AllOk = OK, Ok = OK, RequestSuccessful = OK,
+        Nodata = NoData, NODATA = NoData, NoDataPresent = NoData, NoFilesOnServer = NoData,
+        CancelledByUser = UserCanceled, GuiCancel = UserCanceled, RequestCancelled = UserCanceled, Canceled = UserCanceled,
+        DOWNLOAD_ERROR = Failed, Running = UNINITIALIZED, NotDefined = UNINITIALIZED,
     }
 
     /// <summary>

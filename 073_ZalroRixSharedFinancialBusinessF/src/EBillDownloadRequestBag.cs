@@ -1,7 +1,7 @@
 using System;
 using System.Text;
 using ZalroRix.Shared.Core;
-using ZalroRix.Shared.FinancialBusinessFunctions.VALNEREL.EBillDefinitions;
+using static ZalroRix.Shared.FinancialBusinessFunctions.EBillDefinitions;
 
 namespace ZalroRix.Shared.FinancialBusinessFunctions
 {

@@ -89,7 +89,7 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions
                     {
 					    return GetSELLAZADocumentType();
 				    }
-                    return EDocDocument.TypeOfDocument.unknown;
+                    return EDocDocument.TypeOfDocument.Undefined;
             }
         }
 
@@ -103,11 +103,11 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions
             {
                 case "INPAY":
                 case "INPAY_P_CHECK":
-                    return EDocDocument.TypeOfDocument.cash_deposit_for_account;
+                    return EDocDocument.TypeOfDocument.Debitormeldung;
 
                 case "PAY":
                 case "PAYMENT":
-                    return EDocDocument.TypeOfDocument.payment_instruction_from_account;
+                    return EDocDocument.TypeOfDocument.Kreditormeldung;
 
                 case "ACC_ADHOC":
                 case "ACC_BS_ADHOC":
@@ -141,10 +141,10 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions
                 case "ACC_BS_WEEK_XML":
                 case "ACC_BS_WEEK_VAL":
                 case "KONTOAUSZUGE":
-                    return EDocDocument.TypeOfDocument.statement_of_account;
+                    return EDocDocument.TypeOfDocument.Kontoauszug;
 
                 default:
-                    return EDocDocument.TypeOfDocument.unknown;
+                    return EDocDocument.TypeOfDocument.Undefined;
             }
         }
 
@@ -158,11 +158,11 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions
             {
                 case "INPAY":
                 case "INPAY_P_CHECK":
-                    return EDocDocument.TypeOfDocument.cash_deposit_for_account;
+                    return EDocDocument.TypeOfDocument.Debitormeldung;
 
                 case "PAY":
                 case "PAYMENT":
-                    return EDocDocument.TypeOfDocument.payment_instruction_from_account;
+                    return EDocDocument.TypeOfDocument.Kreditormeldung;
 
                 case "ACC_ADHOC":
                 case "ACC_BS_ADHOC":
@@ -196,10 +196,10 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions
                 case "ACC_BS_WEEK_XML":
                 case "ACC_BS_WEEK_VAL":
                 case "KONTOAUSZUGE":
-                    return EDocDocument.TypeOfDocument.statement_of_account;
+                    return EDocDocument.TypeOfDocument.Kontoauszug;
 
                 default:
-                    return EDocDocument.TypeOfDocument.unknown;
+                    return EDocDocument.TypeOfDocument.Undefined;
             }
         }
 
@@ -216,12 +216,12 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions
                 case "CREDIT_ESR_DAZ":
                 case "COLL_ADV_PAY_CRED":
                 case "INPAY":
-                    return EDocDocument.TypeOfDocument.cash_deposit_for_account;
+                    return EDocDocument.TypeOfDocument.Debitormeldung;
 
                 case "DEBIT":
                 case "PAYMENT":
                 case "PAY_STORD":
-                    return EDocDocument.TypeOfDocument.payment_instruction_from_account;
+                    return EDocDocument.TypeOfDocument.Kreditormeldung;
 
                 case "ACC_STMT_DET_SEM":
                 case "DEPFEE":
@@ -240,10 +240,10 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions
                 case "ACC_STMT_DET_MTH":
                 case "ACC_STMT_DET_YEAR":
                 case "INTR":
-                    return EDocDocument.TypeOfDocument.statement_of_account;
+                    return EDocDocument.TypeOfDocument.Kontoauszug;
 
                 default:
-                    return EDocDocument.TypeOfDocument.unknown;
+                    return EDocDocument.TypeOfDocument.Undefined;
             }
         }
     }

@@ -2,10 +2,8 @@ using ZalroRix.Shared.DAL.DalShared;
 using Sellaza.Welletro.DocumentHandler;
 using Sellaza.Welletro.DocumentHandler.DataContracts;
 using Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022;
-using Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.Enums;
+using static Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.Enums;
 using Sellaza.Welletro.DocumentHandler.DocWriterImpl;
-using Sellaza.Welletro.DocumentHandler.Common;
-using Sellaza.Welletro.DocumentHandler.DocWriterImpl.Helper;
 using Sellaza.Welletro.DocumentHandler.Payments;
 using Sellaza.Welletro.DocumentHandler.Statements;
 using Sellaza.Welletro.Common.Constants;
@@ -13,7 +11,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using ZalroRix.Shared.DAL.DalUserData;
-using ZalroRix.Shared.FinancialBusinessFunctions.SwissDeliveryContent;
 using ZalroRix.Shared.Core.Log;
 
 namespace ZalroRix.Shared.FinancialBusinessFunctions.ImportExport

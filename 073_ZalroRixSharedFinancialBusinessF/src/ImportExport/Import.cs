@@ -5,13 +5,13 @@ using System.Linq;
 using System.Xml;
 using Sellaza.Welletro.Common.Constants;
 using Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022;
-using Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.Enums;
+using static Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.Enums;
 using Sellaza.Welletro.DocumentHandler.DocReaderImpl;
-using Sellaza.Welletro.DocumentHandler.FileChecker;
+using static Sellaza.Welletro.DocumentHandler.FileChecker;
 using Sellaza.Welletro.DocumentHandler.Helper;
 using Sellaza.Welletro.DocumentHandler.Payments;
 using ZalroRix.Shared.Core;
-using ZalroRix.Shared.Core.Constants;
+using static ZalroRix.Shared.Core.Constants;
 using ZalroRix.Shared.Core.Log;
 using ZalroRix.Shared.Core.StructuredAddress;
 using ZalroRix.Shared.DAL.DalUserData;
@@ -19,11 +19,12 @@ using SELLAZA.CoreLib;
 using Ionic.Zip;
 using System.Windows.Forms;
 using System.Data;
-using ZalroRix.Shared.BusinessObject.BusinessObjects;
 using ZalroRix.Shared.DAL.DalShared;
 using ZalroRix.Utilities.EsrStatements;
 using Sellaza.Welletro.Portable.FormatHandler;
+using DocHandlerInterface;
 using Account = ZalroRix.Shared.DAL.DalUserData.Account;
+using FileFormat = Sellaza.Welletro.Common.Constants.FileFormat;
 
 namespace ZalroRix.Shared.FinancialBusinessFunctions.ImportExport
 {
@@ -751,7 +752,7 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.ImportExport
                         {
                             if (obj is Movement)
                             {
-                                ((Movement)obj).State = Movement.MovementState.Informational;
+                                ((Movement)obj).State = Movement.MovementState.Information;
                                 currency = ((Movement)obj).Currency;
                             }
                             itemsForAccountStatement.Add(obj);
@@ -1061,7 +1062,7 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.ImportExport
                         {
                             if (obj is Movement)
                             {
-                                ((Movement)obj).State = Movement.MovementState.Notificated;
+                                ((Movement)obj).State = Movement.MovementState.Information;
                                 currency = ((Movement)obj).Currency;
                             }
                             else if (obj is MovementDetails && !qr)
@@ -1354,7 +1355,7 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.ImportExport
                 // ConvertAccount rewrites ibanNumber in place. The converted IBAN is kept only on
                 // Success and is then used for the second lookup and for the insert or update
                 // below.
-                if (IBANToolInterface.ConvertAccount(ref ibanNumber, clearingNumber) == IBANToolInterface.IBANToolResponse.Success)
+                if (IBANToolInterface.ConvertAccount(ref ibanNumber, clearingNumber) == IBANToolInterface.IBANToolResponse.IbanConv_Converted)
                 {
                     iban = ibanNumber;
                     accGuid = Account.GetAccountId(KindOfDB.StoryCashDb, ibanNumber, accountNumber, false);
@@ -1420,18 +1421,18 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.ImportExport
 
                 // The clearing number decides the debit account type: 9000 is Post, 8391 is SBB,
                 // 99 is NotSpecified, and anything else is LB.
-                var debitAccountType = DebitAccountType.LB;
+                var debitAccountType = DebitAccountType.Bank;
                 if (clearingNumber == "9000")
                 {
                     debitAccountType = DebitAccountType.Post;
                 }
                 else if (clearingNumber == "8391")
                 {
-                    debitAccountType = DebitAccountType.SBB;
+                    debitAccountType = DebitAccountType.WIR;
                 }
                 else if (clearingNumber == "99")
                 {
-                    debitAccountType = DebitAccountType.NotSpecified;
+                    debitAccountType = DebitAccountType.Unknown;
                 }
 
                 accountInserted = true;
@@ -1540,7 +1541,7 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.ImportExport
                     {
                         foreach (var balance in accountStatement.Balances)
                         {
-                            if (balance.Type.Code == BalanceTypeCode.PRCD)
+                            if (balance.Type.Code == BalanceTypeCode.PreviouslyClosedBooked)
                             {
                                 accountBalance = balance.Amount;
                             }
@@ -1630,7 +1631,7 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.ImportExport
             string ErrorMsg = null;
             // Pain002File and ErrorMsg are filled by the conversion but are not used after the
             // call.
-            var isrImported = esrStatements.ExecuteDataConversionWithDocumentHandler(items, originalData, bc, esrAccountList, ref Pain002File, ref ErrorMsg, ref fileId);
+            var isrImported = esrStatements.ExecuteDataConversionWithDocumentHandler(items, originalData, bc, esrAccountList, out Pain002File, out ErrorMsg, out fileId);
             if (isrImported)
             {
                 displayString = $"End successfully importing transaction for account {accountDisplayFormat} from FI (XML)";

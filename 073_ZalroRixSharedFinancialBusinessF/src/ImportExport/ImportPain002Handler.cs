@@ -1,9 +1,8 @@
 using System;
 using System.Collections.Generic;
-using Sellaza.Welletro.DocumentHandler.Common;
 using Sellaza.Welletro.DocumentHandler.DataContracts;
 using Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022;
-using Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.Enums;
+using static Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.Enums;
 using Sellaza.Welletro.DocumentHandler.Payments;
 
 namespace ZalroRix.Shared.FinancialBusinessFunctions.ImportExport

@@ -110,7 +110,7 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.MelbetraSentinel
                 if (isOK)
                 {
                     msgTitle = string.Format(SentinelResource.VerifySentinelOk, this.wordingSentinel);
-                    LogManager.Instance.WriteLogMsg(LogManager.LogLevel.Level2, LogManager.LogType.Text, msgTitle, null);
+                    LogManager.Instance.WriteLogMsg(LogManager.LogLevel.Level2, LogManager.LogType.Text, msgTitle, (string)null);
                 }
                 else
                 {
@@ -230,7 +230,7 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.MelbetraSentinel
             bool isOK = false;
 
             string msgTitle = string.Format(SentinelResource.SearchSentinel, wordingSentinel);
-            LogManager.Instance.WriteLogMsg(LogManager.LogLevel.Level2, LogManager.LogType.Text, msgTitle, null);
+            LogManager.Instance.WriteLogMsg(LogManager.LogLevel.Level2, LogManager.LogType.Text, msgTitle, (string)null);
 
             if (SentinelWaitDlg.FindExe(exeFilename, ref exePathFilename, ref workingDirectory))
             {
@@ -261,7 +261,7 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.MelbetraSentinel
             bool isOK = false;
 
             string msgTitle = string.Format(SentinelResource.ConnectSentinel, wordingSentinel);
-            LogManager.Instance.WriteLogMsg(LogManager.LogLevel.Level2, LogManager.LogType.Text, msgTitle, null);
+            LogManager.Instance.WriteLogMsg(LogManager.LogLevel.Level2, LogManager.LogType.Text, msgTitle, (string)null);
 
             if (null == sentinelWaitDlg)
             {
@@ -326,7 +326,7 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.MelbetraSentinel
             if (isOK == false)
             {
                 string msgTitle = string.Format(SentinelResource.WaitUntilReady, wordingSentinel);
-                LogManager.Instance.WriteLogMsg(LogManager.LogLevel.Level2, LogManager.LogType.Text, msgTitle, null);
+                LogManager.Instance.WriteLogMsg(LogManager.LogLevel.Level2, LogManager.LogType.Text, msgTitle, (string)null);
 
                 if (null == sentinelWaitDlg)
                 {
@@ -346,7 +346,7 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.MelbetraSentinel
             if (isOK)
             {
                 string msgTitle = string.Format(SentinelResource.SentinelReady, wordingSentinel);
-                LogManager.Instance.WriteLogMsg(LogManager.LogLevel.Level2, LogManager.LogType.Text, msgTitle, null);
+                LogManager.Instance.WriteLogMsg(LogManager.LogLevel.Level2, LogManager.LogType.Text, msgTitle, (string)null);
             }
 
             return isOK;

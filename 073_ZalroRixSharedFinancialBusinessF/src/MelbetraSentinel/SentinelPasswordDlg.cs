@@ -58,7 +58,7 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.MelbetraSentinel
             {
                 wordingSentinel = string.Empty;
             }
-            string productTitle = Utilities.GetProductTitle();
+            string productTitle = Core.Utilities.GetProductTitle();
             // The title and lblHint1 texts from resources are format patterns. The title takes {0}
             // = bank name, and the hint takes {0} = wording and {1} = product title.
             this.Text = string.Format(this.Text, bankName);

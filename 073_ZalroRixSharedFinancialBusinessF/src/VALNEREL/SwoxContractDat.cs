@@ -335,15 +335,15 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.VALNEREL
 		/// </summary>
 		internal PaymentFormat GetSupportedPaymentFormat()
 		{
-			PaymentFormat paymentFormat = PaymentFormat.Dta;
+			PaymentFormat paymentFormat = PaymentFormat.DTA;
 			string bankClearingNo = this.GetBankClearingNo();
 			if (IsFunctionSupported(ValnerelSessionType.ValnerelSessionType_DTA_OUT))
 			{
-				paymentFormat = PaymentFormat.Dta;
+				paymentFormat = PaymentFormat.DTA;
 			}
 			else if (IsFunctionSupported(ValnerelSessionType.ValnerelSessionType_EZG_OUT))
 			{
-				paymentFormat = PaymentFormat.Esr;
+				paymentFormat = PaymentFormat.EZAG;
 			}
 			return paymentFormat;
 		}

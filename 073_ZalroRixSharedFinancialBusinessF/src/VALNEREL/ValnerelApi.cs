@@ -1,10 +1,11 @@
 using ZalroRix.Shared.Core;
 using ZalroRix.Shared.Core.Log;
-using ZalroRix.Shared.Core.Utilities;
+using static ZalroRix.Shared.Core.Utilities;
 using ZalroRix.Shared.Core.WaitCursor;
 using ZalroRix.Shared.DAL.DalUserData;
 using ZalroRix.Shared.FinancialBusinessFunctions.VALNEREL.ValnerelLogFile;
 using SELLAZA.CoreLib;
+using ZalroRix.Shared.SDK;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;
@@ -3434,7 +3435,7 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.VALNEREL
                 IList<string> bcList;
                 if (feature != null)
                 {
-                    bcList = UserContext.Instance.GetEnabledClearingNr(feature.Value);
+                    bcList = UserContext.Instance.GetEnabledClearingNr(feature.Value, null);
                 }
                 else
                 {

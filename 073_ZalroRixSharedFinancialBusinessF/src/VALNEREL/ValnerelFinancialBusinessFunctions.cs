@@ -1515,7 +1515,7 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.VALNEREL
 
     public PaymentFormat GetSupportedPaymentFormat(string valnerelContractId)
     {
-      var paymentFormat = PaymentFormat.None;
+      var paymentFormat = PaymentFormat.Unknown;
 
       var swoxContractDat = ValnerelApi.Instance.GetCachedContract(valnerelContractId);
       if (swoxContractDat != null)
@@ -1532,9 +1532,9 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.VALNEREL
 
       // Clearing number "1" maps to PostFinance. Every other value, including null, maps to Briritor.
       if (valnerelClearingNo == "1")
-        listPaymentFormat.Add(PaymentFormat.PostFinance);
+        listPaymentFormat.Add(PaymentFormat.EZAG);
       else
-        listPaymentFormat.Add(PaymentFormat.Briritor);
+        listPaymentFormat.Add(PaymentFormat.DTA);
 
       return listPaymentFormat;
     }
@@ -1570,7 +1570,7 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.VALNEREL
             case WorkCommand.MT940Download:
               {
                 AccountStatements accountStatements = new AccountStatements();
-                convertResponse = accountStatements.ExecuteDataConversion(commonResponseBag.DataList, ref xmlDocument, ref errorMessage);
+                convertResponse = accountStatements.ExecuteDataConversion(commonResponseBag.DataList, out xmlDocument, out errorMessage);
               }
               break;
 
@@ -1592,7 +1592,7 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.VALNEREL
             case WorkCommand.MT940Import:
               {
                 AccountStatements accountStatements = new AccountStatements();
-                convertResponse = accountStatements.ExecuteDataConversion(commonResponseBag.DataList, ref xmlDocument, ref errorMessage);
+                convertResponse = accountStatements.ExecuteDataConversion(commonResponseBag.DataList, out xmlDocument, out errorMessage);
               }
               break;
             default:

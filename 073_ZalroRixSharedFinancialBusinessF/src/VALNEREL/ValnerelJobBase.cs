@@ -23,7 +23,7 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.VALNEREL {
 		internal readonly uint? ValnerelSessionType;
 		internal int JobSequence { get; set; }
 
-		internal ValnerelJobBase(WorkCommand workCommand, ValnerelJobType jobType, uint? valnerelSessionType) {
+		internal ValnerelJobBase(WorkCommand workCommand, ValnerelJobType jobType, uint? valnerelSessionType = null) {
 			WorkCommand = workCommand;
 			JobType = jobType;
 			ValnerelSessionType = valnerelSessionType;

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using ZalroRix.Shared.Core.Log;
-using ZalroRix.Utilities.Admin;
 
 namespace ZalroRix.Shared.FinancialBusinessFunctions.VALNEREL
 {
@@ -75,7 +74,7 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.VALNEREL
             string fileName = null;
 
             // Every list type other than PayNet gets the Yellow Bill file name.
-            if (ListType == EBillDefinitions.ListType.PayNet)
+            if (ListType == EBillDefinitions.ListType.ListPayNetBills)
             {
                 fileName = FileNameShipmentListPayNet;
             }

@@ -6,7 +6,6 @@ using System.Xml;
 using System.IO;
 using System.Text;
 using Microsoft.Win32;
-using SWIFT;
 using ZalroRix.Shared.Core;
 using ZalroRix.Shared.Core.Log;
 using ZalroRix.Shared.DAL.DalShared;
@@ -16,11 +15,8 @@ using System.Diagnostics;
 
 using System.Linq;                                  // for Enumerable.Any and other Linq features
 #if !NEMERINO2019
-using com.PostFinance.Alias;
-using Welletro;
 #endif
 using System.Runtime.InteropServices;
-using ZalroRix.Shared.Core.SellazaFileFormat;
 
 namespace ZalroRix.Shared.FinancialBusinessFunctions.VALNEREL
 {
@@ -488,7 +484,7 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.VALNEREL
                 foreach (string fileName in fileNames)
                 {
                     logInformation += string.Format("\r\n\r\nFile name: \"{0}\"", fileName);
-                    string fileContent = System.IO.File.ReadAllText(fileName, Core.FileEx.DefaultFileEncoding);
+                    string fileContent = System.IO.File.ReadAllText(fileName, FileEx.DefaultFileEncoding);
                     if (fileContent == null)
                     {
                         logInformation += "\r\nFile content: -> error: file could not be read!";
@@ -1028,7 +1024,7 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.VALNEREL
                                             }
 
 
-                                            if(parser.IsRaiffeisenClearingNumber((int)valnerelClearingNo))
+                                            if(parser.IsAlsarenClearingNumber((int)valnerelClearingNo))
                                             {
                                                 if (rawFileInfo != null)
                                                     xmlBankfile = rawFileInfo.FileContent;
@@ -1212,7 +1208,7 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.VALNEREL
                                     if (File.Exists(sourceEsrFileName))
                                     {
                                         File.Copy(sourceEsrFileName, expectedEsrFileName, true);
-                                        fileContent = File.ReadAllText(sourceEsrFileName, Core.FileEx.DefaultFileEncoding);
+                                        fileContent = File.ReadAllText(sourceEsrFileName, FileEx.DefaultFileEncoding);
                                     }
 
                                     string logInformation = string.Format("Simulation file name: {0}\r\n", sourceEsrFileName);
@@ -1264,7 +1260,7 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.VALNEREL
             List<RawFileInfo> listRawFileInfo = new List<RawFileInfo>();
             if (FileEx.DefaultFileEncoding.GetString(data, 0, Math.Min(100, data.Length)).StartsWith("+++ Result File List +++"))
             {
-                System.IO.TextReader textReader = new StreamReader(new MemoryStream(data), Core.FileEx.DefaultFileEncoding);
+                System.IO.TextReader textReader = new StreamReader(new MemoryStream(data), FileEx.DefaultFileEncoding);
                 string s = textReader.ReadLine();
 
                 do
@@ -1448,7 +1444,7 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.VALNEREL
                 }
                 else
                 {
-                    File.WriteAllText(pathFileName, data, Core.FileEx.DefaultFileEncoding);
+                    File.WriteAllText(pathFileName, data, FileEx.DefaultFileEncoding);
                 }
             }
             catch (Exception ex)

@@ -1,4 +1,3 @@
-using ZalroRix.Utilities.Admin;
 
 namespace ZalroRix.Shared.FinancialBusinessFunctions.VALNEREL
 {
