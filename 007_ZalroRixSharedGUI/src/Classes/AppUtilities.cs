@@ -1,9 +1,7 @@
 using System;
 using ZalroRix.Shared.Core;
-using ZalroRix.Shared.Core.DataObjects.Interfaces;
 using ZalroRix.Shared.PayMaker32Interface;
 using ZalroRix.Shared.DAL.DalUserData;
-using ZalroRix.Shared.DAL.DalUserData.Repositories;
 
 namespace ZalroRix.Shared.GUI.Classes
 {

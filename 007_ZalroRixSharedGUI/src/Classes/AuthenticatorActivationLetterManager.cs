@@ -64,6 +64,16 @@ namespace ZalroRix.Shared.GUI.Classes
 
         #region Private
 
+        /// <summary>The picture as a file of the given format, as the PDF library takes pictures.</summary>
+        private static byte[] ToBytes(System.Drawing.Image image, ImageFormat format)
+        {
+            using (MemoryStream stream = new MemoryStream())
+            {
+                image.Save(stream, format);
+                return stream.ToArray();
+            }
+        }
+
         private void CreatePdf(String fileName)
         {
             File.Delete(fileName);
@@ -100,7 +110,7 @@ namespace ZalroRix.Shared.GUI.Classes
                     Font titleFont = FontFactory.GetFont(FONT_NAME, 16);
                     Font copyrightFont = FontFactory.GetFont(FONT_NAME, 8);
                     // Add an image to the document
-                    Image pdfImage = Image.GetInstance(Core.Images.MelbetraDocumentIcon, ImageFormat.Png);
+                    Image pdfImage = Image.GetInstance(ToBytes(Core.Images.MelbetraDocumentIcon, ImageFormat.Png));
                     // Fits within 115.75 x 43.25 pt keeping the aspect ratio. At x 470, y 790 on
                     // the 595 x 842 pt A4 page it sits top right, outside the text flow.
                     pdfImage.ScaleToFit(115.75f, 43.25f);
@@ -124,10 +134,10 @@ namespace ZalroRix.Shared.GUI.Classes
                     paragraph = new Paragraph(new Chunk("\r\n\r\n", normalFontBold));
                     document.Add(paragraph);
 
-                    Image qrCode = Image.GetInstance(this.QRCode, ImageFormat.Bmp);
+                    Image qrCode = Image.GetInstance(ToBytes(this.QRCode, ImageFormat.Bmp));
                     qrCode.ScaleToFit(150, 150);
                     qrCode.Border = Rectangle.BOX;
-                    qrCode.BorderColor = BaseColor.BLACK;
+                    qrCode.BorderColor = BaseColor.Black;
                     qrCode.BorderWidth = 5;
                     qrCode.Alignment = Element.ALIGN_CENTER;
                     document.Add(qrCode);

@@ -21,6 +21,7 @@ using ZalroRix.Shared.DAL.DalShared;
 using ZalroRix.Shared.DAL.DalUserData;
 using System.Drawing;
 using System.Text.RegularExpressions;
+using Version = System.Version;
 
 namespace ZalroRix.Shared.GUI.Classes
 {
@@ -554,7 +555,7 @@ namespace ZalroRix.Shared.GUI.Classes
 				runAgain = false;
 				try
 				{
-					result = onlineUpdate.CopyUpdateFilesToDestination(updateUrl, updateInfos, GetAppUpdaterPath(), ref reason);
+					result = onlineUpdate.CopyUpdateFilesToDestination(updateUrl, updateInfos, GetAppUpdaterPath(), out reason);
 					if (!result)
 					{
 						MessageBox.Show(string.Format(Strings.OnlineUpdateValidationFailed, reason), Strings.OnlineUpdateStartInstallFailedCaption);
@@ -656,7 +657,7 @@ namespace ZalroRix.Shared.GUI.Classes
 					{
 						var onlineUpdate = new WelleTro.SELLAZAUpdate.Client.OnlineUpdate(appInfo);
 						string reason = null;
-						if (onlineUpdate.ValidateDownloadInfos(updateInfos, ref reason))
+						if (onlineUpdate.ValidateDownloadInfos(updateInfos, out reason))
 						{
 							bool continueToInstall = true;
 							// Prompt additional applying before silient exit / restart (which has security issues)

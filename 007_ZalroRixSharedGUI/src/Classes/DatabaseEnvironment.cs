@@ -7,6 +7,7 @@ using ZalroRix.Shared.DAL.DalWelletro;
 using ZalroRix.Shared.DAL.DalShared;
 using ZalroRix.Shared.DAL.DalUserData;
 using ZalroRix.Shared.GUI.Forms;
+using ZalroRix.Shared.GUI.Globals;
 
 namespace ZalroRix.Shared.GUI.Classes
 {

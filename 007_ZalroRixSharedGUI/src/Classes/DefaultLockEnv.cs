@@ -117,7 +117,7 @@ namespace ZalroRix.Shared.GUI.Classes
 		private static int GetMaxLicenses()
 		{
 			int ret = Int32.MaxValue;
-			var bindings = UserContext.Instance.GetEnabledBinding(Feature.TwoTier);
+			var bindings = UserContext.Instance.GetEnabledBinding(Feature.TwoTier, null);
 			if (bindings != null && bindings.Count > 0)
 			{
 				if (bindings.Count == 1 && Utilities.IsInteger(bindings[0]))

@@ -63,12 +63,12 @@ namespace ZalroRix.Shared.GUI.Classes
 				string valnerelExistingContractId = null;
 
 				// 4271813: Doppelkontenabfrage per Kontonr.
-				if (!String.IsNullOrEmpty(contractNumber) && valnerel.ExistsSameContractNumber(valnerelContractId, valnerelClearingNo, contractNumber, ref valnerelExistingContractId))
+				if (!String.IsNullOrEmpty(contractNumber) && valnerel.ExistsSameContractNumber(valnerelContractId, valnerelClearingNo, contractNumber, out valnerelExistingContractId))
 				{
 					exists = true;
 				}
 				// 4401976: Doppelkontenabfrage per Kontoname
-				if (!String.IsNullOrEmpty(valnerelContractName) && valnerel.ExistsSameContractName(valnerelContractId, valnerelClearingNo, valnerelContractName, ref valnerelExistingContractId))
+				if (!String.IsNullOrEmpty(valnerelContractName) && valnerel.ExistsSameContractName(valnerelContractId, valnerelClearingNo, valnerelContractName, out valnerelExistingContractId))
 				{
 					exists = true;
 				}
@@ -125,13 +125,13 @@ namespace ZalroRix.Shared.GUI.Classes
                         ZalroRix.Shared.GUI.Strings.String140, MessageBoxButtons.OK, MessageBoxIcon.Information);
 				}
 				// 4271813: Überhaupt auch bei Banken ohne ID einen Augenblick die VID prüfen.
-				MandatorContract.MandatorContractStatus mandStatus = MandatorContract.GetMandatorContractStatus(valnerelClearingNo, valnerelContractId, contractNumber, valnerelContractName, ref contractId);
+				MandatorContract.MandatorContractStatus mandStatus = MandatorContract.GetMandatorContractStatus(valnerelClearingNo, valnerelContractId, contractNumber, valnerelContractName, out contractId);
 				UserContract.UserContractStatus userStatus = UserContract.GetUserContractStatus(contractId);
 
 				// The contract is saved only when neither the mandator nor the user has it
 				// assigned (not assigned or deleted). Otherwise a warning is shown.
-				if ((mandStatus == MandatorContract.MandatorContractStatus.NotAssignedToMandator || mandStatus == MandatorContract.MandatorContractStatus.Deleted) &&
-					(userStatus == UserContract.UserContractStatus.NotAssignedToMandator || userStatus == UserContract.UserContractStatus.Deleted))
+				if ((mandStatus == MandatorContract.MandatorContractStatus.NoPermission || mandStatus == MandatorContract.MandatorContractStatus.ContractMissing) &&
+					(userStatus == UserContract.UserContractStatus.NoPermission || userStatus == UserContract.UserContractStatus.ContractMissing))
 				{
 					Contract.AutoSaveContract(contractId,
 						contractNumber,

@@ -1,5 +1,6 @@
 using ZalroRix.Shared.GUI.Forms;
 using SELLAZA.CoreLib;
+using DocHandlerInterface;
 
 namespace ZalroRix.Shared.GUI.Classes
 {
@@ -15,7 +16,7 @@ namespace ZalroRix.Shared.GUI.Classes
             }
             catch
             {
-                return IBANToolInterface.IBANToolResponse.Error;
+                return IBANToolInterface.IBANToolResponse.IbanConv_NotConverted;
             }
         }
 
@@ -30,18 +31,18 @@ namespace ZalroRix.Shared.GUI.Classes
             strIBAN = strKonto;
             IBANType ibanType = IBANFunc.IsIBAN(strKonto, bMustBeSwiss);
             if (ibanType == IBANType.ibanError)
-                return IBANToolInterface.IBANToolResponse.Error;
+                return IBANToolInterface.IBANToolResponse.IbanConv_NotConverted;
             if (ibanType == IBANType.ibanSwiss)
-                return IBANToolInterface.IBANToolResponse.IsIBAN;
+                return IBANToolInterface.IBANToolResponse.IbanConv_FormatOk;
             if (ibanType == IBANType.ibanDifferentType)
-                return IBANToolInterface.IBANToolResponse.DifferentIBAN;
+                return IBANToolInterface.IBANToolResponse.IbanConv_NotSwiss;
 
             using (var ibanWarning = new DlgIBANWarning(strKonto, bc))
             {
                 // When the tool is not usable, Error is returned without the dialog being shown.
                 if (!ibanWarning.ToolIsValid(out string message, out bool allowAnyway))
                 {
-                    return IBANToolInterface.IBANToolResponse.Error;
+                    return IBANToolInterface.IBANToolResponse.IbanConv_NotConverted;
                 }
 
                 if (ibanWarning.ShowDialog() == System.Windows.Forms.DialogResult.OK)
@@ -49,16 +50,16 @@ namespace ZalroRix.Shared.GUI.Classes
                     if (ibanWarning.IBAN != null && ibanWarning.IBAN.Length > 0)
                     {
                         strIBAN = ibanWarning.IBAN;
-                        return IBANToolInterface.IBANToolResponse.Converted;
+                        return IBANToolInterface.IBANToolResponse.IbanConv_Converted;
                     }
 
                     // OK without an IBAN returns Error with the input put back.
                     strIBAN = strKonto;
-                    return IBANToolInterface.IBANToolResponse.Error;
+                    return IBANToolInterface.IBANToolResponse.IbanConv_NotConverted;
                 }
             }
 
-            return IBANToolInterface.IBANToolResponse.Aborted;
+            return IBANToolInterface.IBANToolResponse.IbanConv_Canceled;
         }
     }
 }

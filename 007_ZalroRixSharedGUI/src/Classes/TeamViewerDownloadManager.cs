@@ -45,7 +45,7 @@ namespace ZalroRix.Shared.GUI.Classes
         {
             var teamViewerFileNameToStart = DEFAULT_TEAM_VIEWER_PROCESS_FILE_NAME;
 
-            using (var taskDlg = new DlgTaskInfo(Strings.Download, Strings.TeamViewerIsBeingDownloaded, false))
+            using (var taskDlg = new DlgTaskInfo(Strings.Download, Strings.TeamViewerIsBeingDownloaded, false, false))
             {
                 taskDlg.Start((dlg) =>
                 {
@@ -113,7 +113,7 @@ namespace ZalroRix.Shared.GUI.Classes
                                 return File.Exists(DownloadedTeamViewerFileName);
                             }
                         },
-                        DOWNLOAD_FILE_TIMEOUT_IN_MS);
+                        DOWNLOAD_FILE_TIMEOUT_IN_MS, false);
                     }
                 }
             }

@@ -11,7 +11,6 @@ using ZalroRix.Shared.DAL.VistaDBMigration;
 using ZalroRix.Shared.Core.Extensions;
 using System.Net;
 using System.Net.NetworkInformation;
-using ZalroRix.Shared.Resources;
 
 namespace ZalroRix.Shared.GUI.Classes
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using BrightIdeasSoftware;
 using ZalroRix.Shared.Core;
 using ZalroRix.Shared.DAL.DalWelletro;
 

@@ -16,7 +16,6 @@ using ZalroRix.Shared.DAL.DalUserData;
 using ZalroRix.Shared.GUI.Controls;
 using WelleTro.SELLAZAUpdate.Client;
 using WelleTro.SELLAZAUpdate.Shared;
-using ZalroRix.Shared.GUI.Forms.Message;
 
 namespace ZalroRix.Shared.GUI.Forms
 {
@@ -400,7 +399,7 @@ namespace ZalroRix.Shared.GUI.Forms
 			var url = OnlineUpdateUrl;
 			// The address lookup is only run after a successful activation and only for licenses
 			// that are not open licenses. In every other case addressInfo stays null.
-			if (status == LicenseKeyChecker.LicenseStatus.ActivationSuccessful)
+			if (status == LicenseKeyChecker.LicenseStatus.Valid)
 			{
 				var pInfo = ProductInformation.Get();
 				if (pInfo.License != null && !ProductCodes.IsLicenseOpenLicense(pInfo.License.Value))
@@ -446,7 +445,7 @@ namespace ZalroRix.Shared.GUI.Forms
 			LicenseKeyChecker.LicenseStatus status = (LicenseKeyChecker.LicenseStatus)result[0];
 			var addressInfo = result[1] != null ? (AddressInfo)result[1] : null;
 
-			if (status == LicenseKeyChecker.LicenseStatus.ActivationSuccessful)
+			if (status == LicenseKeyChecker.LicenseStatus.Valid)
 			{
 				this.lbCurrentLicenseKey.Text = mtbLicensekey.Text;
 				mtbLicensekey.Text = string.Empty;
@@ -473,7 +472,7 @@ namespace ZalroRix.Shared.GUI.Forms
 				}
 
 				// show message on successful activation
-				MessageBox.Show(status.GetMessageText(), LicenseKeyChecker.MessageTitle, MessageBoxButtons.OK,
+				MessageBox.Show(LicenseKeyChecker.GetMessageText(status), LicenseKeyChecker.MessageTitle, MessageBoxButtons.OK,
 								MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
 
 				UserContext.Instance.MainWindowTitle = ProductInformation.GetMainWindowTitle();
@@ -494,7 +493,7 @@ namespace ZalroRix.Shared.GUI.Forms
 					licenseKeyChanged = false;
 
 				// show error message
-				MessageBox.Show(status.GetMessageText(), LicenseKeyChecker.MessageTitle, MessageBoxButtons.OK,
+				MessageBox.Show(LicenseKeyChecker.GetMessageText(status), LicenseKeyChecker.MessageTitle, MessageBoxButtons.OK,
 								MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
 			}
 		}
@@ -627,7 +626,7 @@ namespace ZalroRix.Shared.GUI.Forms
 		{
 			if (currMaintMsg != null)
 			{
-				using (var dlg = new DlgBrowserMessage(currMaintMsg.Content, ".html", null, false))
+				using (var dlg = new DlgBrowserMessage(currMaintMsg.Content, ".html", null, false, null))
 				{
 					dlg.ShowDialog(this);
 				}
@@ -692,7 +691,7 @@ namespace ZalroRix.Shared.GUI.Forms
 				{
 					if (updateInfo == null || !updateInfo.UpdatesAvailable)
 					{
-						using (var dlg = new DlgBrowserMessage(endMsg.Content, ".html", null, false))
+						using (var dlg = new DlgBrowserMessage(endMsg.Content, ".html", null, false, null))
 						{
 							dlg.ShowDialog(dialogOwner);
 						}
@@ -1113,7 +1112,7 @@ namespace ZalroRix.Shared.GUI.Forms
             // 
             // pictureBoxMaintEnd
             // 
-            this.pictureBoxMaintEnd.Image = global::ZalroRix.Shared.GUI.Resource.Images.warning;
+            this.pictureBoxMaintEnd.Image = global::ZalroRix.Shared.GUI.Images.warning;
             resources.ApplyResources(this.pictureBoxMaintEnd, "pictureBoxMaintEnd");
             this.pictureBoxMaintEnd.Name = "pictureBoxMaintEnd";
             this.pictureBoxMaintEnd.TabStop = false;
@@ -1306,7 +1305,7 @@ namespace ZalroRix.Shared.GUI.Forms
             // 
             // pictureBox1
             // 
-            this.pictureBox1.Image = global::ZalroRix.Shared.GUI.Resource.Images.sellaza_icon_about;
+            this.pictureBox1.Image = global::ZalroRix.Shared.GUI.Images.sellaza_icon_about;
             resources.ApplyResources(this.pictureBox1, "pictureBox1");
             this.pictureBox1.Name = "pictureBox1";
             this.pictureBox1.TabStop = false;

@@ -18,6 +18,7 @@ using ZalroRix.Shared.GUI.Controls.TextBoxes;
 using ZalroRix.Shared.Core.Log;
 using ZalroRix.Shared.Core.StructuredAddress;
 using SELLAZA.CoreLib;
+using DocHandlerInterface;
 
 namespace ZalroRix.Shared.GUI.Forms
 {
@@ -632,7 +633,7 @@ namespace ZalroRix.Shared.GUI.Forms
 			{
 				var accountNo = account.Number.Trim();
 				if (IBANToolInterface.ConvertAccount(ref accountNo, account.BC.Trim()) ==
-				    IBANToolInterface.IBANToolResponse.Success)
+				    IBANToolInterface.IBANToolResponse.IbanConv_Converted)
 				{
 					// The old account number is kept as the proprietary number, so the pre-IBAN
 					// number stays visible after conversion.
@@ -838,11 +839,11 @@ namespace ZalroRix.Shared.GUI.Forms
 					{
 						// Post numbers are looked up in the form the user typed. Every other type
 						// is looked up in IBAN transfer format.
-						Utilities.GuidTryParse(Utilities.GetSafeGuid(DAL.DalUserData.Account.GetIDFromAccount(KindOfDB.SQLite, tbIban.Text, true, true)).ToString(), ref updatedAccountDSN);
+						Utilities.GuidTryParse(Utilities.GetSafeGuid(DAL.DalUserData.Account.GetIDFromAccount(KindOfDB.SQLite, tbIban.Text, true, true)).ToString(), out updatedAccountDSN);
 					}
 					else
 					{
-						Utilities.GuidTryParse(DAL.DalUserData.Account.GetIDFromAccount(KindOfDB.SQLite, IBANFunc.TransferFormat(tbIban.Text), true, true).ToString(), ref updatedAccountDSN);
+						Utilities.GuidTryParse(DAL.DalUserData.Account.GetIDFromAccount(KindOfDB.SQLite, IBANFunc.TransferFormat(tbIban.Text), true, true).ToString(), out updatedAccountDSN);
 
 					}
 
@@ -1268,7 +1269,7 @@ namespace ZalroRix.Shared.GUI.Forms
 				string iban;
 				switch (Classes.IBANToolDialogInterface.IBAN_Convert(tbIban.Text, tbBc.Text, out iban, true))
 				{
-					case IBANToolInterface.IBANToolResponse.Success: //converted successfull
+					case IBANToolInterface.IBANToolResponse.IbanConv_Converted: //converted successfull
 						tbPropNumber.Text = tbIban.Text;
 						tbIban.Text = IBANFunc.DisplayFormat(iban);
 						tbPropNumber.Visible = true;
@@ -1277,11 +1278,11 @@ namespace ZalroRix.Shared.GUI.Forms
 						// converted IBAN in tbIban and the old number moved to the proprietary
 						// field, so OK must be pressed again to save the converted value.
 						return false;
-					case IBANToolInterface.IBANToolResponse.UserCanceled:
+					case IBANToolInterface.IBANToolResponse.IbanConv_Canceled:
 						// A cancelled conversion also blocks saving. Only banks not handled by the
 						// converter pass through this method.
 						return false;
-					case IBANToolInterface.IBANToolResponse.InvalidIBAN://invalid account
+					case IBANToolInterface.IBANToolResponse.IbanConv_NotConverted://invalid account
 						ShowBalloonMessage(Strings.String13, tbIban);
 						return false;					
 				}

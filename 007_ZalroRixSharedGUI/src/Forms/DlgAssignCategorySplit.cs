@@ -6,7 +6,6 @@ using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 using ZalroRix.Shared.DAL.DalUserData;
-using ZalroRix.Shared.Core.Interfaces;
 using ZalroRix.Shared.Core;
 
 namespace ZalroRix.Shared.GUI.Forms
@@ -58,9 +57,9 @@ namespace ZalroRix.Shared.GUI.Forms
 
             // Shows only categories that the amount can be assigned to
             if (amount < 0)
-                PositiveCategoryIds = VWCategory.FillDataTable(DataTable, MainCategory.MainCategoryType.Expense, MainCategory.MainCategoryType.Ignored);
+                PositiveCategoryIds = VWCategory.FillDataTable(DataTable, MainCategory.MainCategoryType.Auszahlungen, MainCategory.MainCategoryType.Ausgaben);
             else
-                PositiveCategoryIds = VWCategory.FillDataTable(DataTable, MainCategory.MainCategoryType.Income, MainCategory.MainCategoryType.Save);
+                PositiveCategoryIds = VWCategory.FillDataTable(DataTable, MainCategory.MainCategoryType.Einzahlungen, MainCategory.MainCategoryType.Einnahmen);
 
             ColCategory.DataSource = DataTable;
             ColCategory.HeaderText = Strings.String173;
@@ -470,7 +469,7 @@ namespace ZalroRix.Shared.GUI.Forms
                     dt.Columns.Add("CategoryId", typeof(Guid));
                     dt.Columns.Add("Type", typeof(int));
                     dt.Columns.Add("Category", typeof(string));
-                    VWCategory.FillDataTable(dt, MainCategory.MainCategoryType.AllCategories, MainCategory.MainCategoryType.AllCategories);
+                    VWCategory.FillDataTable(dt, MainCategory.MainCategoryType.Unknown, MainCategory.MainCategoryType.Unknown);
                     // A fresh table is built each time all categories are allowed. The narrowed
                     // DataTable is kept unchanged for switching back.
                     ColCategory.DataSource = dt;

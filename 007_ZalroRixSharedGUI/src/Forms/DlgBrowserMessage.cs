@@ -7,6 +7,7 @@ using System.IO;
 using ZalroRix.Shared.DAL;
 using ZalroRix.Shared.Core;
 using ZalroRix.Shared.Core.Log;
+using DalUserData = ZalroRix.Shared.DAL.DalUserData;
 
 namespace ZalroRix.Shared.GUI.Forms
 {

@@ -34,10 +34,10 @@ namespace ZalroRix.Shared.GUI.Forms
         #region events
         private void DlgCategories_Load(object sender, System.EventArgs e)
         {
-            cbTyp.Items.Add(MainCategory.GetNameFromType(MainCategory.MainCategoryType.Income));
-            cbTyp.Items.Add(MainCategory.GetNameFromType(MainCategory.MainCategoryType.Costs));
-            cbTyp.Items.Add(MainCategory.GetNameFromType(MainCategory.MainCategoryType.PersonalWithdrawal));
-            cbTyp.Items.Add(MainCategory.GetNameFromType(MainCategory.MainCategoryType.VAT));
+            cbTyp.Items.Add(MainCategory.GetNameFromType(MainCategory.MainCategoryType.Einzahlungen));
+            cbTyp.Items.Add(MainCategory.GetNameFromType(MainCategory.MainCategoryType.Auszahlungen));
+            cbTyp.Items.Add(MainCategory.GetNameFromType(MainCategory.MainCategoryType.Einnahmen));
+            cbTyp.Items.Add(MainCategory.GetNameFromType(MainCategory.MainCategoryType.Ausgaben));
             // An empty guid selects no particular row. Index 0 is the position to select after
             // filling.
             VWCategory.FillListBox(listBox1, Guid.Empty, 0);

@@ -83,7 +83,7 @@ namespace ZalroRix.Shared.GUI.Forms
             // 
             // pictureBox1
             // 
-            this.pictureBox1.Image = global::ZalroRix.Shared.GUI.Forms.Images.bulb;
+            this.pictureBox1.Image = global::ZalroRix.Shared.GUI.Images.bulb;
             resources.ApplyResources(this.pictureBox1, "pictureBox1");
             this.pictureBox1.Name = "pictureBox1";
             this.pictureBox1.TabStop = false;

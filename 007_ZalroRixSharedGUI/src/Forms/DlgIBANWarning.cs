@@ -11,6 +11,7 @@ using ZalroRix.Shared.DAL.DalUserData;
 using SELLAZA.CoreLib;
 
 using WelleTro.SELLAZAUpdate.Shared;
+using DocHandlerInterface;
 
 namespace ZalroRix.Shared.GUI.Forms
 {
@@ -96,7 +97,7 @@ namespace ZalroRix.Shared.GUI.Forms
             try
             {
                 // Get version
-                int nRet = IBANToolInterface.IBANVersion(ref nLowVersion, ref nHighVersion, sbExpDate, sbExpDate.Capacity);
+                int nRet = IBANToolInterface.IT_IBANVersion(ref nLowVersion, ref nHighVersion, sbExpDate, sbExpDate.Capacity);
                 strDate = sbExpDate.ToString();
 
                 // A return code of 0 means no expiry check is done.
@@ -233,7 +234,7 @@ namespace ZalroRix.Shared.GUI.Forms
             var ret = IBANToolInterface.ConvertAccount(ref convertedIban, bcNumber);
             switch (ret)
             {
-                case IBANToolInterface.IBANToolResponse.OK:
+                case IBANToolInterface.IBANToolResponse.IbanConv_Converted:
                     lblIban.Text = IBANFunc.DisplayFormat(convertedIban);
                     iban = convertedIban;
                     lblConfirm.Visible = true;
@@ -242,7 +243,7 @@ namespace ZalroRix.Shared.GUI.Forms
                     btnConvert.Enabled = false;
                     break;
 
-                case IBANToolInterface.IBANToolResponse.IBAN_NO_ACCEPTED_MODEL:
+                case IBANToolInterface.IBANToolResponse.IbanConv_NativePZBad:
                     MessageBox.Show(
                         String.Format(Strings.String32,
                             Strings.String33),
@@ -251,7 +252,7 @@ namespace ZalroRix.Shared.GUI.Forms
                         MessageBoxIcon.Warning);
                     break;
 
-                case IBANToolInterface.IBANToolResponse.TYPE_UNSUPPORTED:
+                case IBANToolInterface.IBANToolResponse.IbanConv_NotSwiss:
                     MessageBox.Show(
                         String.Format(Strings.String32, Strings.String34),
                         Strings.String30,
@@ -421,7 +422,7 @@ namespace ZalroRix.Shared.GUI.Forms
             // pictureBox2
             // 
             this.pictureBox2.BackColor = System.Drawing.Color.Transparent;
-            this.pictureBox2.Image = global::ZalroRix.Shared.GUI.Forms.Images.replace;
+            this.pictureBox2.Image = global::ZalroRix.Shared.GUI.Images.replace;
             resources.ApplyResources(this.pictureBox2, "pictureBox2");
             this.pictureBox2.Name = "pictureBox2";
             this.pictureBox2.TabStop = false;

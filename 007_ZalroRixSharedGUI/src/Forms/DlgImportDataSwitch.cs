@@ -11,6 +11,7 @@ using ZalroRix.Shared.DAL.DalShared;
 using ZalroRix.Shared.GUI.Controls;
 using ZalroRix.Shared.PayMaker32Interface;
 using Log = ZalroRix.Shared.Core.Log;
+using Version = System.Version;
 
 namespace ZalroRix.Shared.GUI.Forms
 {
@@ -117,7 +118,7 @@ namespace ZalroRix.Shared.GUI.Forms
 				UserContext.Instance.UsedDatabase == UsedDatabase.Local)
 			{
 				// detect databasedirs 
-				var productBindings = UserContext.Instance.GetEnabledBinding(Feature.PaymentStudio);
+				var productBindings = UserContext.Instance.GetEnabledBinding(Feature.PaymentStudio, null);
 				var registryEntries = EnvRegistry.ReadEntries(GetProductCodeFromDb);
 
 				foreach (var dataDirCandidate in registryEntries)
@@ -251,11 +252,11 @@ namespace ZalroRix.Shared.GUI.Forms
 							case EditionInfo.ProductType.NetBanking:
 								paymakerIcon = null;
 								break;
-							case EditionInfo.ProductType.CreditManagement:
+							case EditionInfo.ProductType.ClubMaker:
 								oldFibuDataAvailable = true;
 								paymakerIcon = Images.cm;
 								break;
-							case EditionInfo.ProductType.FinancialBusiness:
+							case EditionInfo.ProductType.BusinessMaker:
 								oldFibuDataAvailable = true;
 								paymakerIcon = Images.bm;
 								break;

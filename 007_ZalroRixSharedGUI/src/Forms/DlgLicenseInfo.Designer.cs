@@ -60,7 +60,7 @@ namespace ZalroRix.Shared.GUI.Forms
             // 
             // pictureBox1
             // 
-            this.pictureBox1.Image = global::ZalroRix.Shared.GUI.Properties.Images.update;
+            this.pictureBox1.Image = global::ZalroRix.Shared.GUI.Images.update;
             resources.ApplyResources(this.pictureBox1, "pictureBox1");
             this.pictureBox1.Name = "pictureBox1";
             this.helpProvider.SetShowHelp(this.pictureBox1, ((bool)(resources.GetObject("pictureBox1.ShowHelp"))));

@@ -235,7 +235,7 @@ namespace ZalroRix.Shared.GUI.Forms
             // 
             // pictureBox1
             // 
-            this.pictureBox1.Image = global::ZalroRix.Shared.GUI.Forms.Images.Lock32;
+            this.pictureBox1.Image = global::ZalroRix.Shared.GUI.Images.Lock32;
             resources.ApplyResources(this.pictureBox1, "pictureBox1");
             this.pictureBox1.Name = "pictureBox1";
             this.helpProvider.SetShowHelp(this.pictureBox1, ((bool)(resources.GetObject("pictureBox1.ShowHelp"))));

@@ -6,7 +6,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using ZalroRix.Shared.Core;
 using ZalroRix.Shared.Core.Log;
-using ZalroRix.Shared.Core.Resources;
 using ZalroRix.Shared.DAL.DalWelletro;
 using ZalroRix.Shared.DAL.DalShared;
 using ZalroRix.Shared.GUI.Classes;

@@ -129,7 +129,7 @@ namespace ZalroRix.Shared.GUI.Forms
 
 				if(((ZalroRix.Shared.DAL.DalUserData.esUser)(user)).Type == (int)UserTypes.Administrator)
 				{
-					if((((ZalroRix.Shared.DAL.DalUserData.esUser)(user)).Name == "Administrator") || (User.IsUserDefined("Administrator", ref user2) == false))
+					if((((ZalroRix.Shared.DAL.DalUserData.esUser)(user)).Name == "Administrator") || (User.IsUserDefined("Administrator", out user2) == false))
 					{
 						MessageBox.Show(owner, Strings.InvalidOnetimePassword3TimesAdmin, Strings.TwoFactorAuthentification, MessageBoxButtons.OK, MessageBoxIcon.Error);
 					}
@@ -210,7 +210,7 @@ namespace ZalroRix.Shared.GUI.Forms
 			ZalroRix.Shared.DAL.DalUserData.User user = new ZalroRix.Shared.DAL.DalUserData.User();
 			ZalroRix.Shared.DAL.DalUserData.User user2 = new ZalroRix.Shared.DAL.DalUserData.User();
 
-			if(User.IsUserDefined(this.UserName, ref user) == false)
+			if(User.IsUserDefined(this.UserName, out user) == false)
 			{
 				string message = string.Format(Strings.CanNotFindUserWithName, this.UserName);
 				MessageBox.Show(this, message, Strings.RequestInitializationCodeByEmail, MessageBoxButtons.OK, MessageBoxIcon.Hand);
@@ -223,7 +223,7 @@ namespace ZalroRix.Shared.GUI.Forms
 				return;
 			}
 
-			if((this.UserName != "Administrator") && (User.IsUserDefined("Administrator", ref user2) == true))
+			if((this.UserName != "Administrator") && (User.IsUserDefined("Administrator", out user2) == true))
 			{
 				if(((ZalroRix.Shared.DAL.DalUserData.esUser)(user2)).Type == (int)UserTypes.Administrator)
 				{

@@ -25,6 +25,10 @@ using System.Text;
 using System.Windows.Forms;
 using System.Xml;
 using System.Xml.Serialization;
+using DalShared = ZalroRix.Shared.DAL.DalShared;
+using DalUserData = ZalroRix.Shared.DAL.DalUserData;
+using DalWelletro = ZalroRix.Shared.DAL.DalWelletro;
+using LockAreas = ZalroRix.Shared.Core.LockAreas;
 
 namespace ZalroRix.Shared.GUI.Forms
 {
@@ -169,7 +173,7 @@ namespace ZalroRix.Shared.GUI.Forms
       {
         // You may want to disable cancel instead, but we obviously do not have 
         // an open mandator here.
-        if ((userMUSTLogin) && (DialogResult.Yes != MessageBox.Show(ZalroRix.Shared.GUI.Forms.Strings.String10, ZalroRix.Shared.GUI.Forms.Strings.String14, MessageBoxButtons.YesNo, MessageBoxIcon.Question))) {
+        if ((userMUSTLogin) && (DialogResult.Yes != MessageBox.Show(ZalroRix.Shared.GUI.Strings.String10, ZalroRix.Shared.GUI.Strings.String14, MessageBoxButtons.YesNo, MessageBoxIcon.Question))) {
           e.Cancel = true;
         }
       }
@@ -186,7 +190,7 @@ namespace ZalroRix.Shared.GUI.Forms
       }
 
       VWUserMandator vmtmp = new VWUserMandator();
-      vmtmp.Mandator = ZalroRix.Shared.GUI.Forms.Strings.String4;
+      vmtmp.Mandator = ZalroRix.Shared.GUI.Strings.String4;
       vmtmp.MandatorId = 0;
       listBox1.Items.Add(vmtmp);
     }
@@ -201,7 +205,7 @@ namespace ZalroRix.Shared.GUI.Forms
       Lock freezeLock = UserContext.Instance.CurrentMandatorFreezeLock;
       Unlock(ref freezeLock);
       UserContext.Instance.CurrentMandatorFreezeLock = freezeLock;
-      UserContext.Instance.CurrentMandatorName = ZalroRix.Shared.GUI.Forms.Strings.String76;
+      UserContext.Instance.CurrentMandatorName = ZalroRix.Shared.GUI.Strings.String76;
       UserContext.Instance.CurrentMandatorNumber = 0;
       UserContext.Instance.CurrentMandatorId = 0;
       UserContext.Instance.CurrentMandatorPath = String.Empty;
@@ -217,7 +221,7 @@ namespace ZalroRix.Shared.GUI.Forms
 		    UserContext.Instance.CurrentMandatorFreezeLock = UserContext.Instance.LockManager.LockWithRetry (this, new TimeSpan (0, 0, 1), lockArea);
 
         if (UserContext.Instance.CurrentMandatorFreezeLock == null) {
-          errorMessage = String.Format(ZalroRix.Shared.GUI.Forms.Strings.MandatorInUse, mandator.Mandator, Utilities.GetSafeInt(mandator.Number));
+          errorMessage = String.Format(ZalroRix.Shared.GUI.Strings.MandatorInUse, mandator.Mandator, Utilities.GetSafeInt(mandator.Number));
           return false;
         }
 
@@ -303,13 +307,13 @@ namespace ZalroRix.Shared.GUI.Forms
       if (listBox1.SelectedItem != null) {
         // 1. export new mandant or none mandant
         if (((VWUserMandator)listBox1.SelectedItem).MandatorId == 0) {
-          this.ShowBalloonMessage(ZalroRix.Shared.GUI.Forms.Strings.String88, this.listBox1);
+          this.ShowBalloonMessage(ZalroRix.Shared.GUI.Strings.String88, this.listBox1);
           Unlock(ref dbLock);
           return;
         }
       }
       else {
-        this.ShowBalloonMessage (ZalroRix.Shared.GUI.Forms.Strings.String88, this.listBox1);
+        this.ShowBalloonMessage (ZalroRix.Shared.GUI.Strings.String88, this.listBox1);
         Unlock(ref dbLock);
         return;
       }
@@ -740,7 +744,7 @@ namespace ZalroRix.Shared.GUI.Forms
       exportedAccountIds = new HashSet<Guid>();
 
       try {
-        AccountCollection accounts = Account.GetFilteredCollection(importExportMandatorId, false);
+        AccountCollection accounts = Account.GetFilteredCollection(importExportMandatorId, false, true);
         if (accounts != null) {
           SwitchExternal();
           EsrFileCollection exportedEsrFiles = new EsrFileCollection(KindOfDB.UserData, DbOpenMode.ReadWrite);
@@ -1144,7 +1148,7 @@ namespace ZalroRix.Shared.GUI.Forms
 
       try
       {
-        AccountCollection accounts = Account.GetFilteredCollection(importExportMandatorId, false);
+        AccountCollection accounts = Account.GetFilteredCollection(importExportMandatorId, false, true);
         if (accounts != null)
         {
           SwitchExternal();
@@ -1289,7 +1293,7 @@ namespace ZalroRix.Shared.GUI.Forms
 
       DateTime? from = null;
       DateTime? to = null;
-      List<AccountTransaction> atlist = AccountTransaction.GetTransactionsForAccountDescending(account.AccountId.Value, from, to, AccountTransaction.TransactionType.CashFlow);
+      List<AccountTransaction> atlist = AccountTransaction.GetTransactionsForAccountDescending(account.AccountId.Value, from, to, AccountTransaction.TransactionType.Booked).ToList();
 
       foreach (AccountTransaction at in atlist)
       {
@@ -1312,7 +1316,7 @@ namespace ZalroRix.Shared.GUI.Forms
       // AccountTransaction
       from = null;
       to = null;
-      List<AccountTransaction> transactions = AccountTransaction.GetTransactionsForAccount(account.AccountId.Value, from, to, AccountTransaction.TransactionType.CashFlow);
+      List<AccountTransaction> transactions = AccountTransaction.GetTransactionsForAccount(account.AccountId.Value, from, to, AccountTransaction.TransactionType.Booked).ToList();
 
 
       foreach (AccountTransaction accountTransaction in transactions)
@@ -1369,7 +1373,7 @@ namespace ZalroRix.Shared.GUI.Forms
             closeBalance.ValueDate = doc.CreatedAt;
           }
           closeBalance.Type = new Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.CodeProprietary<Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.Enums.BalanceTypeCode>();
-          closeBalance.Type.Code = Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.Enums.BalanceTypeCode.Closing;
+          closeBalance.Type.Code = Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.Enums.BalanceTypeCode.ClosingBooked;
 
           journal.Balances.Add(closeBalance);
 
@@ -1500,7 +1504,7 @@ namespace ZalroRix.Shared.GUI.Forms
             // Prepare data directory
             if (Directory.Exists(mandatoryDataPath)) {
               string errorMsg = null;
-              if (!Utilities.EmptyFolder(new DirectoryInfo(mandatoryDataPath), true, ref errorMsg)) {
+              if (!Utilities.EmptyFolder(new DirectoryInfo(mandatoryDataPath), true, out errorMsg)) {
                 e.Result = new ExMandatorImportFeedback(true, String.Format(Strings.ImportFileDeleteFailed, errorMsg));
                 return;
               }
@@ -1968,7 +1972,7 @@ namespace ZalroRix.Shared.GUI.Forms
             SwitchInternal();
 
             if (!esrFileExisting) {
-              Utilities.LogDebug("Ignored not available EsrFile. Id:" + importedEsrStatement.EsrFileId.Value.ToString());
+              Utilities.LogDebug("Ignored not available EsrFile. Id:" + importedEsrStatement.EsrFileId.Value.ToString(), null);
               continue;
             }
 

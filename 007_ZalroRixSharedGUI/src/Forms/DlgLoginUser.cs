@@ -3,9 +3,11 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using ZalroRix.Shared.Core;
+using ZalroRix.Shared.GUI.Classes;
 using ZalroRix.Shared.DAL.DalUserData;
 using ZalroRix.Shared.DAL.DalWelletro;
 using ZalroRix.Shared.DAL.DalShared;
+using LockAreas = ZalroRix.Shared.Core.LockAreas;
 
 namespace ZalroRix.Shared.GUI.Forms
 {
@@ -72,13 +74,13 @@ namespace ZalroRix.Shared.GUI.Forms
 			string passwordHashOld = string.Empty;
 			int userAccountCount = 0;
 			bool passwordMustBeEntered = true;
-			bool useCurrentWindowsUserImplicitLogin = GlobalSettings.GetProfileBoolean(Defaults.CommonApplicationProperties, Defaults.AutoUser, Defaults.DefaultAutoUser, null);
+			bool useCurrentWindowsUserImplicitLogin = GlobalSettings.GetProfileBoolean(UserProfileSections.CommonApplicationProperties, UserProfileKeys.AutoUser, Defaults.DefaultAutoUser, null);
 
 			// read saved user which was last used
-			string userNameOld2 = GlobalSettings.GetProfileString(Defaults.Options, Defaults.LastUser, string.Empty, null);
+			string userNameOld2 = GlobalSettings.GetProfileString(UserProfileSections.Options, UserProfileKeys.LastUser, string.Empty, null);
 
 			// check if one user exists only; prepare to auto-login ...
-			userAccountCount = User.GetUserCount(out userAccountCount, out userNameOld, out passwordHashOld);
+			userAccountCount = User.GetUserCount(ref userAccountCount, ref userNameOld, ref passwordHashOld);
 			if (userAccountCount == 1)
 			{
 				textBox1.Text = userNameOld;
@@ -190,11 +192,11 @@ namespace ZalroRix.Shared.GUI.Forms
 		private bool SaveUserToContext(string userName)
 		{
 			// save user name ...
-			GlobalSettings.WriteProfileString(Defaults.Options, Defaults.LastUser, userName);
+			GlobalSettings.WriteProfileString(UserProfileSections.Options, UserProfileKeys.LastUser, userName);
 
 			// update the user context ...
 			bool isAdmin = false;
-			int userId = User.GetIdFromName(userName, out isAdmin);
+			int userId = User.GetIdFromName(userName, ref isAdmin);
 			UserContext.Instance.UserName = userName;
 			UserContext.Instance.UserId = userId;
 			UserContext.Instance.UserIsAdmin = isAdmin;
@@ -410,7 +412,7 @@ namespace ZalroRix.Shared.GUI.Forms
 					this.ShowBalloonMessage(Strings.String1, (this.textBox1.Text.Length > 0 ? this.textBox2 : this.textBox1));
 					return;
 				}
-				else if (user.Type == null || (int)user.Type.Value != (int)User.UserType.ADMINISTRATOR)
+				else if (user.Type == null || (int)user.Type.Value != (int)UserTypes.Administrator)
 				{
 					MessageBox.Show(Strings.String209, Strings.String208, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 					return;
@@ -561,7 +563,7 @@ namespace ZalroRix.Shared.GUI.Forms
 			// 
 			// pictureBox1
 			// 
-			this.pictureBox1.Image = ZalroRix.Shared.GUI.Forms.Images.user_32;
+			this.pictureBox1.Image = ZalroRix.Shared.GUI.Images.user_32;
 			resources.ApplyResources(this.pictureBox1, "pictureBox1");
 			this.pictureBox1.Name = "pictureBox1";
 			this.pictureBox1.TabStop = false;

@@ -5,7 +5,6 @@ using ZalroRix.Shared.DAL.DalShared;
 using ZalroRix.Shared.DAL.DalUserData;
 using ZalroRix.Shared.GUI.Classes;
 using ZalroRix.Shared.GUI.Controls;
-using ZalroRix.Shared.GUI.Controls.Helpers;
 using ZalroRix.Shared.GUI.Controls.Panels;
 using ZalroRix.Shared.PayMaker32Interface;
 using SELLAZA.CoreLib;
@@ -19,6 +18,7 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using System.Xml;
+using DocHandlerInterface;
 
 namespace ZalroRix.Shared.GUI.Forms
 {
@@ -219,7 +219,7 @@ namespace ZalroRix.Shared.GUI.Forms
                     WinPayPaymentImport import = new WinPayPaymentImport(this.mandantRootPath);
                     import.WinPayPaymentImportProgress += import_WinPayPaymentImportProgress;
                     import.WinPayPaymentImportAddDebitAccount += import_WinPayPaymentImportAddDebitAccount;
-                    if (import.InitDBase() == PayMaker32InterfaceError.NoError)
+                    if (import.InitDBase() == PayMaker32InterfaceError.OK)
                     {
                         string lastMandantNumber = PayMaker32Tools.GetWinPayProfileString("Options", "LastMandant", string.Empty, mandantRootPath);
                         bool askMandator = true;
@@ -264,7 +264,7 @@ namespace ZalroRix.Shared.GUI.Forms
                                 // Keeps the form repainting, because the whole migration runs on
                                 // the UI thread.
                                 Application.DoEvents();
-                                PayMaker32ImportState state = impMandant.ImportMandant(this, row, mandantRootPath, ref modifiedAccountId, ref newMandator, ref oldMandator, ref newMandatorNr, ref msg);
+                                PayMaker32ImportState state = impMandant.ImportMandant(this, row, mandantRootPath, out modifiedAccountId, out newMandator, out oldMandator, out newMandatorNr, out msg);
                                 DataRow feedbackRow = feedbackTable.NewRow();
                                 feedbackRow["MandOld"] = row["ADRESSE1"].ToString();
                                 feedbackRow["MandNew"] = msg;
@@ -611,7 +611,7 @@ namespace ZalroRix.Shared.GUI.Forms
             // identifier.
             if (string.IsNullOrEmpty(iban) && BankFeature.IBANConverterForDebit(clearing))
             {
-                if (IBANToolDialogInterface.IBAN_Convert(keyAccount, clearing, out iban) != IBANToolInterface.IBANToolResponse.Ok)
+                if (IBANToolDialogInterface.IBAN_Convert(keyAccount, clearing, out iban) != IBANToolInterface.IBANToolResponse.IbanConv_Converted)
                 {
                     iban = keyAccount;
                     keyAccount = string.Empty;
@@ -718,7 +718,7 @@ namespace ZalroRix.Shared.GUI.Forms
                 }
                 else
                 {
-                    Guid accId = Account.UpdateAccount(KindOfDB.CLIENT_SERVER, accountId, iban, keyAccount, accountName, currency, ref msgGuid);
+                    Guid accId = Account.UpdateAccount(KindOfDB.CLIENT_SERVER, accountId, iban, keyAccount, accountName, currency, out msgGuid);
 
                     if (accId != Guid.Empty)
                     {

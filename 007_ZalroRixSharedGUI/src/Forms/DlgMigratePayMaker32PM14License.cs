@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using ZalroRix.Shared.DAL;
 using ZalroRix.Shared.GUI.Classes;
+using DalShared = ZalroRix.Shared.DAL.DalShared;
 
 namespace ZalroRix.Shared.GUI.Forms
 {

@@ -58,7 +58,7 @@ namespace ZalroRix.Shared.GUI.Forms
         /// </summary>
         private void DlgRemoteControl_FormClosing(object sender, FormClosingEventArgs e)
         {
-            Dictionary<string, string> designAttributes = ZalroRix.Shared.DAL.DalUserData.GlobalSettings.GetProfileString("CommonApplicationProperties", "DesignName", UserContext.Instance.DefaultThemeName, null, false);
+            string designAttributes = ZalroRix.Shared.DAL.DalUserData.GlobalSettings.GetProfileString("CommonApplicationProperties", "DesignName", UserContext.Instance.DefaultThemeName, null, false);
             NavigateBarColorTable t = NavigateBarRemoteControl.CreateColorTable(designAttributes);
             if (t != null)
             {

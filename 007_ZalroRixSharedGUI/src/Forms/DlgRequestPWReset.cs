@@ -2,13 +2,13 @@ using System;
 using System.Windows.Forms;
 using System.ComponentModel;
 
-using ZalroRix.Shared.Core.Config;
 using ZalroRix.Shared.DAL.DalShared;
 using ZalroRix.Shared.DAL.DalWelletro;
 using ZalroRix.Shared.GUI.Classes;
 using WelleTro.SELLAZAUpdate.Shared;
 
 using ZalroRix.Shared.Core;
+using Init = ZalroRix.Shared.Core.Init;
 
 namespace ZalroRix.Shared.GUI.Forms
 {

@@ -15,6 +15,7 @@ using System.Xml;
 using System.Linq;
 using ZalroRix.Shared.Core.Init;
 using UserLanguage = ZalroRix.Shared.Core.Constants.UserLanguage;
+using SELLAZA.CoreLib;
 
 namespace ZalroRix.Shared.GUI.Forms
 {
@@ -520,7 +521,7 @@ namespace ZalroRix.Shared.GUI.Forms
                 EnsureEntriesInsideFolder(zipFile, filePath);
 
                 //empty directory first (overwriting not always possible...)
-                if (!Utilities.EmptyFolder(new DirectoryInfo(filePath), true, ref exc))
+                if (!Utilities.EmptyFolder(new DirectoryInfo(filePath), true, out exc))
                 {
                     errorMessage = string.Format(Strings.String188, exc);
                     return false;
@@ -555,7 +556,7 @@ namespace ZalroRix.Shared.GUI.Forms
                 EnsureEntriesInsideFolder(zipFile, filePath);
 
                 //empty directory first (overwriting not always possible...)
-                if (!Utilities.EmptyFolder(tempDir,true, ref exc))
+                if (!Utilities.EmptyFolder(tempDir,true, out exc))
                 {
                     errorMessage = string.Format(Strings.String188, exc);
                     return false;
@@ -568,7 +569,7 @@ namespace ZalroRix.Shared.GUI.Forms
 
                 // The outcome of this cleanup is not checked; the import has already succeeded at
                 // this point.
-                Utilities.EmptyFolder(tempDir, true, ref exc);
+                Utilities.EmptyFolder(tempDir, true, out exc);
 
                 return true;
             }

@@ -16,6 +16,7 @@ using ZalroRix.Shared.Core.Locking;
 using ZalroRix.Shared.Core.Extensions;
 using ZalroRix.Shared.GUI.Classes;
 using ZalroRix.Shared.GUI.Controls;
+using ZalroRix.Shared.GUI.Globals;
 using ZalroRix.Shared.DAL.Database;
 using ZalroRix.Shared.DAL.DalWelletro;
 using ZalroRix.Shared.DAL.DalUserData;
@@ -228,7 +229,7 @@ namespace ZalroRix.Shared.GUI.Forms
                 bool zipInitialized = ZipFunction.InitializeZip(zipPath, ref zipName, "zip");
                 if (!zipInitialized)
                 {
-                    string errorMsg = string.Format(ZalroRix.Shared.GUI.Forms.Strings.String44, zipName);
+                    string errorMsg = string.Format(ZalroRix.Shared.GUI.Strings.String44, zipName);
                     return new ZipFeedback(errorMsg, string.Empty);
                 }
 
@@ -370,7 +371,7 @@ namespace ZalroRix.Shared.GUI.Forms
                             if ( GlobalSettings.GetProfileInt( "MsgBoxCheck", "SaveCompleted", 0 ) != 1 )
                             {
                                 MsgBoxCheck msgBoxCheck = new MsgBoxCheck();
-                                msgBoxCheck.parentWindow = new WindowWrapper( this.GetDialogOwner().Handle );
+                                msgBoxCheck.parentWindow = new WindowWrapper( GuiUtilities.GetDialogOwner(this).Handle );
                                 msgBoxCheck.Show( "SaveCompleted", DialogResult.OK, Strings.String48, String.Format( Strings.String46, feedback.fileName ), Strings.String45, MessageBoxButtons.OK, MessageBoxIcon.Information );
                             }
                             // Only normal saves record LastSaveName. A save-before-restore does
@@ -504,7 +505,7 @@ namespace ZalroRix.Shared.GUI.Forms
                 bool zipInitialized = ZipFunction.InitializeZip(zipPath, ref zipName, "zip");
                 if (!zipInitialized)
                 {
-                    errorMessage = string.Format(ZalroRix.Shared.GUI.Forms.Strings.String44, zipName);
+                    errorMessage = string.Format(ZalroRix.Shared.GUI.Strings.String44, zipName);
                     return false;
                 }
 
@@ -760,7 +761,7 @@ namespace ZalroRix.Shared.GUI.Forms
             this.helpProvider.SetHelpKeyword(this.pictureBox2, resources.GetString("pictureBox2.HelpKeyword"));
             this.helpProvider.SetHelpNavigator(this.pictureBox2, ((System.Windows.Forms.HelpNavigator)(resources.GetObject("pictureBox2.HelpNavigator"))));
             this.helpProvider.SetHelpString(this.pictureBox2, resources.GetString("pictureBox2.HelpString"));
-            this.pictureBox2.Image = global::ZalroRix.Shared.GUI.Forms.Images.save;
+            this.pictureBox2.Image = global::ZalroRix.Shared.GUI.Images.save;
             this.pictureBox2.Name = "pictureBox2";
             this.helpProvider.SetShowHelp(this.pictureBox2, ((bool)(resources.GetObject("pictureBox2.ShowHelp"))));
             this.pictureBox2.TabStop = false;

@@ -2,6 +2,7 @@ using System.Windows.Forms;
 using ZalroRix.Shared.Core;
 using ZalroRix.Shared.GUI.Classes;
 using ZalroRix.Shared.DAL;
+using DalUserData = ZalroRix.Shared.DAL.DalUserData;
 
 namespace ZalroRix.Shared.GUI.Forms
 {

@@ -4,9 +4,9 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Windows.Forms;
 using ZalroRix.Shared.Core;
+using ZalroRix.Shared.GUI.Classes;
 using ZalroRix.Shared.DAL.DalWelletro;
 using ZalroRix.Shared.DAL.DalUserData;
-using ZalroRix.Shared.GUI.DesignerTools;
 
 namespace ZalroRix.Shared.GUI.Forms
 {
@@ -159,7 +159,7 @@ namespace ZalroRix.Shared.GUI.Forms
             var numOfLoginsKey = $@"{UserProfileKeys.PromotionNumOfShowsByUserId}_{UserContext.Instance.UserId}";
             var dontShowWelcomeScreenAgainKey = $@"{UserProfileKeys.PromotionDontShowPopupByUserId}_{UserContext.Instance.UserId}";
 
-            var numOfOcassions = GlobalSettings.GetProfileInt(UserProfileSections.DlgWelcomeV5, numOfLoginsKey);
+            var numOfOcassions = GlobalSettings.GetProfileInt(UserProfileSections.DlgWelcomeV5, numOfLoginsKey, 0);
             // The opt-out flag lives in section "MsgBoxCheck", and the counter lives in
             // DlgWelcomeV5. Both places must stay in step with DontShowWelcomeScreenAgain.
             var dontShowWelcomeScreenAgain = GlobalSettings.GetProfileBool("MsgBoxCheck", dontShowWelcomeScreenAgainKey, false);
@@ -503,7 +503,7 @@ namespace ZalroRix.Shared.GUI.Forms
             var numOfLoginsKey = $@"{UserProfileKeys.GenericNumOfShowsByUserId}_{UserContext.Instance.UserId}";
             var dontShowWelcomeScreenAgainKey = $@"{UserProfileKeys.GenericDontShowPopupByUserId}_{UserContext.Instance.UserId}";
 
-            var numOfOcassions = GlobalSettings.GetProfileInt(UserProfileSections.DlgWelcomeV5, numOfLoginsKey);
+            var numOfOcassions = GlobalSettings.GetProfileInt(UserProfileSections.DlgWelcomeV5, numOfLoginsKey, 0);
             var dontShowWelcomeScreenAgain = GlobalSettings.GetProfileBool("MsgBoxCheck", dontShowWelcomeScreenAgainKey, false);
 
             //The screen is shown without the checkbox while the counter is below the limit

@@ -1,6 +1,6 @@
 using ZalroRix.Shared.Core;
+using ZalroRix.Shared.GUI.Classes;
 using ZalroRix.Shared.DAL.DalUserData;
-using ZalroRix.Shared.GUI.DesignerTools;
 using System.Windows.Forms;
 using ZalroRix.Shared.FinancialBusinessFunctions.VALNEREL;
 

@@ -7,6 +7,7 @@ using ZalroRix.Shared.Core.Log;
 using ZalroRix.Shared.DAL.DalShared;
 using ZalroRix.Shared.DAL.VistaDBMigration;
 using ZalroRix.Shared.GUI.Forms;
+using ZalroRix.Shared.GUI.Classes;
 using Ionic.Zip;
 
 namespace ZalroRix.Shared.GUI.Globals
@@ -31,7 +32,7 @@ namespace ZalroRix.Shared.GUI.Globals
         public bool PerformVistaDbMigration()
         {
             bool retry;
-            var result = DbMigrationResult.ConversionCancelled;
+            var result = DbMigrationResult.Canceled;
             // Each pass opens a fresh wait window; the completion callback sets retry when the
             // user picks Retry.
             do
@@ -104,7 +105,7 @@ namespace ZalroRix.Shared.GUI.Globals
                         {
                             LogManager.Instance.WriteLogMsg(LogManager.LogLevel.Info, LogManager.LogType.Database,
                                 "Migration was cancelled.");
-                            result = DbMigrationResult.ConversionCancelled;
+                            result = DbMigrationResult.Canceled;
                             return;
                         }
 
@@ -138,7 +139,7 @@ namespace ZalroRix.Shared.GUI.Globals
             // The worker argument is expected to be the window that owns the lock retry prompt.
             IWin32Window owner = (IWin32Window) e.Argument;
 
-            e.Result = DbMigrationResult.ConversionCancelled;
+            e.Result = DbMigrationResult.Canceled;
 
             UserContext.Instance.SetCurrentThreadUICulture();
             var exclusiveDbLockArea = new ZalroRix.Shared.Core.LockAreas.ExclusiveDBLockArea();

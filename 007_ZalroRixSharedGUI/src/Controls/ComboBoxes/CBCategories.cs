@@ -252,7 +252,7 @@ namespace ZalroRix.Shared.GUI.Controls.ComboBoxes
         category.Category = GetCategoryText(Style.Edit);
         this.comboBox1.Items.Add(category);
       }
-      VWCategory.FillCombo(this.comboBox1, MainCategory.MainCategoryType.Outgoing, MainCategory.MainCategoryType.TransferOutgoing);
+      VWCategory.FillCombo(this.comboBox1, MainCategory.MainCategoryType.Auszahlungen, MainCategory.MainCategoryType.Ausgaben);
       // Starts on the no-assignment entry.
       this.SelectedCategoryId = null;
     }
@@ -283,7 +283,7 @@ namespace ZalroRix.Shared.GUI.Controls.ComboBoxes
         category.Category = GetCategoryText(Style.Edit);
         this.comboBox1.Items.Add(category);
       }
-      VWCategory.FillCombo(this.comboBox1, MainCategory.MainCategoryType.Income, MainCategory.MainCategoryType.Transfer);
+      VWCategory.FillCombo(this.comboBox1, MainCategory.MainCategoryType.Einzahlungen, MainCategory.MainCategoryType.Einnahmen);
       this.SelectedCategoryId = null;
     }
 
@@ -314,7 +314,7 @@ namespace ZalroRix.Shared.GUI.Controls.ComboBoxes
         this.comboBox1.Items.Add(category);
       }
 
-      VWCategory.FillCombo(this.comboBox1, MainCategory.MainCategoryType.Undefined, MainCategory.MainCategoryType.Undefined);
+      VWCategory.FillCombo(this.comboBox1, MainCategory.MainCategoryType.Unknown, MainCategory.MainCategoryType.Unknown);
       this.SelectedCategoryId = null;
     }
 

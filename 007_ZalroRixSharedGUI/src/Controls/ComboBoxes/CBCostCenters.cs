@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using ZalroRix.Shared.Core;
 using ZalroRix.Shared.DAL.DalUserData;
 using ZalroRix.Shared.GUI.Forms;
-using ZalroRix.Shared.Properties;
 
 namespace ZalroRix.Shared.GUI.Controls.ComboBoxes
 {

@@ -7,7 +7,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using ZalroRix.Shared.Core;
 using ZalroRix.Shared.DAL.DalUserData;
-using ZalroRix.Shared.Properties;
 using SELLAZA.CoreLib;
 
 namespace ZalroRix.Shared.GUI.Controls.ComboBoxes
@@ -56,7 +55,7 @@ namespace ZalroRix.Shared.GUI.Controls.ComboBoxes
                         if (row.Row[Account.AccountNumberFieldName()].ToString() == multiColumnComboBox1.LinkedTextBox.Text)
                         {
                             Guid accId = new Guid();
-                            Utilities.GuidTryParse(row.Row[Account.AccountIdFieldName()].ToString(), ref accId);
+                            Utilities.GuidTryParse(row.Row[Account.AccountIdFieldName()].ToString(), out accId);
                             return accId;
                         }
                     }
@@ -79,7 +78,7 @@ namespace ZalroRix.Shared.GUI.Controls.ComboBoxes
                     SelectItemId(value);
                     if (multiColumnComboBox1.SelectedIndex < 0)
                     {
-                        Account.GetAccountsSortedForDropdown(ref data, value, bankClearingNo, ShowTypes, showAccountsWithEsrInfo);
+                        Account.GetAccountsSortedForDropdown(out data, value, bankClearingNo, ShowTypes, showAccountsWithEsrInfo);
                         // A row is added only when the lookup returns exactly one account;
                         // otherwise the selection stays at -1.
                         if (data.Rows.Count == 1)
@@ -160,7 +159,7 @@ namespace ZalroRix.Shared.GUI.Controls.ComboBoxes
                     {
                         // The lookup uses the raw value, not the parsed forms used for the in-list
                         // search.
-                        Account.GetAccountsSortedForDropdown(ref data, value, bankClearingNo, ShowTypes, showAccountsWithEsrInfo);
+                        Account.GetAccountsSortedForDropdown(out data, value, bankClearingNo, ShowTypes, showAccountsWithEsrInfo);
                         if (data.Rows.Count == 1)
                         {
                             DataTable dt = (DataTable)multiColumnComboBox1.DataSource;
@@ -304,7 +303,7 @@ namespace ZalroRix.Shared.GUI.Controls.ComboBoxes
                     Guid accId = new Guid();
                     // The event fires only when the id parses as a Guid, so placeholder rows
                     // without an id do not raise it.
-                    if (AccountSelectionChanged != null && dataRowView[Account.AccountIdFieldName()] != null && Utilities.GuidTryParse(dataRowView.Row[Account.AccountIdFieldName()].ToString(), ref accId))
+                    if (AccountSelectionChanged != null && dataRowView[Account.AccountIdFieldName()] != null && Utilities.GuidTryParse(dataRowView.Row[Account.AccountIdFieldName()].ToString(), out accId))
                     {
                         Account sentAccount = Account.GetAccount(KindOfDB.Welletro, accId);
                         AccountSelectionChanged(sentAccount);
@@ -357,7 +356,7 @@ namespace ZalroRix.Shared.GUI.Controls.ComboBoxes
         public void FillCombo()
         {
             DataTable dtAccounts = null;
-            Account.GetAccountsSortedForDropdown(ref dtAccounts, (string)null, bankClearingNo, ShowTypes, showAccountsWithEsrInfo);
+            Account.GetAccountsSortedForDropdown(out dtAccounts, (string)null, bankClearingNo, ShowTypes, showAccountsWithEsrInfo);
 
             DataRow dataRow;
             // The blank row is added unconditionally, so Rows.Count is always at least 1 below and

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
-using ZalroRix.Shared.Core.DataObjects.Interfaces;
 
 namespace ZalroRix.Shared.GUI.Controls.ComboBoxes
 {

@@ -1,4 +1,3 @@
-using ZalroRix.Shared.Core.Properties;
 using SELLAZA.CoreLib;
 using System;
 using System.Linq;
