@@ -17,6 +17,8 @@ using DalUserData = ZalroRix.Shared.DAL.DalUserData;
 
 namespace ZalroRix.Shared.Printing
 {
+    using Utilities = ZalroRix.Shared.Core.Utilities;
+
     #region classes
 
     /// <summary>

@@ -6,8 +6,6 @@ using System.Data;
 using System.ComponentModel;
 using EntitySpaces.Core;
 using ZalroRix.Shared.GUI.Controls;
-using ZalroRix.Shared.GUI.Design;
-using combit.Reporting.Tools;
 using Microsoft.VisualBasic;
 using ZalroRix.Shared.GUI.Classes;
 using ZalroRix.Shared.Core.StructuredAddress;
@@ -16,6 +14,8 @@ using System.Linq;
 
 namespace ZalroRix.Shared.Printing
 {
+    using Utilities = ZalroRix.Shared.Core.Utilities;
+
     /// <summary>
     /// Drives a shared ListLabel instance for one data source: a list view, a binding collection, a
     /// data table or a grid. Subclasses set the template fields and override the field hooks.
@@ -205,7 +205,7 @@ namespace ZalroRix.Shared.Printing
                 string templateFullPath = LLFunctions.GetTemplatePath(this.templateName);
                 switch (output)
                 {
-                    case PrinterOutput.Pdf:
+                    case PrinterOutput.PDF:
                         this.listLabel.ExportOptions.Clear();
                         this.listLabel.ExportOptions.Add(combit.Reporting.LlExportOption.FileName, "export.pdf");
                         this.listLabel.ExportOptions.Add(combit.Reporting.LlExportOption.FileFormat, "PDF");
@@ -213,7 +213,7 @@ namespace ZalroRix.Shared.Printing
                         this.listLabel.ExportOptions.Add(combit.Reporting.LlExportOption.SimpleExportMode, "1");
                         this.listLabel.Print(llProject, templateFullPath, false, combit.Reporting.LlPrintMode.Export, combit.Reporting.LlBoxType.NormalMeter, templateTitle, false, UserContext.Instance.GetPreparedTempDataPath());
                         break;
-                    case PrinterOutput.Html:
+                    case PrinterOutput.HTML:
                         this.listLabel.ExportOptions.Clear();
                         this.listLabel.ExportOptions.Add(combit.Reporting.LlExportOption.FileName, "export.html");
                         this.listLabel.ExportOptions.Add(combit.Reporting.LlExportOption.FileFormat, "HTML");
@@ -221,7 +221,7 @@ namespace ZalroRix.Shared.Printing
                         this.listLabel.ExportOptions.Add(combit.Reporting.LlExportOption.SimpleExportMode, "1");
                         this.listLabel.Print(llProject, templateFullPath, false, combit.Reporting.LlPrintMode.Export, combit.Reporting.LlBoxType.NormalMeter, templateTitle, false, UserContext.Instance.GetPreparedTempDataPath());
                         break;
-                    case PrinterOutput.ToPreviewer:
+                    case PrinterOutput.Preview:
                         this.listLabel.IncrementalPreview = this.incrementalPreview;
                         this.listLabel.Print(llProject, templateFullPath, false, combit.Reporting.LlPrintMode.Preview, combit.Reporting.LlBoxType.NormalMeter, templateTitle, true, UserContext.Instance.GetPreparedTempDataPath());
                         break;

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using System.IO;
-using combit.ListLabel27;
 
 using ZalroRix.Shared.Core;
 using ZalroRix.Shared.GUI.Controls;
@@ -13,6 +12,8 @@ using Microsoft.VisualBasic.FileIO;
 
 namespace ZalroRix.Shared.Printing.Forms
 {
+	using Utilities = ZalroRix.Shared.Core.Utilities;
+
 	/// <summary>
 	/// Dialog with four fixed template slots; slot i drives grouper, text box and buttons numbered
 	/// i+1.

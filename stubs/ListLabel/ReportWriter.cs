@@ -1,0 +1,113 @@
+// Stand-in for List & Label's report output (an internal helper of this stand-in, no List & Label type): writes a
+// report's variables and records as an HTML table, a PDF (through PdfPig) or plain text. It lays out no template.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Text;
+using UglyToad.PdfPig.Content;
+using UglyToad.PdfPig.Core;
+using UglyToad.PdfPig.Fonts.Standard14Fonts;
+using UglyToad.PdfPig.Writer;
+
+namespace combit.Reporting
+{
+    internal static class ReportWriter
+    {
+        internal static void Write(string path, string format, string title,
+            List<KeyValuePair<string, object>> variables, List<List<KeyValuePair<string, object>>> records)
+        {
+            if (format == "HTML" || format == "HTM")
+                File.WriteAllText(path, Html(title, variables, records), Encoding.UTF8);
+            else if (format == "PDF")
+                File.WriteAllBytes(path, Pdf(Lines(title, variables, records)));
+            else
+                File.WriteAllLines(path, Lines(title, variables, records), Encoding.UTF8);
+        }
+
+        private static string Text(object value)
+        {
+            return value == null || value is DBNull ? string.Empty : Convert.ToString(value, CultureInfo.CurrentCulture);
+        }
+
+        private static string Html(string title, List<KeyValuePair<string, object>> variables,
+            List<List<KeyValuePair<string, object>>> records)
+        {
+            var html = new StringBuilder();
+            html.AppendLine("<!DOCTYPE html>");
+            html.AppendLine("<html><head><meta charset=\"utf-8\"><title>" + WebUtility.HtmlEncode(title) + "</title></head><body>");
+            html.AppendLine("<h1>" + WebUtility.HtmlEncode(title) + "</h1>");
+            html.AppendLine("<table class=\"variables\">");
+            foreach (KeyValuePair<string, object> variable in variables)
+                html.AppendLine("<tr><th>" + WebUtility.HtmlEncode(variable.Key) + "</th><td>" + WebUtility.HtmlEncode(Text(variable.Value)) + "</td></tr>");
+            html.AppendLine("</table>");
+
+            // One column per field name, in the order the names first appear.
+            List<string> columns = records.SelectMany(r => r.Select(f => f.Key)).Distinct().ToList();
+            html.AppendLine("<table class=\"records\">");
+            html.AppendLine("<tr>" + string.Concat(columns.Select(c => "<th>" + WebUtility.HtmlEncode(c) + "</th>")) + "</tr>");
+            foreach (List<KeyValuePair<string, object>> record in records)
+            {
+                html.Append("<tr>");
+                foreach (string column in columns)
+                    html.Append("<td>" + WebUtility.HtmlEncode(Text(record.LastOrDefault(f => f.Key == column).Value)) + "</td>");
+                html.AppendLine("</tr>");
+            }
+            html.AppendLine("</table></body></html>");
+            return html.ToString();
+        }
+
+        /// <summary>The title, the variables, then each record as "name: value" lines with a blank line between.</summary>
+        private static List<string> Lines(string title, List<KeyValuePair<string, object>> variables,
+            List<List<KeyValuePair<string, object>>> records)
+        {
+            var lines = new List<string> { title, string.Empty };
+            lines.AddRange(variables.Select(v => v.Key + ": " + Text(v.Value)));
+            foreach (List<KeyValuePair<string, object>> record in records)
+            {
+                lines.Add(string.Empty);
+                lines.AddRange(record.Select(f => f.Key + ": " + Text(f.Value)));
+            }
+            return lines;
+        }
+
+        /// <summary>A TrueType font of the system (Arial on Windows, DejaVu Sans on Debian), else null.</summary>
+        private static string SystemFontFile()
+        {
+            string[] candidates =
+            {
+                Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Fonts), "arial.ttf"),
+                "/usr/share/fonts/truetype/dejavu/DejaVuSans.ttf"
+            };
+            return candidates.FirstOrDefault(File.Exists);
+        }
+
+        private static byte[] Pdf(List<string> lines)
+        {
+            const double FontSize = 9, LineHeight = 11, Margin = 40;
+            var builder = new PdfDocumentBuilder();
+            string fontFile = SystemFontFile();
+            PdfDocumentBuilder.AddedFont font = fontFile != null
+                ? builder.AddTrueTypeFont(File.ReadAllBytes(fontFile))
+                : builder.AddStandard14Font(Standard14Font.Helvetica);
+            PdfPageBuilder page = null;
+            double y = 0;
+            foreach (string line in lines)
+            {
+                if (page == null || y < Margin)
+                {
+                    page = builder.AddPage(PageSize.A4);
+                    y = page.PageSize.Height - Margin;
+                }
+                // The built-in font writes plain ASCII only; other characters are shown as '?'.
+                string text = new string(line.Select(c => char.IsControl(c) || (fontFile == null && c > '~') ? '?' : c).ToArray());
+                if (text.Length > 0)
+                    page.AddText(text, FontSize, new PdfPoint(Margin, y), font);
+                y -= LineHeight;
+            }
+            return builder.Build();
+        }
+    }
+}
