@@ -68,7 +68,9 @@ namespace ZalroRix.Shared.PayMaker32Interface
             SameOrNoneEdition,
             OtherEdition,
             DifferentEdition,
-            FullEdition
+            FullEdition,
+            // The names the migration dialog uses: several editions, another NetBanking edition, a full product.
+            PayMaker32AndCLXNB = DifferentEdition, OtherSELLAZAInstalled = OtherEdition, OtherProdukte = FullEdition
         }
 
         /// <summary>

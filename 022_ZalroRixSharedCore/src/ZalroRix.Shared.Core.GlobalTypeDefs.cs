@@ -123,6 +123,8 @@ namespace ZalroRix.Shared.Core
 		// Filters and kinds no member above stands for: all but cash and euro accounts, and the sight and deposit
 		// accounts of DlgSelectInternalAccount.
 		NoSepa = 10, Sight = 11, Deposit = 12, DepositAndOther = 13, SightAndOther = 14,
+		// A Banca-Viva account: it shares its number with another account but stays apart (mandator import).
+		BancaVivaAccount = 15,
 	}
 
 	public enum DriveType

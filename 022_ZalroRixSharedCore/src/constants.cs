@@ -450,6 +450,23 @@ namespace ZalroRix.Shared.Core
         public const long PRODUCTID_PayMakerEBICS = 1129; // PayMaker via Network 3 Clients and PRO(EBICS)-Adapter
 
         /// <summary>
+        /// The product titles ProductInformation.GetProductTitle() reads from the SoftwareProduct codes, as the
+        /// welcome dialog compares them; the SELLAZA titles carry the "SELLAZA." prefix.
+        /// </summary>
+        public static readonly string TitleProductPMHome = Utilities.GetProductTitle() + " Home";
+        public static readonly string TitleProductPMHomeSELLAZA = "SELLAZA." + TitleProductPMHome;
+        public static readonly string TitleProductPMOffice = Utilities.GetProductTitle() + " Office";
+        public static readonly string TitleProductPMOfficeSELLAZA = "SELLAZA." + TitleProductPMOffice;
+        public static readonly string TitleProductPMOfficeMultiMandator = TitleProductPMOffice + " (3PC)";
+        public static readonly string TitleProductPMOfficeMultiMandatorSELLAZA = "SELLAZA." + TitleProductPMOfficeMultiMandator;
+        public static readonly string TitleProductSIX = Utilities.GetProductTitle() + " SIX";
+        public static readonly string TitleProductProF = Utilities.GetProductTitle() + " PRO";
+        public static readonly string TitleProductProMandator = TitleProductProF + " (3PC)";
+        public static readonly string TitleProductProMandatorEbics = TitleProductProMandator + " EBICS";
+        public static readonly string TitleProductBusinessMaker = "BusinessMaker";
+        public static readonly string TitleProductBusinessMakerSELLAZA = "SELLAZA." + TitleProductBusinessMaker;
+
+        /// <summary>
         /// Accepts 8- or 11-character upper-case codes. The seventh character may not be 0 or 1,
         /// and the eighth may not be the letter O. For example, "ABCDCHZZ" and "ABCDCHZZXXX" match,
         /// while "ABCDCH1Z" and "abcdchzz" do not.

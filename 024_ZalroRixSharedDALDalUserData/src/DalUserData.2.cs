@@ -18,8 +18,16 @@ namespace ZalroRix.Shared.DAL.DalUserData
 /// </summary>
 
 	[Serializable, DataContract, DebuggerDisplay("Data = {Debug}"), XmlType("User")]
-	public class User : esUser
+	public class User : esUser, IDisposable
 	{
+        /// <summary>
+        /// Callers load a user in a using block; the entity keeps no connection open between its calls, so
+        /// there is nothing to release.
+        /// </summary>
+        public void Dispose()
+        {
+        }
+
         public static UserCollection GetCollection()
         {
             UserCollection coll = new UserCollection(KindOfDB.MasterDB);

@@ -69,7 +69,8 @@ namespace ZalroRix.Shared.DAL.DalWelletro
             InvalidChecksum = 5,
             DowngradeNotAllowed = 6,
             WrongPrgVersion = 7,
-            OnlineCheckRequired = 8
+            OnlineCheckRequired = 8,
+            PossibleManipulation = 9
         }
 
         #endregion

@@ -8,6 +8,7 @@ using ZalroRix.Shared.GUI.Controls;
 
 namespace ZalroRix.Shared.Printing.Tests
 {
+    [Collection("UserContext")]
     public class ReportEngineTests
     {
         /// <summary>A payment list report as the payment parts write them: the template name is all it adds.</summary>

@@ -6,6 +6,7 @@ using ZalroRix.Shared.Core;
 
 namespace ZalroRix.Shared.Printing.Tests
 {
+    [Collection("UserContext")]
     public class TemplateFolderTests
     {
         [Fact]

@@ -28,6 +28,7 @@ using System.Xml.Serialization;
 using DalShared = ZalroRix.Shared.DAL.DalShared;
 using DalUserData = ZalroRix.Shared.DAL.DalUserData;
 using DalWelletro = ZalroRix.Shared.DAL.DalWelletro;
+using AccountType = ZalroRix.Shared.Core.DebitAccountType;
 using LockAreas = ZalroRix.Shared.Core.LockAreas;
 
 namespace ZalroRix.Shared.GUI.Forms
@@ -1669,15 +1670,15 @@ namespace ZalroRix.Shared.GUI.Forms
     }
 
     private ExMandatorImportFeedback AddMandatorFromXml(MemoryStream xmlText, out string mandName, out string mandPassword, out int newMandId, out int mandNumber) {
-      string mandUser, mandAddress;
-      int? mandNumberCompanyDb, mandNumberUserDb;
-      byte[] mandLogo;
+      string mandDescription;
+      int? mandDbType, mandFibuType;
+      int mandOldId;
 
       newMandId = -1;
       mandNumber = 0;
       xmlText.Position = 0;
-      Mandator.GetInfoFromXml(xmlText, out mandName, out mandUser, out mandPassword, 
-                              out mandAddress, out mandNumberCompanyDb, out mandNumberUserDb, out mandLogo);
+      Mandator.GetInfoFromXml(xmlText, out mandName, out mandDescription, out mandPassword, 
+                              out mandDbType, out mandFibuType, out mandOldId);
       
       DlgPassword pwMandantImportDlgPassword = new DlgPassword(mandPassword, false, DlgPassword.PasswordType.MandatorImport, mandName, false);
       
@@ -1707,7 +1708,7 @@ namespace ZalroRix.Shared.GUI.Forms
         }
       }
 
-      newMandId = Mandator.Add(ref mandName, mandUser, mandPassword, mandAddress, mandLogo, out mandNumber, out string feedBack);
+      newMandId = Mandator.Add(ref mandName, mandDescription, mandPassword, mandDbType, mandFibuType, out mandNumber, out string feedBack);
       
       // Create new mandator
       if (newMandId <= 0) {
