@@ -5,7 +5,7 @@ namespace ZalroRix.Shared.GUI {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "16.0.0.0")]
     [System.Diagnostics.DebuggerNonUserCodeAttribute()]
     [System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
-    public class Images {
+    internal class Images {
         
         private static System.Resources.ResourceManager resourceMan;
         

@@ -5,7 +5,7 @@ namespace ZalroRix.Shared.GUI {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "16.0.0.0")]
     [System.Diagnostics.DebuggerNonUserCodeAttribute()]
     [System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
-    public class V5WelcomeImages {
+    internal class V5WelcomeImages {
         
         private static System.Resources.ResourceManager resourceMan;
         

@@ -3,7 +3,7 @@ namespace ZalroRix.Shared.Core
     /// <summary>
     /// The texts of ZalroRix.Shared.Core (German, the product's language). Placeholders as the callers fill them.
     /// </summary>
-    public class Strings
+    internal class Strings
     {
         public static string AccountListLockAreaDescription { get { return "Kontenliste"; } }
         public static string AddUserLockAreaDescription { get { return "Benutzer hinzufügen"; } }

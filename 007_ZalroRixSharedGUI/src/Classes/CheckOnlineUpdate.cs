@@ -875,7 +875,7 @@ namespace ZalroRix.Shared.GUI.Classes
 			return isConnected;
 		}
 
-		public static void ProcessOnlineUpdateException(string mainMsg, Exception ex, IWin32Window dialogOwner, bool displayError)
+		public static void ProcessOnlineUpdateException(string mainMsg, Exception ex, IWin32Window dialogOwner, bool displayError = true)
 		{
 			if (ex is UserAbortedException)
 			{

@@ -13,7 +13,7 @@ namespace ZalroRix.Shared.GUI.Classes
 {
 	public static class DatabaseEnvironment
 	{
-		public static bool EnsureDatabaseFiles(out bool pmUserDataCopied, bool backupBeforeMigration, IWin32Window dialogOwner = null)
+		public static bool EnsureDatabaseFiles(out bool pmUserDataCopied, bool backupBeforeMigration = true, IWin32Window dialogOwner = null)
 		{
 			pmUserDataCopied = false;
 			try

@@ -185,7 +185,7 @@ namespace ZalroRix.Shared.GUI.Controls
         }
 
         [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-        public ListViewItem SelectedItem
+        public OLVListItem SelectedItem
         {
             get
             {
@@ -195,9 +195,9 @@ namespace ZalroRix.Shared.GUI.Controls
                 }
                 if (FocusedItem != null && FocusedItem.Selected)
                 {
-                    return FocusedItem;
+                    return FocusedItem as OLVListItem;
                 }
-                return SelectedItems[0];
+                return SelectedItems[0] as OLVListItem;
             }
             set
             {
@@ -216,7 +216,7 @@ namespace ZalroRix.Shared.GUI.Controls
         {
             get
             {
-                OLVListItem item = SelectedItem as OLVListItem;
+                OLVListItem item = SelectedItem;
                 return item != null ? item.RowObject : null;
             }
             set

@@ -34,7 +34,10 @@ namespace ZalroRix.Shared.GUI.Forms
 			PayMakerDatadir = 1,
 			PayMakerBackupfile = 2,
 			NewDatadir = 3,
-			None
+			None,
+			// The names the program uses, at its start and in the main window's import:
+			NoImport = NewDatadir, PaymaterDbMigration = PayMakerDatadir, EbankOldDataImport = PaymentstudioProduct,
+			PaymentStudio16 = PayMakerDatadir, PaymentStudioV5 = PayMakerBackupfile, PaymentStudioV6 = PaymentstudioProduct
 		}
 
 		public struct PaymentstudioImportInfo

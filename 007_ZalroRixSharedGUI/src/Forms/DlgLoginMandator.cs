@@ -37,7 +37,9 @@ namespace ZalroRix.Shared.GUI.Forms
     public enum PrepareResult {
       SHOW_LOGIN_DLG,
       AUTOSTART,
-      CANCEL
+      CANCEL,
+      // The names the program's start uses:
+      Continue = SHOW_LOGIN_DLG, HasError = CANCEL
     }
 
     Control focusControl;

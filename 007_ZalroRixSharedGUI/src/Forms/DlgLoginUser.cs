@@ -18,7 +18,9 @@ namespace ZalroRix.Shared.GUI.Forms
 		{
 			SHOW_LOGIN_DLG = 0,
 			AUTOSTART = 1,
-			CANCEL = 2
+			CANCEL = 2,
+			// The names the program's start uses:
+			Continue = SHOW_LOGIN_DLG, HasError = CANCEL
 		}
 		#endregion
 

@@ -246,7 +246,8 @@ namespace ZalroRix.Shared.GUI.Forms
         {
             Completed = 0,
             Failed,
-            Cancelled
+            Cancelled,
+            Succeeded = Completed
         }
 
         public TaskRunningState(StateEnum state, Exception error = null, String errorMsg = "")
