@@ -11,7 +11,9 @@ namespace Sellaza.Welletro.Common.Database
 {
     /// <summary>
     /// Base of the Welletro contexts: tells the entities when they were loaded and are about to be saved,
-    /// gives new entities a key and stamps editable ones with time and user.
+    /// gives new entities a key and stamps editable ones with time and user. Every tracked entity is told
+    /// before the changes are looked for, so a value it keeps in an unmapped property (an enum written to
+    /// its string column in Saving) is saved even where no mapped property changed.
     /// </summary>
     public abstract class CommonDbContextBase : DbContext, ICommonDbContext
     {
@@ -36,6 +38,10 @@ namespace Sellaza.Welletro.Common.Database
         {
             var now = DateTime.Now;
             var userId = UserInfo?.UserId ?? Guid.Empty;
+            foreach (var entry in ChangeTracker.Entries<Entity>().Where(e => e.State != EntityState.Deleted).ToList())
+            {
+                entry.Entity.Saving();
+            }
             foreach (var entry in ChangeTracker.Entries<Entity>().Where(e => e.State == EntityState.Added || e.State == EntityState.Modified).ToList())
             {
                 var entity = entry.Entity;
@@ -54,7 +60,6 @@ namespace Sellaza.Welletro.Common.Database
                     editable.ModifiedAt = now;
                     editable.ModifiedByUserId = userId;
                 }
-                entity.Saving();
             }
             try
             {

@@ -7,11 +7,11 @@ namespace Sellaza.Welletro.Common.Database
     {
         /// <summary>
         /// Orders by a sort text of property names, each optionally followed by asc/desc ("BankName, Description desc");
-        /// an empty text leaves the order as it is.
+        /// an empty text orders by the key Id, so that the Skip and Take the callers page with have a sorted input.
         /// </summary>
         public static IQueryable<T> OrderBy<T>(this IQueryable<T> source, string sort)
         {
-            return string.IsNullOrWhiteSpace(sort) ? source : DynamicQueryableExtensions.OrderBy(source, sort);
+            return DynamicQueryableExtensions.OrderBy(source, string.IsNullOrWhiteSpace(sort) ? "Id" : sort);
         }
     }
 }

@@ -48,6 +48,12 @@ namespace ZalroRix.ConfigurationComponents.ConfigPayments {
             }
         }
         
+        internal static string _payments {
+            get {
+                return ResourceManager.GetString("_payments", resourceCulture);
+            }
+        }
+        
         internal static string DebitAccountDefaultNone {
             get {
                 return ResourceManager.GetString("DebitAccountDefaultNone", resourceCulture);

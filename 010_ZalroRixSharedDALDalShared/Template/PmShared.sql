@@ -137,3 +137,63 @@ CREATE TABLE [Version] (
   [MigrationDate] datetime NOT NULL,
   PRIMARY KEY ([VersionId])
 );
+
+-- The permissions a user can be given per mandator (Type 1: DlgUser/DlgMandator list them, MandatorUserPermission stores
+-- the granted ComponentPermission values). CompleteAccess (16) is the administrator's and is not granted.
+INSERT INTO [Permission] ([Description], [ComponentPermission], [Type]) VALUES
+  ('Benutzer verwalten', 1, 1),
+  ('Verträge verwalten', 2, 1),
+  ('Mandanten verwalten', 3, 1),
+  ('Zahlungen anzeigen', 4, 1),
+  ('Zahlungen erfassen und bearbeiten', 5, 1),
+  ('Zahlungen übermitteln', 6, 1),
+  ('Kontoauszüge anzeigen', 7, 1),
+  ('Kontoauszüge bearbeiten', 8, 1),
+  ('Kontoauszüge abholen', 9, 1),
+  ('Zahlungen visieren', 10, 1),
+  ('Finanzverwaltung anzeigen', 11, 1),
+  ('E-Dokumente anzeigen', 12, 1),
+  ('E-Dokumente abholen', 13, 1),
+  ('Kontoüberträge erfassen', 14, 1),
+  ('Einzelunterschrift', 15, 1);
+
+-- The countries of the address fields (EzgLandManager: code, German, French, Italian and English name): the ones the
+-- address lists put first, and the other European countries, the United Kingdom and North America.
+INSERT INTO [EzagLand] ([Kennzeichen], [LandG], [LandF], [LandI], [LandE]) VALUES
+  ('CH', 'Schweiz', 'Suisse', 'Svizzera', 'Switzerland'),
+  ('LI', 'Liechtenstein', 'Liechtenstein', 'Liechtenstein', 'Liechtenstein'),
+  ('DE', 'Deutschland', 'Allemagne', 'Germania', 'Germany'),
+  ('AT', 'Österreich', 'Autriche', 'Austria', 'Austria'),
+  ('FR', 'Frankreich', 'France', 'Francia', 'France'),
+  ('IT', 'Italien', 'Italie', 'Italia', 'Italy'),
+  ('US', 'Vereinigte Staaten', 'Etats-Unis', 'Stati Uniti', 'United States'),
+  ('BE', 'Belgien', 'Belgique', 'Belgio', 'Belgium'),
+  ('BG', 'Bulgarien', 'Bulgarie', 'Bulgaria', 'Bulgaria'),
+  ('CA', 'Kanada', 'Canada', 'Canada', 'Canada'),
+  ('CY', 'Zypern', 'Chypre', 'Cipro', 'Cyprus'),
+  ('CZ', 'Tschechien', 'Tchéquie', 'Cechia', 'Czechia'),
+  ('DK', 'Dänemark', 'Danemark', 'Danimarca', 'Denmark'),
+  ('EE', 'Estland', 'Estonie', 'Estonia', 'Estonia'),
+  ('ES', 'Spanien', 'Espagne', 'Spagna', 'Spain'),
+  ('FI', 'Finnland', 'Finlande', 'Finlandia', 'Finland'),
+  ('GB', 'Vereinigtes Königreich', 'Royaume-Uni', 'Regno Unito', 'United Kingdom'),
+  ('GR', 'Griechenland', 'Grèce', 'Grecia', 'Greece'),
+  ('HR', 'Kroatien', 'Croatie', 'Croazia', 'Croatia'),
+  ('HU', 'Ungarn', 'Hongrie', 'Ungheria', 'Hungary'),
+  ('IE', 'Irland', 'Irlande', 'Irlanda', 'Ireland'),
+  ('IS', 'Island', 'Islande', 'Islanda', 'Iceland'),
+  ('LT', 'Litauen', 'Lituanie', 'Lituania', 'Lithuania'),
+  ('LU', 'Luxemburg', 'Luxembourg', 'Lussemburgo', 'Luxembourg'),
+  ('LV', 'Lettland', 'Lettonie', 'Lettonia', 'Latvia'),
+  ('MC', 'Monaco', 'Monaco', 'Monaco', 'Monaco'),
+  ('MT', 'Malta', 'Malte', 'Malta', 'Malta'),
+  ('NL', 'Niederlande', 'Pays-Bas', 'Paesi Bassi', 'Netherlands'),
+  ('NO', 'Norwegen', 'Norvège', 'Norvegia', 'Norway'),
+  ('PL', 'Polen', 'Pologne', 'Polonia', 'Poland'),
+  ('PT', 'Portugal', 'Portugal', 'Portogallo', 'Portugal'),
+  ('RO', 'Rumänien', 'Roumanie', 'Romania', 'Romania'),
+  ('SE', 'Schweden', 'Suède', 'Svezia', 'Sweden'),
+  ('SI', 'Slowenien', 'Slovénie', 'Slovenia', 'Slovenia'),
+  ('SK', 'Slowakei', 'Slovaquie', 'Slovacchia', 'Slovakia'),
+  ('SM', 'San Marino', 'Saint-Marin', 'San Marino', 'San Marino'),
+  ('VA', 'Vatikanstadt', 'Vatican', 'Città del Vaticano', 'Vatican City');

@@ -142,6 +142,8 @@ namespace ZalroRix.PaymentComponents.PCBrowser
 
     public void RestoreMenuItem(ToolStripItem item)
     {
+      // Mono's ToolStripItemCollection.Add leaves the item in the strip it came from (.NET moves it), so it is taken out first.
+      item.Owner?.Items.Remove(item);
       this.ctlView.menuStrip1.Items.Add(item);
     }
 

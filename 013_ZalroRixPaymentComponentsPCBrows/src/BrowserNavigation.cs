@@ -7,7 +7,6 @@ using System.Security.Cryptography.X509Certificates;
 using System.Windows.Forms;
 using ZalroRix.PaymentComponents.PCBrowser.Forms;
 using ZalroRix.Shared.Core;
-using ZalroRix.Shared.Core.Resources;
 using ZalroRix.Shared.DAL.DalWelletro;
 using ZalroRix.Shared.DAL.DalShared;
 using ZalroRix.Shared.DAL.DalUserData;
@@ -434,7 +433,7 @@ namespace ZalroRix.PaymentComponents.PCBrowser
             const String SETTINGS_SECTION_FINANCEINSTITUTES = "EBankingLinks";
             // This runs only once per profile. The flag is written at the end whichever branch was
             // taken, so later user edits are never overwritten.
-            if (Settings.GetProfileBool("PCBrowser", "ConfiguredDefaultLinks"))
+            if (Settings.GetProfileBool("PCBrowser", "ConfiguredDefaultLinks", false))
             {
                 return;
             }
@@ -625,7 +624,7 @@ namespace ZalroRix.PaymentComponents.PCBrowser
                             // Only links that are not yet shown (position at most 0) are put
                             // first. Existing positions stay. Several links written at 1 are
                             // spread out later by the collision bump in LoadRootLinks.
-                            if (Settings.GetProfileInt("EBankingLinks", item.Dsn.ToString()) <= 0)
+                            if (Settings.GetProfileInt("EBankingLinks", item.Dsn.ToString(), 0) <= 0)
                             {
                                 //Das Finanzinstitut wird mit Position 1 in die Settings abgelegt, damit sie im GoOnline vorne angezeigt wird
                                 Settings.WriteProfileInt("EBankingLinks", item.Dsn.ToString(), 1);

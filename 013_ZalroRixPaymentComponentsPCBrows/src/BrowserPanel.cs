@@ -62,7 +62,7 @@ namespace ZalroRix.PaymentComponents.PCBrowser
 
             // ServerCertificateValidationCallback is static, so this check applies to every
             // System.Net connection in the process, and each constructed panel adds it once more.
-            System.Net.ServicePointManager.ServerCertificateValidationCallback += new System.Net.Security.RemoteCertificateValidationCallback(ZalroRix.Shared.Core.ServerCertificateVerifier.RemoteCertificateValidationCallback);
+            System.Net.ServicePointManager.ServerCertificateValidationCallback += new System.Net.Security.RemoteCertificateValidationCallback(BrowserNavigation.RemoteCertificateValidationCallback);
         }
 
         private void panelTitle1_Load(object sender, EventArgs e)

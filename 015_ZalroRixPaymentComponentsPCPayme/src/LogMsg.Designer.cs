@@ -119,5 +119,17 @@ namespace ZalroRix.PaymentComponents.PCPayments {
                 return ResourceManager.GetString("String7", resourceCulture);
             }
         }
+        
+        internal static string LogPlzOrtEditId {
+            get {
+                return ResourceManager.GetString("LogPlzOrtEditId", resourceCulture);
+            }
+        }
+        
+        internal static string LogPlzOrtRefreshList {
+            get {
+                return ResourceManager.GetString("LogPlzOrtRefreshList", resourceCulture);
+            }
+        }
     }
 }

@@ -21,6 +21,7 @@ namespace ZalroRix.PaymentComponents.PCPayments
     using System.Drawing;
     using System.Runtime.InteropServices;
     using System.Windows.Forms;
+    using FileFormat = Sellaza.Welletro.Common.Constants.FileFormat;
 
     /// <summary>
     /// Hosts every payment-area container in one view, fills each to the whole client area and
@@ -659,7 +660,7 @@ namespace ZalroRix.PaymentComponents.PCPayments
                     System.IO.MemoryStream stream = new System.IO.MemoryStream(rawFileInfo.FileContent);
                     try
                     {
-                        fileType = DocReaderImpl.ReaderFactory.GetFileType(stream, null);
+                        fileType = Sellaza.Welletro.DocumentHandler.DocReaderImpl.ReaderFactory.GetFileType(stream, null);
                     }
                     catch (Exception ex)
                     {

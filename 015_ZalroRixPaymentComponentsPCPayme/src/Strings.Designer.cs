@@ -3009,5 +3009,125 @@ namespace ZalroRix.PaymentComponents.PCPayments {
                 return ResourceManager.GetString("ZHKBWarning", resourceCulture);
             }
         }
+        
+        public static string ContractNumber {
+            get {
+                return ResourceManager.GetString("ContractNumber", resourceCulture);
+            }
+        }
+        
+        public static string CorrectedPayments {
+            get {
+                return ResourceManager.GetString("CorrectedPayments", resourceCulture);
+            }
+        }
+        
+        public static string DateValuta {
+            get {
+                return ResourceManager.GetString("DateValuta", resourceCulture);
+            }
+        }
+        
+        public static string ErrorMessage {
+            get {
+                return ResourceManager.GetString("ErrorMessage", resourceCulture);
+            }
+        }
+        
+        public static string ErrorPayments {
+            get {
+                return ResourceManager.GetString("ErrorPayments", resourceCulture);
+            }
+        }
+        
+        public static string InvalidPayments {
+            get {
+                return ResourceManager.GetString("InvalidPayments", resourceCulture);
+            }
+        }
+        
+        public static string LABEL_CITY {
+            get {
+                return ResourceManager.GetString("LABEL_CITY", resourceCulture);
+            }
+        }
+        
+        public static string LABEL_CONFIRMATION {
+            get {
+                return ResourceManager.GetString("LABEL_CONFIRMATION", resourceCulture);
+            }
+        }
+        
+        public static string LABEL_COUNTRY {
+            get {
+                return ResourceManager.GetString("LABEL_COUNTRY", resourceCulture);
+            }
+        }
+        
+        public static string LABEL_MESSAGE {
+            get {
+                return ResourceManager.GetString("LABEL_MESSAGE", resourceCulture);
+            }
+        }
+        
+        public static string LABEL_PLZ_NEWVERSION {
+            get {
+                return ResourceManager.GetString("LABEL_PLZ_NEWVERSION", resourceCulture);
+            }
+        }
+        
+        public static string LABEL_ZIP {
+            get {
+                return ResourceManager.GetString("LABEL_ZIP", resourceCulture);
+            }
+        }
+        
+        public static string MENUITEM_PLZ {
+            get {
+                return ResourceManager.GetString("MENUITEM_PLZ", resourceCulture);
+            }
+        }
+        
+        public static string MENUITEM_PLZORT {
+            get {
+                return ResourceManager.GetString("MENUITEM_PLZORT", resourceCulture);
+            }
+        }
+        
+        public static string MSG_CONFIRM_DELETE_PLZORT {
+            get {
+                return ResourceManager.GetString("MSG_CONFIRM_DELETE_PLZORT", resourceCulture);
+            }
+        }
+        
+        public static string MSG_NODATAFOUND {
+            get {
+                return ResourceManager.GetString("MSG_NODATAFOUND", resourceCulture);
+            }
+        }
+        
+        public static string MSG_NOSELECTIONFOUND {
+            get {
+                return ResourceManager.GetString("MSG_NOSELECTIONFOUND", resourceCulture);
+            }
+        }
+        
+        public static string ReceiverOfFunds {
+            get {
+                return ResourceManager.GetString("ReceiverOfFunds", resourceCulture);
+            }
+        }
+        
+        public static string SignPayments {
+            get {
+                return ResourceManager.GetString("SignPayments", resourceCulture);
+            }
+        }
+        
+        public static string ToolTipPlzNewVersion {
+            get {
+                return ResourceManager.GetString("ToolTipPlzNewVersion", resourceCulture);
+            }
+        }
     }
 }

@@ -134,12 +134,12 @@ namespace ZalroRix.PaymentComponents.PCEDocCenter
           // the QR export.
           if (Import.IsrFileHasData())
           {
-            EsrV11Export.Export(EsrV11Export.FileType.ESR);
+            EsrV11Export.Export(EsrV11Export.FileType.camt054);
           }
 
           if (Import.HasNoEsrFiles())
           {
-            EsrV11Export.ExportQr(EsrV11Export.FileType.ESR);
+            EsrV11Export.ExportQr(EsrV11Export.FileType.camt054);
           }
         }
       }

@@ -6,7 +6,7 @@ using Sellaza.Welletro.DocumentHandler.DocReaderImpl;
 using Sellaza.Welletro.DocumentHandler.Resources;
 using Sellaza.Welletro.DocumentHandler.Statements;
 using ZalroRix.Shared.Core;
-using ZalroRix.Shared.Core.Constants;
+using static ZalroRix.Shared.Core.Constants;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -33,7 +33,10 @@ namespace ZalroRix.PaymentComponents.PCEDocCenter
             Default = 0,
             ESR = 1,
             ES = 2,
-            RETURN = 3
+            RETURN = 3,
+            // The other payment-slip credits Camt054FileInfo counts with ESR (this renderer sets none of them).
+            ESR5 = 4,
+            QR = 5
         }
 
         /// <summary>
@@ -316,7 +319,7 @@ namespace ZalroRix.PaymentComponents.PCEDocCenter
                 // without being rewound.
                 Stream file = new MemoryStream(camt054File);
                 Sellaza.Welletro.DocumentHandler.FileChecker.FileType type = ReaderFactory.GetFileType(file, null);
-                if (type.Format == FileFormat.Camt054)
+                if (type.Format == Sellaza.Welletro.Common.Constants.FileFormat.Camt054)
                 {
                     ImportHandler handler = new ImportHandler(this);
                     IReader reader = ReaderFactory.GetReader(type, handler);

@@ -13,9 +13,7 @@ using ZalroRix.Shared.Core;
 using ZalroRix.Shared.Core.Extensions;
 using ZalroRix.Shared.Core.Log;
 using ZalroRix.Shared.DAL.DalUserData;
-using ZalroRix.Shared.DAL.DalUserData.Connectivity;
 using ZalroRix.Shared.FinancialBusinessFunctions;
-using ZalroRix.Shared.FinancialBusinessFunctions.Services;
 using ZalroRix.Shared.GUI.Classes;
 using ZalroRix.Shared.GUI.Controls.Panels;
 
@@ -799,7 +797,7 @@ namespace ZalroRix.PaymentComponents.PCEDocCenter {
             DataTable dataTable = new DataTable();
 
             if (UserContext.Instance.CurrentMandatorAvailable) {
-                EDocDocument.LoadFromNode(nodeId, ref dataTable);
+                EDocDocument.LoadFromNode(nodeId, out dataTable);
             }
 
             DataView dataView = new DataView(dataTable);
@@ -1649,9 +1647,9 @@ namespace ZalroRix.PaymentComponents.PCEDocCenter {
             if (currentNode != null && eDocCenterNavigation.tvDocs.Focused) {
                 // Predefined folders get no folder commands. Only default folders can be renamed
                 // or deleted.
-                if (currentNode.NodeType != (Int16) EDocNode.NodeTypes.PreDefinied) {
+                if (currentNode.NodeType != (Int16) EDocNode.TypeOfNode.RootDownloadedEDocs) {
                     eDocCenterMenuToolStripMenuItem.DropDownItems.Add(neuenOrdnerErstellenToolStripMenuItem);
-                    if (currentNode.NodeType == (Int16) EDocNode.NodeTypes.Default) {
+                    if (currentNode.NodeType == (Int16) EDocNode.TypeOfNode.SubFolderOwnStructure) {
                         eDocCenterMenuToolStripMenuItem.DropDownItems.Add(ordnerUmbenenenToolStripMenuItem);
                         eDocCenterMenuToolStripMenuItem.DropDownItems.Add(ordnerLöschenToolStripMenuItem);
                     }

@@ -12,6 +12,7 @@ using ZalroRix.Shared.Core.Log;
 using ZalroRix.Shared.DAL.DalUserData;
 using ZalroRix.Shared.FinancialBusinessFunctions;
 using ZalroRix.Shared.FinancialBusinessFunctions.VALNEREL;
+using ZalroRix.PaymentComponents.PCAccounts.Forms;
 using ZalroRix.Shared.GUI.Forms;
 using ZalroRix.Utilities.AccountStatements;
 using ZalroRix.Utilities.SharedUtilities.Data.AccountTransactions;
@@ -300,7 +301,7 @@ namespace ZalroRix.PaymentComponents.PCEDocCenter
 							{
 								// The cast to the Zhkb type throws for another type. That
 								// exception is caught and logged below.
-								ZhkbPDFFileInfo zhkbPDFInfo = new ZhkbPDFFileInfo(eDocumentInfo.FileName, ((ZhkbFileInfoDownloadFile)eDocumentInfo).Betreff);
+								ZhkbPDFFileInfo zhkbPDFInfo = new ZhkbPDFFileInfo(eDocumentInfo.FileName, ((BralarexFileInfoDownloadFile)eDocumentInfo).Betreff);
 
 								EDocNode edocNode = EDocNode.CreatePDFNode((Guid)nodeIdFinancialInstitution);
 
@@ -380,7 +381,7 @@ namespace ZalroRix.PaymentComponents.PCEDocCenter
 							// A clearing number that is not numeric parses to 0 and goes to the
 							// generic branch unless 0 is accepted by IsRaiffeisenClearingNumber.
 							int.TryParse(valnerelClearingNo, out tmpVALNERELClearing);
-							if (cb.IsRaiffeisenClearingNumber(tmpVALNERELClearing))
+							if (cb.IsAlsarenClearingNumber(tmpVALNERELClearing))
 							{
 								using (var transaction = new esTransactionScope())
 								{
@@ -627,7 +628,7 @@ namespace ZalroRix.PaymentComponents.PCEDocCenter
 				// Exceptions from building the path are logged here, and the method returns false.
 				Exceptions.AddData(exc, "FileName", eDocumentInfoPath.DocumentInfo.FileName);
 				Exceptions.AddData(exc, "Content", FileFormat.GetFileContentForLogging(eDocumentInfoPath.DocumentInfo.FileContent));
-				Utilities.LogException("Exception while storing on file system", exc);
+				ZalroRix.Shared.Core.Utilities.LogException("Exception while storing on file system", exc);
 			}
 			return functionReturnValue;
 		}

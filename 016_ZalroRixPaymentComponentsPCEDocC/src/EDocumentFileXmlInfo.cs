@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using ZalroRix.Shared.Compression.Targz;
+using static ZalroRix.Shared.Compression.Targz;
 
 namespace ZalroRix.PaymentComponents.PCEDocCenter
 {

@@ -115,7 +115,7 @@ namespace ZalroRix.PaymentComponents.PCEDocCenter
                     this.Testflag = keywords[1];
                     if (keywords[5].Length >= 8)
                     {
-                        this.creationDate = keywords[5].Substring(0, 8).FormatDatumDate();
+                        this.creationDate = ZalroRix.Shared.Core.Utilities.FormatDatumDate(keywords[5].Substring(0, 8));
                     }
                 }
                 else
@@ -123,7 +123,7 @@ namespace ZalroRix.PaymentComponents.PCEDocCenter
                     // Fixed-position form: type at 0-2, an eight-character date at 13-20 and the
                     // test flag at 22.
                     this.MessageTyp = this.FileName.Substring(0, 3);
-                    this.creationDate = this.FileName.Substring(13, 8).FormatDatumDate();
+                    this.creationDate = ZalroRix.Shared.Core.Utilities.FormatDatumDate(this.FileName.Substring(13, 8));
                     this.Testflag = this.FileName.Substring(22, 1);
                 }
             }

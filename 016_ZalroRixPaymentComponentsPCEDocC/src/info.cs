@@ -31,7 +31,7 @@ namespace ZalroRix.PaymentComponents.PCEDocCenter {
             contentOfFiles.Add(fileContent);
 
             string userErrorMessage = null;
-            if (!new ZalroRix.Utilities.AccountStatements.AccountStatements().ExecuteDataConversion(contentOfFiles, ref xmlDoc, ref userErrorMessage))
+            if (!new ZalroRix.Utilities.AccountStatements.AccountStatements().ExecuteDataConversion(contentOfFiles, out xmlDoc, out userErrorMessage))
             {
                 string logMessage = string.Format("Could not convert \"{0}\"", pathFileName);
                 string exceptionMessage = userErrorMessage;

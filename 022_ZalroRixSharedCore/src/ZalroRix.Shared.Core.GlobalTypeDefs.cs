@@ -65,18 +65,18 @@ namespace ZalroRix.Shared.Core
 		Userdatabase = PmUserData, CmBase = PmUserData, ConfigDB = PmUserData, MandatorUserDataDb = PmUserData,
 		PC20Accounts = PmUserData, PaymentDatabase = PmUserData, READONLY = PmUserData, PaymentTransaction = PmUserData,
 		Active = PmUserData, EBICS = PmUserData, Archive = PmUserData, DBLocal = PmUserData, PCUserData = PmUserData,
-		AccessPerUser = PmUserData, ListData = PmUserData, Vault = PmUserData, Backup = PmUserData, Payport41 = PmUserData,
+		AccessPerUser = PmUserData, Vault = PmUserData, Backup = PmUserData, Payport41 = PmUserData,
 		HB = PmUserData, UserdataAccess = PmUserData, SHARED_USERDATA = PmUserData, PayMaker32 = PmUserData,
 		PmUserDataDb = PmUserData,
 		// PmShared:
 		Shared = PmShared, shared = PmShared, System = PmShared, DalShared = PmShared, App = PmShared, Advert = PmShared,
 		SharedDatabase = PmShared, PM_SHARED = PmShared, Mandator = PmShared, Global = PmShared, SystemData = PmShared,
-		EBanking = PmShared,
+		EBanking = PmShared, ListData = PmShared, BaseDb = PmShared,
 		// PmWelletro:
 		welleTro = PmWelletro, Welletro = PmWelletro, OLTP = PmWelletro, PmWelletroDb = PmWelletro, DccWelletro = PmWelletro,
 		LSV = PmWelletro,
 		// VistaDB migration:
-		MandatorDb = PmMandator, MasterDb = PmConfiguration, BaseDb = PmConfiguration,
+		MandatorDb = PmMandator, MasterDb = PmConfiguration,
 	}
 
 	/// <summary>

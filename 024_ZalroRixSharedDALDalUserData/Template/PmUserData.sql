@@ -587,7 +587,7 @@ CREATE TABLE [Payment] (
   [BankCtry] nvarchar(2),
   [BankAddressType] integer NOT NULL,
   [QRCode] nvarchar(2048),
-  [QRManuallyCreated] integer NOT NULL,
+  [QRManuallyCreated] integer NOT NULL DEFAULT 0,
   PRIMARY KEY ([PaymentId])
 );
 
@@ -650,7 +650,7 @@ CREATE TABLE [PaymentListItem] (
   [BankCtry] nvarchar(2),
   [BankAddressType] integer NOT NULL,
   [QRCode] nvarchar(2048),
-  [QRManuallyCreated] integer NOT NULL,
+  [QRManuallyCreated] integer NOT NULL DEFAULT 0,
   PRIMARY KEY ([PaymentListItemId])
 );
 
@@ -1490,3 +1490,244 @@ SELECT
   m.[CMPassword] AS [CMPassword],
   u.[Type] AS [Type]
 FROM [User] u JOIN [MandatorUser] mu ON mu.[UserId] = u.[UserId] JOIN [Mandator] m ON m.[MandatorId] = mu.[MandatorId];
+
+-- NovaCloud (023 NaxDatabaseContext, written from its entities): the cloud registration, the service registrations of the
+-- mandators with their cloud users and permissions, the synchronisation history and the recorded changes.
+CREATE TABLE [Registration] (
+  [Id] uniqueidentifier NOT NULL,
+  [CreationDate] datetime NOT NULL,
+  [TechnicalUserId] nvarchar(100),
+  [CompanyName] nvarchar(100),
+  [PostalCode] nvarchar(50),
+  [City] nvarchar(100),
+  [Country] nvarchar(100),
+  [Street] nvarchar(100),
+  [HouseNumber] nvarchar(50),
+  [LastName] nvarchar(100),
+  [FirstName] nvarchar(100),
+  [Email] nvarchar(100),
+  [Phone] nvarchar(50),
+  [LicenseKey] nvarchar(50) NOT NULL,
+  [PayMakerInstallationName] nvarchar(200),
+  [EncryptedPassword] nvarchar(100) NOT NULL,
+  [Code] nvarchar(100) NOT NULL,
+  [State] integer NOT NULL,
+  [PayMakerInstallationId] uniqueidentifier NOT NULL,
+  PRIMARY KEY ([Id])
+);
+
+CREATE TABLE [ServiceRegistration] (
+  [Id] uniqueidentifier NOT NULL,
+  [CreationDate] datetime NOT NULL,
+  [ServiceType] integer NOT NULL,
+  [MandatorDescription] nvarchar(200),
+  [NovaUserEmail] nvarchar(100) NOT NULL,
+  [EncryptedPassword] nvarchar(100) NOT NULL,
+  [NovaUserId] uniqueidentifier NOT NULL,
+  [State] integer NOT NULL,
+  [PayMakerOldMandatorId] integer NOT NULL,
+  [PayMakerMandatorId] uniqueidentifier NOT NULL,
+  PRIMARY KEY ([Id])
+);
+
+CREATE TABLE [NovaUser] (
+  [Id] uniqueidentifier NOT NULL,
+  [PayMakerUserId] uniqueidentifier NOT NULL,
+  [NovaUserId] uniqueidentifier NOT NULL,
+  [NovaUserName] nvarchar(100) NOT NULL,
+  [CreationDate] datetime NOT NULL,
+  PRIMARY KEY ([Id])
+);
+
+CREATE TABLE [NovaUserPermission] (
+  [Id] uniqueidentifier NOT NULL,
+  [CreationDate] datetime NOT NULL,
+  [Description] nvarchar(100),
+  [Permission] integer NOT NULL,
+  [PayMakerCustomerId] uniqueidentifier NOT NULL,
+  [ServiceRegistrationId] uniqueidentifier NOT NULL,
+  [NovaUserId] uniqueidentifier NOT NULL,
+  PRIMARY KEY ([Id])
+);
+
+CREATE TABLE [NovaCloudSyncHistory] (
+  [Id] uniqueidentifier NOT NULL,
+  [PayMakerMandatorId] uniqueidentifier NOT NULL,
+  [PayMakerOldMandatorId] integer NOT NULL,
+  [ObjectType] integer NOT NULL,
+  [SyncState] integer NOT NULL,
+  [TotalNrLocalRowsBeforeSync] integer NOT NULL,
+  [TotalNrRemoteRowsBeforeSync] integer NOT NULL,
+  [NrLocalModifiedRows] integer NOT NULL,
+  [NrRemodeModifiedRows] integer NOT NULL,
+  [NrAcceptedModificationsLocalDB] integer NOT NULL,
+  [NrAcceptedModificationsRemoteDB] integer NOT NULL,
+  [UploadDurationInMs] integer NOT NULL,
+  [DownloadDurationInMs] integer NOT NULL,
+  [SynchStart] datetime NOT NULL,
+  [ErrorMsg] nvarchar,
+  PRIMARY KEY ([Id])
+);
+
+-- The mandator and user of the running program (one row, written when they change) and whether its changes are recorded:
+-- RequiresChangeTrackingData1 is set while the mandator is registered for the payment service.
+CREATE TABLE [NovaCloudCurrentMandatorSetting] (
+  [Id] uniqueidentifier NOT NULL,
+  [CreationDate] datetime NOT NULL,
+  [MandatorId] integer NOT NULL,
+  [UserId] integer NOT NULL,
+  [RequiresChangeTrackingData1] boolean NOT NULL,
+  [RequiresChangeTrackingData2] boolean NOT NULL,
+  [RequiresChangeTrackingData3] boolean NOT NULL,
+  [RequiresChangeTrackingData4] boolean NOT NULL,
+  [RequiresChangeTrackingData5] boolean NOT NULL,
+  PRIMARY KEY ([Id])
+);
+
+CREATE TABLE [NovaCloudChangeTracking] (
+  [Id] uniqueidentifier NOT NULL,
+  [CreationDate] datetime NOT NULL,
+  [ObjectId] uniqueidentifier NOT NULL,
+  [MandatorId] integer NOT NULL,
+  [UserId] integer NOT NULL,
+  [TableName] nvarchar(100) NOT NULL,
+  [ServiceType] integer NOT NULL,
+  [FieldDescriptions] nvarchar(200),
+  [AdditionalField1] nvarchar(200),
+  [AdditionalField2] nvarchar(200),
+  [AdditionalField3] nvarchar(200),
+  [AdditionalField4] nvarchar(200),
+  [AdditionalField5] nvarchar(100),
+  [DatabaseOperation] integer NOT NULL,
+  [SynchronizationDate] datetime,
+  PRIMARY KEY ([Id])
+);
+
+-- Each change of the synchronised tables is recorded while the current mandator requires it: operation 1 added,
+-- 2 modified, 0 deleted (DatabaseOperations), service type 0 (every service); a link of an account to a mandator
+-- records the account's id as text in AdditionalField1.
+CREATE TRIGGER [Account_NovaCloudInsert] AFTER INSERT ON [Account]
+BEGIN
+  INSERT INTO [NovaCloudChangeTracking] ([Id], [CreationDate], [ObjectId], [MandatorId], [UserId], [TableName], [ServiceType], [DatabaseOperation])
+  SELECT randomblob(16), strftime('%Y-%m-%d %H:%M:%f', 'now', 'localtime'), NEW.[AccountId], s.[MandatorId], s.[UserId], 'Account', 0, 1
+  FROM [NovaCloudCurrentMandatorSetting] s WHERE s.[RequiresChangeTrackingData1] = 1;
+END;
+
+CREATE TRIGGER [Account_NovaCloudUpdate] AFTER UPDATE ON [Account]
+BEGIN
+  INSERT INTO [NovaCloudChangeTracking] ([Id], [CreationDate], [ObjectId], [MandatorId], [UserId], [TableName], [ServiceType], [DatabaseOperation])
+  SELECT randomblob(16), strftime('%Y-%m-%d %H:%M:%f', 'now', 'localtime'), NEW.[AccountId], s.[MandatorId], s.[UserId], 'Account', 0, 2
+  FROM [NovaCloudCurrentMandatorSetting] s WHERE s.[RequiresChangeTrackingData1] = 1;
+END;
+
+CREATE TRIGGER [Account_NovaCloudDelete] AFTER DELETE ON [Account]
+BEGIN
+  INSERT INTO [NovaCloudChangeTracking] ([Id], [CreationDate], [ObjectId], [MandatorId], [UserId], [TableName], [ServiceType], [DatabaseOperation])
+  SELECT randomblob(16), strftime('%Y-%m-%d %H:%M:%f', 'now', 'localtime'), OLD.[AccountId], s.[MandatorId], s.[UserId], 'Account', 0, 0
+  FROM [NovaCloudCurrentMandatorSetting] s WHERE s.[RequiresChangeTrackingData1] = 1;
+END;
+
+CREATE TRIGGER [AccountPerMandator_NovaCloudInsert] AFTER INSERT ON [AccountPerMandator]
+BEGIN
+  INSERT INTO [NovaCloudChangeTracking] ([Id], [CreationDate], [ObjectId], [MandatorId], [UserId], [TableName], [ServiceType], [DatabaseOperation], [AdditionalField1])
+  SELECT randomblob(16), strftime('%Y-%m-%d %H:%M:%f', 'now', 'localtime'), NEW.[AccountPerMandatorId], s.[MandatorId], s.[UserId], 'AccountPerMandator', 0, 1, lower(hex(substr(NEW.[AccountId],4,1))||hex(substr(NEW.[AccountId],3,1))||hex(substr(NEW.[AccountId],2,1))||hex(substr(NEW.[AccountId],1,1))||'-'||hex(substr(NEW.[AccountId],6,1))||hex(substr(NEW.[AccountId],5,1))||'-'||hex(substr(NEW.[AccountId],8,1))||hex(substr(NEW.[AccountId],7,1))||'-'||hex(substr(NEW.[AccountId],9,2))||'-'||hex(substr(NEW.[AccountId],11,6)))
+  FROM [NovaCloudCurrentMandatorSetting] s WHERE s.[RequiresChangeTrackingData1] = 1;
+END;
+
+CREATE TRIGGER [AccountPerMandator_NovaCloudUpdate] AFTER UPDATE ON [AccountPerMandator]
+BEGIN
+  INSERT INTO [NovaCloudChangeTracking] ([Id], [CreationDate], [ObjectId], [MandatorId], [UserId], [TableName], [ServiceType], [DatabaseOperation], [AdditionalField1])
+  SELECT randomblob(16), strftime('%Y-%m-%d %H:%M:%f', 'now', 'localtime'), NEW.[AccountPerMandatorId], s.[MandatorId], s.[UserId], 'AccountPerMandator', 0, 2, lower(hex(substr(NEW.[AccountId],4,1))||hex(substr(NEW.[AccountId],3,1))||hex(substr(NEW.[AccountId],2,1))||hex(substr(NEW.[AccountId],1,1))||'-'||hex(substr(NEW.[AccountId],6,1))||hex(substr(NEW.[AccountId],5,1))||'-'||hex(substr(NEW.[AccountId],8,1))||hex(substr(NEW.[AccountId],7,1))||'-'||hex(substr(NEW.[AccountId],9,2))||'-'||hex(substr(NEW.[AccountId],11,6)))
+  FROM [NovaCloudCurrentMandatorSetting] s WHERE s.[RequiresChangeTrackingData1] = 1;
+END;
+
+CREATE TRIGGER [AccountPerMandator_NovaCloudDelete] AFTER DELETE ON [AccountPerMandator]
+BEGIN
+  INSERT INTO [NovaCloudChangeTracking] ([Id], [CreationDate], [ObjectId], [MandatorId], [UserId], [TableName], [ServiceType], [DatabaseOperation], [AdditionalField1])
+  SELECT randomblob(16), strftime('%Y-%m-%d %H:%M:%f', 'now', 'localtime'), OLD.[AccountPerMandatorId], s.[MandatorId], s.[UserId], 'AccountPerMandator', 0, 0, lower(hex(substr(OLD.[AccountId],4,1))||hex(substr(OLD.[AccountId],3,1))||hex(substr(OLD.[AccountId],2,1))||hex(substr(OLD.[AccountId],1,1))||'-'||hex(substr(OLD.[AccountId],6,1))||hex(substr(OLD.[AccountId],5,1))||'-'||hex(substr(OLD.[AccountId],8,1))||hex(substr(OLD.[AccountId],7,1))||'-'||hex(substr(OLD.[AccountId],9,2))||'-'||hex(substr(OLD.[AccountId],11,6)))
+  FROM [NovaCloudCurrentMandatorSetting] s WHERE s.[RequiresChangeTrackingData1] = 1;
+END;
+
+CREATE TRIGGER [AccountTransaction_NovaCloudInsert] AFTER INSERT ON [AccountTransaction]
+BEGIN
+  INSERT INTO [NovaCloudChangeTracking] ([Id], [CreationDate], [ObjectId], [MandatorId], [UserId], [TableName], [ServiceType], [DatabaseOperation])
+  SELECT randomblob(16), strftime('%Y-%m-%d %H:%M:%f', 'now', 'localtime'), NEW.[AccountTransactionId], s.[MandatorId], s.[UserId], 'AccountTransaction', 0, 1
+  FROM [NovaCloudCurrentMandatorSetting] s WHERE s.[RequiresChangeTrackingData1] = 1;
+END;
+
+CREATE TRIGGER [AccountTransaction_NovaCloudUpdate] AFTER UPDATE ON [AccountTransaction]
+BEGIN
+  INSERT INTO [NovaCloudChangeTracking] ([Id], [CreationDate], [ObjectId], [MandatorId], [UserId], [TableName], [ServiceType], [DatabaseOperation])
+  SELECT randomblob(16), strftime('%Y-%m-%d %H:%M:%f', 'now', 'localtime'), NEW.[AccountTransactionId], s.[MandatorId], s.[UserId], 'AccountTransaction', 0, 2
+  FROM [NovaCloudCurrentMandatorSetting] s WHERE s.[RequiresChangeTrackingData1] = 1;
+END;
+
+CREATE TRIGGER [AccountTransaction_NovaCloudDelete] AFTER DELETE ON [AccountTransaction]
+BEGIN
+  INSERT INTO [NovaCloudChangeTracking] ([Id], [CreationDate], [ObjectId], [MandatorId], [UserId], [TableName], [ServiceType], [DatabaseOperation])
+  SELECT randomblob(16), strftime('%Y-%m-%d %H:%M:%f', 'now', 'localtime'), OLD.[AccountTransactionId], s.[MandatorId], s.[UserId], 'AccountTransaction', 0, 0
+  FROM [NovaCloudCurrentMandatorSetting] s WHERE s.[RequiresChangeTrackingData1] = 1;
+END;
+
+CREATE TRIGGER [Payment_NovaCloudInsert] AFTER INSERT ON [Payment]
+BEGIN
+  INSERT INTO [NovaCloudChangeTracking] ([Id], [CreationDate], [ObjectId], [MandatorId], [UserId], [TableName], [ServiceType], [DatabaseOperation])
+  SELECT randomblob(16), strftime('%Y-%m-%d %H:%M:%f', 'now', 'localtime'), NEW.[PaymentId], s.[MandatorId], s.[UserId], 'Payment', 0, 1
+  FROM [NovaCloudCurrentMandatorSetting] s WHERE s.[RequiresChangeTrackingData1] = 1;
+END;
+
+CREATE TRIGGER [Payment_NovaCloudUpdate] AFTER UPDATE ON [Payment]
+BEGIN
+  INSERT INTO [NovaCloudChangeTracking] ([Id], [CreationDate], [ObjectId], [MandatorId], [UserId], [TableName], [ServiceType], [DatabaseOperation])
+  SELECT randomblob(16), strftime('%Y-%m-%d %H:%M:%f', 'now', 'localtime'), NEW.[PaymentId], s.[MandatorId], s.[UserId], 'Payment', 0, 2
+  FROM [NovaCloudCurrentMandatorSetting] s WHERE s.[RequiresChangeTrackingData1] = 1;
+END;
+
+CREATE TRIGGER [Payment_NovaCloudDelete] AFTER DELETE ON [Payment]
+BEGIN
+  INSERT INTO [NovaCloudChangeTracking] ([Id], [CreationDate], [ObjectId], [MandatorId], [UserId], [TableName], [ServiceType], [DatabaseOperation])
+  SELECT randomblob(16), strftime('%Y-%m-%d %H:%M:%f', 'now', 'localtime'), OLD.[PaymentId], s.[MandatorId], s.[UserId], 'Payment', 0, 0
+  FROM [NovaCloudCurrentMandatorSetting] s WHERE s.[RequiresChangeTrackingData1] = 1;
+END;
+
+CREATE TRIGGER [NovaUser_NovaCloudInsert] AFTER INSERT ON [NovaUser]
+BEGIN
+  INSERT INTO [NovaCloudChangeTracking] ([Id], [CreationDate], [ObjectId], [MandatorId], [UserId], [TableName], [ServiceType], [DatabaseOperation])
+  SELECT randomblob(16), strftime('%Y-%m-%d %H:%M:%f', 'now', 'localtime'), NEW.[Id], s.[MandatorId], s.[UserId], 'NovaUser', 0, 1
+  FROM [NovaCloudCurrentMandatorSetting] s WHERE s.[RequiresChangeTrackingData1] = 1;
+END;
+
+CREATE TRIGGER [NovaUser_NovaCloudUpdate] AFTER UPDATE ON [NovaUser]
+BEGIN
+  INSERT INTO [NovaCloudChangeTracking] ([Id], [CreationDate], [ObjectId], [MandatorId], [UserId], [TableName], [ServiceType], [DatabaseOperation])
+  SELECT randomblob(16), strftime('%Y-%m-%d %H:%M:%f', 'now', 'localtime'), NEW.[Id], s.[MandatorId], s.[UserId], 'NovaUser', 0, 2
+  FROM [NovaCloudCurrentMandatorSetting] s WHERE s.[RequiresChangeTrackingData1] = 1;
+END;
+
+CREATE TRIGGER [NovaUser_NovaCloudDelete] AFTER DELETE ON [NovaUser]
+BEGIN
+  INSERT INTO [NovaCloudChangeTracking] ([Id], [CreationDate], [ObjectId], [MandatorId], [UserId], [TableName], [ServiceType], [DatabaseOperation])
+  SELECT randomblob(16), strftime('%Y-%m-%d %H:%M:%f', 'now', 'localtime'), OLD.[Id], s.[MandatorId], s.[UserId], 'NovaUser', 0, 0
+  FROM [NovaCloudCurrentMandatorSetting] s WHERE s.[RequiresChangeTrackingData1] = 1;
+END;
+
+CREATE TRIGGER [NovaUserPermission_NovaCloudInsert] AFTER INSERT ON [NovaUserPermission]
+BEGIN
+  INSERT INTO [NovaCloudChangeTracking] ([Id], [CreationDate], [ObjectId], [MandatorId], [UserId], [TableName], [ServiceType], [DatabaseOperation])
+  SELECT randomblob(16), strftime('%Y-%m-%d %H:%M:%f', 'now', 'localtime'), NEW.[Id], s.[MandatorId], s.[UserId], 'NovaUserPermission', 0, 1
+  FROM [NovaCloudCurrentMandatorSetting] s WHERE s.[RequiresChangeTrackingData1] = 1;
+END;
+
+CREATE TRIGGER [NovaUserPermission_NovaCloudUpdate] AFTER UPDATE ON [NovaUserPermission]
+BEGIN
+  INSERT INTO [NovaCloudChangeTracking] ([Id], [CreationDate], [ObjectId], [MandatorId], [UserId], [TableName], [ServiceType], [DatabaseOperation])
+  SELECT randomblob(16), strftime('%Y-%m-%d %H:%M:%f', 'now', 'localtime'), NEW.[Id], s.[MandatorId], s.[UserId], 'NovaUserPermission', 0, 2
+  FROM [NovaCloudCurrentMandatorSetting] s WHERE s.[RequiresChangeTrackingData1] = 1;
+END;
+
+CREATE TRIGGER [NovaUserPermission_NovaCloudDelete] AFTER DELETE ON [NovaUserPermission]
+BEGIN
+  INSERT INTO [NovaCloudChangeTracking] ([Id], [CreationDate], [ObjectId], [MandatorId], [UserId], [TableName], [ServiceType], [DatabaseOperation])
+  SELECT randomblob(16), strftime('%Y-%m-%d %H:%M:%f', 'now', 'localtime'), OLD.[Id], s.[MandatorId], s.[UserId], 'NovaUserPermission', 0, 0
+  FROM [NovaCloudCurrentMandatorSetting] s WHERE s.[RequiresChangeTrackingData1] = 1;
+END;

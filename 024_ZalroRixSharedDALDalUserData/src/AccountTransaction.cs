@@ -690,7 +690,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
                     var balanceSource = string.Empty;
 
                     var accountBalanceString = string.Empty;
-                    var accountBalanceSource = string.Empty;
+                    var accountBalanceSource = BalanceSource.NotProvided.ToString();
 
                     var dailyCount = 0;
                     var lastAddedBookingDate = new DateTime();
@@ -727,8 +727,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
                             // second.
                             foreach (var balance in accountStatement.Balances)
                             {
-                                // Get Closing Balance
-                                if (balance.Type.Code == BalanceTypeCode.ClosingBooked ||
+                                // Balance before the oldest movement (the statement's opening balance)
+                                if (balance.Type.Code == BalanceTypeCode.OpeningBooked ||
                                     balance.Type.Code == BalanceTypeCode.PreviouslyClosedBooked)
                                 {
                                     // Set the current as valid balance
@@ -736,8 +736,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 
                                     isStatementBalance = true;
                                 }
-                                    // Booked Opening Balance
-                                else if (balance.Type.Code == BalanceTypeCode.OpeningBooked)
+                                    // Balance after the newest movement (the statement's closing booked balance)
+                                else if (balance.Type.Code == BalanceTypeCode.ClosingBooked)
                                 {
                                     openingBalance = balance;
                                     accountBalanceSource = BalanceSource.FromBank.ToString();

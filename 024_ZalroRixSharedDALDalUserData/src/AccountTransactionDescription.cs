@@ -308,7 +308,13 @@ namespace ZalroRix.Shared.DAL.DalUserData
             Assigned = 1,
             DeAssigned = 2,
             NewManual = 3,
-            NewRoule = 4
+            NewRoule = 4,
+            // The names the statement panels and the category summary (057) use: an assignment
+            // saved from the statement list is a committed manual one; in the summary a new manual
+            // assignment is pending (purged when the summary is cancelled), a rule's one is a new
+            // rule assignment, and a detached one is pending de-assignment (skipped).
+            AccountTransaction = Assigned, Manual = Assigned, Manually = Assigned,
+            Purged = NewManual, Route = NewRoule, Skipped = DeAssigned,
         }
 
 

@@ -239,7 +239,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		/// <summary>
 		/// The new row always starts unread. The key comes from AddNew.
 		/// </summary>
-		public static EDocDocument Create(Guid packageId, Guid nodeId, Guid? accountId, DateTime? creationDate, TypeOfDocument documentType, DocumentLanguage language, TypeOfFile fileType, DateTime? startDate, DateTime? endDate, DateTime? dueDate)
+		public static EDocDocument Create(Guid packageId, Guid nodeId, Guid? accountId, DateTime? creationDate, TypeOfDocument documentType, DocumentLanguage language, TypeOfFile fileType, DateTime? startDate = null, DateTime? endDate = null, DateTime? dueDate = null)
 		{
             EDocDocument retVal = new EDocDocument(KindOfDB.UserDb, DbOpenMode.ReadWrite);
 
@@ -1166,6 +1166,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			French = 2,
 			Italian = 3,
 			English = 4,
+			// The names the e-document center (016) uses:
+			DE = German, GERMAN = German, FRENCH = French, ITALIAN = Italian, ENGLISH = English,
 		}
 
 		/// <summary>
@@ -1207,6 +1209,11 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			AVConfirmationOrder = DebitorAuftragsbestaetigung,
 			AVConfirmationProcessing = DebitorVerarbeitungsmeldung,
 			AVConfirmationRejection = DebitorAusfuehrungsbestaetigung,
+			// The names the e-document center (016) uses: PostFinance's rep/as = statement, cre/cs = credit advice,
+			// deb/ds = debit advice, dpo = depot; BCO = camt.054 of ESR/QR credits, BTO = any other camt.054; a
+			// document of no fixed type (Document, VALNEREL) is shown by its package's description.
+			AssetReport = Kontoauszug, Credit = Debitormeldung, Debit = Kreditormeldung, TransactionReport = Depotmeldung,
+			BCO = DebitormeldungCamt054EsEsr, BTO = KreditormeldungCamt054, Document = Undefined, VALNEREL = Undefined,
         }
 
 		/// <summary>
@@ -1217,6 +1224,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			Undefined = 0,
 			PDF = 1,
 			XML = 2,
+			// The names the e-document center (016) uses:
+			Pdf = PDF, Document = PDF, EMail = PDF, Camt054 = XML, OnlyInfos = XML, File = XML,
 		}
 
 		#endregion

@@ -31,7 +31,10 @@ namespace ZalroRix.Shared.DAL.DalUserData
         {
             Main = 0,
             Additional = 1,
-            DocumentImage = 2
+            DocumentImage = 2,
+            // The names the e-document center (016) uses: the document's own file (the one shown), the files that
+            // come with it, its pictures.
+            eDocFile = Main, Description = Main, Attachment = Additional, Payload = Additional, Picture = DocumentImage, Logo = DocumentImage
         }
 
         private EDocDocumentCollection _UpToEDocDocumentCollection;

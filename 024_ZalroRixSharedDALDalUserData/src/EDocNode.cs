@@ -348,7 +348,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
         /// <param name="accountName">Insert values for column Name</param>
         /// <param name="accountId">Insert values for column AccountId</param>
         /// <returns>EDocNode entity</returns>
-        public static EDocNode CreateAccountNode(Guid parentXmlID, string accountName, Guid accountId)
+        public static EDocNode CreateAccountNode(Guid parentXmlID, string accountName, Guid? accountId)
         {
             // find given account node
             EDocNode entity = new EDocNode(KindOfDB.UserData, DbOpenMode.ReadWrite);

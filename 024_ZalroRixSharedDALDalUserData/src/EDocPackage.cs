@@ -28,7 +28,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
             Undefined = 0,
             Produktion = 1,
             Rekonstruktion = 2,
-            Test = 3
+            Test = 3,
+            // The names the e-document center (016) uses: PostFinance's delivery flag p/r/t, and a bank download.
+            Production = Produktion, RealTest = Rekonstruktion, EmitterTest = Test, Download = Produktion
         }
 
         /// <summary>
@@ -55,7 +57,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
         /// Creates, fills and saves a new package in the eUC_EDOC database in read-write mode;
         /// MandatorId comes from the current user context.
         /// </summary>
-        public static EDocPackage Create(byte[] fileContent, string fileName, string valnerelClearingNo, TypeOfDelivery deliveryType, bool isImport, DateTime? creationDate)
+        public static EDocPackage Create(byte[] fileContent, string fileName, string valnerelClearingNo, TypeOfDelivery deliveryType, bool isImport, DateTime? creationDate = null)
         {
             EDocPackage ePackage = new EDocPackage(KindOfDB.eUC_EDOC, DbOpenMode.ReadWrite);
             ePackage.AddNew();

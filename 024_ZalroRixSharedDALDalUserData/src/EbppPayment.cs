@@ -17,7 +17,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 	[DataContract]
 	[XmlType("EbppPayment")]
 	[DebuggerDisplay("Data = {Debug}")]
-	public class EbppPayment : esEbppPayment
+	public partial class EbppPayment : esEbppPayment
 	{
 		/// <summary>
 		/// Outcome of importing one e-bill. Both sets of names are used by the callers.

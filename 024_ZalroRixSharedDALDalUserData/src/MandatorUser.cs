@@ -40,6 +40,14 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				coll.MarkAllAsDeleted();
 				coll.Save();
 			}
+			// The user's permission rows go with the links, so the permissions below can be written anew.
+			MandatorUserPermissionCollection oldPermissions = new MandatorUserPermissionCollection(KindOfDB.UserData, DbOpenMode.ReadWrite);
+			oldPermissions.Query.Where(oldPermissions.Query.UserId.Equal(nUserId));
+			if (oldPermissions.Query.Load())
+			{
+				oldPermissions.MarkAllAsDeleted();
+				oldPermissions.Save();
+			}
 
 			// An empty items array leaves the user with no links at all, because the old rows are
 			// already gone.
@@ -71,8 +79,6 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			// Links must be saved before permissions, since permission rows refer to the same
 			// mandator and user pair.
 			coll.Save();
-			// Old permission rows for this user are never deleted here; only link rows are
-			// cleared, so a re-granted permission may hit an existing key.
 			mandatorUserPermissions.Save();
 		}
 
@@ -91,6 +97,14 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			{
 				coll.MarkAllAsDeleted();
 				coll.Save();
+			}
+			// The mandator's permission rows go with the links, so the permissions below can be written anew.
+			MandatorUserPermissionCollection oldPermissions = new MandatorUserPermissionCollection(KindOfDB.UserData, DbOpenMode.ReadWrite);
+			oldPermissions.Query.Where(oldPermissions.Query.MandatorId.Equal(nMandatorId));
+			if (oldPermissions.Query.Load())
+			{
+				oldPermissions.MarkAllAsDeleted();
+				oldPermissions.Save();
 			}
 
 			for (int i = 0; i < items.Length; ++i)

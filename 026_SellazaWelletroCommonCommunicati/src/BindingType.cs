@@ -7,6 +7,12 @@ namespace Sellaza.Welletro.Common.Communication {
         Tcp,
         Http,
         Https,
-        HttpsStream
+        HttpsStream,
+
+        /// <summary>
+        /// The cloud services (MakerConnector, SystemAccess, Nax): the https binding; an http address (a service on
+        /// this machine) is called without transport security.
+        /// </summary>
+        CloudRegistration
     }
 }

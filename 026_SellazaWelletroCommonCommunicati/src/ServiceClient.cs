@@ -141,15 +141,30 @@ namespace Sellaza.Welletro.Common.Communication
 
             if (bindingType == BindingType.HttpsStream)
             {
-                this.Endpoint.EndpointBehaviors.Add(new DispatcherSynchronizationBehavior
-                {
-                    AsynchronousSendEnabled = true,
-                    MaxPendingReceives = 100
-                });
+                AddStreamBehavior(this.Endpoint);
             }
+
+            if (bindingType == BindingType.CloudRegistration && endpointAddress.Uri.Scheme == Uri.UriSchemeHttp)
+            {
+                ((WSHttpBinding)this.Endpoint.Binding).Security.Mode = SecurityMode.None;
+            }
+
+            // Mono's WCF client does not run task-based operations (it reads the Task as the reply's data type), and its
+            // first channel leaves an ambient transaction (Transaction.Current) that later database connections enlist in.
+            bool mono = Type.GetType("Mono.Runtime") != null;
+            if (mono)
+            {
+                TaskOperations.Apply(this.Endpoint.Contract);
+            }
+
+            var ambientTransaction = mono ? System.Transactions.Transaction.Current : null;
 
             // create the proxy class holding the methods
             this.methods = this.CreateChannel();
+            if (mono)
+            {
+                System.Transactions.Transaction.Current = ambientTransaction;
+            }
 
             ServicePointManager.ServerCertificateValidationCallback =
                 (sender, cert, chain, sslPolicyErrors) =>
@@ -176,6 +191,20 @@ namespace Sellaza.Welletro.Common.Communication
                         store.Close();
                     }
                 };
+        }
+
+        /// <summary>
+        /// Kept apart from the constructor: Mono's System.ServiceModel has no DispatcherSynchronizationBehavior, and a
+        /// method that names it cannot run there.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static void AddStreamBehavior(ServiceEndpoint endpoint)
+        {
+            endpoint.EndpointBehaviors.Add(new DispatcherSynchronizationBehavior
+            {
+                AsynchronousSendEnabled = true,
+                MaxPendingReceives = 100
+            });
         }
 
         private static Binding CreateBinding(BindingType t, HttpClientCredentialType clientCredentialType)

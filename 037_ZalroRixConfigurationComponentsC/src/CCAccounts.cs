@@ -4,6 +4,7 @@ using System.Drawing;
 using ZalroRix.Shared.GUI.Controls.PropertyGrid;
 using ZalroRix.Shared.GUI.Controls;
 using ZalroRix.Shared.Core;
+using Init = ZalroRix.Shared.Core.Init;
 using ZalroRix.Shared.DAL.DalUserData;
 
 namespace ZalroRix.ConfigurationComponents.ConfigAccounts

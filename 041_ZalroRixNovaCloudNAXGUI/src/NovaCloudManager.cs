@@ -17,15 +17,11 @@ namespace ZalroRix.NovaCloud.NAXGUI
     using ZalroRix.NovaCloud.NAXGUI.Extensions;
     using ZalroRix.NovaCloud.NAXGUI.Interfaces;
     using ZalroRix.PaymentComponents.PCConfig.Controls;
-    using ZalroRix.PaymentComponents.PCSearch.Config;
     using ZalroRix.PaymentComponents.PCSearch.Managers;
     using ZalroRix.Shared.Core;
-    using ZalroRix.Shared.Core.Classes.Enums;
     using ZalroRix.Shared.Core.Extensions;
     using ZalroRix.Shared.DAL;
     using ZalroRix.Shared.DAL.Database.Infrastructure.Interface;
-    using ZalroRix.Shared.DAL.DalUserData.Entities.Interfaces;
-    using ZalroRix.Shared.DAL.DalUserData.Repository.Interfaces;
     using ZalroRix.Shared.GUI.Classes;
 
     /// <summary>

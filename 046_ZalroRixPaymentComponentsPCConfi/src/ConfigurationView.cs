@@ -394,6 +394,8 @@ namespace ZalroRix.PaymentComponents.PCConfig {
 		public void RestoreMenuItem(ToolStripItem item) {
 			// holen wohin der Toolstrip gehört:
 			string tag = item.Tag.ToString();
+			// Mono's ToolStripItemCollection.Add leaves the item in the strip it came from (.NET moves it), so it is taken out first.
+			item.Owner?.Items.Remove(item);
 			// The switch cases must equal the Tag strings set on the area menu strips and their
 			// top-level items; an item with any other tag is not added back anywhere. An item
 			// without a Tag throws on ToString.

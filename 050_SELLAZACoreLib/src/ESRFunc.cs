@@ -30,7 +30,7 @@ namespace SELLAZA.CoreLib
         /// <summary>
         /// "800000022" gives "80-2-2"; text that is not nine digits in transfer form is returned as it is.
         /// </summary>
-        public static string DisplayFormatPK(string account)
+        public static string DisplayFormatPK(this string account)
         {
             string display = account;
             DisplayFormatPK(ref display);

@@ -12,17 +12,17 @@ namespace SELLAZA.CoreLib
         private static readonly Regex PostalForm = new Regex(@"^(\d{1,2}-\d{1,6}-\d|\d{9})$");
 
         /// <summary>
-        /// Sorts an account number: no IBAN, Swiss postal account, invalid IBAN, IBAN of the wrong country
-        /// (only with mustBeSwiss) or valid IBAN.
+        /// Sorts an account number: no IBAN, Swiss postal account, invalid IBAN (not with skipControlCheckSum),
+        /// IBAN of the wrong country (only with mustBeSwiss) or valid IBAN.
         /// </summary>
-        public static IBANType IsIBAN(this string account, bool mustBeSwiss)
+        public static IBANType IsIBAN(this string account, bool mustBeSwiss, bool skipControlCheckSum = false)
         {
             string iban = TransferFormat(account) ?? string.Empty;
             if (!IbanForm.IsMatch(iban))
                 return PostalForm.IsMatch(iban) ? IBANType.SwissPK : IBANType.NoIBAN;
-            if (!Account.IsValidBankAccount(iban))
+            if (!skipControlCheckSum && !Account.IsValidBankAccount(iban))
                 return IBANType.InvalidIBAN;
-            if (mustBeSwiss && !Account.IsSwissBankAccount(iban))
+            if (mustBeSwiss && !iban.StartsWith("CH") && !iban.StartsWith("LI"))
                 return IBANType.InvalidCountryCode;
             return IBANType.IBAN;
         }

@@ -77,11 +77,16 @@ namespace SELLAZA.CoreLib
         }
 
         /// <summary>
-        /// The handle of a loaded native library, IntPtr.Zero when it cannot be loaded.
+        /// The handle of a loaded native library; an ApplicationException naming the file and the reason when it
+        /// cannot be loaded.
         /// </summary>
         public static IntPtr LoadWin32Library(string fileName)
         {
-            return isWindows ? LoadLibrary(fileName) : IntPtr.Zero;
+            IntPtr hModule = isWindows ? LoadLibrary(fileName) : IntPtr.Zero;
+            if (hModule == IntPtr.Zero)
+                throw new ApplicationException(string.Format("The library {0} could not be loaded: {1}", fileName, isWindows
+                    ? new System.ComponentModel.Win32Exception(Marshal.GetLastWin32Error()).Message : "no native Windows library is loaded outside Windows."));
+            return hModule;
         }
 
         public static IntPtr GetProcAddress32(IntPtr hModule, string functionName)
@@ -100,7 +105,7 @@ namespace SELLAZA.CoreLib
         /// </summary>
         public static T GetMethodeDelegateFromDll<T>(string dllName, string functionName, ref IntPtr hModule) where T : Delegate
         {
-            hModule = LoadWin32Library(dllName);
+            hModule = isWindows ? LoadLibrary(dllName) : IntPtr.Zero;
             IntPtr function = GetProcAddress32(hModule, functionName);
             return function == IntPtr.Zero ? null : Marshal.GetDelegateForFunctionPointer<T>(function);
         }

@@ -80,6 +80,12 @@ namespace Sellaza.Welletro.MakerConnector.Service.DataContracts
         /// </summary>
         [EnumMember]
         AddOrModified = 3,
+
+        // The names NovaCloud (021) uses for these operations; aliases, not part of the data contract.
+        Add = Added, AddedRemoteDB = Added, Create = Added,
+        Modify = Modified, ModifiedRemoteDB = Modified, Update = Modified,
+        AddOrModify = AddOrModified, AddedOrModifiedRemoteDB = AddOrModified,
+        Delete = Deleted, Remove = Deleted, None = Deleted, NONE = Deleted,
     }
 
     [DataContract(Namespace = "Sellaza.Welletro.MakerConnector")]
@@ -120,7 +126,12 @@ namespace Sellaza.Welletro.MakerConnector.Service.DataContracts
         EDocument = 6,
 
         [EnumMember]
-        Customer = 7
+        Customer = 7,
+
+        // The names NovaCloud (021) uses for these object types; aliases, not part of the data contract.
+        None = Unknown, NovaUser = User, NovaUserPermission = Permission, UserPermission = Permission, UserPermissions = Permission,
+        NovaPermission = Permission, PermissionDTO = Permission, PAYMENTS = Payment, File = Payment, FileLine = Payment,
+        Transaction = AccountTransaction, AccountTransactions = AccountTransaction, NovaCustomer = Customer, AddressData = Customer
     }
 
     /// <summary>
@@ -260,6 +271,24 @@ namespace Sellaza.Welletro.MakerConnector.Service.DataContracts
 
         [EnumMember]
         UnknownError = 27,
+
+        /// <summary>
+        /// Kept locally when the mandator, user, product information or licence key of a service registration is missing.
+        /// </summary>
+        [EnumMember]
+        SERVER_NonExistingMandatorId = 28,
+
+        [EnumMember]
+        SERVER_ErrorAdminUserSyncDisabled = 29,
+
+        // The names NovaCloud (021, 041) uses for these codes; aliases, not part of the data contract.
+        OK = Success, OKCommit = Success, RegistrationSucceeded = Success, NO_DATA_IN_INTERFACE = Success, NoData = Success,
+        NoErrorDownloadLimitWarning = Success, WrongCredentials = InvalidCredentials, CantFindRegistrationForMandatorId = CantFindRegistration,
+        DuplicateMandatorDescription = DuplicatedMandatorDescription, RegistrationExists = CloudRegistrationAlreadyExists,
+        UserAlreadyRegistered = CloudRegistrationAlreadyExists, ActivationTokenNotFound = RegistrationTokenNotFound,
+        InvalidActivationToken = WrongRegistrationToken, InsertRegistrationFailed = ServiceRegistrationAlreadyExists,
+        MandatorNotFound = MandatorNotFoundInNova, RegistrationEmailNotFound = UnknownEmail, LicenseActivationFailed = WrongLicenseKey,
+        CannotFindCanalJ = AuthorizationError, CouldNotActivateCanalJ = RequestParameterError, InvalidService = UnknownError, Fail = UnknownError,
     }
 
     [DataContract(Namespace = "Sellaza.Welletro.MakerConnector")]
@@ -279,6 +308,12 @@ namespace Sellaza.Welletro.MakerConnector.Service.DataContracts
 
         [EnumMember]
         NAXLoyalty = 3,
+
+        // The names NovaCloud (021, 041) uses for these services; aliases, not part of the data contract.
+        Undefined = None, NotSet = None, Insight = None,
+        AddressService = Address, ADDRESS = Address, CCMAAddressService = Address,
+        PaymentService = Payment, WEB = Payment, Nova = Payment, PayMaker = Payment, NaxMeta = Payment, PostFinanceCheckout = Payment,
+        Nax = NAXLoyalty,
     }
 
     [DataContract(Namespace = "Sellaza.Welletro.MakerConnector")]
@@ -292,6 +327,12 @@ namespace Sellaza.Welletro.MakerConnector.Service.DataContracts
 
         [EnumMember]
         All = 1,
+
+        // The names NovaCloud (021) uses: the regular sync asks for the changes of a period, the forced one for everything.
+        Default = ModificationsMadeBetween, Normal = ModificationsMadeBetween, Regular = ModificationsMadeBetween,
+        NoOptions = ModificationsMadeBetween, SimpleSync = ModificationsMadeBetween,
+        synchronize = ModificationsMadeBetween,
+        ALL = All, Force = All, ForceSync = All, ResyncObjects = All, DownloadUnconditionally = All, resynchronize = All,
     }
 
     [DataContract(Namespace = "Sellaza.Welletro.MakerConnector")]

@@ -68,7 +68,8 @@ namespace Sellaza.Welletro.Valnerel.DataContracts
         Success = Done,
         NotStarted = New,
         Detect = ContinueSession,
-        Closed = EndSession
+        Closed = EndSession,
+        WaitForMetaXChange = WaitInput
     }
 
     /// <summary>

@@ -504,7 +504,12 @@ namespace DocHandlerInterface
             }
             catch (DllNotFoundException)
             {
-                // Without the native IBAN kernel (it exists only on Windows) the FormatHandler converts the account.
+                // Without the native IBAN kernel (it exists only on Windows) the FormatHandler checks and converts the
+                // account; a postal account (clearing 9000) with a wrong check digit is refused as the kernel does.
+                if (bc.Trim().TrimStart('0') == "9000" && !Sellaza.Welletro.Portable.FormatHandler.Account.IsValidPostalAccount(account))
+                {
+                    return IBANToolResponse.IbanConv_NativePZBad;
+                }
                 account = Sellaza.Welletro.Portable.FormatHandler.Account.ConvertToIBAN("CH", bc, account);
                 return IBANToolResponse.IbanConv_Converted;
             }

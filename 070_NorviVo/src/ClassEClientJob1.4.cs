@@ -434,7 +434,7 @@ namespace NorviVo
             switch (dataType)
             {
                 case ClassEClientJob1.DataType.MT940: // Kontoauszug
-                    if (eduDialect == EbicsDialect.german)
+                    if (eduDialect == EbicsDialect.french)
                     {
                         orderType = "FDL";
                         fdlFileformat = ClassFrenchDialect.GetEbicsFxlFileFormat(bc, DataType.MT940);
@@ -583,7 +583,7 @@ namespace NorviVo
                     }
                     break;
                 case ClassEClientJob1.DataType.camt_053_c53: // Raiffeisendatei camt.053
-                    if (eduDialect == EbicsDialect.german)
+                    if (eduDialect == EbicsDialect.french)
                     {
                         orderType = "FDL";
                         fdlFileformat = ClassFrenchDialect.GetEbicsFxlFileFormat(bc, DataType.camt_053_c53);
@@ -593,7 +593,7 @@ namespace NorviVo
                     break;
                 case DataType.camt_053_z53:         // Electronic bank account stmnt. (ISO20022 camt053)
                 case DataType.camt_053_Raiff_mitDetails_ohneEsr_auchOhne_Z53:  // Raiffeisendatei mit Details, ohne ESR, auch ohne ZIP
-                    if (eduDialect == EbicsDialect.german)
+                    if (eduDialect == EbicsDialect.french)
                     {
                         orderType = "FDL";
                         fdlFileformat = ClassFrenchDialect.GetEbicsFxlFileFormat(bc, DataType.camt_053_z53);

@@ -71,10 +71,15 @@ namespace NorviVo
         }
 
         /// <summary>
-        /// The EBICS version of the job's contract (H003, H004, H005).
+        /// The EBICS version of the job's contract (H003, H004, H005); empty while the contract does
+        /// not exist yet: the contract set-up creates it, every other job reports the missing
+        /// contract as its result.
         /// </summary>
         private string GetEbicsVersion()
         {
+            string contractFile = string.IsNullOrEmpty(contractXml) ? Path.Combine(contractPath ?? string.Empty, "SELLAZA.Ebics.001.xml") : contractXml;
+            if (!File.Exists(contractFile))
+                return string.Empty;
             ReadDatabase().GetContractParameters(zvdfLog, out _, out _, out _, out _, out _, out _, out _, out _, out _,
                 out string ebicsVersion, out _);
             return ebicsVersion;

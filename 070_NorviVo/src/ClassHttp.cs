@@ -286,6 +286,9 @@ namespace NorviVo
                 }
                 StreamReader instr = new StreamReader(response.GetResponseStream());
                 responseText = instr.ReadToEnd();
+                // Closing hands the connection back; Mono keeps it busy until then, and the third
+                // request to the same server would wait for a free connection until it times out.
+                response.Close();
             }
             catch (WebException webex)
             {

@@ -7,8 +7,8 @@ namespace NorviVo
 {
 	/// <summary>
 	/// Calls into the VALNEREL engine's native swox.dll (job queue, job results, contracts) and
-	/// kernel32. The INI reading of GetPrivateProfileStringA is done in managed code, so it also
-	/// works where there is no kernel32 (Mono).
+	/// kernel32. LoadLibrary uses dlopen and the INI reading of GetPrivateProfileStringA is done in
+	/// managed code where there is no kernel32 (Mono).
 	/// </summary>
 	internal static class ClassNativeMethods
 	{
@@ -19,8 +19,24 @@ namespace NorviVo
 			VALNEREL_PAIRMODE_DATFILE
 		}
 
-		[DllImport("kernel32", CharSet = CharSet.Ansi, SetLastError = true)]
-		internal static extern IntPtr LoadLibrary(string lpFileName);
+		/// <summary>
+		/// Loads a library from its path: through kernel32 on Windows, through dlopen elsewhere (Mono
+		/// has no kernel32), where the calls into swox.dll below then find it in the program's folder.
+		/// Returns IntPtr.Zero when it cannot be loaded.
+		/// </summary>
+		internal static IntPtr LoadLibrary(string lpFileName)
+		{
+			if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+				return LoadLibraryWin32(lpFileName);
+			const int RTLD_NOW = 2;
+			return dlopen(lpFileName, RTLD_NOW);
+		}
+
+		[DllImport("kernel32", EntryPoint = "LoadLibrary", CharSet = CharSet.Ansi, SetLastError = true)]
+		private static extern IntPtr LoadLibraryWin32(string lpFileName);
+
+		[DllImport("libdl.so.2")]
+		private static extern IntPtr dlopen(string fileName, int flags);
 
 		[DllImport(SwoxDll, CallingConvention = CallingConvention.StdCall)]
 		internal static extern int GetEbicsJobNumber();

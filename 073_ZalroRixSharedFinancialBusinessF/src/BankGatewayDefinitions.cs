@@ -18,11 +18,16 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions
         DuplicateData = -12,
         UnknownInterface = -13,
         UnknownResult = 14,
+        // An upload the bank took, after which the address file has to be downloaded:
+        AddressFileDownloadRequired = 15,
         // The names the callers use, by the result each one means.
         Success = OK, ResponseOkay = OK, AllOk = OK, Ok = OK, RequestSuccessful = OK,
         Nodata = NoData, NODATA = NoData, NoDataPresent = NoData, NoFilesOnServer = NoData,
         CancelledByUser = UserCanceled, GuiCancel = UserCanceled, RequestCancelled = UserCanceled, Canceled = UserCanceled,
         DOWNLOAD_ERROR = Failed, Running = UNINITIALIZED, NotDefined = UNINITIALIZED,
+        // The e-document center (016): the file was already fetched; a result to report as a warning only.
+        TransferFailedFileExists = DuplicateData,
+        Warning = 16,
     }
 
     /// <summary>
@@ -52,5 +57,17 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions
         IsAuthentCredentialsImported = 603,
         DTAProtocolDownload = 700,
         MT940Import = 800,
+        // The names the account download wizard (057) uses, by the command each one means (account information
+        // comes with the statement download; the XA statements of SNSF files are converted as statements):
+        IBankDownloadMT940 = MT940Download, DownloadAccountInfo = MT940Download, DownloadQuestXA = MT940Download,
+        ImportMT940 = MT940Import, IBankDownloadESR = ESRDownload, IBankDownloadEDocuments = EDocsDownload,
+        DTA700LsvProtocol = DTAProtocolDownload, UpEBillDownloadEBill = EBillDownload, UpLsvFile = LSVUpload,
+        IBankDownloadLsvFeedback = LSVFeedbackDownload, DTA702LsvFeedback = LSVFeedbackDownload,
+        // The names the payments component (015) uses:
+        DtaProtocol = DTAProtocolDownload, ValnerelLsvDebit = LSVUpload, LsvFeedbackDownloadStatus = LSVFeedbackDownload,
+        GetEBill = EBillDownload, EBillReceive = EBillDownload,
+        // The names the e-document center (016) uses (the statement of a PostFinance e-document download is
+        // converted as statements; an imported camt.054 is imported as a statement file is):
+        GetAllEDocuments = EDocsDownload, ConvertCamt52ToStage3 = MT940Download, CAMT054_IMPORT = MT940Import,
     }
 }

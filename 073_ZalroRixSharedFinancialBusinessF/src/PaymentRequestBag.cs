@@ -80,6 +80,10 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions
       get { return valnerelNotificationSType; }
       set { valnerelNotificationSType = value; }
     }
+    /// <summary>
+    /// The contract number the payments are sent under (shown in the log).
+    /// </summary>
+    public string ContractNumber { get; set; }
     #endregion Properties
 
     #region Feedback tables

@@ -172,7 +172,8 @@ namespace UpdateApp
                 Process clientAppProcess = new Process();
 
                 clientAppProcess.StartInfo.FileName = Title + @"\ClientApp.exe";
-                clientAppProcess.StartInfo.WorkingDirectory = Title;
+                // The folder without the trailing backslash added above: Mono starts no child in a folder written so.
+                clientAppProcess.StartInfo.WorkingDirectory = Title.TrimEnd('\\');
                 clientAppProcess.StartInfo.Arguments = appArgs;
                 clientAppProcess.Start();
 

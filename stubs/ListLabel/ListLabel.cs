@@ -1,7 +1,8 @@
 // Stand-in for List & Label's combit.Reporting.ListLabel component, written from its callers in this tree. It designs and
 // renders no real report: Print asks the program for its variables and, record by record, its fields (DefineVariables,
 // DefineFields, NotifyProgress), or takes the records from an ObjectDataProvider, and writes them into the output file the
-// program names (see ReportWriter). The template file is not read. Design reports that no designer is available.
+// program names (see ReportWriter): the title and the columns the template lists (see Template), every field where it lists
+// none. Design reports that no designer is available.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -108,7 +109,8 @@ namespace combit.Reporting
             try
             {
                 Directory.CreateDirectory(folder);
-                ReportWriter.Write(Path.Combine(folder, file), format, title ?? name, Variables.Snapshot(), records);
+                Template template = Template.Read(projectFile);
+                ReportWriter.Write(Path.Combine(folder, file), format, template.Title ?? title ?? name, Variables.Snapshot(), records, template.Columns);
             }
             catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
             {

@@ -1,5 +1,6 @@
 // Stand-in for List & Label's report output (an internal helper of this stand-in, no List & Label type): writes a
-// report's variables and records as an HTML table, a PDF (through PdfPig) or plain text. It lays out no template.
+// report's variables and records as an HTML table, a PDF (through PdfPig) or plain text, with the columns the template
+// lists (every field when it lists none). It lays out nothing else.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -16,15 +17,23 @@ namespace combit.Reporting
 {
     internal static class ReportWriter
     {
-        internal static void Write(string path, string format, string title,
-            List<KeyValuePair<string, object>> variables, List<List<KeyValuePair<string, object>>> records)
+        internal static void Write(string path, string format, string title, List<KeyValuePair<string, object>> variables,
+            List<List<KeyValuePair<string, object>>> records, List<KeyValuePair<string, string>> columns)
         {
+            if (columns.Count > 0)
+            {
+                // Only the listed fields, under their headings (else the program's Column<field> variable, else the name).
+                List<string> headings = columns.Select(c => c.Value.Length > 0 ? c.Value
+                    : Text(variables.LastOrDefault(v => v.Key == "Column" + c.Key).Value ?? c.Key)).ToList();
+                records = records.Select(r => columns.Select((c, i) => new KeyValuePair<string, object>(headings[i],
+                    r.LastOrDefault(f => f.Key == c.Key).Value)).ToList()).ToList();
+            }
             if (format == "HTML" || format == "HTM")
                 File.WriteAllText(path, Html(title, variables, records), Encoding.UTF8);
             else if (format == "PDF")
-                File.WriteAllBytes(path, Pdf(Lines(title, variables, records)));
+                File.WriteAllBytes(path, Pdf(Lines(title, variables, records, columns.Count > 0)));
             else
-                File.WriteAllLines(path, Lines(title, variables, records), Encoding.UTF8);
+                File.WriteAllLines(path, Lines(title, variables, records, columns.Count > 0), Encoding.UTF8);
         }
 
         private static string Text(object value)
@@ -59,12 +68,22 @@ namespace combit.Reporting
             return html.ToString();
         }
 
-        /// <summary>The title, the variables, then each record as "name: value" lines with a blank line between.</summary>
+        /// <summary>
+        /// The title, the variables, then each record as "name: value" lines with a blank line between; with the template's
+        /// columns a table instead: the headings, then one line per record, the values parted by " | ".
+        /// </summary>
         private static List<string> Lines(string title, List<KeyValuePair<string, object>> variables,
-            List<List<KeyValuePair<string, object>>> records)
+            List<List<KeyValuePair<string, object>>> records, bool table)
         {
             var lines = new List<string> { title, string.Empty };
             lines.AddRange(variables.Select(v => v.Key + ": " + Text(v.Value)));
+            if (table && records.Count > 0)
+            {
+                lines.Add(string.Empty);
+                lines.Add(string.Join(" | ", records[0].Select(f => f.Key)));
+                lines.AddRange(records.Select(r => string.Join(" | ", r.Select(f => Text(f.Value)))));
+                return lines;
+            }
             foreach (List<KeyValuePair<string, object>> record in records)
             {
                 lines.Add(string.Empty);

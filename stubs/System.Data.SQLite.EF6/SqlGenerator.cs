@@ -35,17 +35,19 @@ namespace System.Data.SQLite.EF6
                     break;
 
                 case DbInsertCommandTree insert:
-                    if (insert.Returning != null) throw new NotSupportedException("Store-generated values are not supported.");
                     var setClauses = insert.SetClauses.Cast<DbSetClause>().ToList();
                     _command.CommandText = $"INSERT INTO {TargetTable(insert)} ({string.Join(", ", setClauses.Select(s => Quote(((DbPropertyExpression)s.Property).Property.Name)))}) " +
                                            $"VALUES ({string.Join(", ", setClauses.Select(s => Scalar(s.Value)))})";
+                    if (insert.Returning != null)
+                        _command.CommandText += "; " + Returning(insert, $"{Quote(_aliases[insert.Target.VariableName])}.rowid = last_insert_rowid()");
                     break;
 
                 case DbUpdateCommandTree update:
-                    if (update.Returning != null) throw new NotSupportedException("Store-generated values are not supported.");
                     _command.CommandText = $"UPDATE {TargetTable(update)} " +
                                            $"SET {string.Join(", ", update.SetClauses.Cast<DbSetClause>().Select(s => Quote(((DbPropertyExpression)s.Property).Property.Name) + " = " + Scalar(s.Value)))} " +
                                            $"WHERE {Scalar(update.Predicate)}";
+                    if (update.Returning != null)
+                        _command.CommandText += "; " + Returning(update, string.Join(" AND ", KeyComparisons(update, update.Predicate).Select(Scalar)));
                     break;
 
                 case DbDeleteCommandTree delete:
@@ -62,6 +64,32 @@ namespace System.Data.SQLite.EF6
             var name = TableName(((DbScanExpression)tree.Target.Expression).Target);
             _aliases[tree.Target.VariableName] = name;
             return Quote(name);
+        }
+
+        /// <summary>
+        /// The SELECT that reads the store-generated values (a row version the schema's default and triggers set) back from
+        /// the row just written: the row is the one the statement changed and the condition names.
+        /// </summary>
+        private string Returning(DbModificationCommandTree tree, string row)
+        {
+            var returning = tree is DbInsertCommandTree insert ? insert.Returning : ((DbUpdateCommandTree)tree).Returning;
+            var names = ((RowType)returning.ResultType.EdmType).Properties.Select(p => p.Name).ToList();
+            var columns = ((DbNewInstanceExpression)returning).Arguments.Select((argument, i) => Scalar(argument) + " AS " + Quote(names[i]));
+            return $"SELECT {string.Join(", ", columns)} FROM {Quote(_aliases[tree.Target.VariableName])} WHERE changes() > 0 AND {row}";
+        }
+
+        /// <summary>
+        /// The comparisons of an update's predicate that name the key: the row version it also compares has changed by then.
+        /// </summary>
+        private static IEnumerable<DbExpression> KeyComparisons(DbModificationCommandTree tree, DbExpression predicate)
+        {
+            if (predicate is DbAndExpression and)
+                return KeyComparisons(tree, and.Left).Concat(KeyComparisons(tree, and.Right));
+
+            var keys = ((DbScanExpression)tree.Target.Expression).Target.ElementType.KeyMembers.Select(m => m.Name);
+            return predicate is DbComparisonExpression comparison && comparison.Left is DbPropertyExpression property && keys.Contains(property.Property.Name)
+                ? new[] { predicate }
+                : Enumerable.Empty<DbExpression>();
         }
 
         #region Relational expressions
@@ -90,11 +118,21 @@ namespace System.Data.SQLite.EF6
                 case DbProjectExpression project:
                     return Project(project, out columns);
 
+                case DbSkipExpression skip:
+                    from = From(skip.Input, out columns);
+                    return $"SELECT {ColumnList(skip.Input.VariableName, columns)} FROM {from} ORDER BY {OrderBy(skip.SortOrder)} LIMIT -1 OFFSET {Scalar(skip.Count)}";
+
                 case DbLimitExpression limit:
                     if (limit.Argument is DbSortExpression sorted)
                     {
                         from = From(sorted.Input, out columns);
                         return $"SELECT {ColumnList(sorted.Input.VariableName, columns)} FROM {from} ORDER BY {OrderBy(sorted.SortOrder)} LIMIT {Scalar(limit.Limit)}";
+                    }
+
+                    if (limit.Argument is DbSkipExpression skipped)
+                    {
+                        from = From(skipped.Input, out columns);
+                        return $"SELECT {ColumnList(skipped.Input.VariableName, columns)} FROM {from} ORDER BY {OrderBy(skipped.SortOrder)} LIMIT {Scalar(limit.Limit)} OFFSET {Scalar(skipped.Count)}";
                     }
 
                     alias = NewAlias();

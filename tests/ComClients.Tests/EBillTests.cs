@@ -33,8 +33,8 @@ namespace ComClients.Tests
         {
             using (SoapListener service = new SoapListener(
                 "<s:Envelope xmlns:s='http://schemas.xmlsoap.org/soap/envelope/'><s:Body>" +
-                "<UploadFilesReportResponse xmlns='http://swisspost_ch.ebs.ebill.b2bservice'><UploadFilesReportResult>" +
-                "<ProcessedInvoice><TransactionID>TX1</TransactionID><ProcessingState>OK</ProcessingState></ProcessedInvoice>" +
+                "<UploadFilesReportResponse xmlns='http://ch.swisspost.ebill.b2bservice'><UploadFilesReportResult xmlns:a='http://swisspost_ch.ebs.ebill.b2bservice'>" +
+                "<a:ProcessedInvoice><a:TransactionID>TX1</a:TransactionID><a:ProcessingState>OK</a:ProcessingState></a:ProcessedInvoice>" +
                 "</UploadFilesReportResult></UploadFilesReportResponse></s:Body></s:Envelope>"))
             using (B2BServiceClient client = new B2BServiceClient(new BasicHttpBinding(), new EndpointAddress(service.Url)))
             {
@@ -44,10 +44,11 @@ namespace ComClients.Tests
 
                 Assert.Equal("OK", Assert.Single(report).ProcessingState);
                 string body = service.RequestBody;
-                Assert.Contains("<UploadFilesReport xmlns=\"http://swisspost_ch.ebs.ebill.b2bservice\">", body);
-                Assert.Contains("<Invoice><FileType>XML</FileType><TransactionID>TX1</TransactionID><Data>" +
-                                Convert.ToBase64String(Encoding.UTF8.GetBytes("<Rechnung>Zürich</Rechnung>")) + "</Data></Invoice>", body);
-                Assert.Contains("<billerID>41010000001234567</billerID>", body);
+                Assert.Equal("http://ch.swisspost.ebill.b2bservice/B2BService/UploadFilesReport", client.Endpoint.Contract.Operations.Find("UploadFilesReport").Messages[0].Action);
+                Assert.Contains("<UploadFilesReport xmlns=\"http://ch.swisspost.ebill.b2bservice\">", body);
+                Assert.Contains("<d4p1:Invoice><d4p1:FileType>XML</d4p1:FileType><d4p1:TransactionID>TX1</d4p1:TransactionID><d4p1:Data>" +
+                                Convert.ToBase64String(Encoding.UTF8.GetBytes("<Rechnung>Zürich</Rechnung>")) + "</d4p1:Data></d4p1:Invoice>", body);
+                Assert.Contains("<BillerID>41010000001234567</BillerID>", body);
             }
         }
     }

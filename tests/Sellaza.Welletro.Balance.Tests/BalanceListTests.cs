@@ -42,6 +42,8 @@ namespace Sellaza.Welletro.Balance.Tests
         private class Account : IAccountArrangementExt
         {
             public Guid ArrangementId { get; set; }
+            public Guid AccountId => ArrangementId;
+            public decimal BalanceAmount => 500m;
             public string AccountNumber { get; set; } = "CH9300762011623852957";
             public string BalanceCurrency { get; set; } = "EUR";
             public DateTime BalanceDue { get; set; }

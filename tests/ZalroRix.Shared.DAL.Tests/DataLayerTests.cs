@@ -50,7 +50,6 @@ namespace ZalroRix.Shared.DAL.Tests
             int mandatorId = UserDataTests.SaveMandator("Muster AG", 1);
             Guid paymentId = UserDataTests.SaveAccountWithPayment(mandatorId, "CH9300762011623852957", 120.50m);
 
-            // 019 opens PmUserData with BinaryGUID=False, the entities of 024 write GUIDs as binary.
             using (var connection = new DatabaseConnectionFactory().ReadOnlyPmUserDataSQLiteConnection)
             using (var command = new SQLiteCommand("SELECT p.[PaymentId], p.[Amount], a.[Number] FROM [Payment] p JOIN [Account] a ON a.[AccountId] = p.[AccountId] WHERE p.[MandatorId] = @mandator", connection))
             {

@@ -52,7 +52,7 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.Tests
         [Fact]
         public void WinPay_reader_without_its_native_library_reports_it_cannot_load()
         {
-            Assert.Equal(PayMaker32InterfaceError.CannotLoadDll, new WinPayPaymentImport(databases.Folder).InitDBase());
+            Assert.Equal(PayMaker32InterfaceError.InitDllFailed, new WinPayPaymentImport(databases.Folder).InitDBase());
         }
     }
 }

@@ -30,9 +30,6 @@ namespace ZalroRix.Shared.GUI.Tests
             UserContext.Instance.BaseDataPath = dataFolder;
             UserContext.Instance.UserDataPath = dataFolder;
             UserContext.Instance.TempDataPath = Path.Combine(folder, "Temp");
-            // No Access template (BaseData.mdb) is shipped: the test puts the file in place, so only the SQLite
-            // databases come from the templates.
-            File.WriteAllBytes(Path.Combine(dataFolder, "BaseData.mdb"), new byte[0]);
             DalDBManager.InitDal();
             // The program finds its password file next to the executable; the test hands over the same password.
             DalDBManager.SpecialDbPath = dataFolder;
@@ -53,7 +50,7 @@ namespace ZalroRix.Shared.GUI.Tests
             Assert.True(DatabaseEnvironment.EnsureDatabaseFiles(out bool copied, false));
 
             Assert.True(copied);
-            foreach (string name in new[] { "PmShared.sqlite", "PmUserData.sqlite", "PmWelletro.sqlite" })
+            foreach (string name in new[] { "PmShared.sqlite", "PmUserData.sqlite", "PmWelletro.sqlite", "BaseData.mdb" })
                 Assert.True(File.Exists(Path.Combine(dataFolder, name)), name);
             GlobalSettings.WriteProfileString("GuiTests", "Key", "first start");
             DalDBManager.CloseAllConnections();

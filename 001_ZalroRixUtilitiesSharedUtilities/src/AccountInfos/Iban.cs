@@ -37,7 +37,7 @@ namespace ZalroRix.Utilities.SharedUtilities.Data.AccountInfos
                         // The IBAN check digits are not verified here, so an IBAN with bad check
                         // digits can still supply a clearing number.
                         bool SkipControlCheckSum = true;
-                        if (IBANFunc.IsIBAN(iban, SkipControlCheckSum) == IBANType.Swedish)
+                        if (IBANFunc.IsIBAN(iban, true, SkipControlCheckSum) == IBANType.Swedish)
                         {
                             // ClearingNumber.Create can return null, in which case the caller's
                             // reference is set to null.

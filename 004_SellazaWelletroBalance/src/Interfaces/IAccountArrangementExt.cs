@@ -9,6 +9,10 @@ namespace Sellaza.Welletro.Balance.Interfaces
     {
         Guid ArrangementId { get; }
 
+        Guid AccountId { get; }
+
+        decimal BalanceAmount { get; }
+
         string AccountNumber { get; }
 
         string BalanceCurrency { get; }

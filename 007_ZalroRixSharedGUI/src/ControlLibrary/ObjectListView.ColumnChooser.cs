@@ -39,6 +39,20 @@ namespace ZalroRix.Shared.GUI.Controls
             headerMenu.Show(this, client);
         }
 
+        /// <summary>
+        /// The list's own context menu ends with the column chooser, after a separator named
+        /// ColumnResetSeparator that the lists show or hide with the entries above it.
+        /// </summary>
+        private void AddColumnChooserToContextMenu()
+        {
+            if (ContextMenuStrip == null || ContextMenuStrip.Items.ContainsKey("ColumnResetSeparator"))
+            {
+                return;
+            }
+            ContextMenuStrip.Items.Add(new ToolStripSeparator { Name = "ColumnResetSeparator" });
+            ContextMenuStrip.Items.Add(Strings.ConfigureColumns, null, (s, e) => ChooseColumns());
+        }
+
         /// <summary>Shows the column chooser; a changed choice rebuilds the columns and asks for a refill.</summary>
         public void ChooseColumns()
         {

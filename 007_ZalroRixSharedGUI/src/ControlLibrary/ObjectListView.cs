@@ -640,6 +640,7 @@ namespace ZalroRix.Shared.GUI.Controls
                 }
             }
             RefreshColumns();
+            AddColumnChooserToContextMenu();
         }
 
         /// <summary>Puts Columns in step with the columns' IsVisible, keeping the designed order.</summary>

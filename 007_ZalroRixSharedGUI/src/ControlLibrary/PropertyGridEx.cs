@@ -299,6 +299,22 @@ namespace ZalroRix.Shared.GUI.Controls.PropertyGrid
 
         public Image DocCommentImage { get; set; }
 
+        /// <summary>
+        /// Set only when it changes: the settings pages set it from the grid's Paint handler, and Mono's PropertyGrid
+        /// repaints at once on every set, which painted again without end.
+        /// </summary>
+        public override Color BackColor
+        {
+            get { return base.BackColor; }
+            set
+            {
+                if (base.BackColor != value)
+                {
+                    base.BackColor = value;
+                }
+            }
+        }
+
         [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public ToolStrip ToolStrip
         {

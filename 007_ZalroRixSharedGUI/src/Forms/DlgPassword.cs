@@ -97,21 +97,20 @@ namespace ZalroRix.Shared.GUI.Forms
                 SetError(Strings.PasswordDoesntMeetRequirement, tbNewPassword);
             }
 
+            // The buttons close the dialog only here, once the entries are checked (Mono closes a dialog whose button
+            // has a DialogResult before the button's Click runs, so a refused entry could not keep it open).
             if (!FormIsValid)
-            {
-                VetoClosing = true;
                 return;
-            }
             NewPassword = tbNewPassword.Text;
+            DialogResult = DialogResult.OK;
         }
 
         private void btnCancel_Click(object sender, EventArgs e)
         {
             if (showCancelWarning &&
                 MessageBox.Show(this, Strings.CancelConfirmation, Strings.CancelConfirmationTitle, MessageBoxButtons.YesNo, MessageBoxIcon.Warning) != DialogResult.Yes)
-            {
-                VetoClosing = true;
-            }
+                return;
+            DialogResult = DialogResult.Cancel;
         }
 
         private void InitializeComponent()
@@ -123,8 +122,8 @@ namespace ZalroRix.Shared.GUI.Forms
             tbNewPassword = new TextBox { Location = new Point(150, 90), Size = new Size(190, 20), Name = "tbNewPassword", UseSystemPasswordChar = true };
             lbConfirmation = new Label { Location = new Point(12, 120), Size = new Size(130, 20), Name = "lbConfirmation", Text = Strings.PasswordMandatorExportPasswordConfirmation };
             tbConfirmation = new TextBox { Location = new Point(150, 118), Size = new Size(190, 20), Name = "tbConfirmation", UseSystemPasswordChar = true };
-            btnOK = new GlassButton { Location = new Point(184, 168), Size = new Size(75, 23), Name = "btnOK", Text = Strings.Ok, DialogResult = DialogResult.OK };
-            btnCancel = new GlassButton { Location = new Point(265, 168), Size = new Size(75, 23), Name = "btnCancel", Text = Strings.Cancel, DialogResult = DialogResult.Cancel };
+            btnOK = new GlassButton { Location = new Point(184, 168), Size = new Size(75, 23), Name = "btnOK", Text = Strings.Ok };
+            btnCancel = new GlassButton { Location = new Point(265, 168), Size = new Size(75, 23), Name = "btnCancel", Text = Strings.Cancel };
             btnOK.Click += btnOK_Click;
             btnCancel.Click += btnCancel_Click;
 

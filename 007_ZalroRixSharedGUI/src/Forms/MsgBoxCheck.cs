@@ -10,7 +10,7 @@ namespace ZalroRix.Shared.GUI.Forms
     /// Shows a standard message box with an added check box, and stores the checked state per key
     /// in the "MsgBoxCheck" profile section.
     /// </summary>
-    public class MsgBoxCheck
+    public class MsgBoxCheck : IDisposable
     {
         #region variables
 
@@ -56,6 +56,14 @@ namespace ZalroRix.Shared.GUI.Forms
             m_cbt.WindowCreated += new LocalCbtHook.CbtEventHandler(WndCreated);
             m_cbt.WindowDestroyed += new LocalCbtHook.CbtEventHandler(WndDestroyed);
             m_cbt.WindowActivated += new LocalCbtHook.CbtEventHandler(WndActivated);
+        }
+
+        /// <summary>
+        /// Removes the window hook should a message box still have it installed.
+        /// </summary>
+        public void Dispose()
+        {
+            m_cbt.Uninstall();
         }
 
         #endregion

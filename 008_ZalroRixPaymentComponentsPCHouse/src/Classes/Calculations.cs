@@ -8,10 +8,7 @@ using ZalroRix.Shared.GUI.Controls.NavigationPane;
 using System.Collections.Generic;
 using ZalroRix.Shared.GUI;
 using ZalroRix.Shared.Core;
-using ZalroRix.Shared.DAL.DalUserData.Collections;
-using ZalroRix.Shared.DAL.DalUserData.CustomTypes;
 
-using ZalroRix.Shared.Core.Long.Data;
 
 namespace ZalroRix.PaymentComponents.PCHousehold.Classes
 {

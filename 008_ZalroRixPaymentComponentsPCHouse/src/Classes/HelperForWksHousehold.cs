@@ -4,16 +4,13 @@ using System.Linq;
 using ZalroRix.Shared.GUI;
 using ZalroRix.Shared.Core;
 using ZalroRix.Shared.DAL.DalUserData;
+using ZalroRix.Shared.DAL.DalUserData.Extensions;
 using ZalroRix.PaymentComponents.PCHousehold.Controls;
 using System;
-using ZalroRix.Shared.DAL.DalUserData.Collections;
 using EntitySpaces.Core;
-using SELLAZA.CoreLib.Core;
 using ZalroRix.Shared.GUI.Controls;
 using EntitySpaces.Interfaces;
 using System.Data.Common;
-using ZalroRix.Shared.Core.Long.Data;
-using ZalroRix.Shared.DAL.DalUserData.CustomTypes;
 
 
 

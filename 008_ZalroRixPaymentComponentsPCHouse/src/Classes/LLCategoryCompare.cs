@@ -1,8 +1,5 @@
 using combit.Reporting;
-using ZalroRix.Shared.DasPC;
-using ZalroRix.Shared.DomainModel.EB;
 using ZalroRix.Shared.Printing;
-using ZalroRix.Shared.Printing.Data;
 using System;
 using EntitySpaces.Core;
 using System.Data;
@@ -10,7 +7,7 @@ using ZalroRix.Shared.Core;
 
 namespace ZalroRix.PaymentComponents.PCHousehold.Classes
 {
-    using Strings = ZalroRix.Shared.Printing.Resources.ReportGeneratorDescription;
+    using Strings = ZalroRix.PaymentComponents.PCHousehold.Strings;
 
     /// <summary>
     /// Summary description for LLCategoryCompare.

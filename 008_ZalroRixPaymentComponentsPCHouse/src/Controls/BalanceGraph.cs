@@ -239,7 +239,7 @@ namespace ZalroRix.PaymentComponents.PCHousehold.Controls
                 {
                     // Only future payments with the ShowBalance bit set in their flag value are
                     // shown on the graph.
-                    if ((ZalroRix.Shared.Core.Utilities.GetSafeInt(pay.Flag) & (int)PaymentRecordFlags.ShowBalance) == (int)PaymentRecordFlags.ShowBalance)
+                    if ((ZalroRix.Shared.Core.Utilities.GetSafeInt(pay.Flag) & (int)PaymentFlag.UseInHousehold) == (int)PaymentFlag.UseInHousehold)
                     {
                         MergwelleTroData(pay, ref dtAccGraph);
                     }

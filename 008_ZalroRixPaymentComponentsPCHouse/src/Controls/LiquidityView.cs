@@ -11,7 +11,7 @@ using Sellaza.Welletro.Balance.Interfaces;
 using Telerik.Charting;
 using Telerik.WinControls;
 using Telerik.WinControls.UI;
-using Strings = ZalroRix.Shared.Localization.Strings;
+using Strings = ZalroRix.PaymentComponents.PCHousehold.Strings;
 
 namespace ZalroRix.PaymentComponents.PCHousehold.Controls
 {
@@ -424,6 +424,23 @@ namespace ZalroRix.PaymentComponents.PCHousehold.Controls
 						rowSelector = rowSelectorNowIdx;
 					}
 				}
+			}
+
+			// Fills the rows after the last event with the final offset, as the payment walk does.
+			decimal? valLast;
+			for (int j = rowSelector; j < dtAccGraph.Rows.Count; j++)
+			{
+				valLast = dtAccGraph.Rows[j]["ClosingBalance"] as decimal?;
+				if (valLast != null)
+				{
+					ClosingBalanceStart = (valLast);
+				}
+				else
+				{
+					valLast = ClosingBalanceStart;
+				}
+				valLast += currentValue;
+				dtAccGraph.Rows[j]["ClosingBalance"] = valLast;
 			}
 		}
 

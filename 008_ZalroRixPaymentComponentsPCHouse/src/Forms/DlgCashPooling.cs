@@ -4,8 +4,8 @@ using System.Linq;
 using System.Windows.Forms;
 using ZalroRix.Shared.GUI.Forms;
 using ZalroRix.Shared.Core;
+using ZalroRix.Shared.Core.StructuredAddress;
 using ZalroRix.Shared.DAL.DalUserData;
-using ZalroRix.Shared.GUI.GlobalSplitContainer;
 using ZalroRix.PaymentComponents.PCHousehold.Classes;
 using EntitySpaces.Core;
 using ZalroRix.Shared.DAL.DalShared;
@@ -70,7 +70,7 @@ namespace ZalroRix.PaymentComponents.PCHousehold.Forms
                 this.dataGridView1[COLUMN_INDEX_ACCOUNT, rowIndex].Value = item.Account;
 
                 string accountNrIpoChange = item.Account;
-                AccountCollection accounts = Account.GetAccountsByNr(
+                AccountCollection accounts = ZalroRix.Shared.DAL.DalUserData.Account.GetAccountsByNr(
                     accountNrIpoChange, true, false);
                 double dispoWihoutPlanning = 0;
                 double balance = 0;
@@ -212,7 +212,7 @@ namespace ZalroRix.PaymentComponents.PCHousehold.Forms
                 AccountParameterItem item = AccountParameters.creditLimitList[i];
                 string accountNr = (string)this.dataGridView1[2, rowIndex].Value;
                 string accountNrIpoChange = item.Account;
-                AccountCollection accounts = Account.GetAccountsByNr(
+                AccountCollection accounts = ZalroRix.Shared.DAL.DalUserData.Account.GetAccountsByNr(
                     accountNrIpoChange, true, false);
                 // Accounts that no longer exist are skipped for the amount columns, but their
                 // checkboxes and base amounts are still refreshed below.
@@ -299,7 +299,7 @@ namespace ZalroRix.PaymentComponents.PCHousehold.Forms
                 }
 
                 string accountNrIpoChange = item.Account;
-                AccountCollection accounts = Account.GetAccountsByNr(accountNrIpoChange, true, false);
+                AccountCollection accounts = ZalroRix.Shared.DAL.DalUserData.Account.GetAccountsByNr(accountNrIpoChange, true, false);
                 if (accounts.Count > 0)
                 {
                     Account account = accounts[0];
@@ -572,8 +572,8 @@ namespace ZalroRix.PaymentComponents.PCHousehold.Forms
                 foreach (Movement m in AccountParameters.movements)
                 {
                     // Each movement becomes one internal transfer from m.From to m.To.
-                    Account sourceAccount = Account.GetAccount(KindOfDB.UserDataDB, m.From);
-                    Account targetAccount = Account.GetAccount(KindOfDB.UserDataDB, m.To);
+                    Account sourceAccount = ZalroRix.Shared.DAL.DalUserData.Account.GetAccount(KindOfDB.UserDataDB, m.From);
+                    Account targetAccount = ZalroRix.Shared.DAL.DalUserData.Account.GetAccount(KindOfDB.UserDataDB, m.To);
                     MakwelleTro(sourceAccount, targetAccount, m.Amount);
                 }
             }
@@ -594,8 +594,8 @@ namespace ZalroRix.PaymentComponents.PCHousehold.Forms
         {
             Payment payPayment = new Payment(KindOfDB.UserDataDB, DbOpenMode.ReadWrite);
             payPayment.PaymentId = Guid.NewGuid();
-            payPayment.PaymentType = (short)ZalroRix.Shared.Core.DkType.DK_TransNorm;
-            payPayment.Flag = (int)DkFlag.TransBook;
+            payPayment.PaymentType = (short)Constants.PaymentType.AccountTransfer;
+            payPayment.Flag = (int)PaymentFlag.UseInHousehold;
             payPayment.AccountId = sourceAccount.AccountId;
             payPayment.BankAccount = sourceAccount.Number;
             int bcNumber;
@@ -875,8 +875,11 @@ namespace ZalroRix.PaymentComponents.PCHousehold.Forms
                     {
                         this.dataGridView1[columnIndex, rowIndex].Style.BackColor = this.dataGridView1[0, rowIndex].Style.BackColor;
                         // Stores the parsed number in its canonical string form. For example,
-                        // "5,50" is stored as the double's string under the current culture.
-                        this.dataGridView1[columnIndex, rowIndex].Value = db.ToString();
+                        // "5,50" is stored as the double's string under the current culture. Only a
+                        // changed value is stored: the grid (Mono's) may raise CellValueChanged for an
+                        // equal value too, and the second pass must end here.
+                        if (!db.ToString().Equals(this.dataGridView1[columnIndex, rowIndex].Value))
+                            this.dataGridView1[columnIndex, rowIndex].Value = db.ToString();
                     }
                 }
             }

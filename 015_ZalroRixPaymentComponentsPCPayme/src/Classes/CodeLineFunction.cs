@@ -1,5 +1,5 @@
 using System;
-using ZalroRix.Shared.Core.Constants;
+using static ZalroRix.Shared.Core.Constants;
 
 namespace ZalroRix.PaymentComponents.PCPayments.Classes
 {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Data;
 using ZalroRix.Shared.Core;
-using ZalroRix.Shared.Core.Constants;
+using static ZalroRix.Shared.Core.Constants;
 using ZalroRix.Shared.Core.StructuredAddress;
 using ZalroRix.Shared.DAL.DalUserData;
 using ZalroRix.Shared.FinancialBusinessFunctions;
@@ -11,8 +11,9 @@ using ZalroRix.Shared.FinancialBusinessFunctions.ImportExport;
 using ZalroRix.Shared.GUI.Controls.TextBoxes;
 using SELLAZA.CoreLib;
 using Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022;
-using Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.Enums;
+using static Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.Enums;
 using Sellaza.Welletro.DocumentHandler.Helper;
+using DocHandlerInterface;
 
 namespace ZalroRix.PaymentComponents.PCPayments.Classes
 {
@@ -93,7 +94,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
             paymentDocument.Initiator.Name = UserContext.Instance.CurrentMandatorName.Left(70);
             paymentDocument.Initiator.Id = new PrivateIdentification();
 
-            exportDta.Document(paymentDocument);
+            exportDta.Document(paymentDocument, null);
 
             paymentTable = PaymentRequestBag.CreateDTAFeedbackTable();
 
@@ -122,24 +123,24 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
                 if (!string.IsNullOrEmpty(payment.BankInstruction))
                     transaction.DebitorPaymentInstruction = new PaymentInstruction { IsStructured = false, Value = payment.BankInstruction };
 
-                transaction.ChargeBearer = Expenses.BorneBySupplier;
+                transaction.ChargeBearer = Expenses.Benificiare;
                 // The cast throws when Flag is null. Checks are done in order: bit 16 makes the
                 // sender pay, bit 8 the supplier, bit 32 shares the charges, and no bit makes them
                 // transferable. Bit 16 wins if several are set, so Flag 24 yields BorneBySender.
                 if (((int)payment.Flag & 16) == 16)
                 {
-                    transaction.ChargeBearer = Expenses.BorneBySender;
+                    transaction.ChargeBearer = Expenses.Our;
                 }
                 else if (((int)payment.Flag & 8) == 8)
                 {
-                    transaction.ChargeBearer = Expenses.BorneBySupplier;
+                    transaction.ChargeBearer = Expenses.Benificiare;
                 }
                 else if (((int)payment.Flag & 32) == 32)
                 {
-                    transaction.ChargeBearer = Expenses.Share;
+                    transaction.ChargeBearer = Expenses.Shared;
                 }
                 else
-                    transaction.ChargeBearer = Expenses.Transferable;
+                    transaction.ChargeBearer = Expenses.Undefined;
 
                 // Absender-Adresse holen
                 UnstructuredAddress abs = payment.GetHolderAddress().ToUnstructuredAddress();
@@ -217,7 +218,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
                                 if (!string.IsNullOrWhiteSpace(bg.AddressLine4)) transaction.Creditor.Address.AddressLines.Add(bg.AddressLine4);
                             }
 
-                            exportDta.EsrPayment(transaction);
+                            exportDta.EsrPayment(transaction, null);
                             break;
                         }
                     case PaymentType.Salary:
@@ -282,7 +283,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
                             {
                                 // Ansonsten die Postkontonummer Prüfen
                                 transaction.CreditorAgent = null;
-                                if (!TBPostkonto.Validate(payment.BenAccount, ref strErrorMessage))
+                                if (!TBPostkonto.Validate(payment.BenAccount, out strErrorMessage))
                                     throw new Exception(strErrorMessage);
                             }
                         }
@@ -308,19 +309,19 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
                         {
                             // Salary payments go out as PC payments, while the other domestic
                             // types go out as CH payments.
-                            exportDta.PcPayment(transaction);
+                            exportDta.PcPayment(transaction, null);
                         }
                         else
                         {
-                            PaymentCountry country = PaymentCountry.CH;
-                            exportDta.ChIntPayment(transaction, country);
+                            PaymentCountry country = PaymentCountry.HomeCountry;
+                            exportDta.ChIntPayment(transaction, country, null);
                         }
 
                         break;
                     case PaymentType.IATPayment:
                         // The converted account in kto is not passed on, because CreditorAccount
                         // below still uses BenAccount as it was.
-                        if (IBANFunc.IsIBAN(payment.BenAccount, offline: false) != IBANType.IS_VALID_IBAN_WITH_BLZ_CODE)
+                        if (IBANFunc.IsIBAN(payment.BenAccount, false) != IBANType.IS_VALID_IBAN_WITH_BLZ_CODE)
                         {
                             string kto = payment.BenAccount;
                             IBANToolInterface.ConvertAccount(ref kto, payment.Bc);
@@ -356,7 +357,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
                         if (!string.IsNullOrWhiteSpace(absB.AddressLine4)) transaction.CreditorAgent.Address.AddressLines.Add(absB.AddressLine4);
 
 
-                        PaymentCountry code = PaymentCountry.International;
+                        PaymentCountry code = PaymentCountry.ForeignCountries;
                         transaction.DebitorAccount = payment.Number;
                         transaction.Debitor = new Party();
                         transaction.Debitor.Name = abs.AddressLine1;
@@ -374,7 +375,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
                         if (!string.IsNullOrWhiteSpace(absB.AddressLine3)) transaction.DebitorAgent.Address.AddressLines.Add(absB.AddressLine3);
                         if (!string.IsNullOrWhiteSpace(absB.AddressLine4)) transaction.DebitorAgent.Address.AddressLines.Add(absB.AddressLine4);
 
-                        exportDta.ChIntPayment(transaction, code);
+                        exportDta.ChIntPayment(transaction, code, null);
                         break;
                     // These types write no transaction, yet they still count toward the total and
                     // get a feedback row.
@@ -407,7 +408,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
             }                                     
 
             // The total is written after all transactions and covers every payment that was read.
-            exportDta.Total(total);
+            exportDta.Total(total, null);
         }
 
         public static string absenderID = string.Empty;

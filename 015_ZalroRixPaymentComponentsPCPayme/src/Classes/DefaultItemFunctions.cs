@@ -32,7 +32,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
 
             Guid result = Guid.Empty;
 
-            Utilities.GuidTryParse(value, ref result);
+            Utilities.GuidTryParse(value, out result);
 
             return result;
         }

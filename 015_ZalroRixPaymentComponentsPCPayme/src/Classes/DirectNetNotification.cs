@@ -1,5 +1,5 @@
 using ZalroRix.Shared.Core.Log;
-using Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.Enums;
+using static Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.Enums;
 using System.Collections.Generic;
 
 namespace ZalroRix.PaymentComponents.PCPayments.Classes

@@ -18,7 +18,7 @@ using ZalroRix.Shared.FinancialBusinessFunctions.VALNEREL;
 using ZalroRix.Shared.GUI.Classes;
 using ZalroRix.Shared.GUI.Forms;
 using ZalroRix.PaymentComponents.PCPayments.Classes;
-using Sellaza.Welletro.DocumentHandler.FileChecker;
+using static Sellaza.Welletro.DocumentHandler.FileChecker;
 using ZalroRix.Shared.GUI.Controls;
 using Microsoft.Win32;
 using EntitySpaces.Core;
@@ -26,6 +26,7 @@ using Sellaza.Welletro.DocumentHandler.DocReaderImpl;
 using ZalroRix.Shared.Core.Log;
 using EntitySpaces.Interfaces;
 using System.Xml.XPath;
+using OpenFileDialog = System.Windows.Forms.OpenFileDialog;
 
 namespace ZalroRix.PaymentComponents.PCPayments.Classes
 {
@@ -371,7 +372,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
 
                     string pain002Id = null;
                     string originalMessageIdentification = null;
-                    pain002SuccessfulParsed = Shared.FinancialBusinessFunctions.ImportExport.Import.GetPain002Infos(pain002FileContent, ref pain002Id, ref originalMessageIdentification);
+                    pain002SuccessfulParsed = Shared.FinancialBusinessFunctions.ImportExport.Import.GetPain002Infos(pain002FileContent, out pain002Id, out originalMessageIdentification);
 
                     // A file recognized as Pain002_003_03 is neither saved nor evaluated here. It
                     // is only removed from the list further down.

@@ -1,9 +1,6 @@
-using ZalroRix.Shared.Core.Constants;
-using ZalroRix.Shared.Core.DataContract;
+using static ZalroRix.Shared.Core.Constants;
 using ZalroRix.Shared.Core.StructuredAddress;
-using ZalroRix.Shared.Core.StructuredAddress.CAMT;
 using ZalroRix.Shared.FinancialBusinessFunctions.ImportExport;
-using Sellaza.Welletro.Common.Constants.Iso20022.Enums;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -12,19 +9,16 @@ using System.Text;
 using System.Xml.Serialization;
 using Sellaza.Welletro.DocumentHandler;
 using Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022;
-using Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.Enums;
+using static Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.Enums;
 using Sellaza.Welletro.DocumentHandler.Payments;
 using ZalroRix.Shared.Core;
 using ZalroRix.Shared.FinancialBusinessFunctions;
-using ZalroRix.Shared.Interfaces.Payments;
 using System.Data;
 using System.Linq.Expressions;
-using Sellaza.iPayment.Iso20022.Entities;
 using Sellaza.Welletro.DocumentHandler.DataContracts;
-using Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.PaymentTypeInformationUnion;
-using Sellaza.Welletro.Portable.IbanFormatHandler;
 using SELLAZA.CoreLib;
 using Sellaza.Welletro.DocumentHandler.Helper;
+using AddressType = ZalroRix.Shared.Core.StructuredAddress.AddressType;
 
 namespace ZalroRix.PaymentComponents.PCPayments.Classes
 {
@@ -76,7 +70,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
 
             ExportPain001Handler handler = new ExportPain001Handler(outputStream);
 
-            handler.Document(paymentDocument);
+            handler.Document(paymentDocument, null);
 
             // Only rows for the requested clearing number are exported; single quotes are doubled
             // so the value cannot end the filter expression early.
@@ -87,7 +81,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
                     transaction = new Transaction();
                     // Charge bearer starts as None; only the bank, SEPA and cheque branches
                     // overwrite it.
-                    transaction.ChargeBearer = Expenses.None;
+                    transaction.ChargeBearer = Expenses.Undefined;
 
                     // QR slips for the postal giro are sent down the same path as plain PC
                     // payments.
@@ -107,13 +101,13 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
 
                     if (paymentRecord.Salary)
                     {
-                        transaction.Purpose       = PurposeCode.SALA;// Gehaltszahlung
+                        transaction.Purpose       = PurposeCode.SalaryPayment;// Gehaltszahlung
                     }
 
                      //Priority == ' Payment transaction processed as urgent', if ommitted, processed as normal
                     if (priority == Priority.HIGH)
                     {
-                        transaction.Priority      = PaymentPriority.HIGH;
+                        transaction.Priority      = PaymentPriority.Express;
                     }
 
                     // Batch booking follows the salary flag unless the notification rules below
@@ -186,7 +180,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
                     switch (pt)
                     {
                         case PaymentType.Esr:           // 0
-                            transaction.CreditorAccount = paymentRecord.BenAccount.DisplayFormatTN ();
+                            transaction.CreditorAccount = ESRFunc.DisplayFormatTN(paymentRecord.BenAccount);
                             PaymentInformationStructured st = new PaymentInformationStructured()
                             {
                                 CreditorRefInfo = new CreditorReferenceInfo()
@@ -211,7 +205,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
 
                             transaction.PaymentReason = st;
 
-                            handler.EsrPayment(transaction);
+                            handler.EsrPayment(transaction, null);
 
                             break;
 
@@ -249,11 +243,11 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
                                     transaction.PaymentReason = new PaymentInformationUnstructured() { Value = dbtrAgtInstructions };
                                 }
 
-                                handler.ChIntPayment(transaction, PaymentCountry.Ch);
+                                handler.ChIntPayment(transaction, PaymentCountry.HomeCountry, null);
                             }
                             else
                             {
-                                transaction.CreditorAccount = paymentRecord.BenAccount.TransferFormatPK();
+                                transaction.CreditorAccount = ESRFunc.TransferFormatPK(paymentRecord.BenAccount);
 
                                 dbtrAgtInstructions = RemoveLineFeeds(paymentRecord.Message, 140);
                                 if (!string.IsNullOrEmpty(dbtrAgtInstructions))
@@ -261,7 +255,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
                                     transaction.PaymentReason = new PaymentInformationUnstructured() { Value = dbtrAgtInstructions };
                                 }
 
-                                handler.PcPayment(transaction);
+                                handler.PcPayment(transaction, null);
                             }
 
                             break;
@@ -309,7 +303,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
                             if (isSepa)
                             {
                                 transaction.ServiceLevel = "SEPA";
-                                transaction.ChargeBearer = Expenses.SLEV;
+                                transaction.ChargeBearer = Expenses.ServiceLevel;
                             }
                             else
                             {
@@ -321,19 +315,19 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
                                 }
                                 if ((paymentRecord.Flags & ZalroRix.Shared.Core.PaymentFlag.FeeDebit) == ZalroRix.Shared.Core.PaymentFlag.FeeDebit)
                                 {
-                                    transaction.ChargeBearer = Expenses.DEBT;
+                                    transaction.ChargeBearer = Expenses.Our;
                                 }
                                 else if ((paymentRecord.Flags & ZalroRix.Shared.Core.PaymentFlag.FeeBen) == ZalroRix.Shared.Core.PaymentFlag.FeeBen)
                                 {
-                                    transaction.ChargeBearer = Expenses.CRED;
+                                    transaction.ChargeBearer = Expenses.Benificiare;
                                 }
                                 else if ((paymentRecord.Flags & ZalroRix.Shared.Core.PaymentFlag.FeeNoDispute) == ZalroRix.Shared.Core.PaymentFlag.FeeNoDispute)
                                 {
-                                    transaction.ChargeBearer = Expenses.SHAR;
+                                    transaction.ChargeBearer = Expenses.Shared;
                                 }
                                 else
                                 {
-                                    transaction.ChargeBearer = Expenses.None;
+                                    transaction.ChargeBearer = Expenses.Undefined;
                                 }
 
 
@@ -357,11 +351,11 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
 
                             if (isSepa)
                             {
-                                handler.IntPaymentSepa(transaction);
+                                handler.IntPaymentSepa(transaction, null);
                             }
                             else
                             {
-                                handler.ChIntPayment(transaction, PaymentCountry.International);
+                                handler.ChIntPayment(transaction, PaymentCountry.ForeignCountries, null);
                             }
 
                             break;
@@ -374,11 +368,11 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
                             {
                                 if ((paymentRecord.Flags & ZalroRix.Shared.Core.PaymentFlag.FeeDebit) == ZalroRix.Shared.Core.PaymentFlag.FeeDebit)
                                 {
-                                    transaction.ChargeBearer = Expenses.DEBT;
+                                    transaction.ChargeBearer = Expenses.Our;
                                 }
                                 else
                                 {
-                                    transaction.ChargeBearer = Expenses.SLEV;
+                                    transaction.ChargeBearer = Expenses.ServiceLevel;
                                 }
                             }
 
@@ -401,18 +395,18 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
 
                             if (pt == PaymentType.Bv)
                             {
-                                handler.ChequeOrder(transaction);
+                                handler.ChequeOrder(transaction, null);
                             }
                             else
                             {
-                                handler.MoneyOrder(transaction);
+                                handler.MoneyOrder(transaction, null);
                             }
 
                             break;
                         case PaymentType.FiQrScor:
                         case PaymentType.FiQrQrr:
                         case PaymentType.FiQrNon:
-                            transaction.CreditorAccount = paymentRecord.BenAccount.DisplayFormatTN();
+                            transaction.CreditorAccount = ESRFunc.DisplayFormatTN(paymentRecord.BenAccount);
 
                             transaction.CreditorAgent = new Agent();
 
@@ -489,7 +483,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
                                 }
                             }
 
-                            handler.ChIntPayment(transaction, PaymentCountry.Ch);
+                            handler.ChIntPayment(transaction, PaymentCountry.HomeCountry, null);
                             break;
 
                         default:
@@ -542,7 +536,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
 
             // The totals are written only after all transactions, so the handler can close the
             // group header with the final count and sum.
-            handler.Total(total);
+            handler.Total(total, null);
 
             var paymentRecordTotal =
                 new PaymentRecord

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using combit.Reporting;
-using PC10Payments.Properties;
 using ZalroRix.Shared.Core;
 using ZalroRix.Shared.GUI.Controls;
 using ZalroRix.Shared.GUI.Classes;
@@ -73,39 +72,39 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
           {
             switch (imageIndex)
             {
-              case (int)KindOfStandingOrder.TaxPayment:
+              case (int)Constants.PaymentType.PGI:
                 imageIndex = 6;
                 break;
 
-              case (int)KindOfStandingOrder.CollectionPayment:
+              case (int)Constants.PaymentType.GIP:
                 imageIndex = 7;
                 break;
 
-              case (int)KindOfStandingOrder.SinglwelleTro:
+              case (int)Constants.PaymentType.BGI:
                 imageIndex = 8;
                 break;
 
-              case (int)KindOfStandingOrder.TaxPaymentWithCompensation:
+              case (int)Constants.PaymentType.PCA:
                 imageIndex = 9;
                 break;
 
-              case (int)KindOfStandingOrder.EsrPayment:
+              case (int)Constants.PaymentType.ZA:
                 imageIndex = 10;
                 break;
 
-              case (int)KindOfStandingOrder.EsrParticipantNoPayment:
+              case (int)Constants.PaymentType.WIRESR:
                 imageIndex = 11;
                 break;
 
-              case (int)KindOfStandingOrder.EsrReferenceNoPayment:
+              case (int)Constants.PaymentType.WIRDIR:
                 imageIndex = 12;
                 break;
 
-              case (int)KindOfStandingOrder.EsrPayment2:
+              case (int)Constants.PaymentType.ESRI:
                 imageIndex = 3;
                 break;
 
-              case (int)KindOfStandingOrder.EsrSalaryPayment:
+              case (int)Constants.PaymentType.Salary:
                 imageIndex = 4;
                 break;
 

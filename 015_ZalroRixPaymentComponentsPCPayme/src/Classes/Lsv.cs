@@ -11,7 +11,6 @@ using ZalroRix.Shared.FinancialBusinessFunctions;
 using ZalroRix.Shared.FinancialBusinessFunctions.VALNEREL;
 using ZalroRix.Shared.GUI.Classes;
 using ZalroRix.Shared.GUI.Controls;
-using PC10Payments.Properties;
 using ZalroRix.PaymentComponents.PCAccounts.Forms;
 
 namespace ZalroRix.PaymentComponents.PCPayments.Classes

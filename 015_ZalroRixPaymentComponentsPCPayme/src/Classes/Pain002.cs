@@ -8,7 +8,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Xml;
-using Sellaza.Welletro.DocumentHandler.FileChecker;
+using static Sellaza.Welletro.DocumentHandler.FileChecker;
 using Sellaza.Welletro.DocumentHandler.DocReaderImpl;
 using Sellaza.Welletro.Common.Constants;
 using ZalroRix.Shared.Core;
@@ -588,7 +588,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
                     // A known reason code is stored as its enum name followed by its description
                     // in parentheses. An undefined code falls back to the free reason text in
                     // Proprietary.
-                    if (returnInfo.ReturnReason != Enums.StatusReasonCode.Undefined)  // Proprietary reason
+                    if (returnInfo.ReturnReason != Enums.StatusReasonCode.Proprietary)  // Proprietary reason
                         reasonInfo.Code = string.Format("{0} ({1})", returnInfo.ReturnReason.ToString(), returnInfo.ReturnReason.GetEnumDescription());
                     else
                         reasonInfo.Proprietary = returnInfo.ReasonText;

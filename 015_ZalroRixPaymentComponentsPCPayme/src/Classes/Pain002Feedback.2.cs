@@ -11,7 +11,6 @@ using ZalroRix.Shared.DAL.DalShared;
 using ZalroRix.Shared.DAL.Database;
 using ZalroRix.Shared.FinancialBusinessFunctions;
 using ZalroRix.Shared.DAL.DalUserData;
-using PC20Accounts;
 
 namespace ZalroRix.PaymentComponents.PCPayments.Classes
 {

@@ -2,7 +2,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
 {
     using ZalroRix.Shared.Core;
     using ZalroRix.Shared.Core.Log;
-    using Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.Enums;
+    using static Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.Enums;
     using System;
     using System.Diagnostics.CodeAnalysis;
     using System.Drawing;
@@ -32,7 +32,11 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
             Rejected = 8,
             Executed = 100,
             Closed = 101,
-            Undefined = 102
+            Undefined = 102,
+            // Set on payments that a restored user backup deleted (reactivation asks about them), and
+            // the state such a payment gets when its validity is to be checked again.
+            DeleteByUserBackup = 103,
+            RecalcPaymentValidity = 104
         }
 
         internal string StatusReason
@@ -154,7 +158,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
             switch (code.Value)
             {
                 // Fully accepted message with respect to format and content
-                case TransactionGroupStatusCode.Accepted:
+                case TransactionGroupStatusCode.AcceptedSettlementInProcess:
                 case TransactionGroupStatusCode.AcceptedCustomerProfile:
                 case TransactionGroupStatusCode.AcceptedSettlementCompleted:
                     return Pain002Feedback.StatusCode.Accepted;
@@ -211,7 +215,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
             switch (code.Value)
             {
                 // Fully accepted message with respect to format and content
-                case TransactionIndividualStatusCode.Accepted:
+                case TransactionIndividualStatusCode.AcceptedSettlementInProcess:
                 case TransactionIndividualStatusCode.AcceptedCustomerProfile:
                 case TransactionIndividualStatusCode.AcceptedSettlementCompleted:
                     return Pain002Feedback.StatusCode.Accepted;

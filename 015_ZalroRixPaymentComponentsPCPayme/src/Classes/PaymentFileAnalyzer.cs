@@ -10,6 +10,7 @@ using Sellaza.Welletro.Common.Constants;
 using Sellaza.Welletro.DocumentHandler;
 using Sellaza.Welletro.DocumentHandler.DocReaderImpl;
 using static Sellaza.Welletro.DocumentHandler.FileChecker;
+using FileFormat = Sellaza.Welletro.Common.Constants.FileFormat;
 
 namespace ZalroRix.PaymentComponents.PCPayments.Classes
 {

@@ -5,6 +5,7 @@ using ZalroRix.Shared.Core;
 using ZalroRix.Shared.Core.Extensions;
 using ZalroRix.Shared.Core.StructuredAddress;
 using ZalroRix.Shared.SwissQRCode;
+using PaymentTypeExtensions = ZalroRix.Shared.Core.Extensions.PaymentTypeExtensions;
 
 
 namespace ZalroRix.PaymentComponents.PCPayments.Classes
@@ -165,9 +166,9 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
         public string BankAddr4 = string.Empty;
 
         // Structured addresses and parts
-        public StructuredAddress.AddressType DebitorAddressType;
-        public StructuredAddress.AddressType BenAddressType;
-        public StructuredAddress.AddressType BankAddressType;
+        public AddressType DebitorAddressType;
+        public AddressType BenAddressType;
+        public AddressType BankAddressType;
 
         public string DebitorName = string.Empty;
         public string DebitorStrtNm = string.Empty;
@@ -553,9 +554,9 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
             CLevelEndToEndId = row[CNCLevelEndToEndId].ToString();
             CLevelLclInstrm = row[CNCLevelLclInstrm].ToString();
 
-            DebitorAddressType = (StructuredAddress.AddressType)Enum.Parse(typeof(StructuredAddress.AddressType),row[CNDebitorAddressType].ToString());
-            BenAddressType = (StructuredAddress.AddressType)Enum.Parse(typeof(StructuredAddress.AddressType), row[CNBenAddressType].ToString());
-            BankAddressType = (StructuredAddress.AddressType)Enum.Parse(typeof(StructuredAddress.AddressType), row[CNBankAddressType].ToString());
+            DebitorAddressType = (AddressType)Enum.Parse(typeof(AddressType),row[CNDebitorAddressType].ToString());
+            BenAddressType = (AddressType)Enum.Parse(typeof(AddressType), row[CNBenAddressType].ToString());
+            BankAddressType = (AddressType)Enum.Parse(typeof(AddressType), row[CNBankAddressType].ToString());
 
             DebitorName = row[CNDebitorName].ToString();
             DebitorStrtNm = row[CNDebitorStrtNm].ToString();

@@ -63,7 +63,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
 
                         // Lines are handed to Parse before the country is set, so the country code
                         // is assigned on the parsed result rather than taken from the text lines.
-                        UnstructuredAddress ua = lines.Parse();
+                        UnstructuredAddress ua = UnstructuredAddressParser.Parse(lines);
 
                         if (!string.IsNullOrWhiteSpace(record.BenCtry))
                             ua.CountryCode = record.BenCtry;
@@ -136,7 +136,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
                         if (!string.IsNullOrWhiteSpace(record.DebitorAddr4))
                             lines.Add(record.DebitorAddr4);
 
-                        UnstructuredAddress ua = lines.Parse();
+                        UnstructuredAddress ua = UnstructuredAddressParser.Parse(lines);
 
                         if (!string.IsNullOrWhiteSpace(record.DebitorCtry))
                             ua.CountryCode = record.DebitorCtry;
@@ -209,7 +209,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
                         if (!string.IsNullOrWhiteSpace(record.BankAddr4))
                             lines.Add(record.BankAddr4);
 
-                        UnstructuredAddress ua = lines.Parse();
+                        UnstructuredAddress ua = UnstructuredAddressParser.Parse(lines);
 
                         if (!string.IsNullOrWhiteSpace(record.BankCtry))
                             ua.CountryCode = record.BankCtry;

@@ -1,7 +1,7 @@
 using ZalroRix.PaymentComponents.PCPayments.Forms;
 using ZalroRix.PaymentComponents.PCPayments.Managers;
 using ZalroRix.Shared.Core;
-using ZalroRix.Shared.Core.Constants;
+using static ZalroRix.Shared.Core.Constants;
 using ZalroRix.Shared.Core.Log;
 using ZalroRix.Shared.Core.Locking;
 using ZalroRix.Shared.Core.LockAreas;

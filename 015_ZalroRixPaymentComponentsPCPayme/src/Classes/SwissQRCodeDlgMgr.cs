@@ -1,14 +1,10 @@
-using ZalroRix.PaymentComponents.Ccp.v1;
-using ZalroRix.PaymentComponents.PCPayments.Utils;
 using ZalroRix.Shared.Core;
-using ZalroRix.Shared.Core.Constants;
+using static ZalroRix.Shared.Core.Constants;
 using ZalroRix.Shared.Core.StructuredAddress;
-using ZalroRix.Shared.DAL.DAO;
 using ZalroRix.Shared.DAL.DalShared;
 using ZalroRix.Shared.DAL.DalUserData;
 using ZalroRix.Shared.GUI.Controls.ComboBoxes;
 using ZalroRix.Shared.PayMaker32Interface;
-using ZalroRix.Shared.PaymentDetails.Interface;
 using ZalroRix.Shared.SwissQRCode;
 using SELLAZA.CoreLib;
 using System;
@@ -17,6 +13,8 @@ using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using DalUserData = ZalroRix.Shared.DAL.DalUserData;
+using LockAreas = ZalroRix.Shared.Core.LockAreas;
+using Locking = ZalroRix.Shared.Core.Locking;
 
 namespace ZalroRix.PaymentComponents.PCPayments.Classes
 {
@@ -183,7 +181,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
         public void FillDebitorAccounts(ComboBox comboBox = null)
         {
             DataTable data;
-            Account.GetAccountsSortedForDropdown(out data);
+            Account.GetAccountsSortedForDropdown(out data, (string)null, null, DebitAccountType.All, false);
             // The blank row gives the combo an empty choice. It has no account number, so it never
             // enters the maps.
             DataRow emptyRow = data.NewRow();
@@ -194,7 +192,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
                 var intValue = 0;
                 int.TryParse(row[Account.AccountTypeFieldName()].ToString(), out intValue);
 
-                if (intValue == (int)AccountType.Payment)
+                if (intValue == (int)DebitAccountType.Post)
                 {
                     var accountNr = row[Account.AccountNumberFieldName()].ToString();
                     // Payment accounts that are not IBANs are rewritten into their display format
@@ -231,12 +229,11 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
                         var objAccountId = dt.Rows[i][Account.AccountIdFieldName()];
                         var accountDescription = dt.Rows[i][Account.AccountDescriptionFieldName()] as string;
 
-                        // Only rows whose id column holds a string are mapped. Other rows stay
-                        // selectable in the combo but never yield a BelastungskontoId. A duplicate
-                        // display number keeps the last id seen.
-                        if (objAccountId != null && (objAccountId is string))
+                        // Only rows with an id are mapped (the data layer gives it as a Guid). A
+                        // duplicate display number keeps the last id seen.
+                        if (objAccountId != null && objAccountId != DBNull.Value)
                         {
-                            var accountId = new Guid((string)objAccountId);
+                            var accountId = new Guid(objAccountId.ToString());
                             AccountIdByNummber[iban] = accountId;
                             if (string.IsNullOrWhiteSpace(accountDescription))
                                 accountDescription = string.Empty;
@@ -436,7 +433,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
             // A stored booking is read only when the name is non-empty and both period and id are
             // positive.
             if (WinFibu.WFVerifyFIBU() && fibuName.GetSafeString().Length > 0 && dsnPeriode > 0 && bookingId > 0)
-                result = WinFibu.WFReadBooking(ref _fibuData, WinFibuPeriodeId);
+                result = WinFibu.WFReadBooking(ref _fibuData, WinFibuPeriodeId, null);
 
             if (!result)
             {
@@ -669,31 +666,31 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
             {
                 Guid savedId = DalUserData.Payment.UpdatwelleTro(
                     paymentId: PaymentId,
-                    type: paymentType,
-                    accountId: BelastungskontoId,
-                    vorlageId: null,
-                    dueDate: DueDate.Date,
-                    paymentDate: null,
-                    bookingtext: BookingText,
-                    amountAsString: AmountAsString,
+                    paymentType: paymentType,
+                    lDSNLastkonto: BelastungskontoId,
+                    categoryId: null,
+                    dtTermin: DueDate.Date,
+                    dtArchiv: null,
+                    strBuchungstext: BookingText,
+                    strBetrag: AmountAsString,
                     beneficiaryAddress: beneficiaryAddress,
-                    beneficiaryIBAN: this.CreditorIBAN,
-                    beneficiaryBankClearingNr: this.CreditorBankClearningNr,
-                    zahlungszweck: this.Zahlungszweck,
-                    currencyCode: this.CurrencyCode,
-                    beneficiaryBankAddress: null,
-                    beneficiaryBankBIC: string.Empty,
-                    beneficiaryBankName: string.Empty,
-                    flag: this.UseInHousehold ? PaymentFlag.FlagSwissQrHousehold : PaymentFlag.FlagNone,
-                    drawee: string.Empty,
-                    draweeLocation: string.Empty,
-                    isDebitor: false,
-                    customerRef: this.Reference,
-                    cmFibuName: fibuName,
-                    cmPeriodeId: dsnPeriode,
-                    cmBookingId: bookingId,
-                    swissQRCodeDataAsString: this.QRCode.StringValue,
-                    manuallyCreated: manuallyCreated);
+                    strBankkonto: this.CreditorIBAN,
+                    strBC: this.CreditorBankClearningNr,
+                    strMessage: this.Zahlungszweck,
+                    strWaehrung: this.CurrencyCode,
+                    bankAddress: null,
+                    strBIC: string.Empty,
+                    strFedwire: string.Empty,
+                    flags: this.UseInHousehold ? PaymentFlag.FlagSwissQrHousehold : PaymentFlag.FlagNone,
+                    strInstructions: string.Empty,
+                    strCountry: string.Empty,
+                    bAbroad: false,
+                    comReference: this.Reference,
+                    fibuName: fibuName,
+                    fibuPeriodeId: dsnPeriode,
+                    fibuBookingId: bookingId,
+                    qrCode: this.QRCode.StringValue,
+                    qrManuallyCreated: manuallyCreated);
 
                 // Guid.Empty from the data layer means the save failed. The reason is taken from
                 // LastErrorMessage.

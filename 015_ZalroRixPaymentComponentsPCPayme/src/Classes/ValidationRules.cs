@@ -86,7 +86,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
                 {
                     // Name, post code and town are taken from the parsed form. The country code is
                     // checked on the unstructured form instead.
-                    StructuredAddress testAddrSa = testaddress.Parse(false);
+                    StructuredAddress testAddrSa = StructuredAddressParser.Parse(testaddress, false);
 
                     if (string.IsNullOrEmpty(testAddrSa.Name))
                         return false;

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.ComponentModel;
 using ZalroRix.Shared.GUI.Controls.NavigationPane;
-using PC20Accounts;
 using ZalroRix.Shared.Core;
 using ZalroRix.Shared.Printing;
 
@@ -370,7 +369,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Controls
             this.archivListPanel1.BackColor = System.Drawing.SystemColors.Control;
             resources.ApplyResources(this.archivListPanel1, "archivListPanel1");
             this.archivListPanel1.Name = "archivListPanel1";
-            this.archivListPanel1.ArchiveChanged += new ZalroRix.PaymentComponents.PCPayments.Controls.PaymentViewArchiveChanged(this.archivListPanel1_ArchiveChanged);
+            this.archivListPanel1.ArchiveChanged += new ZalroRix.PaymentComponents.PCPayments.PaymentViewArchiveChanged(this.archivListPanel1_ArchiveChanged);
             this.archivListPanel1.PendentUpdated += new ZalroRix.PaymentComponents.PCPayments.Controls.ArchivContainerPendentUpdated(this.archivListPanel1_PendentUpdated);
             this.archivListPanel1.F8Pressed += new ZalroRix.PaymentComponents.PCPayments.Controls.F8PressedHandler(this.archivListPanel1_F8Pressed);
             // 

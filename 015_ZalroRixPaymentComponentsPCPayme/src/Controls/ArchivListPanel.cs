@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using ZalroRix.Shared.Core;
 using ZalroRix.Shared.Core.StructuredAddress;
-using ZalroRix.Shared.DAL.Database.Common.Data;
 using ZalroRix.Shared.DAL.DalUserData;
 using ZalroRix.Shared.GUI.Controls;
 using ZalroRix.Shared.GUI.Forms;
@@ -51,7 +50,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Controls
             InitializeComponent();
             panelTitle1.Caption = Strings.String51;
             panelTitle1.MainTitle = true;
-            this.PaymentFilter = new ZalroRix.Shared.DAL.DalUserData.PaymentFilter(ZalroRix.Shared.DAL.DalUserData.PaymentFilter.PaymentFilterType.Archive);
+            this.PaymentFilter = new ZalroRix.Shared.DAL.DalUserData.PaymentFilter(ZalroRix.Shared.DAL.DalUserData.PaymentFilter.PaymentFilterType.Archiv);
 
             listViewDataSet.InitializeColumns();
             listViewDataSet.PopulateListView += listViewDataSet_PopulateListView;
@@ -373,7 +372,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Controls
 
             // Totals for the whole filter are fetched before the rows. The call that follows
             // publishes them together with a zero selection, because the items were just cleared.
-            ZalroRix.Shared.DAL.DalUserData.VWArchiv.GetTotals(this.PaymentFilter, out this.paymentCount, out this.paymentTotal);
+            ZalroRix.Shared.DAL.DalUserData.VWArchiv.GetTotals(this.PaymentFilter, ref this.paymentCount, ref this.paymentTotal);
             listViewDataSet_SelectionChanged(null, null);
 
             // The Visum column appears only for a four-eyes mandator that also has the Visum

@@ -236,7 +236,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Controls
             }
             else
             {
-                MessageBox.Show(ZalroRix.PaymentComponents.PCPayments.Controls.Strings.String9, ZalroRix.PaymentComponents.PCPayments.Controls.Strings.String10, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                MessageBox.Show(ZalroRix.PaymentComponents.PCPayments.Strings.String9, ZalroRix.PaymentComponents.PCPayments.Strings.String10, MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
         }
 

@@ -330,7 +330,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Controls
                                     // or below counts as no rate at all. Everything else is logged
                                     // under the currency code, or under an empty code if the entry
                                     // is null.
-                                    if (rateObject.State == RateResult.ResultState.Ok && rateObject.Rate > -1.0m)
+                                    if (rateObject.State == RateObject.RateState.Ok && rateObject.Rate > -1.0m)
                                     {
                                         foreach (ListViewItem lvi in listViewDataSet.Items)
                                         {

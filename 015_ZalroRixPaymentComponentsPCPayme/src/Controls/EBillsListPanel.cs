@@ -22,6 +22,7 @@ using ZalroRix.Shared.FinancialBusinessFunctions.VALNEREL;
 using ZalroRix.Shared.GUI.Classes;
 using ZalroRix.Shared.GUI.Controls;
 using ZalroRix.Shared.GUI.Forms;
+using LockAreas = ZalroRix.Shared.Core.LockAreas;
 
 namespace ZalroRix.PaymentComponents.PCPayments.Controls
 {

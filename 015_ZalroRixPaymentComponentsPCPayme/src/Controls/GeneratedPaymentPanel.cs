@@ -5,7 +5,6 @@ using System.Windows.Forms;
 
 using ZalroRix.PaymentComponents.PCPayments.Forms;
 using ZalroRix.Shared.Core;
-using ZalroRix.Shared.Core.DALdictionary;
 using ZalroRix.Shared.Core.Locking;
 using ZalroRix.Shared.Core.LockAreas;
 using ZalroRix.Shared.DAL.DalUserData;
@@ -16,6 +15,7 @@ using ZalroRix.Shared.GUI.Controls.Panels;
 using SELLAZA.CoreLib;
 
 using EntitySpaces.DynamicQuery;
+using ZalroRix.Shared.Core.StructuredAddress;
 
 
 namespace ZalroRix.PaymentComponents.PCPayments.Controls
@@ -392,7 +392,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Controls
 					return false;
 				}
 
-				switch ((int?)((VWPayment)this.listViewDataSet.SelectedItems[0].RowObject).PaymentType)
+				switch ((int?)((VWPayment)((OLVListItem)this.listViewDataSet.SelectedItems[0]).RowObject).PaymentType)
 				{
 					case (int)ZalroRix.Shared.Core.ProtocolFiles.WelleTroType.AccountTransfer:
 						{
@@ -467,7 +467,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Controls
 
 				// The row is read before the count check; HandleSelectedItemPermission has already
 				// returned false for an empty selection.
-				VWPayment pype = (VWPayment)this.listViewDataSet.SelectedItems[0].RowObject;
+				VWPayment pype = (VWPayment)((OLVListItem)this.listViewDataSet.SelectedItems[0]).RowObject;
 				if (this.listViewDataSet.SelectedItems.Count > 0)
 				{
 					int iType;

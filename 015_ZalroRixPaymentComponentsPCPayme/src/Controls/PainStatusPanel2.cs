@@ -73,7 +73,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Controls
                                 
                                 // If the code is unknown or has no translation in the current UI
                                 // language, the raw status text is shown unchanged.
-                                if (Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.Enums.TryParseByDescription(statusReasonCode, ref ec))
+                                if (Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.Enums.TryParseByDescription(statusReasonCode, out ec))
                                 {
                                     desc = Sellaza.Welletro.DocumentHandler.Resources.ExternalCodeSetTranslation.Get(ec.ToString(),
                                         System.Globalization.CultureInfo.CurrentCulture.TwoLetterISOLanguageName);

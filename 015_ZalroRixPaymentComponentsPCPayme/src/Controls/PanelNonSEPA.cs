@@ -12,7 +12,6 @@ using System.Text;
 using System.Windows.Forms;
 using System.Xml;
 using ZalroRix.PaymentComponents.PCPayments.Classes;
-using ZalroRix.PaymentComponents.PCPayments.Resources;
 using ZalroRix.Shared.Core;
 using ZalroRix.Shared.Core.Log;
 using ZalroRix.Shared.DAL.DalUserData;
@@ -534,7 +533,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Controls
                 return;
             }
 
-            Contract aContract = Contract.GetContract(ContractId.Value);
+            Contract aContract = Contract.GetContract(ContractId.Value, DbOpenMode.ReadOnly);
             if (aContract != null)
             {
                 string configinfo = aContract.ConfigInfo;

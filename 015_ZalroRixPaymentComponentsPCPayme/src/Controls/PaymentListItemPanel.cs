@@ -9,7 +9,6 @@ using System.Security.Cryptography;
 using System.Text;
 
 using ZalroRix.Shared.Core;
-using ZalroRix.Shared.Core.Payments;
 using ZalroRix.Shared.DAL.DalShared;
 using ZalroRix.Shared.Core.StructuredAddress;
 using ZalroRix.Shared.DAL.DalUserData;
@@ -25,8 +24,7 @@ using ZalroRix.PaymentComponents.PCPayments.Managers;
 
 using combit.Reporting;
 using SELLAZA.CoreLib;
-using Sellaza.Welletro.DocumentHandler.Exceptions;
-using ZalroRix.Shared.Core.Constants;
+using static ZalroRix.Shared.Core.Constants;
 using ZalroRix.Shared.SwissQRCode;
 
 namespace ZalroRix.PaymentComponents.PCPayments.Controls
@@ -308,7 +306,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Controls
 				// without the row object.
 				olvi.Tag = ((VWPaymentListItem)olvi.RowObject).PaymentListItemId;
 				bool multipleRows = false;
-				Guid[] cutEntities = (Guid[])ClipboardCenter.Inspect("PaymentListItemEntities", out multipleRows);
+				Guid[] cutEntities = (Guid[])ClipboardCenter.Inspect("PaymentListItemEntities", ref multipleRows);
 				if (cutEntities != null && cutEntities.Length > 0 && !multipleRows)
 				{
 					VWPaymentListItem tmpItem = (VWPaymentListItem)olvi.RowObject;
@@ -787,7 +785,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Controls
 			if (ClipboardCenter.DataAvailable("PaymentListItemEntities"))
 			{
 				bool multiple = true;
-				System.Guid[] pasteIds = (System.Guid[])ClipboardCenter.Paste("PaymentListItemEntities", out multiple);
+				System.Guid[] pasteIds = (System.Guid[])ClipboardCenter.Paste("PaymentListItemEntities", ref multiple);
 				if (pasteIds != null)
 					PaymentListItem.Paste(pasteIds, this.paymentListId);
 				if (!multiple)
@@ -876,7 +874,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Controls
 				return;
 			}
 
-			var items = new VWPaymentListItemCollection(DAL.KonfigPCPayments);
+			var items = new VWPaymentListItemCollection(KindOfDB.PmUserData);
 			bool prepareAll = false;
 			// No selection prepares everything. With one selected row in a list of several, the
 			// user chooses between all and one; with a list of only one row, the selected row is

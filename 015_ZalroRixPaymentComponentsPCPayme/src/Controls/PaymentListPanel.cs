@@ -296,7 +296,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Controls
 				decimal amount;
 				// Count and amount are written back into the row only when the totals lookup
 				// succeeds; otherwise the row keeps its old values.
-				if (PaymentList.GetListTotals(row.PaymentListId.Value, out count, out amount))
+				if (VWPaymentList.GetListTotals(row.PaymentListId.Value, out count, out amount))
 				{
 					row.Count = count;
 					row.Amount = amount;

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using ZalroRix.Shared.Core;
 using ZalroRix.PaymentComponents.PCPayments.Managers;
-using ZalroRix.Shared.Core.Interfaces;
 
 using ZalroRix.Shared.GUI.Controls;
 using ZalroRix.PaymentComponents.PCPayments.Forms;

@@ -8,7 +8,7 @@ using System.Windows.Forms;
 using ZalroRix.PaymentComponents.PCPayments.Managers;
 
 using ZalroRix.Shared.Core;
-using ZalroRix.Shared.Core.Constants;
+using static ZalroRix.Shared.Core.Constants;
 using ZalroRix.Shared.Core.Extensions;
 using ZalroRix.Shared.Core.StructuredAddress;
 using ZalroRix.Shared.DAL.DalUserData;
@@ -18,6 +18,7 @@ using ZalroRix.Shared.GUI.Controls.Panels;
 using SELLAZA.CoreLib;
 
 using EntitySpaces.DynamicQuery;
+using DalUserData = ZalroRix.Shared.DAL.DalUserData;
 
 namespace ZalroRix.PaymentComponents.PCPayments.Controls
 {

@@ -32,6 +32,7 @@ using ZalroRix.Shared.SwissQRCode;
 using Sellaza.BonjourConnector;
 using combit.Reporting;
 using SELLAZA.CoreLib;
+using Version = System.Version;
 
 namespace ZalroRix.PaymentComponents.PCPayments.Controls
 {
@@ -55,7 +56,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Controls
             InitializeComponent();
             panelTitle1.Caption = Strings.String182;
             panelTitle1.MainTitle = true;
-            this._paymentFilter = new PaymentFilter(PaymentFilter.PaymentFilterType.Aendern);
+            this._paymentFilter = new PaymentFilter(PaymentFilter.PaymentFilterType.Pendent);
 
             EventCenter.PendingPaymentsChanged += OnPendingPaymentsChanged;
             EventCenter.AccountListModified += EventCenter_AccountListModified;

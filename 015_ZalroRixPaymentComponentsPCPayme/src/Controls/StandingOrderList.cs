@@ -3,7 +3,7 @@ using ZalroRix.PaymentComponents.PCPayments.Classes;
 using ZalroRix.PaymentComponents.PCPayments.Forms;
 using ZalroRix.PaymentComponents.PCPayments.Managers;
 using ZalroRix.Shared.Core;
-using ZalroRix.Shared.Core.Constants;
+using static ZalroRix.Shared.Core.Constants;
 using ZalroRix.Shared.Core.Extensions;
 using ZalroRix.Shared.Core.Locking;
 using ZalroRix.Shared.Core.StructuredAddress;
@@ -111,7 +111,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Controls
             }
             panelTitle1.Caption = Strings.StandingOrders;
             panelTitle1.MainTitle = true;
-            this.paymentFilter = new PaymentFilter(PaymentFilter.PaymentFilterType.PaymentList);
+            this.paymentFilter = new PaymentFilter(PaymentFilter.PaymentFilterType.Pendent);
             // Dispose removes only the first two of these handlers. PCComponentSwitched stays
             // subscribed, so this control stays reachable from EventCenter after it is disposed.
             EventCenter.PendingPaymentsChanged += OnPendingPaymentsChanged;

@@ -7,9 +7,7 @@ using ZalroRix.Shared.Core;
 using ZalroRix.Shared.Core.StructuredAddress;
 using ZalroRix.Shared.DAL.DalUserData;
 using ZalroRix.Shared.GUI.Controls;
-using ZalroRix.Shared.GUI.Controls.Buttons;
 using ZalroRix.Shared.GUI.Controls.ComboBoxes;
-using ZalroRix.Shared.GUI.Controls.Labels;
 using ZalroRix.Shared.GUI.Controls.Panels;
 using ZalroRix.Shared.GUI.Controls.TextBoxes;
 using ZalroRix.Shared.GUI.Forms;
@@ -19,9 +17,10 @@ using System.ComponentModel.Design;
 using EntitySpaces.DynamicQuery;
 using EntitySpaces.Core;
 using EntitySpaces.Interfaces;
-using ZalroRix.Shared.Core.Constants;
+using static ZalroRix.Shared.Core.Constants;
 using ZalroRix.PaymentComponents.PCPayments.Managers;
 using ZalroRix.Shared.DAL.DalShared;
+using DocHandlerInterface;
 
 namespace ZalroRix.PaymentComponents.PCPayments.Forms
 {
@@ -154,7 +153,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
 				if (debitAccount.Length > 0)
 					cbDebitAccounts1.SelectedAccount = IBANFunc.DisplayFormat(debitAccount);
 				else
-					cbDebitAccounts1.SelectedAccount = Account.GetAccountFromID(DefaultItemFunctions.GetDefaultDebitAccount());
+					cbDebitAccounts1.SelectedAccount = Account.GetAccountFromID(DefaultItemFunctions.GetDefaultDebitAccount(), false);
 
 				if (beneficiaryId != Guid.Empty)
 				{
@@ -489,7 +488,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
 		private void tbBankkonto_Leave(object sender, EventArgs e)
 		{
 			IBANType checkAccount = IBANFunc.IsIBAN(tbBankkonto.Text, true);
-			if (checkAccount == IBANType.Plain || checkAccount == IBANType.IBAN)
+			if (checkAccount == IBANType.IBAN || checkAccount == IBANType.InvalidIBAN)
 				tbBankkonto.Text = IBANFunc.DisplayFormat(tbBankkonto.Text);
 		}
 
@@ -683,7 +682,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
 					item.XmlAvailable == true && item.XmlData != null && item.XmlData.Length > 0,
 					item.PdfAvailable == true && item.PdfData != null && item.PdfData.Length > 0);
 
-				cbDebitAccounts1.SelectedAccount = Account.GetAccountFromID(DefaultItemFunctions.GetDefaultDebitAccount());
+				cbDebitAccounts1.SelectedAccount = Account.GetAccountFromID(DefaultItemFunctions.GetDefaultDebitAccount(), false);
 				dtDueDate.Value = item.DueDate.GetSafeDateTime();
 				tbBankkonto.Text = IBANFunc.DisplayFormat(item.BenAccount);
 				SetBeneficiaryAddress(item.GetBeneficiaryAddress());
@@ -774,19 +773,19 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
 				string newAccount;
 				switch (IBANToolDialogInterface.IBAN_Convert(tbBankkonto.Text, lblBCNumber.Text, out newAccount, true))
 				{
-					case IBANToolInterface.IBANToolResponse.Swiss:
+					case IBANToolInterface.IBANToolResponse.IbanConv_FormatOk:
 						break;
-					case IBANToolInterface.IBANToolResponse.Converted:
+					case IBANToolInterface.IBANToolResponse.IbanConv_Converted:
 						tbBankkonto.Text = IBANFunc.DisplayFormat(newAccount);
 						return false;
-					case IBANToolInterface.IBANToolResponse.Canceled:
+					case IBANToolInterface.IBANToolResponse.IbanConv_Canceled:
 						return false;
-					case IBANToolInterface.IBANToolResponse.Invalid:
+					case IBANToolInterface.IBANToolResponse.IbanConv_NotConverted:
 						{
 							ShowBalloonMessage(Strings.String55, tbBankkonto);
 							return false;
 						}
-					case IBANToolInterface.IBANToolResponse.MissingClearing:
+					case IBANToolInterface.IBANToolResponse.IbanConv_BankUnknown:
 						{
 							ShowBalloonMessage(Strings.String112, tbBankkonto);
 							return false;
@@ -796,13 +795,13 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
 			else
 				switch (IBANFunc.IsIBAN(tbBankkonto.Text, true))
 				{
-					case IBANType.Plain:
+					case IBANType.IBAN:
 						tbBankkonto.Text = IBANFunc.DisplayFormat(tbBankkonto.Text);
 						break;
-					case IBANType.IBAN:
+					case IBANType.InvalidIBAN:
 						ShowBalloonMessage(Strings.String223, tbBankkonto);
 						return false;
-					case IBANType.Invalid:
+					case IBANType.NoIBAN:
 						ShowBalloonMessage(Strings.String55, tbBankkonto);
 						return false;
 				}
@@ -861,12 +860,12 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
 				string newAccount;
 				switch (IBANToolDialogInterface.IBAN_Convert(tbBankkonto.Text, lblBCNumber.Text, out newAccount, true))
 				{
-					case IBANToolInterface.IBANToolResponse.Converted:
+					case IBANToolInterface.IBANToolResponse.IbanConv_Converted:
 						tbBankkonto.Text = IBANFunc.DisplayFormat(newAccount);
 						return false;
-					case IBANToolInterface.IBANToolResponse.Canceled:
+					case IBANToolInterface.IBANToolResponse.IbanConv_Canceled:
 						return false;
-					case IBANToolInterface.IBANToolResponse.Invalid:
+					case IBANToolInterface.IBANToolResponse.IbanConv_NotConverted:
 						{
 							ShowBalloonMessage(Strings.String55, tbBankkonto);
 							return false;
@@ -876,13 +875,13 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
 			else
 				switch (IBANFunc.IsIBAN(tbBankkonto.Text, true))
 				{
-					case IBANType.Plain:
+					case IBANType.IBAN:
 						tbBankkonto.Text = IBANFunc.DisplayFormat(tbBankkonto.Text);
 						break;
-					case IBANType.IBAN:
+					case IBANType.InvalidIBAN:
 						ShowBalloonMessage(Strings.String223, tbBankkonto);
 						return false;
-					case IBANType.Invalid:
+					case IBANType.NoIBAN:
 						ShowBalloonMessage(Strings.String55, tbBankkonto);
 						return false;
 				}
@@ -945,19 +944,19 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
 					string newAccount;
 					switch (IBANToolDialogInterface.IBAN_Convert(tbBankkonto.Text, lblBCNumber.Text, out newAccount, true))
 					{
-						case IBANToolInterface.IBANToolResponse.Swiss:
+						case IBANToolInterface.IBANToolResponse.IbanConv_FormatOk:
 							break;
-						case IBANToolInterface.IBANToolResponse.Converted:
+						case IBANToolInterface.IBANToolResponse.IbanConv_Converted:
 							tbBankkonto.Text = IBANFunc.DisplayFormat(newAccount);
 							return false;
-						case IBANToolInterface.IBANToolResponse.Canceled:
+						case IBANToolInterface.IBANToolResponse.IbanConv_Canceled:
 							return false;
-						case IBANToolInterface.IBANToolResponse.Invalid:
+						case IBANToolInterface.IBANToolResponse.IbanConv_NotConverted:
 							{
 								ShowBalloonMessage(Strings.String55, tbBankkonto);
 								return false;
 							}
-						case IBANToolInterface.IBANToolResponse.MissingClearing:
+						case IBANToolInterface.IBANToolResponse.IbanConv_BankUnknown:
 							{
 								ShowBalloonMessage(Strings.String112, tbBankkonto);
 								return false;
@@ -967,13 +966,13 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
 				else
                     switch (IBANFunc.IsIBAN(tbBankkonto.Text, true))
                     {
-                        case IBANType.Plain:
+                        case IBANType.IBAN:
                             tbBankkonto.Text = IBANFunc.DisplayFormat(tbBankkonto.Text);
                             break;
-                        case IBANType.IBAN:
+                        case IBANType.InvalidIBAN:
                             ShowBalloonMessage(Strings.String223, tbBankkonto);
                             return false;
-                        case IBANType.Invalid:
+                        case IBANType.NoIBAN:
                             ShowBalloonMessage(Strings.String55, tbBankkonto);
                             return false;
                     }

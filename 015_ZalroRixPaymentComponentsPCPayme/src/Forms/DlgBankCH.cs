@@ -5,11 +5,10 @@ using System.Windows.Forms;
 using ZalroRix.PaymentComponents.PCPayments.Classes;
 using ZalroRix.PaymentComponents.PCPayments.Managers;
 using ZalroRix.Shared.Core;
-using ZalroRix.Shared.Core.Constants;
+using static ZalroRix.Shared.Core.Constants;
 using ZalroRix.Shared.Core.StructuredAddress;
 using ZalroRix.Shared.DAL.DalShared;
 using ZalroRix.Shared.DAL.DalUserData;
-using ZalroRix.Shared.DAL.DataSources;
 using ZalroRix.Shared.GUI.Classes;
 using ZalroRix.Shared.GUI.Controls;
 using ZalroRix.Shared.GUI.Controls.ComboBoxes;
@@ -20,6 +19,7 @@ using EntitySpaces.DynamicQuery;
 using EntitySpaces.Interfaces;
 using Balloon = ZalroRix.Shared.GUI.Controls.Balloon;
 using IBANToolDialogInterface = ZalroRix.Shared.GUI.Classes.IBANToolDialogInterface;
+using DocHandlerInterface;
 
 namespace ZalroRix.PaymentComponents.PCPayments.Forms
 {
@@ -831,25 +831,24 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
 
                 switch (IBANToolDialogInterface.IBAN_Convert(tbBankkonto.Text, tbBC.Text, out strKonto, true))
                 {
-                    case IBANToolInterface.IBANToolResponse.Unknown:
-                    case IBANToolInterface.IBANToolResponse.Ok:
-                    case IBANToolInterface.IBANToolResponse.WIR:
+                    case IBANToolInterface.IBANToolResponse.IbanConv_NotSwiss:
+                    case IBANToolInterface.IBANToolResponse.IbanConv_FormatOk:
                         break;
-                    case IBANToolInterface.IBANToolResponse.Replace:
+                    case IBANToolInterface.IBANToolResponse.IbanConv_Converted:
                         {
                             this.tbBankkonto.Text = IBANFunc.DisplayFormat(strKonto);
                             return false;
                         }
-                    case IBANToolInterface.IBANToolResponse.Cancel:
+                    case IBANToolInterface.IBANToolResponse.IbanConv_Canceled:
                         {
                             return false;
                         }
-                    case IBANToolInterface.IBANToolResponse.NoPayrequest:
+                    case IBANToolInterface.IBANToolResponse.IbanConv_NotConverted:
                         {
                             ShowBalloonMessage(Strings.String55, tbBankkonto);
                             return false;
                         }
-                    case IBANToolInterface.IBANToolResponse.CancelNoDontUse:
+                    case IBANToolInterface.IBANToolResponse.IbanConv_BankUnknown:
                         {
                             ShowBalloonMessage(Strings.String112, tbBankkonto);
                             return false;
@@ -862,13 +861,13 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
                 // form. Results not listed here fall through as accepted.
                 switch (IBANFunc.IsIBAN(tbBankkonto.Text, true))
                 {
-                    case IBANType.Valid:
+                    case IBANType.IBAN:
                         tbBankkonto.Text = IBANFunc.DisplayFormat(tbBankkonto.Text);
                         break;
-                    case IBANType.InvalidChecksum:
+                    case IBANType.InvalidIBAN:
                         ShowBalloonMessage(Strings.String223, tbBankkonto);
                         return false;
-                    case IBANType.Invalid:
+                    case IBANType.NoIBAN:
                         {
                             ShowBalloonMessage(Strings.String55, tbBankkonto);
                             return false;
@@ -930,16 +929,16 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
                 // converter answer is accepted.
                 switch (IBANToolDialogInterface.IBAN_Convert(tbBankkonto.Text, tbBC.Text, out strKonto, true))
                 {
-                    case IBANToolInterface.IBANToolResponse.Replace:
+                    case IBANToolInterface.IBANToolResponse.IbanConv_Converted:
                         {
                             this.tbBankkonto.Text = IBANFunc.DisplayFormat(strKonto);
                             return false;
                         }
-                    case IBANToolInterface.IBANToolResponse.Cancel:
+                    case IBANToolInterface.IBANToolResponse.IbanConv_Canceled:
                         {
                             return false;
                         }
-                    case IBANToolInterface.IBANToolResponse.NoPayrequest:
+                    case IBANToolInterface.IBANToolResponse.IbanConv_NotConverted:
                         {
                             ShowBalloonMessage(Strings.String55, tbBankkonto);
                             return false;
@@ -950,13 +949,13 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
             {
                 switch (IBANFunc.IsIBAN(tbBankkonto.Text, true))
                 {
-                    case IBANType.Valid:
+                    case IBANType.IBAN:
                         tbBankkonto.Text = IBANFunc.DisplayFormat(tbBankkonto.Text);
                         break;
-                    case IBANType.InvalidChecksum:
+                    case IBANType.InvalidIBAN:
                         ShowBalloonMessage(Strings.String223, tbBankkonto);
                         return false;
-                    case IBANType.Invalid:
+                    case IBANType.NoIBAN:
                         {
                             ShowBalloonMessage(Strings.String55, tbBankkonto);
                             return false;
@@ -1015,25 +1014,24 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
 
                     switch (IBANToolDialogInterface.IBAN_Convert(tbBankkonto.Text, tbBC.Text, out strKonto, true))
                     {
-                        case IBANToolInterface.IBANToolResponse.Unknown:
-                        case IBANToolInterface.IBANToolResponse.Ok:
-                        case IBANToolInterface.IBANToolResponse.WIR:
+                        case IBANToolInterface.IBANToolResponse.IbanConv_NotSwiss:
+                        case IBANToolInterface.IBANToolResponse.IbanConv_FormatOk:
                             break;
-                        case IBANToolInterface.IBANToolResponse.Replace:
+                        case IBANToolInterface.IBANToolResponse.IbanConv_Converted:
                             {
                                 this.tbBankkonto.Text = IBANFunc.DisplayFormat(strKonto);
                                 return false;
                             }
-                        case IBANToolInterface.IBANToolResponse.Cancel:
+                        case IBANToolInterface.IBANToolResponse.IbanConv_Canceled:
                             {
                                 return false;
                             }
-                        case IBANToolInterface.IBANToolResponse.NoPayrequest:
+                        case IBANToolInterface.IBANToolResponse.IbanConv_NotConverted:
                             {
                                 ShowBalloonMessage(Strings.String55, tbBankkonto);
                                 return false;
                             }
-                        case IBANToolInterface.IBANToolResponse.CancelNoDontUse:
+                        case IBANToolInterface.IBANToolResponse.IbanConv_BankUnknown:
                             {
                                 ShowBalloonMessage(Strings.String112, tbBankkonto);
                                 return false;
@@ -1044,13 +1042,13 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
                 {
                     switch (IBANFunc.IsIBAN(tbBankkonto.Text, true))
                     {
-                        case IBANType.Valid:
+                        case IBANType.IBAN:
                             tbBankkonto.Text = IBANFunc.DisplayFormat(tbBankkonto.Text);
                             break;
-                        case IBANType.InvalidChecksum:
+                        case IBANType.InvalidIBAN:
                             ShowBalloonMessage(Strings.String223, tbBankkonto);
                             return false;
-                        case IBANType.Invalid:
+                        case IBANType.NoIBAN:
                             {
                                 ShowBalloonMessage(Strings.String55, tbBankkonto);
                                 return false;
@@ -1234,7 +1232,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
             // keeps the amount as typed.
             if (mccbWaehrungen1.Text == "CHF" && roundCHFAmount)
             {
-                double amount_new = amount.RoundAmountTo5();
+                double amount_new = Utilities.RoundAmountTo5(amount);
                 if (amount != amount_new)
                 {
                     if (new MsgBoxCheck().Show("ShowRoundAmountWarning", DialogResult.OK, Strings.String104, Strings.String160, Strings.String161, MessageBoxButtons.OKCancel, MessageBoxIcon.Warning) == DialogResult.Cancel)

@@ -1,6 +1,6 @@
 using ZalroRix.PaymentComponents.PCPayments.Managers;
 using ZalroRix.Shared.Core;
-using ZalroRix.Shared.Core.Constants;
+using static ZalroRix.Shared.Core.Constants;
 using ZalroRix.Shared.Core.StructuredAddress;
 using ZalroRix.Shared.DAL.DalUserData;
 using ZalroRix.Shared.GUI.Classes;
@@ -13,6 +13,8 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using TextBoxBase = ZalroRix.Shared.GUI.Controls.TextBoxes.TextBoxBase;
+using DocHandlerInterface;
 
 namespace ZalroRix.PaymentComponents.PCPayments.Forms
 {
@@ -70,7 +72,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
 
 			if (!Utilities.DesignMode())
 			{
-				cbCategories1.FillCombo24(CBCategories.Style.Beneficiary);
+				cbCategories1.FillCombo24(CBCategories.Style.NoAssignment);
 			}
 
 			// With an empty ID nothing is loaded, so paymentType stays Uninitialized and
@@ -222,25 +224,25 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
 
 				switch(response)
 				{
-					case IBANToolInterface.IBANToolResponse.ConvertedFromKontonummberToIBANAndFilledOutBC:
-							case IBANToolInterface.IBANToolResponse.Cancel:
+					case IBANToolInterface.IBANToolResponse.IbanConv_FormatOk:
+							case IBANToolInterface.IBANToolResponse.IbanConv_Canceled:
 								break;
 					// The converter returned a plain account number; the field is rewritten in
 					// display format, and the default branch below then formats that rewritten
 					// text for storage.
-					case IBANToolInterface.IBANToolResponse.IBANConvertedToKontonummer:
+					case IBANToolInterface.IBANToolResponse.IbanConv_Converted:
 			
 						this.tbAccount.Text = IBANFunc.DisplayFormat(output);
 								break;
 
-					case IBANToolInterface.IBANToolResponse.NotConverted:
+					case IBANToolInterface.IBANToolResponse.IbanConv_NotConverted:
 
 						base.ShowBalloonMessage(Strings.String55, tbAccount);
 								return false;
 
 					// Direct-debit types (LSV, DD and their international forms) accept a clearing
 					// number the converter rejects; every other type stops here.
-					case IBANToolInterface.IBANToolResponse.ConvertedFromKontonummberToIBANWithInvalidBC:
+					case IBANToolInterface.IBANToolResponse.IbanConv_BankUnknown:
 
 						if ((this.paymentType != Constants.PaymentType.LSV) &&
 							(this.paymentType != Constants.PaymentType.DD) &&
@@ -260,7 +262,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
 			{
 						case Constants.PaymentType.ESR:
 
-					if(!TBESRTeilnehmer.Validate(this.tbAccount.Text, String.Empty, ref message))
+					if(!TBESRTeilnehmer.Validate(this.tbAccount.Text, String.Empty, out message))
 					{
 						Balloon.Instance.ShowBalloonMessage(this, message, tbAccount, true);
 								return false;
@@ -274,7 +276,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
 
 						case Constants.PaymentType.Payment:
 
-					if(!TBPostkonto.Validate(this.tbAccount.Text, ref message))
+					if(!TBPostkonto.Validate(this.tbAccount.Text, out message))
 					{
 						Balloon.Instance.ShowBalloonMessage(this, message, tbAccount, true);
 								return false;
@@ -502,7 +504,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
 			this.cbCategories1.BackColor = System.Drawing.Color.Transparent;
 			this.cbCategories1.Name = "cbCategories1";
 			this.cbCategories1.SelectedCategoryId = new System.Nullable<System.Guid>();
-			this.cbCategories1.SelectedCategoryType = ZalroRix.Shared.DAL.DalUserData.VWCategory.CBItemType.DefaultValue;
+			this.cbCategories1.SelectedCategoryType = ZalroRix.Shared.DAL.DalUserData.VWCategory.CBItemType.NullObject;
 			// 
 			// label3
 			// 

@@ -5,7 +5,6 @@ using ZalroRix.Shared.GUI.Controls;
 using ZalroRix.Shared.DAL.DalUserData;
 using ZalroRix.Shared.Core.Log;
 using ZalroRix.Shared.GUI.Forms;
-using ZalroRix.Shared.GUI.Data;
 
 namespace ZalroRix.PaymentComponents.PCPayments.Forms
 {

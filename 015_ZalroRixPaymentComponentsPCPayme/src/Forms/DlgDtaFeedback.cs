@@ -8,7 +8,6 @@ using System.Text;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using ZalroRix.Shared.Core;
-using ZalroRix.Shared.Core.Forms;
 using ZalroRix.Shared.GUI.Controls;
 using ZalroRix.Shared.GUI.Controls.Panels;
 using ZalroRix.Shared.GUI.Forms;

@@ -12,11 +12,11 @@ using ZalroRix.Shared.DAL.DalUserData;
 using ZalroRix.Shared.DAL.DalShared;
 using ZalroRix.PaymentComponents.PCPayments.Classes;
 using SELLAZA.CoreLib;
-using Sellaza.Welletro.EbppGate;
-using ZalroRix.PaymentComponents.PCPayments.Abstractions.Services;
 using ZalroRix.Shared.Core.StructuredAddress;
 using Sellaza.Welletro.Portable.FormatHandler;
 using ZalroRix.PaymentComponents.PCPayments.Managers;
+using DocHandlerInterface;
+using Account = ZalroRix.Shared.DAL.DalUserData.Account;
 
 namespace ZalroRix.PaymentComponents.PCPayments.Forms
 {
@@ -732,17 +732,17 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
 				string errorMessage = "";
 
 				// E-Facture möglich
-				if (IBANToolInterface.TransformToAccount(comReference, this.bcNumber, ref errorMessage) == IBANToolInterface.IBANToolResponse.OK)
+				if (IBANToolInterface.TransformToAccount(comReference, this.bcNumber, out errorMessage) == IBANToolInterface.IBANToolResponse.IbanConv_Converted)
 				{
 					// Test first in orginal n field
-					beneficiary = Beneficiary.GetBeneficiaryFromAccount(errorMessage);
+					beneficiary = Beneficiary.GetBeneficiaryFromAccount(errorMessage, DebitAccountType.None, ZalroRix.Shared.Core.Constants.PaymentType.All);
 					if (beneficiary == null)
 					{
 						// Beneficiary did not exist so we search by account conversation
 						string account = errorMessage;
-						if (IBANToolInterface.ConvertAccount(ref account, this.bcNumber) == IBANToolInterface.IBANToolResponse.OK)
+						if (IBANToolInterface.ConvertAccount(ref account, this.bcNumber) == IBANToolInterface.IBANToolResponse.IbanConv_Converted)
 						{
-							beneficiary = Beneficiary.GetBeneficiaryFromAccount(account);
+							beneficiary = Beneficiary.GetBeneficiaryFromAccount(account, DebitAccountType.None, ZalroRix.Shared.Core.Constants.PaymentType.All);
 							if (beneficiary == null)
 							{
 								// Still no beneficiary found set Bankaccount
@@ -1152,17 +1152,17 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
 					{
 						// After a successful conversion the converted IBAN is shown and saving
 						// stops, so the user presses OK again with the new value.
-						case IBANToolInterface.IBANToolResponse.OK:
+						case IBANToolInterface.IBANToolResponse.IbanConv_Converted:
 							this.tbBankkonto.Text = IBANFunc.DisplayFormat(strKonto);
 							this.tbBankkonto.SelectionStart = 0;
 							this.tbBankkonto.SelectionLength = 0;
 							return false;
-						case IBANToolInterface.IBANToolResponse.Error:
+						case IBANToolInterface.IBANToolResponse.IbanConv_Canceled:
 							return false;
-						case IBANToolInterface.IBANToolResponse.PaymentError:
+						case IBANToolInterface.IBANToolResponse.IbanConv_NotConverted:
 							Balloon.Instance.ShowBalloonMessage(this, Strings.String55, this.tbBankkonto, true);
 							return false;
-						case IBANToolInterface.IBANToolResponse.AccountHasNoBC:
+						case IBANToolInterface.IBANToolResponse.IbanConv_BankUnknown:
 							base.ShowBalloonMessage(Strings.String112, this.tbBankkonto);
 							return false;
 						default:

@@ -4,11 +4,9 @@ using ZalroRix.Shared.Core;
 using ZalroRix.Shared.GUI.Controls;
 using ZalroRix.Shared.DAL.DalUserData;
 using ZalroRix.Shared.GUI.Forms;
-using ZalroRix.Shared.Core.Tuples;
 using ZalroRix.PaymentComponents.PCPayments.Managers;
 using ZalroRix.Shared.GUI.Controls.TextBoxes;
 using ZalroRix.PaymentComponents.PCPayments.Classes;
-using ZalroRix.Shared.Core.Utils;
 using ZalroRix.Shared.GUI.Classes;
 using ZalroRix.Shared.Core.StructuredAddress;
 using SELLAZA.CoreLib;
@@ -369,7 +367,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
                     {
                         PaymentType = Constants.PaymentType.ESR_Z,
                         BenAccount = benefitAccount,
-                        Currency = radioButton1.Checked ? Constants.CHF : Constants.EUR,
+                        Currency = radioButton1.Checked ? Constants.constCHF : Constants.constEUR,
                         Date = dtDueDate.Value.Date,
                         Bookingtext = cbBookingtexts1.Text,
                         BeneficiaryAddress = bankaddress,
@@ -380,7 +378,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
                         PaymentType = Constants.PaymentType.ESR_ES,
                         BenAccount = comReference,
                         BankAccount = benefitAccount,
-                        Currency = radioButton1.Checked ? Constants.CHF : Constants.EUR,
+                        Currency = radioButton1.Checked ? Constants.constCHF : Constants.constEUR,
                         Date = dtDueDate.Value.Date,
                         Bookingtext = cbBookingtexts1.Text,
                         ComReference = this.tbReferenz1.Text.Trim().Length > 0 ? tbReferenz1.TransferFormat(tbesrTeilnehmer1.Text) : string.Empty,
@@ -394,7 +392,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
                     {
                         PaymentType = Constants.PaymentType.ESR_Z,
                         BenAccount = comReference,
-                        Currency = radioButton1.Checked ? Constants.CHF : Constants.EUR,
+                        Currency = radioButton1.Checked ? Constants.constCHF : Constants.constEUR,
                         Date = dtDueDate.Value.Date,
                         Bookingtext = cbBookingtexts1.Text,
                         BeneficiaryAddress = benefitAddress,
@@ -432,8 +430,8 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
             // The currency follows the beneficiary only while no amount has been entered.
             if (tbBetrag1.Betrag == 0)
             {
-                radioButton1.Checked = ben.Currency == Constants.CHF;
-                radioButton2.Checked = ben.Currency != Constants.CHF;
+                radioButton1.Checked = ben.Currency == Constants.constCHF;
+                radioButton2.Checked = ben.Currency != Constants.constCHF;
             }
         }
         
@@ -451,8 +449,8 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
             }
             if (!plzAddress2.Address.IsValid(false) && tbBetrag1.Betrag == 0)
             {
-                radioButton1.Checked = ben.Currency == Constants.CHF;
-                radioButton2.Checked = ben.Currency != Constants.CHF;
+                radioButton1.Checked = ben.Currency == Constants.constCHF;
+                radioButton2.Checked = ben.Currency != Constants.constCHF;
             }
             if (!plzAddress2.Address.IsValid(false))
             {
@@ -488,8 +486,8 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
                     tbesrTeilnehmer1.Text = strKonto;
                 }
 
-                radioButton1.Checked = vwpayment.Currency == Constants.CHF;
-                radioButton2.Checked = vwpayment.Currency != Constants.CHF;
+                radioButton1.Checked = vwpayment.Currency == Constants.constCHF;
+                radioButton2.Checked = vwpayment.Currency != Constants.constCHF;
                 // The Click handler is called by hand because setting Checked in code does not
                 // raise Click, and the currency label would otherwise keep its old text.
                 radioButton1_Click(null, null);
@@ -527,8 +525,8 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
                     tbesrTeilnehmer1.Text = strKonto;
                 }
 
-                radioButton1.Checked = vwArchiv.Currency == Constants.CHF;
-                radioButton2.Checked = vwArchiv.Currency != Constants.CHF;
+                radioButton1.Checked = vwArchiv.Currency == Constants.constCHF;
+                radioButton2.Checked = vwArchiv.Currency != Constants.constCHF;
                 radioButton1_Click(null, null);
                 tbBetrag1.Betrag = Convert.ToDouble(vwArchiv.Amount);
                 tbReferenz1.Text = ESRFunc.DisplayFormatRN(vwArchiv.ComReference);
@@ -562,8 +560,8 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
                     tbesrTeilnehmer1.Text = strKonto;
                 }
 
-                radioButton1.Checked = vwPaymentListItem.Currency == Constants.CHF;
-                radioButton2.Checked = vwPaymentListItem.Currency != Constants.CHF;
+                radioButton1.Checked = vwPaymentListItem.Currency == Constants.constCHF;
+                radioButton2.Checked = vwPaymentListItem.Currency != Constants.constCHF;
                 radioButton1_Click(null, null);
                 tbBetrag1.Betrag = Convert.ToDouble(vwPaymentListItem.Amount);
                 tbReferenz1.Text = ESRFunc.DisplayFormatRN(vwPaymentListItem.ComReference);
@@ -587,8 +585,8 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
                 plzAddress1.Address = ebpp.GetBeneficiaryAddress();
                 tbesrTeilnehmer1.Text = ESRFunc.DisplayFormatTN(ebpp.BenAccount);
 
-                radioButton1.Checked = ebpp.Currency == Constants.CHF;
-                radioButton2.Checked = ebpp.Currency != Constants.CHF;
+                radioButton1.Checked = ebpp.Currency == Constants.constCHF;
+                radioButton2.Checked = ebpp.Currency != Constants.constCHF;
                 radioButton1_Click(null, null);
                 tbBetrag1.Betrag = Convert.ToDouble(ebpp.Amount);
 
@@ -630,7 +628,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
             // reference depends on it.
             if (!PaymentListMode || tbReferenz1.Text.Trim().Length > 0)
             {
-                if (!tbReferenz1.Validate(tbesrTeilnehmer1.Text, ref msg))
+                if (!tbReferenz1.Validate(tbesrTeilnehmer1.Text, out msg))
                 {
                     Balloon.Instance.ShowBalloonMessage(this, msg, tbReferenz1, true);
                     return false;
@@ -703,7 +701,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
         {
             if (radioButton1.Checked && roundCHFAmount)
             {
-                double roundedAmount = amount.RoundAmountTo5();
+                double roundedAmount = Utilities.RoundAmountTo5(amount);
                 if (roundedAmount != amount)
                 {
                     if (new MsgBoxCheck().Show("ShowRoundAmountWarning", DialogResult.OK, Strings.String104, 
@@ -910,8 +908,8 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
             // cbDebitAccounts1
             // 
             this.helpProvider.SetShowHelp(this.cbDebitAccounts1, ((bool)(resources.GetObject("cbDebitAccounts1.ShowHelp"))));
-            this.cbDebitAccounts1.ShowTypes = ((ZalroRix.Shared.Core.DebitAccountType)(((ZalroRix.Shared.Core.DebitAccountType.StandardAccount | ZalroRix.Shared.Core.DebitAccountType.ES)
-                        | ZalroRix.Shared.Core.DebitAccountType.EES)));
+            // Bank and postal accounts: DebitAccountType holds no combinable flags, AllbutCashWIR is that choice.
+            this.cbDebitAccounts1.ShowTypes = ZalroRix.Shared.Core.DebitAccountType.AllbutCashWIR;
             this.cbDebitAccounts1.AccountSelectionChanged += new Shared.GUI.Controls.ComboBoxes.AccountSelectionChangedHandler(this.cbDebitAccounts1_AccountSelectionChanged);
             // 
             // lblLastInhaber

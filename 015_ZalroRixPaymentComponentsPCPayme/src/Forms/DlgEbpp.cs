@@ -471,7 +471,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
                     DlgEbppFeedback frmEbppFeedback = new DlgEbppFeedback(importCounter, importedBill, importedEvidence, ignoredEvidence, ignoredBill);
                     frmEbppFeedback.ShowDialog(this);
                 }
-                else if ((int)responseBag.BankGatewayResponse == (int)Utilities.BankResult.NoEBillsExisting)
+                else if ((int)responseBag.BankGatewayResponse == (int)BankGatewayResponse.NoData)
                 {
                     MessageBox.Show(new WindowWrapper(requestBag.ParentForm), ZalroRix.PaymentComponents.PCPayments.Strings.NoEBills, ZalroRix.PaymentComponents.PCPayments.Strings.NoEBillsTitle, MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using SELLAZA.CoreLib;
 
 using ZalroRix.Shared.Core;
-using ZalroRix.Shared.Core.Constants;
+using static ZalroRix.Shared.Core.Constants;
 using ZalroRix.Shared.Core.StructuredAddress;
 using ZalroRix.Shared.Core.BankHolidays;
 using ZalroRix.Shared.DAL.DalUserData;
@@ -65,7 +65,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
             this.dtCommonDueDate.Value = dueDate;
 
             // zuerst Daten der Zahlungsliste ermitteln
-            PaymentList.GetInfo(this.paymentListId, ref this.listName, ref this.dtaAuf, ref this.dtaAbs);
+            PaymentList.GetInfo(this.paymentListId, out this.listName, out this.dtaAuf, out this.dtaAbs);
 
             // wenn die Option nicht aktiviert ist, dann DTA-Übermittlungszeiten löschen
             if (!UserContext.Instance.IsEnabled(Feature.DTAUebermittlungAnpassen))
@@ -438,7 +438,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
                 // to TBReferenz.Validate rather than skipped.
                 if (reference == null)
                     reference = "";
-                if (!TBReferenz.Validate(item.BenAccount, reference, ref message))
+                if (!TBReferenz.Validate(item.BenAccount, reference, out message))
                 {
                     Point pt = this.CalcCellPosition(row.Index, (int)PaymentListGridColumn.Reference);
                     pt = this.dataGridView1.PointToClient(pt);

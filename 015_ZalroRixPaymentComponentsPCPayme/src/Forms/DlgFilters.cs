@@ -70,7 +70,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms {
             }
             // Archive criteria are written only for the archived type; for other types the
             // filter's archive fields keep whatever they held.
-            if (this.paymentFilter.Type == PaymentFilter.PaymentFilterType.Archivled) {
+            if (this.paymentFilter.Type == PaymentFilter.PaymentFilterType.Archiv) {
                 this.paymentFilter.ArchivFromFilterSet = this.chbArchivFrom.Checked;
                 this.paymentFilter.ArchivToFilterSet = this.chbArchivTo.Checked;
                 this.paymentFilter.ArchivFrom = this.dtArchivFrom.Value;
@@ -87,15 +87,15 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms {
         private void DlgFilter_Load(object sender, EventArgs e) {
             // Filling the categories is skipped in the designer.
             if (!Utilities.DesignMode()) {
-                this.cbCategories.FillCombo24(CBCategories.Style.Normal);
+                this.cbCategories.FillCombo24(CBCategories.Style.NoAssignment);
             }
 
             // The archive-date controls exist on every dialog but are shown only for archived
             // payments.
-            this.chbArchivFrom.Visible = this.paymentFilter.Type == PaymentFilter.PaymentFilterType.Archivled;
-            this.chbArchivTo.Visible = this.paymentFilter.Type == PaymentFilter.PaymentFilterType.Archivled;
-            this.dtArchivFrom.Visible = this.paymentFilter.Type == PaymentFilter.PaymentFilterType.Archivled;
-            this.dtArchivTo.Visible = this.paymentFilter.Type == PaymentFilter.PaymentFilterType.Archivled;
+            this.chbArchivFrom.Visible = this.paymentFilter.Type == PaymentFilter.PaymentFilterType.Archiv;
+            this.chbArchivTo.Visible = this.paymentFilter.Type == PaymentFilter.PaymentFilterType.Archiv;
+            this.dtArchivFrom.Visible = this.paymentFilter.Type == PaymentFilter.PaymentFilterType.Archiv;
+            this.dtArchivTo.Visible = this.paymentFilter.Type == PaymentFilter.PaymentFilterType.Archiv;
 
             // The account combo is driven by account number, so the stored id is turned into a
             // number first.
@@ -130,7 +130,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms {
 
             tbFIBUSearch.Text = this.paymentFilter.FibuSearchText;
 
-            if (this.paymentFilter.Type == PaymentFilter.PaymentFilterType.Archivled) {
+            if (this.paymentFilter.Type == PaymentFilter.PaymentFilterType.Archiv) {
                 this.dtArchivFrom.Value = this.paymentFilter.ArchivFrom;
                 this.dtArchivTo.Value = this.paymentFilter.ArchivTo;
                 this.chbArchivFrom.Checked = this.paymentFilter.ArchivFromFilterSet;
@@ -187,7 +187,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms {
 
             // Archive controls are hidden for other types, so they are only reset here for the
             // archived type.
-            if (this.paymentFilter.Type == PaymentFilter.PaymentFilterType.Archivled) {
+            if (this.paymentFilter.Type == PaymentFilter.PaymentFilterType.Archiv) {
                 this.dtArchivFrom.Value = DateTime.Today;
                 this.dtArchivTo.Value = DateTime.Today;
                 this.chbArchivFrom.Checked = false;

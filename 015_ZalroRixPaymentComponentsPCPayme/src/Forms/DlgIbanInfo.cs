@@ -106,7 +106,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
             this.helpProvider.SetHelpKeyword(this.linkLabel1, resources.GetString("linkLabel1.HelpKeyword"));
             this.helpProvider.SetHelpNavigator(this.linkLabel1, ((System.Windows.Forms.HelpNavigator)(resources.GetObject("linkLabel1.HelpNavigator"))));
             this.helpProvider.SetHelpString(this.linkLabel1, resources.GetString("linkLabel1.HelpString"));
-            this.linkLabel1.ImageKey = global::Strings.EmptyString;
+            this.linkLabel1.ImageKey = global::ZalroRix.PaymentComponents.PCPayments.Strings.EmptyString;
             this.linkLabel1.Name = "linkLabel1";
             this.linkLabel1.TabStop = true;
             this.linkLabel1.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.linkLabel1_LinkClicked);
@@ -117,7 +117,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
             this.helpProvider.SetHelpKeyword(this.label3, resources.GetString("label3.HelpKeyword"));
             this.helpProvider.SetHelpNavigator(this.label3, ((System.Windows.Forms.HelpNavigator)(resources.GetObject("label3.HelpNavigator"))));
             this.helpProvider.SetHelpString(this.label3, resources.GetString("label3.HelpString"));
-            this.label3.ImageKey = global::Strings.EmptyString;
+            this.label3.ImageKey = global::ZalroRix.PaymentComponents.PCPayments.Strings.EmptyString;
             this.label3.Name = "label3";
             // 
             // label1
@@ -126,7 +126,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
             this.helpProvider.SetHelpKeyword(this.label1, resources.GetString("label1.HelpKeyword"));
             this.helpProvider.SetHelpNavigator(this.label1, ((System.Windows.Forms.HelpNavigator)(resources.GetObject("label1.HelpNavigator"))));
             this.helpProvider.SetHelpString(this.label1, resources.GetString("label1.HelpString"));
-            this.label1.ImageKey = global::Strings.EmptyString;
+            this.label1.ImageKey = global::ZalroRix.PaymentComponents.PCPayments.Strings.EmptyString;
             this.label1.Name = "label1";
             // 
             // pictureBox1
@@ -145,7 +145,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
             this.helpProvider.SetHelpKeyword(this.btnCancel, resources.GetString("btnCancel.HelpKeyword"));
             this.helpProvider.SetHelpNavigator(this.btnCancel, ((System.Windows.Forms.HelpNavigator)(resources.GetObject("btnCancel.HelpNavigator"))));
             this.helpProvider.SetHelpString(this.btnCancel, resources.GetString("btnCancel.HelpString"));
-            this.btnCancel.ImageKey = global::Strings.EmptyString;
+            this.btnCancel.ImageKey = global::ZalroRix.PaymentComponents.PCPayments.Strings.EmptyString;
             this.btnCancel.Name = "btnCancel";
             // 
             // btnOK
@@ -155,7 +155,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
             this.helpProvider.SetHelpKeyword(this.btnOK, resources.GetString("btnOK.HelpKeyword"));
             this.helpProvider.SetHelpNavigator(this.btnOK, ((System.Windows.Forms.HelpNavigator)(resources.GetObject("btnOK.HelpNavigator"))));
             this.helpProvider.SetHelpString(this.btnOK, resources.GetString("btnOK.HelpString"));
-            this.btnOK.ImageKey = global::Strings.EmptyString;
+            this.btnOK.ImageKey = global::ZalroRix.PaymentComponents.PCPayments.Strings.EmptyString;
             this.btnOK.Name = "btnOK";
             // 
             // chbHide
@@ -164,7 +164,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
             this.helpProvider.SetHelpKeyword(this.chbHide, resources.GetString("chbHide.HelpKeyword"));
             this.helpProvider.SetHelpNavigator(this.chbHide, ((System.Windows.Forms.HelpNavigator)(resources.GetObject("chbHide.HelpNavigator"))));
             this.helpProvider.SetHelpString(this.chbHide, resources.GetString("chbHide.HelpString"));
-            this.chbHide.ImageKey = global::Strings.EmptyString;
+            this.chbHide.ImageKey = global::ZalroRix.PaymentComponents.PCPayments.Strings.EmptyString;
             this.chbHide.Name = "chbHide";
             this.chbHide.UseVisualStyleBackColor = true;
             // 

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using ZalroRix.PaymentComponents.PCPayments.Classes;
 using ZalroRix.Shared.Core;
-using ZalroRix.Shared.Core.Constants;
+using static ZalroRix.Shared.Core.Constants;
 using ZalroRix.Shared.Core.StructuredAddress;
 using ZalroRix.Shared.DAL.DalUserData;
 using ZalroRix.Shared.GUI.Controls;
@@ -166,7 +166,8 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
             paymentType = (PaymentType)(-1);
             paymentTransferFormat = tbAccount.Text;
 
-            IBANType ibanType = IBANFunc.IsIBAN(tbAccount.Text);
+            // A valid Swiss IBAN is a domestic account (ESRfull), any other valid IBAN a foreign one.
+            IBANType ibanType = IBANFunc.IsSwissIBAN(tbAccount.Text) ? IBANType.ESRfull : IBANFunc.IsIBAN(tbAccount.Text);
             var bSuggestedAccount = false;
 
             if (tbAccount.Text.Trim().Length == 0)
@@ -178,7 +179,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
             // The order of checks decides the type: ESR participant number first, then the
             // beneficiary picked in the holder search, then postal account, then IBAN, and last
             // the domestic/abroad radio buttons.
-            if (TBESRTeilnehmer.CheckForESRAccount(tbAccount.Text, true, ref bSuggestedAccount))
+            if (TBESRTeilnehmer.CheckForESRAccount(tbAccount.Text, true, out bSuggestedAccount))
             {
                 // A suggested account means the check proposed a correction; the last character is
                 // selected so the user sees and confirms it, and the page stays open.
@@ -196,7 +197,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
             else if (selectedESRIBeneficiary == tbAccount.Text)
                 paymentType = PaymentType.ESRB;
 
-            else if (TBPostkonto.CheckForPostAccount(tbAccount.Text, true, ref bSuggestedAccount))
+            else if (TBPostkonto.CheckForPostAccount(tbAccount.Text, true, out bSuggestedAccount))
             {
                 if (bSuggestedAccount)
                 {
@@ -267,7 +268,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
             if (mccbWaehrungen.Text.Length != 3)
             {
                 Balloon.Instance.ShowBalloonMessage(this, Strings.String54, mccbWaehrungen, true);
-                mccbWaehrungen.ShowDropDown();
+                mccbWaehrungen.ShowDropDown(true);
                 return false;
             }
 
@@ -400,7 +401,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
             listViewAccounts.DataSource = null;
 
             // original list of all accounts 
-            accounts = Account.GetFilteredCollection().ToList();
+            accounts = Account.GetFilteredCollection()?.ToList() ?? new List<Account>();
 
             var acCol = Account.GetFilteredCollection();
             if (acCol != null)
@@ -554,14 +555,14 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
 
             var bPreSelectedDebitAccount = false;
             var bNonDomestic = false;
-            var ibanType = IBANFunc.IsIBAN(tbAccount.Text);
+            var ibanType = IBANFunc.IsSwissIBAN(tbAccount.Text) ? IBANType.ESRfull : IBANFunc.IsIBAN(tbAccount.Text);
             mccbWaehrungen.Enabled = true;
 
             // The radio buttons are shown only when the input is neither an ESR participant nor a
             // postal account and not an ESRfull IBAN; an ESRfull IBAN sets domestic but keeps them
             // hidden.
-            if (!TBESRTeilnehmer.CheckForESRAccount(tbAccount.Text, false, ref bPreSelectedDebitAccount))
-                if (!TBPostkonto.CheckForPostAccount(tbAccount.Text, false, ref bPreSelectedDebitAccount))
+            if (!TBESRTeilnehmer.CheckForESRAccount(tbAccount.Text, false, out bPreSelectedDebitAccount))
+                if (!TBPostkonto.CheckForPostAccount(tbAccount.Text, false, out bPreSelectedDebitAccount))
                 {
                     if (ibanType == IBANType.ESRfull)
                     {

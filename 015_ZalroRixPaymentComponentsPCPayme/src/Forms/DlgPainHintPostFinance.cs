@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using ZalroRix.Shared.Core;
 using ZalroRix.Shared.GUI.Forms;
 using ZalroRix.Shared.Core.Log;
-using ZalroRix.Shared.Core.LanguageResource;
 
 
 namespace ZalroRix.PaymentComponents.PCPayments.Forms {

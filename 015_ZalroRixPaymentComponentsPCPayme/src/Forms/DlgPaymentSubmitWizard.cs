@@ -6,7 +6,6 @@ using System.Data;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using ZalroRix.PaymentComponents.PCPayments.Classes.PaymentFileImport;
 using ZalroRix.Shared.DAL.DalShared;
 using ZalroRix.Shared.GUI.Controls;
 using ZalroRix.Shared.GUI.Controls.Wizard;
@@ -558,7 +557,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
 
             // In file mode contractId is still 0 at this point, because it is only set on the
             // transfer branch.
-            Contract contract = Contract.GetContract(this.contractId);
+            Contract contract = Contract.GetContract(this.contractId, DbOpenMode.ReadOnly);
             if (panelNonSEPA1.Visible)
             {
                 // The non-SEPA panel settings are written back into the contract ConfigInfo so
@@ -890,7 +889,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
                 this.targetValnerelClearingNo = mandatorUser.ValnerelClearingNo;
 
                 ValnerelFinancialBusinessFunctions valnerel = new ValnerelFinancialBusinessFunctions();
-                string connectionTypeValnerelName = valnerel.GetBankConnectionType(mandatorUser.ValnerelContractId);
+                string connectionTypeValnerelName = valnerel.GetBankConnectionType(mandatorUser.ValnerelContractId).ToString();
                 contractType = valnerel.GetContractType(mandatorUser.ValnerelContractId);
                 ctrIndex = mandatorUser.ContractId;
 
@@ -1014,10 +1013,10 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
                 rbYes.Checked = (sepaAos & Iso20022Function.Aos.EZAG_NORETRY) != Iso20022Function.Aos.EZAG_NORETRY;
                 rbNo.Checked = (sepaAos & Iso20022Function.Aos.EZAG_NORETRY) == Iso20022Function.Aos.EZAG_NORETRY;
 
-                notifications.Add(new NotificationItem() { Description = Notifications.Avis_NOA_PF, Key = (int)Iso20022Function.Notification.NOA_PF, DefaultValue = true });
-                notifications.Add(new NotificationItem() { Description = Notifications.Avis_SIA_PF, Key = (int)Iso20022Function.Notification.SIA_PF });
-                notifications.Add(new NotificationItem() { Description = Notifications.Avis_CND_PF, Key = (int)Iso20022Function.Notification.CND_PF });
-                notifications.Add(new NotificationItem() { Description = Notifications.Avis_CWD_PF, Key = (int)Iso20022Function.Notification.CWD_PF });
+                notifications.Add(new NotificationItem() { Description = Notifications.Avis_NOA_PF, Key = (int)Iso20022Function.Notification.NOA, DefaultValue = true });
+                notifications.Add(new NotificationItem() { Description = Notifications.Avis_SIA_PF, Key = (int)Iso20022Function.Notification.SIA });
+                notifications.Add(new NotificationItem() { Description = Notifications.Avis_CND_PF, Key = (int)Iso20022Function.Notification.CND });
+                notifications.Add(new NotificationItem() { Description = Notifications.Avis_CWD_PF, Key = (int)Iso20022Function.Notification.CWD });
             }
             else
             {
@@ -1034,11 +1033,11 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
 
                 if (Constants.IsCreditSwissOrItsSubsidiaryBankIID(targetValnerelClearingNo))
                 {
-                    notifications.Add(new NotificationItem() { Description = Notifications.Avis_NOA_CS_BB, Key = (int)Iso20022Function.Notification.NOA_CS_BB, DefaultValue = true });
-                    notifications.Add(new NotificationItem() { Description = Notifications.Avis_CND_CS, Key = (int)Iso20022Function.Notification.CND_CS });
-                    notifications.Add(new NotificationItem() { Description = Notifications.Avis_CWD_CS, Key = (int)Iso20022Function.Notification.CWD_CS });
-                    notifications.Add(new NotificationItem() { Description = Notifications.Avis_NOA_CS, Key = (int)Iso20022Function.Notification.NOA_CS });
-                    notifications.Add(new NotificationItem() { Description = Notifications.Avis_SIA_CS, Key = (int)Iso20022Function.Notification.SIA_CS });
+                    notifications.Add(new NotificationItem() { Description = Notifications.Avis_NOA_CS_BB, Key = (int)Iso20022Function.Notification.NOA_BatchBooking, DefaultValue = true });
+                    notifications.Add(new NotificationItem() { Description = Notifications.Avis_CND_CS, Key = (int)Iso20022Function.Notification.CND });
+                    notifications.Add(new NotificationItem() { Description = Notifications.Avis_CWD_CS, Key = (int)Iso20022Function.Notification.CWD });
+                    notifications.Add(new NotificationItem() { Description = Notifications.Avis_NOA_CS, Key = (int)Iso20022Function.Notification.NOA });
+                    notifications.Add(new NotificationItem() { Description = Notifications.Avis_SIA_CS, Key = (int)Iso20022Function.Notification.SIA });
                 }
                 else if (targetValnerelClearingNo == "700" || targetValnerelClearingNo == "778")    // ELLELIA
                 {
@@ -1047,13 +1046,13 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
                     notifications.Add(new NotificationItem() { Description = Notifications.Avis_CND, Key = (int)Iso20022Function.Notification.CND });
                     notifications.Add(new NotificationItem() { Description = Notifications.Avis_CWD, Key = (int)Iso20022Function.Notification.CWD });
                 } else if (targetValnerelClearingNo == "790") {
-                    notifications.Add(new NotificationItem() { Description = Notifications.Avis_Auto, Key = (int)Iso20022Function.Notification.NULL, DefaultValue = true });
+                    notifications.Add(new NotificationItem() { Description = Notifications.Avis_Auto, Key = (int)Iso20022Function.Notification.Null, DefaultValue = true });
                     notifications.Add(new NotificationItem() { Description = Notifications.Avis_CND, Key = (int)Iso20022Function.Notification.CND });
                 }
                 else
                 {
                     // generische ISO-Version ohne Variantenzusatz
-                    notifications.Add(new NotificationItem() { Description = Notifications.Avis_Auto, Key = (int)Iso20022Function.Notification.NULL, DefaultValue = true });
+                    notifications.Add(new NotificationItem() { Description = Notifications.Avis_Auto, Key = (int)Iso20022Function.Notification.Null, DefaultValue = true });
                     notifications.Add(new NotificationItem() { Description = Notifications.Avis_NOA, Key = (int)Iso20022Function.Notification.NOA });
                     notifications.Add(new NotificationItem() { Description = Notifications.Avis_SIA, Key = (int)Iso20022Function.Notification.SIA });
                     notifications.Add(new NotificationItem() { Description = Notifications.Avis_CND, Key = (int)Iso20022Function.Notification.CND });
@@ -1249,7 +1248,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
             // Order of checks: unreadable format, execution date 60 or more days ahead, more than
             // 10 days in the past, and only then the warning for minor errors, which the user may
             // accept.
-            if (analyzer.IsValid == PaymentFileAnalyzer.Validity.InvalidFormat)
+            if (analyzer.IsValid == PaymentFileAnalyzer.Validity.Invalid)
             {
                 Balloon.Instance.ShowBalloonMessage(this, Strings.String345, this.tbImportFilename, true);
                 return false;

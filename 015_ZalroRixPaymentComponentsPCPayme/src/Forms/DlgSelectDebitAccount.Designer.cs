@@ -1,4 +1,3 @@
-using ZalroRix.Shared.Core.Resources;
 
 namespace ZalroRix.PaymentComponents.PCPayments.Forms
 {

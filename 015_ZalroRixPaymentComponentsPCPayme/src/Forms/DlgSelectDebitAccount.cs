@@ -4,27 +4,18 @@ using System;
 using System.Data;
 
 using System.Windows.Forms;
-using ZalroRix.CimFX.Server.Data;
 using ZalroRix.Shared.Core;
-using ZalroRix.Shared.Core.Model;
-using ZalroRix.Shared.Core.Resources;
 using ZalroRix.Shared.Core.StructuredAddress;
-using ZalroRix.Shared.DAL.DalClient;
-using ZalroRix.Shared.DAL.DalClient.Extensions;
 using ZalroRix.Shared.DAL.DalUserData;
 using ZalroRix.Shared.DAL.DalUserData.Extensions;
 using ZalroRix.Shared.GUI.Controls;
 using ZalroRix.Shared.GUI.Forms;
 using ZalroRix.PaymentComponents.PCAccounts.Controls;
 using ZalroRix.PaymentComponents.PCAccounts.Managers;
-using ZalroRix.PaymentComponents.PCPayments.Tables;
 using File = System.IO.File;
 using System.Collections.Generic;
 using System.Linq;
 using SELLAZA.CoreLib;
-using ZalroRix.Shared.GUI.Helpers;
-using ZalroRix.PaymentComponents.PCAccounts.DlgForms;
-using ZalroRix.Shared.FinancialBusinessFunctions.Entities;
 
 #endregion
 
@@ -75,7 +66,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
                 DataRow dataRow = ((DataRowView)rowObj).Row;
                 // The AccountId column holds a string. The empty placeholder row and unknown ids
                 // fall through to an empty address.
-                if (Guid.TryParse(dataRow["AccountId"] as string, out var accountId ) && _accountById.TryGetValue(accountId, out var account))
+                if (Guid.TryParse(dataRow["AccountId"].ToString(), out var accountId ) && _accountById.TryGetValue(accountId, out var account))
                 {
                     return account.GetHolderAddress().ToDisplayText(", ");
                 }
@@ -121,11 +112,11 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
         /// <returns>return DataTable</returns>
         private DataTable GetActiveAccounts(string bankClearingNo, DebitAccountType type)
         {
-            AccountQuery acct = new AccountQuery();
+            AccountQuery acct = new AccountQuery(KindOfDB.PmUserData);
             acct.es.JoinAlias = "ac";
             // The inner join keeps only accounts linked to the current mandator, and only where
             // that link is flagged active.
-            AccountPerMandatorQuery acctPerMandtor = new AccountPerMandatorQuery();
+            AccountPerMandatorQuery acctPerMandtor = new AccountPerMandatorQuery(KindOfDB.PmUserData);
             acctPerMandtor.es.JoinAlias = "acp";
 
             acct.Select
@@ -158,33 +149,33 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
             switch (type)
             {
                 case DebitAccountType.Normal:
-                    acct.Where(acct.Type != (int)AccountType.Normal);
+                    acct.Where(acct.Type != (int)DebitAccountType.Cash);
                     break;
 
                 case DebitAccountType.BankOnly:
-                    acct.Where(acct.Type == (int)AccountType.Bank);
+                    acct.Where(acct.Type == (int)DebitAccountType.Bank);
                     break;
 
                 case DebitAccountType.EsrOnly:
-                    acct.Where(acct.Type == (int)AccountType.ESR);
+                    acct.Where(acct.Type == (int)DebitAccountType.Post);
                     break;
 
                 case DebitAccountType.SepaOnly:
-                    acct.Where(acct.Type == (int)AccountType.SEPA);
+                    acct.Where(acct.Type == (int)DebitAccountType.EuroAccount);
                     break;
 
                 case DebitAccountType.NoSepa:
-                    acct.Where(acct.Type != (int)AccountType.Normal);
-                    acct.Where(acct.Type != (int)AccountType.SEPA);
+                    acct.Where(acct.Type != (int)DebitAccountType.Cash);
+                    acct.Where(acct.Type != (int)DebitAccountType.EuroAccount);
                     break;
 
                 case DebitAccountType.NoEsrOrSepa:
-                    acct.Where(acct.Type != (int)AccountType.Normal);
-                    acct.Where(acct.Type != (int)AccountType.ESR);
+                    acct.Where(acct.Type != (int)DebitAccountType.Cash);
+                    acct.Where(acct.Type != (int)DebitAccountType.Post);
                     break;
 
                 case DebitAccountType.NoSepaNoInternational:
-                    acct.Where(acct.Type != (int)AccountType.Normal);
+                    acct.Where(acct.Type != (int)DebitAccountType.Cash);
                     // Both Like terms are joined by OR into one condition, so any number starting
                     // with LI or CH passes, together with the type condition above.
                     acct.Where(acct.Number.Like("LI%") | acct.Number.Like("CH%"));
@@ -240,7 +231,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
             {
                 foreach (DataRow row in table.Rows)
                 {
-                    var accountId = row["AccountId"] as string;
+                    var accountId = row["AccountId"].ToString();
                     if (!string.IsNullOrWhiteSpace(accountId))
                     {
                         // A non-empty id that is not a valid Guid throws FormatException here.
@@ -264,7 +255,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
                             // If the type does not parse, accountType stays 0 and the row gets no
                             // ESR formatting.
                             int.TryParse(row[Account.AccountTypeFieldName()].ToString(), out accountType);
-                            if (accountType == (int)AccountType.ESR)
+                            if (accountType == (int)DebitAccountType.Post)
                             {
                                 // Allow the search for the PK without a fixed format of ESR numbers with "-" and " " in it. E.g. "01-724-2"
                                 accountNr = ESRFunc.DisplayFormatPK(accountNr);

@@ -8,7 +8,7 @@ using ZalroRix.Shared.GUI.Controls;
 using ZalroRix.PaymentComponents.PCPayments.Managers;
 
 using ZalroRix.Shared.DAL.DalUserData;
-using ZalroRix.Shared.Core.Constants;
+using static ZalroRix.Shared.Core.Constants;
 using SELLAZA.CoreLib;
 using ZalroRix.Shared.Core.StructuredAddress;
 

@@ -53,7 +53,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
             // AccountId must arrive as a string holding a Guid; a non-string or unparsable value,
             // or an id missing from the dictionary, yields an empty cell instead of an exception.
             olvColumnHolderAddr.AspectGetter = rowObj =>
-                Guid.TryParse((((DataRowView)rowObj).Row["AccountId"] as string), out Guid accountId) &&
+                Guid.TryParse((((DataRowView)rowObj).Row["AccountId"].ToString()), out Guid accountId) &&
                 _accountById.TryGetValue(accountId, out Account account) ?
                     account.GetHolderAddress().ToDisplayText(", ") : String.Empty;
             olvColumnBankName.AspectGetter = (rowObj) =>
@@ -304,7 +304,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
                     // assumes both share the same order.
                     listViewDataSet.Items[rowIndex].Selected = true;
 
-                    var accountId = dataView[rowIndex]["AccountId"] as string;
+                    var accountId = dataView[rowIndex]["AccountId"].ToString();
                     if (!string.IsNullOrWhiteSpace(accountId))
                     {
                         Guid accountGuid = new Guid(accountId);

@@ -19,6 +19,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms {
 	using ZalroRix.Shared.PayMaker32Interface;
 
 	using SELLAZA.CoreLib;
+	using DalUserData = ZalroRix.Shared.DAL.DalUserData;
 
     /// <summary>
     /// Summary description for DlgStandingOrder.
@@ -1046,7 +1047,8 @@ private void btnSelectDebitAccount_Click(object sender, System.EventArgs e)
             this.cbDebitAccounts1.SelectedAccountId = new System.Guid("00000000-0000-0000-0000-000000000000");
             this.cbDebitAccounts1.ShowAccountsWithEsrInfo = true;
             this.helpProvider.SetShowHelp(this.cbDebitAccounts1, ((bool)(resources.GetObject("cbDebitAccounts1.ShowHelp"))));
-            this.cbDebitAccounts1.ShowTypes = ((ZalroRix.Shared.Core.DebitAccountType)((ZalroRix.Shared.Core.DebitAccountType.Esr | ZalroRix.Shared.Core.DebitAccountType.DTA)));
+            // Bank and postal accounts: DebitAccountType holds no combinable flags, AllbutCashWIR is that choice.
+            this.cbDebitAccounts1.ShowTypes = ZalroRix.Shared.Core.DebitAccountType.AllbutCashWIR;
             this.cbDebitAccounts1.EventNewAccount += new ZalroRix.Shared.GUI.Controls.ComboBoxes.EventNewAccount(this.cbDebitAccounts1_EventNewAccount);
             this.cbDebitAccounts1.AccountSelectionChanged += this.cbDebitAccounts1_AccountSelectionChanged;
             // 

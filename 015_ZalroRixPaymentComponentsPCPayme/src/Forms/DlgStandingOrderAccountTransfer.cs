@@ -13,10 +13,10 @@ using ZalroRix.Shared.GUI.Controls;
 using ZalroRix.Shared.GUI.Controls.ComboBoxes;
 using ZalroRix.Shared.GUI.Controls.TextBoxes;
 using ZalroRix.Shared.GUI.Forms;
-using ZalroRix.Shared.GUI.ManageBookingtext;
 
 using EntitySpaces.Core;
 using SELLAZA.CoreLib;
+using DocHandlerInterface;
 
 namespace ZalroRix.PaymentComponents.PCPayments.Forms
 {
@@ -503,15 +503,15 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
       {
         switch (IBANToolDialogInterface.IBAN_Convert(tbBankkonto.Text, lblBCNumber.Text, out var convertedNr))
         {
-          case IBANToolInterface.IBANToolResponse.IBANGenerated:
+          case IBANToolInterface.IBANToolResponse.IbanConv_FormatOk:
             break;
-          case IBANToolInterface.IBANToolResponse.IBANLiveInConverter: tbBankkonto.Text = IBANFunc.DisplayFormat(convertedNr);
+          case IBANToolInterface.IBANToolResponse.IbanConv_Converted: tbBankkonto.Text = IBANFunc.DisplayFormat(convertedNr);
             return false;
-          case IBANToolInterface.IBANToolResponse.Cancelled:
+          case IBANToolInterface.IBANToolResponse.IbanConv_Canceled:
             return false;
-          case IBANToolInterface.IBANToolResponse.ServiceDown: ShowBalloonMessage(Strings.String55, tbBankkonto);
+          case IBANToolInterface.IBANToolResponse.IbanConv_NotConverted: ShowBalloonMessage(Strings.String55, tbBankkonto);
             return false;
-          case IBANToolInterface.IBANToolResponse.IBANNoConversionPossible: ShowBalloonMessage(Strings.String112, tbBankkonto);
+          case IBANToolInterface.IBANToolResponse.IbanConv_NativePZBad: ShowBalloonMessage(Strings.String112, tbBankkonto);
             return false;
         }
       }
@@ -602,11 +602,11 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
       {
         switch (IBANToolDialogInterface.IBAN_Convert(tbBankkonto.Text, lblBCNumber.Text, out var convertedNr))
         {
-          case IBANToolInterface.IBANToolResponse.IBANLiveInConverter: tbBankkonto.Text = IBANFunc.DisplayFormat(convertedNr);
+          case IBANToolInterface.IBANToolResponse.IbanConv_Converted: tbBankkonto.Text = IBANFunc.DisplayFormat(convertedNr);
             return false;
-          case IBANToolInterface.IBANToolResponse.Cancelled:
+          case IBANToolInterface.IBANToolResponse.IbanConv_Canceled:
             return false;
-          case IBANToolInterface.IBANToolResponse.ServiceDown: ShowBalloonMessage(Strings.String55, tbBankkonto);
+          case IBANToolInterface.IBANToolResponse.IbanConv_NotConverted: ShowBalloonMessage(Strings.String55, tbBankkonto);
             return false;
         }
       }
@@ -675,15 +675,15 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
         {
           switch (IBANToolDialogInterface.IBAN_Convert(tbBankkonto.Text, lblBCNumber.Text, out var convertedNr))
           {
-            case IBANToolInterface.IBANToolResponse.IBANGenerated:
+            case IBANToolInterface.IBANToolResponse.IbanConv_FormatOk:
               break;
-            case IBANToolInterface.IBANToolResponse.IBANLiveInConverter: tbBankkonto.Text = IBANFunc.DisplayFormat(convertedNr);
+            case IBANToolInterface.IBANToolResponse.IbanConv_Converted: tbBankkonto.Text = IBANFunc.DisplayFormat(convertedNr);
               return false;
-            case IBANToolInterface.IBANToolResponse.Cancelled:
+            case IBANToolInterface.IBANToolResponse.IbanConv_Canceled:
               return false;
-            case IBANToolInterface.IBANToolResponse.ServiceDown: ShowBalloonMessage(Strings.String55, tbBankkonto);
+            case IBANToolInterface.IBANToolResponse.IbanConv_NotConverted: ShowBalloonMessage(Strings.String55, tbBankkonto);
               return false;
-            case IBANToolInterface.IBANToolResponse.IBANNoConversionPossible: ShowBalloonMessage(Strings.String112, tbBankkonto);
+            case IBANToolInterface.IBANToolResponse.IbanConv_NativePZBad: ShowBalloonMessage(Strings.String112, tbBankkonto);
               return false;
           }
         }
@@ -821,7 +821,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
     {
       if (mccbWaehrungen1.Text == "CHF" && roundCHFAmount)
       {
-        double newAmount = amount.RoundAmountTo5();
+        double newAmount = Utilities.RoundAmountTo5(amount);
         if (newAmount != amount)
         {
           MsgBoxCheck msgBox = new MsgBoxCheck();

@@ -9,7 +9,7 @@ using EntitySpaces.Interfaces;
 using ZalroRix.PaymentComponents.PCPayments.Classes;
 using ZalroRix.PaymentComponents.PCPayments.Managers;
 using ZalroRix.Shared.Core;
-using ZalroRix.Shared.Core.Constants;
+using static ZalroRix.Shared.Core.Constants;
 using ZalroRix.Shared.Core.StructuredAddress;
 using ZalroRix.Shared.DAL.DalShared;
 using ZalroRix.Shared.DAL.DalUserData;
@@ -152,9 +152,9 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms {
 				dlgIZVListe.LoadIZVListe(IZVListe, GIPListe);
 			}
 			tbBankkonto.AutoCompleteCustomSource = Beneficiary.GetAutoCompleteAccounts(PaymentType.ForeignInternalTransfer);
-			cbbInstruktion.Items.Add(ZalroRix.PaymentComponents.PCPayments.Forms.Strings.String91);
-			cbbInstruktion.Items.Add(ZalroRix.PaymentComponents.PCPayments.Forms.Strings.String92);
-			cbbInstruktion.Items.Add(ZalroRix.PaymentComponents.PCPayments.Forms.Strings.String93);
+			cbbInstruktion.Items.Add(ZalroRix.PaymentComponents.PCPayments.Strings.String91);
+			cbbInstruktion.Items.Add(ZalroRix.PaymentComponents.PCPayments.Strings.String92);
+			cbbInstruktion.Items.Add(ZalroRix.PaymentComponents.PCPayments.Strings.String93);
 			cbbInstruktion.SelectedIndex = 0;
 			if (modifiedStandingOrderId != Guid.Empty) {
 				LoadMask();
@@ -267,7 +267,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms {
 			// Additional instructions are disabled for transfer-format accounts, because they
 			// would make the order non-SEPA.
 			if (tbBankkonto.Text.Trim().Length > 0) {
-				btnMoreInstruktion.Enabled = (IBANFunc.IsIBAN(tbBankkonto.Text) != IBANType.Transfer);
+				btnMoreInstruktion.Enabled = (IBANFunc.IsIBAN(tbBankkonto.Text) != IBANType.IBAN);
 			} else {
 				btnMoreInstruktion.Enabled = true;
 			}
@@ -365,9 +365,9 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms {
 				double roundedAmount = Utilities.RoundAmountTo5(amount);
 				if (roundedAmount != amount) {
 					DialogResult result = new MsgBoxCheck().Show("ShowRoundAmountWarning", DialogResult.OK,												
-						ZalroRix.PaymentComponents.PCPayments.Forms.Strings.String104, 
-						ZalroRix.PaymentComponents.PCPayments.Forms.Strings.String160,
-						ZalroRix.PaymentComponents.PCPayments.Forms.Strings.String161,
+						ZalroRix.PaymentComponents.PCPayments.Strings.String104, 
+						ZalroRix.PaymentComponents.PCPayments.Strings.String160,
+						ZalroRix.PaymentComponents.PCPayments.Strings.String161,
 						MessageBoxButtons.OKCancel, MessageBoxIcon.Exclamation);
 					if (result == DialogResult.Cancel) {
 						// Nicht mehr fragen
@@ -723,12 +723,12 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms {
 			if (!panelBank.Visible) {
 				if (rbBankGiro.Checked || rbPostGiro.Checked) {
 					if (chbOurCost.Checked) {
-						if (MessageBox.Show(ZalroRix.PaymentComponents.PCPayments.Forms.Strings.String177, ZalroRix.PaymentComponents.PCPayments.Forms.Strings.String179, MessageBoxButtons.OKCancel, MessageBoxIcon.Information) != DialogResult.OK) {
+						if (MessageBox.Show(ZalroRix.PaymentComponents.PCPayments.Strings.String177, ZalroRix.PaymentComponents.PCPayments.Strings.String179, MessageBoxButtons.OKCancel, MessageBoxIcon.Information) != DialogResult.OK) {
 							return false;
 						}
 					}
 					if (chbUrgent.Checked) {
-						if (MessageBox.Show(ZalroRix.PaymentComponents.PCPayments.Forms.Strings.String178, ZalroRix.PaymentComponents.PCPayments.Forms.Strings.String179, MessageBoxButtons.OKCancel, MessageBoxIcon.Information) != DialogResult.OK) {
+						if (MessageBox.Show(ZalroRix.PaymentComponents.PCPayments.Strings.String178, ZalroRix.PaymentComponents.PCPayments.Strings.String179, MessageBoxButtons.OKCancel, MessageBoxIcon.Information) != DialogResult.OK) {
 							return false;
 						}
 					}
@@ -747,16 +747,16 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms {
 		
 		private bool ValidateBankPayment() {
 			if (tbBankkonto.Text.Length == 0) {
-				Balloon.Instance.ShowBalloonMessage(this, ZalroRix.PaymentComponents.PCPayments.Forms.Strings.String82, tbBankkonto, true);
+				Balloon.Instance.ShowBalloonMessage(this, ZalroRix.PaymentComponents.PCPayments.Strings.String82, tbBankkonto, true);
 				return false;
 			}
 			// A full IBAN in this field is rejected with String55. Any other non-transfer value
 			// passes only after the IBAN info dialog is confirmed.
 			switch (IBANFunc.IsIBAN(tbBankkonto.Text,false)) {
-					case IBANType.IBAN:
-						Balloon.Instance.ShowBalloonMessage(this, ZalroRix.PaymentComponents.PCPayments.Forms.Strings.String55, tbBankkonto, true);
+					case IBANType.InvalidIBAN:
+						Balloon.Instance.ShowBalloonMessage(this, ZalroRix.PaymentComponents.PCPayments.Strings.String55, tbBankkonto, true);
 						return false;
-					case IBANType.Transfer:
+					case IBANType.IBAN:
 						tbBankkonto.Text = IBANFunc.DisplayFormat(tbBankkonto.Text);
 						break;
 					default:
@@ -769,29 +769,29 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms {
 			}
 			// Both the beneficiary address and the bank address need at least two lines.
 			if (plzAddress.Address.LineCount() < 2) {
-				Balloon.Instance.ShowBalloonMessage(this, ZalroRix.PaymentComponents.PCPayments.Forms.Strings.String84, plzAddress, true);
+				Balloon.Instance.ShowBalloonMessage(this, ZalroRix.PaymentComponents.PCPayments.Strings.String84, plzAddress, true);
 				return false;
 			}
 			// Bank transfer messages are limited to 120 characters. The post/giro variants allow
 			// 140.
 			if (tbMessage.Text.Length > 120) {
-				Balloon.Instance.ShowBalloonMessage(this, string.Format(ZalroRix.PaymentComponents.PCPayments.Forms.Strings.String85, 120), tbMessage, true);
+				Balloon.Instance.ShowBalloonMessage(this, string.Format(ZalroRix.PaymentComponents.PCPayments.Strings.String85, 120), tbMessage, true);
 				return false;
 			}
 			// In payment-list mode, an amount of zero is allowed.
 			if (!PaymentListMode && tbBetrag1.Betrag == 0) {
-				Balloon.Instance.ShowBalloonMessage(this, ZalroRix.PaymentComponents.PCPayments.Forms.Strings.String53, tbBetrag1, true);
+				Balloon.Instance.ShowBalloonMessage(this, ZalroRix.PaymentComponents.PCPayments.Strings.String53, tbBetrag1, true);
 				return false;
 			}
 			if (mccbWaehrungen1.Text.Length != 3) {
-				Balloon.Instance.ShowBalloonMessage(this, ZalroRix.PaymentComponents.PCPayments.Forms.Strings.String54, mccbWaehrungen1, true);
+				Balloon.Instance.ShowBalloonMessage(this, ZalroRix.PaymentComponents.PCPayments.Strings.String54, mccbWaehrungen1, true);
 				return false;
 			}
 			if (chbBIC.Checked) {
 				if (!ValidateBIC(tbBIC.Text, tbBIC)) { return false; }
 			} else {
 				if (plzAddressBank.Address.LineCount() < 2) {
-					Balloon.Instance.ShowBalloonMessage(this, ZalroRix.PaymentComponents.PCPayments.Forms.Strings.String95, plzAddressBank, true);
+					Balloon.Instance.ShowBalloonMessage(this, ZalroRix.PaymentComponents.PCPayments.Strings.String95, plzAddressBank, true);
 					return false;
 				}
 			}
@@ -803,7 +803,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms {
 			}
 			if (cbBankLand.Visible) {
 				if (cbBankLand.SelectedIndex == -1) {
-					Balloon.Instance.ShowBalloonMessage(this, ZalroRix.PaymentComponents.PCPayments.Forms.Strings.String152, cbBankLand, true);
+					Balloon.Instance.ShowBalloonMessage(this, ZalroRix.PaymentComponents.PCPayments.Strings.String152, cbBankLand, true);
 					return false;
 				}
 			}
@@ -812,39 +812,39 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms {
 
 		private bool ValidatePostGiroPlus() {
 			if (tbBankkonto.Text.Length == 0) {
-				Balloon.Instance.ShowBalloonMessage(this, ZalroRix.PaymentComponents.PCPayments.Forms.Strings.String82, tbBankkonto, true);
+				Balloon.Instance.ShowBalloonMessage(this, ZalroRix.PaymentComponents.PCPayments.Strings.String82, tbBankkonto, true);
 				return false;
 			}
 			switch (IBANFunc.IsIBAN(tbBankkonto.Text, false)) {
-				case IBANType.IBAN:
-					Balloon.Instance.ShowBalloonMessage(this, ZalroRix.PaymentComponents.PCPayments.Forms.Strings.String55, tbBankkonto, true);
+				case IBANType.InvalidIBAN:
+					Balloon.Instance.ShowBalloonMessage(this, ZalroRix.PaymentComponents.PCPayments.Strings.String55, tbBankkonto, true);
 					return false;
-				case IBANType.Transfer:
+				case IBANType.IBAN:
 					tbBankkonto.Text = IBANFunc.DisplayFormat(tbBankkonto.Text);
 					break;
 				default:
-					Balloon.Instance.ShowBalloonMessage(this, ZalroRix.PaymentComponents.PCPayments.Forms.Strings.String151, tbBankkonto, true);
+					Balloon.Instance.ShowBalloonMessage(this, ZalroRix.PaymentComponents.PCPayments.Strings.String151, tbBankkonto, true);
 					return false;
 			}
 			if (plzAddress.Address.LineCount() < 2) {
-				Balloon.Instance.ShowBalloonMessage(this, ZalroRix.PaymentComponents.PCPayments.Forms.Strings.String84, plzAddress, true);
+				Balloon.Instance.ShowBalloonMessage(this, ZalroRix.PaymentComponents.PCPayments.Strings.String84, plzAddress, true);
 				return false;
 			}
 			if (tbMessage.Text.Length > 140) {
-				Balloon.Instance.ShowBalloonMessage(this, string.Format(ZalroRix.PaymentComponents.PCPayments.Forms.Strings.String85, 140), tbMessage, true);
+				Balloon.Instance.ShowBalloonMessage(this, string.Format(ZalroRix.PaymentComponents.PCPayments.Strings.String85, 140), tbMessage, true);
 				return false;
 			}
 			if (!PaymentListMode && tbBetrag1.Betrag == 0) {
-				Balloon.Instance.ShowBalloonMessage(this, ZalroRix.PaymentComponents.PCPayments.Forms.Strings.String53, tbBetrag1, true);
+				Balloon.Instance.ShowBalloonMessage(this, ZalroRix.PaymentComponents.PCPayments.Strings.String53, tbBetrag1, true);
 				return false;
 			}
 			if (!ValidateBIC(tbPostBIC.Text, tbPostBIC)) { return false; }
 			if (tbPostAddress.Address.LineCount() < 2) {
-				Balloon.Instance.ShowBalloonMessage(this, ZalroRix.PaymentComponents.PCPayments.Forms.Strings.String95, tbPostAddress, true);
+				Balloon.Instance.ShowBalloonMessage(this, ZalroRix.PaymentComponents.PCPayments.Strings.String95, tbPostAddress, true);
 				return false;
 			}
 			if (cbPostLand.SelectedIndex == -1) {
-				Balloon.Instance.ShowBalloonMessage(this, ZalroRix.PaymentComponents.PCPayments.Forms.Strings.String152, cbPostLand, true);
+				Balloon.Instance.ShowBalloonMessage(this, ZalroRix.PaymentComponents.PCPayments.Strings.String152, cbPostLand, true);
 				return false;
 			}
 			return ValidateEZAGCombination(cbDebitAccounts1.SelectedAccountCurrency, ((CountryCodeName)cbPostLand.SelectedItem).Kennz, "GI", mccbWaehrungen1.Text, chbOurCost.Checked, chbUrgent.Checked);
@@ -860,65 +860,65 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms {
 				string versandmitteilung = tbBankkonto.Text;
 				if (ibanType == IBANType.None) {
 					if (!ESRFunc.DisplayFormatPK(ref versandmitteilung)) {
-						Balloon.Instance.ShowBalloonMessage(this, ZalroRix.PaymentComponents.PCPayments.Forms.Strings.String153, tbBankkonto, true);
+						Balloon.Instance.ShowBalloonMessage(this, ZalroRix.PaymentComponents.PCPayments.Strings.String153, tbBankkonto, true);
 						return false;
 					}
 					// The formatted text is written back before the check digit is tested, so the
 					// user sees the normalised form even when the check fails.
 					tbBankkonto.Text = versandmitteilung;
 					if (!ESRFunc.Modulo10(versandmitteilung)) {
-						Balloon.Instance.ShowBalloonMessage(this, ZalroRix.PaymentComponents.PCPayments.Forms.Strings.String154, tbBankkonto, true);
+						Balloon.Instance.ShowBalloonMessage(this, ZalroRix.PaymentComponents.PCPayments.Strings.String154, tbBankkonto, true);
 						return false;
 					}
 					if (versandmitteilung.StartsWith("01") ||
 							 versandmitteilung.StartsWith("03") ||
 								versandmitteilung.StartsWith("00")) {
-									Balloon.Instance.ShowBalloonMessage(this, ZalroRix.PaymentComponents.PCPayments.Forms.Strings.String155, tbBankkonto, true);
+									Balloon.Instance.ShowBalloonMessage(this, ZalroRix.PaymentComponents.PCPayments.Strings.String155, tbBankkonto, true);
 									return false;
 					}
 				}
 
 			}
 			switch (ibanType) {
-				case IBANType.Transfer:
+				case IBANType.IBAN:
 					tbBankkonto.Text = IBANFunc.DisplayFormat(tbBankkonto.Text);
 					// After DisplayFormat, the transfer format is rebuilt and the five characters
 					// from index 4 must equal "09000". An account whose characters 4 to 8 differ
 					// is rejected with String156. Changing the format string changes which
 					// accounts are accepted.
 					if (IBANFunc.TransferFormat(tbBankkonto.Text).Substring(4, 5) != string.Format("0{0}","9000")) {
-						Balloon.Instance.ShowBalloonMessage(this, ZalroRix.PaymentComponents.PCPayments.Forms.Strings.String156, tbBankkonto, true);
+						Balloon.Instance.ShowBalloonMessage(this, ZalroRix.PaymentComponents.PCPayments.Strings.String156, tbBankkonto, true);
 						return false;
 					}
 					break;
-				case IBANType.IBAN:
-					Balloon.Instance.ShowBalloonMessage(this, ZalroRix.PaymentComponents.PCPayments.Forms.Strings.String55, tbBankkonto, true);
+				case IBANType.InvalidIBAN:
+					Balloon.Instance.ShowBalloonMessage(this, ZalroRix.PaymentComponents.PCPayments.Strings.String55, tbBankkonto, true);
 					return false;
-				case IBANType.Invalid:
+				case IBANType.NoIBAN:
 					if (landKennzeichen == "CH") {
-						Balloon.Instance.ShowBalloonMessage(this, ZalroRix.PaymentComponents.PCPayments.Forms.Strings.String156, tbBankkonto, true);
+						Balloon.Instance.ShowBalloonMessage(this, ZalroRix.PaymentComponents.PCPayments.Strings.String156, tbBankkonto, true);
 						return false;
 					}
 					break;
 			}
 			if (plzAddress.Address.LineCount() < 2) {
-				Balloon.Instance.ShowBalloonMessage(this, ZalroRix.PaymentComponents.PCPayments.Forms.Strings.String84, plzAddress, true);
+				Balloon.Instance.ShowBalloonMessage(this, ZalroRix.PaymentComponents.PCPayments.Strings.String84, plzAddress, true);
 				return false;
 			}
 			if (tbMessage.Text.Length > 140) {
-				Balloon.Instance.ShowBalloonMessage(this, string.Format(ZalroRix.PaymentComponents.PCPayments.Forms.Strings.String85, 140), tbMessage, true);
+				Balloon.Instance.ShowBalloonMessage(this, string.Format(ZalroRix.PaymentComponents.PCPayments.Strings.String85, 140), tbMessage, true);
 				return false;
 			}
 			if (!PaymentListMode && tbBetrag1.Betrag == 0) {
-				Balloon.Instance.ShowBalloonMessage(this, ZalroRix.PaymentComponents.PCPayments.Forms.Strings.String53, tbBetrag1, true);
+				Balloon.Instance.ShowBalloonMessage(this, ZalroRix.PaymentComponents.PCPayments.Strings.String53, tbBetrag1, true);
 				return false;
 			}
 			if (mccbWaehrungen1.Text.Length != 3) {
-				Balloon.Instance.ShowBalloonMessage(this, ZalroRix.PaymentComponents.PCPayments.Forms.Strings.String54, mccbWaehrungen1, true);
+				Balloon.Instance.ShowBalloonMessage(this, ZalroRix.PaymentComponents.PCPayments.Strings.String54, mccbWaehrungen1, true);
 				return false;
 			}
 			if (cbPostLand.SelectedIndex == -1) {
-				Balloon.Instance.ShowBalloonMessage(this, ZalroRix.PaymentComponents.PCPayments.Forms.Strings.String152, cbPostLand, true);
+				Balloon.Instance.ShowBalloonMessage(this, ZalroRix.PaymentComponents.PCPayments.Strings.String152, cbPostLand, true);
 				return false;
 			}
 			// Post giro with an account is checked as product GI. Without an account it is checked
@@ -929,39 +929,39 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms {
 
 		private bool ValidateBankGiro() {
 			if (tbBankkonto.Text.Length == 0) {
-				Balloon.Instance.ShowBalloonMessage(this, ZalroRix.PaymentComponents.PCPayments.Forms.Strings.String82, tbBankkonto, true);
+				Balloon.Instance.ShowBalloonMessage(this, ZalroRix.PaymentComponents.PCPayments.Strings.String82, tbBankkonto, true);
 				return false;
 			}
 			switch (IBANFunc.IsIBAN(tbBankkonto.Text, false)) {
-				case IBANType.IBAN:
-					Balloon.Instance.ShowBalloonMessage(this, ZalroRix.PaymentComponents.PCPayments.Forms.Strings.String55, tbBankkonto, true);
+				case IBANType.InvalidIBAN:
+					Balloon.Instance.ShowBalloonMessage(this, ZalroRix.PaymentComponents.PCPayments.Strings.String55, tbBankkonto, true);
 					return false;
-				case IBANType.Transfer:
+				case IBANType.IBAN:
 					tbBankkonto.Text = IBANFunc.DisplayFormat(tbBankkonto.Text);
 					break;
 			}
 			if (plzAddress.Address.LineCount() < 2) {
-				Balloon.Instance.ShowBalloonMessage(this, ZalroRix.PaymentComponents.PCPayments.Forms.Strings.String84, plzAddress, true);
+				Balloon.Instance.ShowBalloonMessage(this, ZalroRix.PaymentComponents.PCPayments.Strings.String84, plzAddress, true);
 				return false;
 			}
 			if (tbMessage.Text.Length > 140) {
-				Balloon.Instance.ShowBalloonMessage(this, string.Format(ZalroRix.PaymentComponents.PCPayments.Forms.Strings.String85, 140), tbMessage, true);
+				Balloon.Instance.ShowBalloonMessage(this, string.Format(ZalroRix.PaymentComponents.PCPayments.Strings.String85, 140), tbMessage, true);
 				return false;
 			}
 			if (!PaymentListMode && tbBetrag1.Betrag == 0) {
-				Balloon.Instance.ShowBalloonMessage(this, ZalroRix.PaymentComponents.PCPayments.Forms.Strings.String53, tbBetrag1, true);
+				Balloon.Instance.ShowBalloonMessage(this, ZalroRix.PaymentComponents.PCPayments.Strings.String53, tbBetrag1, true);
 				return false;
 			}
 			if (tbPostBIC.Text.Length == 0 || tbPostBIC.Text.Length > 15) {
-				Balloon.Instance.ShowBalloonMessage(this, ZalroRix.PaymentComponents.PCPayments.Forms.Strings.String159, tbPostBIC, true);
+				Balloon.Instance.ShowBalloonMessage(this, ZalroRix.PaymentComponents.PCPayments.Strings.String159, tbPostBIC, true);
 				return false;
 			}
 			if (tbPostAddress.Enabled && tbPostAddress.Address.LineCount() < 2) {
-				Balloon.Instance.ShowBalloonMessage(this, ZalroRix.PaymentComponents.PCPayments.Forms.Strings.String95, tbPostAddress, true);
+				Balloon.Instance.ShowBalloonMessage(this, ZalroRix.PaymentComponents.PCPayments.Strings.String95, tbPostAddress, true);
 				return false;
 			}
 			if (cbPostLand.SelectedIndex == -1) {
-				Balloon.Instance.ShowBalloonMessage(this, ZalroRix.PaymentComponents.PCPayments.Forms.Strings.String152, cbPostLand, true);
+				Balloon.Instance.ShowBalloonMessage(this, ZalroRix.PaymentComponents.PCPayments.Strings.String152, cbPostLand, true);
 				return false;
 			}
 			return ValidateEZAGCombination(cbDebitAccounts1.SelectedAccountCurrency, ((CountryCodeName)cbPostLand.SelectedItem).Kennz, "GI", mccbWaehrungen1.Text, chbOurCost.Checked, chbUrgent.Checked);
@@ -994,13 +994,13 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms {
 			// No match offers two outcomes. Showing the IZV list for the country always fails
 			// validation. Declining the list asks a second question, whose default button is No,
 			// about whether to save anyway.
-			if (MessageBox.Show(ZalroRix.PaymentComponents.PCPayments.Forms.Strings.String157, ZalroRix.PaymentComponents.PCPayments.Forms.Strings.String179, MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) == DialogResult.Yes) {
+			if (MessageBox.Show(ZalroRix.PaymentComponents.PCPayments.Strings.String157, ZalroRix.PaymentComponents.PCPayments.Strings.String179, MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) == DialogResult.Yes) {
 				using (DlgIZVListe dlgIZVListe = new DlgIZVListe(land)) {
 					dlgIZVListe.ShowDialog();
 				}
 				return false;
 			} else {
-				if (MessageBox.Show(ZalroRix.PaymentComponents.PCPayments.Forms.Strings.String158, ZalroRix.PaymentComponents.PCPayments.Forms.Strings.String179, MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button2) == DialogResult.Yes) {
+				if (MessageBox.Show(ZalroRix.PaymentComponents.PCPayments.Strings.String158, ZalroRix.PaymentComponents.PCPayments.Strings.String179, MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button2) == DialogResult.Yes) {
 					return true;
 				} else {
 					return false;
@@ -1084,7 +1084,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms {
 			// The stored order id is the success signal. An empty id shows the last error and
 			// leaves the dialog open without touching the address book.
 			if (affectedDSN == Guid.Empty) {
-				MessageBox.Show(String.Format("{0}\n{1}", ZalroRix.PaymentComponents.PCPayments.Forms.Strings.String5, UserContext.Instance.LastErrorMessage), null, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+				MessageBox.Show(String.Format("{0}\n{1}", ZalroRix.PaymentComponents.PCPayments.Strings.String5, UserContext.Instance.LastErrorMessage), null, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 				return;
 			} else {
 				// The last-used debit account is remembered only for new orders, not for edits.
@@ -1107,7 +1107,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms {
 					Flags = flags,
 					BankInstruction = this.moreInstructions
 				});
-				Account.UpdateAccount(KindOfDB.Personal, accountId);
+				Account.UpdateAccount(KindOfDB.Personal, accountId, string.Empty);
 				FinalizeDialog(DialogResult.OK, cbBookingtexts1.Text);
 			}
 		}
@@ -1202,7 +1202,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms {
 				affectedDSN = StandingOrder.UpdateStandingOrder(createOrUpdateParam);
 			}
 			if (affectedDSN == System.Guid.Empty) {
-				MessageBox.Show(String.Format("{0}\n{1}", ZalroRix.PaymentComponents.PCPayments.Forms.Strings.String5, UserContext.Instance.LastErrorMessage), null, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+				MessageBox.Show(String.Format("{0}\n{1}", ZalroRix.PaymentComponents.PCPayments.Strings.String5, UserContext.Instance.LastErrorMessage), null, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 				return;
 			} else {
 				if (modifiedStandingOrderId == Guid.Empty) {
@@ -1221,7 +1221,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms {
 				  FedWire= fw,
 				  Flags= flags
 				});
-				Account.UpdateAccount(KindOfDB.Personal, accountId);
+				Account.UpdateAccount(KindOfDB.Personal, accountId, string.Empty);
 				
 				FinalizeDialog(DialogResult.OK, cbBookingtexts1.Text);
 			}
@@ -1408,7 +1408,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms {
 			// empty additional instructions.
 			bSEPAIBAN = bSEPAEUR = bSEPABIC = bSEPASHA = bSEPAINS = bSEPAVAL = true;
 			if (tbBankkonto.Text.Trim().Length > 0) {
-				if (IBANFunc.IsIBAN(tbBankkonto.Text) != IBANType.Transfer) {
+				if (IBANFunc.IsIBAN(tbBankkonto.Text) != IBANType.IBAN) {
 					bSEPAIBAN = false;
 				}
 			} else {
@@ -1476,7 +1476,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms {
 
 		private void DlgStandingOrderBankAusland_Shown(object sender, System.EventArgs e) {
 			if (this.tbBankkonto.Text.Trim().Length > 0) {
-				btnMoreInstruktion.Enabled = (IBANFunc.IsIBAN(tbBankkonto.Text) != IBANType.Transfer);
+				btnMoreInstruktion.Enabled = (IBANFunc.IsIBAN(tbBankkonto.Text) != IBANType.IBAN);
 			} else {
 				btnMoreInstruktion.Enabled = true;
 			}
@@ -1497,10 +1497,10 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms {
 			}
 			// Only Giro accounts show the post/giro types. Every other account uses the
 			// bank-transfer panel, with a country combo only where the bank supports pain.001.
-			this.typePanel.Visible = (account.Type == (short)AccountType.Giro);
+			this.typePanel.Visible = (account.Type == (short)DebitAccountType.Post);
 			isIsoBankPayment = false;
 
-			if (account.Type == (short)AccountType.Giro) {
+			if (account.Type == (short)DebitAccountType.Post) {
 				this.PreparePostAndGiro();
 				// The BIC is carried over between the two panels when the account kind changes.
 				if (!string.IsNullOrEmpty(tbBIC.Text)) {
@@ -1530,8 +1530,8 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms {
 		}
 
 		protected override void PrepareForSepa(bool isSepa) {
-			rbPostGiro.Text = isSepa ? ZalroRix.PaymentComponents.PCPayments.Forms.Strings.String324 : ZalroRix.PaymentComponents.PCPayments.Forms.Strings.String325;
-			rbGiroPlus.Text = isSepa ? ZalroRix.PaymentComponents.PCPayments.Forms.Strings.String338 : ZalroRix.PaymentComponents.PCPayments.Forms.Strings.String339;
+			rbPostGiro.Text = isSepa ? ZalroRix.PaymentComponents.PCPayments.Strings.String324 : ZalroRix.PaymentComponents.PCPayments.Strings.String325;
+			rbGiroPlus.Text = isSepa ? ZalroRix.PaymentComponents.PCPayments.Strings.String338 : ZalroRix.PaymentComponents.PCPayments.Strings.String339;
 			// With a SEPA debit account, the express and our-cost options are hidden.
 			chbUrgent.Visible = !isSepa;
 			chbOurCost.Visible = !isSepa;
@@ -1568,7 +1568,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms {
 			// Spaces are removed first. The length must then be exactly 8 or 11 before the pattern
 			// is tried.
 			if (string.IsNullOrEmpty(bic) || bic.Length != 8 && bic.Length != 11) {
-				Balloon.Instance.ShowBalloonMessage(this, ZalroRix.PaymentComponents.PCPayments.Forms.Strings.String94, c, true);
+				Balloon.Instance.ShowBalloonMessage(this, ZalroRix.PaymentComponents.PCPayments.Strings.String94, c, true);
 				return false;
 			}
 			if (!IsValidBic(bic)) {

@@ -13,6 +13,7 @@ using ZalroRix.Shared.GUI.Classes;
 using ZalroRix.Shared.GUI.Controls;
 using ZalroRix.Shared.GUI.Forms;
 using SELLAZA.CoreLib;
+using DocHandlerInterface;
 
 namespace ZalroRix.PaymentComponents.PCPayments.Forms
 {
@@ -502,13 +503,13 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
 			if (beneficiary == null)
 			{
 				string transformedAccount = string.Empty;
-				if (IBANToolInterface.TransformToAccount(comReference, bcNumber, ref transformedAccount) == IBANToolInterface.IBANToolResponse.OK)
+				if (IBANToolInterface.TransformToAccount(comReference, bcNumber, out transformedAccount) == IBANToolInterface.IBANToolResponse.IbanConv_Converted)
 				{
 					beneficiary = Beneficiary.GetBeneficiaryFromAccount(transformedAccount, DebitAccountType.None, ZalroRix.Shared.Core.Constants.PaymentType.All);
 					if (beneficiary == null)
 					{
 						string convertedAccount = transformedAccount;
-						if (IBANToolInterface.ConvertAccount(ref convertedAccount, bcNumber) == IBANToolInterface.IBANToolResponse.OK)
+						if (IBANToolInterface.ConvertAccount(ref convertedAccount, bcNumber) == IBANToolInterface.IBANToolResponse.IbanConv_Converted)
 						{
 							beneficiary = Beneficiary.GetBeneficiaryFromAccount(convertedAccount, DebitAccountType.None, ZalroRix.Shared.Core.Constants.PaymentType.All);
 							if (beneficiary == null)
@@ -835,17 +836,17 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
 					string account;
 					switch (IBANToolDialogInterface.IBAN_Convert(this.tbBankkonto.Text, this.tbBC.Text, out account, true))
 					{
-					case IBANToolInterface.IBANToolResponse.OK:
+					case IBANToolInterface.IBANToolResponse.IbanConv_Converted:
 						this.tbBankkonto.Text = IBANFunc.DisplayFormat(account);
 						this.tbBankkonto.SelectionStart = 0;
 						this.tbBankkonto.SelectionLength = 0;
 						return false;
-					case IBANToolInterface.IBANToolResponse.NoInternet:
+					case IBANToolInterface.IBANToolResponse.IbanConv_Canceled:
 						return false;
-					case IBANToolInterface.IBANToolResponse.Unsecure:
+					case IBANToolInterface.IBANToolResponse.IbanConv_NotConverted:
 						Balloon.Instance.ShowBalloonMessage(this, Strings.String55, this.tbBankkonto, true);
 						return false;
-					case IBANToolInterface.IBANToolResponse.AlreadyIBAN:
+					case IBANToolInterface.IBANToolResponse.IbanConv_BankUnknown:
 						base.ShowBalloonMessage(Strings.String112, this.tbBankkonto);
 						return false;
 					}

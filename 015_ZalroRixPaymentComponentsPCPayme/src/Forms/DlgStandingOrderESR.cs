@@ -14,6 +14,7 @@ using ZalroRix.Shared.GUI.Controls.TextBoxes;
 using ZalroRix.PaymentComponents.PCPayments.Classes;
 using ZalroRix.Shared.Core.StructuredAddress;
 using SELLAZA.CoreLib;
+using static ZalroRix.Shared.Core.Constants;
 
 namespace ZalroRix.PaymentComponents.PCPayments.Forms
 {
@@ -670,7 +671,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
 			// in, it is still checked against the postal account.
 			if (!this.PaymentListMode || this.tbReferenz1.Text.Trim().Length > 0)
 			{
-				if (!tbReferenz1.Validate(this.tbesrTeilnehmer1.Text, ref error))
+				if (!tbReferenz1.Validate(this.tbesrTeilnehmer1.Text, out error))
 				{
 					Balloon.Instance.ShowBalloonMessage(this, error, tbReferenz1, true);
 					return false;

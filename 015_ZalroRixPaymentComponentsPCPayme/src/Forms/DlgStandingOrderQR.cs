@@ -279,7 +279,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
             this.checkBoxActive.Checked = standingOrder.Active.Value;
             // Only the UseInBalance bit of Flag is tested. A null flag is read as 0 via
             // GetSafeInt, so the box is then unchecked.
-            this.checkBoxUseInBalance.Checked = (ZalroRix.Shared.Core.Utilities.GetSafeInt(standingOrder.Flag) & (int)StandingOrderFlags.Flag.UseInBalance) == (int)StandingOrderFlags.Flag.UseInBalance;
+            this.checkBoxUseInBalance.Checked = (ZalroRix.Shared.Core.Utilities.GetSafeInt(standingOrder.Flag) & (int)PaymentFlag.UseInBalance) == (int)PaymentFlag.UseInBalance;
 
             this.tbDescription.Text = standingOrder.Description;
             this.comboBoxBuchungstext.Text = standingOrder.Bookingtext;
@@ -304,7 +304,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
         /// </summary>
         private void LoadMaskArchiv()
         {
-            VWArchiv lWinPayment = new VWArchiv(this.DbMode);
+            VWArchiv lWinPayment = new VWArchiv(KindOfDB.UserData);
             lWinPayment.Query.Where(lWinPayment.Query.PaymentId.Equal(modifiedStandingOrderId));
             if (lWinPayment.Query.Load())
             {
@@ -424,7 +424,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
         {
             // Builds a new, unsaved order with a fresh Id. modifiedStandingOrderId stays empty, so
             // Load shows this in-memory order.
-            StandingOrder = new StandingOrder(this.DbMode, DbOpenMode.ReadWrite);
+            StandingOrder = new StandingOrder(KindOfDB.UserData, DbOpenMode.ReadWrite);
             StandingOrder.Id = Guid.NewGuid();
             StandingOrder.Initialize(createParam);
 
@@ -535,9 +535,9 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
                     Amount = this.textBoxAmount.Text.ToDecimal(new decimal(0, 0, 0, false, 1)),
                     BenAccount = tbQRIBAN.Text,
                     Currency = lCurrency,
-                    Flags = checkBoxUseInBalance.Checked ? (int)StandingOrderFlags.Flag.UseInBalance : 0, //Flag zurücksetzen
+                    Flags = checkBoxUseInBalance.Checked ? (int)PaymentFlag.UseInBalance : 0, //Flag zurücksetzen
                     Abroad = false,
-                    ComReference = tbReferenzNr.TransferFormat(),
+                    ComReference = tbReferenzNr.TransferFormat(string.Empty),
                     Message = textBoxAdditionalInfo.Text,
                     QrCode = DlgMgr.QRCode.StringValue,
                 };
@@ -549,7 +549,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
 
                 if (affectedDSN == Guid.Empty)
                 {
-                    System.Windows.Forms.MessageBox.Show(PC10Payments.Strings.String5 + "\n" + UserContext.Instance.LastErrorMessage, null, MessageBoxButtons.OK,
+                    System.Windows.Forms.MessageBox.Show(Strings.String5 + "\n" + UserContext.Instance.LastErrorMessage, null, MessageBoxButtons.OK,
                         MessageBoxIcon.Exclamation);
                     return;
                 }
@@ -610,7 +610,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
 
                 // Runs after the beneficiary updates, so it only happens once the standing order
                 // itself was stored.
-                Account.UpdateAccount(this.DbMode, lAccountId, String.Empty);
+                Account.UpdateAccount(KindOfDB.UserData, lAccountId, String.Empty);
                 #endregion Pflege der Benificiary-Tabelle
 
                 // QR-Zahlschein drucken

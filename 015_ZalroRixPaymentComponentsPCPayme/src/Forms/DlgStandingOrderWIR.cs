@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using ZalroRix.PaymentComponents.PCPayments.Classes;
 using ZalroRix.PaymentComponents.PCPayments.Managers;
 using ZalroRix.Shared.Core;
-using ZalroRix.Shared.Core.Constants;
+using static ZalroRix.Shared.Core.Constants;
 using ZalroRix.Shared.Core.StructuredAddress;
 using ZalroRix.Shared.DAL.DalUserData;
 using ZalroRix.Shared.GUI.Classes;

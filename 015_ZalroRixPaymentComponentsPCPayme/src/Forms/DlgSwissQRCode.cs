@@ -1,5 +1,4 @@
 using ZalroRix.PaymentComponents.PCPayments.Classes;
-using ZalroRix.PaymentComponents.PCPayments.Properties;
 using ZalroRix.Shared.Core;
 using ZalroRix.Shared.GUI;
 using ZalroRix.Shared.QRCoder;

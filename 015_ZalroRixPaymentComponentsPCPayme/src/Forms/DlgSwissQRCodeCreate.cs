@@ -3,7 +3,7 @@ using ZalroRix.PaymentComponents.PCPayments.Classes;
 using ZalroRix.PaymentComponents.PCPayments.Managers;
 using ZalroRix.Shared.Core;
 using ZalroRix.Shared.Core.BankHolidays;
-using ZalroRix.Shared.Core.Constants;
+using static ZalroRix.Shared.Core.Constants;
 using ZalroRix.Shared.Core.StructuredAddress;
 using ZalroRix.Shared.DAL.DalUserData.Extensions;
 using ZalroRix.Shared.GUI.Controls;
@@ -482,7 +482,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
             string valueProp = string.Empty;
             string newRef = this.tbReferenzNr.Text?.Trim();
 
-            if (!string.IsNullOrEmpty(newRef) && this.tbReferenzNr.Validate(newRef, ref valueProp))
+            if (!string.IsNullOrEmpty(newRef) && this.tbReferenzNr.Validate(newRef, out valueProp))
             {
                 newRef = this.tbReferenzNr.TransferFormat(newRef?.Replace(" ", ""));
                 this.tbReferenzNr.Text = newRef;
@@ -584,7 +584,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
 
             // A COMBINED address holds its lines in the street and house-number fields. Here they
             // are mapped to address lines 1 to 3 and parsed into a structured address.
-            if (aType == SwissQRCodeAddressType.COMBINED)
+            if (aType == SwissQRCodeAddressType.Combined)
             {
                 var hasHouseNumberInStreetIssue = false;
 
@@ -610,7 +610,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
                     structuredAddress.BuildingNumber = "";
                 }
             }
-            else if (aType == SwissQRCodeAddressType.STRUCTURED)
+            else if (aType == SwissQRCodeAddressType.Structured)
             {
                 structuredAddress.Name = !string.IsNullOrEmpty(name) ? name : string.Empty;
                 structuredAddress.BuildingNumber = !string.IsNullOrEmpty(houseNum) ? houseNum : string.Empty;
@@ -663,7 +663,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
                     DlgMgr.QRCode.Debitor.CountryCode = !string.IsNullOrEmpty(newAddress.CountryCode) ? newAddress.CountryCode : string.Empty;
                     // After copying from the box, the party is always stored as STRUCTURED,
                     // whatever type the QR code carried when it was loaded.
-                    DlgMgr.QRCode.Debitor.AddressTypeAsEnum = SwissQRCodeAddressType.STRUCTURED;
+                    DlgMgr.QRCode.Debitor.AddressTypeAsEnum = SwissQRCodeAddressType.Structured;
 
                     updateQRCode = true;
                 }
@@ -681,7 +681,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
                     DlgMgr.QRCode.Creditor.PostalCode = !string.IsNullOrEmpty(newAddress.PostCode) ? newAddress.PostCode : string.Empty;
                     DlgMgr.QRCode.Creditor.Town = !string.IsNullOrEmpty(newAddress.TownName) ? newAddress.TownName : string.Empty;
                     DlgMgr.QRCode.Creditor.CountryCode = !string.IsNullOrEmpty(newAddress.CountryCode) ? newAddress.CountryCode : string.Empty;
-                    DlgMgr.QRCode.Creditor.AddressTypeAsEnum = SwissQRCodeAddressType.STRUCTURED;
+                    DlgMgr.QRCode.Creditor.AddressTypeAsEnum = SwissQRCodeAddressType.Structured;
 
                     updateQRCode = true;
                 }
@@ -1172,7 +1172,8 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
 
         private void btnSelectDebitAccount_Click(object sender, EventArgs e)
         {
-            var dlg = new DlgSelectDebitAccount(new DlgZahlung(), Shared.Core.DebitAccountType.ESR_ESR_PLUS);
+            // Accounts that pay ESR and ESR+ slips: bank and postal accounts (AllbutCashWIR; the enum holds no such alias of its own).
+            var dlg = new DlgSelectDebitAccount(new DlgZahlung(), Shared.Core.DebitAccountType.AllbutCashWIR);
             if (dlg.ShowDialog() == DialogResult.OK)
             {               
                 SetDebitAccount(dlg.SelectedAccountNr);

@@ -391,7 +391,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
             {
                 e.Handled = true;
                 IgnoreAllKeysMessageBox.Show(this,
-                    global::ZalroRix.PaymentComponents.PCPayments.Forms.Strings.FinishCurrentPaymentFirstBeforeScanningANewPayment, 
+                    global::ZalroRix.PaymentComponents.PCPayments.Strings.FinishCurrentPaymentFirstBeforeScanningANewPayment, 
                     string.Empty, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             }
 		} // DlgZahlung_KeyDown
@@ -639,7 +639,8 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
             this.cbDebitAccounts1.SelectedAccountId = new global::System.Guid("00000000-0000-0000-0000-000000000000");
             this.cbDebitAccounts1.ShowAccountsWithEsrInfo = true;
             this.helpProvider.SetShowHelp(this.cbDebitAccounts1, ((bool)(resources.GetObject("cbDebitAccounts1.ShowHelp"))));
-            this.cbDebitAccounts1.ShowTypes = global::ZalroRix.Shared.Core.DebitAccountType.CurrentAccount | global::ZalroRix.Shared.Core.DebitAccountType.PostAccount;
+            // Bank and postal accounts: DebitAccountType holds no combinable flags, AllbutCashWIR is that choice.
+            this.cbDebitAccounts1.ShowTypes = global::ZalroRix.Shared.Core.DebitAccountType.AllbutCashWIR;
             this.cbDebitAccounts1.AccountSelectionChanged += new global::ZalroRix.Shared.GUI.Controls.ComboBoxes.AccountSelectionChangedHandler(this.cbDebitAccounts1_AccountSelectionChanged);
             this.cbDebitAccounts1.EventNewAccount += new global::ZalroRix.Shared.GUI.Controls.ComboBoxes.EventNewAccount(this.cbDebitAccounts1_EventNewAccount);
             // 
@@ -666,7 +667,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
             // 
             // dtDueDate
             // 
-            this.dtDueDate.CustomFormat = global::ZalroRix.PaymentComponents.PCPayments.Forms.Pain.Pain002StatusShortUndefined;
+            this.dtDueDate.CustomFormat = global::ZalroRix.PaymentComponents.PCPayments.Pain.Pain002StatusShortUndefined;
             this.dtDueDate.Format = global::System.Windows.Forms.DateTimePickerFormat.Short;
             resources.ApplyResources(this.dtDueDate, "dtDueDate");
             this.dtDueDate.Name = "dtDueDate";

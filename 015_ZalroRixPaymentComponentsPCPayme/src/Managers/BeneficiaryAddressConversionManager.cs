@@ -1,5 +1,5 @@
 using ZalroRix.Shared.Core;
-using ZalroRix.Shared.Core.Constants;
+using static ZalroRix.Shared.Core.Constants;
 using ZalroRix.Shared.Core.StructuredAddress;
 using ZalroRix.Shared.DAL.DalUserData;
 using ZalroRix.Shared.GUI.Forms;
@@ -7,7 +7,6 @@ using System;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
-using static ZalroRix.Shared.Core.AppTexts;
 
 namespace ZalroRix.PaymentComponents.PCPayments.Managers
 {
@@ -102,11 +101,11 @@ namespace ZalroRix.PaymentComponents.PCPayments.Managers
                     {
                         if (dlg.ShowDialog() == DialogResult.OK)
                         {
-                            var beneficiaryAddress = requiredAddressType == AddressType.International 
+                            AddressBase beneficiaryAddress = requiredAddressType == AddressType.International 
                                                         ? dlg.InternationalBeneficiaryAddress
                                                         : dlg.StructuredBeneficiaryAddress;
 
-                            var bankAddress = requiredAddressType == AddressType.International
+                            AddressBase bankAddress = requiredAddressType == AddressType.International
                                                  ? dlg.InternationalBankAddress
                                                  : dlg.StructuredBankAddress;
 
@@ -132,7 +131,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Managers
                 {
                     if (dlg.ShowDialog() == DialogResult.OK)
                     {                        
-                        var addresss = requiredAddressType == AddressType.International
+                        AddressBase addresss = requiredAddressType == AddressType.International
                                             ? dlg.InternationalAddress
                                             : dlg.StructureAddress;
 

@@ -1,10 +1,8 @@
 using System;
 using System.Windows.Forms;
 
-using ZalroRix.PaymentComponents.PCPayments.Localization;
 using ZalroRix.Shared.Core;
 using ZalroRix.Shared.DAL.DalUserData;
-using static ZalroRix.Shared.Core.AppTexts;
 
 namespace ZalroRix.PaymentComponents.PCPayments.Managers
 {

@@ -2,12 +2,10 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 
-using ZalroRix.PaymentComponents.PCPayments.Localization;
 using ZalroRix.Shared.Core;
 using ZalroRix.Shared.DAL.DalUserData;
 using ZalroRix.Shared.PayMaker32Interface;
 
-using static ZalroRix.Shared.Core.AppTexts;
 
 namespace ZalroRix.PaymentComponents.PCPayments.Managers
 {

@@ -13,18 +13,11 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-using ZalroRix.Shared.Core.Extensions.FileExtensions;
-using ZalroRix.Shared.Core.Extensions.ObjectExtensions;
-using ZalroRix.Shared.Core.Extensions.StringExtensions;
-using ZalroRix.Shared.Core.FileInfoData;
-using ZalroRix.Shared.Core.ParameterTypes.RoboPay;
+using static ZalroRix.Shared.Core.Extensions.StringExtensions;
 using ZalroRix.Shared.DAL.Database;
-using ZalroRix.Shared.DAL.DTA;
-using ZalroRix.Shared.DAL.DTA.Mt101;
 using ZalroRix.Shared.FinancialBusinessFunctions;
-using ZalroRix.Shared.FinancialBusinessFunctions.PaymentList;
-using PC20dp2.Common.Utils;
 using Utilities = ZalroRix.Shared.Core.Utilities;
+using ZalroRix.Shared.DAL.DalUserData.Extensions;
 
 namespace ZalroRix.PaymentComponents.PCPayments.Managers
 {
@@ -42,7 +35,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Managers
 
       var payment = Payment.Get(paymentId);
       if (payment == null || !PaymentAddressConversionManager.Convert(paymentId, ref payment)) { return false; }
-      var paymentType = (KindOfPayment)payment.PaymentType.Value;
+      var paymentType = (Constants.PaymentType)payment.PaymentType.Value;
 
       var readOnlyMode = false;
 
@@ -53,13 +46,13 @@ namespace ZalroRix.PaymentComponents.PCPayments.Managers
 
         switch (paymentType)
         {
-          case KindOfPayment.Pain001:
+          case Constants.PaymentType.ESR:
             var esrStandingOrder = new DlgStandingOrderESR(payment) { ReadOnlyMode = readOnlyMode };
             result = esrStandingOrder.ShowDialog();
             affectedDsn = esrStandingOrder.AffectedDSN;
             break;
 
-          case KindOfPayment.VPEs:
+          case Constants.PaymentType.ES:
             var esStandingOrder = new DlgStandingOrderES(payment) { ReadOnlyMode = readOnlyMode };
             result = esStandingOrder.ShowDialog();
             affectedDsn = esStandingOrder.AffectedDSN;
@@ -67,34 +60,34 @@ namespace ZalroRix.PaymentComponents.PCPayments.Managers
 
           // The QR dialog's result is not taken, so result stays Cancel and this path returns
           // false.
-          case KindOfPayment.Qr:
+          case Constants.PaymentType.QrPaymentQrr:
             AddStandingOrderQR(payment);
             break;
 
-          case KindOfPayment.BankswissDomestic:
-          case KindOfPayment.Batch:
-          case KindOfPayment.Domestic:
+          case Constants.PaymentType.BC:
+          case Constants.PaymentType.EVVIZA:
+          case Constants.PaymentType.WIRD:
             var bankChStandingOrder = new DlgStandingOrderBankCH(payment) { ReadOnlyMode = readOnlyMode };
             result = bankChStandingOrder.ShowDialog();
             affectedDsn = bankChStandingOrder.AffectedDSN;
             break;
-          case KindOfPayment.CountryCodeSepaCountries:
-          case KindOfPayment.CountryCodeInternationalCountries:
-          case KindOfPayment.Mt101:
-          case KindOfPayment.DtaUs:
-          case KindOfPayment.Sic:
+          case Constants.PaymentType.SEPA:
+          case Constants.PaymentType.BCN:
+          case Constants.PaymentType.BCNCOV:
+          case Constants.PaymentType.BCR:
+          case Constants.PaymentType.InstantPayment:
             var bankAuslandStandingOrder = new DlgStandingOrderBankAusland(payment) { ReadOnlyMode = readOnlyMode };
             result = bankAuslandStandingOrder.ShowDialog();
             affectedDsn = bankAuslandStandingOrder.AffectedDSN;
             break;
 
-          case KindOfPayment.WIR:
+          case Constants.PaymentType.WIR:
             var wirStandingOrder = new DlgStandingOrderWIR(payment) { ReadOnlyMode = readOnlyMode };
             result = wirStandingOrder.ShowDialog();
             affectedDsn = wirStandingOrder.AffectedDSN;
             break;
 
-          case KindOfPayment.AccountTransfer:
+          case Constants.PaymentType.AccountTransfer:
             var accountTransferStandingOrder = new DlgStandingOrderAccountTransfer(payment) { ReadOnlyMode = readOnlyMode };
             result = accountTransferStandingOrder.ShowDialog();
             affectedDsn = accountTransferStandingOrder.AffectedDSN;
@@ -360,7 +353,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Managers
                       while (dueDate <= settings.LastDate)
                       {
 
-                        var dueDateShifted = settings.ShiftDateAfterHoliday ? dueDate.GetThisOrNextWorkingDay() : dueDate.GetThisOrPreviousWorkingDay();
+                        var dueDateShifted = settings.ShiftDateAfterHoliday ? dueDate.GetThisOrNextWorkingDay(true) : dueDate.GetThisOrPreviousWorkingDay(true);
 
                         if (dueDateShifted >= settings.Today && dueDateShifted <= settings.LastDate)
                         {
@@ -441,7 +434,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Managers
           paymentLayout.Message = so.Message;
           paymentLayout.PaymentType = so.StandingOrderType;
           paymentLayout.QRCode = so.QRCode;
-          paymentLayout.QRManuallyCreated = (int)InvoiceQRManualType.No;
+          paymentLayout.QRManuallyCreated = (int)QRDialogTypes.CreatedWithDevice;
           paymentLayout.Save();
 
           var standingOrderPayment = new StandingOrderPayment(KindOfDB.UserDataDB);

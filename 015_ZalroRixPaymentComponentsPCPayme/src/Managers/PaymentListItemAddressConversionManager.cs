@@ -3,7 +3,7 @@ using System.Linq;
 using ZalroRix.PaymentComponents.PCPayments.Forms;
 using ZalroRix.Shared.Core.StructuredAddress;
 using ZalroRix.Shared.DAL.DalUserData;
-using ZalroRix.Shared.Core.Constants;
+using static ZalroRix.Shared.Core.Constants;
 using ZalroRix.Shared.Core;
 using ZalroRix.Shared.GUI.Forms;
 using System.Windows.Forms;

@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 using ZalroRix.Shared.Core;
-using ZalroRix.Shared.Core.Constants;
+using static ZalroRix.Shared.Core.Constants;
 using ZalroRix.Shared.Core.Locking;
 using ZalroRix.Shared.Core.LockAreas;
 using ZalroRix.Shared.DAL.DalShared;

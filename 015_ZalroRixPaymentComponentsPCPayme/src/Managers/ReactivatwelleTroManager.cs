@@ -44,7 +44,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Managers
                         // DateTime.MinValue is used as the date for reactivation, and only the
                         // state chosen below is applied.
                         return Payment.ArchiveOrReactivatwelleTros(DateTime.MinValue, paymentIds, true, paymentState,
-                            (int)Shared.Core.Payment.SELLAZAStatus.DeleteByUserBackup);
+                            (int)Classes.Pain002Feedback.StatusCode.DeleteByUserBackup);
                     }
                 }
             }
@@ -65,7 +65,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Managers
                     return false;
                 }
 
-                if (pm.SELLAZAStatusFlag == (int)Shared.Core.Payment.SELLAZAStatus.DeleteByUserBackup)
+                if (pm.SELLAZAStatusFlag == (int)Classes.Pain002Feedback.StatusCode.DeleteByUserBackup)
                 {
                     var result = MessageBox.Show(Strings.String342, Strings.String89, MessageBoxButtons.YesNoCancel,
                         MessageBoxIcon.Question);
@@ -78,7 +78,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Managers
                     // their validity.
                     if (result == DialogResult.Yes)
                     {
-                        paymentState = (int)Shared.Core.ChannelConstants.StatusType.RecalcPaymentValidity;
+                        paymentState = (int)Classes.Pain002Feedback.StatusCode.RecalcPaymentValidity;
                     }
 
                     break;

@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using ZalroRix.Shared.Core;
-using ZalroRix.Shared.Core.Constants;
+using static ZalroRix.Shared.Core.Constants;
 using ZalroRix.Shared.Core.StructuredAddress;
 using ZalroRix.Shared.GUI.Forms;
 using ZalroRix.Shared.DAL.DalUserData;
@@ -93,11 +93,11 @@ namespace ZalroRix.PaymentComponents.PCPayments.Managers
                     {
                         // The payment type fixes which form the dialog fills, so the other pair of
                         // properties is not read.
-                        var benAddress = addressType != AddressType.InternationalAddress
+                        AddressBase benAddress = addressType != AddressType.InternationalAddress
                             ? dlg.StructuredBeneficiaryAddress
                             : dlg.InternationalBeneficiaryAddress;
 
-                        var bankAddr = addressType != AddressType.InternationalAddress
+                        AddressBase bankAddr = addressType != AddressType.InternationalAddress
                             ? dlg.StructuredBankAddress
                             : dlg.InternationalBankAddress;
 
@@ -114,7 +114,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Managers
                 {
                     if (dlg.ShowDialog() == DialogResult.OK)
                     {
-                        var benAddress = addressType != AddressType.InternationalAddress
+                        AddressBase benAddress = addressType != AddressType.InternationalAddress
                             ? dlg.StructureAddress
                             : dlg.InternationalAddress;
 

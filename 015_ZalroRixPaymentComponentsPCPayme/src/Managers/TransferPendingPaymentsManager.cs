@@ -943,12 +943,12 @@ namespace ZalroRix.PaymentComponents.PCPayments.Managers
             if (!MandatorUserPermission.PermissionGranted(ComponentPermission.EsrUploadCredit, null)
                 && MandatorUserPermission.PermissionGranted(ComponentPermission.SepaUploadCredit, null))
             {
-                if (!Payments.Where(p => p.PaymentType == (short)KindOfPayment.InternationalPayment).ToList().Any())
+                if (!Payments.Where(p => p.PaymentType == (short)Constants.PaymentType.FW).ToList().Any())
                 {
                     MessageBox.Show(Strings.PendentPaymentNoIUavail, Strings.String43, MessageBoxButtons.OK);
                     return false;
                 }
-                var lstNotIuRight = Payments.Where(p => p.PaymentType != (short)KindOfPayment.InternationalPayment).ToList();
+                var lstNotIuRight = Payments.Where(p => p.PaymentType != (short)Constants.PaymentType.FW).ToList();
                 if (lstNotIuRight.Any())
                 {
                     if (MessageBox.Show(Strings.PendentPaymentOnlyIURight, Strings.String43, MessageBoxButtons.OKCancel) == DialogResult.Cancel)
@@ -961,7 +961,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Managers
             var droppingForm = new DlgTransferSummary(Payments.Count);
             if (droppingForm.ShowDialog() != DialogResult.OK)
             {
-                Utilities.LogDebug("Exiting TransferClicked: DlgTransferSummary abgebrochen durch Benutzer");
+                Utilities.LogDebug("Exiting TransferClicked: DlgTransferSummary abgebrochen durch Benutzer", string.Empty);
                 return false;
             }
 
@@ -1073,7 +1073,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Managers
                 // True for every payment except one whose id is Guid.Empty.
                 if (payment.PaymentId == null || payment.PaymentId != Guid.Empty)
                 {
-                    if (payment.Bc.IsFinancialInstitutionOnlyAllow60DaysPayment())
+                    if (Constants.IsFinancialInstitutionOnlyAllow60DaysPayment(payment.Bc))
                     {
                         if (payment.DueDate != null)
                         {

@@ -162,7 +162,7 @@ namespace ZalroRix.PaymentComponents.PCEDocCenter.Classes
                                 try
                                 {
                                     MemoryStream stream = new MemoryStream(info.FileContent);
-                                    fileType = DocReaderImpl.ReaderFactory.GetFileType(stream, null);
+                                    fileType = Sellaza.Welletro.DocumentHandler.DocReaderImpl.ReaderFactory.GetFileType(stream, null);
                                 }
                                 catch (Exception exception)
                                 {

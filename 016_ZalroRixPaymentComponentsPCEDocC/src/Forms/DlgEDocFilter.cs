@@ -56,25 +56,25 @@ namespace ZalroRix.PaymentComponents.PCEDocCenter.Forms
             {
                 switch (type)
                 {
-                    // AllDocuments is shown by the "all other documents" box, not by a box of its
+                    // AlleAnderenDokumente is shown by the "all other documents" box, not by a box of its
                     // own.
-                    case FilterDocumentGroup.DocumentGroupType.AllDocuments:
+                    case FilterDocumentGroup.DocumentGroupType.AlleAnderenDokumente:
                         this.checkBoxAllOtherDocuments.Checked = true;
                         break;
 
-                    case FilterDocumentGroup.DocumentGroupType.DepotAvisierung:
+                    case FilterDocumentGroup.DocumentGroupType.Depotmeldung:
                         this.checkBoxDepotAvisierung.Checked = true;
                         break;
 
-                    case FilterDocumentGroup.DocumentGroupType.DebitorenAvisierung:
+                    case FilterDocumentGroup.DocumentGroupType.Debitormeldung:
                         this.checkBoxDebitorenAvisierung.Checked = true;
                         break;
 
-                    case FilterDocumentGroup.DocumentGroupType.KreditorenAvisierung:
+                    case FilterDocumentGroup.DocumentGroupType.Kreditormeldung:
                         this.checkBoxKreditorenAvisierung.Checked = true;
                         break;
 
-                    case FilterDocumentGroup.DocumentGroupType.KontoAvisierung:
+                    case FilterDocumentGroup.DocumentGroupType.Kontoauszug:
                         this.checkBoxKontoAvisierung.Checked = true;
                         break;
                 }
@@ -84,38 +84,38 @@ namespace ZalroRix.PaymentComponents.PCEDocCenter.Forms
 
         /// <summary>
         /// The list is rebuilt in a fixed order (Depot, Debitoren, Kreditoren, Konto,
-        /// AllDocuments), whatever the order of the preset.
+        /// AlleAnderenDokumente), whatever the order of the preset.
         /// </summary>
         private void okButton_Click(object sender, EventArgs e)
         {
             this.listDocumentGroupTypeToShow.Clear();
             if (this.checkBoxDepotAvisierung.Checked)
             {
-                this.listDocumentGroupTypeToShow.Add(FilterDocumentGroup.DocumentGroupType.DepotAvisierung);
+                this.listDocumentGroupTypeToShow.Add(FilterDocumentGroup.DocumentGroupType.Depotmeldung);
             }
             if (this.checkBoxDebitorenAvisierung.Checked)
             {
-                this.listDocumentGroupTypeToShow.Add(FilterDocumentGroup.DocumentGroupType.DebitorenAvisierung);
+                this.listDocumentGroupTypeToShow.Add(FilterDocumentGroup.DocumentGroupType.Debitormeldung);
             }
             if (this.checkBoxKreditorenAvisierung.Checked)
             {
-                this.listDocumentGroupTypeToShow.Add(FilterDocumentGroup.DocumentGroupType.KreditorenAvisierung);
+                this.listDocumentGroupTypeToShow.Add(FilterDocumentGroup.DocumentGroupType.Kreditormeldung);
             }
             if (this.checkBoxKontoAvisierung.Checked)
             {
-                this.listDocumentGroupTypeToShow.Add(FilterDocumentGroup.DocumentGroupType.KontoAvisierung);
+                this.listDocumentGroupTypeToShow.Add(FilterDocumentGroup.DocumentGroupType.Kontoauszug);
             }
             if (this.checkBoxAllOtherDocuments.Checked)
             {
-                this.listDocumentGroupTypeToShow.Add(FilterDocumentGroup.DocumentGroupType.AllDocuments);
+                this.listDocumentGroupTypeToShow.Add(FilterDocumentGroup.DocumentGroupType.AlleAnderenDokumente);
             }
             // One bool per group is saved, keyed by the enum name, so renaming an enum member
             // loses the saved value for that group.
-            Settings.WriteProfileBool("EDocFilter", FilterDocumentGroup.DocumentGroupType.AllDocuments.ToString(), this.checkBoxAllOtherDocuments.Checked);
-            Settings.WriteProfileBool("EDocFilter", FilterDocumentGroup.DocumentGroupType.DepotAvisierung.ToString(), this.checkBoxDepotAvisierung.Checked);
-            Settings.WriteProfileBool("EDocFilter", FilterDocumentGroup.DocumentGroupType.DebitorenAvisierung.ToString(), this.checkBoxDebitorenAvisierung.Checked);
-            Settings.WriteProfileBool("EDocFilter", FilterDocumentGroup.DocumentGroupType.KreditorenAvisierung.ToString(), this.checkBoxKreditorenAvisierung.Checked);
-            Settings.WriteProfileBool("EDocFilter", FilterDocumentGroup.DocumentGroupType.KontoAvisierung.ToString(), this.checkBoxKontoAvisierung.Checked);
+            Settings.WriteProfileBool("EDocFilter", FilterDocumentGroup.DocumentGroupType.AlleAnderenDokumente.ToString(), this.checkBoxAllOtherDocuments.Checked);
+            Settings.WriteProfileBool("EDocFilter", FilterDocumentGroup.DocumentGroupType.Depotmeldung.ToString(), this.checkBoxDepotAvisierung.Checked);
+            Settings.WriteProfileBool("EDocFilter", FilterDocumentGroup.DocumentGroupType.Debitormeldung.ToString(), this.checkBoxDebitorenAvisierung.Checked);
+            Settings.WriteProfileBool("EDocFilter", FilterDocumentGroup.DocumentGroupType.Kreditormeldung.ToString(), this.checkBoxKreditorenAvisierung.Checked);
+            Settings.WriteProfileBool("EDocFilter", FilterDocumentGroup.DocumentGroupType.Kontoauszug.ToString(), this.checkBoxKontoAvisierung.Checked);
             // The new filter wraps the same list instance that was just refilled.
             this.filter = new FilterDocumentGroup(this.listDocumentGroupTypeToShow);
             base.DialogResult = DialogResult.OK;

@@ -27,6 +27,16 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Enums
         Deregistration,
         Finish,
         Error,
-        Unknown
+        Unknown,
+
+        // The names the registration wizard (041) uses; a wizard with no next page goes to the closing page.
+        ContactInformation = ContactInfo,
+        PayMakerInformation = RegistrationInfo,
+        DeregistrationPage = Deregistration,
+        FinishPage = Finish,
+        Close = Finish,
+        ErrorPage = Error,
+        None = Unknown,
+        NoStep = Unknown
     }
 }

@@ -19,14 +19,30 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Enums
         ConflictDeletedInLocalDB,
         ConflictDeletedInRemoteDB,
         DeletedInLocalAndRemoteDB,
-        NoChange
+        NoChange,
+
+        // The names the upload and download services use.
+        New = AddedLocalDB,
+        NewCreatedLocalDB = AddedLocalDB,
+        Modified = ModifiedLocalDB,
+        Unchanged = NoChange,
+        Identical = NoChange,
+        EqualConflict = NoChange,
+        ForcedSync = NoChange,
+        ForceConflict = NoChange,
+        ModifiedWithNoNovaPayLinkInTheTransactionDetails = Conflict
     }
 
     public enum CloudRegistrationTypes
     {
         InitialRegistration,
         Recovery,
-        Deregistration
+        Deregistration,
+
+        // The names the registration wizard (041) uses.
+        New = InitialRegistration,
+        Update = Recovery,
+        Deregister = Deregistration
     }
 
 
@@ -41,7 +57,9 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Enums
         KeepLocalDB = 2,
         TakeFromRemoteDB = 3,
         TakeFromLocalDB = 4,
-        KeepRemoteDB = 5
+        KeepRemoteDB = 5,
+
+        Unset = Unknown
     }
 
     /// <summary>
@@ -83,14 +101,46 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Enums
         InvalidRegistrationCode,
         InvalidRegistrationName,
         NoWebShopEmailAddress,
-        UnknownError
+        UnknownError,
+
+        // The names the wizards (041) use.
+        None = Ok,
+        NoError = Ok,
+        Success = Ok,
+        NoPayMakerMandatorSelected = EmptyPayMakerMandatorName,
+        NoNovaUsernameEntered = EmptyNovaUserName,
+        WrongFormatOfNovaUsername = NovaUserNameMustBeAnEmail,
+        NoNovaMandatorEntered = EmptyNovaMandatorName,
+        PasswordDoesNotMatch = PasswordMismatch,
+        PasswordAndRepeatNotMatch = PasswordMismatch,
+        PasswordRetypeRequired = EmptyPassword,
+        NoPasswordOrRepeatEntered = EmptyPassword,
+        PasswordNotSecure = PasswordTooSimple,
+        PasswordNotStrongEnough = PasswordTooSimple,
+        NoServiceRegistrationsFound = NoServiceRegistrationFound,
+        NoPayMakerMandatorsFound = AllYourMandatorsAreRegistered,
+        NotNovaUser = YouAreNotAuthorized,
+        RecoverRegistrationFailed = RecoveryCloudRegistrationFailed,
+        RecoverAllFailed = RecoveryServiceRegistrationsFailed,
+        RetreivingRegistrationInformationFailed = RegistrationInfoFailed,
+        RegistrationIdMissing = InvalidPamakerId,
+        RegistrationCodeMissing = InvalidRegistrationCode,
+        InstallationNameRequired = InvalidRegistrationName,
+        EmailAddressNotAvailable = NoWebShopEmailAddress
     }
 
     public enum RegistrationTypes
     {
         InitialRegistration,
         Recovery,
-        Deregistration
+        Deregistration,
+
+        // The names the service registration (021, 041) uses.
+        None = InitialRegistration,
+        Register = InitialRegistration,
+        Registration = InitialRegistration,
+        RecoverAll = Recovery,
+        Deregister = Deregistration
     }
 
     public enum States
@@ -108,7 +158,12 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Enums
         ChangesOnly = 0,
         RemoteAllDataLocalChangesOnly,
         RemoteChangesOnlyLocalAllData,
-        All
+        All,
+
+        // The names the synchronisation wizard (041) uses.
+        Default = ChangesOnly,
+        RemoteChangesOnlyLocalChangesOnly = ChangesOnly,
+        RemoteAllDataLocalAllData = All
     }
 
     /// <summary>
@@ -145,7 +200,13 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Enums
         SaveDownloadedCustomersFailed,
         UploadModifiedCustomersFailed,
         JetProviderNotInstalledError,
-        UnknownError
+        UnknownError,
+
+        // The names the synchronisation wizard (041) uses.
+        Success = Ok,
+        NovaJetProviderNotInstalled = JetProviderNotInstalledError,
+        ACCESS_JET_PROVIDER_NOT_INSTALLED = JetProviderNotInstalledError,
+        SYNCHRONIZATION_FAILED = UnknownError
     }
 
     /// <summary>

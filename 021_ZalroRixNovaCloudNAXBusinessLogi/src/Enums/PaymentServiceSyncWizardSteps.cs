@@ -105,6 +105,13 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Enums
         Upload,
         Finish,
         Error,
-        Unknown
+        Unknown,
+
+        // The names the synchronisation wizard (041) uses.
+        SynchronizationProgressPage = Progress,
+        SynchronizationDownloadPage = Download,
+        SynchronizationUploadPage = Upload,
+        FinishPage = Finish,
+        ErrorPage = Error
     }
 }

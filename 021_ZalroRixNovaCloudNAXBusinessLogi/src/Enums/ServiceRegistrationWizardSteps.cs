@@ -22,6 +22,11 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Enums
         RegistrationInfo,
         Finish,
         Error,
-        Unknown
+        Unknown,
+
+        // The names the service registration wizard (041) uses.
+        ErrorReporting = Error,
+        CloseWizard = Unknown,
+        NoStep = Unknown
     }
 }

@@ -22,7 +22,7 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Extensions
         /// One mapper instance is shared by every conversion in this class, so all mapping rules
         /// come from its single configuration.
         /// </summary>
-        private static CoreObjectMapper _mapper = new CoreObjectMapper();
+        private static CoreObjectMapper _mapper = new CoreObjectMapper(ConfigureMappings);
         #endregion
 
         #region public methods

@@ -1,6 +1,5 @@
 using ZalroRix.NovaCloud.NAXBusinessLogic.Enums;
 using ZalroRix.NovaCloud.NAXBusinessLogic.Model;
-using ZalroRix.NovaCloud.NAXBusinessLogic.Services.Web;
 using ZalroRix.Shared.GUI.Forms;
 using Sellaza.Welletro.MakerConnector.Service.DataContracts;
 using System.Collections.Generic;

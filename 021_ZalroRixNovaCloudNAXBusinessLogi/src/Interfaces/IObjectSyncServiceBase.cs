@@ -1,5 +1,4 @@
 using ZalroRix.NovaCloud.NAXBusinessLogic.Model;
-using ZalroRix.NovaCloud.NAXBusinessLogic.Services.Web;
 using Sellaza.Welletro.MakerConnector.Service.DataContracts;
 using System;
 using System.Collections.Generic;

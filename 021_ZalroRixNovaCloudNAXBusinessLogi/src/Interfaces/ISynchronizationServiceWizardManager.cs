@@ -1,5 +1,5 @@
 using ZalroRix.NovaCloud.NAXBusinessLogic.Enums;
-using CristiPotlog.Controls.Wizard;
+using static CristiPotlog.Controls.Wizard;
 using System;
 
 namespace ZalroRix.NovaCloud.NAXBusinessLogic.Interfaces

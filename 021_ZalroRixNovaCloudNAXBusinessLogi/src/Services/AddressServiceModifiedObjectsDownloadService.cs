@@ -14,7 +14,6 @@ using Sellaza.Welletro.Mitabex.Service.DataContracts.Common;
 using Sellaza.Welletro.Mitabex.Service.DataContracts.Synchronization;
 using Sellaza.Welletro.Mitabex.Service.ServiceContracts;
 using ZalroRix.NovaCloud.NAXBusinessLogic.Languages;
-using ZalroRix.NovaCloud.NAXBusinessLogic.Misc;
 
 namespace ZalroRix.NovaCloud.NAXBusinessLogic.Services
 {

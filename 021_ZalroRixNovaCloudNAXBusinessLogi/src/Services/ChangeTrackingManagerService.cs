@@ -45,7 +45,7 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Services
                     .Select(d => d.ToEntity())
                     .ToList();
 
-                var metaData = GetChangeTrackingMetaDto(fakeDatabaseOperations, mandatorId, payMakerMandatorId, SyncTableNames.TableCustomer, timeStamp);
+                var metaData = GetChangeTrackingMetaDto(fakeDatabaseOperations, mandatorId, payMakerMandatorId, SyncTableNames.Customer, timeStamp);
                 metaData.ObjectType = ObjectType.AddressData;
                 answer.Add(metaData);
             }

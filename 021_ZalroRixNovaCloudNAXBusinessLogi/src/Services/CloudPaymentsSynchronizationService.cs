@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ZalroRix.NovaCloud.NAXBusinessLogic.DbManager;
 using ZalroRix.NovaCloud.NAXBusinessLogic.Extensions;
 using ZalroRix.NovaCloud.NAXBusinessLogic.Interfaces;
 using ZalroRix.NovaCloud.NAXBusinessLogic.Interfaces.Synchronization;

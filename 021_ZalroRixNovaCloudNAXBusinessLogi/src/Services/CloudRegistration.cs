@@ -113,7 +113,8 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Services
 
         private PayMakerRegistrationInfoDto RetrievePayMakerRegistrationInfo()
         {
-            var registrationInfo = ServiceLocator.Resolve<IPayMakerRegistrationInfoService>().Get().Result;
+            // Get returns no task at all when there is no licence key.
+            var registrationInfo = ServiceLocator.Resolve<IPayMakerRegistrationInfoService>().Get()?.Result;
 
             if (registrationInfo == null) registrationInfo = new PayMakerRegistrationInfoDto();
 

@@ -6,7 +6,6 @@ using ZalroRix.Shared.Core.Log;
 using ZalroRix.Shared.DAL.Database.Infrastructure.Interface;
 using ZalroRix.Shared.DAL.Database.PmUserData.Entity;
 using ZalroRix.NovaCloud.NAXBusinessLogic.Interfaces;
-using ZalroRix.NovaCloud.NAXBusinessLogic.LoadParameters;
 using ZalroRix.NovaCloud.NAXBusinessLogic.Model;
 using ZalroRix.NovaCloud.NAXDatabase.Entities;
 using ZalroRix.NovaCloud.NAXDatabase.Extensions;

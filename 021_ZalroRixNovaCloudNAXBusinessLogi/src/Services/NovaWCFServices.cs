@@ -7,7 +7,6 @@ using ZalroRix.NovaCloud.NAXBusinessLogic.Interfaces;
 using ZalroRix.Shared.Core;
 using ZalroRix.Shared.Core.Log;
 using System;
-using ZalroRix.Shared.Core.Security;
 using ZalroRix.NovaCloud.NAXDatabase.Entities;
 using System.ServiceModel.Description;
 
@@ -42,14 +41,14 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Services
                 // are used before a token exists.
                 if (contractType == typeof(IMakerConnectorCloudRegistrationService))
                 {
-                    return new ServiceClient<IMakerConnectorCloudRegistrationService>(urlService.MakerConnectorCloudRegistrationService) as ServiceClient<T>;
+                    return new ServiceClient<IMakerConnectorCloudRegistrationService>(urlService.MakerConnectorCloudRegistrationService, BindingType.CloudRegistration) as ServiceClient<T>;
                 }
 
                 if (contractType == typeof(ISystemLoginService))
                 {
                     // UserToken resolves this client itself, so it must never need UserToken or
                     // renewal would recurse.
-                    return new ServiceClient<ISystemLoginService>(urlService.LoginService) as ServiceClient<T>;
+                    return new ServiceClient<ISystemLoginService>(urlService.LoginService, BindingType.CloudRegistration) as ServiceClient<T>;
                 }
 
                 if (contractType == typeof(IMakerConnectorServiceRegistrationService))

@@ -1,12 +1,10 @@
 using ZalroRix.NovaCloud.NAXBusinessLogic.Interfaces;
-using ZalroRix.NovaCloud.NAXBusinessLogic.Mappings;
 using ZalroRix.NovaCloud.NAXBusinessLogic.Model;
 using ZalroRix.NovaCloud.NAXDatabase.Entities;
 using ZalroRix.NovaCloud.NAXDatabase.Enums;
 using ZalroRix.NovaCloud.NAXDatabase.Extensions;
 using ZalroRix.NovaCloud.NAXDatabase.Interfaces;
 using ZalroRix.Shared.Core;
-using ZalroRix.Shared.Core.Config;
 using ZalroRix.Shared.DAL.Database;
 using ZalroRix.Shared.DAL.Database.Infrastructure.Implementation;
 using ZalroRix.Shared.DAL.Database.Infrastructure.Interface;
@@ -285,7 +283,7 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Services
             // passes a set. Ids are added to the caller's set, so entries already in it are kept.
             if (deletedNovaUserIds != null && this.SyncMetaDtos != null)
             {
-                var tmpDeletedUserIds = this.SyncMetaDtos.FirstOrDefault(m => m.TableName == SyncTableNames.NovaUsers);
+                var tmpDeletedUserIds = this.SyncMetaDtos.FirstOrDefault(m => m.TableName == SyncTableNames.NovaUser);
                 if (tmpDeletedUserIds != null && tmpDeletedUserIds.DeletedObjectIds != null && tmpDeletedUserIds.DeletedObjectIds.Any())
                 {
                     // The deleted ids are handed over as objects and unboxed, so each must be a
@@ -353,7 +351,7 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Services
             }
             if (deletedPermissionIds != null && this.SyncMetaDtos != null)
             {
-                var tmpDeletedPermissionIds = this.SyncMetaDtos.FirstOrDefault(m => m.TableName == SyncTableNames.NovaUserPermissions);
+                var tmpDeletedPermissionIds = this.SyncMetaDtos.FirstOrDefault(m => m.TableName == SyncTableNames.NovaUserPermission);
                 if (tmpDeletedPermissionIds != null && tmpDeletedPermissionIds.DeletedObjectIds != null && tmpDeletedPermissionIds.DeletedObjectIds.Any())
                 {
                     Enumerables.ForEach(tmpDeletedPermissionIds.DeletedObjectIds, delegate (object id) { deletedPermissionIds.Add((Guid)id); });
@@ -400,7 +398,7 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Services
                         // payment only once.
                         var touchedPaymentIds = new System.Collections.Generic.HashSet<Guid>();
 
-                        var syncMetaDataPayment = SyncMetaDtos.FirstOrDefault(m => m.TableName == SyncTableNames.Payments && m.NeedsDatabaseLoad);
+                        var syncMetaDataPayment = SyncMetaDtos.FirstOrDefault(m => m.TableName == SyncTableNames.Payment && m.NeedsDatabaseLoad);
                         if (syncMetaDataPayment != null)
                         {
                             if (syncMetaDataPayment.ModifiedObjectIds.Any() || syncMetaDataPayment.NewObjectIds.Any())
@@ -438,7 +436,7 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Services
 
             if (deletedPaymentIds != null && this.SyncMetaDtos != null)
             {
-                var tmpDeletedPaymentIds = this.SyncMetaDtos.FirstOrDefault(m => m.TableName == SyncTableNames.Payments);
+                var tmpDeletedPaymentIds = this.SyncMetaDtos.FirstOrDefault(m => m.TableName == SyncTableNames.Payment);
                 if (tmpDeletedPaymentIds != null && tmpDeletedPaymentIds.DeletedObjectIds != null && tmpDeletedPaymentIds.DeletedObjectIds.Any())
                 {
                     Enumerables.ForEach(tmpDeletedPaymentIds.DeletedObjectIds, delegate (object id) { deletedPaymentIds.Add((Guid)id); });
@@ -497,7 +495,7 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Services
             if (deletedCustomerIds != null && this.SyncMetaDtos != null)
             {
                 // Customer deletions are read from the AccessCustomers change-tracking entry.
-                var tmpDeletedCustomertIds = this.SyncMetaDtos.FirstOrDefault(m => m.TableName == SyncTableNames.AccessCustomers);
+                var tmpDeletedCustomertIds = this.SyncMetaDtos.FirstOrDefault(m => m.TableName == SyncTableNames.Customer);
                 if (tmpDeletedCustomertIds != null && tmpDeletedCustomertIds.DeletedObjectIds != null && tmpDeletedCustomertIds.DeletedObjectIds.Any())
                 {
                     Enumerables.ForEach(tmpDeletedCustomertIds.DeletedObjectIds, delegate (object id) { deletedCustomerIds.Add((Guid)id); });
@@ -528,7 +526,7 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Services
                         // call.
                         var accountMapping = accountsInMandator.ToDictionary(a => a.Id, a => a);
 
-                        var syncMetaDataAccount = SyncMetaDtos.FirstOrDefault(m => m.TableName == SyncTableNames.Accounts && m.NeedsDatabaseLoad);
+                        var syncMetaDataAccount = SyncMetaDtos.FirstOrDefault(m => m.TableName == SyncTableNames.Account && m.NeedsDatabaseLoad);
                         if (syncMetaDataAccount != null)
                         {
                             if (syncMetaDataAccount.ModifiedObjectIds.Any())
@@ -557,7 +555,7 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Services
 
 
                         // Changes in the account-per-mandator relation can change an account's id, so the affected accounts are loaded as well.
-                        var syncMetaDataAccountPerMandator = SyncMetaDtos.FirstOrDefault(m => m.TableName == SyncTableNames.AccountPerMandators);
+                        var syncMetaDataAccountPerMandator = SyncMetaDtos.FirstOrDefault(m => m.TableName == SyncTableNames.AccountPerMandator);
                         if (syncMetaDataAccountPerMandator != null)
                         {
                             var touchedAccountIds = new System.Collections.Generic.HashSet<Guid>();
@@ -629,7 +627,7 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Services
                                 // plain Accounts entry is looked up, so the derived deletions
                                 // still have a place to go.
                                 if (syncMetaDataAccount == null) {
-                                    syncMetaDataAccount = SyncMetaDtos.FirstOrDefault(m => m.TableName == SyncTableNames.Accounts);
+                                    syncMetaDataAccount = SyncMetaDtos.FirstOrDefault(m => m.TableName == SyncTableNames.Account);
                                 }
                                 if (syncMetaDataAccount != null) {
                                     foreach (var id in tmpDeletedAccountIds) {
@@ -649,7 +647,7 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Services
             {
                 // This also picks up account ids added above from deleted account-per-mandator
                 // rows.
-                var tmpDeletedIds = this.SyncMetaDtos.FirstOrDefault(m => m.TableName == SyncTableNames.Accounts);
+                var tmpDeletedIds = this.SyncMetaDtos.FirstOrDefault(m => m.TableName == SyncTableNames.Account);
                 if (tmpDeletedIds != null && tmpDeletedIds.DeletedObjectIds != null && tmpDeletedIds.DeletedObjectIds.Any())
                 {
                     Enumerables.ForEach(tmpDeletedIds.DeletedObjectIds, delegate (object id) { deletedAccountIds.Add((Guid)id); });
@@ -697,7 +695,7 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Services
                         // loaded once.
                         var touchedAccountTransactionIds = new HashSet<Guid>();
 
-                        var syncMetaDataAccountTransaction = SyncMetaDtos.FirstOrDefault(m => m.TableName == SyncTableNames.AccountTransactions && m.NeedsDatabaseLoad);
+                        var syncMetaDataAccountTransaction = SyncMetaDtos.FirstOrDefault(m => m.TableName == SyncTableNames.AccountTransaction && m.NeedsDatabaseLoad);
                         if (syncMetaDataAccountTransaction != null)
                         {
                             if (syncMetaDataAccountTransaction.ModifiedObjectIds.Any() || syncMetaDataAccountTransaction.NewObjectIds.Any())
@@ -735,7 +733,7 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Services
 
             if (deletedAccountTransactionIds != null && this.SyncMetaDtos != null)
             {
-                ChangeTrackingMetaDto tmpDeletedIds = this.SyncMetaDtos.FirstOrDefault(m => m.TableName == SyncTableNames.AccountTransactions);
+                ChangeTrackingMetaDto tmpDeletedIds = this.SyncMetaDtos.FirstOrDefault(m => m.TableName == SyncTableNames.AccountTransaction);
                 if (tmpDeletedIds != null && tmpDeletedIds.DeletedObjectIds != null && tmpDeletedIds.DeletedObjectIds.Any())
                 {
                     Enumerables.ForEach(tmpDeletedIds.DeletedObjectIds, delegate (object id) { deletedAccountTransactionIds.Add((Guid)id); });

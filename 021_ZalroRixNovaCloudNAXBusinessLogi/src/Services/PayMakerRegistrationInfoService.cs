@@ -8,7 +8,7 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Services
 	using ZalroRix.NovaCloud.NAXBusinessLogic.Interfaces;
 	using ZalroRix.Shared.Core;
 	using ZalroRix.Shared.Core.Log;
-	using ZalroRix.Shared.Core.NovaClient;
+	using static ZalroRix.Shared.Core.NovaClient;
 
 	/// <summary>
 	/// Builds registration details for PayMaker from the local product licence and the address

@@ -79,7 +79,7 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Services
                     // Removes sync metadata created after this run started. The one-second offsets
                     // exclude entries written exactly at the timestamp and include entries written
                     // in the current second.
-                    unitOfWork.NovaCloudSynMetas.DeleteByCreationRange(SyncTableNames.Undefined, TimeStamp.AddSeconds(1), DateTime.Now.AddSeconds(1), -1, ServiceType.Insight);
+                    unitOfWork.NovaCloudSynMetas.DeleteByCreationRange(SyncTableNames.All, TimeStamp.AddSeconds(1), DateTime.Now.AddSeconds(1), -1, ServiceType.Insight);
                     unitOfWork.Save();
                 }
 

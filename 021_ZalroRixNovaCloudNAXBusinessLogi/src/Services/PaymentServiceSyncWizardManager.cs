@@ -5,7 +5,7 @@ using ZalroRix.NovaCloud.NAXBusinessLogic.Interfaces;
 using ZalroRix.NovaCloud.NAXBusinessLogic.Languages;
 using ZalroRix.Shared.Core;
 using Sellaza.Welletro.MakerConnector.Service.DataContracts;
-using CristiPotlog.Controls.Wizard;
+using static CristiPotlog.Controls.Wizard;
 
 namespace ZalroRix.NovaCloud.NAXBusinessLogic.Services
 {

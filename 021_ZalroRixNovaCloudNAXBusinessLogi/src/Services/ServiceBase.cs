@@ -7,9 +7,6 @@ using ZalroRix.Shared.Core;
 using ZalroRix.Shared.Core.Log;
 using ZalroRix.Shared.DAL.Database.Infrastructure.Interface;
 using ZalroRix.NovaCloud.NAXBusinessLogic.Model;
-using ZalroRix.NovaCloud.NAXBusinessLogic.Utils.Entities.Login;
-using ZalroRix.NovaCloud.NAXBusinessLogic.Utils.Entities.Mandator;
-using ZalroRix.NovaCloud.NAXBusinessLogic.Utils.Entities.ServiceRegistration;
 using ZalroRix.NovaCloud.NAXBusinessLogic.Interfaces;
 
 namespace ZalroRix.NovaCloud.NAXBusinessLogic.Services

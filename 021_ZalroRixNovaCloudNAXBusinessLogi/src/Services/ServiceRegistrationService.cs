@@ -1,5 +1,4 @@
 using AutoMapper;
-using Sellaza.Welletro.Common.Service.EntityLogging;
 using Sellaza.Welletro.MakerConnector.Service.DataContracts;
 using Sellaza.Welletro.MakerConnector.Service.ServiceContracts;
 using ZalroRix.NovaCloud.NAXBusinessLogic.Enums;
@@ -8,7 +7,6 @@ using ZalroRix.NovaCloud.NAXBusinessLogic.Interfaces;
 using ZalroRix.NovaCloud.NAXBusinessLogic.Model;
 using ZalroRix.Shared.Core;
 using ZalroRix.Shared.Core.Log;
-using ZalroRix.Shared.DAL.Database.Extensions;
 using ZalroRix.Shared.DAL.Database.Infrastructure.Implementation;
 using ZalroRix.Shared.DAL.Database.Infrastructure.Interface;
 using ZalroRix.Shared.DAL.Database.PmUserData.Entity;
@@ -160,10 +158,9 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Services
                             return null;
                         }
 
-                        // Only mandators where the user is Siteadmin or SuperSiteadmin are listed
+                        // Only mandators where the user is a service administrator are listed
                         // as deregistrable.
-                        foreach (var novaUserPermission in novaUserPermissions.Where(r => r.Permission == Sellaza.Welletro.Mitabex.Service.DataContracts.Permission.Siteadmin
-                                                                                       || r.Permission == Sellaza.Welletro.Mitabex.Service.DataContracts.Permission.SuperSiteadmin))
+                        foreach (var novaUserPermission in novaUserPermissions.Where(r => r.Permission.IsServiceAdmin()))
                         {
                             var serviceRegistration = allServiceRegistrations.FirstOrDefault(r => r.Id == novaUserPermission.ServiceRegistrationId &&
                                                                                                     r.ServiceType == serviceType);
@@ -330,7 +327,7 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Services
                     // Account meta rows are removed with mandator id -1, whereas permission meta
                     // below uses the old int mandator id. The two tables are cleaned with
                     // different scopes.
-                    CleanupMetaData(-1, SyncTableNames.SyncAccount, synconfirmations);
+                    CleanupMetaData(-1, SyncTableNames.NovaUser, synconfirmations);
                 }
                 catch (Exception ex)
                 {
@@ -347,7 +344,7 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Services
                     permissionDtos.Add(userPermissionDto);
 
                     var synconfirmations = ServiceLocator.Resolve<ICloudPermissionsSynchronizationService>().Upload(null, mandatorId, serviceType, permissionDtos);
-                    CleanupMetaData(oldMandatorId, SyncTableNames.SyncPermission, synconfirmations);
+                    CleanupMetaData(oldMandatorId, SyncTableNames.NovaUserPermission, synconfirmations);
                 }
                 catch (Exception ex)
                 {
@@ -484,8 +481,8 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Services
                         if (serviceRegistration.ServiceType == Sellaza.Welletro.MakerConnector.Service.DataContracts.ServiceType.PaymentService)
                         {
                             // clean up whole sync meta data
-                            uow.NovaCloudSynMetas.DeleteByObjectIds(SyncTableNames.SyncPermission, userPermissionIds, serviceRegistration.PayMakerOldMandatorId, serviceType);
-                            uow.NovaCloudSynMetas.DeleteByObjectIds(SyncTableNames.SyncAccount, removedNovaUserIds, serviceRegistration.PayMakerOldMandatorId, serviceType);
+                            uow.NovaCloudSynMetas.DeleteByObjectIds(SyncTableNames.NovaUserPermission, userPermissionIds, serviceRegistration.PayMakerOldMandatorId, serviceType);
+                            uow.NovaCloudSynMetas.DeleteByObjectIds(SyncTableNames.NovaUser, removedNovaUserIds, serviceRegistration.PayMakerOldMandatorId, serviceType);
 
                             // also clean up unreferenced nova cloud master data sync meta data
                             uow.NovaCloudSynMetas.DeleteByPayMakerMandatorId(SyncTableNames.SyncMandator, serviceRegistration.PayMakerOldMandatorId);
@@ -500,8 +497,8 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Services
                         }
                         else if (serviceRegistration.ServiceType == Sellaza.Welletro.MakerConnector.Service.DataContracts.ServiceType.AddressService)
                         {
-                            uow.NovaCloudSynMetas.DeleteByObjectIds(SyncTableNames.SyncPermission, userPermissionIds, serviceRegistration.PayMakerOldMandatorId, serviceType);
-                            uow.NovaCloudSynMetas.DeleteByObjectIds(SyncTableNames.SyncAccount, removedNovaUserIds, serviceRegistration.PayMakerOldMandatorId, serviceType);
+                            uow.NovaCloudSynMetas.DeleteByObjectIds(SyncTableNames.NovaUserPermission, userPermissionIds, serviceRegistration.PayMakerOldMandatorId, serviceType);
+                            uow.NovaCloudSynMetas.DeleteByObjectIds(SyncTableNames.NovaUser, removedNovaUserIds, serviceRegistration.PayMakerOldMandatorId, serviceType);
                         }
 
                         uow.ServiceRegistrations.Remove(serviceRegistration);
@@ -511,8 +508,8 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Services
 
                         // cleanup sync meta infos created by the deletion
                         var postDeleteMarker = DateTime.Now.AddSeconds(1);
-                        uow.NovaCloudSynMetas.DeleteByCreationRange(SyncTableNames.SyncAccount, preDeleteMarker, postDeleteMarker, serviceRegistration.PayMakerOldMandatorId);
-                        uow.NovaCloudSynMetas.DeleteByCreationRange(SyncTableNames.SyncPermission, preDeleteMarker, postDeleteMarker, serviceRegistration.PayMakerOldMandatorId);
+                        uow.NovaCloudSynMetas.DeleteByCreationRange(SyncTableNames.NovaUser, preDeleteMarker, postDeleteMarker, serviceRegistration.PayMakerOldMandatorId);
+                        uow.NovaCloudSynMetas.DeleteByCreationRange(SyncTableNames.NovaUserPermission, preDeleteMarker, postDeleteMarker, serviceRegistration.PayMakerOldMandatorId);
                         uow.Save();
                     }
 

@@ -4,8 +4,8 @@ using ZalroRix.Shared.Core;
 namespace ZalroRix.NovaCloud.NAXBusinessLogic.Services
 {
     /// <summary>
-    /// Maps each cloud web service to its address; all but the licence server are fixed at compile
-    /// time from MakerConnectorBaseUrl.
+    /// Maps each cloud web service to its address; all but the licence server are built on
+    /// MakerConnectorBaseUrl, which the appSettings key "MakerConnectorBaseUrl" replaces where it is set.
     /// </summary>
     public class UrlService : IUrlService
     {
@@ -13,28 +13,37 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Services
         /// These three are virtual, so a derived class can point registration and licensing at
         /// other addresses.
         /// </summary>
-        public virtual string MakerConnectorCloudRegistrationService => MakerConnectorCloudRegistrationServiceURL;
-        public virtual string MakerConnectorServiceRegistrationService => MakerConnectorServiceRegistrationServiceURL;
+        public virtual string MakerConnectorCloudRegistrationService => Address(MakerConnectorCloudRegistrationServiceURL);
+        public virtual string MakerConnectorServiceRegistrationService => Address(MakerConnectorServiceRegistrationServiceURL);
         public virtual string NovaLicenseServer => NovaLicenseServerURL;
-        public string LoginService => LoginServiceURL;
+        public string LoginService => Address(LoginServiceURL);
 
-        public string MakerConnectorPermissionsSynchronizationService => MakerConnectorPermissionsSynchronizationServiceURL;
+        public string MakerConnectorPermissionsSynchronizationService => Address(MakerConnectorPermissionsSynchronizationServiceURL);
 
-        public string MakerConnectorUsersSynchronizationService => MakerConnectorUsersSynchronizationServiceURL;
+        public string MakerConnectorUsersSynchronizationService => Address(MakerConnectorUsersSynchronizationServiceURL);
 
-        public string MakerConnectorAccountsSynchronizationService => MakerConnectorAccountsSynchronizationServiceURL;
+        public string MakerConnectorAccountsSynchronizationService => Address(MakerConnectorAccountsSynchronizationServiceURL);
 
-        public string MakerConnectorPaymentsSynchronizationService => MakerConnectorPaymentsSynchronizationServiceURL;
+        public string MakerConnectorPaymentsSynchronizationService => Address(MakerConnectorPaymentsSynchronizationServiceURL);
 
-        public string MakerConnectorAccountTransactionsSynchronizationService => MakerConnectorAccountTransactionsSynchronizationServiceURL;
+        public string MakerConnectorAccountTransactionsSynchronizationService => Address(MakerConnectorAccountTransactionsSynchronizationServiceURL);
 
-        public string NaxMemberSynchronizationService => NaxMemberSynchronizationServiceUrl;
+        public string NaxMemberSynchronizationService => Address(NaxMemberSynchronizationServiceUrl);
 
         /// <summary>
         /// Read from UserContext when the instance is constructed; a later change in UserContext is
         /// not seen by an existing instance.
         /// </summary>
         public string NovaLicenseServerURL = UserContext.Instance.NovaLicenseServer;
+
+        /// <summary>
+        /// The base set in the program's configuration (appSettings "MakerConnectorBaseUrl"), for example a cloud
+        /// service on this machine; empty when not set.
+        /// </summary>
+        private static readonly string ConfiguredBaseUrl = System.Configuration.ConfigurationManager.AppSettings["MakerConnectorBaseUrl"];
+
+        private static string Address(string url) =>
+            string.IsNullOrEmpty(ConfiguredBaseUrl) ? url : ConfiguredBaseUrl.TrimEnd('/') + url.Substring(MakerConnectorBaseUrl.Length);
 
         /// <summary>
         /// Every service address below is built on this base, so changing it moves all of them

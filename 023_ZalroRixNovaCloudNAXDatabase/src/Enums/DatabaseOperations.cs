@@ -8,6 +8,12 @@ namespace ZalroRix.NovaCloud.NAXDatabase.Enums
         Deleted,
         Added,
         Modified,
-        AddOrModified
+        AddOrModified,
+
+        // The names NovaCloud (021) uses for the recorded operations.
+        INSERT = Added,
+        UPDATE = Modified,
+        DELETE = Deleted,
+        Delete = Deleted
     }
 }

@@ -6,6 +6,12 @@ namespace ZalroRix.NovaCloud.NAXDatabase.Enums
     public enum RegistrationStates
     {
         Initial,
-        RegistrationConfirmed
+        RegistrationConfirmed,
+
+        // The names NovaCloud (021, 041) uses: pending until the cloud accepted the registration.
+        RegistrationPending = Initial,
+        Active = RegistrationConfirmed,
+        Accepted = RegistrationConfirmed,
+        RegistrationSucceeded = RegistrationConfirmed
     }
 }

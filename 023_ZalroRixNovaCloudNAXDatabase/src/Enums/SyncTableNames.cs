@@ -14,6 +14,13 @@ namespace ZalroRix.NovaCloud.NAXDatabase.Enums
         AccountTransaction,
         AccountPerMandator,
         EDocFile,
-        Customer
+        Customer,
+
+        // Tables NovaCloud (021) clears on a service deregistration that no change is recorded for.
+        SyncMandator,
+        SyncIdTranslation,
+        SyncInvoice,
+        SyncPackage,
+        SyncPickup
     }
 }

@@ -13,6 +13,24 @@ namespace ZalroRix.NovaCloud.NAXDatabase.Enums
         Upload,
         UploadFinished,
         PartiallyFinishedUpload,
-        Finished
+        Finished,
+
+        /// <summary>
+        /// A partial success (some object types failed) after its history was saved.
+        /// </summary>
+        PartialSuccessAndStateUpdated,
+
+        // The names NovaCloud (021) uses for these states.
+        Undefined = Initial,
+        DownloadToBL = Download,
+        Downloading = Download,
+        DownloadedToBL = DownFinished,
+        Downloaded = DownFinished,
+        UploadToOnlineDBStarted = Upload,
+        UploadInProgress = Upload,
+        UploadToOnlineDBDone = UploadFinished,
+        UploadCompleted = UploadFinished,
+        UploadToOnlineDBError = PartiallyFinishedUpload,
+        PartialSuccess = PartiallyFinishedUpload
     }
 }

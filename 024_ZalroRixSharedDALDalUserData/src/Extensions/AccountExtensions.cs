@@ -17,7 +17,7 @@ namespace ZalroRix.Shared.DAL.DalUserData.Extensions
             return string.Empty;
         }
 
-        public static string GetNumberAsDisplayText(string strNumber, string strPopNumber, string strBC)
+        public static string GetNumberAsDisplayText(this string strNumber, string strPopNumber, string strBC)
         {
             return GetNumberAsDisplayText(strNumber, strPopNumber, strBC, string.Empty);
         }
@@ -31,7 +31,7 @@ namespace ZalroRix.Shared.DAL.DalUserData.Extensions
         /// Order of checks matters: a separate postal number on a PostFinance IBAN wins, then a
         /// non-IBAN postal number, and everything else is formatted as IBAN.
         /// </summary>
-        public static string GetNumberAsDisplayText(string strNumber, string strPopNumber, string strBC, string strType)
+        public static string GetNumberAsDisplayText(this string strNumber, string strPopNumber, string strBC, string strType)
         {
             // Empty or null numbers always give an empty string, whatever the other arguments
             // hold.

@@ -765,9 +765,10 @@ namespace Sellaza.Welletro.Valnerel.Implementation.ProcessLogic
             using (IEntityProvider entityProvider = _valnerelHelperFactory.GetEntityProvider())
             {
                 IBatchLog batchLog = entityProvider.BatchLogProvider.Get(batchId);
-                // The batch is marked as waiting, and the input page is stored under the batch's
-                // own id, so the meta-exchange id equals the batch log id.
-                batchLog.State = ExecState.WaitingForUser;
+                // The batch is marked as waiting for the answer (the state SaveUserInput accepts), and
+                // the input page is stored under the batch's own id, so the meta-exchange id equals the
+                // batch log id.
+                batchLog.State = ExecState.WaitForMetaXChange;
 
                 var metaXchange = new MetaXchangeDTO();
                 metaXchange.Id = batchLog.Id;

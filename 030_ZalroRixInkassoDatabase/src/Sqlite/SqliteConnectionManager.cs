@@ -32,7 +32,16 @@ namespace ZalroRix.InkassoDatabase.Sqlite
             // here.
             builder.ForeignKeys = true;
 
-            return new SQLiteConnection(builder.ConnectionString);
+            // System.Data.SQLite sends the pragma only to switch the keys off, so it is sent at each open (the
+            // list and payer entries are deleted with their list or payer).
+            var connection = new SQLiteConnection(builder.ConnectionString);
+            connection.StateChange += (sender, e) =>
+            {
+                if (e.CurrentState == System.Data.ConnectionState.Open)
+                    using (var command = new SQLiteCommand("PRAGMA foreign_keys = ON", connection))
+                        command.ExecuteNonQuery();
+            };
+            return connection;
         }
     }
 }

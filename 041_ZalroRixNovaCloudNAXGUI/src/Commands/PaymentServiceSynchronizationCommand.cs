@@ -33,7 +33,7 @@ namespace ZalroRix.NovaCloud.NAXGUI.Commands
         public override void Execute()
         {
             // Do not start the synchronization if the "BackupOnExit" setting is turned off
-            if (!DalUserData.GlobalSettings.IsAutoCreateBackupOnExitEnabled)
+            if (!GlobalSettings.IsAutoCreateBackupOnExitEnabled)
             {
                 // If the settings was used and the program was not restarted, require a restart
                 //  Otherwise we might end up with a corrupted database

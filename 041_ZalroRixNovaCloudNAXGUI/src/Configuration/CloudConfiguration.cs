@@ -42,7 +42,7 @@ namespace ZalroRix.NovaCloud.NAXGUI.Configuration
 
         public System.Drawing.Image GetTreeLeafIcon()
         {
-            return Images.Cloud;
+            return NAXGUI.Images.Cloud;
         }
 
         public System.Drawing.Image GetNavigationImage()

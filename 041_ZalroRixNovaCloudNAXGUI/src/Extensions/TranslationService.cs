@@ -16,7 +16,7 @@ namespace ZalroRix.NovaCloud.NAXGUI.Extensions
         /// Liefert die Übersetzung zum Text zurück.
         /// </summary>
         /// <returns>Übersetzung zum Text.</returns>
-        public static string GetTranslation(string text, string defaultTranslation)
+        public static string GetTranslation(this string text, string defaultTranslation)
         {
             // Null or empty text is returned as it is, without using the external hook or the
             // default.

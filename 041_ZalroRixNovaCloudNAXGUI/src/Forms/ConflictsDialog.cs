@@ -24,8 +24,8 @@ namespace ZalroRix.NovaCloud.NAXGUI.Forms
 		public ConflictsDialog(global::System.Collections.Generic.Dictionary<string, global::System.Tuple<object, object>> differences)
 		{
 			InitializeComponent();
-			closeButton.Text = global::ZalroRix.NovaCloud.NAXGUI.Forms.Strings.Close;
-			Text = global::ZalroRix.NovaCloud.NAXGUI.Forms.Strings.Conflicts;
+			closeButton.Text = global::ZalroRix.NovaCloud.NAXGUI.Strings.Close;
+			Text = global::ZalroRix.NovaCloud.NAXGUI.Strings.Conflicts;
 			System.Collections.Generic.Dictionary<string, object> localValues = new System.Collections.Generic.Dictionary<string, object>();
 			System.Collections.Generic.Dictionary<string, object> remoteValues = new System.Collections.Generic.Dictionary<string, object>();
 			foreach (System.Collections.Generic.KeyValuePair<string, System.Tuple<object, object>> difference in differences)
@@ -36,8 +36,8 @@ namespace ZalroRix.NovaCloud.NAXGUI.Forms
 				localValues[translation] = difference.Value.Item1;
 				remoteValues[translation] = difference.Value.Item2;
 			}
-			propertyGridLocal.SelectedObject = new DifferenceObject(isLocal: true, localValues);
-			propertyGridRemote.SelectedObject = new DifferenceObject(isLocal: false, remoteValues);
+			propertyGridLocal.SelectedObject = new DifferenceObject(isLocalObject: true, localValues);
+			propertyGridRemote.SelectedObject = new DifferenceObject(isLocalObject: false, remoteValues);
 		}
 
 		private void OnSizeChanged(object sender, global::System.EventArgs e)

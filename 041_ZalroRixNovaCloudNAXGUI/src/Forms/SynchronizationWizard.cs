@@ -272,7 +272,7 @@ namespace ZalroRix.NovaCloud.NAXGUI.Forms
                         || ((oldIndex == (int)PaymentServiceSyncWizardPageIndices.SynchronizationDownloadPage) && !this.downloadMergeControl.IsValid))
                     {
                         // Turns off the wait cursor while the modal message is shown.
-                        using (new ZalroRix.Shared.Core.WaitCursor.DisableWaitCursor(this))
+                        using (new ZalroRix.Shared.Core.DisableWaitCursor(this))
                         {
                             MessageBox.Show(TextCodes.OnlyContinueIfAllMergeOperationsHaveBeenSet);
                         }

@@ -1,6 +1,5 @@
 using System.ComponentModel;
 using System.Windows.Forms;
-using ZalroRix.NovaCloud.NAXBusinessLogic.Logging;
 using ZalroRix.NovaCloud.NAXBusinessLogic.Model;
 
 namespace ZalroRix.NovaCloud.NAXGUI.UserControls

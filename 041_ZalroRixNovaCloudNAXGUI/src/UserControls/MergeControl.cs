@@ -478,12 +478,13 @@ namespace ZalroRix.NovaCloud.NAXGUI.UserControls
             var c = new DataGridViewTextBoxColumn();
             c.DataPropertyName = name;
             c.Name = name;
-            // A minWidth of 0 means the column is hidden with zero width and no autosizing. Any
-            // other value becomes the minimum width.
+            // A minWidth of 0 means the column is hidden at its narrowest width and no autosizing.
+            // Any other value becomes the minimum width.
             if (minWidth == 0)
             {
                 c.Visible = false;
-                c.Width = 0;
+                // The narrowest width a column takes (.NET raises a smaller one to it; Mono refuses it).
+                c.Width = c.MinimumWidth;
                 c.AutoSizeMode = DataGridViewAutoSizeColumnMode.None;
             }
             else

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using ZalroRix.NovaCloud.NAXBusinessLogic.Interfaces;
-using ZalroRix.NovaCloud.NAXBusinessLogic.Logging;
 using ZalroRix.NovaCloud.NAXBusinessLogic.Model;
 
 namespace ZalroRix.NovaCloud.NAXGUI.UserControls

@@ -6,11 +6,8 @@ using System.Collections.Generic;
 
 using ZalroRix.PaymentComponents.PCConfig.Forms;
 using ZalroRix.Shared.Core;
-using ZalroRix.Shared.Core.Transfer;
 using ZalroRix.Shared.DAL.DalUserData;
-using ZalroRix.Shared.Core.Upload;
 using ZalroRix.Shared.GUI.Controls;
-using ZalroRix.Shared.Core.Channels;
 using ZalroRix.Shared.Core.WaitCursor;
 
 namespace ZalroRix.PaymentComponents.PCConfig.Controls

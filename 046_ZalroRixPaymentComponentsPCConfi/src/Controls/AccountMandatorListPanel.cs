@@ -6,10 +6,7 @@ using System.Windows.Forms;
 using EntitySpaces.DynamicQuery;
 using ZalroRix.Shared.DAL.DalUserData;
 using ZalroRix.Shared.GUI.Controls;
-using ZalroRix.Shared.GUI.Dialogs;
 using ZalroRix.Shared.Core;
-using ZalroRix.Shared.Core.Transfer;
-using ZalroRix.Shared.Core.Upload;
 using ZalroRix.Shared.Core.WaitCursor;
 using ZalroRix.Shared.Core.LockAreas;
 using ZalroRix.Shared.Core.Locking;
@@ -98,7 +95,7 @@ namespace ZalroRix.PaymentComponents.PCConfig.Controls
             MandatorCollection mc = new MandatorCollection(KindOfDB.UserData, DbOpenMode.Normal);
             VWAccountCollection retVal = new VWAccountCollection(KindOfDB.UserData, DbOpenMode.Normal);
             // Ties each account row to the mandator query by MandatorId before loading.
-            retVal.Query.Where(retVal.Query.MandatorId == mc.Query.MandatorId);
+            retVal.Query.Where(retVal.Query.MandatorId.In(mc.Query.Select(mc.Query.MandatorId)));
 
             // versteckte Kontis nur mit Shift-Strg anzeigen
             if (!KeyIsPressed(Keys.Shift) || !KeyIsPressed(Keys.Control))
@@ -113,33 +110,30 @@ namespace ZalroRix.PaymentComponents.PCConfig.Controls
 
             // The aspect getters are reassigned on every populate so that the closure below
             // captures the mandator collection just loaded, not one from an earlier call.
-            olvAccount.AspectGetter = (r => (r as VWAccount).Account);
-            olvBank.AspectGetter = (r => (r as VWAccount).Bank);
-            olvDesc.AspectGetter = (r => (r as VWAccount).Desc);
-            // FindByPrimaryKey moves mc's current row to the match, so mc.MandatorId yields the
-            // found mandator's id. The shared cursor moves on every cell that is drawn. An account
-            // with no matching mandator shows an empty cell.
+            olvAccount.AspectGetter = (r => (r as VWAccount).Number);
+            olvBank.AspectGetter = (r => (r as VWAccount).Bc);
+            olvDesc.AspectGetter = (r => (r as VWAccount).Description);
+            // The account's mandator is looked up in the loaded collection. An account with no
+            // matching mandator shows an empty cell.
             olvMandator.AspectGetter = (r =>
                                             {
-                                                // The out flag is required by the call signature;
-                                                // only the return value decides which branch runs.
-                                                bool foundFlag;	// notwendige Variable, wird aber nicht weiter ausgewertet
                                                 // der Einfachheit halber wird immer der erste gefundene genommen
 
                                                 // dirty zum Speicher sparen
-                                                if (mc.FindByPrimaryKey((r as VWAccount).MandatorId, out foundFlag))
+                                                Mandator found = mc.FindByPrimaryKey((r as VWAccount).MandatorId.Value);
+                                                if (found != null)
                                                 {
-                                                    return mc.MandatorId;
+                                                    return found.MandatorId;
                                                 }
                                                 else
                                                 {
                                                     return null;
                                                 }
                                             });
-            olvStatus.AspectGetter = (r => (r as VWAccount).Status);
-            // The status image comes from the row itself, indexed into imageList1/imageList2 (0
+            olvStatus.AspectGetter = (r => (r as VWAccount).Active);
+            // The status image is the account's active flag, indexed into imageList1/imageList2 (0
             // contract, 1 nok, 2 ok).
-            olvStatus.ImageGetter = (r => (r as VWAccount).StatusImage);
+            olvStatus.ImageGetter = (r => Utilities.GetSafeBool((r as VWAccount).Active) ? 2 : 1);
             listViewDataSet.RefreshColumns();
 
             // set the datasource

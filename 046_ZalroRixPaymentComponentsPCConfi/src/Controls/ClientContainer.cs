@@ -3,9 +3,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using ZalroRix.Shared.Core;
-using ZalroRix.Shared.Core.Transfer;
 using ZalroRix.Shared.DAL.DalUserData;
-using ZalroRix.Shared.Core.Upload;
 using ZalroRix.Shared.GUI.Controls;
 using ZalroRix.Shared.Core.WaitCursor;
 

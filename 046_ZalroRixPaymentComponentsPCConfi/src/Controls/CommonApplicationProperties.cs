@@ -6,8 +6,8 @@ using System.Windows.Forms;
 
 using WelleTro.SELLAZAUpdate.Shared;
 
-using ZalroRix.PaymentComponents.PCConfig.Properties;
 using ZalroRix.Shared.Core;
+using Feature = ZalroRix.Shared.Core.Feature;
 using ZalroRix.Shared.DAL.DalShared;
 using ZalroRix.Shared.DAL.DalUserData;
 using ZalroRix.Shared.GUI;

@@ -6,6 +6,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using ZalroRix.PaymentComponents.PCConfig.Forms;
 using ZalroRix.Shared.Core;
+using WaitCursor = ZalroRix.Shared.Core.WaitCursor;
 using ZalroRix.Shared.Core.LockAreas;
 using ZalroRix.Shared.Core.Locking;
 using ZalroRix.Shared.DAL.DalUserData;

@@ -8,7 +8,6 @@ using ZalroRix.Shared.DAL.DalShared;
 using ZalroRix.Shared.FinancialBusinessFunctions.VALNEREL;
 using ZalroRix.Shared.Core;
 using ZalroRix.Shared.Core.Log;
-using ZalroRix.Shared.Core.Licensing;
 using ZalroRix.Shared.GUI.Controls;
 
 namespace ZalroRix.PaymentComponents.PCConfig.Controls

@@ -65,7 +65,7 @@ namespace ZalroRix.PaymentComponents.PCConfig.Controls
 				foreach (var user in users)
 				{
 					// A repeated user id overwrites the earlier entry instead of throwing.
-					result[user.UserId.Value] = user.OTPWSecret.DetermineState(user.OTPWInitialPassword);
+					result[user.UserId.Value] = TwoFactorAuthentificationStateExtensions.DetermineState(user.OTPWSecret, user.OTPWInitialPassword);
 				}
 			}
 			return result;

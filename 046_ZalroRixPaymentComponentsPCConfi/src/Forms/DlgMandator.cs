@@ -8,7 +8,6 @@ namespace ZalroRix.PaymentComponents.PCConfig.Forms
 	using System.Drawing;
 	using System.Windows.Forms;
 
-	using ZalroRix.Shared.ConfigurationParameter;
 	using ZalroRix.Shared.Core;
 	using ZalroRix.Shared.DAL.DalWelletro;
 	using ZalroRix.Shared.DAL.DalShared;
@@ -685,7 +684,7 @@ namespace ZalroRix.PaymentComponents.PCConfig.Forms
 				// and the dialog stays open.
 				if (this.mandatorID <= 0)
 				{
-					this.mandatorID = Mandator.Insert(this.tbMandant.Text, this.tbDescription.Text, this.newPassword, this.chbEyes.Checked, type, null, nFibuType, 0, string.Empty, ref mandatorNo);
+					this.mandatorID = Mandator.Insert(this.tbMandant.Text, this.tbDescription.Text, this.newPassword, this.chbEyes.Checked, type, null, nFibuType, 0, string.Empty, out mandatorNo);
 					if (this.mandatorID <= 0)
 					{
 						MessageBox.Show(Strings.String48, null, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);

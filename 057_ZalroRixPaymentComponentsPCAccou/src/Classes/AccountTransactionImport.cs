@@ -8,10 +8,9 @@ using ZalroRix.Shared.Core.StructuredAddress;
 using ZalroRix.Shared.DAL.DalUserData;
 using ZalroRix.Shared.DAL.DalShared;
 using ZalroRix.Shared.FinancialBusinessFunctions;
-using ZalroRix.Shared.GUI.Composites;
 using SELLAZA.CoreLib;
-using Sellaza.PaymentGUI;
 using ZalroRix.Shared.Core;
+using DocHandlerInterface;
 
 namespace ZalroRix.PaymentComponents.PCAccounts.Classes
 {
@@ -286,7 +285,7 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Classes
             {                
                 string ibanPlus;
                 IBANToolInterface.IBANToolResponse conv = Shared.GUI.Classes.IBANToolDialogInterface.IBAN_Convert(accNo, clearingNo, out ibanPlus);
-                if (conv == IBANToolInterface.IBANToolResponse.ok)
+                if (conv == IBANToolInterface.IBANToolResponse.IbanConv_Converted)
                 {
                     accGuid = Account.GetAccountId(Shared.Core.KindOfDB.New, ibanPlus, accNo, false);
                 }
@@ -317,7 +316,7 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Classes
             // Convert esr account to iban, because the ESR files doesn't include the account number in iban style
             if (string.IsNullOrEmpty(iban) && BankFeature.IBANConverterForDebit(clearingNo))
             {
-                if (Shared.GUI.Classes.IBANToolDialogInterface.IBAN_Convert(accNo, clearingNo, out iban) != IBANToolInterface.IBANToolResponse.ok)
+                if (Shared.GUI.Classes.IBANToolDialogInterface.IBAN_Convert(accNo, clearingNo, out iban) != IBANToolInterface.IBANToolResponse.IbanConv_Converted)
                 {
                     iban = accNo;
                     accNo = String.Empty;

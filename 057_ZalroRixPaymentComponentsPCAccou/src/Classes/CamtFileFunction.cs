@@ -4,7 +4,6 @@ using System.IO;
 using System.Windows.Forms;
 using System.Xml;
 using ZalroRix.Shared.Core;
-using ZalroRix.Shared.Core.Config;
 using ZalroRix.Shared.DAL.DalUserData;
 
 namespace ZalroRix.PaymentComponents.PCAccounts.Classes

@@ -11,6 +11,8 @@ using ZalroRix.Shared.DAL.DalUserData;
 using ZalroRix.Shared.FinancialBusinessFunctions;
 using ZalroRix.Shared.FinancialBusinessFunctions.VALNEREL;
 using ZalroRix.Shared.GUI.Classes;
+using TypeOfFinancialBusinessFunctions = ZalroRix.Shared.FinancialBusinessFunctions.WorkCommand;
+using NetworkAgentErrorCode = ZalroRix.Shared.FinancialBusinessFunctions.BankGatewayResponse;
 
 namespace ZalroRix.PaymentComponents.PCAccounts.Classes
 {

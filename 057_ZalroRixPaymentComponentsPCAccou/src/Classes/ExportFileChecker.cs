@@ -5,6 +5,7 @@ using System.Linq;
 using Sellaza.Welletro.Common.Constants;
 using Sellaza.Welletro.DocumentHandler.DocReaderImpl;
 using SELLAZA.CoreLib;
+using FileFormat = Sellaza.Welletro.Common.Constants.FileFormat;
 using ZalroRix.Shared.Core;
 using ZalroRix.Shared.DAL.DalUserData;
 

@@ -164,5 +164,13 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Classes
 
             return details;
         }
+
+        /// <summary>
+        /// The bytes of an ISR record as read from the statement XML (the original record line).
+        /// </summary>
+        internal static byte[] StringToByteArray(this string text)
+        {
+            return Encoding.UTF8.GetBytes(text ?? string.Empty);
+        }
     }
 }

@@ -4,7 +4,6 @@ using System.IO;
 using System.Windows.Forms;
 
 using ZalroRix.Shared;
-using ZalroRix.Shared.Tools;
 using ZalroRix.Shared.Printing;
 using EntitySpaces.Core;
 using EntitySpaces.DynamicQuery;

@@ -56,7 +56,7 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Classes
                 ValnerelFinancialBusinessFunctions valnerelFinancialBusinessFunctions = new ValnerelFinancialBusinessFunctions();
                 CommonResponseBag responseBag = new CommonResponseBag(0);
                 string summaryData = null;
-                bool bRet = valnerelFinancialBusinessFunctions.AccountStatementsImport(accountListPanel.ParentForm.Handle, mt940Filename, ref responseBag, ref summaryData);
+                bool bRet = valnerelFinancialBusinessFunctions.AccountStatementsImport(accountListPanel.ParentForm.Handle, mt940Filename, ref responseBag, out summaryData);
 
                 // Accounts created by the import are adjusted, saved and shown one at a time; a
                 // failure is logged and the loop goes on with the next account.

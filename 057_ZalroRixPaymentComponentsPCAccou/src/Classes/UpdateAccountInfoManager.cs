@@ -22,8 +22,9 @@ using ZalroRix.PaymentComponents.PCAccounts;
 using ZalroRix.PaymentComponents.PCAccounts.Controls;
 using ZalroRix.PaymentComponents.PCAccounts.Forms;
 using Sellaza.Welletro.DocumentHandler.DocReaderImpl;
-using Sellaza.Welletro.DocumentHandler.FileChecker;
+using static Sellaza.Welletro.DocumentHandler.FileChecker;
 using Sellaza.Welletro.Common.Constants;
+using FileFormat = Sellaza.Welletro.Common.Constants.FileFormat;
 using System.IO.Compression;
 using ZalroRix.Shared.GUI.Forms;
 

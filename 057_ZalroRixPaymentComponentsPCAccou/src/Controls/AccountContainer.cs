@@ -6,7 +6,6 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Controls
     using System.Windows.Forms;
     using ZalroRix.Shared.Core;
     using ZalroRix.Shared.GUI.Controls.NavigationPane;
-    using ZalroRix.Shared.GUI.Events;
 
     /// <summary>
     /// Hosts the account list above the statements panel, wires the two panels to each other and

@@ -9,7 +9,6 @@ using ZalroRix.Shared.GUI.Forms;
 using ZalroRix.Shared.GUI.Controls.NavigationPane;
 using ZalroRix.PaymentComponents.PCAccounts.Controls;
 using SELLAZA.CoreLib;
-using ZalroRix.Shared.Printing.ListLabel;
 using System.Web;
 using System.Xml.Linq;
 

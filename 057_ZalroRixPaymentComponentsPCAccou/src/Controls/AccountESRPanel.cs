@@ -275,7 +275,7 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Controls
             resources.ApplyResources(this.olvESRTN, "olvESRTN");
             this.olvESRTN.AutoResize(ColumnHeaderAutoResizeStyle.HeaderSize);
 
-            this.listViewDataSet.AlternateRowBackColor = ZalroRix.Shared.Core.UserContext.Instance.NavigateBar.NavigateBarColorTable.AlternateData;
+            this.listViewDataSet.AlternateRowBackColor = ((ZalroRix.Shared.GUI.Controls.NavigationPane.NavigateBar)ZalroRix.Shared.Core.UserContext.Instance.NavigateBar).NavigateBarColorTable.AlternateData;
 
             // getData may run off the UI thread. Column resizing is therefore marshalled back with
             // Invoke.
@@ -857,7 +857,7 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Controls
                 {
                     nCountImported = ImportResponse(download, responseBag);
                     ImportEDocuments(responseBag, download.TransferEsrBag);
-                    EventCenter.FireImportPain002Files(download.ResponseBag, download.TransferEsrBag.ValnerelClearingNo, Handle);
+                    EventCenter.FireImportPain002Files(download.ResponseBag, download.TransferEsrBag.ValnerelClearingNo, Handle, false);
                 }
                 else if (response == BankGatewayResponse.NODATA)
                 {
@@ -924,7 +924,7 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Controls
                 if (UserContext.Instance.IsEnabled(Feature.eDocuments) && responseBag.ListEDocumentInfos != null)
                 {
                     EsrV11Export.ShowImportMessage = false;
-                    EventCenter.FireImportEDocuments(responseBag, requestBag.ValnerelClearingNo, requestBag.ParentForm);
+                    EventCenter.FireImportEDocuments(responseBag, requestBag.ValnerelClearingNo, requestBag.ParentForm, false);
 
                     if (responseBag.ListEDocumentInfos.Count > 0 && responseBag.XmlData == null)
                     {
@@ -1029,7 +1029,7 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Controls
                         // disk so the data is not lost.
                         if (dlg.ShowDialog(this) != DialogResult.OK)
                         {
-                            SafeIgnoredOriginalFiles(nodeFile);
+                            SafeIgnoredOriginalFiles(nodeTransactionType);
                             return 0;
                         }
                     }
@@ -1176,7 +1176,7 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Controls
                 {
                     bankName = threadBag.TransferEsrBag.ValnerelClearingNo;
                 }
-                esrFileId = ZalroRix.Shared.DAL.DalUserData.EsrFile.AddFileEntry(KindOfDB.UserData, bankName, orgData, nCount, 0, ref esrFileNumber);
+                esrFileId = ZalroRix.Shared.DAL.DalUserData.EsrFile.AddFileEntry(KindOfDB.UserData, bankName, orgData, nCount, 0, out esrFileNumber);
             }
 
         }
@@ -1221,7 +1221,7 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Controls
                 }
                 else
                 {
-                    esrFileId = ZalroRix.Shared.DAL.DalUserData.EsrFile.AddFileEntry(KindOfDB.UserData, bankName, camtFile, nCount, 0, ref esrFileNumber);
+                    esrFileId = ZalroRix.Shared.DAL.DalUserData.EsrFile.AddFileEntry(KindOfDB.UserData, bankName, camtFile, nCount, 0, out esrFileNumber);
                     esrFileIds.Add(esrFileId);
                 }
             }
@@ -1466,7 +1466,7 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Controls
 
             mandantFileIds = new List<Guid>();
             DebitAccountType acctType = default(DebitAccountType);
-            string esrInfo = ZalroRix.Shared.DAL.DalUserData.Account.GetEsrInfoFromID(KindOfDB.UserData, accountId, ref acctType);
+            string esrInfo = ZalroRix.Shared.DAL.DalUserData.Account.GetEsrInfoFromID(KindOfDB.UserData, accountId, out acctType);
 
             if (esrInfo == null)
             {
@@ -1946,7 +1946,7 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Controls
             {
                 foreach (Guid fileId in fileIdList)
                 {
-                    string esrInfo = ZalroRix.Shared.DAL.DalUserData.Account.GetEsrInfoFromID(kindOfDB, AccountId, ref acctType);
+                    string esrInfo = ZalroRix.Shared.DAL.DalUserData.Account.GetEsrInfoFromID(kindOfDB, AccountId, out acctType);
 
                     using (EsrFileFunction saveFile = new EsrFileFunction(fileId, esrInfo, acctType, nSplitFile, nSplitStart, nSplitEnd, bOverwriteFile, savePath, mask))
                     {
@@ -2085,8 +2085,8 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Controls
                     importFileName = file.Name;
                 }
 
-                call.EsrImportWithDocumentHandler(existingFiles, importFileName, nomatchingEsrInfo, ref xmlMerged,
-                                                  ref privilegedValnerelClearing, ref responseBag);
+                call.EsrImportWithDocumentHandler(existingFiles, importFileName, nomatchingEsrInfo, out xmlMerged,
+                                                  out privilegedValnerelClearing, out responseBag);
 
                 AccountThreadBag accountThreadBag = new AccountThreadBag();
                 Account account = ZalroRix.Shared.DAL.DalUserData.Account.GetAccount(KindOfDB.UserData, this.AccountId);

@@ -19,6 +19,7 @@ using ZalroRix.Shared.GUI.Controls;
 using ZalroRix.Shared.GUI.Forms;
 using ZalroRix.Shared.Printing.Forms;
 using SELLAZA.CoreLib;
+using ImportExport = ZalroRix.Shared.FinancialBusinessFunctions.ImportExport;
 
 namespace ZalroRix.PaymentComponents.PCAccounts.Controls
 {
@@ -748,7 +749,7 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Controls
                 // Only accounts that return true, deliver a collection and report bad transactions
                 // are offered for repair. Nothing is saved unless the user answers Yes for that
                 // account.
-                if (AccountTransaction.CheckConsistency(KindOfDB.UserData, account.AccountId,
+                if (AccountTransaction.CheckConsistency(KindOfDB.UserData, DbOpenMode.ReadWrite, account.AccountId,
                                                         out accountTransactionCollection, out txcnt, out badcnt,
                                                         out accountDisplayText)
                     && accountTransactionCollection is not null && badcnt > 0)

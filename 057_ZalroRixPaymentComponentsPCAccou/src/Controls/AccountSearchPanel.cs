@@ -263,7 +263,7 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Controls
 
             if (this.listViewDataSet.SelectedItems.Count <= 0) return;
 
-            VWAccountTransaction drv = (VWAccountTransaction)this.listViewDataSet.SelectedItems[0].RowObject;
+            VWAccountTransaction drv = (VWAccountTransaction)((OLVListItem)this.listViewDataSet.SelectedItems[0]).RowObject;
             // The account type is read from the untyped "Type" column and parsed by enum name or
             // number. An unknown value throws.
             DebitAccountType accountType = (DebitAccountType)Enum.Parse(typeof(DebitAccountType), ((EntitySpaces.Core.esEntity)drv).GetColumn("Type").ToString());
@@ -845,7 +845,7 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Controls
                 foreach (AccountTransactionDetail detail in details)
                 {
                     text += detail.Description;
-                    if (detail.DetailType == (int)AccountTransactionDetail.DetailTypes.AmountAssignment)
+                    if (detail.DetailType == (int)ZalroRix.Shared.Types.AccountTransactionDetailTypes.Party)
                     {
                         text += string.Format(": {0} {1:#,##0.00} ", detail.Currency, detail.Amount);
                     }
@@ -1041,8 +1041,8 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Controls
         /// </summary>
         private void AllClicked()
         {
-            this.dateTimePicker1.Value = new DateTime(AccountTransaction.GetBottomTransactionDate().Year, 1, 1);
-            this.dateTimePicker2.Value = new DateTime(AccountTransaction.GetTopTransactionDate().Year, 12, 31);
+            this.dateTimePicker1.Value = new DateTime(AccountTransaction.GetBottomTransactionDate(KindOfDB.UserData).Year, 1, 1);
+            this.dateTimePicker2.Value = new DateTime(AccountTransaction.GetTopTransactionDate(KindOfDB.UserData).Year, 12, 31);
             if (listInitialized)
             {
                 PopulateDataListView(null, this.accountIdArray, Guid.Empty);
@@ -1119,7 +1119,7 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Controls
                 
                 foreach (Guid accountGuid in accountIDs)
                 {
-                    Account account = Account.GetAccount(accountGuid);
+                    Account account = Account.GetAccount(KindOfDB.UserData, accountGuid);
                     // The currency check is skipped for the first account, because currency is
                     // still empty. Once any account's currency differs from the previous one
                     // (case-insensitive), the total is shown as "N/A" with no currency. Example:

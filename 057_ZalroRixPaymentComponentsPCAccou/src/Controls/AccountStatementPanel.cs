@@ -6,7 +6,7 @@ using ZalroRix.PaymentComponents.PCAccounts.Forms;
 using System.Drawing;
 using System.Threading;
 using ZalroRix.Shared.Core;
-using ZalroRix.Shared.Core.Defaults;
+using static ZalroRix.Shared.Core.Defaults;
 using ZalroRix.Shared.Core.Extensions;
 using ZalroRix.Shared.Core.LockAreas;
 using ZalroRix.Shared.DAL.DalUserData;
@@ -15,6 +15,7 @@ using ZalroRix.Shared.GUI.Controls;
 using ZalroRix.Shared.GUI.Controls.NavigationPane;
 using ZalroRix.Shared.GUI.Forms;
 using ZalroRix.Shared.Printing;
+using PayMaker32Interface = ZalroRix.Shared.PayMaker32Interface;
 
 namespace ZalroRix.PaymentComponents.PCAccounts.Controls
 {

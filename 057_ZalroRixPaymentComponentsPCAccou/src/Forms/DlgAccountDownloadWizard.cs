@@ -14,7 +14,7 @@ using ZalroRix.Shared.GUI.Forms;
 using ZalroRix.Shared.DAL.DalUserData;
 using ZalroRix.Shared.FinancialBusinessFunctions;
 using ZalroRix.Shared.FinancialBusinessFunctions.VALNEREL;
-using ZalroRix.Shared.FinancialBusinessFunctions.VALNEREL.Scheduler;
+using FinancialBusinessFunctions = ZalroRix.Shared.FinancialBusinessFunctions;
 
 namespace ZalroRix.PaymentComponents.PCAccounts.Forms
 {
@@ -620,7 +620,7 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Forms
                                 if (contract.ValnerelClearingNo == "230")
                                 {
                                     // Credit Suisse, muss IBankHTTPS im config file haben
-                                    if (valnerel.GetBankConnectionType(contract.ValnerelContractId) != FinancialBusinessFunctions.VALNEREL.ValnerelFinancialBusinessFunctions.BankConnectionType.IBankHTTPS)
+                                    if (valnerel.GetBankConnectionType(contract.ValnerelContractId) != FinancialBusinessFunctions.VALNEREL.ValnerelFinancialBusinessFunctions.BankConnectionType.BriritorKeyDirect)
                                     {
                                         continue;
                                     }

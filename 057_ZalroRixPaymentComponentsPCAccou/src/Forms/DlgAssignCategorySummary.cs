@@ -7,11 +7,10 @@ using ZalroRix.Shared.Core;
 using ZalroRix.Shared.DAL.DalUserData;
 using ZalroRix.Shared.GUI.Forms;
 using ZalroRix.Shared.GUI.Controls;
-using ZalroRix.PaymentComponents.Core;
 using ZalroRix.Shared.GUI.Controls.NavigationPane;
 using ZalroRix.Shared.Printing;
 using System.Drawing;
-using PayMaker32Interface;
+using ZalroRix.Shared.PayMaker32Interface;
 
 namespace ZalroRix.PaymentComponents.PCAccounts.Forms
 {
@@ -39,7 +38,7 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Forms
             int listViewWidth = this.listViewDataSet.Width;
             this.Size = new System.Drawing.Size(width - listViewWidth + this.Size.Width, 
                                                 SystemInformation.PrimaryMonitorSize.Height - 60);
-            listViewDataSet.AlternateRowBackColor = UserContext.Instance.NavigateBar.NavigateBarColorTable.AlternateData;
+            listViewDataSet.AlternateRowBackColor = ((NavigateBar)UserContext.Instance.NavigateBar).NavigateBarColorTable.AlternateData;
         }
 
         /// <summary>
@@ -401,7 +400,7 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Forms
                 if (accountTransactionId != Guid.Empty)
                 {
                     if (new DlgEditAccountTransaction(accountTransactionId, this.accountId,
-                        this.accountType, AccountTransactionDescription.AssignmentType.Purged, _originalAccountDescriptionIds, bDefault: false).ShowDialog(this.ParentForm) ==
+                        this.accountType, AccountTransactionDescription.AssignmentType.Purged, _originalAccountDescriptionIds, false).ShowDialog(this.ParentForm) ==
                             DialogResult.OK)
                     {
                         // The list is refreshed only when the editor returns OK, and the edited
@@ -627,8 +626,8 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Forms
                         // Soll and Sonstige rules match only amounts at or below zero. All other
                         // types match only amounts at or above zero. An amount of zero satisfies
                         // both.
-                        if (roule.Type.Value == (int)DlgEditCategoryRoule.Geschaeftsfall.Soll ||
-                            roule.Type.Value == (int)DlgEditCategoryRoule.Geschaeftsfall.Sonstige)
+                        if (roule.Type.Value == (int)DlgRouleEditor.Geschaeftsfall.Soll ||
+                            roule.Type.Value == (int)DlgRouleEditor.Geschaeftsfall.Sonstige)
                         {
                             if (amount.Value <= 0.0M)
                             {

@@ -63,7 +63,7 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Forms
             DataRow r;
 
             // Initialize table for splits
-            DlgAssignCategorySplit.CreateSplitTable(ref splitTable);
+            DlgAssignCategorySplit.CreateSplitTable(out splitTable);
 
             // Create the split table before loading the transaction. Setting the direction radio
             // buttons during loading fires OnEinAusChanged, which clears splitTable.
@@ -87,7 +87,7 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Forms
                 coll = null;
                 if (accountTransactionId != Guid.Empty)
                 {
-                    coll = AccountTransactionDescription.GetCollectionFromAccountTransactionId(accountTransactionId);
+                    coll = AccountTransactionDescription.GetCollectionFromAccountTransactionId(accountTransactionId, DbOpenMode.ReadOnly);
                 }
 
                 if (coll != null)

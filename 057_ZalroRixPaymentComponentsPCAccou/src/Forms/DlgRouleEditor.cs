@@ -13,6 +13,16 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Forms
     /// </summary>
     public class DlgRouleEditor : DlgParent
     {
+        /// <summary>
+        /// The business case of a rule, the type of its category (MainCategory.Type): the outgoing
+        /// types, whose transactions are debited below zero.
+        /// </summary>
+        public enum Geschaeftsfall
+        {
+            Soll = 2,
+            Sonstige = 4
+        }
+
         private VWCategoryRoule roule;
         private System.ComponentModel.IContainer components;
         private Label label1;

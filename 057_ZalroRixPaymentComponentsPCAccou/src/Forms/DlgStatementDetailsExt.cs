@@ -377,7 +377,7 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Forms
             this.listViewDataSetEsr.Items.Clear();
             this.listViewDataSetEsr.SelectedIndices.Clear();
             this.listViewDataSetEsr.DataSource = null;
-            this.listViewDataSetEsr.AlternateRowBackColor = UserContext.Instance.NavigateBar.NavigateBarColorTable.AlternateData;
+            this.listViewDataSetEsr.AlternateRowBackColor = ((ZalroRix.Shared.GUI.Controls.NavigationPane.NavigateBar)UserContext.Instance.NavigateBar).NavigateBarColorTable.AlternateData;
 
             List<AccountTransactionDetailEsrPO> userViewGroupMemberships = new List<AccountTransactionDetailEsrPO>();
 
@@ -437,7 +437,7 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Forms
             this.listViewDataSetExt.Items.Clear();
             this.listViewDataSetExt.SelectedIndices.Clear();
             this.listViewDataSetExt.DataSource = null;
-            this.listViewDataSetExt.AlternateRowBackColor = UserContext.Instance.NavigateBar.NavigateBarColorTable.AlternateData;
+            this.listViewDataSetExt.AlternateRowBackColor = ((ZalroRix.Shared.GUI.Controls.NavigationPane.NavigateBar)UserContext.Instance.NavigateBar).NavigateBarColorTable.AlternateData;
 
             List<AccountTransactionDetailExtPO> userViewGroupMemberships = new List<AccountTransactionDetailExtPO>();
 

@@ -11,6 +11,9 @@ namespace Sellaza.Welletro.Mitabex.Service.DataContracts.Common {
         [EnumMember]
         RequestParameterError,
         [EnumMember]
-        AuthorizationError
+        AuthorizationError,
+
+        // The names NovaCloud (021) uses for these codes; aliases, not part of the data contract.
+        OK = Success, Ok = Success, NoError = Success, WrongCredentials = AuthorizationError, InvalidAbsender = RequestParameterError
     }
 }

@@ -205,6 +205,32 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.ImportExport
         }
 
         /// <summary>
+        /// True when the file is one the statement import reads (MT940/MT942, camt.052/053/054,
+        /// MR12), or a zip archive, whose entries the import reads one by one.
+        /// </summary>
+        public static bool IsAccountStatement(string filePath)
+        {
+            try
+            {
+                using (var stream = new MemoryStream(File.ReadAllBytes(filePath)))
+                {
+                    if (IsFileZipped(stream))
+                        return true;
+                    var format = ReaderFactory.GetFileType(stream).Format;
+                    if (format == FileFormat.Mt940 || format == FileFormat.Mt942 || format == FileFormat.Camt052
+                        || format == FileFormat.Camt053 || format == FileFormat.Camt054 || format == FileFormat.Mr12)
+                        return true;
+                    LogManager.Instance.WriteLogMsg(LogManager.LogLevel.Warning, LogManager.LogType.File, "Not an account statement (" + format + "): " + filePath);
+                }
+            }
+            catch (Exception ex)
+            {
+                LogManager.Instance.WriteLogMsg(LogManager.LogLevel.Warning, LogManager.LogType.File, ex);
+            }
+            return false;
+        }
+
+        /// <summary>
         /// Determines whether the specified [file path] is intraday.
         /// </summary>
         /// <param name="FilePath">The file path.</param>

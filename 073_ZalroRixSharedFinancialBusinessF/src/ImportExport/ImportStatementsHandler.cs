@@ -84,9 +84,9 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.ImportExport
             String bc = String.Empty;
             String bic = String.Empty;
 
-            // A first page is kept only if it has a closing available or previously closed booked
-            // balance.
-            bool containsClosingAvailableBalance = statement.Balances.Where(x => x.Type.Code == BalanceTypeCode.ClosingAvailable || x.Type.Code == BalanceTypeCode.PreviouslyClosedBooked).Any();
+            // A first page is kept only if it has a closing available, an opening booked or a previously
+            // closed booked balance.
+            bool containsClosingAvailableBalance = statement.Balances.Where(x => x.Type.Code == BalanceTypeCode.ClosingAvailable || x.Type.Code == BalanceTypeCode.OpeningBooked || x.Type.Code == BalanceTypeCode.PreviouslyClosedBooked).Any();
             bool containsClosingBookedBalance = statement.Balances.Where(x => x.Type.Code == BalanceTypeCode.ClosingBooked).Any();
 
             if (String.IsNullOrEmpty(statement.Acc.IBAN) == false)

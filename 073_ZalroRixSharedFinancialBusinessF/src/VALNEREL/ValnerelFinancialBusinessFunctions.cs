@@ -25,7 +25,7 @@ using static ZalroRix.Shared.FinancialBusinessFunctions.VALNEREL.ValnerelFinanci
 
 namespace ZalroRix.Shared.FinancialBusinessFunctions.VALNEREL
 {
-  public class ValnerelFinancialBusinessFunctions
+  public class ValnerelFinancialBusinessFunctions : AbstractFinancialBusinessFunctions
   {
     private const string TemporarySubFolder = "Temp";
 
@@ -204,7 +204,7 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.VALNEREL
                                          commonResponseBag.ToString());
     }
 
-    public void EBillDownload(EBillDownloadRequestBag eBillDownloadRequestBag, CommonResponseBag commonResponseBag)
+    public override void EBillDownload(EBillDownloadRequestBag eBillDownloadRequestBag, CommonResponseBag commonResponseBag)
     {
       LogStartValnerelFinancialBusinessFunction(WorkCommand.EBillDownload, eBillDownloadRequestBag.ValnerelClearingNo,
                                            eBillDownloadRequestBag.ToString());

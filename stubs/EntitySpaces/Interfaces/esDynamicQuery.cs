@@ -230,6 +230,9 @@ namespace EntitySpaces.Interfaces
         private string Parameter(esQueryItem item, object value)
         {
             var name = "@" + item.ColumnName + (++counter).ToString(CultureInfo.InvariantCulture);
+            // A text compared with a Guid column means that Guid (SQL Server converts it; SQLite holds the Guid as a blob).
+            if (item.SystemType == esSystemType.Guid && value is string)
+                value = new Guid((string)value);
             parameters.Add(name, esValueConverter.ToParameter(value));
             return " " + name;
         }

@@ -204,23 +204,23 @@ namespace EBillInterface.EBillService
     }
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
-    [System.ServiceModel.ServiceContractAttribute(Namespace="http://swisspost_ch.ebs.ebill.b2bservice", ConfigurationName="EBillService.IB2BService")]
+    [System.ServiceModel.ServiceContractAttribute(Namespace="http://ch.swisspost.ebill.b2bservice", Name="B2BService", ConfigurationName="EBillService.IB2BService")]
     public interface IB2BService {
         
         [System.ServiceModel.OperationContractAttribute()]
-        ProcessedInvoice[] UploadFilesReport(Invoice[] invoices, string billerID);
+        ProcessedInvoice[] UploadFilesReport(Invoice[] invoices, string BillerID);
         
         [System.ServiceModel.OperationContractAttribute()]
-        ProtocolReport[] GetProcessProtocolList(string billerID, bool archiveData);
+        ProtocolReport[] GetProcessProtocolList(string BillerID, bool ArchiveData);
         
         [System.ServiceModel.OperationContractAttribute()]
-        DownloadFile[] GetProcessProtocol(string billerID, System.DateTime createDate, bool archiveData);
+        DownloadFile[] GetProcessProtocol(string BillerID, System.DateTime createDate, bool ArchiveData);
         
         [System.ServiceModel.OperationContractAttribute()]
-        InvoiceReport[] GetInvoiceListBiller(string billerID, bool archiveData);
+        InvoiceReport[] GetInvoiceListBiller(string BillerID, bool ArchiveData);
         
         [System.ServiceModel.OperationContractAttribute()]
-        DownloadFile[] GetInvoiceBiller(string billerID, string transactionID, bool archiveData);
+        DownloadFile[] GetInvoiceBiller(string BillerID, string transactionID, bool BillDetail);
     }
 
     [System.Diagnostics.DebuggerStepThroughAttribute()]

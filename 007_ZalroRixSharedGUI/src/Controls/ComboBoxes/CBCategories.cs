@@ -24,7 +24,10 @@ namespace ZalroRix.Shared.GUI.Controls.ComboBoxes
     {
       NoAssignment = 0x00,
       Split = 0x01,
-      Edit = 0x02
+      Edit = 0x02,
+      // The names 057 uses: the default list (the no-assignment entry and the categories) and the
+      // split entry.
+      StyleDefault = NoAssignment, AllCategories = NoAssignment, Splits = Split,
     }
 
     /// <summary>

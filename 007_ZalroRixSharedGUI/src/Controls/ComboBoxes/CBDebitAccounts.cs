@@ -66,6 +66,7 @@ namespace ZalroRix.Shared.GUI.Controls.ComboBoxes
 			{
 				if (Utilities.DesignMode())
                     return;
+                EnsureFilled(value != Guid.Empty);
                 // Index 0 is selected first, so when the value is Guid.Empty or has no match, the
                 // first row stays selected.
                 if (multiColumnComboBox1.Items.Count > 0)
@@ -114,7 +115,7 @@ namespace ZalroRix.Shared.GUI.Controls.ComboBoxes
             get
             {
                 if (!Utilities.DesignMode())
-                    return Account.GetCurrencyFromAccount(KindOfDB.Welletro, multiColumnComboBox1.LinkedTextBox.Text);
+                    return Account.GetCurrencyFromAccount(KindOfDB.PmUserData, multiColumnComboBox1.LinkedTextBox.Text);
                 else
                     return string.Empty;
             }
@@ -135,6 +136,7 @@ namespace ZalroRix.Shared.GUI.Controls.ComboBoxes
             }
             set
             {
+                EnsureFilled(!string.IsNullOrEmpty(value) && !Utilities.DesignMode());
                 if (multiColumnComboBox1.Items.Count > 0)
                     multiColumnComboBox1.SelectedIndex = 0;
                 // An empty string leaves index 0 selected and stops here. A null value throws at
@@ -305,7 +307,7 @@ namespace ZalroRix.Shared.GUI.Controls.ComboBoxes
                     // without an id do not raise it.
                     if (AccountSelectionChanged != null && dataRowView[Account.AccountIdFieldName()] != null && Utilities.GuidTryParse(dataRowView.Row[Account.AccountIdFieldName()].ToString(), out accId))
                     {
-                        Account sentAccount = Account.GetAccount(KindOfDB.Welletro, accId);
+                        Account sentAccount = Account.GetAccount(KindOfDB.PmUserData, accId);
                         AccountSelectionChanged(sentAccount);
                     }
                 }
@@ -313,6 +315,20 @@ namespace ZalroRix.Shared.GUI.Controls.ComboBoxes
             else
                 if (AccountSelectionChanged != null)
                     AccountSelectionChanged(null);
+        }
+
+        /// <summary>
+        /// A selection set before the control was first shown (in a form's Load, where Mono has not
+        /// yet raised VisibleChanged) loads the list first, so the selection is not lost when the
+        /// list is loaded afterwards. The properties set before then apply as with the first show.
+        /// </summary>
+        private void EnsureFilled(bool selecting)
+        {
+            if (selecting && !initialized)
+            {
+                FillCombo();
+                initialized = true;
+            }
         }
 
         private void CBDebitAccounts_VisibleChanged(object sender, EventArgs e)

@@ -83,4 +83,145 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes.Pain008
       }
     }
   }
+
+  /// <remarks/>
+  [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.6.1590.0")]
+  [System.SerializableAttribute()]
+  [System.Diagnostics.DebuggerStepThroughAttribute()]
+  [System.ComponentModel.DesignerCategoryAttribute("code")]
+  [System.Xml.Serialization.XmlTypeAttribute(Namespace = "http://www.six-interbank-clearing.com/de/pain.008.001.02.ch.03.xsd")]
+  public class CustomerDirectDebitInitiationV02_CH_pain008 : CustomerDirectDebitInitiationV02
+  {
+  }
+
+  /// <remarks/>
+  [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.6.1590.0")]
+  [System.SerializableAttribute()]
+  [System.Diagnostics.DebuggerStepThroughAttribute()]
+  [System.ComponentModel.DesignerCategoryAttribute("code")]
+  [System.Xml.Serialization.XmlTypeAttribute(Namespace = "http://www.six-interbank-clearing.com/de/pain.008.001.02.ch.03.xsd")]
+  public class GroupHeader39
+  {
+
+    private string msgIdField;
+
+    /// <remarks/>
+    public string MsgId
+    {
+      get
+      {
+        return this.msgIdField;
+      }
+      set
+      {
+        this.msgIdField = value;
+      }
+    }
+  }
+
+  /// <remarks/>
+  [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.6.1590.0")]
+  [System.SerializableAttribute()]
+  [System.Diagnostics.DebuggerStepThroughAttribute()]
+  [System.ComponentModel.DesignerCategoryAttribute("code")]
+  [System.Xml.Serialization.XmlTypeAttribute(Namespace = "http://www.six-interbank-clearing.com/de/pain.008.001.02.ch.03.xsd")]
+  public class PaymentInstructionInformation4
+  {
+
+    private string pmtInfIdField;
+
+    private DirectDebitTransactionInformation9[] drctDbtTxInfField;
+
+    /// <remarks/>
+    public string PmtInfId
+    {
+      get
+      {
+        return this.pmtInfIdField;
+      }
+      set
+      {
+        this.pmtInfIdField = value;
+      }
+    }
+
+    /// <remarks/>
+    [System.Xml.Serialization.XmlElementAttribute("DrctDbtTxInf")]
+    public DirectDebitTransactionInformation9[] DrctDbtTxInf
+    {
+      get
+      {
+        return this.drctDbtTxInfField;
+      }
+      set
+      {
+        this.drctDbtTxInfField = value;
+      }
+    }
+  }
+
+  /// <remarks/>
+  [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.6.1590.0")]
+  [System.SerializableAttribute()]
+  [System.Diagnostics.DebuggerStepThroughAttribute()]
+  [System.ComponentModel.DesignerCategoryAttribute("code")]
+  [System.Xml.Serialization.XmlTypeAttribute(Namespace = "http://www.six-interbank-clearing.com/de/pain.008.001.02.ch.03.xsd")]
+  public class DirectDebitTransactionInformation9
+  {
+
+    private PaymentIdentification1 pmtIdField;
+
+    /// <remarks/>
+    public PaymentIdentification1 PmtId
+    {
+      get
+      {
+        return this.pmtIdField;
+      }
+      set
+      {
+        this.pmtIdField = value;
+      }
+    }
+  }
+
+  /// <remarks/>
+  [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.6.1590.0")]
+  [System.SerializableAttribute()]
+  [System.Diagnostics.DebuggerStepThroughAttribute()]
+  [System.ComponentModel.DesignerCategoryAttribute("code")]
+  [System.Xml.Serialization.XmlTypeAttribute(Namespace = "http://www.six-interbank-clearing.com/de/pain.008.001.02.ch.03.xsd")]
+  public class PaymentIdentification1
+  {
+
+    private string instrIdField;
+
+    private string endToEndIdField;
+
+    /// <remarks/>
+    public string InstrId
+    {
+      get
+      {
+        return this.instrIdField;
+      }
+      set
+      {
+        this.instrIdField = value;
+      }
+    }
+
+    /// <remarks/>
+    public string EndToEndId
+    {
+      get
+      {
+        return this.endToEndIdField;
+      }
+      set
+      {
+        this.endToEndIdField = value;
+      }
+    }
+  }
 }

@@ -70,7 +70,8 @@ namespace ZalroRix.Shared.DAL.Database.Infrastructure.Implementation
                 if ((dbKind != Core.KindOfDB.PmUserData) && (dbKind != Core.KindOfDB.Shared))
                     throw new Core.ArgumentedException("Unsupported database. Only PmUserData or PmShared are supported");
 
-                var con = new SQLiteConnection(DalDBManager.GetConnectionString(dbKind, readOnly ? Core.DbOpenMode.ReadOnly : Core.DbOpenMode.ReadWrite, true, false));
+                // GUIDs as binary, as the entities of DalUserData write them.
+                var con = new SQLiteConnection(DalDBManager.GetConnectionString(dbKind, readOnly ? Core.DbOpenMode.ReadOnly : Core.DbOpenMode.ReadWrite, true, true));
                 con.Open();
                 // Registered after Open, on every call, so the collation and NEWID function are
                 // there for queries on this connection.

@@ -5,6 +5,7 @@ using System.Diagnostics;
 
 using ZalroRix.NovaCloud.NAXDatabase.Enums;
 
+using ZalroRix.NovaCloud.NAXBusinessLogic.Enums;
 using ZalroRix.NovaCloud.NAXBusinessLogic.Interfaces;
 using ZalroRix.NovaCloud.NAXBusinessLogic.Interfaces.DownloadService;
 

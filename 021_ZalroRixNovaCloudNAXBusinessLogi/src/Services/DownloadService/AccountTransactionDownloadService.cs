@@ -115,7 +115,7 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Services.DownloadService
                 {
                     // One batched metadata delete for the whole set, inside the same transaction
                     // as the entity changes.
-                    unitOfWork.NovaCloudSynMetas.DeleteByObjectIds(SyncTableNames.paAccountTransaction, idsToDeleteFromCloudSyncMeta);
+                    unitOfWork.NovaCloudSynMetas.DeleteByObjectIds(SyncTableNames.AccountTransaction, idsToDeleteFromCloudSyncMeta);
                 }
 
                 // Save runs before CommitTransaction so all updates, deletes and metadata removals
@@ -213,13 +213,13 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Services.DownloadService
                         {
                             // A remote delete of a locally changed record becomes a Conflict. A
                             // non-delete with identical properties keeps the remote change type,
-                            // or becomes DeletedInLocalAndRemoteDB under a forced sync. Any
+                            // or becomes NoChange under a forced sync. Any
                             // property difference becomes
                             // ModifiedWithNoNovaPayLinkInTheTransactionDetails.
                             changeType = changeType == ChangeTypes.DeletedRemoteDB ? ChangeTypes.Conflict :
                                 (accountTransactionDto.Operation != DatabaseOperationType.Delete &&
                                     cloudAccountTransaction.HaveSameProperties(localAccountTransaction)) ?
-                                        (ForceSyncAllObjects ? ChangeTypes.DeletedInLocalAndRemoteDB : changeType) : ChangeTypes.ModifiedWithNoNovaPayLinkInTheTransactionDetails;
+                                        (ForceSyncAllObjects ? ChangeTypes.NoChange : changeType) : ChangeTypes.ModifiedWithNoNovaPayLinkInTheTransactionDetails;
                         }
                         else if (newModifiedWithNoChangesInDBCollectionIds.Contains(cloudAccountTransaction.Id))
                         {

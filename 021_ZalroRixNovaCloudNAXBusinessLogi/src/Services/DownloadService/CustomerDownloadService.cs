@@ -14,7 +14,6 @@ using ZalroRix.Shared.Core;
 using ZalroRix.Shared.Core.Log;
 using ZalroRix.Shared.DAL.Database.Infrastructure.Implementation;
 using ZalroRix.Shared.GUI.Forms;
-using Sellaza.Welletro.CommonConnectivity;
 using Sellaza.Welletro.MakerConnector.Service.DataContracts;
 using Sellaza.Welletro.Mitabex.Service.DataContracts.Synchronization;
 

@@ -101,7 +101,7 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Services.DownloadService
                 }
                 if (deletedIds.Any())
                 {
-                    unitOfWork.NovaCloudSynMetas.DeleteByObjectIds(SyncTableNames.NovaUsers, deletedIds);
+                    unitOfWork.NovaCloudSynMetas.DeleteByObjectIds(SyncTableNames.NovaUser, deletedIds);
                 }
                 // Save and commit come last, so any exception in the loop leaves the transaction
                 // uncommitted.

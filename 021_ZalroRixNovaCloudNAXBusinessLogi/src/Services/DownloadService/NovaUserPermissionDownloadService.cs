@@ -186,7 +186,7 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Services.DownloadService
                 }
                 if (deletedIds.Any())
                 {
-                    unitOfWork.NovaCloudSynMetas.DeleteByObjectIds(SyncTableNames.PermissionDTO, deletedIds);
+                    unitOfWork.NovaCloudSynMetas.DeleteByObjectIds(SyncTableNames.NovaUserPermission, deletedIds);
                 }
 
                 unitOfWork.Save();

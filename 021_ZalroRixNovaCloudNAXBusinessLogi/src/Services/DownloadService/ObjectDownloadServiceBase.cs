@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
+using ZalroRix.NovaCloud.NAXBusinessLogic.Enums;
 using ZalroRix.NovaCloud.NAXBusinessLogic.Interfaces;
 using ZalroRix.NovaCloud.NAXBusinessLogic.Interfaces.DownloadService;
 using ZalroRix.NovaCloud.NAXBusinessLogic.Model;

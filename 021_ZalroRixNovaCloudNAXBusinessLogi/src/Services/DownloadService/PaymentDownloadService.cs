@@ -109,7 +109,7 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Services.DownloadService
                 if (conflictedObjectIds.Any() || deletedObjectIds.Any())
                 {
                     conflictedObjectIds.AddRange(deletedObjectIds);
-                    unitOfWork.NovaCloudSynMetas.DeleteByObjectIds(SyncTableNames.payments, conflictedObjectIds);
+                    unitOfWork.NovaCloudSynMetas.DeleteByObjectIds(SyncTableNames.Payment, conflictedObjectIds);
                 }
                 unitOfWork.Save();
                 unitOfWork.CommitTransaction();

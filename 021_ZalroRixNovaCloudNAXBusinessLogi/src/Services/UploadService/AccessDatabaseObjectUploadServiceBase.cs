@@ -165,7 +165,7 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Services.UploadService
                 {
                     // Scoped to the transaction table, the current mandator and PayMaker, whatever
                     // service type was passed to the constructor.
-                    unitOfWork.NovaCloudSynMetas.DeleteByObjectIds(SyncTableNames.Transaction, UploadedObjectIds, UserContext.Instance.CurrentMandatorId, ServiceType.PayMaker);
+                    unitOfWork.NovaCloudSynMetas.DeleteByObjectIds(SyncTableNames.AccountTransaction, UploadedObjectIds, UserContext.Instance.CurrentMandatorId, ServiceType.PayMaker);
                     ((ZalroRix.Shared.DAL.Database.PmUserData.Interface.IUserDataUnitOfWork)unitOfWork).Save();
                 }
             }
@@ -222,9 +222,9 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Services.UploadService
             // the transaction table's meta entry.
             if (metaData == null)
             {
-                if (SyncMetaDtos.Any(r => r.TableName == SyncTableNames.Transaction))
+                if (SyncMetaDtos.Any(r => r.TableName == SyncTableNames.AccountTransaction))
                 {
-                    metaData = SyncMetaDtos.First(r => r.TableName == SyncTableNames.Transaction);
+                    metaData = SyncMetaDtos.First(r => r.TableName == SyncTableNames.AccountTransaction);
                 }
             }
             if (metaData != null && metaData.DeletedObjectIds.Any())

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using AutoMapper;
 using ZalroRix.NovaCloud.NAXBusinessLogic.Enums;
-using ZalroRix.NovaCloud.NAXBusinessLogic.Exceptions;
 using ZalroRix.NovaCloud.NAXBusinessLogic.Extensions;
 using ZalroRix.NovaCloud.NAXBusinessLogic.Interfaces;
 using ZalroRix.NovaCloud.NAXBusinessLogic.Interfaces.Synchronization;
@@ -170,11 +169,11 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Services.UploadService
                         mergeDtos.Add(mergeDto);
                     }
                 }
-                else if (this.DirtyObjectManager.IdsOfDirtyCustomers.Any() && this.ModifiedOrNewObjects.Any())
+                else if (DirtyObjectManager.IdsOfDirtyCustomers.Any() && this.ModifiedOrNewObjects.Any())
                 {
                     foreach (var customer in this.ModifiedOrNewObjects)
                     {
-                        if (this.DirtyObjectManager.IdsOfDirtyCustomers.Contains(customer.Id))
+                        if (DirtyObjectManager.IdsOfDirtyCustomers.Contains(customer.Id))
                         {
                             var changeType = ChangeTypes.ModifiedLocalDB;
                             var mergeDto = new MergeDto
@@ -237,7 +236,7 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Services.UploadService
             // is made.
             if (!ForceSyncAllObjects && DirtyObjectManager.IdsOfDirtyCustomers.Any())
             {
-                var dirtyIds = new HashSet<Guid>(this.DirtyObjectManager.IdsOfDirtyCustomers);
+                var dirtyIds = new HashSet<Guid>(DirtyObjectManager.IdsOfDirtyCustomers);
                 foreach (var customer in customers)
                 {
                     if (dirtyIds.Contains(customer.Id))

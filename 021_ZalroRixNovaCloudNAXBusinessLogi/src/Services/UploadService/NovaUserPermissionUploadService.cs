@@ -7,20 +7,14 @@ using ZalroRix.NovaCloud.NAXBusinessLogic.Extensions;
 using ZalroRix.NovaCloud.NAXBusinessLogic.Interfaces;
 using ZalroRix.NovaCloud.NAXBusinessLogic.Interfaces.UploadService;
 using ZalroRix.NovaCloud.NAXBusinessLogic.Model;
-using ZalroRix.NovaCloud.NAXBusinessLogic.Services.NovaUsers;
 using ZalroRix.NovaCloud.NAXDatabase.Entities;
 using ZalroRix.NovaCloud.NAXDatabase.Enums;
 using ZalroRix.NovaCloud.NAXDatabase.Extensions;
-using ZalroRix.NovaCloud.NAXDatabase.Model;
-using ZalroRix.Shared.CHelpers;
 using ZalroRix.Shared.Core;
 using ZalroRix.Shared.GUI.Forms;
-using ZalroRix.Shared.GUI.Helpers;
-using ZalroRix.Shared.GUI.Interfaces;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ErrorsConstants = Sellaza.Welletro.MakerConnector.Service.DataContracts.ErrorsConstants;
 
 namespace ZalroRix.NovaCloud.NAXBusinessLogic.Services.UploadService
 {
@@ -134,7 +128,7 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Services.UploadService
         using (var uof = this.UnitOfWork)
         {
           uof.NovaCloudSynMetas.DeleteByObjectIds(
-            SyncTableNames.NovaUserPermissions,
+            SyncTableNames.NovaUserPermission,
             UploadedObjectIds,
             UserContext.Instance.CurrentMandatorId,
             ServiceType
@@ -207,8 +201,8 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Services.UploadService
 			}
 	      // Wird für DELETED LocalDB Einstellungen benötigt
 				if (metaDto == null)
-					if (SyncMetaDtos.Any(r => r.TableName == SyncTableNames.NovaUserPermissions))
-						metaDto = SyncMetaDtos.First(r => r.TableName == SyncTableNames.NovaUserPermissions);
+					if (SyncMetaDtos.Any(r => r.TableName == SyncTableNames.NovaUserPermission))
+						metaDto = SyncMetaDtos.First(r => r.TableName == SyncTableNames.NovaUserPermission);
 
 				if (metaDto != null && metaDto.DeletedObjectIds.Any())
 				{
@@ -302,7 +296,7 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Services.UploadService
 		  using (var repos = this.ReadOnlyRepos)
 		  {
 			  IEnumerable<NovaCloudChangeTracking> itemsOfUsers =
-				  repos.ChangeTrackings.GetByObjectIds(SyncTableNames.NovaUsers, DatabaseOperations.Delete, novaUserIds);
+				  repos.ChangeTrackings.GetByObjectIds(SyncTableNames.NovaUser, DatabaseOperations.Delete, novaUserIds);
 
 			  if (itemsOfUsers != null && itemsOfUsers.Any())
 			  {

@@ -9,7 +9,6 @@ using ZalroRix.Shared.GUI.Forms;
 
 using ZalroRix.NovaCloud.NAXBusinessLogic.Model;
 using ZalroRix.NovaCloud.NAXDatabase.Extensions;
-using ZalroRix.NovaCloud.NAXGUI.ConfigurationCommon;
 
 using Sellaza.Welletro.MakerConnector.Service.DataContracts;
 
@@ -272,7 +271,7 @@ namespace ZalroRix.NovaCloud.NAXGUI.Configuration.Dialogs
 			this.helpProvider.SetHelpKeyword(this.pictureBox1, resources.GetString("pictureBox1.HelpKeyword"));
 			this.helpProvider.SetHelpNavigator(this.pictureBox1, ((System.Windows.Forms.HelpNavigator)(resources.GetObject("pictureBox1.HelpNavigator"))));
 			this.helpProvider.SetHelpString(this.pictureBox1, resources.GetString("pictureBox1.HelpString"));
-			this.pictureBox1.Image = global::ZalroRix.NovaCloud.NAXGUI.ConfigurationCommon.Images.rights32;
+			this.pictureBox1.Image = global::ZalroRix.NovaCloud.NAXGUI.Images.rights32;
 			this.pictureBox1.Name = "pictureBox1";
 			this.helpProvider.SetShowHelp(this.pictureBox1, ((bool)(resources.GetObject("pictureBox1.ShowHelp"))));
 			this.pictureBox1.TabStop = false;

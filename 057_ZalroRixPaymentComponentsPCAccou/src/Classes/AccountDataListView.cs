@@ -1,0 +1,8 @@
+using ZalroRix.Shared.GUI.Controls;
+
+namespace ZalroRix.PaymentComponents.PCAccounts.Classes
+{
+    public class AccountDataListView : DataListView
+    {
+    }
+}

@@ -1,0 +1,92 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+
+namespace ZalroRix.PaymentComponents.PCAccounts.Tests
+{
+    /// <summary>
+    /// Answers the modal windows a job opens, as the user would: each handler runs once on the first open window of
+    /// its type (a message box by its type name), after the window is shown. Message boxes are answered in turn
+    /// with the given results, and their texts are kept.
+    /// </summary>
+    internal sealed class Dialogs : IDisposable
+    {
+        private readonly Timer timer = new Timer { Interval = 50 };
+        private readonly List<KeyValuePair<Type, Action<Form>>> handlers = new List<KeyValuePair<Type, Action<Form>>>();
+        private readonly Queue<DialogResult> answers = new Queue<DialogResult>();
+        private readonly HashSet<Form> seen = new HashSet<Form>();
+
+        internal Dialogs()
+        {
+            timer.Tick += (s, e) => Look();
+            timer.Start();
+        }
+
+        internal List<string> Messages { get; } = new List<string>();
+
+        internal Dialogs On<T>(Action<T> handler) where T : Form
+        {
+            handlers.Add(new KeyValuePair<Type, Action<Form>>(typeof(T), f => handler((T)f)));
+            return this;
+        }
+
+        internal Dialogs Answer(params DialogResult[] results)
+        {
+            foreach (var result in results)
+                answers.Enqueue(result);
+            return this;
+        }
+
+        private void Look()
+        {
+            foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+            {
+                if (!form.Visible || seen.Contains(form))
+                    continue;
+                if (form.GetType().Name == "MessageBoxForm")
+                {
+                    seen.Add(form);
+                    var text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                    Messages.Add(text != null ? (string)text.GetValue(form) : form.Text);
+                    DialogResult answer = answers.Count > 0 ? answers.Dequeue() : DialogResult.Cancel;
+                    form.BeginInvoke((Action)(() => form.DialogResult = answer));
+                    continue;
+                }
+                int i = handlers.FindIndex(h => h.Key.IsInstanceOfType(form));
+                if (i < 0)
+                    continue;
+                seen.Add(form);
+                Action<Form> handler = handlers[i].Value;
+                handlers.RemoveAt(i);
+                // Later, so the window's own loop runs the handler and further windows it opens.
+                form.BeginInvoke((Action)(() => handler(form)));
+            }
+        }
+
+        /// <summary>Lets the windows work until the condition holds (at most 20 seconds).</summary>
+        internal static void Until(Func<bool> condition)
+        {
+            DateTime end = DateTime.Now.AddSeconds(20);
+            while (!condition() && DateTime.Now < end)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
+            if (!condition())
+                throw new TimeoutException("The window did not get there in time.");
+        }
+
+        internal static T Find<T>(Control root, string name) where T : Control
+        {
+            return (T)root.Controls.Find(name, true).Single();
+        }
+
+        public void Dispose()
+        {
+            timer.Stop();
+            timer.Dispose();
+        }
+    }
+}
