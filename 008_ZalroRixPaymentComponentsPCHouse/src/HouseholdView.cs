@@ -243,7 +243,7 @@ namespace ZalroRix.PaymentComponents.PCHousehold
 		/// Income or expenses of the mandator per category (rows, sorted by main category and category) and month
 		/// (columns, every month touched by the period, cut to the period), with the total of each category.
 		/// </summary>
-		internal static DataTable BuildCategoryTable(MainCategory.MainCategoryType type, DateTime from, DateTime to)
+		private static DataTable BuildCategoryTable(MainCategory.MainCategoryType type, DateTime from, DateTime to)
 		{
 			DataTable table = NewCompareTable();
 			List<DateTime> months = new List<DateTime>();
@@ -277,7 +277,7 @@ namespace ZalroRix.PaymentComponents.PCHousehold
 		/// Income or expenses of the mandator per category (rows) and checked cost center (columns, Guid.Empty standing
 		/// for bookings without one), with the total of the checked cost centers.
 		/// </summary>
-		internal static DataTable BuildCostCenterTable(MainCategory.MainCategoryType type, DateTime from, DateTime to, IList<CostCenter> costCenters, out int costCenterCount)
+		private static DataTable BuildCostCenterTable(MainCategory.MainCategoryType type, DateTime from, DateTime to, IList<CostCenter> costCenters, out int costCenterCount)
 		{
 			DataTable table = NewCompareTable();
 			Dictionary<Guid, string> columns = new Dictionary<Guid, string>();

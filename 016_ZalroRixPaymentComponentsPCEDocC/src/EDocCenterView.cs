@@ -806,6 +806,8 @@ namespace ZalroRix.PaymentComponents.PCEDocCenter {
             // Custom Heigth
             Padding newRowPadding = new Padding(0, 1, 0, 20);
             DocumentListView.RowTemplate.DefaultCellStyle.Padding = newRowPadding;
+            // Mono's rows inherit no font from the grid (their InheritedStyle is the row's own style), and RowPostPaint draws with it.
+            DocumentListView.RowTemplate.DefaultCellStyle.Font = DocumentListView.RowsDefaultCellStyle.Font;
             // Each row is 20 pixels taller than the template so the two text lines drawn in
             // RowPostPaint fit.
             DocumentListView.RowTemplate.Height += 20;

@@ -320,7 +320,7 @@ namespace ZalroRix.Utilities.SellazaWfBesr2
                                 }
 
                                 var widthList = 0;
-                                if (DtaProtocol.SavePain002(ref pain002, ref widthList))
+                                if (DtaProtocol.SavePain002(ref pain002, out widthList))
                                 {
                                     LogManager.Instance.WriteLogMsg(LogManager.LogLevel.Information, LogManager.LogType.File, "Pain.002 found");
                                 }
@@ -435,7 +435,7 @@ namespace ZalroRix.Utilities.SellazaWfBesr2
                                 }
 
                                 DirectoryInfo dirEDocs = null;
-                                if (DirectoryHelper.ExistsStorageFolder(strExportPath, ref dirEDocs))
+                                if (DirectoryHelper.ExistsStorageFolder(strExportPath, out dirEDocs))
                                 {
                                     foreach (FileInfoDownloadFile efilename in commonResponseBag.ListEDocumentInfos)
                                     {

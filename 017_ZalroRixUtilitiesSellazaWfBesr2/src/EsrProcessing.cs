@@ -8,6 +8,7 @@ using ZalroRix.Shared.Core;
 using Sellaza.Welletro.DocumentHandler.DataContracts;
 using Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022;
 using Sellaza.Welletro.DocumentHandler.DirectDebits;
+using Log = ZalroRix.Shared.Core.Log;
 
 namespace ZalroRix.Utilities.SellazaWfBesr2
 {

@@ -4,7 +4,7 @@ namespace ZalroRix.Utilities.SellazaWfBesr2
     using System.IO;
     using System.Windows.Forms;
     using ZalroRix.Shared.Core;
-    using ZalroRix.Shared.Core.Constants;
+    using static ZalroRix.Shared.Core.Constants;
     using ZalroRix.Shared.Core.Init;
     using ZalroRix.Shared.Core.Log;
     using ZalroRix.Shared.DAL.DalWelletro;

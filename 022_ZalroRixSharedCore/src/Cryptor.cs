@@ -97,7 +97,7 @@ namespace ZalroRix.Shared.Core
         {
             string fDescriptedPassword;
 
-            using (StreamReader file = new StreamReader(String.Format("{0}\\{1}", AppDomain.CurrentDomain.BaseDirectory, "ZalroRix.Shared.Core.SQLite.bin")))
+            using (StreamReader file = new StreamReader(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ZalroRix.Shared.Core.SQLite.bin")))
             {
                 fDescriptedPassword = file.ReadToEnd();
             }

@@ -706,12 +706,12 @@ CREATE TABLE [StandingOrder] (
   [Id] uniqueidentifier NOT NULL,
   [Active] boolean NOT NULL,
   [Description] ntext NOT NULL,
-  [LastPer] datetime NOT NULL,
-  [NextPer] datetime NOT NULL,
+  [LastPer] datetime,
+  [NextPer] datetime,
   [Period] ntext NOT NULL,
-  [Ultimo] ntext NOT NULL,
+  [Ultimo] ntext,
   [FirstTime] datetime NOT NULL,
-  [LastTime] datetime NOT NULL,
+  [LastTime] datetime,
   [AccountId] uniqueidentifier NOT NULL,
   [StandingOrderType] integer NOT NULL,
   [Amount] numeric NOT NULL,
@@ -744,7 +744,7 @@ CREATE TABLE [StandingOrder] (
   [BenAdrLine1] nvarchar(70),
   [BenAdrLine2] nvarchar(70),
   [BenCtry] nvarchar(2),
-  [BenAddressType] integer NOT NULL,
+  [BenAddressType] integer,
   [BankName] nvarchar(70),
   [BankStrtNm] nvarchar(70),
   [BankBldgNb] nvarchar(16),
@@ -753,7 +753,7 @@ CREATE TABLE [StandingOrder] (
   [BankAdrLine1] nvarchar(70),
   [BankAdrLine2] nvarchar(70),
   [BankCtry] nvarchar(2),
-  [BankAddressType] integer NOT NULL,
+  [BankAddressType] integer,
   [UpdateFibu] boolean NOT NULL,
   [FibuData] nvarchar(2000),
   [QRCode] ntext,
@@ -1008,7 +1008,8 @@ SELECT
   COALESCE(p.[BankName], p.[BankAddr1]) AS [Bank],
   COALESCE(a.[HolderName], a.[HolderAddr1]) AS [Holder],
   p.[QRCode] AS [QRCode]
-FROM [Payment] p LEFT JOIN [Account] a ON a.[AccountId] = p.[AccountId] LEFT JOIN [Category] c ON c.[CategoryId] = p.[CategoryId] LEFT JOIN [PaymentList] pl ON pl.[PaymentListId] = p.[PaymentListId] LEFT JOIN [EbppPayment] e ON e.[PaymentId] = p.[PaymentId];
+FROM [Payment] p LEFT JOIN [Account] a ON a.[AccountId] = p.[AccountId] LEFT JOIN [Category] c ON c.[CategoryId] = p.[CategoryId] LEFT JOIN [PaymentList] pl ON pl.[PaymentListId] = p.[PaymentListId] LEFT JOIN [EbppPayment] e ON e.[PaymentId] = p.[PaymentId]
+WHERE p.[Archived] IS NOT NULL;
 
 CREATE VIEW [VWCategory] AS
 SELECT
@@ -1342,7 +1343,8 @@ SELECT
   COALESCE(a.[HolderName], a.[HolderAddr1]) AS [Holder],
   p.[QRCode] AS [QRCode],
   p.[QRManuallyCreated] AS [QRManuallyCreated]
-FROM [Payment] p LEFT JOIN [Account] a ON a.[AccountId] = p.[AccountId] LEFT JOIN [Category] c ON c.[CategoryId] = p.[CategoryId] LEFT JOIN [PaymentList] pl ON pl.[PaymentListId] = p.[PaymentListId] LEFT JOIN [EbppPayment] e ON e.[PaymentId] = p.[PaymentId];
+FROM [Payment] p LEFT JOIN [Account] a ON a.[AccountId] = p.[AccountId] LEFT JOIN [Category] c ON c.[CategoryId] = p.[CategoryId] LEFT JOIN [PaymentList] pl ON pl.[PaymentListId] = p.[PaymentListId] LEFT JOIN [EbppPayment] e ON e.[PaymentId] = p.[PaymentId]
+WHERE p.[Archived] IS NULL;
 
 CREATE VIEW [VWPaymentList] AS
 SELECT

@@ -32,6 +32,7 @@ using System.Runtime.Remoting;
 using System.Runtime.Remoting.Channels;
 using System.Collections;
 using System.Runtime.Remoting.Channels.Ipc;
+using Version = System.Version;
 
 namespace ZalroRix.PaymentStudio
 {
@@ -185,10 +186,10 @@ namespace ZalroRix.PaymentStudio
                     IDictionary props = new Hashtable();
                     props["portName"] = portNameSuffix;
                     props["authorizedGroup"] = everyoneRef.Value;
-                    IpzalroRix ipc;
+                    IpcChannel ipc;
                     try
                     {
-                        ipc = new IpzalroRix(props, null, null);
+                        ipc = new IpcChannel(props, null, null);
                     }
                     catch (RemotingException ex)
                     {
@@ -363,7 +364,7 @@ namespace ZalroRix.PaymentStudio
                                 break;
                             case DlgImportDataSwitch.DataImportType.EbankOldDataImport:
                                 PaymentstudioDataImport importer = new PaymentstudioDataImport(dlgImportDataSwitch.PMImportInfo.dataDir,
-                                                                                        skipExistingClients: true);
+                                                                                        showInTaskbar: true);
                                 ExclusiveDBLockArea lockArea = new ExclusiveDBLockArea();
                                 using (Lock tmpLock = UserContext.Instance.LockManager.LockWithRetry(null, TimeSpan.FromSeconds(1), lockArea))
                                     if (tmpLock == null)
@@ -568,7 +569,7 @@ namespace ZalroRix.PaymentStudio
             }
             catch (Exception ex)
             {
-                Utilities.LogException("Logging System-Infos failed.", ex);
+                ZalroRix.Shared.Core.Utilities.LogException("Logging System-Infos failed.", ex);
             }
         }
 

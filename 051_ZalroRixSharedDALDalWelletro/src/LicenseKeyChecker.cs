@@ -70,7 +70,14 @@ namespace ZalroRix.Shared.DAL.DalWelletro
             DowngradeNotAllowed = 6,
             WrongPrgVersion = 7,
             OnlineCheckRequired = 8,
-            PossibleManipulation = 9
+            PossibleManipulation = 9,
+            // The names the main program uses (049 MainForm.CheckLicense, InfoDemoTime); a licence that must be
+            // checked online first is blocked until then.
+            LICENSE_OK = Valid, Ok = Valid, LICENSE_EXPIRED = Expired, LICENSE_LOCKED = Locked,
+            LICENSE_WRONG_PRODUCT = WrongProduct, LICENSE_INVALID_CHECKSUM = InvalidChecksum,
+            LICENSE_WRONG_PRG_VERSION = WrongPrgVersion, LICENSE_temporarily_blocked = OnlineCheckRequired,
+            // A trial licence, which the server no longer hands out (MainForm treats it as valid).
+            LICENSE_IS_TRIAL = 10
         }
 
         #endregion

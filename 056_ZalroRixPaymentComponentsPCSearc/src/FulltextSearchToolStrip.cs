@@ -44,6 +44,9 @@ namespace ZalroRix.PaymentComponents.PCSearch {
                     Anchor = AnchorStyles.Top | AnchorStyles.Right,
                     TextBoxTextAlign = HorizontalAlignment.Left,
                     Dock = DockStyle.Right,
+                    // Mono keeps an item on the overflow while the strip measures its items (.NET first puts them all
+                    // back): the label would then take the whole width and the text box would never come back.
+                    Overflow = ToolStripItemOverflow.Never,
                     Padding = new Padding(1, 1, 1, 0)
                 };
                 searchToolStrip.Items.Add(searchTextBox);
@@ -95,6 +98,16 @@ namespace ZalroRix.PaymentComponents.PCSearch {
             #endregion </constructor>
 
             #region <methods>
+
+            /// <summary>
+            /// Gives the hosted search strip the host's size, as .NET's host does (Mono's keeps the control's own size).
+            /// </summary>
+            protected override void OnBoundsChanged()
+            {
+                base.OnBoundsChanged();
+                if (Control != null && Control.Size != Size)
+                    Control.Bounds = Bounds;
+            }
 
             /// <summary>    
             /// Return the preferred size    
@@ -159,6 +172,16 @@ namespace ZalroRix.PaymentComponents.PCSearch {
             public override Size GetPreferredSize(Size constrainingSize)
             {
                 return new Size(DefaultWidth, DefaultSize.Height);
+            }
+
+            /// <summary>
+            /// Gives the text box the item's width, as .NET's host does (Mono's keeps the control's own size).
+            /// </summary>
+            protected override void OnBoundsChanged()
+            {
+                base.OnBoundsChanged();
+                if (Control != null && Control.Width != Width)
+                    Control.Bounds = new Rectangle(Bounds.X, Control.Top, Width, Control.Height);
             }
             /// <summary>
             /// The text-change and key down/up overrides are empty and do not call base, so base

@@ -22,6 +22,7 @@ using ZalroRix.Shared.Printing;
 using ZalroRix.Shared.Printing.Forms;
 
 using combit.Reporting;
+using DalUserData = ZalroRix.Shared.DAL.DalUserData;
 
 #endregion Imports
 

@@ -126,7 +126,7 @@ namespace ZalroRix.Utilities.ExportAccountTransactions
 			var transactions = AccountTransaction.GetTransactionsForAccount(ac.AccountId.Value,
 				from,
 				to,
-				AccountTransaction.TransactionType.Transaction);
+				AccountTransaction.TransactionType.Booked);
 
 			// Counts from 1 in query order, so TrNbrInFile is the position of the transaction in
 			// this file, not a bank identifier.

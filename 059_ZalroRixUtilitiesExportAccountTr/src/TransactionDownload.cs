@@ -10,6 +10,8 @@ using ZalroRix.PaymentComponents.PCAccounts.Forms;
 using ZalroRix.PaymentComponents.PCAccounts.Classes;
 using ZalroRix.PaymentComponents.PCAccounts.Controls;
 using ZalroRix.PaymentComponents.PCEDocCenter;
+using Locking = ZalroRix.Shared.Core.Locking;
+using BankGatewayResponseType = ZalroRix.Shared.FinancialBusinessFunctions.BankGatewayResponse;
 
 namespace ZalroRix.Utilities.ExportAccountTransactions
 {

@@ -28,6 +28,8 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions
         // The e-document center (016): the file was already fetched; a result to report as a warning only.
         TransferFailedFileExists = DuplicateData,
         Warning = 16,
+        // ExportAccountTransactions (059) imports no response of a session the engine closed; nothing sets it yet.
+        SessionClosed = 17,
     }
 
     /// <summary>
@@ -69,5 +71,8 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions
         // The names the e-document center (016) uses (the statement of a PostFinance e-document download is
         // converted as statements; an imported camt.054 is imported as a statement file is):
         GetAllEDocuments = EDocsDownload, ConvertCamt52ToStage3 = MT940Download, CAMT054_IMPORT = MT940Import,
+        // The names the helper programs use: the ESR download (017; its ISR import is converted as an ESR download),
+        // the pain.008 upload (017) and the account statement download (059):
+        Ctazv = ESRDownload, ValnerelLsv008 = LSVUpload, AccountTransactionDownload = MT940Download,
     }
 }

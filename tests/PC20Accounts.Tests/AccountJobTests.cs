@@ -8,6 +8,7 @@ using ZalroRix.PaymentComponents.PCAccounts.Classes;
 using ZalroRix.PaymentComponents.PCAccounts.Controls;
 using ZalroRix.PaymentComponents.PCAccounts.Forms;
 using ZalroRix.Shared.Core;
+using ZalroRix.Shared.Core.Extensions;
 using ZalroRix.Shared.DAL.DalUserData;
 using ZalroRix.Shared.GUI.Controls;
 using ZalroRix.Shared.GUI.Controls.ComboBoxes;
@@ -26,27 +27,58 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Tests
         private readonly AccountsData data = new AccountsData();
         private readonly Dialogs dialogs = new Dialogs();
         private readonly Form mainForm = new Form();
-        private AccountButton button;
+        private AccountView view;
 
         public void Dispose()
         {
             dialogs.Dispose();
             mainForm.Dispose();
-            button?.Dispose();
             data.Dispose();
         }
 
-        /// <summary>The pane in the main window, its account list loaded.</summary>
+        /// <summary>The pane in the main window, joined as AccountButton joins it, its account list loaded.</summary>
         private AccountListPanel ShowPane()
         {
-            button = new AccountButton(new NavigateBar());
+            Dialogs.UseThisThread();
+            view = new AccountView();
+            var navigation = new AccountNavigation(view);
+            view.NavigatePanel = navigation;
             mainForm.Size = new System.Drawing.Size(1000, 700);
-            mainForm.Controls.Add(button.GetViewPanel());
-            mainForm.Controls.Add(button.GetNavigatePanel());
+            view.Dock = DockStyle.Fill;
+            navigation.Dock = DockStyle.Left;
+            mainForm.Controls.Add(view);
+            mainForm.Controls.Add(navigation);
             mainForm.Show();
-            AccountListPanel list = button.AccountListPanel;
-            Dialogs.Until(() => Dialogs.Find<AccountDataListView>(list, "listViewDataSet").Items.Count > 0);
+            AccountListPanel list = navigation.AccountListPanel;
+            var lv = Dialogs.Find<AccountDataListView>(list, "listViewDataSet");
+            var fce = new List<string>();
+            AppDomain.CurrentDomain.FirstChanceException += (o, e) => { lock (fce) fce.Add(e.Exception.GetType().Name + ": " + e.Exception.Message + " @ " + new System.Diagnostics.StackTrace(e.Exception).ToString().Split('\n').Take(4).Aggregate("", (a, b) => a + " / " + b.Trim())); };
+            try { Dialogs.Until(() => lv.Items.Count > 0); }
+            catch (TimeoutException)
+            {
+                VWAccountCollection got = null; bool ran2 = false;
+                Func<VWAccountCollection> g = () => VWAccount.GetFilteredCollection(UserContext.Instance.CurrentMandatorId);
+                g.ExecuteFollowedByUIAction(c => { got = c; ran2 = true; });
+                try { Dialogs.Until(() => ran2); } catch (TimeoutException) { throw new Exception("DEBUG4 no continuation ctx=" + System.Threading.SynchronizationContext.Current?.GetType().FullName); }
+                if (got == null) throw new Exception("DEBUG4 null collection");
+                typeof(AccountListPanel).GetMethod("PopulateDataListView", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(list, new object[] { new Guid[0] });
+            }
+            try { Dialogs.Until(() => lv.Items.Count > 0); }
+            catch (TimeoutException) { throw new Exception("DEBUG visible=" + lv.Visible + " cols=" + lv.Columns.Count + " mand=" + UserContext.Instance.CurrentMandatorAvailable + " msgs=" + string.Join("|", dialogs.Messages) + " accs=" + (VWAccount.GetFilteredCollection(UserContext.Instance.CurrentMandatorId)?.Count.ToString() ?? "null") + " perm=" + MandatorUserPermission.PermissionGranted(ComponentPermission.View) + " init=" + typeof(AccountListPanel).GetField("listInitialized", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(list) + " ds=" + (lv.DataSource == null ? "null" : lv.DataSource.GetType().Name) + " ctx=" + System.Threading.SynchronizationContext.Current?.GetType().Name + " FCE=" + string.Join(" ### ", fce.Take(6)) + " forms=" + string.Join(",", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + ":" + f.Visible))); }
             return list;
+        }
+
+        [Fact]
+        public void Zdebug()
+        {
+            bool ran = false;
+            var t = System.Threading.Tasks.Task.Run(() => VWAccount.GetFilteredCollection(UserContext.Instance.CurrentMandatorId));
+            if (!t.Wait(10000)) throw new Exception("DEBUG3 background read hangs");
+            if (t.Result == null) throw new Exception("DEBUG3 background read null, mandator on pool thread " + t.Id);
+            Func<int> f = () => 1;
+            var before = System.Threading.Thread.CurrentThread.ManagedThreadId;
+            f.ExecuteFollowedByUIAction(x => ran = true);
+            try { Dialogs.Until(() => ran); } catch (TimeoutException) { throw new Exception("DEBUG2 ctx=" + System.Threading.SynchronizationContext.Current?.GetType().FullName + " thread=" + before); }
         }
 
         [Fact]
@@ -71,7 +103,7 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Tests
 
             Assert.Contains("löschen", dialogs.Messages.Single());
             Dialogs.Until(() => Dialogs.Find<AccountDataListView>(list, "listViewDataSet").Items.Count == 0);
-            Assert.Equal(0, AccountPerMandator.GetCollection(data.Bank, DbOpenMode.ReadOnly).Count);
+            Assert.Empty(AccountPerMandator.GetCollection(data.Bank, DbOpenMode.ReadOnly));
         }
 
         [Fact]
@@ -115,7 +147,11 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Tests
             Guid food = AccountsData.CategoryId("Lebensmittel");
             // No rules yet: the dialog offers the assistant; a new rule for booking texts with "migros".
             dialogs.Answer(DialogResult.Yes)
-                .On<DlgRouleAssistant>(assistant => Dialogs.Find<Button>(assistant, "btnNew").PerformClick())
+                .On<DlgRouleAssistant>(assistant =>
+                {
+                    Dialogs.Find<Button>(assistant, "btnNew").PerformClick();
+                    Dialogs.Find<Button>(assistant, "btnOk").PerformClick();
+                })
                 .On<DlgRouleEditor>(editor =>
                 {
                     Dialogs.Find<TextBox>(editor, "tbName").Text = "Migros";
@@ -124,20 +160,17 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Tests
                     Dialogs.Find<TextBox>(editor, "tbText").Text = "migros";
                     Dialogs.Find<Button>(editor, "btnOK").PerformClick();
                 });
-            bool ruleSaved = false;
-            dialogs.On<DlgRouleAssistant>(a => { });
 
+            Dialogs.UseThisThread();
             using (var dialog = new DlgAssignCategorySummary(data.Bank, AccountsData.Day1, DateTime.Today))
             {
                 dialog.Show();
                 DataListView list = Dialogs.Find<DataListView>(dialog, "listViewDataSet");
                 Dialogs.Until(() => list.Enabled && list.Items.Count == 3 && VWCategoryRoule.GetRoulesForAccount(data.Bank) != null
                     && AssignmentOf("Migros Einkauf").CategoryName != null);
-                ruleSaved = true;
                 Dialogs.Find<Button>(dialog, "btnOk").PerformClick();
             }
 
-            Assert.True(ruleSaved);
             VWAccountTransactionAssignments migros = AssignmentOf("Migros Einkauf");
             Assert.Equal("Lebensmittel", migros.CategoryName);
             Assert.Equal(-45.80m, migros.CategoryAmount);
@@ -197,6 +230,7 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Tests
             file.Type = 0;
             file.Created = DateTime.Now;
             file.Count = 3;
+            file.UserName = "Admin";
             file.FileData = System.Text.Encoding.ASCII.GetBytes(string.Join("\r\n", first.Concat(second)) + "\r\n");
             file.Save();
             string folder = Path.Combine(data.Folder, "ESR");

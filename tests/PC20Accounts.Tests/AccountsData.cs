@@ -56,6 +56,16 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Tests
             Directory.CreateDirectory(UserContext.Instance.PrinterWorkTemplatesPath);
             Directory.CreateDirectory(UserContext.Instance.TempDataPath);
             Category.AddDefaultCategories(mandator.MandatorId.Value);
+            // The user has every permission for the mandator, as the user configuration grants them to an administrator.
+            foreach (int permission in Enum.GetValues(typeof(ComponentPermission)).Cast<int>().Distinct())
+            {
+                var grant = new MandatorUserPermission(KindOfDB.UserData, DbOpenMode.ReadWrite);
+                grant.AddNew();
+                grant.MandatorId = mandator.MandatorId.Value;
+                grant.UserId = UserContext.Instance.UserId;
+                grant.PermissionEnum = permission;
+                grant.Save();
+            }
 
             Bank = Account.InsertAccount(KindOfDB.UserData, Iban, DebitAccountType.Bank, "", "762", "Betriebskonto",
                 new StructuredAddress { Name = "Muster AG" }, "CHF", BesrId);

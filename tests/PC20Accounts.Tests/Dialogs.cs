@@ -65,6 +65,29 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Tests
             }
         }
 
+        /// <summary>
+        /// The panes read on a pool thread and fill their lists back on the thread of their window (through the
+        /// synchronization context, as in the program); here that work waits until the test lets the windows work.
+        /// </summary>
+        private sealed class WindowThread : System.Threading.SynchronizationContext
+        {
+            internal readonly System.Collections.Concurrent.ConcurrentQueue<Action> Work = new System.Collections.Concurrent.ConcurrentQueue<Action>();
+
+            public override void Post(System.Threading.SendOrPostCallback d, object state) => Work.Enqueue(() => d(state));
+
+            public override System.Threading.SynchronizationContext CreateCopy() => this;
+        }
+
+        private static readonly WindowThread windowThread = new WindowThread();
+
+        /// <summary>Makes the test's thread the thread of the windows it opens next.</summary>
+        internal static void UseThisThread()
+        {
+            // Not replaced by the windows' own context when they are created.
+            WindowsFormsSynchronizationContext.AutoInstall = false;
+            System.Threading.SynchronizationContext.SetSynchronizationContext(windowThread);
+        }
+
         /// <summary>Lets the windows work until the condition holds (at most 20 seconds).</summary>
         internal static void Until(Func<bool> condition)
         {
@@ -72,6 +95,9 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Tests
             while (!condition() && DateTime.Now < end)
             {
                 Application.DoEvents();
+                Action work;
+                while (windowThread.Work.TryDequeue(out work))
+                    work();
                 System.Threading.Thread.Sleep(20);
             }
             if (!condition())

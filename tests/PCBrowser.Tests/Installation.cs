@@ -21,7 +21,7 @@ namespace PCBrowser.Tests
         {
             // The program folder with the templates: the build output (bin/ at the root, or the folder of the parts).
             string programPath = AppDomain.CurrentDomain.BaseDirectory;
-            if (!Directory.Exists(Path.Combine(programPath, "Template")))
+            if (!File.Exists(Path.Combine(programPath, "Template", "PmShared.sqlite")))
                 programPath = Path.GetFullPath(Path.Combine(programPath, "..", "..", "..", "..", "bin"));
             string dataFolder = Path.Combine(folder, "Data");
             Directory.CreateDirectory(dataFolder);

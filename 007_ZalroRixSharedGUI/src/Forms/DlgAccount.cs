@@ -665,6 +665,8 @@ namespace ZalroRix.Shared.GUI.Forms
 				propNr = this.tbPropNumber.Text;
 
 			string accountNr = NormalizedAccountNr();
+			// The saved number in display form, which the callers read back after OK (IBANAccount).
+			this.ibanAccount = IBANFunc.DisplayFormat(accountNr);
 
 			string besrid = this.tbBESRID.Text;
 

@@ -107,6 +107,17 @@ namespace ZalroRix.Shared.GUI.Forms
         }
 
         /// <summary>
+        /// Hiding the dialog ends ShowDialog with Cancel, as on .NET; Mono ends the modal loop on Hide but leaves the
+        /// owner windows disabled unless the dialog result is set.
+        /// </summary>
+        protected override void OnVisibleChanged(EventArgs e)
+        {
+            base.OnVisibleChanged(e);
+            if (!Visible && Modal)
+                DialogResult = DialogResult.Cancel;
+        }
+
+        /// <summary>
         /// This only signals cancellation. The form stays until the task ends or the timeout hides
         /// it.
         /// </summary>

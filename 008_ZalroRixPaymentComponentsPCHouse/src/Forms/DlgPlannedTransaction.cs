@@ -107,7 +107,7 @@ namespace ZalroRix.PaymentComponents.PCHousehold.Forms
 		/// The first event as CalcNextEvent reads it: the day of the week for weekly, the day of the month for monthly
 		/// movements, else the date as yyyyMMdd.
 		/// </summary>
-		internal static string FirstEventText(int periode, DateTime date)
+		private static string FirstEventText(int periode, DateTime date)
 		{
 			if (periode == 8)
 				return ((int)date.DayOfWeek).ToString();

@@ -1025,7 +1025,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Managers
                     {
                         var task = Task.Factory.StartNew(() =>
                         {
-                            var payPayment = new PayPayment();
+                            var payPayment = new PayPayment(KindOfDB.User, DbOpenMode.ReadWrite);
                             payPayment.AddNew();
                             payPayment.PaymentId = payment.PaymentId;
                             payPayment.PayDueDate = payment.DueDate;

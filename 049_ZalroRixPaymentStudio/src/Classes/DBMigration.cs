@@ -12,7 +12,6 @@ using ZalroRix.Shared.GUI;
 using ZalroRix.Shared.GUI.Classes;
 using ZalroRix.Shared.GUI.Forms;
 
-using Strings = ZalroRix.Shared.GUI.Forms.Strings;
 
 namespace ZalroRix.PaymentStudio.Classes
 {

@@ -4,7 +4,6 @@ using System.Drawing;
 using ZalroRix.PaymentComponents.PCPayments;
 using ZalroRix.PaymentComponents.PCSearch.Managers;
 using ZalroRix.Shared.Core;
-using ZalroRix.PaymentComponents.PCPayments.UserControls.PendentList;
 using System.Diagnostics.CodeAnalysis;
 
 namespace ZalroRix.PaymentStudio.Favorit

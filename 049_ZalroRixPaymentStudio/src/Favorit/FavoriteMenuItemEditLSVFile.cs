@@ -4,7 +4,6 @@ using ZalroRix.PaymentComponents.PCSearch.Managers;
 using ZalroRix.Shared.Core;
 using System.Drawing;
 using ZalroRix.PaymentComponents.PCPayments;
-using ZalroRix.PaymentComponents.PCPayments.UserControls.PendentList;
 using System.Diagnostics.CodeAnalysis;
 
 namespace ZalroRix.PaymentStudio.Favorit

@@ -5,7 +5,6 @@ using ZalroRix.PaymentComponents.PCPayments;
 using ZalroRix.Shared.DAL.DalUserData;
 using ZalroRix.PaymentComponents.PCSearch.Managers;
 using ZalroRix.Shared.Core;
-using ZalroRix.PaymentComponents.PCPayments.UserControls.PendentList;
 using System.Diagnostics.CodeAnalysis;
 
 namespace ZalroRix.PaymentStudio.Favorit

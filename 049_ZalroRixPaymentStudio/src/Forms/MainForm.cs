@@ -35,10 +35,8 @@ using Microsoft.Win32;
 using static ZalroRix.Shared.Core.Init.InitEnvironment;
 using ZalroRix.Shared.SDK;
 using ZalroRix.Shared.Core.BankHolidays;
-using ZalroRix.Shared.GUI.Classes.ProductEdition;
 using ZalroRix.Shared.Core.Locking;
 using ZalroRix.Shared.Core.LockAreas;
-using ZalroRix.Shared.GUI.Extensions;
 using Size = System.Drawing.Size;
 using Image = System.Drawing.Image;
 using ZalroRix.Shared.Core.Extensions;
@@ -555,11 +553,14 @@ namespace ZalroRix.PaymentStudio.Forms
 					// Component menus are inserted at index 1, right after the File menu, so the
 					// items starting at index 1 belong to the current component until the first
 					// item tagged "MainMenuStatic" (the WinFibu menu, which keeps its tag even
-					// while hidden). Each RestoreMenuItem call must take the item out of the
-					// strip, or this loop never ends.
+					// while hidden). Each item is taken out of the strip before it goes back to the
+					// component (Mono's ToolStripItemCollection.Add does not move it as .NET does),
+					// or this loop never ends.
 					while (menuStrip1.Items[1].Tag == null || menuStrip1.Items[1].Tag.ToString() != "MainMenuStatic")
 					{
-						currentPCItem.RestoreMenuItem(menuStrip1.Items[1]);
+						ToolStripItem componentMenuItem = menuStrip1.Items[1];
+						menuStrip1.Items.RemoveAt(1);
+						currentPCItem.RestoreMenuItem(componentMenuItem);
 					}
 				}
 				// Every component loses its tool strips, even the ones that are not being shown.
@@ -585,10 +586,16 @@ namespace ZalroRix.PaymentStudio.Forms
 						// Items are inserted at index 1 from the last to the first, so they end up
 						// in the component's own order. For three items A, B and C, C goes in
 						// first, then B in front of it, then A, giving File, A, B, C, WinFibu.
+						// Each item is taken out of the component's strip first, as .NET's Insert does
+						// and Mono's does not.
 						for (int idxMenuStripItem = item.GetMenuStripItemCount() - 1; idxMenuStripItem >= 0; idxMenuStripItem--)
 						{
-							if (item.GetMenuStripItem(idxMenuStripItem) != null)
-								menuStrip1.Items.Insert(1, item.GetMenuStripItem(idxMenuStripItem));
+							ToolStripItem componentMenuItem = item.GetMenuStripItem(idxMenuStripItem);
+							if (componentMenuItem != null)
+							{
+								componentMenuItem.Owner?.Items.Remove(componentMenuItem);
+								menuStrip1.Items.Insert(1, componentMenuItem);
+							}
 						}
 						StatusStrip statusStrip = item.GetStatusStrip();
 						if (statusStrip != null)

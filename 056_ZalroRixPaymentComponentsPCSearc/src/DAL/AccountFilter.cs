@@ -7,7 +7,7 @@ using System.Text.RegularExpressions;
 using System.Threading;
 using ZalroRix.PaymentComponents.PCSearch.Managers;
 using ZalroRix.Shared.Core;
-using ZalroRix.Shared.Core.Constants;
+using static ZalroRix.Shared.Core.Constants;
 using ZalroRix.Shared.Core.StructuredAddress;
 using ZalroRix.Shared.DAL.DalUserData;
 

@@ -5,7 +5,7 @@ using ZalroRix.PaymentComponents.PCAccounts.Managers;
 using ZalroRix.PaymentComponents.PCPayments.Forms;
 using ZalroRix.PaymentComponents.PCPayments.Managers;
 using ZalroRix.Shared.Core;
-using ZalroRix.Shared.Core.Constants;
+using static ZalroRix.Shared.Core.Constants;
 using ZalroRix.Shared.DAL.DalUserData;
 using ZalroRix.Shared.GUI.Forms;
 
@@ -35,15 +35,15 @@ namespace ZalroRix.PaymentComponents.PCSearch.Managers
                 {
                     case "VWArchiv":
 
-                        // The fourth argument is false for archived payments and true for pending
-                        // ones. The two cases differ only in this flag.
+                        // An archived payment opens in archive mode (read from VWArchiv), a pending one read-only
+                        // from the payment table.
                         PaymentManager.Show(owner, (PaymentType)result.ObjectType, result.DatabaseGuidKey, false, true, true); 
                         
                         break;
 
                     case "VWPayment":
 
-                        PaymentManager.Show(owner, (PaymentType)result.ObjectType, result.DatabaseGuidKey, true, true, true); 
+                        PaymentManager.Show(owner, (PaymentType)result.ObjectType, result.DatabaseGuidKey, true, false, true); 
                         
                         break;
 
@@ -78,7 +78,7 @@ namespace ZalroRix.PaymentComponents.PCSearch.Managers
 
                         if ( AccountAddressConversionManager.Convert(result.DatabaseGuidKey) ) 
                         {
-                            using (var account = new DlgAccount(result.DatabaseGuidKey, (int)AccountType.GiroAccount))
+                            using (var account = new DlgAccount(result.DatabaseGuidKey, (int)DebitAccountType.Bank))
                             {
                                 account.ShowDialog();
                             }

@@ -43,7 +43,7 @@ namespace ZalroRix.PaymentComponents.PCSearch.PopupMenus
         protected override void OnClick(object sender, EventArgs e)
         {
             // A false result is the only failure the user sees, shown as a generic message.
-            if (!GenerateStandingOrderManager.GenerateStandingOrderFromPayment(SearchResult.DatabaseGuidKey))
+            if (!GenerateStandingOrderManager.GenerateStandingOrderFromPayment(SearchResult.DatabaseGuidKey, null))
             {
                 MessageBox.Show(Strings.CommandCouldNotBeExecuted);
             }

@@ -42,7 +42,7 @@ namespace ZalroRix.PaymentComponents.PCSearch.PopupMenus
                 }
                 // This is raised only when the delete succeeded, and only after the caller's
                 // callback has run.
-                EventCenter.FirePendingPaymentsChanged();
+                EventCenter.FirePendingPaymentsChanged(Guid.Empty);
             }
         }
 

@@ -130,10 +130,10 @@ namespace Sellaza.Welletro.DocumentHandler.DocWriterImpl
 
                 if (records.Any())
                 {
-                    // The default ANSI code page is used, so each character is one byte and the
-                    // record lengths hold as byte counts. NoCloseStreamWriter is used so the
-                    // caller's stream stays open.
-                    var writer = new NoCloseStreamWriter(this.output, Encoding.Default);
+                    // A single-byte code page without a byte order mark (ISO-8859-1, as the ISR
+                    // readers read it), so each character is one byte and the record lengths hold
+                    // as byte counts. NoCloseStreamWriter is used so the caller's stream stays open.
+                    var writer = new NoCloseStreamWriter(this.output, Encoding.GetEncoding("ISO-8859-1"));
                     foreach (var item in records)
                     {
                         writer.Write(string.Format("{0}{1}", item, recDelemiter));

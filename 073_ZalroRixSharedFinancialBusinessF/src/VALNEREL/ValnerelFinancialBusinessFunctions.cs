@@ -1720,9 +1720,9 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.VALNEREL
                     ConvertedFile = null
                   };
 
-                  // DTA files are queued for the ESR converter unless the ESR document-handler
+                  // ISR (V11) files are queued for the ESR converter unless the ESR document-handler
                   // flag is set, in which case they are imported directly.
-                  if (fileType.Format == Sellaza.Welletro.Common.Constants.FileFormat.DTA)
+                  if (fileType.Format == Sellaza.Welletro.Common.Constants.FileFormat.ISR)
                   {
                     if (!UseDocumentHandlerForEsrStatement)
                     {
