@@ -12,6 +12,9 @@ CREATE TABLE [BankFeature] (
   [Camt052] boolean NOT NULL,
   [Camt053] boolean NOT NULL,
   [Camt054] boolean NOT NULL,
+  [SendOnlyIso] boolean,
+  [ExportOnlyIso] boolean,
+  [SetIsoAsDefault] boolean,
   PRIMARY KEY ([BankFeatureId])
 );
 
@@ -197,3 +200,10 @@ INSERT INTO [EzagLand] ([Kennzeichen], [LandG], [LandF], [LandI], [LandE]) VALUE
   ('SK', 'Slowakei', 'Slovaquie', 'Slovacchia', 'Slovakia'),
   ('SM', 'San Marino', 'Saint-Marin', 'San Marino', 'San Marino'),
   ('VA', 'Vatikanstadt', 'Vatican', 'Città del Vaticano', 'Vatican City');
+
+-- BankFeature: the row of clearing number "0" holds what a bank without a row of its own supports (BankFeature's
+-- lookups fall back to it). Swiss banks take payments only as ISO 20022 (pain.001, status pain.002) since DTA/EZAG
+-- ended, so ISO 20022 is sent, exported and preset for every bank.
+INSERT INTO [BankFeature] ([BankFeatureId], [VALNERELClearingNo], [IBANConverterDebit], [IBANConverterCredit], [DTA], [EZAG],
+  [Pain001], [Pain002], [Pain007], [Pain008], [Camt052], [Camt053], [Camt054], [SendOnlyIso], [ExportOnlyIso], [SetIsoAsDefault])
+VALUES (randomblob(16), '0', 0, 0, 0, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 1);

@@ -168,7 +168,8 @@ namespace ZalroRix.PaymentStudio
         private static void StartupWhenNotRunning(string[] args, CultureInfo defaultUICulture)
         {
             byte[] rootPathUtf8 = System.Text.Encoding.UTF8.GetBytes(UserContext.Instance.RootDataPath);
-            string portNameSuffix = System.Convert.ToBase64String(MD5.Create().ComputeHash(rootPathUtf8));
+            // Mono makes the IPC port a file name, in which a '/' of the Base64 text is refused.
+            string portNameSuffix = System.Convert.ToBase64String(MD5.Create().ComputeHash(rootPathUtf8)).Replace('/', '_');
             string mutexName = "Global\\SELLAZA" + portNameSuffix;
             bool firstInstance;
             // create mutex with full control for all authenticated users to grant these users access.
@@ -177,6 +178,9 @@ namespace ZalroRix.PaymentStudio
             IdentityReference everyoneRef = new SecurityIdentifier(WellKnownSidType.AuthenticatedUserSid, null).Translate(typeof(NTAccount));
             mutexSecurity.AddAccessRule(new MutexAccessRule(everyoneRef, MutexRights.FullControl, AccessControlType.Allow));
             Mutex appMutex = new Mutex(true, mutexName, out firstInstance, mutexSecurity);
+            // Mono's named mutexes are local to the process: there a running instance shows by the IPC port it serves.
+            if (firstInstance && Type.GetType("Mono.Runtime") != null && IpcPortInUse(portNameSuffix))
+                firstInstance = false;
 
             if (firstInstance)
             {
@@ -244,6 +248,22 @@ namespace ZalroRix.PaymentStudio
                 {
                     MessageBox.Show(Strings.OtherInstanceNotAvailable);
                 }
+            }
+        }
+
+        /// <summary>
+        /// True when another process serves the IPC port: a second server channel on it cannot be opened.
+        /// </summary>
+        private static bool IpcPortInUse(string portName)
+        {
+            try
+            {
+                new IpcServerChannel(null, portName).StopListening(null);
+                return false;
+            }
+            catch (TargetInvocationException ex) when (ex.InnerException is InvalidOperationException)
+            {
+                return true;
             }
         }
 

@@ -50,35 +50,8 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Tests
             mainForm.Controls.Add(navigation);
             mainForm.Show();
             AccountListPanel list = navigation.AccountListPanel;
-            var lv = Dialogs.Find<AccountDataListView>(list, "listViewDataSet");
-            var fce = new List<string>();
-            AppDomain.CurrentDomain.FirstChanceException += (o, e) => { lock (fce) fce.Add(e.Exception.GetType().Name + ": " + e.Exception.Message + " @ " + new System.Diagnostics.StackTrace(e.Exception).ToString().Split('\n').Take(4).Aggregate("", (a, b) => a + " / " + b.Trim())); };
-            try { Dialogs.Until(() => lv.Items.Count > 0); }
-            catch (TimeoutException)
-            {
-                VWAccountCollection got = null; bool ran2 = false;
-                Func<VWAccountCollection> g = () => VWAccount.GetFilteredCollection(UserContext.Instance.CurrentMandatorId);
-                g.ExecuteFollowedByUIAction(c => { got = c; ran2 = true; });
-                try { Dialogs.Until(() => ran2); } catch (TimeoutException) { throw new Exception("DEBUG4 no continuation ctx=" + System.Threading.SynchronizationContext.Current?.GetType().FullName); }
-                if (got == null) throw new Exception("DEBUG4 null collection");
-                typeof(AccountListPanel).GetMethod("PopulateDataListView", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(list, new object[] { new Guid[0] });
-            }
-            try { Dialogs.Until(() => lv.Items.Count > 0); }
-            catch (TimeoutException) { throw new Exception("DEBUG visible=" + lv.Visible + " cols=" + lv.Columns.Count + " mand=" + UserContext.Instance.CurrentMandatorAvailable + " msgs=" + string.Join("|", dialogs.Messages) + " accs=" + (VWAccount.GetFilteredCollection(UserContext.Instance.CurrentMandatorId)?.Count.ToString() ?? "null") + " perm=" + MandatorUserPermission.PermissionGranted(ComponentPermission.View) + " init=" + typeof(AccountListPanel).GetField("listInitialized", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(list) + " ds=" + (lv.DataSource == null ? "null" : lv.DataSource.GetType().Name) + " ctx=" + System.Threading.SynchronizationContext.Current?.GetType().Name + " FCE=" + string.Join(" ### ", fce.Take(6)) + " forms=" + string.Join(",", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + ":" + f.Visible))); }
+            Dialogs.Until(() => Dialogs.Find<AccountDataListView>(list, "listViewDataSet").Items.Count > 0);
             return list;
-        }
-
-        [Fact]
-        public void Zdebug()
-        {
-            bool ran = false;
-            var t = System.Threading.Tasks.Task.Run(() => VWAccount.GetFilteredCollection(UserContext.Instance.CurrentMandatorId));
-            if (!t.Wait(10000)) throw new Exception("DEBUG3 background read hangs");
-            if (t.Result == null) throw new Exception("DEBUG3 background read null, mandator on pool thread " + t.Id);
-            Func<int> f = () => 1;
-            var before = System.Threading.Thread.CurrentThread.ManagedThreadId;
-            f.ExecuteFollowedByUIAction(x => ran = true);
-            try { Dialogs.Until(() => ran); } catch (TimeoutException) { throw new Exception("DEBUG2 ctx=" + System.Threading.SynchronizationContext.Current?.GetType().FullName + " thread=" + before); }
         }
 
         [Fact]
@@ -122,6 +95,65 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Tests
             Assert.Contains("Migros Einkauf", html);
             Assert.Contains("Zahlung Kunde Meier", html);
             Assert.Contains("Miete Hausverwaltung", html);
+        }
+
+        /// <summary>The ISR panel of the account, its import started with the file chosen in the file dialog.</summary>
+        private DataListView ImportIsrFile(string file)
+        {
+            ShowPane();
+            AccountDetailsPanel details = Dialogs.Find<AccountDetailsPanel>(mainForm, "accountDetailsPanel1");
+            details.RefreshStatements(new[] { data.Bank }, AccountsData.Iban, "Betriebskonto", "Muster AG", AccountsData.BesrId);
+            Dialogs.Find<RadioButton>(details, "radioButton2").Checked = true;
+            AccountESRPanel isr = Dialogs.Find<AccountESRPanel>(details, "accountESRPanel1");
+            dialogs.ChooseFile(file);
+            Dialogs.Find<ToolStrip>(isr, "toolStrip1").Items["TIMPORT"].PerformClick();
+            return Dialogs.Find<DataListView>(isr, "listViewDataSet");
+        }
+
+        private string IsrFile(string customer)
+        {
+            string file = Path.Combine(data.Folder, customer + ".v11");
+            File.WriteAllText(file, string.Join("\r\n", Credit("010001628", Reference(customer + "00000000000000000001"), "0000010000"),
+                Credit("010001628", Reference(customer + "00000000000000000002"), "0000025050"), Total("010001628", "000000035050", 2)) + "\r\n");
+            return file;
+        }
+
+        private static List<decimal> IsrCredits()
+        {
+            var statements = new EsrStatementCollection(KindOfDB.UserData);
+            statements.LoadAll();
+            return statements.Cast<EsrStatement>().Select(e => e.Amount.Value).OrderBy(a => a).ToList();
+        }
+
+        [Fact]
+        public void Isr_file_imported_into_the_account_lists_its_credits()
+        {
+            DataListView credits = ImportIsrFile(IsrFile(AccountsData.BesrId));
+
+            Dialogs.Until(() => credits.Items.Count == 2);
+            Assert.Equal(new[] { 100.00m, 250.50m }, IsrCredits());
+        }
+
+        [Fact]
+        public void Isr_file_of_another_customer_id_left_out_is_kept_as_its_original_in_the_export_folder()
+        {
+            string file = IsrFile("654321");
+            // The file's customer id is not the account's: the user is asked and does not import it.
+            string[] asked = null;
+            dialogs.On<DlgEsrInfoAccount>(dialog =>
+            {
+                asked = Dialogs.Find<ListBox>(dialog, "lbEsrInfo").Items.Cast<object>().Select(i => i.ToString()).ToArray();
+                Dialogs.Find<Button>(dialog, "btnCancel").PerformClick();
+            }).Answer(DialogResult.OK);
+
+            ImportIsrFile(file);
+
+            Dialogs.Until(() => dialogs.Messages.Count == 1);
+            Assert.Equal(new[] { "654321" }, asked);
+            Assert.Empty(IsrCredits());
+            string kept = Directory.GetFiles(UserContext.Instance.ExportPath, "*.esr").Single();
+            Assert.Contains(Path.GetFileName(kept), dialogs.Messages.Single());
+            Assert.Equal(File.ReadAllBytes(file), File.ReadAllBytes(kept));
         }
 
         [Fact]
@@ -243,6 +275,16 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Tests
             Assert.Equal(new[] { "ESR010001628.v11", "ESR010012345.v11" }, files.Select(f => f.Filename).OrderBy(f => f));
             Assert.Equal(first, File.ReadAllLines(Path.Combine(folder, "ESR010001628.v11")));
             Assert.Equal(second, File.ReadAllLines(Path.Combine(folder, "ESR010012345.v11")));
+        }
+
+        /// <summary>The 26 digits with their check digit (modulo 10, recursive).</summary>
+        private static string Reference(string digits)
+        {
+            int[] table = { 0, 9, 4, 6, 8, 2, 7, 1, 3, 5 };
+            int carry = 0;
+            foreach (char c in digits)
+                carry = table[(carry + c - '0') % 10];
+            return digits + (10 - carry) % 10;
         }
 
         /// <summary>A V11 credit record (type 002) of 100 characters.</summary>

@@ -17,7 +17,7 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Tests
     /// <summary>
     /// A mandator with the default categories and a bank account (with a BESR-ID) on a fresh copy of the template
     /// databases; the account's statement with three bookings of the last days is imported from an MT940 file.
-    /// The household feature is on, as the accounts pane shows categories and rules only with it. Reports and
+    /// The household and ISR features are on, as the pane shows categories, rules and ISR credits only with them. Reports and
     /// exports go into the folder.
     /// </summary>
     internal sealed class AccountsData : IDisposable
@@ -31,6 +31,9 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Tests
 
         internal AccountsData()
         {
+            // The panes read on pool threads, which open the databases of the current paths; a change of mandator
+            // drops the connections of the previous one, as when the program switches mandators.
+            UserContext.Instance.NotifyCurrentMandatorChanged();
             var mandator = new Mandator(KindOfDB.UserData, DbOpenMode.ReadWrite);
             mandator.AddNew();
             mandator.Name = "Muster AG";
@@ -48,6 +51,7 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Tests
             }
             UserContext.Instance.NavigateBar = new NavigateBar();
             UserContext.Instance.SetEnabled(Feature.Household, true);
+            UserContext.Instance.SetEnabled(Feature.FtStatementAndEsr, true);
             UserContext.Instance.PrinterTemplatesPath = Path.Combine(TestDatabases.ProgramPath, "PrinterTemplates");
             UserContext.Instance.PrinterWorkTemplatesPath = Path.Combine(Folder, "Work");
             UserContext.Instance.ExportPath = Path.Combine(Folder, "Export");

@@ -32,6 +32,15 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Tests
             return this;
         }
 
+        /// <summary>Chooses the file in the next file dialog (its name typed into the name box, then opened).</summary>
+        internal Dialogs ChooseFile(string path)
+        {
+            fileToChoose = path;
+            return this;
+        }
+
+        private string fileToChoose;
+
         internal Dialogs Answer(params DialogResult[] results)
         {
             foreach (var result in results)
@@ -52,6 +61,20 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Tests
                     Messages.Add(text != null ? (string)text.GetValue(form) : form.Text);
                     DialogResult answer = answers.Count > 0 ? answers.Dequeue() : DialogResult.Cancel;
                     form.BeginInvoke((Action)(() => form.DialogResult = answer));
+                    continue;
+                }
+                if (fileToChoose != null && All(form).OfType<ComboBox>().Any(c => c.DropDownStyle == ComboBoxStyle.DropDown)
+                    && All(form).OfType<Button>().Any(b => b.Text.Replace("&", "") == "Open"))
+                {
+                    seen.Add(form);
+                    string path = fileToChoose;
+                    fileToChoose = null;
+                    form.BeginInvoke((Action)(() =>
+                    {
+                        var all = All(form).ToList();
+                        all.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+                        all.OfType<Button>().First(b => b.Text.Replace("&", "") == "Open").PerformClick();
+                    }));
                     continue;
                 }
                 int i = handlers.FindIndex(h => h.Key.IsInstanceOfType(form));
@@ -102,6 +125,16 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Tests
             }
             if (!condition())
                 throw new TimeoutException("The window did not get there in time.");
+        }
+
+        private static IEnumerable<Control> All(Control root)
+        {
+            foreach (Control c in root.Controls)
+            {
+                yield return c;
+                foreach (Control d in All(c))
+                    yield return d;
+            }
         }
 
         internal static T Find<T>(Control root, string name) where T : Control

@@ -10,7 +10,6 @@ using System.Windows.Forms;
 using ZalroRix.PaymentComponents.PCQrInvoice.Classes;
 using ZalroRix.Shared.Core;
 using ZalroRix.Shared.Core.Log;
-using ZalroRix.Shared.DAL.Core.DALObjects;
 using ZalroRix.Shared.DAL.DalUserData;
 using ZalroRix.Shared.GUI.Classes;
 using ZalroRix.Shared.GUI.Controls;

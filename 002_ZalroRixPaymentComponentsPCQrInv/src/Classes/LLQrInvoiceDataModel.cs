@@ -164,7 +164,7 @@ namespace ZalroRix.PaymentComponents.PCQrInvoice.Classes
             result.PostalCode = (!string.IsNullOrEmpty(adr.PostCode) ? adr.PostCode : string.Empty);
             result.Town = (!string.IsNullOrEmpty(adr.TownName) ? adr.TownName : string.Empty);
             result.CountryCode = (!string.IsNullOrEmpty(adr.CountryCode) ? adr.CountryCode : string.Empty);
-            result.AddressTypeAsEnum = Shared.SwissQRCode.SwissQRCodeAddressType.S;
+            result.AddressTypeAsEnum = Shared.SwissQRCode.SwissQRCodeAddressType.Structured;
 
             return result;
         }
@@ -178,7 +178,7 @@ namespace ZalroRix.PaymentComponents.PCQrInvoice.Classes
         {
             var adrBox = new StructuredAddress();
 
-            if (aType.Equals(Shared.SwissQRCode.SwissQRCodeAddressType.K))
+            if (aType.Equals(Shared.SwissQRCode.SwissQRCodeAddressType.Combined))
             {
                 var tempBox = new UnstructuredAddress()
                 {
@@ -190,7 +190,7 @@ namespace ZalroRix.PaymentComponents.PCQrInvoice.Classes
                 // The result of the parser replaces the empty adrBox created above.
                 adrBox = StructuredAddressParser.Parse(tempBox, false);
             }
-            else if (aType.Equals(Shared.SwissQRCode.SwissQRCodeAddressType.S))
+            else if (aType.Equals(Shared.SwissQRCode.SwissQRCodeAddressType.Structured))
             {
                 adrBox.Name = (!string.IsNullOrEmpty(name) ? name : string.Empty);
                 adrBox.BuildingNumber = (!string.IsNullOrEmpty(houseNum) ? houseNum : string.Empty);

@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using ZalroRix.Shared.GUI.Tools;
 
 namespace ZalroRix.PaymentComponents.PCQrInvoice.Controls
 {

@@ -367,7 +367,7 @@ namespace ZalroRix.PaymentComponents.PCQrInvoice.Forms
 
                     if (account != null)
                     {
-                        if (PCPayments.Managers.BeneficiaryAddressConversionManager.Convert((int)account.BeneficiaryID, ref account))
+                        if (PCPayments.Managers.BeneficiaryAddressConversionManager.Convert((Guid)account.BeneficiaryID, ref account))
                         {
                             SetBeneficiary(account);
                         }
@@ -919,7 +919,7 @@ namespace ZalroRix.PaymentComponents.PCQrInvoice.Forms
             {
                 if (value != DlgMgr.QRCode.PaymentInformation.Amount)
                 {
-                    value = value.ConvertAmountToString();
+                    value = Utilities.ConvertAmountToString(value);
                     DlgMgr.QRCode.PaymentInformation.Amount = value;
                     UpdateErrors();
                     if (buttonOK.Enabled)
@@ -950,7 +950,7 @@ namespace ZalroRix.PaymentComponents.PCQrInvoice.Forms
         /// </summary>
         private void btnPayableBySearch_Click(object sender, EventArgs e)
         {
-            var searchDialog = new DlgSelectHolder(Shared.Core.Constants.PaymentType.ExpenseEsr, plzAddressBy.Address.GetNameOrAddressLine1());
+            var searchDialog = new DlgSelectHolder(Shared.Core.Constants.PaymentType.ExpenseEsr, plzAddressBy.Address.GetNameOrAddressLine1(), DlgSelectHolder.SortType.Name);
 
             if (searchDialog.ShowDialog() == DialogResult.OK)
             {
@@ -986,7 +986,7 @@ namespace ZalroRix.PaymentComponents.PCQrInvoice.Forms
 
                 if (result != null)
                 {
-                    PCAccounts.Managers.AccountAddressConversionManager.Convert((int)result.AccountId);
+                    PCAccounts.Managers.AccountAddressConversionManager.Convert((Guid)result.AccountId);
 
                     var accountHolderAddress = result.GetHolderAddress();
                     plzAddressTo.Address = accountHolderAddress;

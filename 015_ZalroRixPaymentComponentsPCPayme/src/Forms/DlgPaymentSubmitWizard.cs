@@ -495,8 +495,10 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
 
             if (this.sepaSupported)
             {
+                // pain.001 (PaymentFormat.Sepa is the EZAG stream of PostFinance in 022's enum, see
+                // TransferPendingPaymentsManager's format switch).
                 if (this.painEnabled)
-                    paymentFormat = PaymentFormat.Sepa;
+                    paymentFormat = PaymentFormat.Pain001;
                 // SelectedValue holds the int Key of a NotificationItem; its string form is parsed
                 // back into the enum.
                 this.sepaNotification = (Iso20022Function.Notification)Enum.Parse(typeof(Iso20022Function.Notification), cbAvis.SelectedValue.ToString());
@@ -768,7 +770,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
             this.targetValnerelClearingNo = mandatorUser.ValnerelClearingNo;
             // In import mode SEPA counts as supported only when the bank supports pain.001 and the
             // analysed file itself is in SEPA format.
-            sepaSupported = BankFeature.Pain001Supported(targetValnerelClearingNo) && this.PaymentFormat == PaymentFormat.Sepa;
+            sepaSupported = BankFeature.Pain001Supported(targetValnerelClearingNo) && this.PaymentFormat == PaymentFormat.Pain001;
             painEnabled = sepaSupported;
 
             ShowOrHidePostFinanceExpressAndSalary(targetValnerelClearingNo);

@@ -264,6 +264,14 @@ namespace ZalroRix.PaymentStudio.Controls
         /// </summary>
         public void ShowSplashScreen()
         {
+            // Mono's WinForms hands X events of the main thread's controls to the splash thread's message loop,
+            // where they fail; there the splash is shown by the calling thread, without a loop of its own.
+            if (Type.GetType("Mono.Runtime") != null)
+            {
+                Show();
+                Application.DoEvents();
+                return;
+            }
             SplashScreenThread = new Thread(new ThreadStart(ShowForm));
             // A background thread does not keep the process alive if the splash is never closed.
             SplashScreenThread.IsBackground = true;

@@ -76,16 +76,16 @@ namespace ZalroRix.PaymentStudio.Forms
 		private void InitializeComponent()
 		{
 			picIcon = new PictureBox { Location = new Point(12, 12), Size = new Size(32, 32), Name = "picIcon", TabStop = false };
-			lbMessage = new Label { Location = new Point(56, 12), Size = new Size(380, 64), Name = "lbMessage" };
-			tbDetail = new TextBox { Location = new Point(56, 82), Size = new Size(380, 20), Name = "tbDetail", ReadOnly = true, TabIndex = 2 };
-			btnContinue = new Button { Location = new Point(248, 116), Size = new Size(92, 26), Name = "btnContinue", Text = Strings.IntegrityContinue, TabIndex = 0 };
-			btnExit = new Button { Location = new Point(346, 116), Size = new Size(92, 26), Name = "btnExit", Text = Strings.IntegrityExit, TabIndex = 1 };
+			lbMessage = new Label { Location = new Point(56, 12), Size = new Size(380, 52), Name = "lbMessage" };
+			tbDetail = new TextBox { Location = new Point(56, 70), Size = new Size(380, 20), Name = "tbDetail", ReadOnly = true, TabIndex = 2 };
+			btnContinue = new Button { Location = new Point(248, 104), Size = new Size(92, 26), Name = "btnContinue", Text = Strings.IntegrityContinue, TabIndex = 0 };
+			btnExit = new Button { Location = new Point(346, 104), Size = new Size(92, 26), Name = "btnExit", Text = Strings.IntegrityExit, TabIndex = 1 };
 			btnContinue.Click += btnContinue_Click;
 			btnExit.Click += btnExit_Click;
 
 			SuspendLayout();
 			Controls.AddRange(new Control[] { picIcon, lbMessage, tbDetail, btnContinue, btnExit });
-			ClientSize = new Size(450, 154);
+			ClientSize = new Size(450, 142);
 			CancelButton = btnExit;
 			FormBorderStyle = FormBorderStyle.FixedDialog;
 			MaximizeBox = false;
