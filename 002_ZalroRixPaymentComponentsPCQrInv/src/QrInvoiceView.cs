@@ -2,7 +2,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using ZalroRix.PaymentComponents.PCQrInvoice.Controls;
 using ZalroRix.Shared.Core;
-using ZalroRix.Shared.GUI.Controls.Panels;
 
 namespace ZalroRix.PaymentComponents.PCQrInvoice
 {
@@ -40,10 +39,8 @@ namespace ZalroRix.PaymentComponents.PCQrInvoice
             menuQrInvoice.Items.Add(menu);
 
             statusStripQrInvoice = new StatusStrip { Name = "statusStripQrInvoice" };
-            var panelTitle = new PanelTitle { Dock = DockStyle.Top, Caption = Strings.QrPanelListTitle, MainTitle = true, DrawBorder = true, LeftMargin = 8, Height = 30, TabStop = false };
 
             Controls.Add(qrInvoiceContainer);
-            Controls.Add(panelTitle);
             Controls.Add(toolStripQrInvoice);
             Controls.Add(menuQrInvoice);
             Controls.Add(statusStripQrInvoice);

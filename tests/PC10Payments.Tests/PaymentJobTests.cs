@@ -1,0 +1,250 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+using ZalroRix.PaymentComponents.PCPayments.Classes;
+using ZalroRix.PaymentComponents.PCPayments.Controls;
+using ZalroRix.PaymentComponents.PCPayments.Forms;
+using ZalroRix.PaymentComponents.PCPayments.Managers;
+using ZalroRix.Shared.Core;
+using ZalroRix.Shared.DAL.DalUserData;
+using ZalroRix.Shared.GUI.Controls;
+
+namespace ZalroRix.PaymentComponents.PCPayments.Tests
+{
+    /// <summary>
+    /// The jobs of the PAYMENTS pane: the pane as PaymentStudio's main window loads it (PaymentButton on the navigation
+    /// bar), its commands given as its tool bar gives them, the dialogs they open answered as the user does; reports
+    /// exported as HTML through the List &amp; Label stand-in.
+    /// </summary>
+    public class PaymentJobTests : IDisposable
+    {
+        private readonly PaymentsData data = new PaymentsData();
+        private readonly Dialogs dialogs = new Dialogs();
+        private readonly Form mainForm = new Form();
+
+        public void Dispose()
+        {
+            dialogs.Dispose();
+            mainForm.Dispose();
+            data.Dispose();
+        }
+
+        /// <summary>The pane in the main window with its pending list loaded (count entries).</summary>
+        private PendentListPanel ShowPane(int count)
+        {
+            Dialogs.UseThisThread();
+            // As PaymentButton joins them (its own strong-name check of the host does not hold in the test host).
+            var view = new PaymentView();
+            var navigation = new PaymentNavigation(view);
+            view.NavigatePanel = navigation;
+            view.Dock = DockStyle.Fill;
+            navigation.Dock = DockStyle.Left;
+            mainForm.Size = new System.Drawing.Size(1000, 700);
+            mainForm.Controls.Add(view);
+            mainForm.Controls.Add(navigation);
+            EventCenter.MainControl = mainForm;
+            mainForm.Show();
+            view.ReloadComponent();
+            PendentListPanel list = view.PendentContainer.PendentListPanel;
+            Dialogs.Until(() => Dialogs.Find<DataListView>(list, "listViewDataSet").Items.Count == count);
+            return list;
+        }
+
+        private static VWPayment SaveQrBill(string qrText)
+        {
+            SwissQRCodeDlgMgr manager = PaymentsData.QrPayment(qrText);
+            Assert.True(manager.CreateOrUpdatwelleTro(null, QRDialogTypes.CreatedWithDevice), string.Join(", ", manager.BrokenRules));
+            return PaymentsData.Pending().Single();
+        }
+
+        [Fact]
+        public void Qr_bill_is_saved_as_a_pending_payment_of_the_debit_account()
+        {
+            VWPayment payment = SaveQrBill(PaymentsData.QrBill);
+
+            Assert.Equal(1949.75m, payment.Amount);
+            Assert.Equal("CH4431999123000889012", payment.BenAccount);
+            Assert.Equal("210000000003139471430009017", payment.ComReference);
+            Assert.Equal(data.DebitAccount, payment.AccountId);
+        }
+
+        [Fact]
+        public void Mistakes_in_a_bill_are_refused()
+        {
+            // The checks of the QR dialog: the QR reference's check digit (its last digit) is wrong, the amount is
+            // empty or nought, and the IBAN's check digits do not fit.
+            Assert.True(ValidationRules.ValidateQRReferenceNumber("210000000003139471430009017"));
+            Assert.False(ValidationRules.ValidateQRReferenceNumber("210000000003139471430009018"));
+            Assert.False(ValidationRules.ValidateAmount(""));
+            Assert.False(ValidationRules.ValidateAmount("0"));
+            Assert.True(ValidationRules.ValidateQRIban("CH4431999123000889012"));
+            Assert.False(ValidationRules.ValidateQRIban("CH4431999123000889013"));
+        }
+
+        [Fact]
+        public void Standing_order_due_today_creates_its_payment_once()
+        {
+            var order = new StandingOrderCreateOrUpdateParam
+            {
+                PaymentType = Constants.PaymentType.bills, AccountId = data.DebitAccount, Amount = 1200m, Currency = "CHF",
+                BenAccount = "CH9300762011623852957", Message = "Miete Buero", Description = "Miete Buero", Active = true,
+                FirstTime = DateTime.Today, Period = Period.MONTHLY, Flags = 0, Abroad = false, UpdateFibu = false,
+                BeneficiaryAddress = new Shared.Core.StructuredAddress.StructuredAddress { Name = "Hans Meier", TownName = "Bern", PostCode = "3000", CountryCode = "CH" },
+            };
+            Guid id = StandingOrder.UpdateStandingOrder(order);
+            Assert.True(id != Guid.Empty, UserContext.Instance.LastErrorMessage);
+
+            GenerateStandingOrderManager.GeneratwelleTro(id);
+            GenerateStandingOrderManager.GeneratwelleTro(id);
+
+            VWPayment payment = PaymentsData.Pending().Single();
+            Assert.Equal(1200m, payment.Amount);
+            Assert.True(payment.DueDate >= DateTime.Today);
+        }
+
+        [Theory]
+        [InlineData("2026-01-31", "2026-03-01", "2026-03-31")]
+        [InlineData("2026-01-31", "2026-04-05", "2026-04-30")]
+        [InlineData("2025-05-15", "2026-03-16", "2026-04-15")]
+        [InlineData("2026-03-20", "2026-03-01", "2026-03-20")]
+        public void Monthly_due_dates_keep_the_day_of_the_first_payment_or_the_month_end(string first, string today, string expected)
+        {
+            Assert.Equal(DateTime.Parse(expected), GenerateStandingOrderManager.CalculateNextPaymentDueDate(DateTime.Parse(today), DateTime.Parse(first), Period.MONTHLY));
+        }
+
+        [Fact]
+        public void Transfer_to_a_file_writes_pain001_and_archives_the_payments()
+        {
+            SaveQrBill(PaymentsData.QrBill);
+            PendentListPanel list = ShowPane(1);
+            dialogs.On<DlgTransferSummary>(summary => Dialogs.Find<GlassButton>(summary, "btnOK").PerformClick())
+                   .On<DlgPaymentSubmitWizard>(wizard =>
+                   {
+                       // No contract with the bank: the payments go into the proposed payment file.
+                       Dialogs.Find<CheckBox>(wizard, "cbTransfer").Checked = false;
+                       Dialogs.Find<GlassButton>(wizard, "btnNext").PerformClick();
+                       Dialogs.Find<GlassButton>(wizard, "btnNext").PerformClick();
+                   })
+                   .Answer(DialogResult.OK);
+
+            list.HandleCommand("TRANSFER");
+
+            Dialogs.Until(() => dialogs.Messages.Count == 1 && PaymentsData.Pending().Length == 0, () => string.Join(" | ", dialogs.Messages));
+            string file = Directory.GetFiles(UserContext.Instance.ExportPath, "*.xml").Single();
+            Assert.Contains(file, dialogs.Messages[0]);
+            string xml = File.ReadAllText(file);
+            Assert.Contains("pain.001.001.03.ch.02", xml);
+            Assert.Contains("<IBAN>CH6300483012345678009</IBAN>", xml);
+            Assert.Contains("<InstdAmt Ccy=\"CHF\">1949.75</InstdAmt>", xml);
+            Assert.Contains("<Ref>210000000003139471430009017</Ref>", xml);
+        }
+
+        [Fact]
+        public void External_payment_file_is_read_and_its_upload_ends_at_the_missing_bank_engine()
+        {
+            SaveQrBill(PaymentsData.QrBill);
+            PendentListPanel list = ShowPane(1);
+            dialogs.On<DlgTransferSummary>(summary => Dialogs.Find<GlassButton>(summary, "btnOK").PerformClick())
+                   .On<DlgPaymentSubmitWizard>(wizard =>
+                   {
+                       Dialogs.Find<CheckBox>(wizard, "cbTransfer").Checked = false;
+                       Dialogs.Find<GlassButton>(wizard, "btnNext").PerformClick();
+                       Dialogs.Find<GlassButton>(wizard, "btnNext").PerformClick();
+                   })
+                   .Answer(DialogResult.OK);
+            list.HandleCommand("TRANSFER");
+            Dialogs.Until(() => dialogs.Messages.Count == 1 && PaymentsData.Pending().Length == 0, () => string.Join(" | ", dialogs.Messages));
+            string file = Directory.GetFiles(UserContext.Instance.ExportPath, "*.xml").Single();
+
+            // The file is chosen in the wizard; the bank (clearing number, count, total) is taken from it, and the
+            // contract step wants a new contract from the VALNEREL engine, which is not there.
+            string[] read = null;
+            dialogs.On<DlgPaymentSubmitWizard>(wizard =>
+            {
+                Dialogs.Find<TextBox>(wizard, "tbImportFilename").Text = file;
+                Dialogs.Find<GlassButton>(wizard, "btnNext").PerformClick();
+                read = new[] { Dialogs.Find<Label>(wizard, "lblAnzahl").Text, Dialogs.Find<Label>(wizard, "lblTotal").Text,
+                               Dialogs.Find<ListBox>(wizard, "listBox2").Items.Count.ToString() };
+                Dialogs.Find<GlassButton>(wizard, "btnNext").PerformClick();
+                Dialogs.Find<GlassButton>(wizard, "btnCancel").PerformClick();
+            }).Answer(DialogResult.OK);
+
+            list.HandleCommand("EXTERNTRANSFER");
+
+            Dialogs.Until(() => dialogs.Messages.Count == 2);
+            Assert.Equal(new[] { "1", "1'949.75", "1" }, read);
+            Assert.Contains("VALNEREL", dialogs.Messages[1]);
+        }
+
+        [Fact]
+        public void Pending_list_prints_its_payments()
+        {
+            SaveQrBill(PaymentsData.QrBill);
+            PendentListPanel list = ShowPane(1);
+
+            list.HandleCommand("HTML");
+
+            string html = data.Export();
+            Assert.Contains("Robert Schneider AG", html);
+            Assert.Contains("1949.75", html.Replace("'", ""));
+        }
+
+        private static Beneficiary[] Beneficiaries()
+        {
+            var beneficiaries = new BeneficiaryCollection(KindOfDB.UserData);
+            beneficiaries.LoadAll();
+            return beneficiaries.Cast<Beneficiary>().ToArray();
+        }
+
+        [Fact]
+        public void Beneficiary_of_a_saved_bill_is_kept_and_can_be_deleted()
+        {
+            SaveQrBill(PaymentsData.QrBill);
+            Beneficiary beneficiary = Beneficiaries().Single();
+            Assert.Equal("CH4431999123000889012", beneficiary.BenAccount);
+            dialogs.Answer(DialogResult.Yes);
+
+            Assert.True(DeleteBeneficiaryManager.DeleteBeneficiaries(beneficiary.BeneficiaryID.Value));
+
+            Assert.Empty(Beneficiaries());
+        }
+
+        [Fact]
+        public void Collection_program_is_started_with_language_data_and_mandator()
+        {
+            // The Inkasso program (042) is a WPF program: a stand-in script in the program's extensions32 folder
+            // writes the command line it gets.
+            string program = Path.Combine(data.Folder, "Program");
+            Directory.CreateDirectory(Path.Combine(program, "extensions32"));
+            string args = Path.Combine(data.Folder, "args.txt");
+            string script = Path.Combine(program, "extensions32", "SELLAZA.InkassoApp.exe");
+            File.WriteAllText(script, "#!/bin/sh\nfor a in \"$@\"; do echo \"$a\"; done > '" + args + "'\n");
+            System.Diagnostics.Process.Start("chmod", "+x \"" + script + "\"").WaitForExit();
+            string programPath = UserContext.Instance.ProgramPath;
+            UserContext.Instance.ProgramPath = program;
+            UserContext.Instance.CurrentMandatorPath = Path.Combine(data.Folder, "Mandant") + "\\";
+            UserContext.Instance.CurrentMandatorName = "Muster AG";
+            try
+            {
+                MethodInfo start = typeof(PaymentView).Assembly.GetType("ZalroRix.PaymentComponents.PCPayments.Classes.Lsv")
+                    .GetMethod("OnStartInkassoApp", BindingFlags.Static | BindingFlags.NonPublic);
+                var process = (System.Diagnostics.Process)start.Invoke(null, null);
+
+                Assert.NotNull(process);
+                process.WaitForExit(10000);
+            }
+            finally
+            {
+                UserContext.Instance.ProgramPath = programPath;
+            }
+            string[] lines = File.ReadAllLines(args);
+            Assert.Equal(((int)UserContext.Instance.Language).ToString(), lines[0]);
+            Assert.Equal(UserContext.Instance.RootDataPath.TrimEnd('\\'), lines[1]);
+            Assert.Equal(Path.Combine(data.Folder, "Mandant"), lines[2]);
+            Assert.Equal("Muster AG", lines[4]);
+        }
+    }
+}

@@ -1,0 +1,53 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using Xunit;
+using ZalroRix.PaymentComponents.PCQrInvoice.Classes;
+using ZalroRix.PaymentComponents.PCQrInvoice.Forms;
+
+namespace ZalroRix.PaymentComponents.PCQrInvoice.Tests
+{
+    public class QrInvoiceSeriesTests
+    {
+        private const string QrReference = "210000000003139471430009017";
+
+        [Fact]
+        public void A_recipient_list_from_csv_gives_each_recipient_the_invoice_with_its_reference()
+        {
+            string csv = Path.Combine(Path.GetTempPath(), "empfaenger-" + Guid.NewGuid().ToString("N") + ".csv");
+            File.WriteAllText(csv, "Hans,Muster,Bahnhofstrasse,1,8001,Zürich,CHF,120.00,Beitrag 2026\r\n\r\nErika;Meier;Seeweg;5;3000;Bern;eur;95.5;Beitrag 2026\r\n", Encoding.Default);
+            try
+            {
+                using (var dlg = new DlgQrInvoiceListSeries(new QrInvoiceSeries { ReferenceType = "QRR", InvoiceListSeriesEnabled = true }, QrReference))
+                {
+                    dlg.ImportCsv(csv);
+
+                    Assert.Equal(new[] { "Hans Muster", "Erika Meier" }, dlg.ImportedObjects.Select(o => o.FullName));
+                    Assert.All(dlg.ImportedObjects, o => Assert.Equal(QrReference, o.Reference));
+                    Assert.Equal("EUR", dlg.ImportedObjects[1].Currency);
+                    Assert.Equal("8001", dlg.ImportedObjects[0].GetAddress().PostCode);
+                }
+                // Without a reference type the invoices carry no reference.
+                using (var dlg = new DlgQrInvoiceListSeries(new QrInvoiceSeries { ReferenceType = "NON" }, QrReference))
+                {
+                    dlg.ImportCsv(csv);
+                    Assert.All(dlg.ImportedObjects, o => Assert.Null(o.Reference));
+                }
+            }
+            finally
+            {
+                File.Delete(csv);
+            }
+        }
+
+        [Fact]
+        public void A_recipient_line_with_a_long_message_or_too_few_fields_is_refused_and_an_unreadable_amount_left_open()
+        {
+            Assert.Equal(string.Empty, ImportFileListSeriesObject.FromCsv("Hans,Muster,Bahnhofstrasse,1,8001,Zürich,CHF,zwölf,Beitrag").Amount);
+            Assert.Throws<Exception>(() => ImportFileListSeriesObject.FromCsv("Hans,Muster,Bahnhofstrasse,1,8001,Zürich,CHF,12," + new string('x', 141)));
+            Assert.Throws<IndexOutOfRangeException>(() => ImportFileListSeriesObject.FromCsv("Hans,Muster"));
+            Assert.Equal("CHF", ImportFileListSeriesObject.FromCsv("Hans,Muster,Bahnhofstrasse,1,8001,Zürich,,12,Beitrag").Currency);
+        }
+    }
+}
