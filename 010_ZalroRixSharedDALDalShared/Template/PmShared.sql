@@ -207,3 +207,8 @@ INSERT INTO [EzagLand] ([Kennzeichen], [LandG], [LandF], [LandI], [LandE]) VALUE
 INSERT INTO [BankFeature] ([BankFeatureId], [VALNERELClearingNo], [IBANConverterDebit], [IBANConverterCredit], [DTA], [EZAG],
   [Pain001], [Pain002], [Pain007], [Pain008], [Camt052], [Camt053], [Camt054], [SendOnlyIso], [ExportOnlyIso], [SetIsoAsDefault])
 VALUES (randomblob(16), '0', 0, 0, 0, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 1);
+
+-- ProductCodes: the name of this product (SoftwareProduct code 1, the program's ProductId): the window title, the
+-- demo text and the data import's list of other installations read it by the ProductId.
+INSERT INTO [ProductCodes] ([CodeName], [OnlineShopName], [CodeId], [Description], [IsOpenLicence], [IsRetail])
+VALUES ('SoftwareProduct', 'paymentstudio', 1, 'PaymentStudio', 0, 0);

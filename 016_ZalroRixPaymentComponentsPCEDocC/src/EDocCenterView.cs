@@ -224,6 +224,9 @@ namespace ZalroRix.PaymentComponents.PCEDocCenter {
             // The hidden print browser is navigated to a blank page once so it is ready before the
             // first print.
             EDocPrintBrowser.Navigate("about:blank");
+            // So is the preview. Under Mono (no browser engine) a browser binds on its first use, and no longer once
+            // another browser was disposed; its Refresh on every Enabled change (a dialog disables the window) then throws.
+            this.webBrowser1.Navigate("about:blank");
             this.webBrowser1.IsWebBrowserContextMenuEnabled = false;
 
         }

@@ -64,6 +64,11 @@ namespace ZalroRix.PaymentComponents.PCSearch
 
                         if (toolStrip != null && Search.Owner == null)
                         {
+                            // The host takes the width its strip has left, so the strip spans its row as every pane's
+                            // own does: Mono's ToolStripPanelRow gives a strip that does not stretch its preferred width
+                            // and lays the row out again at once when that width changes, so the strip grew with the
+                            // host until the stack overflowed.
+                            toolStrip.Stretch = true;
                             toolStrip.Items.Add(Search);
                         }
                     }

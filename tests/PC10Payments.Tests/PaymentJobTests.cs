@@ -1,13 +1,14 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
+using Tests.Shared;
 using Xunit;
 using ZalroRix.PaymentComponents.PCPayments.Classes;
 using ZalroRix.PaymentComponents.PCPayments.Controls;
 using ZalroRix.PaymentComponents.PCPayments.Forms;
 using ZalroRix.PaymentComponents.PCPayments.Managers;
+using ZalroRix.PaymentComponents.PCAccounts.Forms;
 using ZalroRix.Shared.Core;
 using ZalroRix.Shared.DAL.DalUserData;
 using ZalroRix.Shared.GUI.Controls;
@@ -24,6 +25,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Tests
         private readonly PaymentsData data = new PaymentsData();
         private readonly Dialogs dialogs = new Dialogs();
         private readonly Form mainForm = new Form();
+        private PaymentView view;
 
         public void Dispose()
         {
@@ -37,7 +39,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Tests
         {
             Dialogs.UseThisThread();
             // As PaymentButton joins them (its own strong-name check of the host does not hold in the test host).
-            var view = new PaymentView();
+            view = new PaymentView();
             var navigation = new PaymentNavigation(view);
             view.NavigatePanel = navigation;
             view.Dock = DockStyle.Fill;
@@ -116,7 +118,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Tests
         }
 
         [Fact]
-        public void Transfer_to_a_file_writes_pain001_and_archives_the_payments()
+        public void Transfer_to_a_file_writes_pain001_which_is_then_read_for_its_bank()
         {
             SaveQrBill(PaymentsData.QrBill);
             PendentListPanel list = ShowPane(1);
@@ -140,43 +142,34 @@ namespace ZalroRix.PaymentComponents.PCPayments.Tests
             Assert.Contains("<IBAN>CH6300483012345678009</IBAN>", xml);
             Assert.Contains("<InstdAmt Ccy=\"CHF\">1949.75</InstdAmt>", xml);
             Assert.Contains("<Ref>210000000003139471430009017</Ref>", xml);
-        }
 
-        [Fact]
-        public void External_payment_file_is_read_and_its_upload_ends_at_the_missing_bank_engine()
-        {
-            SaveQrBill(PaymentsData.QrBill);
-            PendentListPanel list = ShowPane(1);
-            dialogs.On<DlgTransferSummary>(summary => Dialogs.Find<GlassButton>(summary, "btnOK").PerformClick())
-                   .On<DlgPaymentSubmitWizard>(wizard =>
-                   {
-                       Dialogs.Find<CheckBox>(wizard, "cbTransfer").Checked = false;
-                       Dialogs.Find<GlassButton>(wizard, "btnNext").PerformClick();
-                       Dialogs.Find<GlassButton>(wizard, "btnNext").PerformClick();
-                   })
-                   .Answer(DialogResult.OK);
-            list.HandleCommand("TRANSFER");
-            Dialogs.Until(() => dialogs.Messages.Count == 1 && PaymentsData.Pending().Length == 0, () => string.Join(" | ", dialogs.Messages));
-            string file = Directory.GetFiles(UserContext.Instance.ExportPath, "*.xml").Single();
-
-            // The file is chosen in the wizard; the bank (clearing number, count, total) is taken from it, and the
-            // contract step wants a new contract from the VALNEREL engine, which is not there.
+            // The file as an external payment file (TransferExternalFile): chosen on the wizard's first page, the next
+            // page names the bank of the file's debit account and offers its contracts (here only the entry for a new one).
             string[] read = null;
+            Exception failed = null;
             dialogs.On<DlgPaymentSubmitWizard>(wizard =>
             {
-                Dialogs.Find<TextBox>(wizard, "tbImportFilename").Text = file;
-                Dialogs.Find<GlassButton>(wizard, "btnNext").PerformClick();
-                read = new[] { Dialogs.Find<Label>(wizard, "lblAnzahl").Text, Dialogs.Find<Label>(wizard, "lblTotal").Text,
-                               Dialogs.Find<ListBox>(wizard, "listBox2").Items.Count.ToString() };
-                Dialogs.Find<GlassButton>(wizard, "btnNext").PerformClick();
-                Dialogs.Find<GlassButton>(wizard, "btnCancel").PerformClick();
-            }).Answer(DialogResult.OK);
+                try
+                {
+                    Dialogs.Find<TextBox>(wizard, "tbImportFilename").Text = file;
+                    Dialogs.Find<GlassButton>(wizard, "btnNext").PerformClick();
+                    read = new[] { Dialogs.Find<Label>(wizard, "lblFinanz").Text, Dialogs.Find<TextBox>(wizard, "tbFilename").Text,
+                                   Dialogs.Find<ListBox>(wizard, "listBox2").Items.Count.ToString() };
+                }
+                catch (Exception e)
+                {
+                    failed = e;
+                }
+                finally
+                {
+                    wizard.DialogResult = DialogResult.Cancel;
+                }
+            });
 
             list.HandleCommand("EXTERNTRANSFER");
 
-            Dialogs.Until(() => dialogs.Messages.Count == 2);
-            Assert.Equal(new[] { "1", "1'949.75", "1" }, read);
-            Assert.Contains("VALNEREL", dialogs.Messages[1]);
+            Assert.Null(failed);
+            Assert.Equal(new[] { "Finanzinstitut: Credit Suisse (Schweiz) AG", file, "1" }, read);
         }
 
         [Fact]
@@ -216,12 +209,13 @@ namespace ZalroRix.PaymentComponents.PCPayments.Tests
         public void Collection_program_is_started_with_language_data_and_mandator()
         {
             // The Inkasso program (042) is a WPF program: a stand-in script in the program's extensions32 folder
-            // writes the command line it gets.
+            // writes the command line it gets. It is started as the pane's LSV menu starts it.
+            ShowPane(0);
             string program = Path.Combine(data.Folder, "Program");
             Directory.CreateDirectory(Path.Combine(program, "extensions32"));
             string args = Path.Combine(data.Folder, "args.txt");
             string script = Path.Combine(program, "extensions32", "SELLAZA.InkassoApp.exe");
-            File.WriteAllText(script, "#!/bin/sh\nfor a in \"$@\"; do echo \"$a\"; done > '" + args + "'\n");
+            File.WriteAllText(script, "#!/bin/sh\nfor a in \"$@\"; do echo \"$a\"; done > '" + args + ".tmp'; mv '" + args + ".tmp' '" + args + "'\n");
             System.Diagnostics.Process.Start("chmod", "+x \"" + script + "\"").WaitForExit();
             string programPath = UserContext.Instance.ProgramPath;
             UserContext.Instance.ProgramPath = program;
@@ -229,22 +223,37 @@ namespace ZalroRix.PaymentComponents.PCPayments.Tests
             UserContext.Instance.CurrentMandatorName = "Muster AG";
             try
             {
-                MethodInfo start = typeof(PaymentView).Assembly.GetType("ZalroRix.PaymentComponents.PCPayments.Classes.Lsv")
-                    .GetMethod("OnStartInkassoApp", BindingFlags.Static | BindingFlags.NonPublic);
-                var process = (System.Diagnostics.Process)start.Invoke(null, null);
-
-                Assert.NotNull(process);
-                process.WaitForExit(10000);
+                view.PendentContainer.OnStartInkasso(null, EventArgs.Empty);
             }
             finally
             {
                 UserContext.Instance.ProgramPath = programPath;
             }
+
+            Dialogs.Until(() => File.Exists(args));
             string[] lines = File.ReadAllLines(args);
             Assert.Equal(((int)UserContext.Instance.Language).ToString(), lines[0]);
             Assert.Equal(UserContext.Instance.RootDataPath.TrimEnd('\\'), lines[1]);
             Assert.Equal(Path.Combine(data.Folder, "Mandant"), lines[2]);
             Assert.Equal("Muster AG", lines[4]);
+        }
+
+        [Fact]
+        public void EBill_download_offers_the_contracts_for_the_bank_call()
+        {
+            ShowPane(0);
+            // The download asks for the contract of the bank call; with none yet only the entry for a new one is
+            // offered (which the VALNEREL engine would make).
+            string[] offered = null;
+            dialogs.On<DlgAccountDownloadWizard>(wizard =>
+            {
+                offered = new[] { wizard.Text }.Concat(Dialogs.Find<ListBox>(wizard, "lbContracts").Items.Cast<object>().Select(i => i.ToString())).ToArray();
+                wizard.DialogResult = DialogResult.Cancel;
+            });
+
+            view.EBillsContainer.DownloadEBills();
+
+            Assert.Equal(new[] { "E-Rechnungen herunterladen", "(neuer Vertrag)" }, offered);
         }
     }
 }

@@ -1,15 +1,13 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Text;
 using SELLAZA.CoreLib;
+using Tests.Shared;
 using ZalroRix.PaymentComponents.PCPayments.Classes;
 using ZalroRix.Shared.Core;
 using ZalroRix.Shared.Core.StructuredAddress;
 using ZalroRix.Shared.DAL.DalUserData;
 using ZalroRix.Shared.DAL.Tests;
-using ZalroRix.Shared.GUI.Classes;
-using ZalroRix.Shared.GUI.Controls.NavigationPane;
 using ZalroRix.Shared.SwissQRCode;
 
 namespace ZalroRix.PaymentComponents.PCPayments.Tests
@@ -19,7 +17,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Tests
     /// permission and the features a licence for the PAYMENTS pane enables. Payment files, reports and exports go into
     /// the folder.
     /// </summary>
-    internal sealed class PaymentsData : IDisposable
+    internal sealed class PaymentsData : MandatorData
     {
         internal const string DebitIban = "CH6300483012345678009";
 
@@ -28,60 +26,25 @@ namespace ZalroRix.PaymentComponents.PCPayments.Tests
             "Rue du Lac", "1268", "2501", "Biel", "CH", "", "", "", "", "", "", "", "1949.75", "CHF", "S", "Pia-Maria Rutschmann-Schnyder",
             "Grosse Marktgasse", "28", "9400", "Rorschach", "CH", "QRR", "210000000003139471430009017", "Auftrag vom 15.06.2020", "EPD");
 
-        private readonly TestDatabases databases = new TestDatabases();
-
-        internal PaymentsData()
+        internal PaymentsData() : base("Muster AG")
         {
             // The clearing numbers' bank names come from the bank master in the program's VALNEREL folder.
             UserContext.Instance.ValnerelProgramPath = Path.Combine(TestDatabases.ProgramPath, "VALNEREL");
-            UserContext.Instance.NotifyCurrentMandatorChanged();
-            var mandator = new Mandator(KindOfDB.UserData, DbOpenMode.ReadWrite);
-            mandator.AddNew();
-            mandator.Name = "Muster AG";
-            mandator.Number = 1;
-            mandator.DBType = 0;
-            mandator.Id = Guid.NewGuid();
-            mandator.Save();
-            UserContext.Instance.CurrentMandatorId = mandator.MandatorId.Value;
-            UserContext.Instance.UserIsAdmin = true;
-            if (UserContext.Instance.LockManager == null)
-            {
-                // Once per process, as the program does at its start; the lock folder outlives the databases.
-                UserContext.Instance.RootDataPath = Path.Combine(Path.GetTempPath(), "pc10payments-locks");
-                DefaultLockEnv.InitLockManager();
-            }
-            UserContext.Instance.NavigateBar = new NavigateBar();
+            // The administrator the set-up creates, logged in (the transfer asks the user for his second factor).
+            UserContext.Instance.UserId = User.InsertUser("Admin", "Administrator", "", true);
             foreach (var feature in new[] { Feature.Payments, Feature.IxsaTro, Feature.Interfaces, Feature.ExecuteQrPayment,
                                             Feature.CreateQrPayment, Feature.PaymentStandingOrder, Feature.PaymentList })
                 UserContext.Instance.SetEnabled(feature, true);
-            UserContext.Instance.PrinterTemplatesPath = Path.Combine(TestDatabases.ProgramPath, "PrinterTemplates");
-            UserContext.Instance.PrinterWorkTemplatesPath = Path.Combine(Folder, "Work");
-            UserContext.Instance.ExportPath = Path.Combine(Folder, "Export");
-            UserContext.Instance.TempDataPath = Path.Combine(Folder, "Temp");
-            Directory.CreateDirectory(UserContext.Instance.ExportPath);
-            Directory.CreateDirectory(UserContext.Instance.PrinterWorkTemplatesPath);
-            Directory.CreateDirectory(UserContext.Instance.TempDataPath);
-            Category.AddDefaultCategories(mandator.MandatorId.Value);
-            // The user has every permission for the mandator, as the user configuration grants them to an administrator.
-            foreach (int permission in Enum.GetValues(typeof(ComponentPermission)).Cast<int>().Distinct())
-            {
-                var grant = new MandatorUserPermission(KindOfDB.UserData, DbOpenMode.ReadWrite);
-                grant.AddNew();
-                grant.MandatorId = mandator.MandatorId.Value;
-                grant.UserId = UserContext.Instance.UserId;
-                grant.PermissionEnum = permission;
-                grant.Save();
-            }
+            // The start's update check allows the bank transactions when no update of the program data runs.
+            UserContext.Instance.OnlineTransactionsAllowed = true;
+            UseFolder();
+            GrantAll();
 
-            DebitAccount = Account.InsertAccount(KindOfDB.UserData, DebitIban, DebitAccountType.Bank, "", "483", "Geschaeftskonto",
-                new StructuredAddress { Name = "Muster AG", StreetName = "Bahnhofstrasse", BuildingNumber = "1", PostCode = "8001", TownName = "Zuerich", CountryCode = "CH" },
-                "CHF", "");
-            AccountPerMandator.BindAccountPerMandator(DebitAccount, mandator.MandatorId.Value, true);
+            DebitAccount = AddAccount(DebitIban, "", "483", "Geschaeftskonto",
+                new StructuredAddress { Name = "Muster AG", StreetName = "Bahnhofstrasse", BuildingNumber = "1", PostCode = "8001", TownName = "Zuerich", CountryCode = "CH" });
         }
 
         internal Guid DebitAccount { get; }
-
-        internal string Folder => databases.Folder;
 
         /// <summary>
         /// The QR-bill saved as a pending payment from the debit account, as the QR dialog saves a scanned or typed bill.
@@ -103,13 +66,5 @@ namespace ZalroRix.PaymentComponents.PCPayments.Tests
             payments.Query.Load();
             return payments.Cast<VWPayment>().ToArray();
         }
-
-        /// <summary>The text of the last HTML export.</summary>
-        internal string Export()
-        {
-            return File.ReadAllText(Path.Combine(UserContext.Instance.ExportPath, "export.html"), Encoding.UTF8);
-        }
-
-        public void Dispose() => databases.Dispose();
     }
 }

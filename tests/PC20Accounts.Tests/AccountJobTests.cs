@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using Tests.Shared;
 using Xunit;
 using ZalroRix.PaymentComponents.PCAccounts.Classes;
 using ZalroRix.PaymentComponents.PCAccounts.Controls;

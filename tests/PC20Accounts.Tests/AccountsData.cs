@@ -2,15 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Text;
+using Tests.Shared;
 using ZalroRix.Shared.Core;
 using ZalroRix.Shared.Core.StructuredAddress;
 using ZalroRix.Shared.DAL.DalUserData;
-using ZalroRix.Shared.DAL.Tests;
 using ZalroRix.Shared.FinancialBusinessFunctions;
 using ZalroRix.Shared.FinancialBusinessFunctions.ImportExport;
-using ZalroRix.Shared.GUI.Classes;
-using ZalroRix.Shared.GUI.Controls.NavigationPane;
 
 namespace ZalroRix.PaymentComponents.PCAccounts.Tests
 {
@@ -20,60 +17,21 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Tests
     /// The household and ISR features are on, as the pane shows categories, rules and ISR credits only with them. Reports and
     /// exports go into the folder.
     /// </summary>
-    internal sealed class AccountsData : IDisposable
+    internal sealed class AccountsData : MandatorData
     {
         internal const string Iban = "CH9300762011623852957";
         internal const string BesrId = "123456";
         internal static readonly DateTime Day1 = DateTime.Today.AddDays(-10);
         internal static readonly DateTime Day2 = DateTime.Today.AddDays(-5);
 
-        private readonly TestDatabases databases = new TestDatabases();
-
-        internal AccountsData()
+        internal AccountsData() : base("Muster AG")
         {
-            // The panes read on pool threads, which open the databases of the current paths; a change of mandator
-            // drops the connections of the previous one, as when the program switches mandators.
-            UserContext.Instance.NotifyCurrentMandatorChanged();
-            var mandator = new Mandator(KindOfDB.UserData, DbOpenMode.ReadWrite);
-            mandator.AddNew();
-            mandator.Name = "Muster AG";
-            mandator.Number = 1;
-            mandator.DBType = 0;
-            mandator.Id = Guid.NewGuid();
-            mandator.Save();
-            UserContext.Instance.CurrentMandatorId = mandator.MandatorId.Value;
-            UserContext.Instance.UserIsAdmin = true;
-            if (UserContext.Instance.LockManager == null)
-            {
-                // Once per process, as the program does at its start; the lock folder outlives the databases.
-                UserContext.Instance.RootDataPath = Path.Combine(Path.GetTempPath(), "pc20accounts-locks");
-                DefaultLockEnv.InitLockManager();
-            }
-            UserContext.Instance.NavigateBar = new NavigateBar();
             UserContext.Instance.SetEnabled(Feature.Household, true);
             UserContext.Instance.SetEnabled(Feature.FtStatementAndEsr, true);
-            UserContext.Instance.PrinterTemplatesPath = Path.Combine(TestDatabases.ProgramPath, "PrinterTemplates");
-            UserContext.Instance.PrinterWorkTemplatesPath = Path.Combine(Folder, "Work");
-            UserContext.Instance.ExportPath = Path.Combine(Folder, "Export");
-            UserContext.Instance.TempDataPath = Path.Combine(Folder, "Temp");
-            Directory.CreateDirectory(UserContext.Instance.ExportPath);
-            Directory.CreateDirectory(UserContext.Instance.PrinterWorkTemplatesPath);
-            Directory.CreateDirectory(UserContext.Instance.TempDataPath);
-            Category.AddDefaultCategories(mandator.MandatorId.Value);
-            // The user has every permission for the mandator, as the user configuration grants them to an administrator.
-            foreach (int permission in Enum.GetValues(typeof(ComponentPermission)).Cast<int>().Distinct())
-            {
-                var grant = new MandatorUserPermission(KindOfDB.UserData, DbOpenMode.ReadWrite);
-                grant.AddNew();
-                grant.MandatorId = mandator.MandatorId.Value;
-                grant.UserId = UserContext.Instance.UserId;
-                grant.PermissionEnum = permission;
-                grant.Save();
-            }
+            UseFolder();
+            GrantAll();
 
-            Bank = Account.InsertAccount(KindOfDB.UserData, Iban, DebitAccountType.Bank, "", "762", "Betriebskonto",
-                new StructuredAddress { Name = "Muster AG" }, "CHF", BesrId);
-            AccountPerMandator.BindAccountPerMandator(Bank, mandator.MandatorId.Value, true);
+            Bank = AddAccount(Iban, "", "762", "Betriebskonto", new StructuredAddress { Name = "Muster AG" }, BesrId);
             Import.InitImport();
             string file = Path.Combine(Folder, "auszug.mt940");
             File.WriteAllText(file, string.Join("\r\n",
@@ -92,8 +50,6 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Tests
 
         internal Guid Bank { get; }
 
-        internal string Folder => databases.Folder;
-
         /// <summary>The booking texts of the account's stored bookings, oldest first.</summary>
         internal static List<string> Bookings(Guid accountId)
         {
@@ -102,21 +58,5 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Tests
             transactions.Query.Load();
             return transactions.Cast<AccountTransaction>().OrderBy(t => t.BookingDate).Select(t => t.BookingText1).ToList();
         }
-
-        internal static Guid CategoryId(string name)
-        {
-            var categories = new VWCategoryCollection(KindOfDB.UserData);
-            categories.Query.Where(categories.Query.MandatorId.Equal(UserContext.Instance.CurrentMandatorId));
-            categories.Query.Load();
-            return categories.First(c => c.Category == name).CategoryId.Value;
-        }
-
-        /// <summary>The text of the last HTML export.</summary>
-        internal string Export()
-        {
-            return File.ReadAllText(Path.Combine(UserContext.Instance.ExportPath, "export.html"), Encoding.UTF8);
-        }
-
-        public void Dispose() => databases.Dispose();
     }
 }

@@ -1,5 +1,6 @@
 using System.Linq;
 using System.Windows.Forms;
+using Tests.Shared;
 using Xunit;
 using ZalroRix.PaymentComponents.PCBrowser;
 using ZalroRix.PaymentComponents.PCBrowser.Forms;

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Windows.Forms;
+using Tests.Shared;
 using Xunit;
 using ZalroRix.PaymentComponents.PCConfig.Controls;
 using ZalroRix.PaymentComponents.PCConfig.Forms;

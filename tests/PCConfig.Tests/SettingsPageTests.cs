@@ -1,5 +1,6 @@
 using System.Reflection;
 using System.Resources;
+using Tests.Shared;
 using Xunit;
 using ZalroRix.ConfigurationComponents.ConfigPayments;
 using ZalroRix.Shared.DAL.DalUserData;

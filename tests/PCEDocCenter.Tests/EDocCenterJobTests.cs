@@ -18,11 +18,12 @@ namespace ZalroRix.PaymentComponents.PCEDocCenter.Tests
     {
         /// <summary>The view and its navigation as the pane's entry (EDocCenterButton) joins them, shown side by side as
         /// the main window shows a pane; the entry itself checks that the host program carries the product's key, which
-        /// the test runner does not. The pane's background work reports back through the window's message loop.</summary>
-        private static EDocCenterNavigation Pane()
+        /// the test runner does not. The pane's background work reports back through the window's message loop. The main
+        /// window hides the view of a pane not selected.</summary>
+        private static EDocCenterNavigation Pane(bool selected = true)
         {
             SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
-            var view = new EDocCenterView { Dock = DockStyle.Fill };
+            var view = new EDocCenterView { Dock = DockStyle.Fill, Visible = selected };
             var nav = new EDocCenterNavigation(view) { Dock = DockStyle.Left };
             var window = new Form { ClientSize = new System.Drawing.Size(1000, 600) };
             window.Controls.Add(view);
@@ -150,6 +151,21 @@ namespace ZalroRix.PaymentComponents.PCEDocCenter.Tests
                 nav.tvDocs.SelectedNode = nav.tvDocs.Nodes.Cast<TreeNode>().Single(n => n.Text == "Heruntergeladene E-Dokumente");
                 nav.OnNewFolderClick(null, EventArgs.Empty);
                 Assert.Null(EDocNode.GetSubNodes(((TreeNodeInfo)nav.tvDocs.SelectedNode.Tag).EDocNode.NodeId.Value));
+            }
+        }
+
+        [Fact]
+        public void A_dialog_can_open_while_the_pane_is_hidden_after_another_browser_was_disposed()
+        {
+            using (var data = new EDocData())
+            using (var nav = Pane(false))
+            {
+                // The main window disposes the panes not licensed (the browser pane) once all are made; a message box
+                // then disables the other open windows, and Mono has every control of them refreshed.
+                new WebBrowser().Dispose();
+                Form window = nav.FindForm();
+                window.Enabled = false;
+                window.Enabled = true;
             }
         }
 

@@ -6,11 +6,10 @@ using System.Text;
 using System.Windows.Forms;
 using ICSharpCode.SharpZipLib.GZip;
 using ICSharpCode.SharpZipLib.Tar;
+using Tests.Shared;
 using ZalroRix.Shared.Core;
 using ZalroRix.Shared.Core.StructuredAddress;
 using ZalroRix.Shared.DAL.DalUserData;
-using ZalroRix.Shared.DAL.Tests;
-using ZalroRix.Shared.GUI.Classes;
 
 namespace ZalroRix.PaymentComponents.PCEDocCenter.Tests
 {
@@ -19,49 +18,28 @@ namespace ZalroRix.PaymentComponents.PCEDocCenter.Tests
     /// center licensed, the storage type chosen (database only), and the files a user gets from PostFinance and the
     /// bank: a statement archive (as*.tar.gz), PDFs named as PostFinance names them, a camt.054 of ESR credits.
     /// </summary>
-    internal sealed class EDocData : IDisposable
+    internal sealed class EDocData : MandatorData
     {
         internal const string PfIban = "CH1409000000800000022";
         internal const string Iban = "CH9300762011623852957";
         internal static readonly Encoding Latin1 = Encoding.GetEncoding("ISO-8859-1");
         internal static readonly DateTime LastMonth = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1).AddMonths(-1);
 
-        private readonly TestDatabases databases = new TestDatabases();
-
-        internal EDocData()
+        internal EDocData() : base("Muster AG")
         {
-            UserContext.Instance.NotifyCurrentMandatorChanged();
-            var mandator = new Mandator(KindOfDB.UserData, DbOpenMode.ReadWrite);
-            mandator.AddNew();
-            mandator.Name = "Muster AG";
-            mandator.Number = 1;
-            mandator.DBType = 0;
-            mandator.Id = Guid.NewGuid();
-            mandator.Save();
-            UserContext.Instance.CurrentMandatorId = mandator.MandatorId.Value;
-            UserContext.Instance.UserIsAdmin = true;
-            if (UserContext.Instance.LockManager == null)
-            {
-                UserContext.Instance.RootDataPath = Path.Combine(Path.GetTempPath(), "pcedoccenter-locks");
-                DefaultLockEnv.InitLockManager();
-            }
             UserContext.Instance.SetEnabled(Feature.EDocumentCenter, true);
             UserContext.Instance.ExportPath = Path.Combine(Folder, "Export");
             Directory.CreateDirectory(UserContext.Instance.ExportPath);
             Settings.WriteProfileBool("CCEDocCenter", "UserMustChooseSaveSpaceType", false);
             Settings.WriteProfileInt("CCEDocCenter", "SaveSpaceType", 0);
 
-            PfAccount = Account.InsertAccount(KindOfDB.UserData, PfIban, DebitAccountType.Bank, "800000022", "9000", "Postkonto", new StructuredAddress { Name = "Muster AG" }, "CHF", "");
-            BankAccount = Account.InsertAccount(KindOfDB.UserData, Iban, DebitAccountType.Bank, "", "762", "Betriebskonto", new StructuredAddress { Name = "Muster AG" }, "CHF", "");
-            AccountPerMandator.BindAccountPerMandator(PfAccount, mandator.MandatorId.Value, true);
-            AccountPerMandator.BindAccountPerMandator(BankAccount, mandator.MandatorId.Value, true);
+            PfAccount = AddAccount(PfIban, "800000022", "9000", "Postkonto", new StructuredAddress { Name = "Muster AG" });
+            BankAccount = AddAccount(Iban, "", "762", "Betriebskonto", new StructuredAddress { Name = "Muster AG" });
         }
 
         internal Guid PfAccount { get; }
 
         internal Guid BankAccount { get; }
-
-        internal string Folder => databases.Folder;
 
         /// <summary>PostFinance's statement of last month for account 80-2-2, two bookings with their pictures.</summary>
         internal static byte[] StatementArchive()
@@ -141,7 +119,5 @@ namespace ZalroRix.PaymentComponents.PCEDocCenter.Tests
                 System.Threading.Thread.Sleep(50);
             }
         }
-
-        public void Dispose() => databases.Dispose();
     }
 }

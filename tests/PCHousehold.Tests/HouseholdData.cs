@@ -1,15 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
-using System.Text;
+using Tests.Shared;
 using ZalroRix.Shared.Core;
 using ZalroRix.Shared.Core.StructuredAddress;
 using ZalroRix.Shared.DAL.DalUserData;
-using ZalroRix.Shared.DAL.Tests;
 using ZalroRix.Shared.FinancialBusinessFunctions;
 using ZalroRix.Shared.FinancialBusinessFunctions.ImportExport;
-using ZalroRix.Shared.GUI.Controls.NavigationPane;
 
 namespace ZalroRix.PaymentComponents.PCHousehold.Tests
 {
@@ -18,38 +15,19 @@ namespace ZalroRix.PaymentComponents.PCHousehold.Tests
     /// private account's statement of last and this month is imported from an MT940 file and its bookings have
     /// categories, as the accounts pane leaves them. Reports are exported into the folder.
     /// </summary>
-    internal sealed class HouseholdData : IDisposable
+    internal sealed class HouseholdData : MandatorData
     {
         internal const string PrivateIban = "CH9300762011623852957";
         internal const string SavingsIban = "CH5604835012345678009";
         internal static readonly DateTime LastMonth = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1).AddMonths(-1);
 
-        private readonly TestDatabases databases = new TestDatabases();
-
-        internal HouseholdData()
+        internal HouseholdData() : base("Familie Muster")
         {
-            var mandator = new Mandator(KindOfDB.UserData, DbOpenMode.ReadWrite);
-            mandator.AddNew();
-            mandator.Name = "Familie Muster";
-            mandator.Number = 1;
-            mandator.DBType = 0;
-            mandator.Id = Guid.NewGuid();
-            mandator.Save();
-            UserContext.Instance.CurrentMandatorId = mandator.MandatorId.Value;
-            UserContext.Instance.UserIsAdmin = true;
-            UserContext.Instance.NavigateBar = new NavigateBar();
-            UserContext.Instance.PrinterTemplatesPath = Path.Combine(TestDatabases.ProgramPath, "PrinterTemplates");
-            UserContext.Instance.PrinterWorkTemplatesPath = Path.Combine(Folder, "Work");
-            UserContext.Instance.ExportPath = Path.Combine(Folder, "Export");
-            UserContext.Instance.TempDataPath = Path.Combine(Folder, "Temp");
-            Directory.CreateDirectory(UserContext.Instance.ExportPath);
-            Directory.CreateDirectory(UserContext.Instance.PrinterWorkTemplatesPath);
-            Category.AddDefaultCategories(mandator.MandatorId.Value);
+            UseFolder();
 
             Private = Account.InsertAccount(KindOfDB.UserData, PrivateIban, DebitAccountType.Bank, "", "762", "Privatkonto", new StructuredAddress { Name = "Hans Muster" }, "CHF", "");
-            Savings = Account.InsertAccount(KindOfDB.UserData, SavingsIban, DebitAccountType.Bank, "", "4835", "Sparkonto", new StructuredAddress { Name = "Hans Muster" }, "CHF", "");
             // As the account dialog does; the import binds the statement's account itself.
-            AccountPerMandator.BindAccountPerMandator(Savings, mandator.MandatorId.Value, true);
+            Savings = AddAccount(SavingsIban, "", "4835", "Sparkonto", new StructuredAddress { Name = "Hans Muster" });
             Import.InitImport();
             string file = Path.Combine(Folder, "privat.mt940");
             File.WriteAllText(file, string.Join("\r\n",
@@ -78,23 +56,5 @@ namespace ZalroRix.PaymentComponents.PCHousehold.Tests
         internal Guid Private { get; }
 
         internal Guid Savings { get; }
-
-        internal string Folder => databases.Folder;
-
-        internal static Guid CategoryId(string name)
-        {
-            var categories = new VWCategoryCollection(KindOfDB.UserData);
-            categories.Query.Where(categories.Query.MandatorId.Equal(UserContext.Instance.CurrentMandatorId));
-            categories.Query.Load();
-            return categories.First(c => c.Category == name).CategoryId.Value;
-        }
-
-        /// <summary>The text of the last HTML export.</summary>
-        internal string Export()
-        {
-            return File.ReadAllText(Path.Combine(UserContext.Instance.ExportPath, "export.html"), Encoding.UTF8);
-        }
-
-        public void Dispose() => databases.Dispose();
     }
 }

@@ -15,6 +15,7 @@ namespace ZalroRix.PaymentComponents.PCSearch.Tests
     /// The jobs of the SEARCH pane on a recorded account and pending payment: the text typed into the full-text
     /// search box, the hits in the pane's grid, then filtered, opened and exported as the user does.
     /// </summary>
+    [Collection("Search box")]
     public class SearchJobTests : IDisposable
     {
         private readonly SearchPane pane = new SearchPane();

@@ -6,12 +6,11 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using Tests.Shared;
 using ZalroRix.PaymentComponents.PCSearch.Managers;
 using ZalroRix.Shared.Core;
 using ZalroRix.Shared.Core.StructuredAddress;
 using ZalroRix.Shared.DAL.DalUserData;
-using ZalroRix.Shared.DAL.Tests;
-using ZalroRix.Shared.GUI.Classes;
 using ZalroRix.Shared.GUI.Controls.NavigationPane;
 
 namespace ZalroRix.PaymentComponents.PCSearch.Tests
@@ -30,45 +29,16 @@ namespace ZalroRix.PaymentComponents.PCSearch.Tests
         internal const string Iban = "CH9300762011623852957";
         internal const string BeneficiaryIban = "CH5604835012345678009";
 
-        private readonly TestDatabases databases = new TestDatabases();
-        private readonly System.Windows.Forms.Timer watcher = new System.Windows.Forms.Timer { Interval = 50 };
-        private readonly Queue<DialogResult> answers = new Queue<DialogResult>();
-        private readonly List<KeyValuePair<Type, Action<Form>>> handlers = new List<KeyValuePair<Type, Action<Form>>>();
-        private readonly HashSet<Form> seen = new HashSet<Form>();
-        private string fileToChoose;
+        private readonly MandatorData data = new MandatorData("Muster AG");
+        private readonly Dialogs dialogs = new Dialogs();
 
         internal SearchPane()
         {
-            UserContext.Instance.NotifyCurrentMandatorChanged();
-            var mandator = new Mandator(KindOfDB.UserData, DbOpenMode.ReadWrite);
-            mandator.AddNew();
-            mandator.Name = "Muster AG";
-            mandator.Number = 1;
-            mandator.DBType = 0;
-            mandator.Id = Guid.NewGuid();
-            mandator.Save();
-            UserContext.Instance.CurrentMandatorId = mandator.MandatorId.Value;
-            UserContext.Instance.UserIsAdmin = true;
-            if (UserContext.Instance.LockManager == null)
-            {
-                // Once per process, as the program does at its start; the lock folder outlives the databases.
-                UserContext.Instance.RootDataPath = Path.Combine(Path.GetTempPath(), "pcsearch-locks");
-                DefaultLockEnv.InitLockManager();
-            }
-            UserContext.Instance.ExportPath = databases.Folder;
-            foreach (int permission in Enum.GetValues(typeof(ComponentPermission)).Cast<int>().Distinct())
-            {
-                var grant = new MandatorUserPermission(KindOfDB.UserData, DbOpenMode.ReadWrite);
-                grant.AddNew();
-                grant.MandatorId = mandator.MandatorId.Value;
-                grant.UserId = UserContext.Instance.UserId;
-                grant.PermissionEnum = permission;
-                grant.Save();
-            }
+            UserContext.Instance.ExportPath = data.Folder;
+            data.GrantAll();
 
-            AccountId = Account.InsertAccount(KindOfDB.UserData, Iban, DebitAccountType.Bank, "", "762", "Betriebskonto",
-                new StructuredAddress { Name = "Muster AG", StreetName = "Bahnhofstrasse", PostCode = "8001", TownName = "Zürich" }, "CHF", "");
-            AccountPerMandator.BindAccountPerMandator(AccountId, mandator.MandatorId.Value, true);
+            AccountId = data.AddAccount(Iban, "", "762", "Betriebskonto",
+                new StructuredAddress { Name = "Muster AG", StreetName = "Bahnhofstrasse", PostCode = "8001", TownName = "Zürich" });
             var payment = new Payment(KindOfDB.UserData, DbOpenMode.ReadWrite);
             payment.AddNew();
             payment.AccountId = AccountId;
@@ -87,7 +57,7 @@ namespace ZalroRix.PaymentComponents.PCSearch.Tests
             payment.BenAddressType = AddressType.Structured;
             payment.BankAddressType = AddressType.Unstructured;
             payment.Message = "Rechnung 4711";
-            payment.MandatorId = mandator.MandatorId.Value;
+            payment.MandatorId = data.MandatorId;
             payment.QRManuallyCreated = 0;
             payment.Save();
             PaymentId = payment.PaymentId.Value;
@@ -107,8 +77,6 @@ namespace ZalroRix.PaymentComponents.PCSearch.Tests
             container.TopToolStripPanel.Controls.Add(View.toolStrip1);
             FulltextSearchToolStripManager.ConfigureSearchToolStrip(container.TopToolStripPanel);
             SearchBox = ((ToolStrip)View.toolStrip1.Items.OfType<ToolStripControlHost>().Single().Control).Items.OfType<ToolStripTextBox>().Single();
-            watcher.Tick += (s, e) => Look();
-            watcher.Start();
             Show();
         }
 
@@ -120,9 +88,9 @@ namespace ZalroRix.PaymentComponents.PCSearch.Tests
 
         internal Guid PaymentId { get; }
 
-        internal string Folder => databases.Folder;
+        internal string Folder => data.Folder;
 
-        internal List<string> Messages { get; } = new List<string>();
+        internal List<string> Messages => dialogs.Messages;
 
         internal DataGridView Grid => (DataGridView)View.Controls.Find("searchDataGridView", true).Single();
 
@@ -153,24 +121,11 @@ namespace ZalroRix.PaymentComponents.PCSearch.Tests
 
         internal ToolStripItem ToolStripItem(string name) => View.toolStrip1.Items.Find(name, true).Single();
 
-        internal SearchPane On<T>(Action<T> handler) where T : Form
-        {
-            handlers.Add(new KeyValuePair<Type, Action<Form>>(typeof(T), f => handler((T)f)));
-            return this;
-        }
+        internal Dialogs On<T>(Action<T> handler) where T : Form => dialogs.On(handler);
 
-        internal SearchPane Answer(params DialogResult[] results)
-        {
-            foreach (var result in results)
-                answers.Enqueue(result);
-            return this;
-        }
+        internal Dialogs Answer(params DialogResult[] results) => dialogs.Answer(results);
 
-        internal SearchPane ChooseFile(string path)
-        {
-            fileToChoose = path;
-            return this;
-        }
+        internal Dialogs ChooseFile(string path) => dialogs.ChooseFile(path);
 
         /// <summary>Lets the window work for that many milliseconds.</summary>
         internal static void Pump(int milliseconds)
@@ -183,54 +138,7 @@ namespace ZalroRix.PaymentComponents.PCSearch.Tests
             }
         }
 
-        private void Look()
-        {
-            foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
-            {
-                if (!form.Visible || seen.Contains(form) || form == this)
-                    continue;
-                if (form.GetType().Name == "MessageBoxForm")
-                {
-                    seen.Add(form);
-                    var text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-                    Messages.Add(text != null ? (string)text.GetValue(form) : form.Text);
-                    DialogResult answer = answers.Count > 0 ? answers.Dequeue() : DialogResult.Cancel;
-                    form.BeginInvoke((Action)(() => form.DialogResult = answer));
-                }
-                else if (form.GetType().Name == "DialogForm" && fileToChoose != null)
-                {
-                    seen.Add(form);
-                    string path = fileToChoose;
-                    fileToChoose = null;
-                    form.BeginInvoke((Action)(() =>
-                    {
-                        var all = All(form).ToList();
-                        all.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
-                        all.OfType<Button>().First(b => b.DialogResult != DialogResult.Cancel && b.Text.Length > 0 && !b.Text.Contains("Cancel")).PerformClick();
-                    }));
-                }
-                else
-                {
-                    int i = handlers.FindIndex(h => h.Key.IsInstanceOfType(form));
-                    if (i < 0)
-                        continue;
-                    seen.Add(form);
-                    Action<Form> handler = handlers[i].Value;
-                    handlers.RemoveAt(i);
-                    form.BeginInvoke((Action)(() => handler(form)));
-                }
-            }
-        }
-
-        internal static IEnumerable<Control> All(Control root)
-        {
-            foreach (Control c in root.Controls)
-            {
-                yield return c;
-                foreach (Control d in All(c))
-                    yield return d;
-            }
-        }
+        internal static IEnumerable<Control> All(Control root) => Dialogs.All(root);
 
         public IPaymentComponent FindPaymentComponentByNavigateButtonKey(string navigateButtonKey) => null;
 
@@ -242,9 +150,8 @@ namespace ZalroRix.PaymentComponents.PCSearch.Tests
         {
             if (disposing)
             {
-                watcher.Stop();
-                watcher.Dispose();
-                databases.Dispose();
+                dialogs.Dispose();
+                data.Dispose();
             }
             base.Dispose(disposing);
         }

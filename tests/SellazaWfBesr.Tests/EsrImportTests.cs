@@ -39,7 +39,8 @@ namespace ZalroRix.Utilities.SellazaWfBesr2.Tests
             File.WriteAllText(paths, "[e-banking Paths]\r\nShellDynamicData=" + shell + "\r\n");
             File.WriteAllText(RedirectFile, "[RedirectPath]\r\nPathFile=" + paths + "\r\n");
 
-            int userId = User.InsertUser("Muster", "", "", true);
+            // The new installation's only user, the built-in administrator without password.
+            int userId = User.GetDefaultUserId();
             int mandatorNumber;
             int mandatorId = Mandator.Insert("Muster AG", "", "", false, 0, null, 0, 0, string.Empty, out mandatorNumber);
             MandatorUser.SaveMandatorUser(mandatorId, userId);
@@ -49,7 +50,7 @@ namespace ZalroRix.Utilities.SellazaWfBesr2.Tests
 
             // The main program's session at the moment it starts the shell.
             UserContext.Instance.UserId = userId;
-            UserContext.Instance.UserName = "Muster";
+            UserContext.Instance.UserName = User.GetNameFromId(userId);
             UserContext.Instance.CurrentMandatorId = mandatorId;
             UserContext.Instance.CurrentMandatorName = "Muster AG";
             UserContext.Instance.CurrentMandatorNumber = mandatorNumber;

@@ -10,11 +10,8 @@ using ZalroRix.NovaCloud.NAXDatabase.Enums;
 using ZalroRix.NovaCloud.NAXDatabase.Interfaces;
 using ZalroRix.Shared.DAL.Database.Infrastructure.Interface;
 using ZalroRix.Shared.Core;
-using ZalroRix.Shared.DAL.DalShared;
 using ZalroRix.Shared.DAL.DalUserData;
-
-// The databases, the user and the mandator are the program's static UserContext, so the tests run one after the other.
-[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+using ZalroRix.Shared.DAL.Tests;
 
 namespace ZalroRix.NovaCloud.Tests
 {
@@ -28,22 +25,11 @@ namespace ZalroRix.NovaCloud.Tests
 
         private static readonly System.Collections.Concurrent.BlockingCollection<string> ServerOutput = new System.Collections.Concurrent.BlockingCollection<string>();
 
+        private readonly TestDatabases databases = new TestDatabases();
+
         internal CloudEnvironment()
         {
             string output = AppDomain.CurrentDomain.BaseDirectory;
-            string programPath = File.Exists(Path.Combine(output, "Template", "PmShared.sqlite")) ? output : Path.GetFullPath(Path.Combine(output, "..", "..", "..", "..", "bin"));
-            Folder = Path.Combine(Path.GetTempPath(), "cloud-tests-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(Folder);
-            foreach (var name in new[] { "PmShared.sqlite", "PmUserData.sqlite", "PmWelletro.sqlite" })
-                File.Copy(Path.Combine(programPath, "Template", name), Path.Combine(Folder, name));
-
-            UserContext.Instance.ProgramPath = programPath;
-            UserContext.Instance.UserDataPath = Folder;
-            UserContext.Instance.BaseDataPath = Folder;
-            DalDBManager.InitDal();
-            DalDBManager.SpecialDbPath = Folder;
-            DalDBManager.SpecialDbPassword = Cryptor.DecryptString(File.ReadAllText(Path.Combine(programPath, "ZalroRix.Shared.Core.SQLite.bin")));
-
             var mandator = new Mandator(KindOfDB.UserData, DbOpenMode.ReadWrite);
             mandator.AddNew();
             mandator.Name = "Muster AG";
@@ -71,7 +57,7 @@ namespace ZalroRix.NovaCloud.Tests
             }
         }
 
-        internal string Folder { get; }
+        internal string Folder => databases.Folder;
 
         /// <summary>
         /// The stand-in runs as the README starts it, in its own process (it ends with the tests, when its input
@@ -172,12 +158,6 @@ namespace ZalroRix.NovaCloud.Tests
             return payment;
         }
 
-        public void Dispose()
-        {
-            DalDBManager.CloseAllConnections();
-            DalDBManager.SpecialDbPath = null;
-            DalDBManager.SpecialDbPassword = null;
-            try { Directory.Delete(Folder, true); } catch (IOException) { }
-        }
+        public void Dispose() => databases.Dispose();
     }
 }

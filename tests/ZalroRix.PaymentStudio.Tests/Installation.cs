@@ -1,7 +1,6 @@
-using System;
 using System.IO;
+using System.Reflection;
 using ZalroRix.Shared.Core;
-using ZalroRix.Shared.DAL.DalShared;
 using ZalroRix.Shared.DAL.DalUserData;
 using ZalroRix.Shared.GUI.Classes;
 
@@ -11,30 +10,22 @@ using ZalroRix.Shared.GUI.Classes;
 namespace ZalroRix.PaymentStudio.Tests
 {
     /// <summary>
-    /// A first start on an empty data folder, as Program.Startup does it: the databases from the program's
-    /// templates, the trial's features, the default mandator and the user the start logs in.
+    /// A first start on an empty data folder, as Program.Startup does it: the shared first start with the trial's
+    /// features and the user the start logs in.
     /// </summary>
-    public abstract class Installation : IDisposable
+    public abstract class Installation : global::Tests.Shared.Installation
     {
-        protected readonly string Folder = Path.Combine(Path.GetTempPath(), "paymentstudio-tests-" + Guid.NewGuid().ToString("N"));
-        protected readonly string ProgramPath;
-        protected readonly int MandatorId;
-
-        protected Installation()
+        static Installation()
         {
-            // The program folder with the templates: the build output (bin/ at the root, or the folder of the parts).
-            ProgramPath = AppDomain.CurrentDomain.BaseDirectory;
-            if (!File.Exists(Path.Combine(ProgramPath, "Template", "PmShared.sqlite")))
-                ProgramPath = Path.GetFullPath(Path.Combine(ProgramPath, "..", "..", "..", "..", "bin"));
-            string dataFolder = Path.Combine(Folder, "Data");
-            Directory.CreateDirectory(dataFolder);
-            UserContext.Instance.ProgramPath = ProgramPath;
-            UserContext.Instance.RootDataPath = Folder;
-            UserContext.Instance.BaseDataPath = dataFolder;
-            UserContext.Instance.UserDataPath = dataFolder;
-            UserContext.Instance.TempDataPath = Path.Combine(Folder, "Temp");
-            Directory.CreateDirectory(Path.Combine(Folder, "Support"));
-            UserContext.Instance.XmlLogWriter = new ZalroRix.Shared.Core.Log.XmlLogWriter(Path.Combine(Folder, "Support"));
+            // A started program compares every loaded program file with its own strong name (the program file's, from
+            // the domain's evidence; see Program.CurrentDomain_AssemblyLoad). Here the test host is the program, so the
+            // domain is given the program file's strong name, as the started program has it.
+            typeof(Cryptor).GetField("_currentStrongName", BindingFlags.NonPublic | BindingFlags.Static)
+                .SetValue(null, Cryptor.GetStrongName(typeof(ZalroRix.PaymentStudio.Forms.MainForm).Assembly));
+        }
+
+        protected override void Start()
+        {
             UserContext.Instance.SetFeatures(null);
             // The lock manager is made once a process (as the start does it), in a folder that outlives the tests.
             if (UserContext.Instance.LockManager == null)
@@ -43,23 +34,12 @@ namespace ZalroRix.PaymentStudio.Tests
                 DefaultLockEnv.InitLockManager();
                 UserContext.Instance.RootDataPath = Folder;
             }
-            DalDBManager.InitDal();
-            DalDBManager.SpecialDbPath = dataFolder;
-            DalDBManager.SpecialDbPassword = Cryptor.DecryptString(File.ReadAllText(Path.Combine(ProgramPath, "ZalroRix.Shared.Core.SQLite.bin")));
-            DatabaseEnvironment.EnsureDatabaseFiles(out bool copied, false);
-
-            MandatorId = Mandator.AddDefaultMandator();
-            UserContext.Instance.UserId = User.GetDefaultUserId();
-            UserContext.Instance.UserName = User.GetNameFromId(UserContext.Instance.UserId);
-            UserContext.Instance.CurrentMandatorId = MandatorId;
         }
 
-        public void Dispose()
+        protected override void SignIn()
         {
-            DalDBManager.CloseAllConnections();
-            DalDBManager.SpecialDbPath = null;
-            DalDBManager.SpecialDbPassword = null;
-            try { Directory.Delete(Folder, true); } catch (IOException) { }
+            UserContext.Instance.UserId = User.GetDefaultUserId();
+            UserContext.Instance.UserName = User.GetNameFromId(UserContext.Instance.UserId);
         }
     }
 }

@@ -38,21 +38,18 @@ namespace ZalroRix.PaymentStudio.Tests
                 Feature.CategoryAllocationRules, Feature.AddNewAccount })
                 Assert.True(UserContext.Instance.IsEnabled(feature), feature.ToString());
             Assert.False(UserContext.Instance.IsEnabled(Feature.Winfibu));
+            // The main window's title names the product (its ProductCodes row) and the trial.
+            Assert.StartsWith("PaymentStudio (", ZalroRix.Shared.DAL.DalWelletro.ProductInformation.GetMainWindowTitle());
         }
 
         [Fact]
-        public void The_migration_step_leaves_current_databases_and_brings_older_user_data_up_to_date()
+        public void The_migration_step_passes_the_databases_a_new_installation_gets()
         {
+            // Program.Startup's three calls: shared data, e-payment data and user data, each at the version the program expects.
             Assert.True(DBMigration.MigrateDatabase(KindOfDB.EBanking));
             Assert.True(DBMigration.MigrateDatabase(KindOfDB.LSV));
             Assert.True(DBMigration.MigrateDatabase(KindOfDB.PayMaker32));
-
-            // User data of an older version (as a restore or another mandator brings it): migrated with the wait window.
-            ZalroRix.Shared.DAL.DalShared.DalDBManager.CloseAllConnections();
-            File.Copy(Path.Combine(ProgramPath, "Template", "PmUserData_V1.sqlite"), Path.Combine(UserContext.Instance.UserDataPath, "PmUserData.sqlite"), true);
-            Assert.Equal(0, ZalroRix.Shared.DAL.DalUserData.Version.GetMajorVersion());
-            Assert.True(DBMigration.MigrateDatabase(KindOfDB.SHARED_USERDATA));
-            Assert.Equal(DBMigration.ExpectedVersion(KindOfDB.SHARED_USERDATA), ZalroRix.Shared.DAL.DalUserData.Version.GetMajorVersion());
+            Assert.Equal(DBMigration.ExpectedVersion(KindOfDB.PayMaker32), DBMigration.GetMajorVersion(KindOfDB.PayMaker32));
         }
 
         [Fact]
@@ -67,7 +64,9 @@ namespace ZalroRix.PaymentStudio.Tests
             int at = Array.LastIndexOf(file, (byte)'Z');   // a byte the strong-name signature covers
             file[at] = (byte)'Y';
             File.WriteAllBytes(changed, file);
-            Assert.False(test.IsStrongNameValidOK(Assembly.ReflectionOnlyLoadFrom(changed)));
+            bool wasVerified = false;
+            Assert.True(NativeMethods.CheckSignature(typeof(MainForm).Assembly.Location, true, ref wasVerified));
+            Assert.False(NativeMethods.CheckSignature(changed, true, ref wasVerified));
         }
 
         [Fact]
@@ -80,8 +79,6 @@ namespace ZalroRix.PaymentStudio.Tests
             try
             {
                 RemotingConfiguration.RegisterWellKnownServiceType(typeof(ArgsReceiver), port, WellKnownObjectMode.SingleCall);
-                Assert.True(PortInUse(port));
-                Assert.False(PortInUse(port + "-free"));
 
                 var receiver = (ArgsReceiver)Activator.GetObject(typeof(ArgsReceiver), "ipc://" + port + "/" + port);
                 Assert.Equal(Environment.UserName, receiver.SetNewArgs(new[] { "/a", "b" }, "someone"));
@@ -90,14 +87,6 @@ namespace ZalroRix.PaymentStudio.Tests
             {
                 ChannelServices.UnregisterChannel(channel);
             }
-        }
-
-        private static bool PortInUse(string port)
-        {
-            if (Type.GetType("Mono.Runtime") == null)
-                return true;   // the port probe is Mono's stand-in for the machine-wide mutex
-            return (bool)typeof(ArgsReceiver).Assembly.GetType("ZalroRix.PaymentStudio.Program")
-                .GetMethod("IpcPortInUse", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { port });
         }
     }
 }

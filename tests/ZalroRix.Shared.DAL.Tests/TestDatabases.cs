@@ -9,12 +9,13 @@ using ZalroRix.Shared.DAL.DalShared;
 namespace ZalroRix.Shared.DAL.Tests
 {
     /// <summary>
-    /// A fresh copy of the template databases of bin/Template in a temporary folder, opened the way the program
-    /// opens them (DalDBManager, with the password of the program's password file).
+    /// A fresh copy of the template databases of the program folder's Template (the build output, or bin/ at the root)
+    /// in a temporary folder, opened the way the program opens them (DalDBManager, with the password of the program's password file).
     /// </summary>
     internal sealed class TestDatabases : IDisposable
     {
-        internal static readonly string ProgramPath = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "bin"));
+        internal static readonly string ProgramPath = File.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Template", "PmShared.sqlite"))
+            ? AppDomain.CurrentDomain.BaseDirectory : Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "bin"));
 
         internal TestDatabases()
         {

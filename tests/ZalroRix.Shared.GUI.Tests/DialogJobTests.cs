@@ -73,12 +73,17 @@ namespace ZalroRix.Shared.GUI.Tests
             try { Directory.Delete(dataFolder, true); } catch (IOException) { }
         }
 
-        /// <summary>The user the program's set-up creates, with a password, and the default mandator.</summary>
+        /// <summary>
+        /// A user with a password beside the new installation's built-in Administrator (whom the start gives the default
+        /// mandator), given the default mandator as the user dialog does.
+        /// </summary>
         private int AddUserWithMandator(string name, string password)
         {
             int userId = User.InsertUser(name, string.Empty, password, true);
             Assert.True(userId > 0, UserContext.Instance.LastErrorMessage);
-            Assert.True(Mandator.AddDefaultMandator() > 0);
+            int mandatorId = Mandator.AddDefaultMandator();
+            Assert.True(mandatorId > 0);
+            Assert.True(MandatorUser.SaveMandatorUser(mandatorId, userId));
             return userId;
         }
 
@@ -91,7 +96,7 @@ namespace ZalroRix.Shared.GUI.Tests
 
             using (var dlg = new DlgLoginUser(false, true))
             using (new DialogScript(
-                (typeof(DlgLoginUser), f => { Type(f, "textBox2", "falsch"); Click(f, "btnOK"); }),
+                (typeof(DlgLoginUser), f => { Type(f, "textBox1", "anna"); Type(f, "textBox2", "falsch"); Click(f, "btnOK"); }),
                 (typeof(DlgLoginUser), f => { refused = UserContext.Instance.UserName == null; Type(f, "textBox2", "Geheim!1"); Click(f, "btnOK"); })))
             {
                 Assert.Equal(DlgLoginUser.PrepareResult.SHOW_LOGIN_DLG, dlg.PrepareStartupLogin());

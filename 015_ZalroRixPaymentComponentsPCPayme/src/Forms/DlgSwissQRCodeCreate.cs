@@ -1176,6 +1176,9 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
             var dlg = new DlgSelectDebitAccount(new DlgZahlung(), Shared.Core.DebitAccountType.AllbutCashWIR);
             if (dlg.ShowDialog() == DialogResult.OK)
             {               
+                // Combo and manager refilled first, as DlgZahlung does: the account may have been created in the selection dialog.
+                comboBoxBelastungskonto.FillCombo();
+                DlgMgr.FillDebitorAccounts();
                 SetDebitAccount(dlg.SelectedAccountNr);
             }
         }

@@ -90,6 +90,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Managers
                             break;
 
                         case PaymentType.BankAusland:
+                        case PaymentType.BankAbroadSepa: // the SEPA payments DlgBankAusland saves
                         case PaymentType.Postscheck:
                         case PaymentType.Check:
                         case PaymentType.CheckAusland:
@@ -242,6 +243,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Managers
                     break;
 
                 case PaymentType.BankAusland:
+                case PaymentType.BankAbroadSepa:
                 case PaymentType.Postscheck:
                 case PaymentType.Check:
                 case PaymentType.CheckAusland:

@@ -6,45 +6,57 @@ using ZalroRix.Shared.DAL.DalShared;
 using ZalroRix.Shared.DAL.DalUserData;
 using ZalroRix.Shared.GUI.Classes;
 
-namespace PCBrowser.Tests
+namespace Tests.Shared
 {
     /// <summary>
     /// A first start in a temporary folder: the databases from the program's templates, the default mandator and the
-    /// administrator signed in to it, as the program's start leaves them before the Browser pane opens.
+    /// administrator signed in to it, as the program's start leaves them before a pane opens.
     /// </summary>
     public abstract class Installation : IDisposable
     {
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "pcbrowser-tests-" + Guid.NewGuid().ToString("N"));
+        protected readonly string Folder = Path.Combine(Path.GetTempPath(), typeof(Installation).Assembly.GetName().Name + "-" + Guid.NewGuid().ToString("N"));
+        protected readonly string ProgramPath;
         protected readonly int MandatorId;
 
         protected Installation()
         {
             // The program folder with the templates: the build output (bin/ at the root, or the folder of the parts).
-            string programPath = AppDomain.CurrentDomain.BaseDirectory;
-            if (!File.Exists(Path.Combine(programPath, "Template", "PmShared.sqlite")))
-                programPath = Path.GetFullPath(Path.Combine(programPath, "..", "..", "..", "..", "bin"));
-            string dataFolder = Path.Combine(folder, "Data");
+            ProgramPath = AppDomain.CurrentDomain.BaseDirectory;
+            if (!File.Exists(Path.Combine(ProgramPath, "Template", "PmShared.sqlite")))
+                ProgramPath = Path.GetFullPath(Path.Combine(ProgramPath, "..", "..", "..", "..", "bin"));
+            string dataFolder = Path.Combine(Folder, "Data");
             Directory.CreateDirectory(dataFolder);
-            UserContext.Instance.ProgramPath = programPath;
-            UserContext.Instance.RootDataPath = folder;
+            UserContext.Instance.ProgramPath = ProgramPath;
+            UserContext.Instance.RootDataPath = Folder;
             UserContext.Instance.BaseDataPath = dataFolder;
             UserContext.Instance.UserDataPath = dataFolder;
-            UserContext.Instance.TempDataPath = Path.Combine(folder, "Temp");
+            UserContext.Instance.TempDataPath = Path.Combine(Folder, "Temp");
             // The start's log writer (InitEnvironment.CreateCoreEnv), which the common settings set up.
-            Directory.CreateDirectory(Path.Combine(folder, "Support"));
-            UserContext.Instance.XmlLogWriter = new ZalroRix.Shared.Core.Log.XmlLogWriter(Path.Combine(folder, "Support"));
+            Directory.CreateDirectory(Path.Combine(Folder, "Support"));
+            UserContext.Instance.XmlLogWriter = new ZalroRix.Shared.Core.Log.XmlLogWriter(Path.Combine(Folder, "Support"));
+            Start();
             File.WriteAllBytes(Path.Combine(dataFolder, "BaseData.mdb"), new byte[0]);
             DalDBManager.InitDal();
             DalDBManager.SpecialDbPath = dataFolder;
-            DalDBManager.SpecialDbPassword = Cryptor.DecryptString(File.ReadAllText(Path.Combine(programPath, "ZalroRix.Shared.Core.SQLite.bin")));
+            DalDBManager.SpecialDbPassword = Cryptor.DecryptString(File.ReadAllText(Path.Combine(ProgramPath, "ZalroRix.Shared.Core.SQLite.bin")));
             DatabaseEnvironment.EnsureDatabaseFiles(out bool copied, false);
 
             MandatorId = Mandator.AddDefaultMandator();
-            int adminId = User.InsertUser("Administrator", "", "", true);
-            UserContext.Instance.UserId = adminId;
+            SignIn();
+            UserContext.Instance.CurrentMandatorId = MandatorId;
+        }
+
+        /// <summary>What a program's start sets up before it opens the databases.</summary>
+        protected virtual void Start()
+        {
+        }
+
+        /// <summary>The user signed in: the administrator.</summary>
+        protected virtual void SignIn()
+        {
+            UserContext.Instance.UserId = User.InsertUser("Administrator", "", "", true);
             UserContext.Instance.UserName = "Administrator";
             UserContext.Instance.UserIsAdmin = true;
-            UserContext.Instance.CurrentMandatorId = MandatorId;
         }
 
         public void Dispose()
@@ -52,7 +64,7 @@ namespace PCBrowser.Tests
             DalDBManager.CloseAllConnections();
             DalDBManager.SpecialDbPath = null;
             DalDBManager.SpecialDbPassword = null;
-            try { Directory.Delete(folder, true); } catch (IOException) { }
+            try { Directory.Delete(Folder, true); } catch (IOException) { }
         }
 
         /// <summary>A control of a dialog by its name, as the user reaches it.</summary>

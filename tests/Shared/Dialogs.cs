@@ -1,10 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 
-namespace ZalroRix.PaymentComponents.PCAccounts.Tests
+namespace Tests.Shared
 {
     /// <summary>
     /// Answers the modal windows a job opens, as the user would: each handler runs once on the first open window of
@@ -32,9 +33,12 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Tests
             return this;
         }
 
-        /// <summary>Chooses the file in the next file dialog (its name typed into the name box, then opened).</summary>
+        /// <summary>Chooses the file in the next file dialog (its name typed into the name box, then opened or saved).</summary>
         internal Dialogs ChooseFile(string path)
         {
+            // Mono's file dialog opens in the folder it remembers in ~/.mono/mwf_config and hangs when that folder is gone
+            // (another test project's temporary folder): each test process starts without it.
+            File.Delete(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), ".mono", "mwf_config"));
             fileToChoose = path;
             return this;
         }
@@ -64,7 +68,7 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Tests
                     continue;
                 }
                 if (fileToChoose != null && All(form).OfType<ComboBox>().Any(c => c.DropDownStyle == ComboBoxStyle.DropDown)
-                    && All(form).OfType<Button>().Any(b => b.Text.Replace("&", "") == "Open"))
+                    && All(form).OfType<Button>().Any(OpenOrSave))
                 {
                     seen.Add(form);
                     string path = fileToChoose;
@@ -73,7 +77,7 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Tests
                     {
                         var all = All(form).ToList();
                         all.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
-                        all.OfType<Button>().First(b => b.Text.Replace("&", "") == "Open").PerformClick();
+                        all.OfType<Button>().First(OpenOrSave).PerformClick();
                     }));
                     continue;
                 }
@@ -112,7 +116,7 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Tests
         }
 
         /// <summary>Lets the windows work until the condition holds (at most 20 seconds).</summary>
-        internal static void Until(Func<bool> condition)
+        internal static void Until(Func<bool> condition, Func<string> state = null)
         {
             DateTime end = DateTime.Now.AddSeconds(20);
             while (!condition() && DateTime.Now < end)
@@ -124,10 +128,12 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Tests
                 System.Threading.Thread.Sleep(20);
             }
             if (!condition())
-                throw new TimeoutException("The window did not get there in time.");
+                throw new TimeoutException("The window did not get there in time. Open: " + string.Join(", ", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + " '" + f.Text + "'")) + (state != null ? "; " + state() : ""));
         }
 
-        private static IEnumerable<Control> All(Control root)
+        private static bool OpenOrSave(Button button) => button.Text.Replace("&", "") is "Open" or "Save";
+
+        internal static IEnumerable<Control> All(Control root)
         {
             foreach (Control c in root.Controls)
             {
