@@ -154,7 +154,12 @@ namespace ZalroRix.PaymentComponents.PCConfig
 		}
 
 		public ToolStrip GetToolStrip() {
-			return this.ctlView.GetToolStrip();
+			ToolStrip toolStrip = this.ctlView.GetToolStrip();
+			// The host puts the strip into a row of its ToolStripPanel. The node's strips are docked Top in their
+			// pages (a ToolStrip's default); Mono keeps that dock in the panel and moves the strip below the row.
+			if (toolStrip != null)
+				toolStrip.Dock = DockStyle.None;
+			return toolStrip;
 		}
 
 		public StatusStrip GetStatusStrip() {

@@ -51,11 +51,11 @@ namespace Tests.Shared
         {
         }
 
-        /// <summary>The user signed in: the administrator.</summary>
+        /// <summary>The user signed in: the new installation's built-in administrator.</summary>
         protected virtual void SignIn()
         {
-            UserContext.Instance.UserId = User.InsertUser("Administrator", "", "", true);
-            UserContext.Instance.UserName = "Administrator";
+            UserContext.Instance.UserId = User.GetDefaultUserId();
+            UserContext.Instance.UserName = User.GetNameFromId(UserContext.Instance.UserId);
             UserContext.Instance.UserIsAdmin = true;
         }
 

@@ -1,7 +1,6 @@
 using System.IO;
 using System.Reflection;
 using ZalroRix.Shared.Core;
-using ZalroRix.Shared.DAL.DalUserData;
 using ZalroRix.Shared.GUI.Classes;
 
 // The program keeps its state in the static UserContext, so the tests run one after the other.
@@ -11,7 +10,7 @@ namespace ZalroRix.PaymentStudio.Tests
 {
     /// <summary>
     /// A first start on an empty data folder, as Program.Startup does it: the shared first start with the trial's
-    /// features and the user the start logs in.
+    /// features.
     /// </summary>
     public abstract class Installation : global::Tests.Shared.Installation
     {
@@ -34,12 +33,6 @@ namespace ZalroRix.PaymentStudio.Tests
                 DefaultLockEnv.InitLockManager();
                 UserContext.Instance.RootDataPath = Folder;
             }
-        }
-
-        protected override void SignIn()
-        {
-            UserContext.Instance.UserId = User.GetDefaultUserId();
-            UserContext.Instance.UserName = User.GetNameFromId(UserContext.Instance.UserId);
         }
     }
 }
