@@ -1,50 +1,13 @@
-using System.Drawing;
-using System.Windows.Forms;
-using ZalroRix.Shared.GUI.Controls;
-using ZalroRix.Shared.GUI.Forms;
-
 namespace ZalroRix.PaymentComponents.PCPayments.Forms
 {
     /// <summary>
     /// Asks before the selected payments are given the user's visa: how many will be signed.
     /// </summary>
-    public class DlgVisaSummary : DlgParent
+    public class DlgVisaSummary : DlgTransferSummary
     {
-        private Label lbText;
-        private GlassButton btnOK;
-        private GlassButton btnCancel;
-
         public DlgVisaSummary(int count)
+            : base(count, "1 Zahlung wird mit Ihrem Visum versehen.", "{0} Zahlungen werden mit Ihrem Visum versehen.", "Visieren", "Zahlungen visieren")
         {
-            InitializeComponent();
-            lbText.Text = count == 1
-                ? "1 Zahlung wird mit Ihrem Visum versehen."
-                : string.Format("{0} Zahlungen werden mit Ihrem Visum versehen.", count);
-        }
-
-        private void InitializeComponent()
-        {
-            lbText = new Label { Location = new Point(12, 16), Size = new Size(300, 40), Name = "lbText" };
-            btnOK = new GlassButton { Location = new Point(156, 80), Size = new Size(75, 23), Name = "btnOK", Text = "Visieren", DialogResult = DialogResult.OK };
-            btnCancel = new GlassButton { Location = new Point(237, 80), Size = new Size(75, 23), Name = "btnCancel", Text = "Abbrechen", DialogResult = DialogResult.Cancel };
-            customPanel.SuspendLayout();
-            SuspendLayout();
-            customPanel.Location = new Point(0, 0);
-            customPanel.Size = new Size(324, 68);
-            customPanel.Controls.Add(lbText);
-            ClientSize = new Size(324, 114);
-            Controls.Add(btnOK);
-            Controls.Add(btnCancel);
-            AcceptButton = btnOK;
-            CancelButton = btnCancel;
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            MaximizeBox = false;
-            MinimizeBox = false;
-            StartPosition = FormStartPosition.CenterParent;
-            Text = "Zahlungen visieren";
-            Name = "DlgVisaSummary";
-            customPanel.ResumeLayout(false);
-            ResumeLayout(false);
         }
     }
 }
