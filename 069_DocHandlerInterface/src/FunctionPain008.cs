@@ -9,6 +9,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Runtime.InteropServices;
 using System.Security.Cryptography;
 using System.Text;
@@ -505,7 +506,14 @@ namespace DocHandlerInterface
             catch (DllNotFoundException)
             {
                 // Without the native IBAN kernel (it exists only on Windows) the FormatHandler checks and converts the
-                // account; a postal account (clearing 9000) with a wrong check digit is refused as the kernel does.
+                // account; an empty or malformed account (nothing but zeros, or longer than the 12 characters of a Swiss
+                // IBAN's account part) and a postal account (clearing 9000) with a wrong check digit are refused as the
+                // kernel does.
+                var number = new string((account ?? string.Empty).Where(char.IsLetterOrDigit).ToArray());
+                if (number.TrimStart('0').Length == 0 || number.Length > 12)
+                {
+                    return IBANToolResponse.IbanConv_NotConverted;
+                }
                 if (bc.Trim().TrimStart('0') == "9000" && !Sellaza.Welletro.Portable.FormatHandler.Account.IsValidPostalAccount(account))
                 {
                     return IBANToolResponse.IbanConv_NativePZBad;

@@ -628,11 +628,11 @@ namespace NorviVo
                     }
                 }
                 msg = String.Format(Properties.Resources.DieUebermittlungWar +
-                    " {0}.\r\n\n\r" + Properties.Resources.DetailsTechnischeRueckmeldungen + ":\r\n\t" +
-                    Properties.Resources.ReturnCode + ": {1}\r\n\t" +
-                    Properties.Resources.ReportText + ": {2} ('{3}')\r\n" +
+                    " {1}.\r\n\n\r" + Properties.Resources.DetailsTechnischeRueckmeldungen + ":\r\n\t" +
+                    Properties.Resources.ReturnCode + ": {2}\r\n\t" +
+                    Properties.Resources.ReportText + ": {3} ('{4}')\r\n" +
                     Properties.Resources.DetailsFachlicheRueckmeldung + ":\r\n\t" +
-                    Properties.Resources.ReturnCode + ": {4}",
+                    Properties.Resources.ReturnCode + ": {5}",
                     "HPB",
                     (isOk ? Properties.Resources.erfolgreich : Properties.Resources.fehlerhaft),
                     headerReturnCode, reportTextCode, reportTextText, bodyReturnCode);
@@ -1359,14 +1359,14 @@ namespace NorviVo
 
                 // Display response
                 string msg = String.Format(Properties.Resources.DieUebermittlungWar +
-                    " {0}.\r\n\n\r" + Properties.Resources.DetailsTechnischeRueckmeldungen + ":\r\n\t" +
-                    Properties.Resources.ReturnCode + ": {1}\r\n\t" +
-                    Properties.Resources.ReportText + ": {2} ('{3}')\r\n" +
+                    " {1}.\r\n\n\r" + Properties.Resources.DetailsTechnischeRueckmeldungen + ":\r\n\t" +
+                    Properties.Resources.ReturnCode + ": {2}\r\n\t" +
+                    Properties.Resources.ReportText + ": {3} ('{4}')\r\n" +
                     Properties.Resources.DetailsFachlicheRueckmeldung + ":\r\n\t" + 
-                    Properties.Resources.ReturnCode + ": {4}",
+                    Properties.Resources.ReturnCode + ": {5}",
                     "INI",
                     (isOk ? Properties.Resources.erfolgreich : Properties.Resources.fehlerhaft),
-                    reportTextCode, reportTextText, bodyReturnCode);
+                    headerReturnCode, reportTextCode, reportTextText, bodyReturnCode);
                 System.Windows.Forms.MessageBox.Show(
                     msg,
                     (isOk ? string.Format(Properties.Resources.MeldungSenden, "INI") :
@@ -1472,14 +1472,14 @@ namespace NorviVo
 
                 // Display response
                 string msg = String.Format(Properties.Resources.DieUebermittlungWar +
-                    " {0}.\r\n\n\r" + Properties.Resources.DetailsTechnischeRueckmeldungen + ":\r\n\t" +
-                    Properties.Resources.ReturnCode + ": {1}\r\n\t" +
-                    Properties.Resources.ReportText + ": {2} ('{3}')\r\n" +
+                    " {1}.\r\n\n\r" + Properties.Resources.DetailsTechnischeRueckmeldungen + ":\r\n\t" +
+                    Properties.Resources.ReturnCode + ": {2}\r\n\t" +
+                    Properties.Resources.ReportText + ": {3} ('{4}')\r\n" +
                     Properties.Resources.DetailsFachlicheRueckmeldung + ":\r\n\t" +
-                    Properties.Resources.ReturnCode + ": {4}",
+                    Properties.Resources.ReturnCode + ": {5}",
                     "INI",
                     (isOk ? Properties.Resources.erfolgreich : Properties.Resources.fehlerhaft),
-                    reportTextCode, reportTextText, bodyReturnCode);
+                    headerReturnCode, reportTextCode, reportTextText, bodyReturnCode);
                 System.Windows.Forms.MessageBox.Show(
                     msg,
                     (isOk ? string.Format(Properties.Resources.MeldungSenden, "INI") :
@@ -2046,11 +2046,11 @@ namespace NorviVo
 
                 // Display response
                 string msg = String.Format(Properties.Resources.DieUebermittlungWar +
-                    " {0}.\r\n\n\r" + Properties.Resources.DetailsTechnischeRueckmeldungen + ":\r\n\t" +
-                    Properties.Resources.ReturnCode + ": {1}\r\n\t" +
-                    Properties.Resources.ReportText + ": {2} ('{3}')\r\n" +
+                    " {1}.\r\n\n\r" + Properties.Resources.DetailsTechnischeRueckmeldungen + ":\r\n\t" +
+                    Properties.Resources.ReturnCode + ": {2}\r\n\t" +
+                    Properties.Resources.ReportText + ": {3} ('{4}')\r\n" +
                     Properties.Resources.DetailsFachlicheRueckmeldung + ":\r\n\t" +
-                    Properties.Resources.ReturnCode + ": {4}",
+                    Properties.Resources.ReturnCode + ": {5}",
                     "HIA",
                     (isOk ? Properties.Resources.erfolgreich : Properties.Resources.fehlerhaft),
                     headerReturnCode, reportTextCode, reportTextText, bodyReturnCode);
@@ -2279,11 +2279,11 @@ namespace NorviVo
 
                 // Display response
                 string msg = String.Format(Properties.Resources.DieUebermittlungWar +
-                    " {0}.\r\n\n\r" + Properties.Resources.DetailsTechnischeRueckmeldungen + ":\r\n\t" +
-                    Properties.Resources.ReturnCode + ": {1}\r\n\t" +
-                    Properties.Resources.ReportText + ": {2} ('{3}')\r\n" +
+                    " {1}.\r\n\n\r" + Properties.Resources.DetailsTechnischeRueckmeldungen + ":\r\n\t" +
+                    Properties.Resources.ReturnCode + ": {2}\r\n\t" +
+                    Properties.Resources.ReportText + ": {3} ('{4}')\r\n" +
                     Properties.Resources.DetailsFachlicheRueckmeldung + ":\r\n\t" +
-                    Properties.Resources.ReturnCode + ": {4}",
+                    Properties.Resources.ReturnCode + ": {5}",
                     "H3K",
                     (isOk ? Properties.Resources.erfolgreich : Properties.Resources.fehlerhaft),
                     headerReturnCode, reportTextCode, reportTextText, bodyReturnCode);

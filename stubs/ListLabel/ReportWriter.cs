@@ -1,6 +1,7 @@
 // Stand-in for List & Label's report output (an internal helper of this stand-in, no List & Label type): writes a
 // report's variables and records as an HTML table, a PDF (through PdfPig) or plain text, with the columns the template
-// lists (every field when it lists none). It lays out nothing else.
+// lists (every field when it lists none); a PDF line wider than the page goes on in the next line. It lays out nothing
+// else.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -115,16 +116,32 @@ namespace combit.Reporting
             double y = 0;
             foreach (string line in lines)
             {
-                if (page == null || y < Margin)
-                {
-                    page = builder.AddPage(PageSize.A4);
-                    y = page.PageSize.Height - Margin;
-                }
                 // The built-in font writes plain ASCII only; other characters are shown as '?'.
                 string text = new string(line.Select(c => char.IsControl(c) || (fontFile == null && c > '~') ? '?' : c).ToArray());
-                if (text.Length > 0)
-                    page.AddText(text, FontSize, new PdfPoint(Margin, y), font);
-                y -= LineHeight;
+                do
+                {
+                    if (page == null || y < Margin)
+                    {
+                        page = builder.AddPage(PageSize.A4);
+                        y = page.PageSize.Height - Margin;
+                    }
+                    // A line wider than the page goes on in the next line, broken at the last space that fits.
+                    int fits = page.MeasureText(text, FontSize, new PdfPoint(Margin, y), font)
+                        .TakeWhile(l => l.EndBaseLine.X <= page.PageSize.Width - Margin).Count();
+                    int cut = text.Length;
+                    if (fits < text.Length)
+                    {
+                        cut = text.LastIndexOf(' ', fits) + 1;
+                        if (cut == 0)
+                            cut = Math.Max(fits, 1);
+                    }
+                    string part = text.Substring(0, cut).TrimEnd();
+                    if (part.Length > 0)
+                        page.AddText(part, FontSize, new PdfPoint(Margin, y), font);
+                    text = text.Substring(cut);
+                    y -= LineHeight;
+                }
+                while (text.Length > 0);
             }
             return builder.Build();
         }

@@ -89,6 +89,9 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Tests
             AccountStatementPanel statements = Dialogs.Find<AccountStatementPanel>(details, "accountStatementPanel1");
             statements.HandleCommand("ALL");
             Dialogs.Until(() => statements.ListViewDataSet.Items.Count == 3);
+            // the mouse moved above the rows (as Mono reports it after a resize) hits nothing
+            typeof(Control).GetMethod("OnMouseMove", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .Invoke(statements.ListViewDataSet, new object[] { new MouseEventArgs(MouseButtons.None, 0, 10, -5, 0) });
 
             statements.HandleCommand("HTML");
 

@@ -103,6 +103,8 @@ namespace PCConfig.Tests
             Assert.Equal(DialogResult.OK, edit.DialogResult);
             Assert.Equal("Turnverein", Mandator.GetMandator(mandatorId).Description);
             Assert.NotNull(MandatorUserPermission.GetPermissionsForMandatorUser(mandatorId, userId));
+            // a mandator of the local database is not counted as one on the SQL Server (that the backup leaves out)
+            Assert.Equal(0, Mandator.CountSQLServerMandators());
         }
 
         /// <summary>The grid row the user changed, as the property grid hands it to its handler.</summary>

@@ -110,22 +110,26 @@ namespace ZalroRix.PaymentComponents.PCHousehold.Tests
         }
 
         [Fact]
-        public void Liquidity_chart_counts_a_planned_one_time_income_from_its_day_on()
+        public void Liquidity_pane_counts_the_planned_movements_of_the_accounts_once_from_their_day_on()
         {
             PlannedTransaction.UpdateTransaction(Guid.Empty, "Bonus", data.Private, (int)MainCategory.MainCategoryType.Einnahmen, 3000m, string.Empty, 0,
                 DateTime.Today.AddMonths(1).ToString("yyyyMMdd"));
-            DateTime from = HouseholdData.LastMonth.AddMonths(-2);
+            // Monthly (6) on the 1st: twice before the chart ends with the month after next.
+            PlannedTransaction.UpdateTransaction(Guid.Empty, "Miete", data.Private, (int)MainCategory.MainCategoryType.Ausgaben, -1850m, string.Empty, 6, "1");
+            PlannedTransaction.UpdateTransaction(Guid.Empty, "Lohn", data.Private, (int)MainCategory.MainCategoryType.Einnahmen, 6400m, string.Empty, 6, "1");
 
-            using (var liquidity = new LiquidityView())
-            {
-                liquidity.CreateGraph(new[] { data.Private }, from, from.AddMonths(6).AddDays(-1));
+            // No account selected: the chart sums both, the savings account without balance or plans.
+            Select("NodeLiquidity");
 
-                RadChartView chart = liquidity.Controls.OfType<RadChartView>().Single();
-                // Booked, available, then the planning series.
-                var planning = chart.Series[2].DataPoints.Cast<CategoricalDataPoint>().ToList();
-                Assert.Equal(0, planning.First().Value);
-                Assert.Equal(3000, planning.Last().Value);
-            }
+            RadChartView chart = Find<LiquidityView>(view, "liquidityView1").Controls.OfType<RadChartView>().Single();
+            // Booked, available, then the planning series.
+            var balance = chart.Series[0].DataPoints.Cast<CategoricalDataPoint>().ToList();
+            var planning = chart.Series[2].DataPoints.Cast<CategoricalDataPoint>().ToList();
+            Assert.Equal(0, planning.First().Value);
+            Assert.Equal(3000 + 2 * 4550, planning.Last().Value);
+            // Without the plans, every point is a balance the private account had.
+            for (int i = 0; i < balance.Count; i++)
+                Assert.Contains(balance[i].Value - planning[i].Value, new double[] { 1000, -800, 4200, 2400 });
         }
 
         [Fact]

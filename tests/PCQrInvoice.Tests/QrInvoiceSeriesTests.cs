@@ -1,10 +1,12 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using Xunit;
 using ZalroRix.PaymentComponents.PCQrInvoice.Classes;
 using ZalroRix.PaymentComponents.PCQrInvoice.Forms;
+using ZalroRix.Shared.DAL.Tests;
 
 namespace ZalroRix.PaymentComponents.PCQrInvoice.Tests
 {
@@ -38,6 +40,23 @@ namespace ZalroRix.PaymentComponents.PCQrInvoice.Tests
             finally
             {
                 File.Delete(csv);
+            }
+        }
+
+        [Fact]
+        public void A_creditor_reference_typed_complete_stays_and_a_bare_one_is_completed()
+        {
+            using (new TestDatabases())
+            using (var dlg = new DlgSwissQRCodeInvoice())
+            {
+                dlg.QrManager.QRCode.PaymentReference.ReferenceType = "SCOR";
+                var leave = typeof(DlgSwissQRCodeInvoice).GetMethod("TbReferenzNr_LostFocus", BindingFlags.NonPublic | BindingFlags.Instance);
+                dlg.tbReferenzNr.Text = "RF39RG2026004711";
+                leave.Invoke(dlg, new object[] { null, EventArgs.Empty });
+                Assert.Equal("RF39RG2026004711", dlg.ReferenceNumber);
+                dlg.tbReferenzNr.Text = "RG2026004711";
+                leave.Invoke(dlg, new object[] { null, EventArgs.Empty });
+                Assert.Equal("RF39RG2026004711", dlg.ReferenceNumber);
             }
         }
 

@@ -91,7 +91,7 @@ namespace ZalroRix.PaymentComponents.PCSearch.Tests
             ((ToolStripDropDownItem)pane.ToolStripItem("exportToolStripDropDownButton")).DropDownItems["exportCSVToolStripMenuItem"].PerformClick();
 
             string[] lines = File.ReadAllLines(file, Encoding.UTF8);
-            Assert.Equal("Objekt;Typ;Betrag/Saldo;Datum;Gefunden in;Text 2;Text 3;Text 4", lines[0]);
+            Assert.Equal("Objekt;Typ;Betrag/Saldo;Datum;Gefunden in;Gefunden in (2);Gefunden in (3);Gefunden in (4)", lines[0]);
             Assert.Contains(lines, l => l.StartsWith("Pendente Zahlung;Bankzahlung Inland;") && l.Contains("Papeterie Meier"));
             Assert.Equal(2, lines.Length);
             Assert.Contains("Datei jetzt öffnen", pane.Messages.Single());

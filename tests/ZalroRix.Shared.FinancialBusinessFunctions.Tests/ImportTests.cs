@@ -156,6 +156,11 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.Tests
             Assert.Equal(75.25m, statement.Amount);
             Assert.Equal("000000000000000000012345676", statement.ReferenceNo);
             Assert.Equal(account1, Assert.Single(Import.isrFileList).AccountId);
+
+            // a notification for an account not set up yet takes the unknown-account path: the account is created
+            Assert.True(Import.Camt054(WorkCommand.ESRDownload, Encoding.UTF8.GetBytes(Camt054("CH3500762000123456789"))));
+            Assert.Equal(Assert.Single(Import.newAccounts), Assert.Single(Import.isrFileList).AccountId);
+            Assert.Equal("CH3500762000123456789", Account.GetAccount(KindOfDB.UserData, Import.newAccounts[0]).Number);
         }
 
         [Fact]

@@ -227,9 +227,9 @@ namespace ZalroRix.Shared.GUI.Tests
             }
             string shown = null;
 
-            // As the main form's menu "log" does.
+            // As the main form's menu "log" does; the Stufe filter set to the combo's ERROR item.
             using (var dlg = new DlgLog(support))
-            using (new DialogScript((typeof(DlgLog), f => { shown = ListTexts(f); Click(f, "pbClose"); })))
+            using (new DialogScript((typeof(DlgLog), f => { ((ComboBox)Find(f, "cbLogLevel")).SelectedIndex = 3; Click(f, "pbUpdate"); shown = ListTexts(f); Click(f, "pbClose"); })))
                 dlg.ShowDialog();
 
             Assert.Contains("Beispielfehler beim Speichern", shown);

@@ -34,7 +34,8 @@ namespace ZalroRix.PaymentComponents.PCQrInvoice.Forms
         public DlgQrInvoiceListSeries(QrInvoiceSeries series, string referenceNumber)
         {
             QrInvoiceSerie = series;
-            this.referenceNumber = referenceNumber;
+            // the caller hands the printed (spaced) reference; the QR code takes it without spaces
+            this.referenceNumber = referenceNumber?.Replace(" ", string.Empty);
             InitializeComponent();
             tbFilePath.Text = series.SavePath ?? string.Empty;
             SetButtons();

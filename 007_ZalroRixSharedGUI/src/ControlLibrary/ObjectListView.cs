@@ -682,6 +682,12 @@ namespace ZalroRix.Shared.GUI.Controls
             }
         }
 
+        /// <summary>A point outside the client area hits nothing, as on .NET (Mono's ListView throws for a negative one).</summary>
+        public new ListViewHitTestInfo HitTest(Point point)
+        {
+            return ClientRectangle.Contains(point) ? base.HitTest(point) : new ListViewHitTestInfo(null, null, ListViewHitTestLocations.None);
+        }
+
         /// <summary>The column under the point (client coordinates; screen coordinates are converted).</summary>
         public OLVColumn GetHitColumn(Point location)
         {

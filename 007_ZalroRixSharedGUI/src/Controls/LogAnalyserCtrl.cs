@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.IO;
 
+using ZalroRix.Shared.Core.Extensions;
 using ZalroRix.Shared.Core.Log;
 using ZalroRix.Shared.GUI.Forms;
 
@@ -186,11 +187,11 @@ namespace ZalroRix.Shared.GUI.Controls
         {
             // Index 0 must be "-" so that the default selection means no filter in IsSelected.
             cbLogLevel.Items.Add("-");
-            cbLogLevel.Items.Add(LogManager.LogLevel.INFO.ToString());
-            cbLogLevel.Items.Add(LogManager.LogLevel.WARN.ToString());
-            cbLogLevel.Items.Add(LogManager.LogLevel.ERROR.ToString());
-            cbLogLevel.Items.Add(LogManager.LogLevel.FATAL.ToString());
-            cbLogLevel.Items.Add(LogManager.LogLevel.DEBUG.ToString());
+            cbLogLevel.Items.Add(LogManager.LogLevel.INFO.DeclaredName());
+            cbLogLevel.Items.Add(LogManager.LogLevel.WARN.DeclaredName());
+            cbLogLevel.Items.Add(LogManager.LogLevel.ERROR.DeclaredName());
+            cbLogLevel.Items.Add(LogManager.LogLevel.FATAL.DeclaredName());
+            cbLogLevel.Items.Add(LogManager.LogLevel.DEBUG.DeclaredName());
             cbLogLevel.SelectedIndex = 0;
 
             cbLogType.Items.Add("-");

@@ -172,7 +172,7 @@ namespace ZalroRix.PaymentComponents.PCHousehold.Controls
 				if (month > 12)
 				{
 					realMonth = month - 12;
-					year++;
+					year = dateFrom.Year + 1;
 				}
 				else
 				{
@@ -885,7 +885,7 @@ namespace ZalroRix.PaymentComponents.PCHousehold.Controls
 							dataSeries[j] = new ChartDataPointCollection(seriesLine);
 							break;
 					}
-					decimal closingBalance = 0;
+					decimal[] closingBalances = new decimal[dtGraph.Length];
 					decimal? val = 0;
 					CategoricalDataPoint last = null;
 					for (int row = startMin; row < startMax; row++)
@@ -897,9 +897,10 @@ namespace ZalroRix.PaymentComponents.PCHousehold.Controls
 							seriesReloadTicksCounter = 0;
 							decimal fastValueSum = 0;
 							// Sums the same row across all accounts of this kind. A null cell
-							// reuses the last value read in this series.
+							// reuses the last value read in its account's table.
 							for (int i = j; i < dtGraph.Length; i += 3)
 							{
+								decimal closingBalance = closingBalances[i];
 								val = dtGraph[i].Rows[row]["ClosingBalance"] as decimal?;
 								if (val == null)
 								{
@@ -907,7 +908,7 @@ namespace ZalroRix.PaymentComponents.PCHousehold.Controls
 								}
 								else
 								{
-									closingBalance = (decimal)val;
+									closingBalance = closingBalances[i] = (decimal)val;
 								}
 								if (closingBalance < 0)
 								{

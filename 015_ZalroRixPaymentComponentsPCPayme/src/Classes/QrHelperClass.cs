@@ -46,12 +46,14 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
         }
 
         /// <summary>
-        /// The creditor reference of up to 21 letters or digits ("RF" and the check digits in front).
-        /// Null when the text is not such a reference.
+        /// The creditor reference of up to 21 letters or digits ("RF" and the check digits in front); a
+        /// valid creditor reference stays as it is. Null when the text is not such a reference.
         /// </summary>
         public static string GenerateCreditorReference(string reference)
         {
             string body = (reference ?? string.Empty).Replace(" ", string.Empty).ToUpperInvariant();
+            if (IsCreditorReference(body))
+                return body;
             if (body.Length == 0 || body.Length > 21 || !body.All(char.IsLetterOrDigit))
                 return null;
             int check = 98 - Modulo97(body + "RF00");

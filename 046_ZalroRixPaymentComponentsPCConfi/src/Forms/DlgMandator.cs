@@ -676,9 +676,9 @@ namespace ZalroRix.PaymentComponents.PCConfig.Forms
 
 				UserContext.Instance.CurrentMandatorFibuType = nFibuType;
 
-				// Type is 1 for an Access database and 0 otherwise, and is passed to both Insert
-				// and Update.
-				int type = (UserContext.Instance.UsedDatabase == UsedDatabase.Access) ? 1 : 0;
+				// Type is 1 for a SQL Server database and 0 for the local one (Mandator: 0=MSAccess,1=MS-SQL),
+				// and is passed to both Insert and Update.
+				int type = (UserContext.Instance.UsedDatabase == UsedDatabase.SQLServer) ? 1 : 0;
 
 				// An id of zero or less inserts; Insert returning zero or less is taken as failure
 				// and the dialog stays open.

@@ -19,7 +19,7 @@ namespace NorviVo.Properties
 		internal static string DieNeuenParameterMuessenGespeichert => "Die neuen Parameter müssen gespeichert werden.";
 		internal static string DieOeffentlichenSchluesselWurden => "Die öffentlichen Schlüssel der Bank wurden gespeichert.";
 		internal static string DieParameterWurdenGespeichert => "Die Parameter wurden gespeichert.";
-		internal static string DieUebermittlungWar => "Die Übermittlung war";
+		internal static string DieUebermittlungWar => "Die Übermittlung {0} war";
 		internal static string EnhaeltEineUngueltigeEingabe => "Das Feld '{0}' enthält eine ungültige Eingabe.";
 		internal static string erfolgreich => "erfolgreich";
 		internal static string Fehler => "Fehler";

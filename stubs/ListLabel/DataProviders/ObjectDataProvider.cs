@@ -1,7 +1,9 @@
 // Stand-in for List & Label's combit.Reporting.DataProviders.ObjectDataProvider, written from its caller in 002: it hands
-// an object (or each item of a collection) to the report, its public properties as the record's fields.
+// an object (or each item of a collection) to the report, its public properties as the record's fields and those of a
+// nested object as "Property.Child" fields (002's QR invoice prints PayableBy.Name, PayableBy.StreetName, ...).
 using System.Collections;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Reflection;
 
 namespace combit.Reporting.DataProviders
@@ -28,13 +30,29 @@ namespace combit.Reporting.DataProviders
                 if (item == null)
                     continue;
                 var record = new List<KeyValuePair<string, object>>();
-                foreach (PropertyInfo property in item.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance))
-                {
-                    if (property.CanRead && property.GetIndexParameters().Length == 0)
-                        record.Add(new KeyValuePair<string, object>(property.Name, property.GetValue(item, null)));
-                }
+                AddFields(record, string.Empty, item, new HashSet<object>());
                 yield return record;
             }
+        }
+
+        /// <summary>
+        /// The object's properties as fields named prefix + property; a nested object (not a string, picture or collection)
+        /// gives its own properties as "Property.Child" fields instead, except one already being expanded above it.
+        /// </summary>
+        private static void AddFields(List<KeyValuePair<string, object>> record, string prefix, object item, HashSet<object> path)
+        {
+            path.Add(item);
+            foreach (PropertyInfo property in item.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance))
+            {
+                if (!property.CanRead || property.GetIndexParameters().Length > 0)
+                    continue;
+                object value = property.GetValue(item, null);
+                if (value != null && !value.GetType().IsValueType && !(value is string) && !(value is Image) && !(value is IEnumerable) && !path.Contains(value))
+                    AddFields(record, prefix + property.Name + ".", value, path);
+                else
+                    record.Add(new KeyValuePair<string, object>(prefix + property.Name, value));
+            }
+            path.Remove(item);
         }
     }
 }
