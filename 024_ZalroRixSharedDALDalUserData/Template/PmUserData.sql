@@ -754,7 +754,7 @@ CREATE TABLE [StandingOrder] (
   [BankAdrLine2] nvarchar(70),
   [BankCtry] nvarchar(2),
   [BankAddressType] integer,
-  [UpdateFibu] boolean NOT NULL,
+  [UpdateFibu] boolean,
   [FibuData] nvarchar(2000),
   [QRCode] ntext,
   PRIMARY KEY ([Id])

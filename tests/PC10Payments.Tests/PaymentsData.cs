@@ -14,7 +14,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Tests
 {
     /// <summary>
     /// A mandator with a bank account as debit account on a fresh copy of the template databases, the user with every
-    /// permission and the features a licence for the PAYMENTS pane enables. Payment files, reports and exports go into
+    /// permission and the trial's features. Payment files, reports and exports go into
     /// the folder.
     /// </summary>
     internal sealed class PaymentsData : MandatorData
@@ -32,9 +32,8 @@ namespace ZalroRix.PaymentComponents.PCPayments.Tests
             UserContext.Instance.ValnerelProgramPath = Path.Combine(TestDatabases.ProgramPath, "VALNEREL");
             // The administrator the set-up creates, logged in (the transfer asks the user for his second factor).
             UserContext.Instance.UserId = User.InsertUser("Admin", "Administrator", "", true);
-            foreach (var feature in new[] { Feature.Payments, Feature.IxsaTro, Feature.Interfaces, Feature.ExecuteQrPayment,
-                                            Feature.CreateQrPayment, Feature.PaymentStandingOrder, Feature.PaymentList })
-                UserContext.Instance.SetEnabled(feature, true);
+            // The shipped trial's features (no licence key).
+            UserContext.Instance.SetFeatures(null);
             // The start's update check allows the bank transactions when no update of the program data runs.
             UserContext.Instance.OnlineTransactionsAllowed = true;
             UseFolder();
