@@ -121,8 +121,15 @@ namespace ZalroRix.PaymentComponents.PCPayments.Tests
         public void Transfer_to_a_file_writes_pain001_which_is_then_read_for_its_bank()
         {
             SaveQrBill(PaymentsData.QrBill);
-            PendentListPanel list = ShowPane(1);
-            dialogs.On<DlgTransferSummary>(summary => Dialogs.Find<GlassButton>(summary, "btnOK").PerformClick())
+            // A transfer to the mandator's second account, saved as DlgAccountTransfer saves it.
+            data.AddAccount("CH3600483012345678010", "", "483", "Sparkonto", null);
+            Assert.NotEqual(Guid.Empty, Payment.UpdatwelleTro(Guid.Empty, Constants.PaymentType.AccountTransfer, data.DebitAccount, null, DateTime.Today,
+                null, "", "500", new Shared.Core.StructuredAddress.StructuredAddress { Name = "Muster AG", TownName = "Zuerich", PostCode = "8001", CountryCode = "CH" },
+                "CH3600483012345678010", "483", "Uebertrag", "CHF", null, "", "", PaymentFlag.Default, "", "", false, "", "", 0, 0, ""));
+            PendentListPanel list = ShowPane(2);
+            // All entries of the list (the question's default), not only the selected one.
+            dialogs.On<Shared.GUI.Forms.DlgAllOrOne>(all => all.DialogResult = DialogResult.OK)
+                   .On<DlgTransferSummary>(summary => Dialogs.Find<GlassButton>(summary, "btnOK").PerformClick())
                    .On<DlgPaymentSubmitWizard>(wizard =>
                    {
                        // No contract with the bank: the payments go into the proposed payment file.
@@ -142,6 +149,8 @@ namespace ZalroRix.PaymentComponents.PCPayments.Tests
             Assert.Contains("<IBAN>CH6300483012345678009</IBAN>", xml);
             Assert.Contains("<InstdAmt Ccy=\"CHF\">1949.75</InstdAmt>", xml);
             Assert.Contains("<Ref>210000000003139471430009017</Ref>", xml);
+            Assert.Contains("<InstdAmt Ccy=\"CHF\">500</InstdAmt>", xml);
+            Assert.Contains("<IBAN>CH3600483012345678010</IBAN>", xml);
 
             // The file as an external payment file (TransferExternalFile): chosen on the wizard's first page, the next
             // page names the bank of the file's debit account and offers its contracts (here only the entry for a new one).

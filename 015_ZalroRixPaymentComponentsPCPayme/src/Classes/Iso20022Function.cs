@@ -263,6 +263,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
                         case PaymentType.Bank:          // 9
                         case PaymentType.Sepa:          //10
                         case PaymentType.Worldwide:     //17
+                        case PaymentType.AccountTransfer:
                             transaction.CreditorAccount = GetFormattedAccount(paymentRecord.BenAccount);
                             transaction.CreditorAgent   = new Agent();
 
