@@ -93,7 +93,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Tests
             {
                 PaymentType = Constants.PaymentType.bills, AccountId = data.DebitAccount, Amount = 1200m, Currency = "CHF",
                 BenAccount = "CH9300762011623852957", Message = "Miete Buero", Description = "Miete Buero", Active = true,
-                FirstTime = DateTime.Today, Period = Period.MONTHLY, Flags = 0, Abroad = false, UpdateFibu = false,
+                FirstTime = DateTime.Today, Period = Period.MONTHLY, Flags = 0, Abroad = false, // UpdateFibu unset, as DlgStandingOrderQR leaves it
                 BeneficiaryAddress = new Shared.Core.StructuredAddress.StructuredAddress { Name = "Hans Meier", TownName = "Bern", PostCode = "3000", CountryCode = "CH" },
             };
             Guid id = StandingOrder.UpdateStandingOrder(order);
