@@ -55,7 +55,10 @@ namespace ZalroRix.PaymentComponents.PCQrInvoice.Tests
             string[] texts = files.Select(f =>
             {
                 using (PdfDocument pdf = PdfDocument.Open(f))
-                    return string.Concat(pdf.GetPage(1).Letters.Where(l => l.EndBaseLine.X <= pdf.GetPage(1).Width).Select(l => l.Value));
+                {
+                    var page = pdf.GetPage(1);
+                    return string.Concat(page.Letters.Where(l => l.EndBaseLine.X <= page.Width).Select(l => l.Value));
+                }
             }).ToArray();
             Assert.Contains("Hans Muster", texts[0]);
             Assert.Contains("Bahnhofstrasse", texts[0]);
