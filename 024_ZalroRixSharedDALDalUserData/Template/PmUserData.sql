@@ -103,7 +103,7 @@ CREATE TABLE [AccountTransactionDetail] (
   [Description] nvarchar(150),
   [DetailType] integer,
   [Seq] integer,
-  [TransactionDetailData] blob NOT NULL,
+  [TransactionDetailData] blob,
   PRIMARY KEY ([AccountTransactionDetailId])
 );
 
@@ -867,7 +867,7 @@ SELECT
   t.[TxIdIntraDay] AS [TxIdIntraDay],
   t.[BookingFlag] AS [BookingFlag],
   t.[LastTxPerDay] AS [LastTxPerDay],
-  (SELECT group_concat(x.[Description], ' ') FROM [AccountTransactionDetail] x WHERE x.[AccountTransactionId] = t.[AccountTransactionId]) AS [Details],
+  (SELECT x.[AccountTransactionDetailId] FROM [AccountTransactionDetail] x WHERE x.[AccountTransactionId] = t.[AccountTransactionId] LIMIT 1) AS [Details],
   (SELECT x.[AccountTransactionImageId] FROM [AccountTransactionImage] x WHERE x.[AccountTransactionId] = t.[AccountTransactionId] LIMIT 1) AS [AccountTransactionImageId],
   (SELECT COUNT(*) FROM [AccountTransactionDescription] x WHERE x.[AccountTransactionId] = t.[AccountTransactionId]) AS [SplitCount],
   (SELECT r.[Name] FROM [AccountTransactionDescription] x JOIN [Category] r ON r.[CategoryId] = x.[CategoryId] WHERE x.[AccountTransactionId] = t.[AccountTransactionId] ORDER BY x.[Index] LIMIT 1) AS [Category],

@@ -121,12 +121,13 @@ namespace ZalroRix.PaymentComponents.PCPayments.Tests
         public void Transfer_to_a_file_writes_pain001_which_is_then_read_for_its_bank()
         {
             SaveQrBill(PaymentsData.QrBill);
+            Assert.True(PaymentsData.QrPayment(PaymentsData.ScorBill).CreateOrUpdatwelleTro(null, QRDialogTypes.CreatedWithDevice));
             // A transfer to the mandator's second account, saved as DlgAccountTransfer saves it.
             data.AddAccount("CH3600483012345678010", "", "483", "Sparkonto", null);
             Assert.NotEqual(Guid.Empty, Payment.UpdatwelleTro(Guid.Empty, Constants.PaymentType.AccountTransfer, data.DebitAccount, null, DateTime.Today,
                 null, "", "500", new Shared.Core.StructuredAddress.StructuredAddress { Name = "Muster AG", TownName = "Zuerich", PostCode = "8001", CountryCode = "CH" },
                 "CH3600483012345678010", "483", "Uebertrag", "CHF", null, "", "", PaymentFlag.Default, "", "", false, "", "", 0, 0, ""));
-            PendentListPanel list = ShowPane(2);
+            PendentListPanel list = ShowPane(3);
             // All entries of the list (the question's default), not only the selected one.
             dialogs.On<Shared.GUI.Forms.DlgAllOrOne>(all => all.DialogResult = DialogResult.OK)
                    .On<DlgTransferSummary>(summary => Dialogs.Find<GlassButton>(summary, "btnOK").PerformClick())
@@ -149,6 +150,8 @@ namespace ZalroRix.PaymentComponents.PCPayments.Tests
             Assert.Contains("<IBAN>CH6300483012345678009</IBAN>", xml);
             Assert.Contains("<InstdAmt Ccy=\"CHF\">1949.75</InstdAmt>", xml);
             Assert.Contains("<Ref>210000000003139471430009017</Ref>", xml);
+            Assert.Contains("<Cd>SCOR</Cd>", xml);
+            Assert.Contains("<Ref>RF18539007547034</Ref>", xml);
             Assert.Contains("<InstdAmt Ccy=\"CHF\">500</InstdAmt>", xml);
             Assert.Contains("<IBAN>CH3600483012345678010</IBAN>", xml);
 

@@ -26,6 +26,10 @@ namespace ZalroRix.PaymentComponents.PCPayments.Tests
             "Rue du Lac", "1268", "2501", "Biel", "CH", "", "", "", "", "", "", "", "1949.75", "CHF", "S", "Pia-Maria Rutschmann-Schnyder",
             "Grosse Marktgasse", "28", "9400", "Rorschach", "CH", "QRR", "210000000003139471430009017", "Auftrag vom 15.06.2020", "EPD");
 
+        /// <summary>The same bill to an ordinary IBAN with a creditor reference (SCOR, ISO 11649).</summary>
+        internal static readonly string ScorBill = QrBill.Replace("CH4431999123000889012", "CH9300762011623852957")
+            .Replace("QRR\r\n210000000003139471430009017", "SCOR\r\nRF18539007547034");
+
         internal PaymentsData() : base("Muster AG")
         {
             // The clearing numbers' bank names come from the bank master in the program's VALNEREL folder.

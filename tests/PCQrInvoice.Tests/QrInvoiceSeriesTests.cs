@@ -44,7 +44,7 @@ namespace ZalroRix.PaymentComponents.PCQrInvoice.Tests
         }
 
         [Fact]
-        public void A_creditor_reference_typed_complete_stays_and_a_bare_one_is_completed()
+        public void A_creditor_reference_typed_complete_stays_a_bare_one_is_completed_and_a_mistyped_one_is_not()
         {
             using (new TestDatabases())
             using (var dlg = new DlgSwissQRCodeInvoice())
@@ -57,6 +57,10 @@ namespace ZalroRix.PaymentComponents.PCQrInvoice.Tests
                 dlg.tbReferenzNr.Text = "RG2026004711";
                 leave.Invoke(dlg, new object[] { null, EventArgs.Empty });
                 Assert.Equal("RF39RG2026004711", dlg.ReferenceNumber);
+                // A complete reference with wrong check digits stays as typed, for the validation to refuse on save.
+                dlg.tbReferenzNr.Text = "RF19 5390 0754 7034";
+                leave.Invoke(dlg, new object[] { null, EventArgs.Empty });
+                Assert.Equal("RF19539007547034", dlg.ReferenceNumber);
             }
         }
 

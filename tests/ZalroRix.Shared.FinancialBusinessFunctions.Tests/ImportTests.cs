@@ -90,8 +90,10 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.Tests
       <Acct><Id><IBAN>" + iban + @"</IBAN></Id><Ccy>CHF</Ccy></Acct>
       <Bal><Tp><CdOrPrtry><Cd>PRCD</Cd></CdOrPrtry></Tp><Amt Ccy=""CHF"">500.00</Amt><CdtDbtInd>CRDT</CdtDbtInd><Dt><Dt>2026-11-30</Dt></Dt></Bal>
       <Bal><Tp><CdOrPrtry><Cd>CLBD</Cd></CdOrPrtry></Tp><Amt Ccy=""CHF"">420.00</Amt><CdtDbtInd>CRDT</CdtDbtInd><Dt><Dt>2026-12-01</Dt></Dt></Bal>
-      <Ntry><Amt Ccy=""CHF"">20.00</Amt><CdtDbtInd>CRDT</CdtDbtInd><Sts>BOOK</Sts><BookgDt><Dt>2026-12-01</Dt></BookgDt><ValDt><Dt>2026-12-01</Dt></ValDt><AcctSvcrRef>REF-1</AcctSvcrRef></Ntry>
-      <Ntry><Amt Ccy=""CHF"">100.00</Amt><CdtDbtInd>DBIT</CdtDbtInd><Sts>BOOK</Sts><BookgDt><Dt>2026-12-01</Dt></BookgDt><ValDt><Dt>2026-12-01</Dt></ValDt><AcctSvcrRef>REF-2</AcctSvcrRef></Ntry>
+      <Ntry><Amt Ccy=""CHF"">20.00</Amt><CdtDbtInd>CRDT</CdtDbtInd><Sts>BOOK</Sts><BookgDt><Dt>2026-12-01</Dt></BookgDt><ValDt><Dt>2026-12-01</Dt></ValDt><AcctSvcrRef>REF-1</AcctSvcrRef>
+        <NtryDtls><TxDtls><Amt Ccy=""CHF"">20.00</Amt><CdtDbtInd>CRDT</CdtDbtInd><RltdPties><Dbtr><Nm>Kunde AG</Nm></Dbtr><Cdtr><Nm>Muster AG</Nm></Cdtr></RltdPties></TxDtls></NtryDtls></Ntry>
+      <Ntry><Amt Ccy=""CHF"">100.00</Amt><CdtDbtInd>DBIT</CdtDbtInd><Sts>BOOK</Sts><BookgDt><Dt>2026-12-01</Dt></BookgDt><ValDt><Dt>2026-12-01</Dt></ValDt><AcctSvcrRef>REF-2</AcctSvcrRef>
+        <NtryDtls><TxDtls><Amt Ccy=""CHF"">100.00</Amt><CdtDbtInd>DBIT</CdtDbtInd><RltdPties><Dbtr><Nm>Muster AG</Nm></Dbtr><Cdtr><Nm>Lieferant GmbH</Nm></Cdtr></RltdPties></TxDtls></NtryDtls></Ntry>
     </Stmt>
   </BkToCstmrStmt>
 </Document>";
@@ -142,6 +144,9 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.Tests
             Assert.Equal(new[] { -100.00m, 20.00m }, Amounts(account2));
             Assert.Empty(Amounts(account1));
             AssertBalanceOfLastTransaction(account2);
+            // the account's statement lists them with their counterparties
+            var statement = VWAccountTransaction.LoadAllWithFilter(new StatementFilter(), account2, new DateTime(2026, 12, 1), new DateTime(2026, 12, 1));
+            Assert.Equal(new[] { "Kunde AG", "Lieferant GmbH" }, statement.Select(t => t.GetBookingtextAsString()).OrderBy(t => t));
         }
 
         [Fact]

@@ -209,7 +209,7 @@ namespace ZalroRix.Shared.GUI.Tests
         }
 
         [Fact]
-        public void Log_dialog_lists_the_support_folders_log_with_the_logged_error()
+        public void Log_dialog_lists_the_support_folders_log_with_the_logged_error_filtered_by_level_and_type()
         {
             string support = Path.Combine(dataFolder, "Support");
             Directory.CreateDirectory(support);
@@ -219,6 +219,7 @@ namespace ZalroRix.Shared.GUI.Tests
             try
             {
                 LogManager.Instance.WriteLogMsg(LogManager.LogLevel.Error, LogManager.LogType.Exception, "Beispielfehler beim Speichern", new InvalidOperationException("Beispiel"));
+                LogManager.Instance.WriteLogMsg(LogManager.LogLevel.Error, LogManager.LogType.UserAction, "Zahlung vom Benutzer verworfen");
             }
             finally
             {
@@ -227,12 +228,13 @@ namespace ZalroRix.Shared.GUI.Tests
             }
             string shown = null;
 
-            // As the main form's menu "log" does; the Stufe filter set to the combo's ERROR item.
+            // As the main form's menu "log" does; the Stufe filter set to the combo's ERROR item, the Typ filter to Technical.
             using (var dlg = new DlgLog(support))
-            using (new DialogScript((typeof(DlgLog), f => { ((ComboBox)Find(f, "cbLogLevel")).SelectedIndex = 3; Click(f, "pbUpdate"); shown = ListTexts(f); Click(f, "pbClose"); })))
+            using (new DialogScript((typeof(DlgLog), f => { ((ComboBox)Find(f, "cbLogLevel")).SelectedIndex = 3; ((ComboBox)Find(f, "cbLogType")).SelectedIndex = 2; Click(f, "pbUpdate"); shown = ListTexts(f); Click(f, "pbClose"); })))
                 dlg.ShowDialog();
 
             Assert.Contains("Beispielfehler beim Speichern", shown);
+            Assert.DoesNotContain("Zahlung vom Benutzer verworfen", shown);
         }
 
         [Fact]

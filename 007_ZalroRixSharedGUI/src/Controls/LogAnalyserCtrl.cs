@@ -195,8 +195,8 @@ namespace ZalroRix.Shared.GUI.Controls
             cbLogLevel.SelectedIndex = 0;
 
             cbLogType.Items.Add("-");
-            cbLogType.Items.Add(LogManager.LogType.SHARED.ToString());
-            cbLogType.Items.Add(LogManager.LogType.AP5000.ToString());
+            cbLogType.Items.Add(LogManager.LogType.User.DeclaredName());
+            cbLogType.Items.Add(LogManager.LogType.Technical.DeclaredName());
             cbLogType.SelectedIndex = 0;
         }
         private void OnMessagesDoubleClick(object sender, EventArgs e)

@@ -47,14 +47,15 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
 
         /// <summary>
         /// The creditor reference of up to 21 letters or digits ("RF" and the check digits in front); a
-        /// valid creditor reference stays as it is. Null when the text is not such a reference.
+        /// valid creditor reference stays as it is. Null when the text is neither such a reference nor its
+        /// body: text with "RF" and two digits in front is a complete reference, never a body.
         /// </summary>
         public static string GenerateCreditorReference(string reference)
         {
             string body = (reference ?? string.Empty).Replace(" ", string.Empty).ToUpperInvariant();
             if (IsCreditorReference(body))
                 return body;
-            if (body.Length == 0 || body.Length > 21 || !body.All(char.IsLetterOrDigit))
+            if (body.Length == 0 || body.Length > 21 || !body.All(char.IsLetterOrDigit) || (body.Length > 3 && body.StartsWith("RF") && char.IsDigit(body[2]) && char.IsDigit(body[3])))
                 return null;
             int check = 98 - Modulo97(body + "RF00");
             return "RF" + check.ToString("00") + body;

@@ -598,7 +598,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
 
         /// <summary>
         /// QRR with a 27-character reference and a QR-IBAN gives QrInvoice. SCOR with a non-blank
-        /// reference of at most 25 characters and a Swiss IBAN gives ESR. Everything else is
+        /// reference of at most 25 characters and a Swiss IBAN gives QRESR. Everything else is
         /// treated as Iso20022.
         /// </summary>
         private PaymentType PaymentType
@@ -608,7 +608,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
                 if (this.QRCode.PaymentReference.ReferenceType == "QRR" && this.QRCode.PaymentReference.Reference.Length == 27 && this.CreditorIBAN.IsSwissQRIBAN())
                     return PaymentType.QrInvoice;
                 else if (this.QRCode.PaymentReference.ReferenceType == "SCOR" && !string.IsNullOrWhiteSpace(this.QRCode.PaymentReference.Reference) && this.QRCode.PaymentReference.Reference.Length <= 25 && this.CreditorIBAN.IsSwissIBAN())
-                    return PaymentType.ESR;
+                    return PaymentType.QRESR;
                 else
                     return PaymentType.Iso20022;
             }
