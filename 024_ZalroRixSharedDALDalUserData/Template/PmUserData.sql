@@ -53,7 +53,7 @@ CREATE TABLE [AccountPerMandator] (
 CREATE TABLE [AccountTransaction] (
   [AccountTransactionId] uniqueidentifier NOT NULL,
   [AccountId] uniqueidentifier NOT NULL,
-  [ValutaDate] datetime NOT NULL,
+  [ValutaDate] datetime,
   [BookingDate] datetime NOT NULL,
   [BookingText1] nvarchar(150) NOT NULL,
   [BookingText2] nvarchar(150),

@@ -92,7 +92,7 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.Tests
       <Bal><Tp><CdOrPrtry><Cd>CLBD</Cd></CdOrPrtry></Tp><Amt Ccy=""CHF"">420.00</Amt><CdtDbtInd>CRDT</CdtDbtInd><Dt><Dt>2026-12-01</Dt></Dt></Bal>
       <Ntry><Amt Ccy=""CHF"">20.00</Amt><CdtDbtInd>CRDT</CdtDbtInd><Sts>BOOK</Sts><BookgDt><Dt>2026-12-01</Dt></BookgDt><ValDt><Dt>2026-12-01</Dt></ValDt><AcctSvcrRef>REF-1</AcctSvcrRef>
         <NtryDtls><TxDtls><Amt Ccy=""CHF"">20.00</Amt><CdtDbtInd>CRDT</CdtDbtInd><RltdPties><Dbtr><Nm>Kunde AG</Nm></Dbtr><Cdtr><Nm>Muster AG</Nm></Cdtr></RltdPties></TxDtls></NtryDtls></Ntry>
-      <Ntry><Amt Ccy=""CHF"">100.00</Amt><CdtDbtInd>DBIT</CdtDbtInd><Sts>BOOK</Sts><BookgDt><Dt>2026-12-01</Dt></BookgDt><ValDt><Dt>2026-12-01</Dt></ValDt><AcctSvcrRef>REF-2</AcctSvcrRef>
+      <Ntry><Amt Ccy=""CHF"">100.00</Amt><CdtDbtInd>DBIT</CdtDbtInd><Sts>BOOK</Sts><BookgDt><Dt>2026-12-01</Dt></BookgDt><AcctSvcrRef>REF-2</AcctSvcrRef>
         <NtryDtls><TxDtls><Amt Ccy=""CHF"">100.00</Amt><CdtDbtInd>DBIT</CdtDbtInd><RltdPties><Dbtr><Nm>Muster AG</Nm></Dbtr><Cdtr><Nm>Lieferant GmbH</Nm></Cdtr></RltdPties></TxDtls></NtryDtls></Ntry>
     </Stmt>
   </BkToCstmrStmt>
