@@ -11,8 +11,11 @@ using ZalroRix.PaymentComponents.PCAccounts.Forms;
 using ZalroRix.Shared.Core;
 using ZalroRix.Shared.Core.Extensions;
 using ZalroRix.Shared.DAL.DalUserData;
+using ZalroRix.Shared.FinancialBusinessFunctions;
+using ZalroRix.Shared.FinancialBusinessFunctions.ImportExport;
 using ZalroRix.Shared.GUI.Controls;
 using ZalroRix.Shared.GUI.Controls.ComboBoxes;
+using ZalroRix.Shared.GUI.Controls.GMarkupLabel;
 using ZalroRix.Shared.GUI.Controls.NavigationPane;
 using ZalroRix.Shared.GUI.Controls.TextBoxes;
 
@@ -99,6 +102,46 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Tests
             Assert.Contains("Migros Einkauf", html);
             Assert.Contains("Zahlung Kunde Meier", html);
             Assert.Contains("Miete Hausverwaltung", html);
+        }
+
+        [Fact]
+        public void Details_of_a_camt_booking_show_its_counterparty()
+        {
+            string file = Path.Combine(data.Folder, "auszug.xml"), day = DateTime.Today.ToString("yyyy-MM-dd");
+            File.WriteAllText(file, @"<?xml version=""1.0"" encoding=""UTF-8""?>
+<Document xmlns=""urn:iso:std:iso:20022:tech:xsd:camt.053.001.04""><BkToCstmrStmt>
+  <GrpHdr><MsgId>M-1</MsgId><CreDtTm>" + day + @"T10:00:00</CreDtTm></GrpHdr><Stmt><Id>S-1</Id><ElctrncSeqNb>2</ElctrncSeqNb><CreDtTm>" + day + @"T10:00:00</CreDtTm>
+  <Acct><Id><IBAN>" + AccountsData.Iban + @"</IBAN></Id><Ccy>CHF</Ccy></Acct>
+  <Bal><Tp><CdOrPrtry><Cd>PRCD</Cd></CdOrPrtry></Tp><Amt Ccy=""CHF"">1104.70</Amt><CdtDbtInd>CRDT</CdtDbtInd><Dt><Dt>" + day + @"</Dt></Dt></Bal>
+  <Bal><Tp><CdOrPrtry><Cd>CLBD</Cd></CdOrPrtry></Tp><Amt Ccy=""CHF"">2604.70</Amt><CdtDbtInd>CRDT</CdtDbtInd><Dt><Dt>" + day + @"</Dt></Dt></Bal>
+  <Ntry><Amt Ccy=""CHF"">1500.00</Amt><CdtDbtInd>CRDT</CdtDbtInd><Sts>BOOK</Sts><BookgDt><Dt>" + day + @"</Dt></BookgDt><ValDt><Dt>" + day + @"</Dt></ValDt><AcctSvcrRef>R-1</AcctSvcrRef>
+    <NtryDtls><TxDtls><Amt Ccy=""CHF"">1500.00</Amt><CdtDbtInd>CRDT</CdtDbtInd><RltdPties><Dbtr><Nm>Kunde AG</Nm><PstlAdr><StrtNm>Seestrasse</StrtNm><BldgNb>12</BldgNb><PstCd>8002</PstCd><TwnNm>Zuerich</TwnNm><Ctry>CH</Ctry></PstlAdr></Dbtr></RltdPties></TxDtls></NtryDtls>
+    <AddtlNtryInf>Gutschrift Rechnung 117</AddtlNtryInf></Ntry></Stmt></BkToCstmrStmt></Document>");
+            Assert.True(Import.MT940(WorkCommand.MT940Import, file, out _));
+            ShowPane();
+            AccountDetailsPanel details = Dialogs.Find<AccountDetailsPanel>(mainForm, "accountDetailsPanel1");
+            details.RefreshStatements(new[] { data.Bank }, AccountsData.Iban, "Betriebskonto", "Muster AG", AccountsData.BesrId);
+            AccountStatementPanel statements = Dialogs.Find<AccountStatementPanel>(details, "accountStatementPanel1");
+            statements.HandleCommand("ALL");
+            Dialogs.Until(() => statements.ListViewDataSet.Items.Count == 4);
+
+            // the user clicks the booking's Details cell
+            ListViewItem row = statements.ListViewDataSet.Items.Cast<OLVListItem>().Single(i => ((VWAccountTransaction)i.RowObject).BookingText1.StartsWith("Gutschrift"));
+            row.Selected = true;
+            System.Drawing.Rectangle cell = row.SubItems[statements.ListViewDataSet.Columns.Cast<OLVColumn>().Single(c => c.AspectName == "Details").Index].Bounds;
+            Cursor.Position = statements.ListViewDataSet.PointToScreen(new System.Drawing.Point(cell.X + cell.Width / 2, cell.Y + cell.Height / 2));
+            typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(statements.ListViewDataSet, new object[] { EventArgs.Empty });
+            DlgStatementDetails dialog = null;
+            Dialogs.Until(() => (dialog = Application.OpenForms.OfType<DlgStatementDetails>().SingleOrDefault()) != null && dialog.Visible);
+
+            // the text is laid out inside the label, its words apart
+            var label = Dialogs.Find<GMarkupLabel>(dialog, "gMarkupLabel1");
+            string counterparty = label.Text.Split(new[] { "<br/>" }, StringSplitOptions.None).Single(l => l.StartsWith("Kunde AG"));
+            Assert.Contains("Seestrasse 12", counterparty);
+            Assert.InRange(label.TextView.GetPreferredSize(null, label.Size).Height, 1, label.Height);
+            int line = TextRenderer.MeasureText(counterparty, label.Font).Width;
+            Assert.InRange(label.TextView.GetPreferredSize(null, new System.Drawing.Size(int.MaxValue, 1)).Width, line - 10, line + 10);
+            dialog.Close();
         }
 
         /// <summary>The ISR panel of the account, its import started with the file chosen in the file dialog.</summary>

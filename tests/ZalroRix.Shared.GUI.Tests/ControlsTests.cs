@@ -103,5 +103,23 @@ namespace ZalroRix.Shared.GUI.Tests
                 Assert.Equal(new[] { "Abo", "Strom" }, list.Groups[0].Items.Cast<OLVListItem>().Select(i => ((Payment)i.RowObject).Name));
             }
         }
+
+        [Fact]
+        public void DataListViewFindsTheColumnUnderTheMouseAsTheClickHandlersAskForIt()
+        {
+            using (Form form = new Form { StartPosition = FormStartPosition.Manual, Location = new System.Drawing.Point(100, 100), Size = new System.Drawing.Size(700, 500) })
+            using (DataListView list = new DataListView { View = View.Details, Dock = DockStyle.Fill })
+            {
+                list.Columns.AddRange(new ColumnHeader[] { new OLVColumn("Name", "Name") { Width = 100 }, new OLVColumn("Betrag", "Amount") { Width = 100 }, new OLVColumn("Details", "Name") { Width = 100 } });
+                form.Controls.Add(list);
+                form.Show();
+                Application.DoEvents();
+
+                // the click handlers pass the mouse's screen position, the mouse-move handlers their client point
+                Cursor.Position = list.PointToScreen(new System.Drawing.Point(150, 5));
+                Assert.Equal("Betrag", list.GetHitColumn(Control.MousePosition).Text);
+                Assert.Equal("Betrag", list.GetHitColumn(new System.Drawing.Point(150, 5)).Text);
+            }
+        }
     }
 }

@@ -688,10 +688,10 @@ namespace ZalroRix.Shared.GUI.Controls
             return ClientRectangle.Contains(point) ? base.HitTest(point) : new ListViewHitTestInfo(null, null, ListViewHitTestLocations.None);
         }
 
-        /// <summary>The column under the point (client coordinates; screen coordinates are converted).</summary>
+        /// <summary>The column under the point (client coordinates; the mouse's screen position is converted).</summary>
         public OLVColumn GetHitColumn(Point location)
         {
-            if (!ClientRectangle.Contains(location))
+            if (location == MousePosition)
             {
                 location = PointToClient(location);
             }
