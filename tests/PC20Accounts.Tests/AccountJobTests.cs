@@ -224,11 +224,18 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Tests
         public void Rule_entered_through_the_assignment_gives_the_matching_booking_its_category()
         {
             Guid food = AccountsData.CategoryId("Lebensmittel");
+            System.Drawing.SizeF text = default;
+            System.Drawing.Rectangle label = default, room = default;
             // No rules yet: the dialog offers the assistant; a new rule for booking texts with "migros".
             dialogs.Answer(DialogResult.Yes)
                 .On<DlgRouleAssistant>(assistant =>
                 {
                     Dialogs.Find<Button>(assistant, "btnNew").PerformClick();
+                    // the new rule is selected, its description laid out in the label
+                    var description = Dialogs.Find<GMarkupLabel>(assistant, "gMarkupLabel1");
+                    text = description.TextView.GetPreferredSize(null, description.Size);
+                    label = description.Bounds;
+                    room = description.Parent.ClientRectangle;
                     Dialogs.Find<Button>(assistant, "btnOk").PerformClick();
                 })
                 .On<DlgRouleEditor>(editor =>
@@ -254,6 +261,10 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Tests
             Assert.Equal("Lebensmittel", migros.CategoryName);
             Assert.Equal(-45.80m, migros.CategoryAmount);
             Assert.Null(AssignmentOf("Zahlung Kunde Meier").CategoryName);
+            // the rule's description fits its label, the label its box
+            Assert.InRange(text.Width, 1, label.Width);
+            Assert.InRange(text.Height, 1, label.Height);
+            Assert.True(room.Contains(label), label + " in " + room);
         }
 
         private VWAccountTransactionAssignments AssignmentOf(string text)
