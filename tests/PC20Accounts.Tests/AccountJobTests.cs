@@ -86,12 +86,7 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Tests
         [Fact]
         public void Statement_of_the_account_lists_its_bookings_and_prints_them()
         {
-            ShowPane();
-            AccountDetailsPanel details = Dialogs.Find<AccountDetailsPanel>(mainForm, "accountDetailsPanel1");
-            details.RefreshStatements(new[] { data.Bank }, AccountsData.Iban, "Betriebskonto", "Muster AG", AccountsData.BesrId);
-            AccountStatementPanel statements = Dialogs.Find<AccountStatementPanel>(details, "accountStatementPanel1");
-            statements.HandleCommand("ALL");
-            Dialogs.Until(() => statements.ListViewDataSet.Items.Count == 3);
+            AccountStatementPanel statements = ShowStatement(3);
             // the mouse moved above the rows (as Mono reports it after a resize) hits nothing
             typeof(Control).GetMethod("OnMouseMove", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
                 .Invoke(statements.ListViewDataSet, new object[] { new MouseEventArgs(MouseButtons.None, 0, 10, -5, 0) });
@@ -118,12 +113,7 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Tests
     <NtryDtls><TxDtls><Amt Ccy=""CHF"">1500.00</Amt><CdtDbtInd>CRDT</CdtDbtInd><RltdPties><Dbtr><Nm>Kunde AG</Nm><PstlAdr><StrtNm>Seestrasse</StrtNm><BldgNb>12</BldgNb><PstCd>8002</PstCd><TwnNm>Zuerich</TwnNm><Ctry>CH</Ctry></PstlAdr></Dbtr></RltdPties></TxDtls></NtryDtls>
     <AddtlNtryInf>Gutschrift Rechnung 117</AddtlNtryInf></Ntry></Stmt></BkToCstmrStmt></Document>");
             Assert.True(Import.MT940(WorkCommand.MT940Import, file, out _));
-            ShowPane();
-            AccountDetailsPanel details = Dialogs.Find<AccountDetailsPanel>(mainForm, "accountDetailsPanel1");
-            details.RefreshStatements(new[] { data.Bank }, AccountsData.Iban, "Betriebskonto", "Muster AG", AccountsData.BesrId);
-            AccountStatementPanel statements = Dialogs.Find<AccountStatementPanel>(details, "accountStatementPanel1");
-            statements.HandleCommand("ALL");
-            Dialogs.Until(() => statements.ListViewDataSet.Items.Count == 4);
+            AccountStatementPanel statements = ShowStatement(4);
 
             // the user clicks the booking's Details cell
             ListViewItem row = statements.ListViewDataSet.Items.Cast<OLVListItem>().Single(i => ((VWAccountTransaction)i.RowObject).BookingText1.StartsWith("Gutschrift"));
@@ -142,6 +132,18 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Tests
             int line = TextRenderer.MeasureText(counterparty, label.Font).Width;
             Assert.InRange(label.TextView.GetPreferredSize(null, new System.Drawing.Size(int.MaxValue, 1)).Width, line - 10, line + 10);
             dialog.Close();
+        }
+
+        /// <summary>The account's statement in the pane, all its bookings listed (the given number of rows).</summary>
+        private AccountStatementPanel ShowStatement(int rows)
+        {
+            ShowPane();
+            AccountDetailsPanel details = Dialogs.Find<AccountDetailsPanel>(mainForm, "accountDetailsPanel1");
+            details.RefreshStatements(new[] { data.Bank }, AccountsData.Iban, "Betriebskonto", "Muster AG", AccountsData.BesrId);
+            AccountStatementPanel statements = Dialogs.Find<AccountStatementPanel>(details, "accountStatementPanel1");
+            statements.HandleCommand("ALL");
+            Dialogs.Until(() => statements.ListViewDataSet.Items.Count == rows);
+            return statements;
         }
 
         /// <summary>The ISR panel of the account, its import started with the file chosen in the file dialog.</summary>

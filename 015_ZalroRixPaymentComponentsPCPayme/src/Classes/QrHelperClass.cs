@@ -24,7 +24,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
         public static bool IsCreditorReference(string reference)
         {
             string number = (reference ?? string.Empty).Replace(" ", string.Empty).ToUpperInvariant();
-            if (number.Length < 5 || number.Length > 25 || !number.StartsWith("RF") || !char.IsDigit(number[2]) || !char.IsDigit(number[3]))
+            if (number.Length < 5 || number.Length > 25 || !StartsWithRfAndCheckDigits(number))
                 return false;
             string body = number.Substring(4);
             if (!body.All(char.IsLetterOrDigit))
@@ -55,10 +55,15 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
             string body = (reference ?? string.Empty).Replace(" ", string.Empty).ToUpperInvariant();
             if (IsCreditorReference(body))
                 return body;
-            if (body.Length == 0 || body.Length > 21 || !body.All(char.IsLetterOrDigit) || (body.Length > 3 && body.StartsWith("RF") && char.IsDigit(body[2]) && char.IsDigit(body[3])))
+            if (body.Length == 0 || body.Length > 21 || !body.All(char.IsLetterOrDigit) || StartsWithRfAndCheckDigits(body))
                 return null;
             int check = 98 - Modulo97(body + "RF00");
             return "RF" + check.ToString("00") + body;
+        }
+
+        private static bool StartsWithRfAndCheckDigits(string text)
+        {
+            return text.Length > 3 && text.StartsWith("RF") && char.IsDigit(text[2]) && char.IsDigit(text[3]);
         }
 
         private static int Modulo97(string text)
