@@ -856,7 +856,7 @@ namespace ZalroRix.Utilities.SharedUtilities.Data.AccountTransactions
 					if (tempClosingBalance != bankClosingBalance)
 					{
 						ok = false;
-						parseErrors.Add(ParseError.ErrorLevel.Warning, accountTransaction.startAccountTransaction_FirstPos_LineNumber, accountTransaction.startAccountTransaction_FirstPos_ColumnNumber, Resource1.CalculateMissingData, String.Format(Resource1.BalanceError, accountTransaction.bookingDate.date, tempClosingBalance, accountTransaction.closingBalance.balance));
+						parseErrors.Add(ParseError.ErrorLevel.Warning, accountTransaction.startAccountTransaction_FirstPos_LineNumber, accountTransaction.startAccountTransaction_FirstPos_ColumnNumber, Resource1.CalculateMissingData, String.Format(Resource1.BalanceError, (accountTransaction.bookingDate != null ? accountTransaction.bookingDate.date : null), tempClosingBalance, accountTransaction.closingBalance.balance));
 					}
 				}
 			}
@@ -1009,7 +1009,7 @@ namespace ZalroRix.Utilities.SharedUtilities.Data.AccountTransactions
 					if (tempBalance != transactionBalance)
 					{
 						ok = false;
-						parseErrors.Add(ParseError.ErrorLevel.Warning, accountTransaction.startAccountTransaction_FirstPos_LineNumber, accountTransaction.startAccountTransaction_FirstPos_ColumnNumber, Resource1.CalculateMissingData, String.Format(Resource1.BalanceError2, accountTransaction.bookingDate.date, tempBalance, accountTransaction.openingBalance.balance));
+						parseErrors.Add(ParseError.ErrorLevel.Warning, accountTransaction.startAccountTransaction_FirstPos_LineNumber, accountTransaction.startAccountTransaction_FirstPos_ColumnNumber, Resource1.CalculateMissingData, String.Format(Resource1.BalanceError2, (accountTransaction.bookingDate != null ? accountTransaction.bookingDate.date : null), tempBalance, accountTransaction.openingBalance.balance));
 					}
 				}
 			}
