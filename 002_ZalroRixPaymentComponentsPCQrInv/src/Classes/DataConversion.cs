@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Reflection;
@@ -64,7 +65,7 @@ namespace ZalroRix.PaymentComponents.PCQrInvoice.Classes
                 dcColumn = new DataColumn
                 {
                     ColumnName = info.Name,
-                    DataType = info.PropertyType,
+                    DataType = Nullable.GetUnderlyingType(info.PropertyType) ?? info.PropertyType,
                 };
 
                 dataTable.Columns.Add(dcColumn);
@@ -79,9 +80,9 @@ namespace ZalroRix.PaymentComponents.PCQrInvoice.Classes
 
             foreach (PropertyInfo info in properties)
             {
-                // A null property value is stored as it is; the column type comes from the
-                // property's declared type.
-                dataRow[info.Name] = info.GetValue(o, null);
+                // A null property value is stored as DBNull; the column type comes from the
+                // property's declared type, with a nullable type's underlying type.
+                dataRow[info.Name] = info.GetValue(o, null) ?? DBNull.Value;
             }
 
             dt.Rows.Add(dataRow);
