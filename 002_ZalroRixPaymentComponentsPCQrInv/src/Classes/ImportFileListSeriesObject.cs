@@ -32,13 +32,14 @@ namespace ZalroRix.PaymentComponents.PCQrInvoice.Classes
         public static ImportFileListSeriesObject FromCsv(string csvLine)
         {
             ImportFileListSeriesObject importFileObject = new();
-            // A comma-separated line with fewer than two fields is split again on semicolons. A
-            // semicolon line with a comma inside a field therefore stays split on commas.
+            // The line is split on whichever of comma or semicolon gives more fields; a tie keeps
+            // the comma split.
             var values = csvLine.Split(',');
+            var semicolonValues = csvLine.Split(';');
 
-            if (values != null && values.Length <= 1)
+            if (values != null && semicolonValues.Length > values.Length)
             {
-                values = csvLine.Split(';');
+                values = semicolonValues;
             }
 
             importFileObject.FirstName = !string.IsNullOrEmpty(values[0]) ? values[0] : string.Empty;
