@@ -170,7 +170,7 @@ namespace ZalroRix.PaymentComponents.PCQrInvoice.Classes
         }
 
         /// <summary>
-        /// A K-type address has only free-form lines, so name, houseNum and street become lines 1
+        /// A K-type address has only free-form lines, so name, street and houseNum become lines 1
         /// to 3 and are parsed into parts. postCode and city are not used in this case. Any other
         /// type except S returns an empty address.
         /// </summary>
@@ -183,8 +183,8 @@ namespace ZalroRix.PaymentComponents.PCQrInvoice.Classes
                 var tempBox = new UnstructuredAddress()
                 {
                     AddressLine1 = (!string.IsNullOrEmpty(name) ? name : string.Empty),
-                    AddressLine2 = (!string.IsNullOrEmpty(houseNum) ? houseNum : string.Empty),
-                    AddressLine3 = (!string.IsNullOrEmpty(street) ? street : string.Empty),
+                    AddressLine2 = (!string.IsNullOrEmpty(street) ? street : string.Empty),
+                    AddressLine3 = (!string.IsNullOrEmpty(houseNum) ? houseNum : string.Empty),
                     CountryCode = (!string.IsNullOrEmpty(countryCode) ? countryCode : string.Empty)
                 };
                 // The result of the parser replaces the empty adrBox created above.
