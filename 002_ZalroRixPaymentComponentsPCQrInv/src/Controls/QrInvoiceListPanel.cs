@@ -291,7 +291,7 @@ namespace ZalroRix.PaymentComponents.PCQrInvoice.Controls
         {
             //Generierung QR Code
             string qrCode = dlg.QrCode;
-            var series = dlg.QrInvoiceSeries;
+            var series = dlg.QrInvoiceSeries ?? new QrInvoiceSeries();
 
             string gen_items = string.Empty;
             string gen_series = string.Empty;
@@ -514,7 +514,7 @@ namespace ZalroRix.PaymentComponents.PCQrInvoice.Controls
                     QrInvoiceSeries serie = null;
                     if (dlgItems.QrInvoiceSerie != null)
                     {
-                        serie = new QrInvoiceSeries();
+                        serie = dlgItems.QrInvoiceSerie;
                         gen_series = JsonConvert.SerializeObject(serie, Newtonsoft.Json.Formatting.Indented);
                         var deserialized = JsonConvert.DeserializeObject<List<QrInvoiceItem>>(gen_items);
                     }
