@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
@@ -120,9 +121,9 @@ namespace ZalroRix.PaymentComponents.PCQrInvoice.Forms
                 {
                     if (dlgItem.ShowDialog() == DialogResult.OK)
                     {
-                        // The new item is numbered one past the current count, so with 3 items it
-                        // gets Nr 4. Existing items are not renumbered.
-                        dlgItem.QrItem.Nr = this.QrItems.Count + 1;
+                        // The new item is numbered one past the highest existing Nr, so it never
+                        // repeats a number held by another item. Existing items are not renumbered.
+                        dlgItem.QrItem.Nr = this.QrItems.Count == 0 ? 1 : this.QrItems.Max(x => x.Nr) + 1;
                         this.QrItems.Add(dlgItem.QrItem);
                     }
                 }
