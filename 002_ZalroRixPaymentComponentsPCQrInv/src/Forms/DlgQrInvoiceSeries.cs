@@ -178,8 +178,8 @@ public partial class DlgQrInvoiceSeries : Form
     {
         var references = new List<string>();
         var quantity = (int)numQty.Value;
-        var refer = tbReferenz.Text?.Trim();
-        if (!string.IsNullOrEmpty(refer) && refer.All(char.IsDigit))
+        var refer = tbReferenz.Text?.Trim()?.Replace(" ", "");
+        if (!string.IsNullOrEmpty(refer) && refer.Length >= 6 && refer.All(char.IsDigit))
         {
             refer = refer?.Replace(" ", "");
             var pref = refer.Substring(0, refer.Length - 6);
@@ -216,8 +216,8 @@ public partial class DlgQrInvoiceSeries : Form
     {
         var references = new List<string>();
         var quantity = (int)numQty.Value;
-        var refer = tbReferenz.Text?.Trim();
-        if (!string.IsNullOrEmpty(refer) && refer.All(char.IsLetterOrDigit))
+        var refer = tbReferenz.Text?.Trim()?.Replace(" ", "");
+        if (!string.IsNullOrEmpty(refer) && refer.Length >= 4 && refer.All(char.IsLetterOrDigit))
         {
             refer = refer?.Replace(" ", "");
             var pref = refer.Substring(4);
