@@ -165,6 +165,7 @@ namespace ZalroRix.PaymentComponents.PCQrInvoice.Forms
                 if (inv.DueDate.HasValue)
                 {
                     dateTimeTermin.Value = inv.DueDate.Value;
+                    DlgMgr.DueDate = inv.DueDate.Value;
                 }
             }
 
@@ -195,11 +196,6 @@ namespace ZalroRix.PaymentComponents.PCQrInvoice.Forms
 
             typeOfCreation = typeOfCreatingQR;
             ReadOnly = readOnly;
-
-            if (paymentId != Guid.Empty)
-            {
-                return;
-            }
 
             var code = SwissQRCode.CreateEmpty();
 
