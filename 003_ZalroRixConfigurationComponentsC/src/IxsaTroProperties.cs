@@ -333,6 +333,8 @@ namespace ZalroRix.ConfigurationComponents.ConfigPayments
         /// </summary>
         private void LoadTodayPlusDays( bool enabled )
         {
+			this.propertyGridEx1.Item.Remove(Strings.String17);
+			this.RemovePropertyFromArray(this.stringProperty, Strings.String17);
             int TodayPlusDays
                 = Settings.GetProfileInt("IxsaTro", "TodayPlusDays"
                 , 30/*default value*/, null, false);
@@ -348,6 +350,8 @@ namespace ZalroRix.ConfigurationComponents.ConfigPayments
         /// </summary>
         private void LoadDayOfMonth( bool enabled )
         {
+			this.propertyGridEx1.Item.Remove(Strings.String19);
+			this.RemovePropertyFromArray(this.stringProperty, Strings.String19);
             int DayOfMonth
                 = Settings.GetProfileInt("IxsaTro", "DayOfMonth"
                 , 30/*default value*/, null, false);
