@@ -43,7 +43,7 @@ namespace ZalroRix.Shared.PayMaker32Interface
                 if (MessageBox.Show(owner, Strings.KorrekturLaendercodeCH, Strings.KorrekturLaendercodeCHCaption, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes
                     ||
                     (numOfShow==3 && 
-                     MessageBox.Show(owner, Strings.KorrekturLaendercodeCHUeberspringenBestaetigen, Strings.KorrekturLaendercodeCHCaption, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes))
+                     MessageBox.Show(owner, Strings.KorrekturLaendercodeCHUeberspringenBestaetigen, Strings.KorrekturLaendercodeCHCaption, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No))
                 {
                     migration.MigrateDomesticAddressFieldCountry();
                 }
