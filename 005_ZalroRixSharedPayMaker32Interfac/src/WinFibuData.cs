@@ -80,7 +80,7 @@ namespace ZalroRix.Shared.PayMaker32Interface
         {
             byte[] bTemp = new byte[maxLen];
             Array.Copy(byteSource, offset, bTemp, 0, maxLen);
-            return new System.Text.UTF7Encoding().GetString(bTemp).TrimEnd('\0');
+            return System.Text.Encoding.Default.GetString(bTemp).TrimEnd('\0');
         }
 
         #endregion Private Methods
