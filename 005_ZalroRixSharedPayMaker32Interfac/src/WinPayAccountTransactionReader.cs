@@ -326,16 +326,16 @@ namespace ZalroRix.Shared.PayMaker32Interface
                             {
                                 while (reader.Read())
                                 {
-                                    var number = reader.GetString(0);
-                                    var bankName = reader.GetString(1);
-                                    var accountNameBank = reader.GetString(2);
-                                    var accountNameCc = reader.GetString(3);
+                                    var number = reader.IsDBNull(0) ? null : reader.GetString(0);
+                                    var bankName = reader.IsDBNull(1) ? null : reader.GetString(1);
+                                    var accountNameBank = reader.IsDBNull(2) ? null : reader.GetString(2);
+                                    var accountNameCc = reader.IsDBNull(3) ? null : reader.GetString(3);
                                     // The CC description wins over the bank description when it is
                                     // non-empty.
                                     var accountName = String.IsNullOrEmpty(accountNameCc) ? accountNameBank : accountNameCc;
-                                    var currency = reader.GetString(4);
-                                    var clearingNr = reader.GetString(5);
-                                    var owner = reader.GetString(6);
+                                    var currency = reader.IsDBNull(4) ? null : reader.GetString(4);
+                                    var clearingNr = reader.IsDBNull(5) ? null : reader.GetString(5);
+                                    var owner = reader.IsDBNull(6) ? null : reader.GetString(6);
                                     var account = new AccountInfo(reader.GetInt32(7), number, bankName, accountName, currency, clearingNr, owner);
                                     // Contains uses reference equality, so every row creates a new
                                     // entry.
