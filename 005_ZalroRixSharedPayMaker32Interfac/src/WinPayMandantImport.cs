@@ -313,11 +313,12 @@ namespace ZalroRix.Shared.PayMaker32Interface
                     return PayMaker32ImportState.OKwithPW;
                 return PayMaker32ImportState.OK;
             }
-            catch
+            catch (Exception ex)
             {
+                Utilities.LogException(ex);
                 oldPassword = string.Empty;
                 password = string.Empty;
-                return PayMaker32ImportState.UserCancelled;
+                return PayMaker32ImportState.MandatorDBError;
             }
         }
 
