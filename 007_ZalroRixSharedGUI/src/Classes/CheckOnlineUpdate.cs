@@ -484,7 +484,7 @@ namespace ZalroRix.Shared.GUI.Classes
 							if (((TextContent)news).Content != null)
 							{
 								UpdateLastUpdateNewsTime();
-								using (var dlg = new DlgBrowserMessage(((TextContent)news).Content, ".xml", Strings.SystemNewsWindowTitle, true, null))
+								var dlg = new DlgBrowserMessage(((TextContent)news).Content, ".xml", Strings.SystemNewsWindowTitle, true, null);
 								{
 									var mainWindow = UserContext.Instance.MainWindow;
 									var dialogOwner = (mainWindow != null && mainWindow.Visible && !mainWindow.Disposing) ? mainWindow : GuiUtilities.GetDialogOwner();
