@@ -25,6 +25,7 @@ namespace ZalroRix.Shared.GUI.Classes
 					string pmSharedSqliteFile = Path.Combine(UserContext.Instance.BaseDataPath, "PmShared.sqlite");
 					if (!File.Exists(pmSharedSqliteFile))
 					{
+						Directory.CreateDirectory(UserContext.Instance.BaseDataPath);
 						File.Copy(Path.Combine(templatePath, "PmShared.sqlite"), pmSharedSqliteFile);
 					}
 
