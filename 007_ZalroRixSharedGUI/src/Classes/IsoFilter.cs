@@ -125,6 +125,7 @@ namespace ZalroRix.Shared.GUI.Classes
         {
             if (string.IsNullOrEmpty(element))
                 return false;
+            element = element.Trim();
 
             if (IsoFilterValueByValnerelContractId.Any() && IsoFilterValueByValnerelContractId.ContainsKey(element))
                 return IsoFilterValueByValnerelContractId[element];
@@ -138,6 +139,7 @@ namespace ZalroRix.Shared.GUI.Classes
         /// <param name="element">Element.</param>
         public static void Set(string element)
         {
+            element = element?.Trim();
             if (!IsPainSelected(element))
             {
                 IsoFilterValueByValnerelContractId[element] = true;
@@ -151,6 +153,7 @@ namespace ZalroRix.Shared.GUI.Classes
         /// <param name="element">Element.</param>
         public static void Clear(string element)
         {
+            element = element?.Trim();
             if (IsPainSelected(element))
             {
                 IsoFilterValueByValnerelContractId[element] = false;
@@ -164,6 +167,7 @@ namespace ZalroRix.Shared.GUI.Classes
         /// <param name="element"></param>
         public static void Delete(string element)
         {
+            element = element?.Trim();
             if (!string.IsNullOrEmpty(element)
                 && IsoFilterValueByValnerelContractId.ContainsKey(element))
             {
@@ -192,7 +196,7 @@ namespace ZalroRix.Shared.GUI.Classes
                 {
                     foreach (var c in contractCollection)
                     {
-                        if (IsoFilterValueByValnerelContractId.TryGetValue(c.ValnerelContractId, out bool iso20022V9))
+                        if (IsoFilterValueByValnerelContractId.TryGetValue(c.ValnerelContractId.Trim(), out bool iso20022V9))
                         {
                             c.Iso20022 = iso20022V9 ? (int)IsoStandard.Iso20022V9 : (int)IsoStandard.Iso20022;
                         }
