@@ -72,9 +72,9 @@ namespace ZalroRix.Shared.GUI.Controls.ComboBoxes
                         return;
                     }
 
-                    // This line is reached only when value is non-null, because a null value has
-                    // either returned or skipped the row above, so .Value cannot throw here.
-                    if (item.CostCenterId == value.Value)
+                    // Rows with a non-null id are compared with the nullable value, so a null value
+                    // never matches them.
+                    if (item.CostCenterId == value)
                     {
                         comboBox1.SelectedItem = item;
                         return;
