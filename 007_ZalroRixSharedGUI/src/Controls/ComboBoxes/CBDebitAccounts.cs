@@ -52,7 +52,9 @@ namespace ZalroRix.Shared.GUI.Controls.ComboBoxes
 				{
 					foreach (DataRowView row in multiColumnComboBox1.Items)
 					{
-                        if (row.Row[Account.AccountNumberFieldName()].ToString() == multiColumnComboBox1.LinkedTextBox.Text)
+                        string shownNumber = row.Row[Account.AccountNumberFieldName()].ToString();
+                        multiColumnComboBox1_FormatItem(ref shownNumber, 0, row);
+                        if (row.Row[Account.AccountNumberFieldName()].ToString() == multiColumnComboBox1.LinkedTextBox.Text || shownNumber == multiColumnComboBox1.LinkedTextBox.Text)
                         {
                             Guid accId = new Guid();
                             Utilities.GuidTryParse(row.Row[Account.AccountIdFieldName()].ToString(), out accId);
