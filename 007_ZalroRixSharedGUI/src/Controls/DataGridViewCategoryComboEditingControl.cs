@@ -25,7 +25,7 @@ namespace ZalroRix.Shared.GUI.Controls
     /// <summary>
     /// A negative Type marks a heading that cannot stay selected, so selection steps one further in
     /// the direction of travel. Setting SelectedIndex re-enters this method, so consecutive
-    /// headings are all skipped. lastIndex changes only on a skip.
+    /// headings are all skipped. lastIndex records the index of every change.
     /// </summary>
     protected override void OnSelectedIndexChanged(System.EventArgs e)
     {
@@ -52,15 +52,21 @@ namespace ZalroRix.Shared.GUI.Controls
 
       if (type < 0)
       {
-        if (lastIndex < SelectedIndex)
+        int current = SelectedIndex;
+        bool down = lastIndex < current;
+        lastIndex = current;
+
+        if (down && current + 1 < Items.Count)
         {
-          SelectedIndex = SelectedIndex + 1;
+          SelectedIndex = current + 1;
         }
         else
         {
-          SelectedIndex = SelectedIndex - 1;
+          SelectedIndex = current - 1;
         }
-
+      }
+      else
+      {
         lastIndex = SelectedIndex;
       }
 
