@@ -7,6 +7,7 @@ namespace ZalroRix.Shared.GUI.Controls
     public class DownloadStatusBar : StatusStrip
     {
         private DateTime? prevProgress;
+        private int prevProgressValue;
         private IContainer components;
         private ToolStripStatusLabel statusLabel;
         private ToolStripProgressBar progressBar;
@@ -59,18 +60,19 @@ namespace ZalroRix.Shared.GUI.Controls
                 // Clamps the value to 0..100, so 120 shows as 100% and -5 as 0%.
                 int newProgressValue = Math.Max(Math.Min(value, 100), 0);
                 progressLabel.Text = string.Format("{0}%", newProgressValue);
-                // The first value, or reaching 100, only resets the timing base and clears the
-                // estimate text.
-                if (prevProgress == null || (newProgressValue == 100))
+                // The first value, reaching 100 or a fall (a new download) only resets the timing
+                // base and clears the estimate text.
+                if (prevProgress == null || (newProgressValue == 100) || newProgressValue < prevProgressValue)
                 {
                     prevProgress = DateTime.Now;
+                    prevProgressValue = newProgressValue;
                     separatorLabel.Text = string.Empty;
                 }
                 else
                 {
-                    // The delta is taken from the value the bar still shows, so the bar must be
-                    // updated last.
-                    int progressDelta = newProgressValue - progressBar.ProgressBar.Value;
+                    // The delta is taken from the value recorded with the timing base, so both
+                    // cover the same interval.
+                    int progressDelta = newProgressValue - prevProgressValue;
                     DateTime current = DateTime.Now;
                     long elapsedTicks = (current - prevProgress.Value).Ticks;
                     // 1e+7 ticks is one second, so the estimate changes at most once a second and
@@ -108,6 +110,7 @@ namespace ZalroRix.Shared.GUI.Controls
                         // The baseline moves only when an estimate is made, so elapsed time keeps
                         // adding up across calls with no rise.
                         prevProgress = current;
+                        prevProgressValue = newProgressValue;
                     }
                 }
                 progressBar.ProgressBar.Value = newProgressValue;
