@@ -105,7 +105,7 @@ namespace ZalroRix.Shared.GUI.Controls
         {
             // Applied to the bar before the name is checked, so the preview changes even when the
             // save is refused.
-            NavigateBarColorTable colors = (NavigateBarColorTable)this.pgColorTable.SelectedObject;
+            NavigateBarColorTable colors = (NavigateBarColorTable)this.pgColorTable.SelectedObject ?? this.navigateBar.NavigateBarColorTable;
             this.navigateBar.NavigateBarColorTable = colors;
             var name = cboTheme.Text.Trim();
             if (name == string.Empty)
