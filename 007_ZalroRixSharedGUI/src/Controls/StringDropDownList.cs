@@ -186,8 +186,11 @@ namespace ZalroRix.Shared.GUI.Controls
                     comboBox.Items.Add(item);
 
                     DropDownItemByDisplayText[kv.Key] = item;
-                    // Values must not be null, because Dictionary throws on a null key.
-                    DropDownItemByItemValue[kv.Value] = item;
+                    // A null value is kept out of the value lookup, because Dictionary throws on a null key.
+                    if (kv.Value != null)
+                    {
+                        DropDownItemByItemValue[kv.Value] = item;
+                    }
 
                     if (itemToSelect == null)
                     {
