@@ -131,6 +131,7 @@ namespace ZalroRix.Shared.GUI.Controls.TextBoxes
                     {
                         tbInternationalAddress.Visible = true;
                     }
+                    Controls.Add(tbInternationalAddress);
                     tbInternationalAddress.BringToFront();
 
                     tbInternationalAddress.Address = (InternationalAddress)address;
@@ -144,6 +145,7 @@ namespace ZalroRix.Shared.GUI.Controls.TextBoxes
                     {
                         tbStructuredAddress.Visible = true;
                     }
+                    Controls.Add(tbStructuredAddress);
                     tbStructuredAddress.BringToFront();
 
                     tbStructuredAddress.Address = (StructuredAddress)address;
@@ -166,6 +168,7 @@ namespace ZalroRix.Shared.GUI.Controls.TextBoxes
                     {
                         tbUnstructuredAddress.Visible = true;
                     }
+                    Controls.Add(tbUnstructuredAddress);
                     tbUnstructuredAddress.BringToFront();
 
                     tbUnstructuredAddress.Address = (UnstructuredAddress)address;
