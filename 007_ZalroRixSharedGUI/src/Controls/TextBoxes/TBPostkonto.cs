@@ -144,6 +144,8 @@ namespace ZalroRix.Shared.GUI.Controls.TextBoxes
             {
                 this.Text = strAccount;
             }
+
+            base.OnLeave(e);
         }
         protected override void OnKeyPress(KeyPressEventArgs e)
         {
