@@ -182,6 +182,7 @@ namespace ZalroRix.Shared.GUI.Controls.TextBoxes
                     this.Text = ESRFunc.DisplayFormatRN(this.Text);
                 }
             }
+            base.OnLeave(e);
         }
 
         protected override void OnKeyPress(KeyPressEventArgs e)
