@@ -38,7 +38,7 @@ namespace ZalroRix.Shared.GUI.Controls
                 return;
             }
 
-            if (col1Text == null)
+            if (string.IsNullOrEmpty(col1Text))
             {
                 col1Text = this.Text;
             }
