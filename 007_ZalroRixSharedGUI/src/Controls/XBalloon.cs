@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Windows.Forms;
 
 namespace ZalroRix.Shared.GUI.Controls
@@ -7,6 +8,7 @@ namespace ZalroRix.Shared.GUI.Controls
     {
         private const int CONST_TOOLTIP_TIMEOUT = 5000;
         private const int CONST_LINE_LENGTH = 70;
+        private static readonly Dictionary<Control, ToolTip> s_toolTips = new Dictionary<Control, ToolTip>();
 
         public static void XShowBalloonMessage(string strMessage, Control ctlAnchor)
 		{
@@ -29,7 +31,13 @@ namespace ZalroRix.Shared.GUI.Controls
 		public static void XShowBalloonMessage(string strCaption, string strMessage, ToolTipIcon icon, Control ctlAnchor, bool enableTimeout, bool setFocus)
 		{
 			// strMessage must not be null, because SplitToolTip calls Split on it.
-			ToolTip objToolTip = new ToolTip();
+			ToolTip objToolTip;
+			if (!s_toolTips.TryGetValue(ctlAnchor, out objToolTip))
+			{
+				objToolTip = new ToolTip();
+				s_toolTips[ctlAnchor] = objToolTip;
+				ctlAnchor.Disposed += (s, e) => { s_toolTips.Remove((Control)s); objToolTip.Dispose(); };
+			}
 			objToolTip.IsBalloon = true;
 			objToolTip.ToolTipIcon = icon;
 
