@@ -240,6 +240,16 @@ namespace ZalroRix.Shared.GUI.Forms
                 VetoClosing = true;
             }
 
+            foreach (DataGridViewRow gridRow in dataGridView1.Rows)
+            {
+                if (GetAmount(gridRow) != decimal.Zero && gridRow.Cells[COLUMN_NAME_CATEGORY].Value == null)
+                {
+                    SetError(Strings.String25, this.label2);
+                    VetoClosing = true;
+                    return;
+                }
+            }
+
             // splitTable is the caller's table, and its rows are rebuilt from the grid on every
             // OK.
             splitTable.Rows.Clear();
