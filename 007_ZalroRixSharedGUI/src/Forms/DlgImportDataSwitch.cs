@@ -594,7 +594,7 @@ namespace ZalroRix.Shared.GUI.Forms
 				{
 					// Closing is held back while the backup runs asynchronously. SaveCompleted
 					// closes the dialog with OK once the backup succeeds. On failure the form
-					// stays disabled.
+					// is enabled again.
 					e.Cancel = true; // disable ok button press before save complete
 					this.Enabled = false;
 
@@ -615,6 +615,10 @@ namespace ZalroRix.Shared.GUI.Forms
 
 				this.DialogResult = DialogResult.OK;
 				Close();
+			}
+			else
+			{
+				this.Enabled = true;
 			}
 		}
 
