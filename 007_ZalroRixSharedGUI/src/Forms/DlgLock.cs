@@ -54,15 +54,15 @@ namespace ZalroRix.Shared.GUI.Forms
                 });
             }
 
-            // No owner and no open form means there is nothing to attach the dialog to, so it is
-            // shown unowned without logging.
-            if (ownerControl == null && Application.OpenForms.Count == 0)
+            // A given owner on the current thread is used directly; no owner and no open form means
+            // there is nothing to attach the dialog to, so it is shown unowned without logging.
+            if (owner != null || Application.OpenForms.Count == 0)
             {
                 return ShowLockDialog(ownerWin, lockArea, conflictingLockArea, conflictingLockOwner);
             }
 
-            // Reached when an owner exists on the current thread or forms are open but none was
-            // passed; the dialog is still shown, unowned.
+            // Reached when forms are open but no owner was passed; the dialog is still shown,
+            // unowned.
             LogManager.Instance.WriteLogMsg(LogManager.LogLevel.Error, LogManager.LogType.FileAndConsole, "LockDialog with no DialogOwner. Call should be moved to an area where a Dialog/Form is available.");
             return ShowLockDialog(null, lockArea, conflictingLockArea, conflictingLockOwner);
 
