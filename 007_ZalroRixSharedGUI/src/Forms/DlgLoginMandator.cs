@@ -1565,7 +1565,18 @@ namespace ZalroRix.Shared.GUI.Forms
               vdbFile.ExtractProgress += OnUnzipPercentDone;
               vdbFile.Password = epasZipPassword;
               dataPath = mandatoryDataPath;
-              vdbFile.ExtractAll(dataPath, ExtractExistingFileAction.OverwriteSilently);
+              string dataFullPath = Path.GetFullPath(dataPath);
+              if (!dataFullPath.EndsWith(Path.DirectorySeparatorChar.ToString())) {
+                dataFullPath += Path.DirectorySeparatorChar;
+              }
+              foreach (ZipEntry vdbEntry in vdbFile.Entries) {
+                string vdbEntryPath = Path.GetFullPath(Path.Combine(dataPath, vdbEntry.FileName));
+                if (!vdbEntryPath.StartsWith(dataFullPath, StringComparison.OrdinalIgnoreCase)) {
+                  LogManager.Instance.WriteLogMsg(LogManager.LogLevel.Warn, LogManager.LogType.Database, "Ignored zip entry outside of the mandator directory: " + vdbEntry.FileName);
+                  continue;
+                }
+                vdbEntry.Extract(dataPath, ExtractExistingFileAction.OverwriteSilently);
+              }
             }
           }
         }
@@ -1911,13 +1922,13 @@ namespace ZalroRix.Shared.GUI.Forms
           }
 
           // Import details
-          AddAccountTransactionDetails(newTransaction, worker);
+          AddAccountTransactionDetails(importedAccountTransaction, worker);
 
           // Import images
-          AddAccountTransactionImage(newTransaction, worker);
+          AddAccountTransactionImage(importedAccountTransaction, worker);
 
           // Import description (e.g. user categories)
-          AddAccountTransactionDescription(newTransaction, worker);
+          AddAccountTransactionDescription(importedAccountTransaction, worker);
         }
 
         currentTransaction++;
