@@ -28,6 +28,7 @@ namespace ZalroRix.Shared.GUI.Forms {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(DlgMail));
             this.MyColumnHeader = new System.Windows.Forms.ColumnHeader();
             this.columnHeader2 = new System.Windows.Forms.ColumnHeader();
+            this.components = new System.ComponentModel.Container();
             this.contextMenuStrip = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.btnCancel = new ZalroRix.Shared.GUI.Controls.GlassButton();
             this.btnOk = new ZalroRix.Shared.GUI.Controls.GlassButton();
