@@ -51,8 +51,7 @@ namespace ZalroRix.Shared.GUI.Forms
 
 			public bool ProcessUpdateInfos(WelleTro.SELLAZAUpdate.Shared.UpdateInfos updateInfo)
 			{
-				dlg.ProcessUpdate(updateInfo);
-				return true;
+				return dlg.ProcessUpdate(updateInfo);
 			}
 
 			public bool ProcessDownload(WelleTro.SELLAZAUpdate.Shared.UpdateInfos updateInfo)
