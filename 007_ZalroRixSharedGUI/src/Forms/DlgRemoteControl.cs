@@ -60,7 +60,7 @@ namespace ZalroRix.Shared.GUI.Forms
         {
             string designAttributes = ZalroRix.Shared.DAL.DalUserData.GlobalSettings.GetProfileString("CommonApplicationProperties", "DesignName", UserContext.Instance.DefaultThemeName, null, false);
             NavigateBarColorTable t = NavigateBarRemoteControl.CreateColorTable(designAttributes);
-            if (t != null)
+            if (t != null && UserContext.Instance.NavigateBar is NavigateBar)
             {
                 (UserContext.Instance.NavigateBar as NavigateBar).NavigateBarColorTable = t;
                 (UserContext.Instance.NavigateBar as NavigateBar).Invalidate();
