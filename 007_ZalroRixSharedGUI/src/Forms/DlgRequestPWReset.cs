@@ -180,9 +180,9 @@ namespace ZalroRix.Shared.GUI.Forms
         private void bgWorkerSendRequest_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             bool posted = true;
-            // A non-null result means the reset call returned false. DialogResult None keeps the
-            // dialog open so the user can retry or cancel.
-            if (e.Result != null)
+            // A worker error or a non-null result means the reset request failed. DialogResult None
+            // keeps the dialog open so the user can retry or cancel.
+            if (e.Error != null || e.Result != null)
             {
                 DialogResult = DialogResult.None;
                 posted = false;
