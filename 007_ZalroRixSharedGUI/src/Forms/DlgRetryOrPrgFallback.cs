@@ -63,9 +63,12 @@ namespace ZalroRix.Shared.GUI.Forms
 
         private void ProcessUpdateError(Exception ex)
         {
-            prgBar.Visible = false;
-            lblCheckLabel.Text = Strings.OnlineUpdateSearchFailed;
-            toolTip1.SetToolTip(lblCheckLabel, Exceptions.ToUserText(ex));
+            if (!AlreadyClosed())
+            {
+                prgBar.Visible = false;
+                lblCheckLabel.Text = Strings.OnlineUpdateSearchFailed;
+                toolTip1.SetToolTip(lblCheckLabel, Exceptions.ToUserText(ex));
+            }
             LogManager.Instance.WriteLogMsg(LogManager.LogLevel.Error, LogManager.LogType.Error, "OnlineUpdate failure.", ex);
         }
 
