@@ -162,7 +162,14 @@ namespace ZalroRix.Shared.GUI.Forms
 			{				
                 LogManager.Instance.WriteLogMsg(LogManager.LogLevel.Error, LogManager.LogType.UserOM,
                     string.Format("Directory {0} does not exist", path));
-				tbPath.Text = defaultSavePath;
+				if (tbPath.InvokeRequired)
+				{
+					tbPath.BeginInvoke((MethodInvoker)(() => tbPath.Text = defaultSavePath));
+				}
+				else
+				{
+					tbPath.Text = defaultSavePath;
+				}
                 path = defaultSavePath;
 			}
 			else
