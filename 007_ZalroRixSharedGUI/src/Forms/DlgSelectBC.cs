@@ -78,7 +78,11 @@ namespace ZalroRix.Shared.GUI.Forms
         private void btnOK_Click(object sender, EventArgs e)
         {
             // PopulateDataListView selects the first row when nothing matches, so a non-empty list
-            // normally has a selection; an empty list or a cleared selection would throw here.
+            // normally has a selection; an empty list or a cleared selection leaves the dialog open.
+            if (listViewDataSet.SelectedItems.Count == 0)
+            {
+                return;
+            }
             var row = (DataRowView)((OLVListItem)listViewDataSet.SelectedItems[0]).RowObject;
 
             if (row != null)
