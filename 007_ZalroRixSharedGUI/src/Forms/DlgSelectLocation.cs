@@ -123,6 +123,8 @@ namespace ZalroRix.Shared.GUI.Forms
         private void btnOK_Click(object sender, EventArgs e)
         {
             
+            if (this.listViewDataSet.SelectedItems.Count == 0)
+                return;
             PlzOrt ortItem = (PlzOrt)((OLVListItem)this.listViewDataSet.SelectedItems[0]).RowObject;
 
             // A row with PlzOrtID 0 still closes with OK, but keeps the previous name and
