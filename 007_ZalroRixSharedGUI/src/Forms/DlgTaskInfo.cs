@@ -63,12 +63,12 @@ namespace ZalroRix.Shared.GUI.Forms
             {
                 // The token only prevents a start that is already cancelled. taskFunction must
                 // watch CancellationToken itself.
-                using (var task = System.Threading.Tasks.Task.Factory.StartNew<TaskRunningState>(() => taskFunction(this), this.CTS.Token))
+                var task = System.Threading.Tasks.Task.Factory.StartNew<TaskRunningState>(() => taskFunction(this), this.CTS.Token);
                 {
                     
                     // The continuation runs whatever the task's outcome. It hides the form on the
                     // UI thread, which ends ShowDialog.
-                    using (task.ContinueWith((t) => this.Hide(), System.Threading.Tasks.TaskScheduler.FromCurrentSynchronizationContext()))
+                    task.ContinueWith((t) => this.Hide(), System.Threading.Tasks.TaskScheduler.FromCurrentSynchronizationContext());
                     {
                         this.ShowDialog();
 
