@@ -88,6 +88,8 @@ namespace ZalroRix.Shared.GUI.Forms
             {
                 // set text for check box
                 m_strCheck = strCheck;
+                m_bCheck = false;
+                m_hwndBtn = IntPtr.Zero;
 
                 // call hook
                 m_cbt.Install();
