@@ -563,8 +563,8 @@ namespace ZalroRix.PaymentComponents.PCHousehold.Classes
             {
                 foreach (AccountParameterItem item in needAmount)
                 {
-                    // Runs until the shortfall is covered. When no source has delta or reserve
-                    // left, fromAc is null and the next line throws.
+                    // Runs until the shortfall is covered. When no reserve is left, the loop
+                    // stops and the rest of the shortfall stays uncovered.
                     while (item.delta < 0)
                     {
                         if (restDistribute > 0)
@@ -613,6 +613,8 @@ namespace ZalroRix.PaymentComponents.PCHousehold.Classes
                             fromAc = reservedAmount.Where(x => x.reserve >= -item.delta).FirstOrDefault();
                             if (fromAc == null)
                                 fromAc = reservedAmount.Where(x => x.reserve > 0).FirstOrDefault();
+                            if (fromAc == null)
+                                break;
                             decimal amount = 0.0m;
                             if (fromAc.reserve >= (-item.delta))
                             {
@@ -679,14 +681,14 @@ namespace ZalroRix.PaymentComponents.PCHousehold.Classes
         }
 
         /// <summary>
-        /// Items are matched by parameter id, so new items that share an empty id are all replaced
-        /// by the changed one.
+        /// Items are matched by parameter id and account id, so new items that share an empty id
+        /// are told apart by their account.
         /// </summary>
         private static void UpdateList(AccountParameterItem itemChanged)
         {
             for (int x = 0; x < creditLimitList.Count; x++)
             {
-                if (creditLimitList[x].AccountParameterId == itemChanged.AccountParameterId)
+                if (creditLimitList[x].AccountParameterId == itemChanged.AccountParameterId && creditLimitList[x].AccountId == itemChanged.AccountId)
                     creditLimitList[x] = itemChanged;
             }
         }
