@@ -42,6 +42,7 @@ namespace ZalroRix.PaymentComponents.PCHousehold.Classes
                     DataRowView row = (DataRowView)((OLVListItem)listView.Items[llRowIndex]).RowObject;
                     ll1.Fields.Add("Account", GetFormattedAccountNumber(row));
                     ll1.Fields.Add("Currency", row["Currency"].NullToDBNull());
+                    ll1.Fields.Add("Description", row["Description"].NullToDBNull());
 
                     // Accounts without stored parameters print empty strings instead of failing.
                     AccountParameterItem accountParameter = AccountParameters.GetItem(LiquidityContainer.GetAccountId(row));
