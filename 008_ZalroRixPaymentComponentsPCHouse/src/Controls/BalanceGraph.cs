@@ -469,6 +469,7 @@ namespace ZalroRix.PaymentComponents.PCHousehold.Controls
                 decimal yValue_min = 0;
                 for (int i = 0; i < this.dtGraph.Length; i++)
                 {
+                    if (this.dtGraph[i] == null) continue;
                     chartPointCollection[i] = new WebChart.ChartPointCollection();
                     chart[i] = new WebChart.LineChart(chartPointCollection[i], GraphColors.GetColor(i));
                     chart[i].Legend = Account.GetAccountFromID(this.DSNs[i], true);
