@@ -433,9 +433,9 @@ namespace ZalroRix.PaymentComponents.PCHousehold.Forms
                 int rowIndex = GetRowIndex(i);
                 AccountParameterItem item = AccountParameters.creditLimitList[i];
                 string account = item.Account;
-                // The checkbox cells must hold a value here. bool.ToString() yields "True" or
-                // "False", which LoadTable compares against.
-                item.Checked = this.dataGridView1[0, rowIndex].Value.ToString();
+                // A selection cell that LoadTable left empty keeps the stored value. bool.ToString()
+                // yields "True" or "False", which LoadTable compares against.
+                item.Checked = (this.dataGridView1[0, rowIndex].Value ?? (item.Checked == "True")).ToString();
                 item.IsTargetAccount = this.dataGridView1[1, rowIndex].Value.ToString();
                 // An empty or missing base amount is stored as null rather than as an empty
                 // string.
