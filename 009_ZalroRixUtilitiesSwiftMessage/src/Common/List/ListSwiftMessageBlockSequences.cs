@@ -96,7 +96,7 @@ namespace ZalroRix.Utilities.SwiftMessage.Common.List
         {
             // Header layout: a 1-character application ID (F, A or L), a 2-digit service ID, then
             // a 12-character address starting at offset 3. Shorter headers are ignored.
-            if (swiftMessageBlock.swiftMessageText.Length >= 15)
+            if (swiftMessageBlock.swiftMessageText != null && swiftMessageBlock.swiftMessageText.Length >= 15)
             {
                 string applicationId = swiftMessageBlock.swiftMessageText.Substring(0, 1).text;
                 string serviceId = swiftMessageBlock.swiftMessageText.Substring(1, 2).text;
@@ -123,12 +123,12 @@ namespace ZalroRix.Utilities.SwiftMessage.Common.List
             SwiftMessageText applicationHeaderIOText = swiftMessageBlock.swiftMessageText;
             SwiftMessageText applicationHeaderIOTextI = null;
 
-            if (applicationHeaderIOText.Length >= 1)
+            if (applicationHeaderIOText != null && applicationHeaderIOText.Length >= 1)
             {
                 applicationHeaderIOTextI = applicationHeaderIOText.Substring(0, 1);
             }
 
-            if (applicationHeaderIOText.Length >= 4)
+            if (applicationHeaderIOText != null && applicationHeaderIOText.Length >= 4)
             {
                 SwiftMessageText swiftMessageTypeText = applicationHeaderIOText.Substring(1, 3);
 
