@@ -25,6 +25,7 @@ namespace ZalroRix.Utilities.SwiftMessage.Common.List
 			    // The error list is replaced on every call, so GetParseErrors only reports the
 			    // most recent message.
 			    parseErrors = new ParseErrors();
+			    Clear();
 			
 			    SwiftMessageBlock swiftMessageBlock = null;
                 SwiftMessageBlock.SwiftMessageBlockType lastMessageBlockType = SwiftMessageBlock.SwiftMessageBlockType.UnknownBlockType;
