@@ -211,9 +211,9 @@ namespace ZalroRix.Utilities.SwiftMessage.Common.List
 
                     case FieldSplitResult.WrongTagFormat:
                         // For a wrongly formatted tag, swiftMessageFieldValue was set to null by
-                        // the split, so a null entry is added to the value lines while the raw
-                        // line still goes into field.
-                        swiftMessageField.listFieldValueLines.Add(swiftMessageFieldValue);
+                        // the split, so the raw line is added to the value lines and also goes
+                        // into field.
+                        swiftMessageField.listFieldValueLines.Add(swiftMessageTextLine);
                         swiftMessageText = swiftMessageText.RemoveFirstLine();
                         break;
 
