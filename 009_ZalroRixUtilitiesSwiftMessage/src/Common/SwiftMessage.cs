@@ -49,6 +49,7 @@ namespace ZalroRix.Utilities.SwiftMessage.Common
             //initialize loop variables
             SwiftMessageType swiftMessageType = swiftMessageTypeExpected;
             ListSwiftMessageFieldsWithBankinfo listSwiftMessageFieldsWithBankinfo = new ListSwiftMessageFieldsWithBankinfo();
+            bool startNewFieldList = false;
 
             //find and parse swift message fields (like ':20:', ':25:' and other) separate after each other; the results will be stored in listSwiftMessageFields
             do
@@ -75,6 +76,7 @@ namespace ZalroRix.Utilities.SwiftMessage.Common
                         swiftMessageText = swiftMessageBlockSequence.swiftMessageText;
                         swiftMessageType = swiftMessageBlockSequence.swiftMessageType;
                         bankSwiftAddress = swiftMessageBlockSequence.bankSwiftAddress;
+                        startNewFieldList = true;
 
                         //errors
                         parseErrors.AddRange(listSwiftMessageBlocks.GetParseErrors());
@@ -85,6 +87,7 @@ namespace ZalroRix.Utilities.SwiftMessage.Common
                         // the consumed block text would be lost, and this pass would never fall
                         // through to reading it as a field.
                         ms.SetReadPosition(readPosition);
+                        swiftMessageText = null;
                     }
                 }
 
@@ -132,11 +135,11 @@ namespace ZalroRix.Utilities.SwiftMessage.Common
                                     {
                                         // Every field is appended to the last field list. The
                                         // first list is created lazily with the type and address
-                                        // of the current pass. Type and address from later block
-                                        // sequences are never applied to a list that already
-                                        // exists.
-                                        if (listSwiftMessageFieldsWithBankinfo.Count == 0)
+                                        // of the current pass. Each later block sequence starts
+                                        // a new list with its own type and address.
+                                        if (listSwiftMessageFieldsWithBankinfo.Count == 0 || startNewFieldList)
                                         {
+                                            startNewFieldList = false;
                                             ListSwiftMessageFields listSwiftMessageFields = new ListSwiftMessageFields();
                                             listSwiftMessageFields.listSwiftMessageFields = new List<SwiftMessageField>();
                                             listSwiftMessageFields.swiftMessageType = swiftMessageType;
@@ -160,8 +163,9 @@ namespace ZalroRix.Utilities.SwiftMessage.Common
                                 List<SwiftMessageField> listSwiftMessageFieldsInTextBlock = listSwiftMessageFields.GetListSwiftMessageFields(ref swiftMessageText, ListSwiftMessageFieldsWithBankinfo.FieldType.FieldInTextBlock);
                                 if (listSwiftMessageFieldsInTextBlock != null)
                                 {
-                                    if (listSwiftMessageFieldsWithBankinfo.Count == 0)
+                                    if (listSwiftMessageFieldsWithBankinfo.Count == 0 || startNewFieldList)
                                     {
+                                        startNewFieldList = false;
                                         ListSwiftMessageFields listSwiftMessageFields2 = new ListSwiftMessageFields();
                                         listSwiftMessageFields2.listSwiftMessageFields = new List<SwiftMessageField>();
                                         listSwiftMessageFields2.swiftMessageType = swiftMessageType;
