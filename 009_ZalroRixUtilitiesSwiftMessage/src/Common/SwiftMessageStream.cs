@@ -86,7 +86,7 @@ namespace ZalroRix.Utilities.SwiftMessage.Common
 
         /// <summary>
         /// The offset assumes a single '\n' line break, which callers are expected to have
-        /// normalised. An empty line is read but not counted, so position and line number do not
+        /// normalised. An empty line is counted like any other, so position and line number
         /// advance for it.
         /// </summary>
         public SwiftMessageText ReadNextLine()
@@ -94,7 +94,7 @@ namespace ZalroRix.Utilities.SwiftMessage.Common
             string text = streamReader.ReadLine();
             SwiftMessageText result = new SwiftMessageText(text, firstPos_LineNumber, firstPos_ColumnNumber, listTargzFile);
 
-            if (!string.IsNullOrEmpty(text))
+            if (text != null)
             {
                 positionStreamReader += text.Length + LenNormalizedLineBreak;
                 firstPos_LineNumber += 1;
