@@ -192,8 +192,7 @@ namespace ZalroRix.Shared.DAL.DalShared
 		}
 	
 		/// <summary>
-		/// SQLite type map. It lists only the first thirteen columns and has no entries for
-		/// SendOnlyIso, ExportOnlyIso or SetIsoAsDefault.
+		/// SQLite type map for all sixteen columns.
 		/// </summary>
 		private esProviderSpecificMetadata SQLITE(string mapName)
 		{
@@ -214,6 +213,9 @@ namespace ZalroRix.Shared.DAL.DalShared
 					meta.AddTypeMap("Camt052", new esTypeMap("boolean", "System.Boolean"));
 					meta.AddTypeMap("Camt053", new esTypeMap("boolean", "System.Boolean"));
 					meta.AddTypeMap("Camt054", new esTypeMap("boolean", "System.Boolean"));			
+					meta.AddTypeMap("SendOnlyIso", new esTypeMap("boolean", "System.Boolean"));
+					meta.AddTypeMap("ExportOnlyIso", new esTypeMap("boolean", "System.Boolean"));
+					meta.AddTypeMap("SetIsoAsDefault", new esTypeMap("boolean", "System.Boolean"));
 				
 				
 				
@@ -256,8 +258,8 @@ namespace ZalroRix.Shared.DAL.DalShared
 		#region Constructors
 
 		/// <summary>
-		/// Column order sets each column's ordinal, from 0 to 12. Only the first thirteen columns
-		/// are added here, so the three ISO columns have no column metadata.
+		/// Column order sets each column's ordinal, from 0 to 15. All sixteen columns, including
+		/// the three ISO columns, are added here.
 		/// </summary>
 		protected BankFeatureMetadata()
 		{
@@ -295,6 +297,12 @@ namespace ZalroRix.Shared.DAL.DalShared
 			this.m_columns[11].PropertyName = BankFeatureMetadata.PropertyNames.Camt053;			
 			this.m_columns.Add(new esColumnMetadata(BankFeatureMetadata.ColumnNames.Camt054, 12, typeof(bool), esSystemType.Boolean));
 			this.m_columns[12].PropertyName = BankFeatureMetadata.PropertyNames.Camt054;			
+			this.m_columns.Add(new esColumnMetadata(BankFeatureMetadata.ColumnNames.SendOnlyIso, 13, typeof(bool), esSystemType.Boolean));
+			this.m_columns[13].PropertyName = BankFeatureMetadata.PropertyNames.SendOnlyIso;
+			this.m_columns.Add(new esColumnMetadata(BankFeatureMetadata.ColumnNames.ExportOnlyIso, 14, typeof(bool), esSystemType.Boolean));
+			this.m_columns[14].PropertyName = BankFeatureMetadata.PropertyNames.ExportOnlyIso;
+			this.m_columns.Add(new esColumnMetadata(BankFeatureMetadata.ColumnNames.SetIsoAsDefault, 15, typeof(bool), esSystemType.Boolean));
+			this.m_columns[15].PropertyName = BankFeatureMetadata.PropertyNames.SetIsoAsDefault;
 		}		
 		
 		#endregion
@@ -657,9 +665,8 @@ namespace ZalroRix.Shared.DAL.DalShared
                 Dictionary<string, object> collectionExtraColumns = new Dictionary<string, object>();
                 for (int i = 0; i < value.Length; i++)
                 {
-                    // Every extra-column value is cast to int, so a non-int value throws
-                    // InvalidCastException. A duplicate key throws in Add.
-                    collectionExtraColumns.Add((string)value[i].Key, (int)value[i].Value);
+                    // Every extra-column value is stored as is. A duplicate key throws in Add.
+                    collectionExtraColumns.Add((string)value[i].Key, value[i].Value);
                 }
                 this.Entity.SetExtraColumns(collectionExtraColumns);
             }
@@ -679,9 +686,8 @@ namespace ZalroRix.Shared.DAL.DalShared
             }
             set
             {
-                // Assigns only entity, not theEntity, so row-state and column checks keep using
-                // the previous object.
-                entity = value;
+                // Assigns both fields, so row-state and column checks use the new object.
+                this.theEntity = this.entity = value;
             }
         }
 
