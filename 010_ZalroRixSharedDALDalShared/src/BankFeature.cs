@@ -439,8 +439,11 @@ namespace ZalroRix.Shared.DAL.DalShared
                 // The cache is checked with the caller's number but written under the head-office
                 // number, so a branch number only hits the cache when it equals its head-office
                 // number.
-                if (Pain002SupportedByValnerelClearingNo.TryGetValue(valnerelClearingNo, out bool supported))
-                    return supported;
+                lock (Pain002SupportedByValnerelClearingNo)
+                {
+                    if (Pain002SupportedByValnerelClearingNo.TryGetValue(valnerelClearingNo, out bool supported))
+                        return supported;
+                }
 
                 valnerelClearingNo = GetHauptsitzClearingNo(valnerelClearingNo);
 
@@ -454,7 +457,7 @@ namespace ZalroRix.Shared.DAL.DalShared
                     if (c.Query.Load())
                     {
                         var result = c[0].Pain002.GetSafeBool();
-                        Pain002SupportedByValnerelClearingNo[valnerelClearingNo] = result;
+                        lock (Pain002SupportedByValnerelClearingNo) Pain002SupportedByValnerelClearingNo[valnerelClearingNo] = result;
                         return result;
                     }
                 }
@@ -467,14 +470,14 @@ namespace ZalroRix.Shared.DAL.DalShared
                     if (c.Query.Load())
                     {
                         var result = c[0].Pain002.GetSafeBool();
-                        Pain002SupportedByValnerelClearingNo[valnerelClearingNo] = result;
+                        lock (Pain002SupportedByValnerelClearingNo) Pain002SupportedByValnerelClearingNo[valnerelClearingNo] = result;
                         return result;
                     }
                 }
 
                 // A miss on both rows is cached too, so repeated lookups for unknown banks skip
                 // the database.
-                Pain002SupportedByValnerelClearingNo[valnerelClearingNo] = false;
+                lock (Pain002SupportedByValnerelClearingNo) Pain002SupportedByValnerelClearingNo[valnerelClearingNo] = false;
             }
 
             return false;
