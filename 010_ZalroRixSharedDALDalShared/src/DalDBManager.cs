@@ -140,9 +140,12 @@ namespace ZalroRix.Shared.DAL.DalShared
       {
          // check cache
          string key = $@"{kindOfDB}|{dbOpenMode}|{checkForeignKeys}|{binaryGUID}|{(string.IsNullOrEmpty(SpecialDbPath) ? String.Empty : SpecialDbPath)}";
-         if(connectionStringLookup.ContainsKey(key))
+         lock(connectionStringLookup)
          {
-            return connectionStringLookup[key];
+            if(connectionStringLookup.ContainsKey(key))
+            {
+               return connectionStringLookup[key];
+            }
          }
          
          string cs = null;
@@ -215,7 +218,10 @@ namespace ZalroRix.Shared.DAL.DalShared
          }
          
          // set cache
-         connectionStringLookup[key] = cs;
+         lock(connectionStringLookup)
+         {
+            connectionStringLookup[key] = cs;
+         }
          
          return cs;
       }
@@ -242,7 +248,10 @@ namespace ZalroRix.Shared.DAL.DalShared
       
       private static void ClearConnectionStringCache()
       {
-         connectionStringLookup.Clear();
+         lock(connectionStringLookup)
+         {
+            connectionStringLookup.Clear();
+         }
       }
 
       /// <summary>
