@@ -165,8 +165,8 @@ namespace ZalroRix.Shared.DAL.DalShared
 		{
 			if (VersionMetadata.Meta().Columns.FindByPropertyName(name) != null)
 			{
-				// Null takes this branch too, so a null for Version or MigrationDate goes through
-				// Convert, which gives 0 or DateTime.MinValue rather than null.
+				// Null takes this branch too, and the string converters store a null or empty
+				// Version or MigrationDate as null.
 				if (value == null || value is System.String)
 				{
 					switch (name)
@@ -254,8 +254,8 @@ namespace ZalroRix.Shared.DAL.DalShared
 				}
 				set
 				{
-					// Convert.ToInt32 turns null into 0 and throws on text that is not a number.
-					entity.Version = System.Convert.ToInt32(value);
+					// Null or empty text is stored as null; Convert.ToInt32 throws on text that is not a number.
+					entity.Version = string.IsNullOrEmpty(value) ? (System.Int32?)null : System.Convert.ToInt32(value);
 				}
 			}
 			
@@ -270,7 +270,7 @@ namespace ZalroRix.Shared.DAL.DalShared
 				{
 					// Parsing uses the current culture, so date text written on a machine with
 					// another culture may not parse the same way.
-					entity.MigrationDate = System.Convert.ToDateTime(value);
+					entity.MigrationDate = string.IsNullOrEmpty(value) ? (System.DateTime?)null : System.Convert.ToDateTime(value);
 				}
 			}
 			
@@ -635,9 +635,8 @@ namespace ZalroRix.Shared.DAL.DalShared
 			}
 			set
 			{
-				// Only entity changes here; theEntity, which the row state and IncludeColumn read,
-				// still points to the previous object.
-				this.entity = value;
+				// Both fields change here, so the row state and IncludeColumn read the new object.
+				this.theEntity = this.entity = value;
 			}
 		}
 
