@@ -281,9 +281,9 @@ namespace ZalroRix.Shared.DAL.DalShared
 				
 				set 
 				{ 
-					// Convert.ToInt32 turns null into 0 and throws FormatException on non-numeric
-					// text, e.g. "12" gives 12, null gives 0.
-					entity.PermissionID = Convert.ToInt32(value);
+					// Null or empty text gives null; Convert.ToInt32 throws FormatException on
+					// non-numeric text, e.g. "12" gives 12.
+					entity.PermissionID = string.IsNullOrEmpty(value) ? (System.Int32?) null : Convert.ToInt32(value);
 				}
 			}
 			
@@ -311,7 +311,7 @@ namespace ZalroRix.Shared.DAL.DalShared
 				
 				set 
 				{ 
-					entity.ComponentPermission = Convert.ToInt32(value);
+					entity.ComponentPermission = string.IsNullOrEmpty(value) ? (System.Int32?) null : Convert.ToInt32(value);
 				}
 			}
 			
@@ -327,9 +327,9 @@ namespace ZalroRix.Shared.DAL.DalShared
 				
 				set 
 				{ 
-					// Unlike the other integer columns, null text maps back to a null Type rather
-					// than 0.
-					entity.Type = (value == null) ? (System.Int32?) null : Convert.ToInt32(value);
+					// As with the other integer columns, null or empty text maps back to a null Type
+					// rather than 0.
+					entity.Type = string.IsNullOrEmpty(value) ? (System.Int32?) null : Convert.ToInt32(value);
 				}
 			}
 			
