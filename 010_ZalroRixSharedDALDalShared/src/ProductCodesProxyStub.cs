@@ -201,9 +201,8 @@ public class ProductCodesProxyStub
 			Dictionary<string, object> items = new Dictionary<string, object>();
 			for (int i = 0; i < value.Length; i++)
 			{
-				// Every extra-column value is cast to int, so any non-integer value throws
-				// InvalidCastException on deserialization.
-				items.Add((string)value[i].Key, (int)value[i].Value);
+				// Extra-column values are kept as they were deserialized, whatever their type.
+				items.Add((string)value[i].Key, value[i].Value);
 			}
 			this.Entity.SetExtraColumns(items);
 		}
@@ -242,9 +241,8 @@ public class ProductCodesProxyStub
 			return this.entity; 
 		}
 		
-		// Only the entity field is replaced; theEntity still points to the old object, so row
-		// state and column filtering keep using it.
-		set { this.entity = value; }
+		// Both fields are replaced so that row state and column filtering use the new entity.
+		set { this.theEntity = this.entity = value; }
 	}
 	
 	protected string TheRowState
