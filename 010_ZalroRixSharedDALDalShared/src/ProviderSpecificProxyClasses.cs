@@ -234,9 +234,8 @@ namespace ZalroRix.Shared.DAL.DalShared
 				
 				for(int i = 0; i < value.Length; i++)
 				{
-					// Each value is cast to int on the way back in; a non-integer extra column
-					// value throws InvalidCastException here, and a repeated key throws in Add.
-					dict.Add((string)value[i].Key, (int)value[i].Value);
+					// Each value is stored as it arrives; a repeated key throws in Add.
+					dict.Add((string)value[i].Key, value[i].Value);
 				}
 				
 				this.Entity.SetExtraColumns(dict);
@@ -258,8 +257,8 @@ namespace ZalroRix.Shared.DAL.DalShared
 			
 			set 
 			{
-			    // Only entity is replaced here; theEntity keeps pointing at the previous object.
-			    entity = value; 
+			    // Both fields are replaced, so theEntity follows the new object.
+			    theEntity = entity = value; 
 			}
 		}			
 						
