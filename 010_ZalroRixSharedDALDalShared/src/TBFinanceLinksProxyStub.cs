@@ -321,9 +321,8 @@ public class TBFinanceLinksProxyStub
 
 			for (int i = 0; i < value.Length; i++)
 			{
-				// Each value is unboxed as int, so any extra column holding another type, such as
-				// a string or a long, throws InvalidCastException. A repeated key throws on Add.
-				extraColumns.Add((string)value[i].Key, (int)value[i].Value);
+				// A repeated key throws on Add.
+				extraColumns.Add((string)value[i].Key, value[i].Value);
 			}
 
 			this.Entity.SetExtraColumns(extraColumns);
@@ -351,9 +350,9 @@ public class TBFinanceLinksProxyStub
 		}
 		set
 		{
-			// This setter changes only entity, so theEntity can end up on a different object than
-			// the one the properties read and write.
-			this.entity = value;
+			// Both fields are set, so theEntity stays on the same object the properties read and
+			// write.
+			this.theEntity = this.entity = value;
 		}
 	}
 	[NonSerialized]
