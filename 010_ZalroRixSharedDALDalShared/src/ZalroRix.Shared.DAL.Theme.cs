@@ -621,7 +621,7 @@ namespace ZalroRix.Shared.DAL.DalShared
 
 				foreach (DictionaryEntry entry in value)
 				{
-					extraColumnsTable.Add((string)entry.Key, (int)entry.Value);
+					extraColumnsTable.Add((string)entry.Key, entry.Value);
 				}
 
 				this.Entity.SetExtraColumns(extraColumnsTable);
@@ -644,7 +644,7 @@ namespace ZalroRix.Shared.DAL.DalShared
 				}
 				return entity;
 			}
-			set { entity = value; }
+			set { theEntity = entity = value; }
 		}
 
 
@@ -700,12 +700,12 @@ namespace ZalroRix.Shared.DAL.DalShared
 
 			if (dirtyColumnsOnly)
 			{
-				if (this.theEntity.es.ModifiedColumns != null && this.theEntity.es.ModifiedColumns.Contains(columnName))
+				if (this.Entity.es.ModifiedColumns != null && this.Entity.es.ModifiedColumns.Contains(columnName))
 				{
 					include = true;
 				}
 			}
-			else if (!this.theEntity.es.IsDeleted)
+			else if (!this.Entity.es.IsDeleted)
 			{
 				include = true;
 			}
