@@ -329,8 +329,8 @@ namespace ZalroRix.Shared.DAL.DalShared
 				// to the string setter rather than assigned as null.
 				if (value == null || value is System.String)
 				{
-					// SendOnlyIso, ExportOnlyIso and SetIsoAsDefault have no case here or below,
-					// so they pass the column check yet are silently ignored by this method.
+					// SendOnlyIso, ExportOnlyIso and SetIsoAsDefault have no string accessor,
+					// so they are parsed here directly.
 					switch (name)
 					{
 						case "BankFeatureId": this.str().BankFeatureId = (string)value; break;
@@ -346,6 +346,9 @@ namespace ZalroRix.Shared.DAL.DalShared
 						case "Camt052": this.str().Camt052 = (string)value; break;
 						case "Camt053": this.str().Camt053 = (string)value; break;
 						case "Camt054": this.str().Camt054 = (string)value; break;
+						case "SendOnlyIso": this.SendOnlyIso = value == null ? (System.Boolean?)null : Convert.ToBoolean((string)value); break;
+						case "ExportOnlyIso": this.ExportOnlyIso = value == null ? (System.Boolean?)null : Convert.ToBoolean((string)value); break;
+						case "SetIsoAsDefault": this.SetIsoAsDefault = value == null ? (System.Boolean?)null : Convert.ToBoolean((string)value); break;
 					}
 				}
 				else
@@ -439,6 +442,27 @@ namespace ZalroRix.Shared.DAL.DalShared
 								this.Camt054 = (System.Boolean?)value;
 							OnPropertyChanged(BankFeatureMetadata.PropertyNames.Camt054);
 							break;
+						
+						case "SendOnlyIso":
+						
+							if (value == null || value is System.Boolean)
+								this.SendOnlyIso = (System.Boolean?)value;
+							OnPropertyChanged(BankFeatureMetadata.PropertyNames.SendOnlyIso);
+							break;
+						
+						case "ExportOnlyIso":
+						
+							if (value == null || value is System.Boolean)
+								this.ExportOnlyIso = (System.Boolean?)value;
+							OnPropertyChanged(BankFeatureMetadata.PropertyNames.ExportOnlyIso);
+							break;
+						
+						case "SetIsoAsDefault":
+						
+							if (value == null || value is System.Boolean)
+								this.SetIsoAsDefault = (System.Boolean?)value;
+							OnPropertyChanged(BankFeatureMetadata.PropertyNames.SetIsoAsDefault);
+							break;
 
 						default:
 						
@@ -488,9 +512,8 @@ namespace ZalroRix.Shared.DAL.DalShared
 				
 				set
 				{
-					// Throws on null or on text that is not a Guid; an empty string does not
-					// become a null id.
-					entity.BankFeatureId = new System.Guid(value);
+					// A null or empty string gives a null id; text that is not a Guid throws.
+					entity.BankFeatureId = System.String.IsNullOrEmpty(value) ? (System.Guid?)null : new System.Guid(value);
 				}
 			}
 			
@@ -518,10 +541,9 @@ namespace ZalroRix.Shared.DAL.DalShared
 				
 				set
 				{
-					// Convert.ToBoolean of null gives false, so a null string stores false here,
-					// not null. Text other than "True" or "False" in any casing throws
-					// FormatException.
-					entity.IBANConverterDebit = Convert.ToBoolean(value);
+					// A null string keeps the column null. Text other than "True" or "False" in
+					// any casing throws FormatException.
+					entity.IBANConverterDebit = value == null ? null : Convert.ToBoolean(value);
 				}
 			}
 			
@@ -535,7 +557,7 @@ namespace ZalroRix.Shared.DAL.DalShared
 				
 				set
 				{
-					entity.IBANConverterCredit = Convert.ToBoolean(value);
+					entity.IBANConverterCredit = value == null ? null : Convert.ToBoolean(value);
 				}
 			}
 			
@@ -549,8 +571,8 @@ namespace ZalroRix.Shared.DAL.DalShared
 				
 				set
 				{
-					// Unlike most flags, a null string keeps the column null here instead of
-					// turning it into false.
+					// As with the other flags, a null string keeps the column null here instead
+					// of turning it into false.
 					entity.Dta = value == null ? null : Convert.ToBoolean(value);
 				}
 			}
@@ -579,7 +601,7 @@ namespace ZalroRix.Shared.DAL.DalShared
 				
 				set
 				{
-					entity.Pain001 = Convert.ToBoolean(value);
+					entity.Pain001 = value == null ? null : Convert.ToBoolean(value);
 				}
 			}
 			
@@ -593,7 +615,7 @@ namespace ZalroRix.Shared.DAL.DalShared
 				
 				set
 				{
-					entity.Pain002 = Convert.ToBoolean(value);
+					entity.Pain002 = value == null ? null : Convert.ToBoolean(value);
 				}
 			}
 			
@@ -607,7 +629,7 @@ namespace ZalroRix.Shared.DAL.DalShared
 				
 				set
 				{
-					entity.Pain007 = Convert.ToBoolean(value);
+					entity.Pain007 = value == null ? null : Convert.ToBoolean(value);
 				}
 			}
 			
@@ -621,7 +643,7 @@ namespace ZalroRix.Shared.DAL.DalShared
 				
 				set
 				{
-					entity.Pain008 = Convert.ToBoolean(value);
+					entity.Pain008 = value == null ? null : Convert.ToBoolean(value);
 				}
 			}
 			
@@ -635,7 +657,7 @@ namespace ZalroRix.Shared.DAL.DalShared
 				
 				set
 				{
-					entity.Camt052 = Convert.ToBoolean(value);
+					entity.Camt052 = value == null ? null : Convert.ToBoolean(value);
 				}
 			}
 			
@@ -649,7 +671,7 @@ namespace ZalroRix.Shared.DAL.DalShared
 				
 				set
 				{
-					entity.Camt053 = Convert.ToBoolean(value);
+					entity.Camt053 = value == null ? null : Convert.ToBoolean(value);
 				}
 			}
 			
@@ -663,7 +685,7 @@ namespace ZalroRix.Shared.DAL.DalShared
 				
 				set
 				{
-					entity.Camt054 = Convert.ToBoolean(value);
+					entity.Camt054 = value == null ? null : Convert.ToBoolean(value);
 				}
 			}
 			
