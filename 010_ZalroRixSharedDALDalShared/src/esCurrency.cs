@@ -173,8 +173,8 @@ namespace ZalroRix.Shared.DAL.DalShared
 		{
 			if (this.Meta.Columns.FindByPropertyName(name) != null)
 			{
-				// A null value takes this string path. For CurrencyID, Convert.ToInt32(null) gives
-				// 0, not null.
+				// A null value takes this string path. For CurrencyID, null or an empty string
+				// clears the value.
 				if (value == null || value is string)
 				{
 					switch (name)
@@ -255,8 +255,8 @@ namespace ZalroRix.Shared.DAL.DalShared
 				}
 				set
 				{
-					// An empty or non-numeric string throws FormatException, and null becomes 0.
-					entity.CurrencyID = new System.Int32?(System.Convert.ToInt32(value));
+					// A non-numeric string throws FormatException; null or an empty string clears the value.
+					entity.CurrencyID = System.String.IsNullOrEmpty(value) ? null : new System.Int32?(System.Convert.ToInt32(value));
 				}
 			}
 			
