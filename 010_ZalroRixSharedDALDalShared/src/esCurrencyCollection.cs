@@ -358,10 +358,8 @@ namespace ZalroRix.Shared.DAL.DalShared
 
 				for (int i = 0; i < value.Length; i++)
 				{
-					// Every value is cast to int, so a non-integer extra column throws
-					// InvalidCastException; a repeated key throws ArgumentException from
-					// Dictionary.Add.
-					extraColumns.Add((string)value[i].Key, (int)value[i].Value);
+					// A repeated key throws ArgumentException from Dictionary.Add.
+					extraColumns.Add((string)value[i].Key, value[i].Value);
 				}
 
 				this.Entity.SetExtraColumns(extraColumns);
@@ -382,9 +380,8 @@ namespace ZalroRix.Shared.DAL.DalShared
 
 				return this.entity;
 			}
-			// This setter changes only entity, not theEntity, so row-state and column checks keep
-			// reading the previous object.
-			set { this.entity = value; }
+			// This setter changes both fields, so row-state and column checks read the new object.
+			set { this.theEntity = this.entity = value; }
 		}
 
 
