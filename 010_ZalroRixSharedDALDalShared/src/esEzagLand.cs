@@ -199,8 +199,7 @@ namespace ZalroRix.Shared.DAL.DalShared
 				{
 					switch (name)
 					{
-						// A null value here becomes 0, since Convert.ToInt32 of a null string
-						// returns 0, not a null key.
+						// A null or empty value here clears the key.
 						case "EzagLandId": this.str().EzagLandId = (string)value; break;
 
 						case "Kennzeichen": this.str().Kennzeichen = (string)value; break;
@@ -273,7 +272,14 @@ namespace ZalroRix.Shared.DAL.DalShared
 				}
 				set
 				{
-					entity.EzagLandId = Convert.ToInt32(value);
+					if(value == null || value.Length == 0)
+					{
+						entity.EzagLandId = null;
+					}
+					else
+					{
+						entity.EzagLandId = Convert.ToInt32(value);
+					}
 				}
 			}
 				
