@@ -158,12 +158,12 @@ namespace ZalroRix.Shared.DAL.DalShared
 	      }
 	      return dict;
 	    }
-	    // Each value is cast to int, so an extra column holding any other type throws
-	    // InvalidCastException on deserialization.
+	    // Each value is stored as received, so an extra column keeps its own type
+	    // on deserialization.
 	    set {
 	      global::System.Collections.Generic.Dictionary<string, object> dict = new global::System.Collections.Generic.Dictionary<string, object>();
 		  for(int i = 0; i < value.Length; ++i) {
-	        dict.Add((string)value[i].Key,(int)value[i].Value);
+	        dict.Add((string)value[i].Key,value[i].Value);
 		  }
 	      Entity.SetExtraColumns(dict);
 	    }
@@ -183,11 +183,10 @@ namespace ZalroRix.Shared.DAL.DalShared
 				return this.entity;
 			}
 			
-			// Sets only entity, leaving theEntity on the previous object, so row state and column
-			// checks keep reading the old entity.
+			// Sets both fields, so row state and column checks read the new entity.
 			set
 			{
-				this.entity = value;
+				this.theEntity = this.entity = value;
 			}
 		}	
 
