@@ -149,12 +149,11 @@ namespace ZalroRix.Shared.DAL.DalShared
 	      }
 	      return dict;
 	    }
-	    // Each value is cast to int, so an extra column holding any other type throws
-	    // InvalidCastException.
+	    // Each value is stored as deserialized, whatever its type.
 	    set {
 	      global::System.Collections.Generic.Dictionary<string, object> dict = new global::System.Collections.Generic.Dictionary<string, object>();
 		  for(int i = 0; i < value.Length; ++i) {
-	        dict.Add((string)value[i].Key,(int)value[i].Value);
+	        dict.Add((string)value[i].Key,value[i].Value);
 		  }
 	      Entity.SetExtraColumns(dict);
 	    }
@@ -174,11 +173,10 @@ namespace ZalroRix.Shared.DAL.DalShared
 				return this.entity;
 			}
 			
-			// Does not update theEntity, so row state and column checks keep using the previous
-			// object.
+			// Updates theEntity too, so row state and column checks use the new object.
 			set
 			{
-				this.entity = value;
+				this.theEntity = this.entity = value;
 			}
 		}	
 
