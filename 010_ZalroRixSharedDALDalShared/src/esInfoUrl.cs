@@ -287,7 +287,7 @@ namespace ZalroRix.Shared.DAL.DalShared
 			if(this.Meta.Columns.FindByPropertyName(name) != null)
 			{
 				// Null or string values go through the string converters, so "InfoUrlId" must then
-				// be text a Guid can parse.
+				// be null, empty or text a Guid can parse.
 				if (value == null || value is string)
 				{
 					switch (name)
@@ -346,9 +346,12 @@ namespace ZalroRix.Shared.DAL.DalShared
 				
 				set
 				{
-					// new Guid(null) throws ArgumentNullException and a malformed string throws
-					// FormatException, so a null or bad id fails here.
-					entity.InfoUrlId = new System.Guid(value);
+					// A null or empty string clears the id; a malformed string throws
+					// FormatException, so a bad id fails here.
+					if (String.IsNullOrEmpty(value))
+						entity.InfoUrlId = null;
+					else
+						entity.InfoUrlId = new System.Guid(value);
 				}
 			}
 			
