@@ -360,8 +360,8 @@ namespace ZalroRix.Shared.DAL.DalShared
 				get
 				{
 					System.Boolean? data = entity.IsDownloadMinUsages;
-					// A null flag reads as an empty string, while the other columns read as null.
-					return data == null ? String.Empty : Convert.ToString(data);
+					// A null flag reads as null, like the other columns.
+					return data == null ? null : Convert.ToString(data);
 				}
 				
 				set
