@@ -1026,9 +1026,8 @@ namespace ZalroRix.Shared.DAL.DalShared
 				
 				set
 				{
-					// Convert.ToInt32 turns a null string into 0, so setting null text stores 0
-					// here rather than clearing the value. "" throws a FormatException.
-					entity.ThemeId = Convert.ToInt32(value);
+					// Null text clears the value. "" throws a FormatException.
+					entity.ThemeId = value == null ? null : (System.Int32?)Convert.ToInt32(value);
 				}
 			}
 			
@@ -1092,7 +1091,7 @@ namespace ZalroRix.Shared.DAL.DalShared
 				
 				set
 				{
-					entity.ButtonHeight = Convert.ToInt32(value);
+					entity.ButtonHeight = value == null ? null : (System.Int32?)Convert.ToInt32(value);
 				}
 			}
 			
@@ -1107,7 +1106,7 @@ namespace ZalroRix.Shared.DAL.DalShared
 				
 				set
 				{
-					entity.OverflowPanelHeight = Convert.ToInt32(value);
+					entity.OverflowPanelHeight = value == null ? null : (System.Int32?)Convert.ToInt32(value);
 				}
 			}
 			
@@ -1122,7 +1121,7 @@ namespace ZalroRix.Shared.DAL.DalShared
 				
 				set
 				{
-					entity.DialogBackground = Convert.ToInt32(value);
+					entity.DialogBackground = value == null ? null : (System.Int32?)Convert.ToInt32(value);
 				}
 			}
 			
@@ -1137,7 +1136,7 @@ namespace ZalroRix.Shared.DAL.DalShared
 				
 				set
 				{
-					entity.PanelColor = Convert.ToInt32(value);
+					entity.PanelColor = value == null ? null : (System.Int32?)Convert.ToInt32(value);
 				}
 			}
 			
@@ -1152,7 +1151,7 @@ namespace ZalroRix.Shared.DAL.DalShared
 				
 				set
 				{
-					entity.BorderColor = Convert.ToInt32(value);
+					entity.BorderColor = value == null ? null : (System.Int32?)Convert.ToInt32(value);
 				}
 			}
 			
@@ -1167,7 +1166,7 @@ namespace ZalroRix.Shared.DAL.DalShared
 				
 				set
 				{
-					entity.ButtonDialogBack = Convert.ToInt32(value);
+					entity.ButtonDialogBack = value == null ? null : (System.Int32?)Convert.ToInt32(value);
 				}
 			}
 			
@@ -1182,7 +1181,7 @@ namespace ZalroRix.Shared.DAL.DalShared
 				
 				set
 				{
-					entity.ButtonMouseOverBegin = Convert.ToInt32(value);
+					entity.ButtonMouseOverBegin = value == null ? null : (System.Int32?)Convert.ToInt32(value);
 				}
 			}
 			
@@ -1197,7 +1196,7 @@ namespace ZalroRix.Shared.DAL.DalShared
 				
 				set
 				{
-					entity.ButtonMouseOverEnd = Convert.ToInt32(value);
+					entity.ButtonMouseOverEnd = value == null ? null : (System.Int32?)Convert.ToInt32(value);
 				}
 			}
 			
@@ -1212,7 +1211,7 @@ namespace ZalroRix.Shared.DAL.DalShared
 				
 				set
 				{
-					entity.ButtonMouseOverMiddleBegin = Convert.ToInt32(value);
+					entity.ButtonMouseOverMiddleBegin = value == null ? null : (System.Int32?)Convert.ToInt32(value);
 				}
 			}
 			
@@ -1227,7 +1226,7 @@ namespace ZalroRix.Shared.DAL.DalShared
 				
 				set
 				{
-					entity.ButtonMouseOverMiddleEnd = Convert.ToInt32(value);
+					entity.ButtonMouseOverMiddleEnd = value == null ? null : (System.Int32?)Convert.ToInt32(value);
 				}
 			}
 			
@@ -1242,7 +1241,7 @@ namespace ZalroRix.Shared.DAL.DalShared
 				
 				set
 				{
-					entity.ButtonNormalBegin = Convert.ToInt32(value);
+					entity.ButtonNormalBegin = value == null ? null : (System.Int32?)Convert.ToInt32(value);
 				}
 			}
 			
@@ -1257,7 +1256,7 @@ namespace ZalroRix.Shared.DAL.DalShared
 				
 				set
 				{
-					entity.ButtonNormalEnd = Convert.ToInt32(value);
+					entity.ButtonNormalEnd = value == null ? null : (System.Int32?)Convert.ToInt32(value);
 				}
 			}
 			
@@ -1272,7 +1271,7 @@ namespace ZalroRix.Shared.DAL.DalShared
 				
 				set
 				{
-					entity.ButtonNormalMiddleBegin = Convert.ToInt32(value);
+					entity.ButtonNormalMiddleBegin = value == null ? null : (System.Int32?)Convert.ToInt32(value);
 				}
 			}
 			
@@ -1287,7 +1286,7 @@ namespace ZalroRix.Shared.DAL.DalShared
 				
 				set
 				{
-					entity.ButtonNormalMiddleEnd = Convert.ToInt32(value);
+					entity.ButtonNormalMiddleEnd = value == null ? null : (System.Int32?)Convert.ToInt32(value);
 				}
 			}
 			
@@ -1302,7 +1301,7 @@ namespace ZalroRix.Shared.DAL.DalShared
 				
 				set
 				{
-					entity.ButtonSelectedBegin = Convert.ToInt32(value);
+					entity.ButtonSelectedBegin = value == null ? null : (System.Int32?)Convert.ToInt32(value);
 				}
 			}
 			
@@ -1317,7 +1316,7 @@ namespace ZalroRix.Shared.DAL.DalShared
 				
 				set
 				{
-					entity.ButtonSelectedEnd = Convert.ToInt32(value);
+					entity.ButtonSelectedEnd = value == null ? null : (System.Int32?)Convert.ToInt32(value);
 				}
 			}
 			
@@ -1332,7 +1331,7 @@ namespace ZalroRix.Shared.DAL.DalShared
 				
 				set
 				{
-					entity.ButtonSelectedMiddleBegin = Convert.ToInt32(value);
+					entity.ButtonSelectedMiddleBegin = value == null ? null : (System.Int32?)Convert.ToInt32(value);
 				}
 			}
 			
@@ -1347,7 +1346,7 @@ namespace ZalroRix.Shared.DAL.DalShared
 				
 				set
 				{
-					entity.ButtonSelectedMiddleEnd = Convert.ToInt32(value);
+					entity.ButtonSelectedMiddleEnd = value == null ? null : (System.Int32?)Convert.ToInt32(value);
 				}
 			}
 			
@@ -1362,7 +1361,7 @@ namespace ZalroRix.Shared.DAL.DalShared
 				
 				set
 				{
-					entity.CaptionBegin = Convert.ToInt32(value);
+					entity.CaptionBegin = value == null ? null : (System.Int32?)Convert.ToInt32(value);
 				}
 			}
 			
@@ -1377,7 +1376,7 @@ namespace ZalroRix.Shared.DAL.DalShared
 				
 				set
 				{
-					entity.CaptionDescBegin = Convert.ToInt32(value);
+					entity.CaptionDescBegin = value == null ? null : (System.Int32?)Convert.ToInt32(value);
 				}
 			}
 			
@@ -1392,7 +1391,7 @@ namespace ZalroRix.Shared.DAL.DalShared
 				
 				set
 				{
-					entity.CaptionDescEnd = Convert.ToInt32(value);
+					entity.CaptionDescEnd = value == null ? null : (System.Int32?)Convert.ToInt32(value);
 				}
 			}
 			
@@ -1407,7 +1406,7 @@ namespace ZalroRix.Shared.DAL.DalShared
 				
 				set
 				{
-					entity.CaptionEnd = Convert.ToInt32(value);
+					entity.CaptionEnd = value == null ? null : (System.Int32?)Convert.ToInt32(value);
 				}
 			}
 			
@@ -1422,7 +1421,7 @@ namespace ZalroRix.Shared.DAL.DalShared
 				
 				set
 				{
-					entity.CaptionTextColor = Convert.ToInt32(value);
+					entity.CaptionTextColor = value == null ? null : (System.Int32?)Convert.ToInt32(value);
 				}
 			}
 			
@@ -1437,7 +1436,7 @@ namespace ZalroRix.Shared.DAL.DalShared
 				
 				set
 				{
-					entity.MenuBackColor = Convert.ToInt32(value);
+					entity.MenuBackColor = value == null ? null : (System.Int32?)Convert.ToInt32(value);
 				}
 			}
 			
@@ -1452,7 +1451,7 @@ namespace ZalroRix.Shared.DAL.DalShared
 				
 				set
 				{
-					entity.SelectedTextColor = Convert.ToInt32(value);
+					entity.SelectedTextColor = value == null ? null : (System.Int32?)Convert.ToInt32(value);
 				}
 			}
 			
@@ -1467,7 +1466,7 @@ namespace ZalroRix.Shared.DAL.DalShared
 				
 				set
 				{
-					entity.SeparatorDark = Convert.ToInt32(value);
+					entity.SeparatorDark = value == null ? null : (System.Int32?)Convert.ToInt32(value);
 				}
 			}
 			
@@ -1482,7 +1481,7 @@ namespace ZalroRix.Shared.DAL.DalShared
 				
 				set
 				{
-					entity.SeparatorLight = Convert.ToInt32(value);
+					entity.SeparatorLight = value == null ? null : (System.Int32?)Convert.ToInt32(value);
 				}
 			}
 			
@@ -1497,7 +1496,7 @@ namespace ZalroRix.Shared.DAL.DalShared
 				
 				set
 				{
-					entity.TextColor = Convert.ToInt32(value);
+					entity.TextColor = value == null ? null : (System.Int32?)Convert.ToInt32(value);
 				}
 			}
 			
@@ -1512,7 +1511,7 @@ namespace ZalroRix.Shared.DAL.DalShared
 				
 				set
 				{
-					entity.AlternateData = Convert.ToInt32(value);
+					entity.AlternateData = value == null ? null : (System.Int32?)Convert.ToInt32(value);
 				}
 			}
 			
@@ -1527,7 +1526,7 @@ namespace ZalroRix.Shared.DAL.DalShared
 				
 				set
 				{
-					entity.PaintAngle = Convert.ToInt32(value);
+					entity.PaintAngle = value == null ? null : (System.Int32?)Convert.ToInt32(value);
 				}
 			}
 			
@@ -1542,7 +1541,7 @@ namespace ZalroRix.Shared.DAL.DalShared
 				
 				set
 				{
-					entity.PaintRatio = Convert.ToDouble(value);
+					entity.PaintRatio = value == null ? null : (System.Double?)Convert.ToDouble(value);
 				}
 			}
 			
@@ -1557,7 +1556,7 @@ namespace ZalroRix.Shared.DAL.DalShared
 				
 				set
 				{
-					entity.ButtonDialogOuterBorder = Convert.ToInt32(value);
+					entity.ButtonDialogOuterBorder = value == null ? null : (System.Int32?)Convert.ToInt32(value);
 				}
 			}
 			
@@ -1572,7 +1571,7 @@ namespace ZalroRix.Shared.DAL.DalShared
 				
 				set
 				{
-					// Unlike its sibling int setters, this one turns null text into a null value
+					// Like its sibling int setters, this one turns null text into a null value
 					// rather than 0.
 					entity.ButtonDialogInnerBorder = value == null ? null : (System.Int32?)Convert.ToInt32(value);
 				}
@@ -1589,7 +1588,7 @@ namespace ZalroRix.Shared.DAL.DalShared
 				
 				set
 				{
-					entity.GrouperTitleBack = Convert.ToInt32(value);
+					entity.GrouperTitleBack = value == null ? null : (System.Int32?)Convert.ToInt32(value);
 				}
 			}
 			
@@ -1604,7 +1603,7 @@ namespace ZalroRix.Shared.DAL.DalShared
 				
 				set
 				{
-					entity.GrouperBorder = Convert.ToInt32(value);
+					entity.GrouperBorder = value == null ? null : (System.Int32?)Convert.ToInt32(value);
 				}
 			}
 			
