@@ -6,10 +6,15 @@ namespace Sellaza.Welletro.Valnerel.InternalContracts.DataContracts
     [DataContract]
     public class MbsSynopsisParameterDTO
     {
+        [DataMember]
         public string BankComputerName { get; set; }
+        [DataMember]
         public string SystemName { get; set; }
+        [DataMember]
         public string CompanyName { get; set; }
+        [DataMember]
         public string Person { get; set; }
+        [DataMember]
         public IEnumerable<MbsSynopsisSignatureInfoDTO> SignatureInfos { get; set; }
 
         /// <summary>
