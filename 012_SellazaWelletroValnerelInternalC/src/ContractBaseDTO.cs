@@ -61,6 +61,8 @@ namespace Sellaza.Welletro.Valnerel.InternalContracts
     [XmlInclude(typeof(YellowBillContractDTO))]
     [KnownType(typeof(QuickLinkContractDTO))]
     [XmlInclude(typeof(QuickLinkContractDTO))]
+    [KnownType(typeof(TORLEVEXContractDTO))]
+    [XmlInclude(typeof(TORLEVEXContractDTO))]
     public abstract class ContractBaseDTO
     {
         #region Variables

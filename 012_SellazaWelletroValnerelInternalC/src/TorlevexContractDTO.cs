@@ -6,6 +6,7 @@ namespace Sellaza.Welletro.Valnerel.InternalContracts
     /// <summary>
     /// TORLEVEX channel contract holding a password, a secret key and a device id.
     /// </summary>
+    [DataContract]
     public class TORLEVEXContractDTO : ContractBaseDTO
     {
         [DataMember]
