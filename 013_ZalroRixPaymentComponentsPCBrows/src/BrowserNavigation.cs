@@ -395,9 +395,8 @@ namespace ZalroRix.PaymentComponents.PCBrowser
 
             IList<string> enabledVALNERELClearingNo =  UserContext.Instance.GetEnabledFinanceLinkClearingNr();
             // Only the first enabled clearing number is used, and an empty first entry means no
-            // feature link. An empty list would throw on [0], because that index is read outside
-            // the try.
-            if (enabledVALNERELClearingNo != null && !String.IsNullOrEmpty(enabledVALNERELClearingNo[0]))
+            // feature link. An empty list also means no feature link.
+            if (enabledVALNERELClearingNo != null && enabledVALNERELClearingNo.Count > 0 && !String.IsNullOrEmpty(enabledVALNERELClearingNo[0]))
             {
                 try 
                 {
