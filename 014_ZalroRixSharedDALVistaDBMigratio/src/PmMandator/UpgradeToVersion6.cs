@@ -77,29 +77,33 @@ namespace ZalroRix.Shared.DAL.VistaDBMigration.PmMandator
                     command.ExecuteNonQuery();
 
                     // Each ExecuteNonQuery runs only the CommandText assigned most recently, so
-                    // this text is replaced by the next assignment.
+                    // each text is executed before the next assignment.
                     Step = 13;
                     command.CommandText = SQLQueries.SQLServerVersion6m;
+                    command.ExecuteNonQuery();
                     Step = 14;
                     command.CommandText = SQLQueries.SQLServerVersion6n;
                     command.ExecuteNonQuery();
 
-                    // Step stays at 15 across both assignments here, and only the second text is
+                    // Step stays at 15 across both assignments here, and both texts are
                     // executed.
                     Step = 15;
                     command.CommandText = SQLQueries.SQLServerVersion6o;
+                    command.ExecuteNonQuery();
                     Step = 15;
                     command.CommandText = SQLQueries.SQLServerVersion6p;
                     command.ExecuteNonQuery();
 
                     Step = 16;
                     command.CommandText = SQLQueries.SQLServerVersion6q;
+                    command.ExecuteNonQuery();
                     Step = 17;
                     command.CommandText = SQLQueries.SQLServerVersion6r;
                     command.ExecuteNonQuery();
 
                     Step = 18;
                     command.CommandText = SQLQueries.SQLServerVersion6s;
+                    command.ExecuteNonQuery();
                 }
             }
         }
