@@ -203,8 +203,8 @@ namespace ZalroRix.Shared.DAL.VistaDBMigration
         /// </summary>
         private static Dictionary<int, MandInfo> GetMandators()
         {
-            // The SQLite password is set before opening the master database.
-            FileBasedDBPassword = Cryptor.GetSQLitePassword();
+            // The VistaDB password is set before opening the master database.
+            FileBasedDBPassword = Cryptor.GetVistaDBPassword();
             Dictionary<int, MandInfo> mandatorConns;
             using (var conn = OpenConnection(UsedDatabase, KindOfDB.MasterDb))
             {
