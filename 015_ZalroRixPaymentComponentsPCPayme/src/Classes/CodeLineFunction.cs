@@ -218,9 +218,9 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
 
 				if (codeLine.Substring(0, 3) == "431")
 				{
-					// Here the part after the first 5 of the last 8 characters is kept, unlike the
+					// Here the first 5 of the last 8 characters are kept, as in the
 					// 39-character case.
-					bcNummer = codeLine.Substring(codeLine.Length - 8).Substring(5);
+					bcNummer = codeLine.Substring(codeLine.Length - 8).Substring(0, 5);
 					bcNummer = bcNummer.TrimStart('0');
 					comReference = codeLine.Substring(4, 27);
 
