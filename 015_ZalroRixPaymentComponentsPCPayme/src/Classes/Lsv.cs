@@ -228,6 +228,13 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
           {
             UserContext.Instance.SetCurrentThreadUICulture();
 
+            if (e.Error != null)
+            {
+              LogManager.Instance.WriteLogMsg(LogManager.LogLevel.Error, LogManager.LogType.File, "LSV upload failed", e.Error);
+              MessageBox.Show(Strings.LsvUploadFailed, Strings.DataUploadFailed, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+              return;
+            }
+
             LsvUploadThreadBag threadBag = e.Result as LsvUploadThreadBag;
             LsvUploadRequestBag requestBag = threadBag.RequestBag;
             CommonResponseBag responseBag = threadBag.ResponseBag;
@@ -325,6 +332,13 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
           try
           {
             UserContext.Instance.SetCurrentThreadUICulture();
+
+            if (e.Error != null)
+            {
+              LogManager.Instance.WriteLogMsg(LogManager.LogLevel.Error, LogManager.LogType.File, "LSV feedback download failed", e.Error);
+              MessageBox.Show(Strings.TransferFailedLsv, Strings.DataUploadFailed, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+              return;
+            }
 
             LsvFeedbackDownloadThreadBag threadBag = e.Result as LsvFeedbackDownloadThreadBag;
             LsvFeedbackDownloadRequestBag requestBag = threadBag.RequestBag;
