@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Text;
+using System.Globalization;
 using System.Xml;
 using System.Xml.Serialization;
 using System.Xml.Schema;
@@ -274,9 +275,9 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
          float? resultAmount = null;
          if (!String.IsNullOrEmpty(amountText)) {
             try {
-               // float.Parse uses the current culture, so "12.50" in the XML may parse differently
+               // float.Parse uses the invariant culture, so "12.50" in the XML parses the same way
                // on a machine whose decimal separator is a comma.
-               resultAmount = float.Parse(amountText);
+               resultAmount = float.Parse(amountText, CultureInfo.InvariantCulture);
             }
             catch (Exception ex) {
                resultAmount = null;
