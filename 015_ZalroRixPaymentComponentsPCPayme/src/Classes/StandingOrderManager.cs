@@ -310,12 +310,11 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
         case PaymentType.QRSEPA:
         case PaymentType.SCORRF:
         case PaymentType.QRSR:
-          // The QR dialog opens right away, before the lock is taken, and the lambda only hands
-          // back its result.
-          Guid standingOrderId = AddStandingOrderQR(createParam);
+          // The QR dialog opens inside the lambda, so it runs under the lock like the other
+          // dialogs.
           return () =>
           {
-            return standingOrderId;
+            return AddStandingOrderQR(createParam);
           };
 
         case PaymentType.BankCHIBAN:
