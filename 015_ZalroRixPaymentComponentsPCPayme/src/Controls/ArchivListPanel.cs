@@ -548,8 +548,8 @@ namespace ZalroRix.PaymentComponents.PCPayments.Controls
                         {
                             strKonto = string.Format(Strings.String315,
                                                      ((VWArchiv)row).GetBeneficiaryAddress().GetNameOrAddressLine1(),
-                                                     ((VWArchiv)row).DueDate.Value.ToShortDateString(),
-                                                     ((VWArchiv)row).Archived.Value.ToShortDateString(),
+                                                     ((VWArchiv)row).DueDate.HasValue ? ((VWArchiv)row).DueDate.Value.ToShortDateString() : string.Empty,
+                                                     ((VWArchiv)row).Archived.HasValue ? ((VWArchiv)row).Archived.Value.ToShortDateString() : string.Empty,
                                                      ((VWArchiv)row).Currency,
                                                      ((VWArchiv)row).Amount);
                             return strKonto;
@@ -557,7 +557,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Controls
                         this.olvColumnVisum.AspectGetter = delegate (object row)
                         {
                             var count = CountVisum(((VWArchiv)row).VisumUser1, ((VWArchiv)row).VisumUser2);
-                            // The numbers 0 to 3 returned here select the Visum images in the
+                            // The numbers 0 to 4 returned here select the Visum images in the
                             // renderer below and the groups in MakeGroupies. The same number must
                             // mean the same thing in all three places.
                             if (count == 2) // two persons signed
@@ -597,6 +597,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Controls
                             new int?[] { 1, 2, 3 },
                             new string[] { Strings.String311, Strings.String312, Strings.String313, Strings.String314 });
                         this.olvColumnVisum.Renderer = new MappedImageRenderer(
+                            4, ZalroRix.Shared.Core.Images.visum_gg,
                             3, ZalroRix.Shared.Core.Images.visum_gg,
                             2, ZalroRix.Shared.Core.Images.visum_oo,
                             1, ZalroRix.Shared.Core.Images.visum_oc,
