@@ -341,9 +341,9 @@ namespace ZalroRix.PaymentComponents.PCPayments.Controls
                                             if (lvi.Text == rateObject.Concurrency)
                                             {
                                                 if (olvColumnRate.IsVisible)
-                                                    lvi.SubItems[this.olvColumnRate.DisplayIndex].Text = rateObject.Rate.ToString(RATE_FORMAT_STR);
+                                                    lvi.SubItems[this.olvColumnRate.Index].Text = rateObject.Rate.ToString(RATE_FORMAT_STR);
                                                 if (olvColumnLastUpdate.IsVisible)
-                                                    lvi.SubItems[this.olvColumnLastUpdate.DisplayIndex].Text = rateObject.Date.HasValue ? rateObject.Date.Value.ToString() : DateTime.Now.ToString();
+                                                    lvi.SubItems[this.olvColumnLastUpdate.Index].Text = rateObject.Date.HasValue ? rateObject.Date.Value.ToString() : DateTime.Now.ToString();
 
                                                 // The row's Tag holds the CurrencyID set by
                                                 // RowFormatter. The cast to int assumes every listed
