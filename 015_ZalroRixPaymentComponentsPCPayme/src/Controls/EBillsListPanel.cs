@@ -540,7 +540,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Controls
 
                 foreach (var downloadFile in fileList)
                 {
-                    if (downloadFile.FileType == "PDF" && downloadFile.FileName == pdfFileName)
+                    if (downloadFile.FileType == "PDF" && downloadFile.FileNameWithoutExtension == pdfFileName)
                     {
                         return downloadFile.FileContent;
                     }
