@@ -666,7 +666,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Controls
 
             int AccountTypeIndex = 0;
             int SalaryPaymentIndex = 0;
-            int OrderNotificationIndex = 0;
+            int OrderNotificationIndex = -1;
             int ExecutionIndex = 0;
 
             var execution = new NotificationExecution();
@@ -688,7 +688,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Controls
                     SalaryPaymentIndex = i;
                 }
 
-                if (aNotification.Items[i].GetType() == orderNotification.GetType() && OrderNotificationIndex == 0)
+                if (aNotification.Items[i].GetType() == orderNotification.GetType() && OrderNotificationIndex == -1)
                 {
                     //set the index to the first notification that found if in the xml are more than 1 notification
                     OrderNotificationIndex = i;
