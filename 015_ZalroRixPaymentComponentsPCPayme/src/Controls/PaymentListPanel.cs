@@ -202,10 +202,9 @@ namespace ZalroRix.PaymentComponents.PCPayments.Controls
 					}
 				}
 			}
-			else
+			else if (this.listViewDataSet.Items.Count > 0)
 			{
-				// Reached with no target id, and also after an empty collection is bound; indexing
-				// Items[0] assumes at least one row came back.
+				// Reached with no target id; with an empty collection bound nothing is selected.
 				this.listViewDataSet.Items[0].Selected = this.listViewDataSet.Items[0].Focused = true;
 			}
 		}
