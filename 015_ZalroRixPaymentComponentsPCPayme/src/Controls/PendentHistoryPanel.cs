@@ -192,8 +192,8 @@ namespace ZalroRix.PaymentComponents.PCPayments.Controls
                                                        return 4;
                                                    return 0;
                                                };
-                // Tooltip reads DueDate.Value and Archived.Value directly, so a row with either
-                // date null throws when the tooltip is shown. The amount uses the same "#,##0.00"
+                // Tooltip leaves the due or archive date empty when that date is null on the
+                // row. The amount uses the same "#,##0.00"
                 // pattern as the amount column, e.g. 12345.5 shows as "12,345.50" under an
                 // invariant-style culture.
                 olvColumnBeg.ToolTipGetter = delegate(object row)
@@ -203,8 +203,8 @@ namespace ZalroRix.PaymentComponents.PCPayments.Controls
                                                          "{0}: {1}\n",
                                                          "Begünstigter",
                                                          ((VWArchiv)row).GetBeneficiaryAddress().GetNameOrAddressLine1());
-                                                     strKonto += string.Format("Termin: {0}\n", ((VWArchiv)row).DueDate.Value.ToShortDateString());
-                                                     strKonto += string.Format("Archiviert: {0}\n", ((VWArchiv)row).Archived.Value.ToShortDateString());
+                                                     strKonto += string.Format("Termin: {0}\n", ((VWArchiv)row).DueDate.HasValue ? ((VWArchiv)row).DueDate.Value.ToShortDateString() : string.Empty);
+                                                     strKonto += string.Format("Archiviert: {0}\n", ((VWArchiv)row).Archived.HasValue ? ((VWArchiv)row).Archived.Value.ToShortDateString() : string.Empty);
                                                      strKonto += string.Format("Betrag: {0} {1:#,##0.00}", ((VWArchiv)row).Currency, ((VWArchiv)row).Amount);
                                                      return strKonto;
                                                  };
