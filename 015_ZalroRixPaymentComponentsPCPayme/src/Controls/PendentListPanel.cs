@@ -1206,9 +1206,8 @@ namespace ZalroRix.PaymentComponents.PCPayments.Controls
 
         private void AddWIRDIR()
         {
-            // The parameterless WIR entry opens the bank dialog with the currency CHW. It does not
-            // go through AddWIRDIR.
-            AddBank(string.Empty, string.Empty, 0, "CHW", false, Guid.Empty);
+            // The parameterless WIR entry opens the WIR direct payment dialog with the currency CHW.
+            AddWIRDIR(string.Empty, string.Empty, 0, "CHW", false, Guid.Empty);
         }
 
         private void AddWIRDIR(string debitAccount, string strKonto, double dAmount, string strCurrency, bool addNewDebitAccount, Guid beneficiaryId)
@@ -1575,7 +1574,14 @@ namespace ZalroRix.PaymentComponents.PCPayments.Controls
                 using (Stream stream = ofd.OpenFile())
                 {
                     XmlSerializer s = new XmlSerializer(typeof(CommonResponseBag));
-                    protocol = (CommonResponseBag)s.Deserialize(stream);
+                    try
+                    {
+                        protocol = (CommonResponseBag)s.Deserialize(stream);
+                    }
+                    catch (InvalidOperationException)
+                    {
+                        protocol = null;
+                    }
                     stream.Close();
                 }
             }
@@ -1795,7 +1801,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Controls
                         // collection and returns an empty list. Transfer then receives no ids,
                         // even if the other rows were fine. For example, a 26-character number
                         // shows the message with 26 and 24.
-                        if (row.Number.Length > 24)
+                        if (row.Number != null && row.Number.Length > 24)
                         {
                             MessageBox.Show(string.Format(Strings.String326, row.Number, row.Number.Length, 24), Strings.String322, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                             return new List<Guid>();
