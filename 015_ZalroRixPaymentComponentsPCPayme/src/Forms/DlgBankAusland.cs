@@ -665,9 +665,11 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
                     case (int)Constants.PaymentType.BankGiroPlusInland:   // GI
                         this.LoadGIPFields(tmpvwpayment);
                         break;
-                    case (int)Constants.PaymentType.Zahlungsauftrag:      // bank giro
-                    case (int)Constants.PaymentType.InlandZahlung:        // Sepa bank giro
+                    case (int)Constants.PaymentType.InlandZahlung:        // bank giro
                         this.LoadBGIFields(tmpvwpayment);
+                        break;
+                    case (int)Constants.PaymentType.Zahlungsauftrag:      // Sepa bank giro
+                        this.LoadPGIFields(tmpvwpayment);
                         break;
                     case (int)Constants.PaymentType.PostAuftragInland:    // CI
                         this.LoadPCAFields(tmpvwpayment);
