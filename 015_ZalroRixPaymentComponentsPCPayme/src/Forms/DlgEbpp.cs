@@ -827,7 +827,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
                 {
                     if (fileInfoDownloadFile.FileType == "PDF")
                     {
-                        if (fileInfoDownloadFile.FileName == szNewPdfName)
+                        if (fileInfoDownloadFile.FileNameWithoutExtension == szNewPdfName)
                         {
                             return fileInfoDownloadFile.FileContent;
                         }
