@@ -395,16 +395,20 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
             DateTime dueDate;
             string message;
             VWPaymentListItem item;
+            bool zeroAmountAccepted = false;
             foreach (DataGridViewRow row in this.dataGridView1.Rows)
             {
                 decimal.TryParse(row.Cells[3].Value.ToString(), out amount);
-                // On the first amount that is zero or negative, OK means stop checking and go on.
-                // The rows after it are then not checked for due date or reference, and
+                // On the first amount that is zero or negative, OK means skip such rows and go on.
+                // The other rows are still checked for due date and reference, and
                 // btnOK_Click only skips rows with such amounts.
                 if (amount <= 0)
                 {
-                    if (MessageBox.Show(Strings.String293, Strings.String208, MessageBoxButtons.OKCancel, MessageBoxIcon.Information) == DialogResult.OK)
-                        break;
+                    if (zeroAmountAccepted || MessageBox.Show(Strings.String293, Strings.String208, MessageBoxButtons.OKCancel, MessageBoxIcon.Information) == DialogResult.OK)
+                    {
+                        zeroAmountAccepted = true;
+                        continue;
+                    }
 
                     return false;
                 }
