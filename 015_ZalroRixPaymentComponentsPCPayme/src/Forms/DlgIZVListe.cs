@@ -285,9 +285,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
 
     private bool RefreshList()
     {
-      string pofiIzvUrl = GlobalSettings.GetProfileString("PostFinance", "IZVList", string.Empty, null, false);
-
-      pofiIzvUrl = "http://izv-list.example/izv-pofi";
+      string pofiIzvUrl = GlobalSettings.GetProfileString("PostFinance", "IZVList", "http://izv-list.example/izv-pofi", null, false);
 
       if (pofiIzvUrl == string.Empty)
       {
