@@ -127,6 +127,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
 						process.WaitForExit();
 					}
 					string[] files = Directory.GetFiles(text, "*.png");
+					errorQRNotExist = true;
 					// The flag is true after each page without a valid code, and is cleared again
 					// at the first page that yields one.
 					for (int i = 0; i < files.Length; i++)
@@ -147,7 +148,10 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
 				{
 					if (fileInfo.Extension.ToLower().Contains("png") || fileInfo.Extension.ToLower().Contains("bmp") || fileInfo.Extension.ToLower().Contains("gif") || fileInfo.Extension.ToLower().Contains("jpeg") || fileInfo.Extension.ToLower().Contains("jpg"))
 					{
-						FindQRInImage(tbCodeLine.Text.Trim());
+						if (FindQRInImage(tbCodeLine.Text.Trim()) == null && !errorQRValidationFailed)
+						{
+							errorQRNotExist = true;
+						}
 					}
 				}
 			}
