@@ -280,9 +280,8 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
             {
                 var dataView = (DataView)listViewDataSet.DataSource;
                 int rowIndex = -1;
-                // No break out of the outer loop, so the last matching row in view order wins, not
-                // the first.
-                for (int rowIce = 0; rowIce < dataView.Count; rowIce++)
+                // The outer loop stops at the first matching row in view order.
+                for (int rowIce = 0; rowIce < dataView.Count && rowIndex == -1; rowIce++)
                 {
                     DataRowView row = dataView[rowIce];
                     foreach (var column in listViewDataSet.Columns)
