@@ -839,7 +839,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms {
 				return false;
 			}
 			if (!ValidateBIC(tbPostBIC.Text, tbPostBIC)) { return false; }
-			if (tbPostAddress.Address.LineCount() < 2) {
+			if (tbPostAddress.Enabled && tbPostAddress.Address.LineCount() < 2) {
 				Balloon.Instance.ShowBalloonMessage(this, ZalroRix.PaymentComponents.PCPayments.Strings.String95, tbPostAddress, true);
 				return false;
 			}
