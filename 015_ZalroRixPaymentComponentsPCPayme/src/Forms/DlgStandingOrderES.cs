@@ -857,9 +857,9 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
 					{
 					case IBANType.ConvertibleIBAN:
 						this.tbBankkonto.Text = IBANFunc.DisplayFormat(this.tbBankkonto.Text);
-						// A convertible IBAN ends validation early and skips the clearing, amount
-						// and message checks below.
-						return true;
+						// A convertible IBAN is shown in display format and the clearing, amount
+						// and message checks below still apply.
+						break;
 					case IBANType.NotIBAN:
 						Balloon.Instance.ShowBalloonMessage(this, Strings.String223, this.tbBankkonto, true);
 						return false;
