@@ -93,6 +93,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
 			// Any currency other than "CHF" selects EUR.
 			this.radioButton1.Checked = strCurrency == "CHF";
 			this.radioButton2.Checked = strCurrency != "CHF";
+			radioButton1_Click(null, null);
 			this.debitAccount = strDebitAccount;
 			this.beneficiaryID = pBeneficiaryID;
 			this.comReference = strReference;
@@ -413,6 +414,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
 					{
 						this.radioButton1.Checked = ben.Currency == "CHF";
 						this.radioButton2.Checked = ben.Currency != "CHF";
+						radioButton1_Click(null, null);
 					}
 				}
 			}
@@ -438,6 +440,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
 					{
 						this.radioButton1.Checked = ben.Currency == "CHF";
 						this.radioButton2.Checked = ben.Currency != "CHF";
+						radioButton1_Click(null, null);
 					}
 				}
 			}
@@ -532,6 +535,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
 
 			this.radioButton1.Checked = standingOrder.Currency == "CHF";
 			this.radioButton2.Checked = standingOrder.Currency != "CHF";
+			radioButton1_Click(null, null);
 		}
 
 		private void LoadMaskArchiv()
