@@ -523,8 +523,15 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
                 }
 
                 // The account is looked up by the selected number, not by SelectedAccountId. If no
-                // account matches, FirstOrDefault returns null and the access to AccountId throws.
-                Guid lAccountId = Account.GetAccountsByNr(comboBoxBelastungskonto.SelectedAccount, true, false).FirstOrDefault().AccountId.Value;
+                // account matches, a message is shown and nothing is saved.
+                var lAccount = Account.GetAccountsByNr(comboBoxBelastungskonto.SelectedAccount, true, false).FirstOrDefault();
+                if (lAccount == null)
+                {
+                    System.Windows.Forms.MessageBox.Show(Strings.String5, null, MessageBoxButtons.OK,
+                        MessageBoxIcon.Exclamation);
+                    return;
+                }
+                Guid lAccountId = lAccount.AccountId.Value;
                 string lCurrency = cmbCurrency.Text;
                 StandingOrderCreateOrUpdateParam lStandingOrderParam = new StandingOrderCreateOrUpdateParam
                 {
