@@ -68,6 +68,10 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
             comboBoxBelastungskonto.Combobox.DropDownStyle = ComboBoxStyle.Simple;
             comboBoxBelastungskonto.AddNewAccountMember = false;
             comboBoxBelastungskonto.FillCombo();
+            comboBoxBelastungskonto.Combobox.TextUpdate += new System.EventHandler(this.ComboBoxBelastungskonto_TextUpdate);
+            comboBoxBelastungskonto.Combobox.SelectedValueChanged += new System.EventHandler(this.ComboBoxBelastungskonto_SelectedValueChanged);
+            comboBoxBelastungskonto.Combobox.SelectedIndexChanged += new System.EventHandler(this.ComboBoxBelastungskonto_SelectedIndexChanged);
+            comboBoxBelastungskonto.Leave += new System.EventHandler(this.ComboBoxBelastungskonto_Leave);
             #endregion
 
             textBoxAmount.Leave += new System.EventHandler(this.TextBoxAmount_Leave);
@@ -134,7 +138,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
         private void CheckBoxFIBUNachfuehren_CheckedChanged(object sender, EventArgs e)
         {
             DlgMgr.BookPaymentInFinancialAccounting = checkBoxFIBUNachfuehren.Checked;
-            buttonFUBUDaten.Enabled = checkBoxFIBUNachfuehren.Checked;
+            buttonFUBUDaten.Enabled = checkBoxFIBUNachfuehren.Checked && !ReadOnly;
         }
 
         /// <summary>
@@ -180,13 +184,13 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
         }
 
         /// <summary>
-        /// Reads the typed combo text. Text that is not a Swiss IBAN is ignored: DlgMgr keeps its
+        /// Reads the account shown in the combo. Text that is not a Swiss IBAN is ignored: DlgMgr keeps its
         /// previous account and errors are not refreshed. Empty text clears the account.
         /// </summary>
         private void ComboBoxBelastungskonto_Leave(object sender, System.EventArgs e)
         {
             var old = DlgMgr.DebitorAccount;
-            var newValue = comboBoxBelastungskonto.Text;
+            var newValue = comboBoxBelastungskonto.SelectedAccount;
             if (!String.IsNullOrEmpty(newValue))
             {
                 if (!IBANFunc.IsSwissIBAN(newValue)) return;
