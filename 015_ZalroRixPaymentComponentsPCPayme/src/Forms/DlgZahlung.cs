@@ -1506,7 +1506,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
 
                 // catch fundamental flag on payment table
                 var payment = DalUserData.Payment.Get(modifiedPaymentId);
-                if (payment != null)
+                if (payment != null && payment.SELLAZAStatusFlag.HasValue)
                 {
                     // A Closed flag on the payment row itself outranks the pain.002 status shown
                     // in the first row. Any other payment flag is ignored when status rows exist.
