@@ -594,7 +594,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
 
         private Guid PaymentListItemId { get; set; }
 
-        private Guid PaymentId { get; set; }
+        internal Guid PaymentId { get; private set; }
 
         /// <summary>
         /// QRR with a 27-character reference and a QR-IBAN gives QrInvoice. SCOR with a non-blank

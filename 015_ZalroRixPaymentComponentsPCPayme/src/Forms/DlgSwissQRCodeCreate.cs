@@ -65,6 +65,14 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
         }
 
         /// <summary>
+        /// Gets the id of the payment the dialog saved.
+        /// </summary>
+        public Guid PaymentId
+        {
+            get { return DlgMgr.PaymentId; }
+        }
+
+        /// <summary>
         /// Initializes a new instance of the <see cref="DlgSwissQRCodeCreate"/> class.
         /// </summary>
         /// <param name="qrCode">The qr code.</param>

@@ -550,8 +550,13 @@ namespace ZalroRix.PaymentComponents.PCPayments.Managers
                         var beneficiaryData = Beneficiary.GetEntity(beneficiaryID);
                         dlg.SetBeneficiary(beneficiaryData);
                     }
-                    // The QR path never sets paymentId, so callers get an empty id even after OK.
+                    // The new payment's id is only read after OK, so cancelled entries leave
+                    // paymentId empty.
                     result = dlg.ShowDialog(owner);
+                    if (result == DialogResult.OK)
+                    {
+                        paymentId = dlg.PaymentId;
+                    }
                 }
             }
 
