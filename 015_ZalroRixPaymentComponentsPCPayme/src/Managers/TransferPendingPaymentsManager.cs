@@ -304,17 +304,35 @@ namespace ZalroRix.PaymentComponents.PCPayments.Managers
                 switch (threadBag.PaymentFormat)
                 {
                     case PaymentFormat.Sepa:
-                        EZAGFunction.BuildEZAGStream(threadBag.ValnerelClearingNo, out contentAsDtaString, out linkedPartner);
+                        try
+                        {
+                            EZAGFunction.BuildEZAGStream(threadBag.ValnerelClearingNo, out contentAsDtaString, out linkedPartner);
+                        }
+                        catch (Exception e)
+                        {
+                            GuiUtilities.LogAndShowException(e.Message, e);
+                            EventCenter.FireTransferStopped();
+                            return false;
+                        }
                         break;
                     case PaymentFormat.Pain001:
-                        Iso20022Function.BuildPainByDocumentHandler(
-                            threadBag.ValnerelClearingNo,
-                            submitWizard.SepaPriority,
-                            submitWizard.SepaAos,
-                            submitWizard.SepaNotification,
-                            threadBag.Pain001DataSet,
-                            ref stream,
-                            out linkedPartner);
+                        try
+                        {
+                            Iso20022Function.BuildPainByDocumentHandler(
+                                threadBag.ValnerelClearingNo,
+                                submitWizard.SepaPriority,
+                                submitWizard.SepaAos,
+                                submitWizard.SepaNotification,
+                                threadBag.Pain001DataSet,
+                                ref stream,
+                                out linkedPartner);
+                        }
+                        catch (Exception e)
+                        {
+                            GuiUtilities.LogAndShowException(e.Message, e);
+                            EventCenter.FireTransferStopped();
+                            return false;
+                        }
                         var content = stream.ToArray();
                         threadBag.PaymentDatabaseBytes = content;
                         threadBag.TransferBag.ByteData = content;
