@@ -376,6 +376,10 @@ namespace ZalroRix.PaymentComponents.PCPayments
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                EventCenter.ActivatwelleTroListArchiv -= new EventCenter.ActivatwelleTroListArchivHandler(ActivateArchive);
+            }
             if (disposing && components != null)
             {
                 components.Dispose();
