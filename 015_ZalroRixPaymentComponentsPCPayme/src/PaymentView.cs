@@ -692,6 +692,8 @@ namespace ZalroRix.PaymentComponents.PCPayments
             {
                 EventCenter.TransferStarted -= new EventCenter.TransferStartedHandler(eventCenter_TransferStarted);
                 EventCenter.TransferStopped -= new EventCenter.TransferStoppedHandler(eventCenter_TransferStopped);
+                EventCenter.AccountTransfer -= new EventCenter.AccountTransferHandler(eventCenter_AccountTransfer);
+                EventCenter.ImportPain002Files -= new EventCenter.ImportPain002Handler(eventCenter_ImportPain002Handler);
             }
             base.Dispose(disposing);
         }
