@@ -619,7 +619,7 @@ namespace ZalroRix.PaymentComponents.PCEDocCenter
                 foreach (var movDet in movDetList.MovementDetails)
                 {
                     // Details without transactions are skipped here. The ESR, ES and return loops
-                    // have no such check.
+                    // skip only a missing transaction list.
                     if (!(movDet.TrxDetails != null && movDet.TrxDetails.Any()))
                     {
                         continue;
@@ -832,8 +832,11 @@ namespace ZalroRix.PaymentComponents.PCEDocCenter
             {
                 foreach (var movDet in movDetList.MovementDetails)
                 {
-                    // This assumes every detail has a non-null TrxDetails list; a null list
-                    // throws.
+                    // A detail without a transaction list is skipped.
+                    if (movDet.TrxDetails == null)
+                    {
+                        continue;
+                    }
                     foreach (var trxDet in movDet.TrxDetails)
                     {
                         var row = new Row(RowType.DetailText);
@@ -1075,6 +1078,10 @@ namespace ZalroRix.PaymentComponents.PCEDocCenter
             {
                 foreach (var movDet in movDetList.MovementDetails)
                 {
+                    if (movDet.TrxDetails == null)
+                    {
+                        continue;
+                    }
                     foreach (var trxDet in movDet.TrxDetails)
                     {
                         var row = new Row(RowType.DetailText);
@@ -1228,6 +1235,10 @@ namespace ZalroRix.PaymentComponents.PCEDocCenter
             {
                 foreach (var movDet in movDetList.MovementDetails)
                 {
+                    if (movDet.TrxDetails == null)
+                    {
+                        continue;
+                    }
                     foreach (var trxDet in movDet.TrxDetails)
                     {
                         this.WritwelleTroDetailsAdditionalInfoReturn(trxDet, movDetList.Movement);
