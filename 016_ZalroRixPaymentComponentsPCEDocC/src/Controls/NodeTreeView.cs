@@ -20,7 +20,7 @@ namespace ZalroRix.PaymentComponents.PCEDocCenter.Controls
 
         public EDocNodeCollection EDocNodes
         {
-            set { this.eDocNodes = value; }
+            set { this.eDocNodes = value; BuildTree(); }
         }
 
         
@@ -33,10 +33,13 @@ namespace ZalroRix.PaymentComponents.PCEDocCenter.Controls
 
 		/// <summary>
 		/// Uses eDocNodes, which the constructor never sets. Setting EDocNodes after construction
-		/// does not rebuild the tree.
+		/// rebuilds the tree; while it is unset nothing is built.
 		/// </summary>
 		private void BuildTree()
         {
+            if (eDocNodes == null)
+                return;
+
             // Sorting by name before the walk gives siblings at every level alphabetical order,
             // because both loops go through the collection in its filtered order.
             eDocNodes.Filter = eDocNodes.AsQueryable().OrderBy(node => node.Name);
