@@ -110,10 +110,11 @@ namespace ZalroRix.PaymentComponents.PCEDocCenter
     //---------------------------------------------------------------------
     private void SavePackageFiles( string baseExportPath, List<EDocExportPackage> listEDocExportPackage, BackgroundWorker backgroundWorker, out Feedback feedback )
     {
-      // Counts per run: successes leave out duplicates that were overwritten, and errors only
-      // count failed writes.
+      // Counts per run: successes leave out duplicates that were overwritten, and errors count
+      // failed writes and name clashes with files written earlier in this run.
       feedback = null;
       var files = new List<string>();
+      var writtenFiles = new HashSet<string>( StringComparer.OrdinalIgnoreCase );
 
       var countErrors = 0;
       var totalCountPackages = GetCountPackages( listEDocExportPackage );
@@ -149,9 +150,9 @@ namespace ZalroRix.PaymentComponents.PCEDocCenter
 
                 if( File.Exists( exportPathFile ) )
                 {
-                  // A file that already exists is overwritten either way. It is only flagged and
-                  // left out of the success count when an earlier entry in the same list has the
-                  // same name and the same bytes.
+                  // A file that already exists is overwritten unless it was written earlier in this
+                  // run with other content. It is only flagged and left out of the success count
+                  // when an earlier entry in the same list has the same name and the same bytes.
                   if( IsMultiplePackage( ePackage.ListPackageIds, index ) )
                   {
                     multipleFile = string.Format( Strings.MultipleFile );
@@ -159,10 +160,15 @@ namespace ZalroRix.PaymentComponents.PCEDocCenter
                     countMultipleFiles++;
                     writeFile = true;
                   }
+                  else if( writtenFiles.Contains( exportPathFile ) )
+                  {
+                    throw new IOException( string.Format( Strings.ErrorWritingFile, exportPathFile ) );
+                  }
                 }
 
                 // File.WriteAllBytes replaces any existing file with the same name.
                 File.WriteAllBytes( exportPathFile, eDocPackage.FileContent );
+                writtenFiles.Add( exportPathFile );
                 files.Add( exportPathFile + multipleFile );
 
                 if( !writeFile )
