@@ -442,6 +442,7 @@ namespace ZalroRix.PaymentComponents.PCEDocCenter
 							ZipFile zip = ZipFile.Read(memstream);
 
 							var entries = zip.Entries;  //zip unencrypted
+							bool pdfPathPartAdded = false;
 							// Each entry becomes its own document. Every package created here
 							// stores the content of the whole zip, not just that entry.
 							foreach (ZipEntry e in entries)
@@ -459,7 +460,11 @@ namespace ZalroRix.PaymentComponents.PCEDocCenter
 
 								EDocNode edocNode = EDocNode.CreatePDFNode((Guid)nodeIdFinancialInstitution);
 
-								eDocumentInfoPath.AddPathPart(Strings.Node_PDF);
+								if (!pdfPathPartAdded)
+								{
+									eDocumentInfoPath.AddPathPart(Strings.Node_PDF);
+									pdfPathPartAdded = true;
+								}
 
 								EDocPackage edocPackage = EDocPackage.Create(eDocumentInfo.FileContent, eDocumentInfo.FileName, valnerelClearingNo, EDocPackage.TypeOfDelivery.Download, false, finPDFInfo.CreationDate, finPDFInfo.Description);
 								EDocDocument edocDoc = EDocDocument.Create(((Guid)edocPackage.PackageId), ((Guid)edocNode.NodeId), null, finPDFInfo.CreationDate, finPDFInfo.EDocTypeOfDocument, EDocDocument.DocumentLanguage.DE, EDocDocument.TypeOfFile.PDF);
