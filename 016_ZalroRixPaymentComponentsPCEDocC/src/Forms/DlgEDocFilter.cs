@@ -41,9 +41,8 @@ namespace ZalroRix.PaymentComponents.PCEDocCenter.Forms
             }
             else
             {
-                // A null list here makes the foreach below throw, so callers must pass a preset
-                // with a list.
-                this.listDocumentGroupTypeToShow = null;
+                // A preset without a list has no filter, so every group starts checked.
+                this.listDocumentGroupTypeToShow = new List<FilterDocumentGroup.DocumentGroupType>((FilterDocumentGroup.DocumentGroupType[])Enum.GetValues(typeof(FilterDocumentGroup.DocumentGroupType)));
             }
             // The designer checks four boxes by default; they are cleared so only the groups in
             // the preset end up checked.
