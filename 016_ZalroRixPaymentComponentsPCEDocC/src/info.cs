@@ -268,7 +268,7 @@ namespace ZalroRix.PaymentComponents.PCEDocCenter {
                 return string.Format("{0} ({1}) | {2}", aggregatedFilterText, aggregatedFilterExtension, aggregatedFilterExtension);
             }
             else if (eDocImportFormatFilters.Count == 1) {
-                return string.Format("{0} {1}", eDocImportFormatFilters[0].GetFilterText(), eDocImportFormatFilters[0].Extension);
+                return string.Format("{0} ({1}) | {1}", eDocImportFormatFilters[0].GetFilterText(), eDocImportFormatFilters[0].Extension);
             }
             else
                 return null;
