@@ -45,10 +45,13 @@ namespace msclr
             /// </summary>
             private void Destroy()
             {
-                // The zero check covers a null source string. _ip is not reset after freeing, so a
-                // second Destroy frees the same block twice.
+                // The zero check covers a null source string. _ip is reset after freeing, so a
+                // second Destroy does nothing.
                 if (_ip != IntPtr.Zero)
+                {
                     Marshal.FreeHGlobal(_ip);
+                    _ip = IntPtr.Zero;
+                }
             }
 
             [HandleProcessCorruptedStateExceptions]
