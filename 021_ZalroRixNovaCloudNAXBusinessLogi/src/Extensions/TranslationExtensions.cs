@@ -669,7 +669,7 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Extensions
                     _serviceRegistrationErrorCodesByEnglish[RegistrationErrorCodes.EmptyPayMakerMandatorName] = "Please select a client for the registration";
                     _serviceRegistrationErrorCodesByEnglish[RegistrationErrorCodes.NoServiceRegistrationFound] = "Could not find a service registration for the provided user. In order to deregister, the provided user must have administration permission.";
                     _serviceRegistrationErrorCodesByEnglish[RegistrationErrorCodes.NovaUserNameMustBeAnEmail] = "The user name must be an email address";
-                    _serviceRegistrationErrorCodesByEnglish[RegistrationErrorCodes.Ok] = "The selected service has been successfully deregistered.";
+                    _serviceRegistrationErrorCodesByEnglish[RegistrationErrorCodes.Ok] = "The selected service has been successfully registered.";
                     _serviceRegistrationErrorCodesByEnglish[RegistrationErrorCodes.PasswordMismatch] = "Password and repeat password must be the same";
                     _serviceRegistrationErrorCodesByEnglish[RegistrationErrorCodes.PasswordTooSimple] = "Your password does not meet our new security rules. Please define a new password (at least 6 characters, at least one capital letter and at least one special character).";
                     _serviceRegistrationErrorCodesByEnglish[RegistrationErrorCodes.RegistrationFailed] = "An error has occurred while registering the selected service.";
