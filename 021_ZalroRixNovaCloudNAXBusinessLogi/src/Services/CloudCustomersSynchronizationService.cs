@@ -206,10 +206,12 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Services
                             customerDictionary[member.Member.Id] = confirmation;
                         }
                         var responseDto = serviceClient.Methods.UploadMembers(requestDto).Result;
-                        // A batch with a non-Ok status is only logged, not thrown. Its remaining
-                        // members are still counted as uploaded, and the next batch is still sent.
+                        // A batch with a non-Ok status is logged and its return code recorded, not
+                        // thrown. Members listed as failed are removed, or the whole batch when none
+                        // are listed, and the next batch is still sent.
                         if (responseDto != null && responseDto.Status != null && responseDto.Status.StatusCode != StatusCode.Ok)
                         {
+                            ErrorCodes.Add(responseDto.Status.StatusCode.ToReturnCode());
                             LogManager.Instance.WriteLogMsg(
                                 LogManager.LogLevel.Warn,
                                 LogManager.LogType.FileAndDb,
@@ -229,6 +231,10 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Services
                                     // has no status code.
                                     customerDictionary.Remove(errorDto.Id);
                                 }
+                            }
+                            else
+                            {
+                                customerDictionary.Clear();
                             }
                         }
                         // A null response confirms nothing from the batch. A response whose status
