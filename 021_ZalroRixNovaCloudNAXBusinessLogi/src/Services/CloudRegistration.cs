@@ -211,6 +211,7 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Services
                     registration.State = RegistrationStates.Active;
                     // everything went fine, we have all we need and can activate a registration
                     AddOrUpdateRegistration(registration);
+                    return ReturnCode.Success;
                 }
                 else if (registrationDTO.ReturnCode == ReturnCode.UserAlreadyRegistered)
                 {
