@@ -287,7 +287,7 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Services.DownloadService
                                     ((permission.Operation != DatabaseOperationType.NONE) && (cloudModifiedObject.HaveSameProperties(localModifiedObject))) 
                                     ? (ForceSyncAllObjects ? ChangeTypes.Unchanged : changeType) 
                                     : ChangeTypes.Conflict);
-                            if (String.IsNullOrEmpty(displayName))
+                            if (String.IsNullOrEmpty(displayName) && (localModifiedObject.NovaUserId != Guid.Empty))
                             {
                                 displayName = localModifiedObject.ToDisplayText(novaUserNames[localModifiedObject.NovaUserId]);
                             }
