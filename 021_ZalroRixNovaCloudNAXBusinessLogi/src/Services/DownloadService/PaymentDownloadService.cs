@@ -179,8 +179,8 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Services.DownloadService
             if (DownloadedObjects != null && DownloadedObjects.Any())
             {
                 var mandatorTextIdLookupTable = MandatorIdLookupTable;
-                // Filled by the next call with the ids of all local payments, including unmodified
-                // ones. Deletions are detected from this set.
+                // Filled by the next call with the ids of the payments deleted locally. Deletions
+                // are detected from this set.
                 var paymentIdsInLocalDB = new HashSet<Guid>();
                 var modifiedObjectsInLocalDB = ToDictionary(GetModifiedOrNewPaymentsFromLocalDB(ForceSyncAllObjects, paymentIdsInLocalDB));//if force sync is enabled it should include all PAYMAKER payments 
                 foreach (var downloadedDto in DownloadedObjects)
@@ -200,7 +200,7 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Services.DownloadService
                         // Deleted in the cloud but modified locally, so the user must decide.
                         if (changeType == ChangeTypes.DeletedRemoteDB)
                         {
-                            changeType = ChangeTypes.ConflictDeletedInLocalDB;
+                            changeType = ChangeTypes.ConflictDeletedInRemoteDB;
                         }
                         else
                         {
