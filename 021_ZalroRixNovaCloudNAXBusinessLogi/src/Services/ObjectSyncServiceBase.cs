@@ -41,7 +41,7 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Services
             // The virtual GetSyncMetaDtos is called from the base constructor, so an override runs
             // before the derived constructor body. It cannot rely on fields that the derived class
             // sets there.
-            SyncMetaDtos = GetSyncMetaDtos();
+            SyncMetaDtos = GetSyncMetaDtos(ServiceType);
             // HistoryService must be assigned before this call; a null service throws here.
             History = HistoryService.Get(ObjectType);
         }
