@@ -230,9 +230,10 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Services
                         downloadStatus = SynchronizationServiceErrorCodes.DownloadPaymentsFailed;
                         taskInfo.InfoText = TextCodes.DownloadingModifiedPayments;
                         this.PaymentDownloadService.RemoteTimeStampUtc = statistics.ServerTimeStampUTC;
-                        // The result of Download is not checked here, unlike the other types. The
-                        // merge items are read whether or not the download succeeded.
-                        this.PaymentDownloadService.Download(taskInfo);
+                        if (!this.PaymentDownloadService.Download(taskInfo))
+                        {
+                            return downloadStatus;
+                        }
                         mergeDtos = this.PaymentDownloadService.GetMergeDtos();
                         if (mergeDtos.Any())
                         {
@@ -244,7 +245,7 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Services
                 taskInfo.ProgressValue = progressValue;
 
                 // Reaching this line means every type that needed it downloaded without a reported
-                // failure. The payments step is the exception, since its result is not checked.
+                // failure.
                 return SynchronizationServiceErrorCodes.Ok;
             }
             catch (Exception ex)
