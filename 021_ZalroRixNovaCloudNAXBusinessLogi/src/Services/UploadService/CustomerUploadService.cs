@@ -40,10 +40,9 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Services.UploadService
         /// </summary>
         protected override bool UploadImplementation(ITaskInfo taskInfo, List<MergeDto> mergeDtos)
         {
-            // The dirty id set is cleared before anything is sent. Ids whose upload fails are
-            // therefore no longer in it when CreateMergeDtos or GetModifiedOrNewObjectsFromDB next
-            // reads it.
-            DirtyObjectManager.IdsOfDirtyCustomers.Clear();
+            // The dirty id set is cleared only after the service confirmed every entry sent.
+            // Otherwise its ids stay in it when CreateMergeDtos or GetModifiedOrNewObjectsFromDB
+            // next reads it.
             if (mergeDtos != null)
             { 
                 if (mergeDtos.Any(m => m.MergeOperation == MergeOperations.TakeFromLocalDB))
@@ -82,7 +81,12 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Services.UploadService
                         // exactly one result per entry sent. For example, 5 entries sent and 4
                         // results returned gives false, although the 4 confirmed ids are still
                         // recorded by UpdateUploadedObjectIds.
-                        return syncService.Count == mergeDtos.Count(m => m.MergeOperation == MergeOperations.TakeFromLocalDB);
+                        var allUploaded = syncService.Count == mergeDtos.Count(m => m.MergeOperation == MergeOperations.TakeFromLocalDB);
+                        if (allUploaded)
+                        {
+                            DirtyObjectManager.IdsOfDirtyCustomers.Clear();
+                        }
+                        return allUploaded;
                     }
                     return false;
                 }
