@@ -2,6 +2,7 @@ namespace ZalroRix.Shared.Core {
 	using System;
 	using System.Diagnostics;
 	using System.Reflection;
+	using System.Runtime.InteropServices;
 	using System.Security.Cryptography.X509Certificates;
 	using System.Security.Policy;
 
@@ -45,7 +46,7 @@ namespace ZalroRix.Shared.Core {
 				if(fileName != null && fileName.Length > 0) {
 					// TestHost des Unittest-Runners (VSTest) muss vertrauenswürdigem Microsoft-Zertifikat entsprechen
 					var cert = X509Certificate.CreateFromSignedFile(fileName);
-					if(cert.GetCertHashString() == cMicrosoftCertThumbprint)
+					if(IsFileSignatureValid(fileName) && cert.GetCertHashString() == cMicrosoftCertThumbprint)
 						result = true;
 					else
 						throw new InvalidOperationException($"wrong microsoft certificate thumbprint in file : {fileName}");
@@ -53,6 +54,48 @@ namespace ZalroRix.Shared.Core {
 			}
 
 			return result;
+		}
+
+		private static readonly Guid WinTrustActionGenericVerifyV2 = new Guid("00AAC56B-CD44-11d0-8CC2-00C04FC295EE");
+
+		[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
+		private struct WinTrustFileInfo {
+			public uint cbStruct;
+			public string pcwszFilePath;
+			public IntPtr hFile;
+			public IntPtr pgKnownSubject;
+		}
+
+		[StructLayout(LayoutKind.Sequential)]
+		private struct WinTrustData {
+			public uint cbStruct;
+			public IntPtr pPolicyCallbackData;
+			public IntPtr pSIPClientData;
+			public uint dwUIChoice;
+			public uint fdwRevocationChecks;
+			public uint dwUnionChoice;
+			public IntPtr pFile;
+			public uint dwStateAction;
+			public IntPtr hWVTStateData;
+			public IntPtr pwszURLReference;
+			public uint dwProvFlags;
+			public uint dwUIContext;
+		}
+
+		[DllImport("wintrust.dll", CharSet = CharSet.Unicode)]
+		private static extern int WinVerifyTrust(IntPtr hwnd, [MarshalAs(UnmanagedType.LPStruct)] Guid pgActionID, ref WinTrustData pWVTData);
+
+		private static bool IsFileSignatureValid(string fileName) {
+			var fileInfo = new WinTrustFileInfo { cbStruct = (uint)Marshal.SizeOf(typeof(WinTrustFileInfo)), pcwszFilePath = fileName };
+			var pFile = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(WinTrustFileInfo)));
+			try {
+				Marshal.StructureToPtr(fileInfo, pFile, false);
+				var data = new WinTrustData { cbStruct = (uint)Marshal.SizeOf(typeof(WinTrustData)), dwUIChoice = 2, dwUnionChoice = 1, pFile = pFile };
+				return WinVerifyTrust(IntPtr.Zero, WinTrustActionGenericVerifyV2, ref data) == 0;
+			} finally {
+				Marshal.DestroyStructure(pFile, typeof(WinTrustFileInfo));
+				Marshal.FreeHGlobal(pFile);
+			}
 		}
 
 		/// <summary>
