@@ -626,13 +626,13 @@ namespace ZalroRix.Shared.Core
                         info.PostKonto = (string)poko;
                     }
 
-                    // These direct casts need the cells to hold strings. A DBNull cell, from a
-                    // record that lacks the field, throws InvalidCastException. Postkonto above
+                    // These cells may hold DBNull, from a record that lacks the field; the type
+                    // checks below then leave the field empty. Postkonto above
                     // tolerates DBNull.
-                    object name = (string) dataRow[BankClearing.ColumnNameBankinstitut];
-                    object address = (string) dataRow[BankClearing.ColumnNameAddress];
-                    object plz = (string) dataRow[BankClearing.ColumnNamePlz];
-                    object ort = (string) dataRow[BankClearing.ColumnNameOrt];
+                    object name = dataRow[BankClearing.ColumnNameBankinstitut];
+                    object address = dataRow[BankClearing.ColumnNameAddress];
+                    object plz = dataRow[BankClearing.ColumnNamePlz];
+                    object ort = dataRow[BankClearing.ColumnNameOrt];
 
                     if (name != null && name is string)
                     {
