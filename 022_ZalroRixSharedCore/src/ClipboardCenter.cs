@@ -95,9 +95,10 @@ namespace ZalroRix.Shared.Core
                 if(!data.GetDataPresent("copy"))  return false;
                 if(!data.GetDataPresent("Data"))  return false;
                 if(!data.GetDataPresent("Type"))  return false;
+                return (data.GetData("Type") as string) == dataType;
             }
 
-            return true;
+            return false;
         }
 
         /// <summary>
