@@ -37,7 +37,7 @@ namespace ZalroRix.Shared.Core
             string strTmp = strCookieEntry.Replace(strCookieName + "=", "");
             int nPos = strTmp.IndexOf(";");
 
-            if (nPos > 0)
+            if (nPos >= 0)
             {
                 strTmp = strTmp.Substring(0, nPos);
             }
@@ -109,7 +109,7 @@ namespace ZalroRix.Shared.Core
                         else
                         {
                             cookies.Add(strWorkCookie.Substring(0, nPos));
-                            strWorkCookie = strWorkCookie.Substring(nPos + 1);
+                            strWorkCookie = strWorkCookie.Substring(nPos + 1).TrimStart();
                             nPos = strWorkCookie.IndexOf(",");
                             nLastPos = strWorkCookie.ToUpper().IndexOf("EXPIRES=");
                         }
@@ -137,7 +137,7 @@ namespace ZalroRix.Shared.Core
             {
                 if (!string.IsNullOrEmpty(strCookie))
                 {
-                    strCookie = strCookie + ",";
+                    strCookie = strCookie + " ";
                 }
 
                 string strCookieValue = GetCookieValue(key, cookieDictonary[key]);
