@@ -91,7 +91,7 @@ namespace ZalroRix.Shared.Core
 				}
 			}
 
-			return DateTime.MinValue;
+			return null;
         }
 
         /// <summary>
