@@ -1,5 +1,6 @@
 using System;
 using System.Data.Common;
+using System.Globalization;
 
 namespace ZalroRix.Shared.Core
 {
@@ -21,7 +22,7 @@ namespace ZalroRix.Shared.Core
 			}
 			if (clrValue.GetType() == typeof(DateTime))
 			{
-				return StringEx.Apostrophize(((DateTime)clrValue).ToString());
+				return StringEx.Apostrophize(((DateTime)clrValue).ToString("yyyy-MM-ddTHH:mm:ss.fff", CultureInfo.InvariantCulture));
 			}
 			if (clrValue.GetType() == typeof(Guid))
 			{
@@ -32,7 +33,7 @@ namespace ZalroRix.Shared.Core
 				bool b = (bool)clrValue;
 				return b ? "1" : "0";
 			}
-			return clrValue.ToString();
+			return Convert.ToString(clrValue, CultureInfo.InvariantCulture);
 		}
 	}
 }
