@@ -218,7 +218,7 @@ namespace ZalroRix.Shared.Core
         {
             if (AccountTransactionsChanged != null)
             {
-                TryToCallInUIThreadInCaseOfFailure(delegate () { AccountTransactionsChanged(accountId); }, String.Format("Failed to fire AccountTransactionsChanged({0})", accountId));
+                TryEachInUIThreadInCaseOfFailure(AccountTransactionsChanged, h => () => h(accountId), String.Format("Failed to fire AccountTransactionsChanged({0})", accountId));
             }
         }
 
@@ -254,7 +254,7 @@ namespace ZalroRix.Shared.Core
         {
             if (ImportEDocuments != null) 
             {
-                TryToCallInUIThreadInCaseOfFailure(delegate () { ImportEDocuments(commonResponseBag, valnerelClearingNo, parent, showMessage); }, "Failed to fire ImportEDocuments");
+                TryEachInUIThreadInCaseOfFailure(ImportEDocuments, h => () => h(commonResponseBag, valnerelClearingNo, parent, showMessage), "Failed to fire ImportEDocuments");
             }
         }
 
@@ -268,7 +268,7 @@ namespace ZalroRix.Shared.Core
         {
             if (RefreshEDocuments != null)
             {
-                TryToCallInUIThreadInCaseOfFailure(delegate () { RefreshEDocuments(); }, "Failed to fire RefreshEDocuments");
+                TryEachInUIThreadInCaseOfFailure(RefreshEDocuments, h => () => h(), "Failed to fire RefreshEDocuments");
             }
         }
 
@@ -331,7 +331,7 @@ namespace ZalroRix.Shared.Core
         {
             if (AccountBalanceChanged != null)
             {
-                TryToCallInUIThreadInCaseOfFailure(delegate () { AccountBalanceChanged(accountId, balance, dtBalance); }, "Failed to fire AccountBalanceChanged");
+                TryEachInUIThreadInCaseOfFailure(AccountBalanceChanged, h => () => h(accountId, balance, dtBalance), "Failed to fire AccountBalanceChanged");
             }
         }
 
@@ -399,7 +399,7 @@ namespace ZalroRix.Shared.Core
         {
             if (AccountListModified != null)
             {
-                TryToCallInUIThreadInCaseOfFailure(delegate () { AccountListModified(); }, "Failed to fire AccountListModified");
+                TryEachInUIThreadInCaseOfFailure(AccountListModified, h => () => h(), "Failed to fire AccountListModified");
             }
         }
 
@@ -407,7 +407,7 @@ namespace ZalroRix.Shared.Core
         {
             if (PlanningDataChanged != null)
             {
-                TryToCallInUIThreadInCaseOfFailure(delegate () { PlanningDataChanged(accountId); }, String.Format("Failed to fire PlanningDataChanged({0})", accountId));
+                TryEachInUIThreadInCaseOfFailure(PlanningDataChanged, h => () => h(accountId), String.Format("Failed to fire PlanningDataChanged({0})", accountId));
             }
         }
 
@@ -492,7 +492,7 @@ namespace ZalroRix.Shared.Core
         {
             if (ExternalAccountListModified != null)
             {
-                if (TryToCallInUIThreadInCaseOfFailure(delegate () { ExternalAccountListModified(accountId); }, String.Format("Failed to fire ExternalAccountListModified({0})", accountId), true))
+                if (TryEachInUIThreadInCaseOfFailure(ExternalAccountListModified, h => () => h(accountId), String.Format("Failed to fire ExternalAccountListModified({0})", accountId), true))
                     return true;
                 else
                     return false;
@@ -531,7 +531,7 @@ namespace ZalroRix.Shared.Core
             {
                 // Exceptions are suppressed here: a failing receiver is only logged and the caller
                 // carries on.
-                TryToCallInUIThreadInCaseOfFailure(delegate () { ContractChanged2(contractID, changeMode); }, String.Format("FireContractChanged2 failed for contract:{0} mode:{1}", contractID, changeMode), true);
+                TryEachInUIThreadInCaseOfFailure(ContractChanged2, h => () => h(contractID, changeMode), String.Format("FireContractChanged2 failed for contract:{0} mode:{1}", contractID, changeMode), true);
             }
         }
 
@@ -627,6 +627,18 @@ namespace ZalroRix.Shared.Core
                 QrInvoiceSeriesExporting(count, currProgress);
             }
         }
+
+        /// <summary>
+        /// Runs each subscriber of handlers on its own through TryToCallInUIThreadInCaseOfFailure,
+        /// so a retry repeats only the subscriber that failed.
+        /// </summary>
+        private static bool TryEachInUIThreadInCaseOfFailure<T>(T handlers, Func<T, Action> bind, String errorMsg, bool surpressException = false) where T : class
+        {
+            bool result = true;
+            foreach (Delegate handler in ((Delegate)(object)handlers).GetInvocationList())
+                result &= TryToCallInUIThreadInCaseOfFailure(bind((T)(object)handler), errorMsg, surpressException);
+            return result;
+        }
         /// <summary>
         /// Runs action directly; if it throws and MainControl exists and the current thread is not
         /// its UI thread, runs it once more through Control.Invoke. Returns true if either run
@@ -639,8 +651,8 @@ namespace ZalroRix.Shared.Core
             {
                 try
                 {
-                    // All subscribers run in sequence; if one throws, the retry reruns the whole
-                    // invocation list, so handlers that already succeeded run a second time.
+                    // If action throws, the retry runs the whole action again; raisers pass one
+                    // subscriber at a time so only the failing one is repeated.
                     action();
 
                     return true;
