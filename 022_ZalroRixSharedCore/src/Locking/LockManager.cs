@@ -576,6 +576,7 @@ namespace ZalroRix.Shared.Core.Locking
 
             if (lockingFilePath != null)
             {
+                DateTime endTime = DateTime.Now + maxTimeForUnlocking;
                 while (true)
                 {
                     try
@@ -585,8 +586,13 @@ namespace ZalroRix.Shared.Core.Locking
                     }
                     catch (IOException)
                     {
-                        // Waits a fixed 100 ms and retries until the deletion succeeds, however
-                        // long that takes.
+                        // Waits a fixed 100 ms and retries until the deletion succeeds or the
+                        // time limit for unlocking has passed.
+                        if (DateTime.Now >= endTime)
+                        {
+                            LogManager.Instance.WriteLogMsg(LogLevel.Warning, LogType.Technical, "Could not delete LockingFile");
+                            break;
+                        }
                         Thread.Sleep(RandomWaitForLockedArea);
                         continue;
                     }
