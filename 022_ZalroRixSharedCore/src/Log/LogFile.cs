@@ -97,9 +97,11 @@ namespace ZalroRix.Shared.Core.Log
                             String logMessage = null;
                             String detail = null;
                             String callStack = null;
+                            bool skipRead = false;
 
-                            while (xmlReader.Read())
+                            while (skipRead || xmlReader.Read())
                             {
+                                skipRead = false;
                                 if (xmlReader.IsStartElement())
                                 {
                                     if (xmlReader.Name == "LogEntry")
@@ -125,6 +127,7 @@ namespace ZalroRix.Shared.Core.Log
                                     else if (xmlReader.Name == "Detail")
                                     {
                                         detail = xmlReader.ReadElementContentAsString();
+                                        skipRead = true;
                                         if (detail != null)
                                         {
                                             // The XML parser turns line breaks into "\n"; they are
@@ -135,6 +138,7 @@ namespace ZalroRix.Shared.Core.Log
                                     else if (xmlReader.Name == "CallStack")
                                     {
                                         callStack = xmlReader.ReadElementContentAsString();
+                                        skipRead = true;
                                         if (callStack != null)
                                         {
                                             callStack = callStack.Replace("\n", Environment.NewLine);
