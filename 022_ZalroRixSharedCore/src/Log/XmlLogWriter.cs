@@ -438,7 +438,16 @@ namespace ZalroRix.Shared.Core.Log
                 // GetTempFileName creates the file, so it is deleted here to let File.Move
                 // succeed.
                 File.Delete(tempLog);
-                File.Move(log, tempLog);
+                try
+                {
+                    File.Move(log, tempLog);
+                }
+                catch (IOException ex)
+                {
+                    Trace.Write("Truncate Log failed:" + ex);
+                    initLogFile();
+                    return;
+                }
 
                 // Reopens the log path as a new empty file, which writes a fresh Header, then
                 // copies the kept entries into it.
@@ -478,6 +487,9 @@ namespace ZalroRix.Shared.Core.Log
 
                     reader.Close();
                 }
+
+                xmlLog.Flush();
+                WriteXmlLogToFile();
 
                 // Assumes exactly logSize entries were copied. If the file had fewer, the count is
                 // off until the next restart.
