@@ -24,10 +24,11 @@ namespace ZalroRix.Shared.Core
             XmlSerializer keySerializer = new XmlSerializer(typeof(TKey));
             XmlSerializer valueSerializer = new XmlSerializer(typeof(TValue));
 
-            // An empty <dictionary/> has no end tag to consume, so reading stops here and the
+            // An empty <dictionary/> has no end tag, so only the element itself is consumed and the
             // dictionary is left as it is.
             if (reader.IsEmptyElement)
             {
+                reader.Read();
                 return;
             }
 
