@@ -161,9 +161,8 @@ namespace ZalroRix.Shared.Core
                         // With a null resolver, the DTD is parsed but no external entities or DTD
                         // files are fetched.
                         settings.XmlResolver = null;
-                        // The UTF-8 in the parser context only applies when the reader cannot find
-                        // an encoding in the byte stream itself.
-                        XmlParserContext context = new XmlParserContext(null, null, null, XmlSpace.None, Encoding.UTF8);
+                        // The parser context uses the same encoding the bytes were written with.
+                        XmlParserContext context = new XmlParserContext(null, null, null, XmlSpace.None, encoding);
 
                         XmlReader reader = XmlReader.Create(ms, settings, context);
 
@@ -192,9 +191,11 @@ namespace ZalroRix.Shared.Core
         public static Encoding FindEncodingTag(string stringWithTag)
         {
             StringParser parser = new StringParser(stringWithTag);
-            // This only finds a double-quoted encoding attribute. An encoding="..." anywhere in
+            // This finds a double-quoted, else a single-quoted encoding attribute. An encoding="..." anywhere in
             // the text, even outside the declaration, is taken.
             string encodingName = parser.Substring("encoding=\"", "\"");
+            if (string.IsNullOrEmpty(encodingName))
+                encodingName = new StringParser(stringWithTag).Substring("encoding='", "'");
 
             if (string.IsNullOrEmpty(encodingName))
                 return null;
@@ -304,11 +305,13 @@ namespace ZalroRix.Shared.Core
             string encodingName;
 
             // This assumes the declaration is the first child. A leading comment or whitespace
-            // node makes the default name be used. A declaration without an encoding gives an
-            // empty name, which GetEncoding rejects.
+            // node makes the default name be used. A declaration without an encoding also uses
+            // the default name.
             if (doc.FirstChild.NodeType == XmlNodeType.XmlDeclaration)
                 encodingName = ((XmlDeclaration)doc.FirstChild).Encoding;
             else
+                encodingName = defaultEncodingName;
+            if (String.IsNullOrEmpty(encodingName))
                 encodingName = defaultEncodingName;
 
             return Encoding.GetEncoding(encodingName);
@@ -320,9 +323,9 @@ namespace ZalroRix.Shared.Core
             if (xmlData.Length > 0)
             {
                 string encodingName = "ISO-8859-1";
-                // This only falls back to ISO-8859-1 when no declaration is present. Empty data
+                // This falls back to ISO-8859-1 when no declaration or no declared encoding is present. Empty data
                 // returns an empty string without touching docWithEncoding.
-                if (docWithEncoding.FirstChild.NodeType == XmlNodeType.XmlDeclaration)
+                if (docWithEncoding.FirstChild.NodeType == XmlNodeType.XmlDeclaration && !String.IsNullOrEmpty(((XmlDeclaration)docWithEncoding.FirstChild).Encoding))
                     encodingName = ((XmlDeclaration)docWithEncoding.FirstChild).Encoding;
 
                 xmlText = Encoding.GetEncoding(encodingName).GetString(xmlData).TrimStart();
