@@ -16,9 +16,9 @@ namespace ZalroRix.Shared.Core
             xtw.Flush();
             stm.Flush();
             stm.Position = 0;
-            // The StreamReader detects a BOM if the writer emitted one and otherwise reads UTF-8,
-            // whatever encoding was passed in.
-            StreamReader reader = new StreamReader(stm);
+            // The StreamReader detects a BOM if the writer emitted one and otherwise reads
+            // the encoding that was passed in (UTF-8 when none was given).
+            StreamReader reader = new StreamReader(stm, encoding ?? System.Text.Encoding.UTF8);
             string text = reader.ReadToEnd();
 
             return text;
