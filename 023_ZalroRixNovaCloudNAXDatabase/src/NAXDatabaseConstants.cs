@@ -12,7 +12,7 @@ namespace ZalroRix.NovaCloud.NAXDatabase
         #endregion NovaCloud tables
 
         #region Object validation
-        public static readonly string EmailAddressReg = @"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,3})+)$";
+        public static readonly string EmailAddressReg = @"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,})+)$";
         #endregion
         public static readonly int DEFAULT_TAKE = 100;
     }
