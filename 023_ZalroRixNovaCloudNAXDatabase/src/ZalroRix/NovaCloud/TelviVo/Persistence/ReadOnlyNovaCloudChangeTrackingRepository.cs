@@ -238,7 +238,7 @@ namespace ZalroRix.NovaCloud.NAXDatabase.Persistence
                         {
                             query = query.Where(r => r.MandatorId == mandatorId);
                         }
-                        return query.Max(r => r.CreationDate);
+                        return query.Max(r => (DateTime?)r.CreationDate) ?? DateTime.MinValue;
                     }
                 }
 
