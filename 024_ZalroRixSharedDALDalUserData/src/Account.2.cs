@@ -492,12 +492,11 @@ namespace ZalroRix.Shared.DAL.DalUserData
             {
                 Dictionary<string, object> dict = new Dictionary<string, object>();
 
-                // Each value is cast to int, so any extra column that holds a non-int value throws
-                // InvalidCastException on load. A duplicate key throws ArgumentException from
+                // Each value is stored as it was read. A duplicate key throws ArgumentException from
                 // Dictionary.Add.
                 for (int i = 0; i < value.Length; i++)
                 {
-                    dict.Add((string)value[i].Key, (int)value[i].Value);
+                    dict.Add((string)value[i].Key, value[i].Value);
                 }
 
                 this.Entity.SetExtraColumns(dict);
@@ -538,9 +537,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
             }
             set
             {
-                // Only "entity" is replaced; "theEntity" still refers to the previous object, so
-                // row state and column filtering keep using the old entity.
-                this.entity = value;
+                // Both fields are replaced, so row state and column filtering use the new entity.
+                this.theEntity = this.entity = value;
             }
         }
 
