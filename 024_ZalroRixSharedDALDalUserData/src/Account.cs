@@ -1394,12 +1394,11 @@ namespace ZalroRix.Shared.DAL.DalUserData
             accColl.Query.Where(accColl.Query.Bc.Equal(strBC));
 
             StringBuilder nonDigitsIgnoredAccountNr = new StringBuilder();
-            // Builds a LIKE pattern from the distinct characters in first-seen order, then the
-            // last character again, so formatting characters between digits are tolerated.
-            // Example: "1234" gives "%1%2%3%4%4". Repeated digits collapse, so "1123" gives
-            // "%1%2%3%3" and also matches numbers with fewer 1s; callers recheck the exact digits
-            // afterwards.
-            foreach (char number in strRawAccountNr.Distinct())
+            // Builds a LIKE pattern from all characters but the last in order, then the last
+            // character, so formatting characters between digits are tolerated.
+            // Example: "1234" gives "%1%2%3%4" and "1123" gives "%1%1%2%3"; callers recheck the
+            // exact digits afterwards.
+            foreach (char number in strRawAccountNr.Take(strRawAccountNr.Length - 1))
             {
                 nonDigitsIgnoredAccountNr.AppendFormat("%{0}", number);
             }
