@@ -361,7 +361,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				// A repeated key in the incoming array makes Dictionary.Add throw.
 				for(int i = 0; i < value.Length; i++)
 				{
-					extraColumns.Add((string)value[i].Key, (int)value[i].Value);
+					extraColumns.Add((string)value[i].Key, value[i].Value);
 				}
 				this.Entity.SetExtraColumns(extraColumns);
 			}
@@ -382,7 +382,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			}
 			set
 			{
-				this.entity = value;
+				this.theEntity = this.entity = value;
 			}
 		}
 		
