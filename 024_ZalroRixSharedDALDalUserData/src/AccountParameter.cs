@@ -95,13 +95,13 @@ namespace ZalroRix.Shared.DAL.DalUserData
 
 		
 				/// <summary>
-				/// The Guid is matched against Id, the row's own key, not AccountId. Returns null
+				/// The Guid is matched against AccountId, the account foreign key. Returns null
 				/// rather than an empty collection when nothing matches.
 				/// </summary>
 				public static AccountParameterCollection GetByAccountId(ZalroRix.Shared.Core.KindOfDB kindOfDB, System.Guid accountParameterId)
 		{
 			AccountParameterCollection coll = new AccountParameterCollection(kindOfDB);
-			coll.Query.Where(coll.Query.Id == accountParameterId);
+			coll.Query.Where(coll.Query.AccountId == accountParameterId);
 			if (!coll.Query.Load())
 				coll = null;
 			return coll;
