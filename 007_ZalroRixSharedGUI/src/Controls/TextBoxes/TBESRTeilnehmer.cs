@@ -148,6 +148,7 @@ namespace ZalroRix.Shared.GUI.Controls.TextBoxes
             {
                 this.Text = strAccountTN;
             }
+            base.OnLeave(e);
         }
 
         protected override void OnKeyPress(KeyPressEventArgs e)

@@ -109,6 +109,7 @@ namespace ZalroRix.Shared.GUI.Controls.TextBoxes
         {
             // Reformats on every leave, whether or not the content is valid.
             this.Text = IBANFunc.DisplayFormat(this.Text);
+            base.OnLeave(e);
         }
 
         protected override void OnKeyPress(KeyPressEventArgs e)
