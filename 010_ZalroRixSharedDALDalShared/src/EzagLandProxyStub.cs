@@ -212,9 +212,8 @@ namespace ZalroRix.Shared.DAL.DalShared
             }
             set
             {
-                // Only entity is replaced here; theEntity still points at the previous object, so
-                // row state and column filtering keep using that one.
-                this.entity = value;
+                // Both fields are replaced, so row state and column filtering use the new object.
+                this.theEntity = this.entity = value;
             }
         }
 

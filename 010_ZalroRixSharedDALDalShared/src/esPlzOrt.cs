@@ -227,9 +227,8 @@ namespace ZalroRix.Shared.DAL.DalShared
 				}
 				set
 				{
-					// Convert.ToInt32 turns null into 0, so clearing the key through text gives 0
-					// instead of null.
-					this.entity.PlzOrtID = Convert.ToInt32(value);
+					// Null or empty text clears the key.
+					this.entity.PlzOrtID = string.IsNullOrEmpty(value) ? (System.Int32?)null : Convert.ToInt32(value);
 				}
 			}
 

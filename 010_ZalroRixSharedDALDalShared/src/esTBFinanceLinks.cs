@@ -331,9 +331,8 @@ namespace ZalroRix.Shared.DAL.DalShared
 				
 				set
 				{
-					// Unlike the other setters this has no null check; Convert.ToInt32 turns a
-					// null string into 0, so Dsn becomes 0 rather than null.
-					entity.Dsn = System.Convert.ToInt32(value);
+					// Null or empty text, as the getter gives for a null Dsn, stores null.
+					entity.Dsn = System.String.IsNullOrEmpty(value) ? (System.Int32?)null : System.Convert.ToInt32(value);
 				}
 			}
 				
