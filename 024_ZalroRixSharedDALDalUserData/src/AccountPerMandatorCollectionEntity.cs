@@ -175,14 +175,14 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				return myColumns; 
 			}
 			
-			// Every extra column value is cast to int, so a non-integer value in the incoming
-			// array throws an InvalidCastException; a duplicate key throws from Dictionary.Add.
+			// Every extra column value is stored as it was read; a duplicate key throws from
+			// Dictionary.Add.
 			set 
 			{ 
 				Dictionary<string, object> extraColumns = new Dictionary<string, object>();
 				for (int i = 0; i < value.Length; i++)
 				{
-					extraColumns.Add((string) value[i].Key, (int) value[i].Value);
+					extraColumns.Add((string) value[i].Key, value[i].Value);
 				}
 
 				this.Entity.SetExtraColumns(extraColumns); 
@@ -207,7 +207,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				return this.entity;
 			}
 
-			set{ this.entity = value; }
+			set{ this.theEntity = this.entity = value; }
 		}
 
 		[NonSerialized]

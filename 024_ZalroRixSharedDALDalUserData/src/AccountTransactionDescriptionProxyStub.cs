@@ -355,11 +355,10 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				return this.entity;
 			}
 				
-			// Sets only entity, not theEntity, so row-state and column filtering keep using the
-			// object that was held before.
+			// Both fields are replaced, so row state and column filtering use the new entity.
 			set
 			{
-				this.entity = value;
+				this.theEntity = this.entity = value;
 			}
 		}
 		#endregion

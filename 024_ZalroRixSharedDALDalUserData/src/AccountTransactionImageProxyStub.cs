@@ -295,9 +295,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			}
 			set
 			{
-				// This sets only entity, so theEntity still points to the earlier object and
-				// RowState and IncludeColumn go on using it.
-				this.entity = value;
+				// Both fields are replaced, so row state and column filtering use the new entity.
+				this.theEntity = this.entity = value;
 			}
 		}
 

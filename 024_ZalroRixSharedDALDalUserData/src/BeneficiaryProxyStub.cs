@@ -769,8 +769,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 
 				for(int i = 0; i < value.Length; i++)
 				{
-					// Each value is unboxed as int when read back.
-					extraColumns.Add((string)value[i].Key, (int)value[i].Value);
+					// Each value is stored as it was read.
+					extraColumns.Add((string)value[i].Key, value[i].Value);
 				}
 
 				this.Entity.SetExtraColumns(extraColumns);
@@ -790,9 +790,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				return this.entity;
 			}
 			
-			// Only the entity field is replaced here. theEntity, which IncludeColumn and
-			// TheRowState read, keeps its previous object.
-			set{ this.entity = value; }
+			// Both fields are replaced, so row state and column filtering use the new entity.
+			set{ this.theEntity = this.entity = value; }
 		}
 	}
 }

@@ -235,11 +235,10 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				return this.entity;
 			}
 		
-			// The setter does not update theEntity, so row state and column checks keep using the
-			// previous entity after reassignment.
+			// Both fields are replaced, so row state and column filtering use the new entity.
 			set
 			{
-				this.entity = value;
+				this.theEntity = this.entity = value;
 			}
 		}
 

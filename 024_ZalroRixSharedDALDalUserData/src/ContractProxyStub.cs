@@ -269,9 +269,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				for (int i = 0; i < value.Length; i++)
 				{
-					// Each value is cast to int, so a non-int extra column value throws on
-					// deserialization; a duplicate key throws too.
-					extraColumns.Add((string)value[i].Key, (int)value[i].Value);
+					// Each value is stored as it was read; a duplicate key throws.
+					extraColumns.Add((string)value[i].Key, value[i].Value);
 				}
 				
 				this.Entity.SetExtraColumns(extraColumns);
@@ -297,7 +296,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				return entity;
 			}
-			set { entity = value; }
+			set { theEntity = entity = value; }
 		}
 		#endregion
 

@@ -255,10 +255,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 
                 for (int i = 0; i < value.Length; i++)
                 {
-	                // Each value is cast to int before storing, so every entry must hold a boxed
-	                // Int32 or the cast throws InvalidCastException and stops deserialization; a
-	                // null array throws at value.Length.
-	                extraColumns.Add((string)value[i].Key, (int)value[i].Value);
+	                // Each value is stored as it was read; a null array throws at value.Length.
+	                extraColumns.Add((string)value[i].Key, value[i].Value);
                 }
 
                 this.Entity.SetExtraColumns(extraColumns);
@@ -286,7 +284,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			
 			set
 			{
-				this.entity = value;
+				this.theEntity = this.entity = value;
 			}
 		}
 
@@ -298,7 +296,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			get
 			{
 				// This reads theEntity, not Entity; it assumes theEntity is set, which the
-				// constructors and the Entity getter do, but the Entity setter does not update it.
+				// constructors, the Entity getter and the Entity setter do.
 				return this.theEntity.es.RowState.ToString();
 			}
 			

@@ -98,9 +98,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		[CLSCompliant(false)]
 		public VWContract entity;
 		/// <summary>
-		/// theEntity is set in the constructors and in the lazy Entity getter. The Entity setter
-		/// changes only entity, so IncludeColumn and TheRowState keep reading the earlier object
-		/// after a reassignment.
+		/// theEntity is set in the constructors, in the lazy Entity getter and in the Entity setter,
+		/// so IncludeColumn and TheRowState read the current entity.
 		/// </summary>
 		[System.Xml.Serialization.XmlIgnore]
 		[NonSerialized]
@@ -409,7 +408,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			}
 			set
 			{
-				this.entity = value;
+				this.theEntity = this.entity = value;
 			}
 		}
 

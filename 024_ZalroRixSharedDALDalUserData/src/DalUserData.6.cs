@@ -1030,11 +1030,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				System.Collections.Generic.Dictionary<string, object>  ec = new System.Collections.Generic.Dictionary<string, object>();
 				for(int i = 0; i < value.Length; i++)
 				{
-					// Every extra-column value is cast to int here, so a string or other non-int
-					// value read back from XML throws InvalidCastException; the getter above
-					// writes whatever type the entity holds, so a round trip only succeeds for int
-					// values. A duplicate key makes Add throw.
-					ec.Add((string)value[i].Key, (int)value[i].Value);
+					// Every extra-column value is stored as it was read. A duplicate key makes Add
+					// throw.
+					ec.Add((string)value[i].Key, value[i].Value);
 				}
 
 				this.Entity.SetExtraColumns(ec);
@@ -1052,11 +1050,10 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				return entity; 
 			}
-			// Only entity is replaced here and theEntity is not, so after this setter the row
-			// state and column filtering still refer to the earlier object.
+			// Both fields are replaced, so row state and column filtering use the new entity.
 			set
 			{
-				this.entity = value; 
+				this.theEntity = this.entity = value; 
 			}
 		}
 

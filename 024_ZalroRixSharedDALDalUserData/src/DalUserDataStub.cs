@@ -1217,9 +1217,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				return this.entity; 
 			}
 			
-			// Only entity is assigned here; theEntity keeps pointing at the previous object, so
-			// IncludeColumn and the row state still read the old entity.
-			set{ this.entity = value; }
+			// Both fields are replaced, so row state and column filtering use the new entity.
+			set{ this.theEntity = this.entity = value; }
 		}		
 		
 		protected string TheRowState

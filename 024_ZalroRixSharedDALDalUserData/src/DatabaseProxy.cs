@@ -339,7 +339,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 
 			set
 			{
-				this.entity = value;
+				this.theEntity = this.entity = value;
 			}
 		}	
 		#endregion
@@ -1042,7 +1042,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 
 			set
 			{
-				this.entity = value;
+				this.theEntity = this.entity = value;
 			}
 		}	
 		#endregion

@@ -269,9 +269,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				for( int i = 0; i < value.Length; i++ )
 				{
-					// Each value is cast to int, so a non-integer extra value throws here, and a
-					// duplicate key throws in Add.
-					extraColumns.Add((string)value[i].Key, (int)value[i].Value);
+					// Each value is stored as it was read, and a duplicate key throws in Add.
+					extraColumns.Add((string)value[i].Key, value[i].Value);
 				}
 				
 				this.Entity.SetExtraColumns(extraColumns);
@@ -299,8 +298,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 
 				return this.entity;
 			}
-			// Updates only the typed field; theEntity keeps pointing at the previous entity.
-			set { this.entity = value; }
+			// Both fields are replaced, so row state and column filtering use the new entity.
+			set { this.theEntity = this.entity = value; }
 		}
 
 		#endregion

@@ -354,10 +354,9 @@ public string esRowState
 
         	    for(int i = 0; i < value.Length; i++)
         	    {
-        	        // Every value is cast to int, so an extra column holding any other type throws
-        	        // InvalidCastException on deserialize. A duplicate key throws
+        	        // Every value is stored as it was read. A duplicate key throws
         	        // ArgumentException.
-        	        dict.Add((string)value[i].Key, (int)value[i].Value);
+        	        dict.Add((string)value[i].Key, value[i].Value);
         	    } 
         	    
         		this.Entity.SetExtraColumns(dict);
@@ -383,9 +382,8 @@ public string esRowState
 
 		set
 		{
-			// Only entity is replaced; theEntity keeps the old object, so row state and column
-			// filtering still refer to it.
-			this.entity = value;
+			// Both fields are replaced, so row state and column filtering use the new entity.
+			this.theEntity = this.entity = value;
 		}
 	}
 

@@ -422,9 +422,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				for (int i = 0; i < value.Length; i++)
 				{
-					// Each value is cast to int, so deserializing an extra column that holds any
-					// other type throws InvalidCastException.
-					dictionary.Add((string)value[i].Key, (int)value[i].Value);
+					// Each value is stored as it was read.
+					dictionary.Add((string)value[i].Key, value[i].Value);
 				}
 				
 				this.Entity.SetExtraColumns(dictionary);
@@ -443,8 +442,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		{
 		    get 
 		    { 
-				// Lazily creates an empty entity so the serializer can assign properties before
-				// any entity exists. theEntity is kept in step here but not in the setter.
+				// Lazily creates an empty entity so the serializer can assign properties before any
+				// entity exists. theEntity is kept in step here and in the setter.
 				if(this.entity == null)
 				{
 					theEntity = this.entity = new Mandator();
@@ -455,7 +454,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		    
 			set
 			{
-				this.entity = value;
+				this.theEntity = this.entity = value;
 			}
 		}
 		#endregion

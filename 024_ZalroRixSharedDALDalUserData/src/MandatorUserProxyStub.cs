@@ -23,8 +23,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 	{
 		#region Private Members		
 		/// <summary>
-		/// Both fields point at the same entity; every constructor and the Entity getter set them
-		/// together, but the Entity setter updates only this one.
+		/// Both fields point at the same entity; every constructor, the Entity getter and the Entity
+		/// setter set them together.
 		/// </summary>
 		[NonSerialized]
 		[XmlIgnore]
@@ -170,14 +170,14 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				return array;
 			}
 
-			// Every extra column value is cast to int, so a non-integer value throws
-			// InvalidCastException on deserialisation; duplicate keys throw ArgumentException.
+			// Every extra column value is stored as it was read; duplicate keys throw
+			// ArgumentException.
 			set
 			{ 
 				Dictionary<string, object> dictionary = new Dictionary<string, object>();
 				for(int i = 0; i < value.Length; i++) 
 				{ 
-					dictionary.Add((string)value[i].Key, (int)value[i].Value); 
+					dictionary.Add((string)value[i].Key, value[i].Value); 
 				}
 				
 				this.Entity.SetExtraColumns(dictionary); 
@@ -198,7 +198,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 
 			set
 			{
-				this.entity = value;
+				this.theEntity = this.entity = value;
 			}
 		}
 		#endregion	

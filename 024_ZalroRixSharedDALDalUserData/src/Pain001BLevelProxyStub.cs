@@ -358,11 +358,10 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				return this.entity;
 			}
-			// Sets only entity, not theEntity, so IncludeColumn and the row state keep reading the
-			// previous entity.
+			// Both fields are replaced, so row state and column filtering use the new entity.
 			set
 			{
-				this.entity = value;
+				this.theEntity = this.entity = value;
 			}
 		}
 

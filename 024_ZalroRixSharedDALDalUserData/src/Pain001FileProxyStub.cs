@@ -302,9 +302,8 @@ public class Pain001FileProxyStub
 			Dictionary<string, object> items = new Dictionary<string, object>();
 			for (int i = 0; i < value.Length; i++)
 			{
-				// Each value is cast to int, so an extra column holding any other type throws
-				// InvalidCastException on deserialize. A duplicate key throws ArgumentException.
-				items.Add((string)value[i].Key, (int)value[i].Value);
+				// Each value is stored as it was read. A duplicate key throws ArgumentException.
+				items.Add((string)value[i].Key, value[i].Value);
 			}
 			this.Entity.SetExtraColumns(items);
 		}
@@ -342,9 +341,8 @@ public class Pain001FileProxyStub
 		}
 		set
 		{
-			// Only the entity field is replaced, not theEntity, so IncludeColumn and row state
-			// still read the previous entity.
-			this.entity = value;
+			// Both fields are replaced, so row state and column filtering use the new entity.
+			this.theEntity = this.entity = value;
 		}
 	}	
     

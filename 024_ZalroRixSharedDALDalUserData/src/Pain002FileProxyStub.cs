@@ -218,9 +218,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
                 return entity; 
             }
-            // Only entity is replaced here; theEntity keeps the earlier instance, so row state and
-            // column inclusion still read the old one.
-            set { this.entity = value; }
+            // Both fields are replaced, so row state and column filtering use the new entity.
+            set { this.theEntity = this.entity = value; }
         }
 		
 		#endregion

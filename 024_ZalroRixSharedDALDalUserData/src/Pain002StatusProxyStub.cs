@@ -216,14 +216,13 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				return collection;
 			}
 
-			// Every extra column value is cast to int on the way back in, so a non-integer or null
-			// value throws an invalid cast here.
+			// Every extra column value is stored as it was read.
 			set
 			{ 
 				Dictionary<string, object> extraColumns = new Dictionary<string, object>();
 				for (int i = 0; i < value.Length; i++)
 				{
-					extraColumns.Add(value[i].Key.ToString(), (object)(int)value[i].Value);
+					extraColumns.Add(value[i].Key.ToString(), (object)value[i].Value);
 				}
 
 				this.Entity.SetExtraColumns(extraColumns); 
@@ -243,7 +242,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				}
 				return this.entity;
 			}
-			set { this.entity = value; }
+			set { this.theEntity = this.entity = value; }
 		}
 		
 		protected string TheRowState

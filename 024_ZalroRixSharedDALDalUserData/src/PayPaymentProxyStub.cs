@@ -325,8 +325,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 
                 return this.entity;
             }
-            // Sets only entity, so theEntity can still refer to a different payment afterwards.
-            set { this.entity = value; }
+            // Both fields are replaced, so row state and column filtering use the new entity.
+            set { this.theEntity = this.entity = value; }
         }
 
         protected string TheRowState

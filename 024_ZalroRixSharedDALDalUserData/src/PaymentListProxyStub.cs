@@ -291,9 +291,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			}
 			set
 			{
-				// Only entity changes here; theEntity still holds the earlier object, so row state
-				// and IncludeColumn work on that one.
-				this.entity =  value;
+				// Both fields are replaced, so row state and column filtering use the new entity.
+				this.theEntity = this.entity =  value;
 			}
 		}
 

@@ -1097,9 +1097,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			} 
 			set 
 			{ 
-				// Only entity is replaced; theEntity still points to the earlier object, so row
-				// state and IncludeColumn keep using that one.
-				this.entity = value;
+				// Both fields are replaced, so row state and column filtering use the new entity.
+				this.theEntity = this.entity = value;
 			}
 		}
 		#endregion

@@ -241,7 +241,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
             {
                 Dictionary<string, object> d = new Dictionary<string, object>();
                 for (int i = 0; i < value.Length; i++)
-                    d.Add((string)value[i].Key, (int)value[i].Value);
+                    d.Add((string)value[i].Key, value[i].Value);
                 Entity.SetExtraColumns(d);
             }
         }
@@ -259,7 +259,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
             
             set
             {
-                this.entity = value;
+                this.theEntity = this.entity = value;
             }
         }
 		

@@ -1149,9 +1149,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			}
 			set
 			{
-				// Only entity is replaced here; theEntity keeps the previous instance, so the
-				// row-state and column-inclusion logic keeps reading the old object.
-				this.entity = value;
+				// Both fields are replaced, so row state and column filtering use the new entity.
+				this.theEntity = this.entity = value;
 			}
 		}
 		

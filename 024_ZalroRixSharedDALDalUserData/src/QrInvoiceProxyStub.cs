@@ -416,9 +416,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				return this.entity; 
 			}
 			
-			// Only entity is replaced here; theEntity keeps the old object, so row state and
-			// column inclusion still follow that one.
-			set{ this.entity = value; }
+			// Both fields are replaced, so row state and column filtering use the new entity.
+			set{ this.theEntity = this.entity = value; }
 		}
 		#endregion
 		

@@ -163,8 +163,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 
 		/// <summary>
 		/// Extra columns go over XML as key/value pairs, because a Dictionary cannot be
-		/// XML-serialized. On read-back each value is cast to int, so a non-integer value throws. A
-		/// duplicate key also throws.
+		/// XML-serialized. On read-back each value is stored as it was read. A duplicate key throws.
 		/// </summary>
 		[XmlArray("_x_ExtraColumns")]
 		[XmlArrayItem("_x_ExtraColumns", Type = typeof(DictionaryEntry))]
@@ -193,7 +192,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 
 				for (int i = 0; i < value.Length; i++)
 				{
-					extraColumns.Add((string)value[i].Key, (int)value[i].Value);
+					extraColumns.Add((string)value[i].Key, value[i].Value);
 				}
 
 				this.Entity.SetExtraColumns(extraColumns);
@@ -206,13 +205,13 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		public Settings Entity
 		{
 			// Created on demand so that a stub made by the XML serializer has an entity before its
-			// properties are set. The setter does not update theEntity.
+			// properties are set. The setter updates theEntity too.
 			get { if (this.entity == null)
 				{
 					this.theEntity = this.entity = new Settings();
 				}
 				return this.entity; }
-			set	{ this.entity = value; }
+			set	{ this.theEntity = this.entity = value; }
 		}
 
 		protected string TheRowState

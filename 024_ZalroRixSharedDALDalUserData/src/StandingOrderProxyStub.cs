@@ -913,12 +913,12 @@ namespace ZalroRix.Shared.DAL.DalUserData
             }
             set
             {
-                // Each value is cast to int on the way back, so a non-integer extra column value
-                // throws InvalidCastException. A duplicate key makes Add throw ArgumentException.
+                // Each value is stored as it was read. A duplicate key makes Add throw
+                // ArgumentException.
                 Dictionary<string, object> cols = new Dictionary<string, object>();
                 for (int n = 0; n < value.Length; n++)
                 {
-                    cols.Add((string)(value[n].Key), (int)(value[n].Value));
+                    cols.Add((string)(value[n].Key), (value[n].Value));
                 }
                 Entity.SetExtraColumns(cols);
             }
@@ -935,11 +935,10 @@ namespace ZalroRix.Shared.DAL.DalUserData
                     this.theEntity = this.entity = new StandingOrder();
                 return this.entity;
             }
-            // Only entity is replaced here, while theEntity still refers to the previous object.
-            // After this setter, row state and column filtering act on the old entity.
+            // Both fields are replaced, so row state and column filtering use the new entity.
             set
             {						 
-                this.entity = value;		
+                this.theEntity = this.entity = value;		
             }
         }
 

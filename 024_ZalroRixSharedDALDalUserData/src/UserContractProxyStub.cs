@@ -200,9 +200,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
                 Dictionary<string, object> dic = new Dictionary<string, object>();
                 for (int i = 0; i < value.Length; i++)
                 {
-                    // Each value is cast to int, so an extra column holding anything other than a
-                    // boxed int throws on deserialization; a repeated key also throws.
-                    dic.Add((string)value[i].Key, (int)value[i].Value );
+                    // Each value is stored as it was read; a repeated key throws.
+                    dic.Add((string)value[i].Key, value[i].Value );
                 }
                 this.Entity.SetExtraColumns(dic);
             }
@@ -221,7 +220,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			get
 			{
 				// The lazy entity keeps theEntity in step; assigning Entity through the setter
-				// updates only entity, leaving theEntity on the earlier object.
+				// updates both fields.
 				if (this.entity == null)
 					this.theEntity = this.entity = new UserContract();
 
@@ -230,7 +229,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 
 			set
 			{
-				this.entity = value;
+				this.theEntity = this.entity = value;
 			}
 		}
 		#endregion

@@ -21,8 +21,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		#region Entity Property
 
 		/// <summary>
-		/// entity and theEntity are set together in every constructor. The Entity setter updates
-		/// only entity, so IncludeColumn and TheRowState keep reading the earlier object.
+		/// entity and theEntity are set together in every constructor and in the Entity setter.
 		/// </summary>
 		[NonSerialized]
 		[XmlIgnore]
@@ -340,9 +339,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				System.Collections.Generic.Dictionary<string, Object> extraColumns = new System.Collections.Generic.Dictionary<string, Object>();
 				for(int i = 0; i < value.Length; i++)
 				{
-					// Every extra-column value is cast to int during deserialization, so a
-					// non-integer value throws here.
-					extraColumns.Add((String)value[i].Key, (int)value[i].Value);
+					// Every extra-column value is stored as it was read.
+					extraColumns.Add((String)value[i].Key, value[i].Value);
 				}
 				
 				this.Entity.SetExtraColumns(extraColumns);
@@ -365,7 +363,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			}
 			set
 			{
-				this.entity = value;
+				this.theEntity = this.entity = value;
 			}
 		}
 		

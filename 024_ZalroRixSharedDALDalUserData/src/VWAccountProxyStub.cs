@@ -636,13 +636,12 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			}
 			set
 			{
-				// Every value is unboxed as int, so any value that is not a boxed int throws
-				// InvalidCastException; a repeated key throws ArgumentException.
+				// Every value is stored as it was read; a repeated key throws ArgumentException.
 				Dictionary<string, object> dict = new Dictionary<string, object>();
 				
 				for (int i = 0; i < value.Length; i++)
 				{
-					dict.Add((string)value[i].Key, (int)value[i].Value);
+					dict.Add((string)value[i].Key, value[i].Value);
 				}
 			
 				Entity.SetExtraColumns(dict);
@@ -661,9 +660,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				return entity;
 			}
-			// The setter changes only entity, not theEntity, so row state and column checks keep
-			// using the previous object.
-			set { entity = value; }
+			// Both fields are replaced, so row state and column filtering use the new entity.
+			set { theEntity = entity = value; }
 		}
 		#endregion
 		

@@ -535,15 +535,15 @@ namespace ZalroRix.Shared.DAL.DalUserData
 
 				return entries;
 			}
-			// Each value is cast to int on read, so a non-integer extra column throws
-			// InvalidCastException, and a duplicate key throws ArgumentException from Add.
+			// Each value is stored as it was read, and a duplicate key throws ArgumentException
+			// from Add.
 			set
 			{
 				Dictionary<string, object> d = new Dictionary<string, object>();
 
 				for(int i = 0; i < value.Length; i++)
 				{
-					d.Add((string)value[i].Key, (int)value[i].Value);
+					d.Add((string)value[i].Key, value[i].Value);
 				}
 
 				this.Entity.SetExtraColumns(d);
@@ -554,10 +554,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		public VWAccountTransactionAssignments Entity
 		{
 			// The lazy entity creation sets theEntity too, so IncludeColumn and TheRowState never
-			// see a null entity. The setter updates only entity, so theEntity keeps pointing at
-			// the previous object.
+			// see a null entity. The setter updates both fields.
 			get { if (this.entity == null) this.theEntity = this.entity = new VWAccountTransactionAssignments(); return this.entity; }
-			set { this.entity = value; }
+			set { this.theEntity = this.entity = value; }
 		}
 		
 		/// <summary>

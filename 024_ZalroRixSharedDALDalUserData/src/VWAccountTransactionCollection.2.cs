@@ -1169,10 +1169,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				var extraCols = new System.Collections.Generic.Dictionary<string,object>();
 				for (int i = 0; i < value.Length; i++)
 				{
-					// Each extra-column value is cast to int, so a value of any other type makes
-					// this setter throw InvalidCastException while the XML is read; a repeated key
-					// makes Dictionary.Add throw ArgumentException.
-					extraCols.Add((string)value[i].Key, (int)value[i].Value);
+					// Each extra-column value is stored as it was read; a repeated key makes
+					// Dictionary.Add throw ArgumentException.
+					extraCols.Add((string)value[i].Key, value[i].Value);
 				}
 				
 				this.Entity.SetExtraColumns(extraCols);
@@ -1199,9 +1198,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			
 			set
 			{
-				// Only entity is updated here; theEntity keeps the old object, so IncludeColumn
-				// and TheRowState go on reading the earlier entity.
-				this.entity = value;
+				// Both fields are replaced, so row state and column filtering use the new entity.
+				this.theEntity = this.entity = value;
 			}
 		}
 		

@@ -396,11 +396,10 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				System.Collections.Generic.Dictionary<string, object> extra = 
 						new System.Collections.Generic.Dictionary<string, object>();
 						
-				// Each value is cast to int while reading, so a value that is not a boxed int
-				// throws InvalidCastException, and a repeated key makes Add throw.
+				// Each value is stored as it was read, and a repeated key makes Add throw.
 				for(int i = 0; i < value.Length; i++)
 				{
-					extra.Add((string)value[i].Key, (object)((int)value[i].Value));
+					extra.Add((string)value[i].Key, (object)(value[i].Value));
 				}
 																  
 				Entity.SetExtraColumns(extra);
@@ -424,7 +423,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 
 			set
 			{
-				entity = value;
+				theEntity = entity = value;
 			}
 		}
 		

@@ -192,14 +192,13 @@ set { Entity.MaxBookingDate = value; }
 			{
 				if(this.entity == null)
 				{
-					// Lazily creating the entity keeps theEntity in step; the setter below does
-					// not update theEntity, so assigning Entity leaves row state and column checks
-					// on the old object.
+					// Lazily creating the entity keeps theEntity in step; the setter below updates
+					// both fields too.
 					theEntity = this.entity = new VWAccountTransactionMaxDate();
 				}
 				return this.entity;
 			}
-			set{ this.entity = value; }
+			set{ this.theEntity = this.entity = value; }
 		}
 
 		protected string TheRowState

@@ -1487,10 +1487,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				Dictionary<string, object> extraColumns = new Dictionary<string, object>();
 				for(int i = 0; i < value.Length; i++)
 				{
-					// Every value is unboxed as int, so an extra column that holds any other type
-					// throws InvalidCastException on deserialization, and a repeated key throws
-					// ArgumentException from Dictionary.Add.
-					extraColumns.Add((string)value[i].Key, (int)value[i].Value);
+					// Every value is stored as it was read; a repeated key throws ArgumentException
+					// from Dictionary.Add.
+					extraColumns.Add((string)value[i].Key, value[i].Value);
 				}
 				this.Entity.SetExtraColumns(extraColumns);
 			}
@@ -1501,8 +1500,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		
 		/// <summary>
 		/// Lazily creates the entity when it is null so property setters never hit a null
-		/// reference. The setter replaces only entity, leaving theEntity pointing at the old
-		/// object.
+		/// reference. The setter replaces both entity and theEntity.
 		/// </summary>
 		[XmlIgnore]
 		public VWArchiv Entity
@@ -1516,7 +1514,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				return this.entity; 
 			}
-			set { this.entity = value; }
+			set { this.theEntity = this.entity = value; }
 		}
 		
 		#endregion

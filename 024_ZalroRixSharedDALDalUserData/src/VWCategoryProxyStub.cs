@@ -308,9 +308,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				Dictionary<string, object> dict = new Dictionary<string, object>();
 				for(int i = 0; i < value.Length; i++)
 				{
-					// Every extra-column value must be an int on read-back; any other type throws
-					// InvalidCastException.
-					dict.Add((string)value[i].Key, (int)value[i].Value);
+					// Every extra-column value is stored as it was read.
+					dict.Add((string)value[i].Key, value[i].Value);
 				}
 				this.Entity.SetExtraColumns(dict);
 			}
@@ -331,9 +330,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			
 			set
 			{
-				// Only entity changes here; theEntity keeps the earlier object, so row state and
-				// IncludeColumn still read the old one.
-				this.entity = value;
+				// Both fields are replaced, so row state and column filtering use the new entity.
+				this.theEntity = this.entity = value;
 			}
 		}
 

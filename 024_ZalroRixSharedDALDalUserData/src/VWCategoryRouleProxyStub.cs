@@ -443,9 +443,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 					
 				for (int i = 0; i < value.Length; i++)
 				{
-					// Each value is cast to int, so a non-integer extra column value throws an
-					// InvalidCastException here, and a repeated key throws an ArgumentException.
-					extraColumns.Add((string)value[i].Key, (int)value[i].Value);
+					// Each value is stored as it was read, and a repeated key throws an
+					// ArgumentException.
+					extraColumns.Add((string)value[i].Key, value[i].Value);
 				}
 				
 				this.Entity.SetExtraColumns(extraColumns);
@@ -468,9 +468,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			
 			set
 			{
-				// Only entity is replaced here, not theEntity, so row state and column filtering
-				// keep using the previous object.
-				this.entity = value;
+				// Both fields are replaced, so row state and column filtering use the new entity.
+				this.theEntity = this.entity = value;
 			}
 		}
 		

@@ -392,9 +392,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 
 				for (int i = 0; i < value.Length; i++)
 				{
-					// Every extra column value is cast to int when read back, so a value of any
-					// other type throws an InvalidCastException here.
-					d.Add((string)value[i].Key, (int)value[i].Value);
+					// Every extra column value is stored as it was read.
+					d.Add((string)value[i].Key, value[i].Value);
 				}
 
 				this.Entity.SetExtraColumns(d);
@@ -406,8 +405,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			get
 			{
 				// After XML deserialisation the entity is created lazily here and theEntity is set
-				// with it. The setter below updates entity only, so theEntity can point at a
-				// different object than Entity.
+				// with it. The setter below updates both fields.
 				if(this.entity == null)
 				{
 					this.theEntity = this.entity = new VWCategoryTransactions();
@@ -418,7 +416,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 	
 			set
 			{
-				entity = value;
+				theEntity = entity = value;
 			}
 		}
 		#endregion

@@ -251,9 +251,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
                 for (int i = 0; i < value.Length; i++)
                 {
-                    // Every value is cast to int, so a non-integer value throws
-                    // InvalidCastException; a repeated key throws ArgumentException from Add.
-                    tmp.Add((string)value[i].Key, (int)value[i].Value);
+                    // Every value is stored as it was read; a repeated key throws ArgumentException
+                    // from Add.
+                    tmp.Add((string)value[i].Key, value[i].Value);
                 }
 
 				Entity.SetExtraColumns(tmp);
@@ -279,9 +279,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 
 			set
 			{ 
-				// Only entity changes; theEntity keeps the old object, so TheRowState and
-				// IncludeColumn still act on the previous entity.
-				this.entity = value;
+				// Both fields are replaced, so row state and column filtering use the new entity.
+				this.theEntity = this.entity = value;
 			}
 		}
 		#endregion

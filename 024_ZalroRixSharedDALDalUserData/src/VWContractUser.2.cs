@@ -239,9 +239,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				for(int i = 0; i < value.Length; i++)
 				{
-					// Each value is unboxed as int, so a non-Int32 value throws
-					// InvalidCastException. Dictionary.Add also throws on a duplicate key.
-					extraColumns.Add((string)value[i].Key, (int)value[i].Value);
+					// Each value is stored as it was read. Dictionary.Add throws on a duplicate
+					// key.
+					extraColumns.Add((string)value[i].Key, value[i].Value);
 				}
 				
 				this.Entity.SetExtraColumns(extraColumns);

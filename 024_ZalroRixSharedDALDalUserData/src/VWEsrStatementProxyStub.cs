@@ -386,10 +386,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 
 				for (int i = 0; i < value.Length; i++)
 				{
-					// Every value is cast to int, so an entry holding any other type throws
-					// InvalidCastException, and a repeated key throws from Add. A null array
-					// throws on Length.
-					extraColumns.Add((string)value[i].Key, (int)value[i].Value);
+					// Every value is stored as it was read; a repeated key throws from Add. A null
+					// array throws on Length.
+					extraColumns.Add((string)value[i].Key, value[i].Value);
 				}
 				Entity.SetExtraColumns(extraColumns);
 			}
@@ -415,9 +414,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			
 			set
 			{
-				// Only entity is replaced here; theEntity keeps pointing at the previous record,
-				// so row state and column filtering still act on that one.
-				this.entity = value;
+				// Both fields are replaced, so row state and column filtering use the new entity.
+				this.theEntity = this.entity = value;
 			}
 		}
 	}

@@ -157,9 +157,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			
 			set
 			{ 
-				// Only entity is replaced here; theEntity still points at the previous object,
-				// which row state and column checks keep using.
-				this.entity = value;
+				// Both fields are replaced, so row state and column filtering use the new entity.
+				this.theEntity = this.entity = value;
 			}
 		}				
 		
@@ -295,9 +294,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 					
 				for(int i = 0; i < value.Length; i++)
 				{
-					// Every extra column value is cast to int, so any non-integer value throws
-					// InvalidCastException on deserialization.
-					dict.Add((string)value[i].Key , (int)value[i].Value);
+					// Every extra column value is stored as it was read.
+					dict.Add((string)value[i].Key , value[i].Value);
 				}
 
 				this.Entity.SetExtraColumns(dict);

@@ -246,9 +246,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				for (int i = 0; i < value.Length; i++)
 				{
-					// Each value is cast to int on the way back in, so any value that is not a
-					// boxed int throws here.
-					list.Add((string)value[i].Key, (int)value[i].Value);
+					// Each value is stored as it was read.
+					list.Add((string)value[i].Key, value[i].Value);
 				}
 				this.Entity.SetExtraColumns(list);				
 			}
@@ -271,11 +270,10 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				return this.entity;
 			}
 			
-			// Only the entity field changes here, so theEntity, which the row state and
-			// IncludeColumn use, still points to the previous entity.
+			// Both fields are replaced, so row state and column filtering use the new entity.
 			set
 			{
-				this.entity = value;
+				this.theEntity = this.entity = value;
 			}
 		}
 		#endregion

@@ -1442,10 +1442,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				for (int i = 0; i < value.Length; i++)
 				{
 					string key = (string)value[i].Key;
-					// Every value is unboxed as int. A non-int value, such as a string or decimal
-					// extra column, throws InvalidCastException on read. A repeated key makes Add
-					// throw.
-					var val = (int)value[i].Value;
+					// Every value is stored as it was read. A repeated key makes Add throw.
+					var val = value[i].Value;
 					
 					extraCols.Add(key, val);
 				}
@@ -1476,9 +1474,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			}
 			set
 			{
-				// Only entity is replaced; theEntity keeps the old object, so the row-state and
-				// column checks may then refer to a different instance.
-				this.entity = value;
+				// Both fields are replaced, so row state and column filtering use the new entity.
+				this.theEntity = this.entity = value;
 			}
 		}
 		

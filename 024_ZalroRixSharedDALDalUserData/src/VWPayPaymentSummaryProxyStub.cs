@@ -214,9 +214,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				for(int i = 0; i < value.Length; i++)
 				{
-					// Every extra column value is cast to Int32, so a non-Int32 value throws
-					// InvalidCastException, and a repeated key throws ArgumentException.
-					dict.Add((System.String)(value[i].Key), (System.Int32)(value[i].Value));
+					// Every extra column value is stored as it was read, and a repeated key throws
+					// ArgumentException.
+					dict.Add((System.String)(value[i].Key), (value[i].Value));
 				}
 				
 				this.Entity.SetExtraColumns(dict);
@@ -243,8 +243,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			
 			set
 			{
-				// Only entity changes here; theEntity keeps the old object.
-				this.entity = value;
+				// Both fields are replaced, so row state and column filtering use the new entity.
+				this.theEntity = this.entity = value;
 			}
 	    }   
 

@@ -1026,10 +1026,9 @@ public class VWPaymentListItemProxyStub
 
 			for(int i = 0; i < value.Length; i++)
 			{
-				// Every extra column value is cast to Int32 on the way back in. A value of any
-				// other type throws InvalidCastException, and a repeated key throws
+				// Every extra column value is stored as it was read. A repeated key throws
 				// ArgumentException from Add.
-				extraColumns.Add((System.String) value[i].Key, (System.Int32) value[i].Value);
+				extraColumns.Add((System.String) value[i].Key, value[i].Value);
 			}
 
 			Entity.SetExtraColumns(extraColumns);
@@ -1049,12 +1048,10 @@ public class VWPaymentListItemProxyStub
 			}
 			return this.entity; 
 		}
-		// Only the typed field changes here. theEntity keeps pointing at the earlier object, so
-		// row state and column filtering after this assignment still read from that earlier
-		// object.
+		// Both fields are replaced, so row state and column filtering use the new entity.
 		set
 		{
-			this.entity = value;
+			this.theEntity = this.entity = value;
 		}
 	}
 	

@@ -210,9 +210,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 
 			set
 			{										
-				// Only entity is replaced here; theEntity keeps the earlier object, so row state
-				// and column filtering still follow that one.
-				this.entity = value;
+				// Both fields are replaced, so row state and column filtering use the new entity.
+				this.theEntity = this.entity = value;
 			}
 		}
 		

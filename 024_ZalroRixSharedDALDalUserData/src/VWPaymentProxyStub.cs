@@ -1351,10 +1351,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				System.Collections.Generic.Dictionary<string, object> columns = new System.Collections.Generic.Dictionary<string, object>();
 				for (int i = 0; i < value.Length; i++)
 				{
-					// Each value is cast to int, so only integer extra columns survive the round
-					// trip; any other value type throws InvalidCastException, and a repeated key
-					// throws ArgumentException from Add.
-					columns.Add((string)value[i].Key, (int)value[i].Value);
+					// Each value is stored as it was read; a repeated key throws ArgumentException
+					// from Add.
+					columns.Add((string)value[i].Key, value[i].Value);
 				}
 
 				this.Entity.SetExtraColumns(columns);
@@ -1380,9 +1379,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				}
 				return this.entity;
 			}
-			// Unlike the getter, this setter updates only entity, so theEntity, which TheRowState
-			// and IncludeColumn use, can go on pointing at the previous object.
-			set { this.entity = value; }
+			// Like the getter, this setter updates both entity and theEntity, which TheRowState and
+			// IncludeColumn use.
+			set { this.theEntity = this.entity = value; }
 		}
 		#endregion
 		#region Helper Properties

@@ -270,14 +270,14 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				return de;
 			}
 
-			// Every extra column value is cast to int, so a non-integer value throws
-			// InvalidCastException and a duplicate key makes Add throw.
+			// Every extra column value is stored as it was read, and a duplicate key makes Add
+			// throw.
 			set 
 			{
 				var dict = new System.Collections.Generic.Dictionary<string, object>();
 				for(int i = 0; i < value.Length; i++)
 				{
-					dict.Add((string)value[i].Key, (int)value[i].Value);
+					dict.Add((string)value[i].Key, value[i].Value);
 				}
 				this.Entity.SetExtraColumns(dict);
 			}
@@ -297,7 +297,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 
 				return this.entity;		
 			}
-			set { this.entity = value; }
+			set { this.theEntity = this.entity = value; }
 		}
 		
 		/// <summary>

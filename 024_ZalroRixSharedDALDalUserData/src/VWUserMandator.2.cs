@@ -442,7 +442,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			
 			set 
 			{ 
-				this.entity = value; 
+				this.theEntity = this.entity = value; 
 			} 
 		}
 

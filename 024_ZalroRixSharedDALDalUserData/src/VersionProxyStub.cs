@@ -198,9 +198,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				for(int i = 0; i < value.Length; i++)
 				{
-					// Every extra column value is cast to int, so a non-int value throws
-					// InvalidCastException on deserialize.
-					extraCols.Add((string)value[i].Key, (int)value[i].Value);
+					// Every extra column value is stored as it was read.
+					extraCols.Add((string)value[i].Key, value[i].Value);
 				}
 				
 				this.Entity.SetExtraColumns(extraCols);
@@ -220,11 +219,10 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				return this.entity;
 			} 
 			
-			// This setter does not update theEntity, so row state and IncludeColumn keep using the
-			// previous entity.
+			// Both fields are replaced, so row state and column filtering use the new entity.
 			set
 			{
-				this.entity = value;
+				this.theEntity = this.entity = value;
 			} 
 		}
 		

@@ -184,9 +184,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				Dictionary<string, object> eColumns = new Dictionary<string, object>();
 				for(int i = 0; i < value.Length; i++)
 				{
-					// Every extra column value is cast to int on read back, so a value of any
-					// other type throws InvalidCastException.
-					eColumns.Add((string)value[i].Key, (int)value[i].Value);
+					// Every extra column value is stored as it was read.
+					eColumns.Add((string)value[i].Key, value[i].Value);
 				}
 				this.Entity.SetExtraColumns(eColumns);
 			}
@@ -206,9 +205,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			}
 			set
 			{
-				// Only entity is replaced here; theEntity keeps the old object, so row state and
-				// column inclusion still refer to it.
-				this.entity = value;
+				// Both fields are replaced, so row state and column filtering use the new entity.
+				this.theEntity = this.entity = value;
 			}
 		}
 		#endregion

@@ -194,7 +194,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				// ArgumentException.
 				for(int i = 0; i < value.Length; i++)
 				{
-					dict.Add((string) value[i].Key, (int) value[i].Value);
+					dict.Add((string) value[i].Key, value[i].Value);
 				}
 				Entity.SetExtraColumns(dict);
 			}
@@ -214,7 +214,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				return entity;
 			}
 
-			set { entity = value; }
+			set { theEntity = entity = value; }
 		}
 
 		protected string TheRowState
@@ -1122,7 +1122,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				// ArgumentException.
 				for(int i = 0; i < value.Length; i++)
 				{
-					dict.Add((string) value[i].Key, (int) value[i].Value);
+					dict.Add((string) value[i].Key, value[i].Value);
 				}
 				Entity.SetExtraColumns(dict);
 			}
@@ -1140,7 +1140,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				return entity;
 			}
 
-			set { entity = value; }
+			set { theEntity = entity = value; }
 		}
 
 		protected string TheRowState

@@ -809,14 +809,13 @@ namespace ZalroRix.Shared.DAL.DalUserData
                 return _value;
             }
             
-            // Keys must be unique or Add throws, and each value is unboxed as int, so any non-int
-            // extra column fails with InvalidCastException on read-back.
+            // Keys must be unique or Add throws; each value is stored as it was read.
             set
             {
                 Dictionary<string, object> _extra = new Dictionary<string, object>();
 			    for (int i = 0; i < value.Length; i++)
 			    {
-				    _extra.Add((string)value[i].Key, (int)value[i].Value);
+				    _extra.Add((string)value[i].Key, value[i].Value);
 			    }
 			    this.Entity.SetExtraColumns(_extra);
             }
@@ -835,11 +834,10 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				return this.entity;
 			}
 			
-			// The setter updates entity but not theEntity, so row state and IncludeColumn keep
-			// using the previous entity.
+			// Both fields are replaced, so row state and column filtering use the new entity.
 			set
 			{
-				this.entity = value;
+				this.theEntity = this.entity = value;
 			}
 		}
 

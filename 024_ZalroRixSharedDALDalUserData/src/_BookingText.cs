@@ -590,9 +590,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
                 Dictionary<string, object> collection = new Dictionary<string, object>();
                 for (int i = 0; i < value.Length; i++)
                 {
-                    // Every extra column value is cast to int on deserialization, so a non-integer
-                    // value throws InvalidCastException, and a duplicate key throws in Add.
-                    collection.Add((string)value[i].Key, (int)value[i].Value);
+                    // Every extra column value is stored as it was read, and a duplicate key throws
+                    // in Add.
+                    collection.Add((string)value[i].Key, value[i].Value);
                 }
 
 				this.Entity.SetExtraColumns(collection);
@@ -610,7 +610,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				return this.entity;
 			}
 			
-			set{ this.entity = value; }
+			set{ this.theEntity = this.entity = value; }
 		}
 		
 		#endregion

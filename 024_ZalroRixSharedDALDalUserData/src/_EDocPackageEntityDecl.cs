@@ -262,7 +262,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				Dictionary<string, object> coll = new Dictionary<string, object>();
 				for (int i = 0; i < value.Length; i++)
 				{
-					coll.Add(((string)value[i].Key), ((int)value[i].Value));
+					coll.Add(((string)value[i].Key), (value[i].Value));
 				}
 				this.Entity.SetExtraColumns(coll);
 			}
@@ -276,8 +276,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		{
 			get
 			{
-				// The setter does not update theEntity, so only this lazy path keeps entity and
-				// theEntity pointing at the same object.
+				// Both this lazy path and the setter keep entity and theEntity pointing at the same
+				// object.
 				if(this.entity == null)
 					this.theEntity = this.entity = new EDocPackage();
 			
@@ -285,7 +285,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			}
 			set
 			{ 
-				this.entity = value; 
+				this.theEntity = this.entity = value; 
 			}
 		}
 

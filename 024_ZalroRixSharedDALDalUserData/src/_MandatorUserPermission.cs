@@ -176,9 +176,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				System.Collections.Generic.Dictionary<string, object> extraColumns = new System.Collections.Generic.Dictionary<string, object>();
 				for (int i = 0; i < value.Length; i++)
 			    {
-					// Each value is cast to int on the way back, so a non-integer extra column
-					// makes deserialization throw InvalidCastException.
-					extraColumns.Add((string)value[i].Key, (int)value[i].Value);
+					// Each value is stored as it was read.
+					extraColumns.Add((string)value[i].Key, value[i].Value);
 			    }
 				this.Entity.SetExtraColumns(extraColumns);
 			}
@@ -200,9 +199,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			
 			set
 			{ 
-				// Updates only entity and leaves theEntity, which row-state handling uses,
-				// pointing at the previous object.
-				this.entity = value;
+				// Both fields are replaced, so row state and column filtering use the new entity.
+				this.theEntity = this.entity = value;
 			}
 		}
 		

@@ -38,7 +38,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		public PlannedTransactionProxyStub()
 		{
 			// entity and theEntity always point to the same object; the setter of Entity changes
-			// only entity, and the row-state and column checks read theEntity.
+			// both, and the row-state and column checks read theEntity.
 			this.theEntity = this.entity = new PlannedTransaction();
 		}
 		
@@ -282,7 +282,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			
 			set
 			{
-				this.entity = value;
+				this.theEntity = this.entity = value;
 			}
 		}
 

@@ -673,11 +673,10 @@ namespace ZalroRix.Shared.DAL.DalUserData
 
                 return this.entity;
             }
-            // Only entity is replaced; theEntity keeps pointing at the previous object, so row
-            // state and IncludeColumn go on reading that one.
+            // Both fields are replaced, so row state and column filtering use the new entity.
             set
             {
-                this.entity = value;
+                this.theEntity = this.entity = value;
             }
         }
 

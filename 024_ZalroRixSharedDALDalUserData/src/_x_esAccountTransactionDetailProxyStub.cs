@@ -221,7 +221,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 					this.theEntity = this.entity = new AccountTransactionDetail();
 				return this.entity;
 			}
-			set{ this.entity = value;}
+			set{ this.theEntity = this.entity = value;}
 		}
 
 		/// <summary>

@@ -847,7 +847,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				Dictionary<string, object> extraColumns = new Dictionary<string, object>();
 				for (int i = 0; i < value.Length; i++)
 				{
-					extraColumns.Add((string)value[i].Key, (int)value[i].Value);
+					extraColumns.Add((string)value[i].Key, value[i].Value);
 				}
 				this.Entity.SetExtraColumns(extraColumns);
 			}
@@ -871,7 +871,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 
 			set
 			{
-				this.entity = value;
+				this.theEntity = this.entity = value;
 			}
 		}
 

@@ -413,9 +413,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				System.Collections.Generic.Dictionary<string, object> d = new System.Collections.Generic.Dictionary<string, object>();
 				for(int i=0; i < value.Length; i++)
 				{
-					// Every value is unboxed as int, so an entry holding any other type throws
-					// InvalidCastException; a repeated key throws ArgumentException from Add.
-					d.Add((string)value[i].Key,(int)value[i].Value);
+					// Every value is stored as it was read; a repeated key throws ArgumentException
+					// from Add.
+					d.Add((string)value[i].Key,value[i].Value);
 				}
 				this.Entity.SetExtraColumns(d);
 			}
@@ -433,11 +433,10 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				return this.entity;
 			}
 			
-			// Sets only entity, not theEntity, so row-state and IncludeColumn checks keep using
-			// the previously wrapped object.
+			// Both fields are replaced, so row state and column filtering use the new entity.
 			set
 			{
-				this.entity = value;
+				this.theEntity = this.entity = value;
 			}
 		}		
 		

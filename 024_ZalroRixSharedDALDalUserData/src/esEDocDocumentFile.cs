@@ -718,9 +718,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 
 			set
 			{
-				// The setter updates only entity, not theEntity, so row-state and column checks
-				// keep using the previous object.
-				this.entity = value;
+				// Both fields are replaced, so row state and column filtering use the new entity.
+				this.theEntity = this.entity = value;
 			}
 		}
 		#endregion

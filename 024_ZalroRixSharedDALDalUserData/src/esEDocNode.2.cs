@@ -273,9 +273,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				Dictionary<string, object> dict = new Dictionary<string, object>();
 				for(int i = 0; i < value.Length; i++)
 				{
-					// Each value is cast to int, so a non-integer extra column fails here with an
-					// InvalidCastException, and a repeated key throws from Dictionary.Add.
-					dict.Add((string)value[i].Key, (int)value[i].Value);
+					// Each value is stored as it was read, and a repeated key throws from
+					// Dictionary.Add.
+					dict.Add((string)value[i].Key, value[i].Value);
 				}
 
 				this.Entity.SetExtraColumns(dict);
@@ -293,11 +293,10 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				}
 				return this.entity;
 			}
-			// Only the entity field is replaced here; theEntity still points to the previous
-			// object.
+			// Both fields are replaced, so row state and column filtering use the new entity.
 			set
 			{
-				this.entity = value;
+				this.theEntity = this.entity = value;
 			}
 		}
 

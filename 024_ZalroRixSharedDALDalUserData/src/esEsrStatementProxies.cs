@@ -432,10 +432,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				for (int i = 0; i < value.Length; i++)
 				{
-					// Every value is unboxed as Int32, so any extra column holding another type
-					// throws InvalidCastException on deserialization. A repeated key throws in
+					// Every value is stored as it was read. A repeated key throws in
 					// Dictionary.Add.
-					dict.Add((string)value[i].Key, (System.Int32)value[i].Value);
+					dict.Add((string)value[i].Key, value[i].Value);
 				}
 				
 				this.Entity.SetExtraColumns(dict);
@@ -454,9 +453,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				return this.entity; 
 			}
 			
-			// Sets only entity, not theEntity, so row state and column filtering keep using the
-			// previous object.
-			set{ this.entity = value; }
+			// Both fields are replaced, so row state and column filtering use the new entity.
+			set{ this.theEntity = this.entity = value; }
 		}		
 
 		protected string TheRowState

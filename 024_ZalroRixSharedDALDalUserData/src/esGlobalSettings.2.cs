@@ -236,7 +236,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				Dictionary<string, object> dict = new Dictionary<string, object>();
 				for (int i = 0; i < value.Length; i++)
 				{
-					dict.Add((string)value[i].Key, (int)value[i].Value);
+					dict.Add((string)value[i].Key, value[i].Value);
 				}		
 				Entity.SetExtraColumns(dict);
 			}
@@ -256,7 +256,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				return this.entity;
 			}
 			
-			set{ this.entity = value; }
+			set{ this.theEntity = this.entity = value; }
 		}
 		#endregion
 		

@@ -857,11 +857,10 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		  {
 		    Dictionary<string, object> ht = new Dictionary<string, object>();
 		    
-		    // Each value is cast to int while the dictionary is rebuilt, so only integer extra
-		    // values survive the round trip. A repeated key throws from Dictionary.Add.
+		    // Each value is stored as it was read. A repeated key throws from Dictionary.Add.
 		    for(int i = 0; i < value.Length; i++)
 		    {
-		      ht.Add((string) value[i].Key, (int) value[i].Value);
+		      ht.Add((string) value[i].Key, value[i].Value);
 		    }
 		    
 		    Entity.SetExtraColumns(ht);
@@ -872,8 +871,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		public PaymentListItem Entity
 		{
 			// A missing entity is created on first use, so the property never returns null. The
-			// setter changes only entity, so row state and column checks keep using the earlier
-			// theEntity.
+			// setter changes both fields, so row state and column checks use the new entity.
 			get 
 			{ 
 				if (this.entity == null)
@@ -885,7 +883,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			}
 			set 
 			{ 
-				this.entity = value;
+				this.theEntity = this.entity = value;
 			}
 		}		
 		

@@ -173,9 +173,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				Dictionary<string, object> colDict = new Dictionary<string,object>();
 				for (int i = 0; i < value.Length; i++)
 				{
-					// Each value is cast to int on read-back, so an extra column of any other type
-					// throws here.
-					colDict.Add((string)value[i].Key, (int)value[i].Value);
+					// Each value is stored as it was read.
+					colDict.Add((string)value[i].Key, value[i].Value);
 				}		
 				Entity.SetExtraColumns(colDict);
 			}
@@ -198,9 +197,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			
 			set
 			{
-				// Only entity is replaced here; theEntity keeps the old object, so row state and
-				// IncludeColumn still act on it.
-				this.entity = value;
+				// Both fields are replaced, so row state and column filtering use the new entity.
+				this.theEntity = this.entity = value;
 			}
 		}
 		

@@ -230,9 +230,8 @@ namespace ZalroRix.Shared.DAL.DalWelletro
 			
 			set
 			{
-				// Only entity is replaced here, not theEntity, so row state and column inclusion
-				// still refer to the earlier object.
-				this.entity = value;
+				// Both fields are replaced, so row state and column filtering use the new entity.
+				this.theEntity = this.entity = value;
 			}
 		}
 

@@ -669,7 +669,7 @@ namespace ZalroRix.Shared.DAL.DalWelletro
 				Dictionary<string, object> dict = new Dictionary<string, object>();	    	    
 				for (int n = 0; n < value.Length; n++)
 				{
-					dict.Add((string)value[n].Key, (int)value[n].Value);
+					dict.Add((string)value[n].Key, value[n].Value);
 				}
 				this.Entity.SetExtraColumns(dict);
 			}
@@ -693,9 +693,8 @@ namespace ZalroRix.Shared.DAL.DalWelletro
 					this.theEntity = this.entity = new Version();
 				return this.entity;
 			}
-			// Only entity changes here. theEntity still points to the earlier object for row state
-			// and column filtering.
-			set	{ this.entity = value; }
+			// Both fields are replaced, so row state and column filtering use the new entity.
+			set	{ this.theEntity = this.entity = value; }
 		}
 
 		/// <summary>
