@@ -74,6 +74,24 @@ namespace ZalroRix.PaymentComponents.PCPayments.Tests
         }
 
         [Fact]
+        public void Payment_with_a_bank_status_row_without_flag_opens()
+        {
+            // A pain.002 status without a status code (stored as null) for a pending payment written to a pain.001 file.
+            VWPayment payment = SaveQrBill(PaymentsData.QrBill);
+            var lines = new Pain001CLevelCollection(KindOfDB.UserData, DbOpenMode.ReadWrite);
+            lines.AddCLevel(Guid.NewGuid(), payment.PaymentId.Value, "INSTR-1", "E2E-1", "", "CHF", 1949.75m, "");
+            lines.Save();
+            Assert.True(Pain002Status.Add(KindOfDB.UserData, "INSTR-1", "E2E-1", null, null, null, null, DateTime.Now, DateTime.Now, true), UserContext.Instance.LastErrorMessage);
+            Dialogs.UseThisThread();
+
+            using (var dlg = new DlgBankCH(payment.PaymentId.Value, Guid.Empty))
+            {
+                dlg.Show();
+                Assert.True(dlg.Visible);
+            }
+        }
+
+        [Fact]
         public void Mistakes_in_a_bill_are_refused()
         {
             // The checks of the QR dialog: the QR reference's check digit (its last digit) is wrong, the amount is
@@ -84,6 +102,23 @@ namespace ZalroRix.PaymentComponents.PCPayments.Tests
             Assert.False(ValidationRules.ValidateAmount("0"));
             Assert.True(ValidationRules.ValidateQRIban("CH4431999123000889012"));
             Assert.False(ValidationRules.ValidateQRIban("CH4431999123000889013"));
+        }
+
+        [Fact]
+        public void Scanned_code_line_of_a_euro_slip_gives_the_clearing_number_of_the_bank()
+        {
+            // The code line a slip scanner sends (F8): a bank's orange slip in CHF (39 characters) and in EUR (43, "431"),
+            // both with clearing number 8836 in the first 5 of the last 8 characters.
+            string error = null;
+            var chf = new CodeLineFunction { CodeLine = "210000000003139471430009017+ 070883600>" };
+            var eur = new CodeLineFunction { CodeLine = "431>210000000003139471430009017+ 070883600>" };
+
+            Assert.True(chf.VerifyCode(ref error), error);
+            Assert.True(eur.VerifyCode(ref error), error);
+            Assert.Equal("8836", chf.BcNummer);
+            Assert.Equal("8836", eur.BcNummer);
+            Assert.Equal("EUR", eur.Currency);
+            Assert.Equal("210000000003139471430009017", eur.ComReference);
         }
 
         [Fact]

@@ -186,5 +186,25 @@ namespace ZalroRix.PaymentComponents.PCEDocCenter.Tests
                 Assert.Contains(FilterDocumentGroup.DocumentGroupType.AlleAnderenDokumente, shown);
             }
         }
+
+        [Fact]
+        public void A_payment_slip_notification_with_a_batch_booking_without_transactions_is_shown_as_a_page()
+        {
+            // The ESR credit and a second booking whose details name only the batch, not its transactions.
+            string day = DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd");
+            byte[] file = Encoding.UTF8.GetBytes(Encoding.UTF8.GetString(EDocData.Camt054()).Replace("</Ntry></Ntfctn>", @"</Ntry>
+    <Ntry><Amt Ccy=""CHF"">20.00</Amt><CdtDbtInd>CRDT</CdtDbtInd><Sts>BOOK</Sts><BookgDt><Dt>" + day + @"</Dt></BookgDt><ValDt><Dt>" + day + @"</Dt></ValDt><NtryRef>010001628</NtryRef><AcctSvcrRef>202612120002</AcctSvcrRef><BkTxCd><Domn><Cd>PMNT</Cd><Fmly><Cd>RCDT</Cd><SubFmlyCd>VCOM</SubFmlyCd></Fmly></Domn></BkTxCd>
+      <NtryDtls><Btch><NbOfTxs>2</NbOfTxs></Btch></NtryDtls></Ntry></Ntfctn>"));
+
+            using (var data = new EDocData())
+            {
+                // The renderer the document view uses for a camt.054 (internal to the pane).
+                Type rendererType = typeof(EDocCenterView).Assembly.GetType("ZalroRix.PaymentComponents.PCEDocCenter.Camt054Renderer", true);
+                object renderer = Activator.CreateInstance(rendererType, "camt054.xml", "PostFinance");
+                string page = Encoding.UTF8.GetString((byte[])rendererType.GetMethod("Rendering").Invoke(renderer, new object[] { file }));
+
+                Assert.StartsWith("<!DOCTYPE html>", page);
+            }
+        }
     }
 }

@@ -162,6 +162,32 @@ namespace ZalroRix.PaymentComponents.PCHousehold.Tests
             Assert.Equal(1400m, payment.Amount);
             Assert.Equal(DateTime.Today.AddDays(1), payment.DueDate);
         }
+
+        [Fact]
+        public void Cash_pooling_set_up_in_the_dialog_the_first_time_stores_each_accounts_settings()
+        {
+            // No limits stored yet: the user ticks both accounts and enters the amounts in the grid.
+            using (var dialog = new DlgCashPooling())
+            {
+                dialog.Show();
+                DataGridView grid = Find<DataGridView>(dialog, "dataGridView1");
+                foreach (DataGridViewRow row in grid.Rows)
+                {
+                    bool savings = AccountParameters.creditLimitList[int.Parse(row.Cells[grid.Columns.Count - 1].Value.ToString())].AccountId == data.Savings;
+                    row.Cells[0].Value = true;
+                    row.Cells[1].Value = savings;
+                    row.Cells[9].Value = savings ? "20000" : "1000";
+                    row.Cells[10].Value = savings ? "0" : "500";
+                }
+                Find<Button>(dialog, "btnSuggest").PerformClick();
+                Find<Button>(dialog, "btnExecute").PerformClick();
+            }
+
+            AccountParameters.Load();
+            Assert.Equal("True", AccountParameters.GetItem(data.Savings).IsTargetAccount);
+            Assert.Equal("1000", AccountParameters.GetItem(data.Private).UpperBasicAmount);
+            Assert.Equal("False", AccountParameters.GetItem(data.Private).IsTargetAccount);
+        }
     }
 
     public class ChartEngineTests

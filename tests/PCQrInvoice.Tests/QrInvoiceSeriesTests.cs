@@ -72,5 +72,30 @@ namespace ZalroRix.PaymentComponents.PCQrInvoice.Tests
             Assert.Throws<IndexOutOfRangeException>(() => ImportFileListSeriesObject.FromCsv("Hans,Muster"));
             Assert.Equal("CHF", ImportFileListSeriesObject.FromCsv("Hans,Muster,Bahnhofstrasse,1,8001,Zürich,,12,Beitrag").Currency);
         }
+
+        [Fact]
+        public void A_semicolon_recipient_line_with_a_comma_in_its_message_keeps_its_fields()
+        {
+            ImportFileListSeriesObject recipient = ImportFileListSeriesObject.FromCsv("Erika;Meier;Seeweg;5;3000;Bern;CHF;95.5;Beitrag 2026, 2. Rate");
+
+            Assert.Equal("Erika Meier", recipient.FullName);
+            Assert.Equal("Bern", recipient.City);
+            Assert.Equal("Beitrag 2026, 2. Rate", recipient.AdditionalInfo);
+        }
+
+        [Fact]
+        public void A_qr_invoice_series_gives_one_reference_per_invoice_from_the_stored_reference()
+        {
+            var series = new QrInvoiceSeries { ReferenceType = "QRR", EnableReference = true, Quantity = 3, IncrementReference = "21 00000 00003 13947 14300 09017", SavePath = Path.GetTempPath() };
+            using (var dlg = new DlgQrInvoiceSeries(series))
+            {
+                dlg.Show();
+                dlg.btnSave.PerformClick();
+
+                Assert.Equal(3, dlg.References.Count);
+                Assert.Equal(QrReference, dlg.References[0]);
+                Assert.Equal(3, dlg.References.Distinct().Count());
+            }
+        }
     }
 }

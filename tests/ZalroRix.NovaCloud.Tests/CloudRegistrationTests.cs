@@ -42,6 +42,24 @@ namespace ZalroRix.NovaCloud.Tests
             Assert.Null(registration.GetRegistration());
         }
 
+        /// <summary>The wizard's update of a registration goes through the recovery call, which registers when it can.</summary>
+        [Fact]
+        public async Task A_registration_made_through_the_recovery_call_is_reported_as_done()
+        {
+            var registration = new NovaServiceLocator("tests").Resolve<ICloudRegistration>();
+            await registration.RequestRegistrationCode(licence);
+            string code = CloudEnvironment.NextServerLine().Split(' ').Last();
+
+            var dto = new RegistrationDto
+            {
+                Id = Guid.NewGuid(), CreationDate = DateTime.Now, CompanyName = "Muster AG", Email = "info@muster.example",
+                LicenseKey = licence, EncryptedPassword = registration.CryptoService.Encrypt("Geheim!1"), Code = code,
+                PayMakerInstallationId = Guid.NewGuid(), PayMakerInstallationName = "Buchhaltung", State = RegistrationStates.RegistrationPending
+            };
+            Assert.Equal(ReturnCode.Success, await registration.RecoverRegistrationInfo(dto));
+            Assert.NotNull(registration.GetRegistration());
+        }
+
         [Fact]
         public async Task A_wrong_registration_code_is_refused_and_nothing_is_stored()
         {

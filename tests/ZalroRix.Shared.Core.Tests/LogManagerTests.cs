@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using ZalroRix.Shared.Core.Extensions;
 using ZalroRix.Shared.Core.Log;
 using Xunit;
@@ -33,6 +35,33 @@ namespace ZalroRix.Shared.Core.Tests
                 log.RemoveSink(sink);
                 log.LogDebug = false;
                 log.LogWarning = true;
+            }
+        }
+
+        [Fact]
+        public void TheLogViewerReadsDetailAndCallStackOfEachEntry()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "Log" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            try
+            {
+                using (var writer = new XmlLogWriter(dir, "test.xml"))
+                {
+                    writer.WriteLog(DateTime.Now, LogManager.LogLevel.Error, LogManager.LogType.Technical, "first", "detail one");
+                    writer.WriteLog(DateTime.Now, LogManager.LogLevel.Error, LogManager.LogType.Technical, "second", "detail two");
+                }
+
+                List<LogEntry> entries = new LogFile(Path.Combine(dir, "test.xml")).LogEntries;
+
+                Assert.Equal(2, entries.Count);
+                Assert.Equal("detail one", entries[0].Detail);
+                Assert.False(string.IsNullOrEmpty(entries[0].CallStack));
+                Assert.Equal("detail two", entries[1].Detail);
+                Assert.False(string.IsNullOrEmpty(entries[1].CallStack));
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
             }
         }
     }

@@ -111,6 +111,23 @@ namespace ZalroRix.Shared.DAL.Tests
             Assert.Null(Payment.Get(paymentId));
         }
 
+        /// <summary>A statement names the account by its Swiss IBAN, while the account is stored with its clearing and formatted number.</summary>
+        [Fact]
+        public void A_swiss_iban_finds_the_account_stored_with_clearing_and_formatted_number()
+        {
+            var account = new Account(KindOfDB.UserData, DbOpenMode.ReadWrite);
+            account.AddNew();
+            account.Number = "11-623852-957";
+            account.Bc = "762";
+            account.Type = (int)DebitAccountType.Bank;
+            account.HolderAddr1 = "Muster AG";
+            account.Currency = "CHF";
+            account.HolderAddressType = 0;
+            account.Save();
+
+            Assert.Equal(account.AccountId.Value, Account.GetAccountId(KindOfDB.UserData, "CH9300762011623852957", null));
+        }
+
         [Fact]
         public void A_transaction_scope_that_is_not_completed_leaves_nothing_behind()
         {

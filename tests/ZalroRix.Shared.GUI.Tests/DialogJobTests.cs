@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -10,6 +11,7 @@ using ZalroRix.Shared.DAL.DalShared;
 using ZalroRix.Shared.DAL.DalUserData;
 using ZalroRix.Shared.GUI.Classes;
 using ZalroRix.Shared.GUI.Controls;
+using ZalroRix.Shared.GUI.Controls.ComboBoxes;
 using ZalroRix.Shared.GUI.Forms;
 using ZalroRix.Shared.GUI.Globals;
 
@@ -295,6 +297,50 @@ namespace ZalroRix.Shared.GUI.Tests
             Assert.Equal("Die Datei konnte nicht gelesen werden.", message);
             Assert.True(detailsHidden);
             Assert.Contains("Zugriff verweigert", details);
+        }
+
+        [Fact]
+        public void Cost_center_list_of_the_statement_filter_offers_the_mandators_cost_centers_with_none_chosen()
+        {
+            UserContext.Instance.CurrentMandatorId = Mandator.AddDefaultMandator();
+            CostCenter.Insert("Filiale Bern");
+
+            using (var costCenters = new CBCostCenters { SelectionType = CBCostCenters.SelectType.Assigned })
+            {
+                costCenters.FillCombo();
+
+                Assert.Equal(new[] { "Filiale Bern" }, costCenters.ComboBox.Items.Cast<CostCenter>().Select(c => c.Name));
+                Assert.Null(costCenters.SelectedCostCenterID);
+            }
+        }
+
+        [Fact]
+        public void Split_refused_for_a_part_without_category_keeps_the_transactions_split()
+        {
+            int mandatorId = Mandator.AddDefaultMandator();
+            UserContext.Instance.CurrentMandatorId = mandatorId;
+            Category.AddDefaultCategories(mandatorId);
+            var expenses = new DataTable();
+            expenses.Columns.Add("CategoryId", typeof(Guid));
+            expenses.Columns.Add("Type", typeof(int));
+            expenses.Columns.Add("Category", typeof(string));
+            List<Guid> categoryIds = VWCategory.FillDataTable(expenses, MainCategory.MainCategoryType.Auszahlungen, MainCategory.MainCategoryType.Ausgaben).Take(2).ToList();
+            DlgAssignCategorySplit.CreateSplitTable(out DataTable split);
+            split.Rows.Add(categoryIds[0], 30m, DBNull.Value, "Miete");
+            split.Rows.Add(categoryIds[1], 20m, DBNull.Value, "Strom");
+
+            using (var dlg = new DlgAssignCategorySplit(-50m, split))
+            {
+                dlg.Show();
+                Application.DoEvents();
+                var parts = (DataGridView)Find(dlg, "dataGridView1");
+                parts.Rows.Cast<DataGridViewRow>().Single(r => "Strom".Equals(r.Cells["ColComment"].Value)).Cells["ColCategory"].Value = null;
+                Click(dlg, "btnOk");
+                Application.DoEvents();
+            }
+
+            Assert.Equal(new[] { categoryIds[0] + " 30 Miete", categoryIds[1] + " 20 Strom" },
+                split.Rows.Cast<DataRow>().Select(r => r["CategoryId"] + " " + ((decimal)r["Amount"]).ToString("0") + " " + r["Comment"]));
         }
 
         private static Control Find(Form form, string name)

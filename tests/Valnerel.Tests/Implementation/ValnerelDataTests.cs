@@ -14,6 +14,7 @@ using Sellaza.Welletro.Valnerel.Data;
 using Sellaza.Welletro.Valnerel.DataContracts;
 using Sellaza.Welletro.Valnerel.EntityContracts;
 using Sellaza.Welletro.Valnerel.EntityProvider.Providers;
+using Sellaza.Welletro.Valnerel.InternalContracts;
 using Sellaza.Welletro.Valnerel.Implementation.ProcessLogic;
 using XHelper;
 using XHelper.ServiceContracts;
@@ -105,6 +106,16 @@ namespace Valnerel.Tests.Implementation
             // The batch list and the worker's pending list page the same way.
             Assert.Empty((await new ValnerelCommImpl(this).GetBatchLogList("", 0, 10)).List);
             Assert.Empty((await new ValnerelIntraImpl(this).GetPendingBatchLogList(Guid.NewGuid())).List);
+        }
+
+        [Fact]
+        public void TorlevexContractSettingsAreStoredAsTextAndReadBack()
+        {
+            // As ContractFactory keeps a contract's settings in its Parameter column.
+            string stored = new TORLEVEXContractDTO { Password = "Passwort", SecretKey = "Schluessel", DeviceId = "Geraet-1" }.ToString();
+
+            var read = Assert.IsType<TORLEVEXContractDTO>(ContractBaseDTO.FromString(stored));
+            Assert.Equal(new[] { "Passwort", "Schluessel", "Geraet-1" }, new[] { read.Password, read.SecretKey, read.DeviceId });
         }
     }
 }
