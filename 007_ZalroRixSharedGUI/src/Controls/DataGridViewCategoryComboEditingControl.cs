@@ -50,12 +50,12 @@ namespace ZalroRix.Shared.GUI.Controls
       // An unparsable or DBNull Type reads as 0, an ordinary entry.
       int.TryParse(row["Type"].ToString(), out type);
 
+      int current = SelectedIndex;
+      bool down = lastIndex < current;
+      lastIndex = current;
+
       if (type < 0)
       {
-        int current = SelectedIndex;
-        bool down = lastIndex < current;
-        lastIndex = current;
-
         if (down && current + 1 < Items.Count)
         {
           SelectedIndex = current + 1;
@@ -64,10 +64,6 @@ namespace ZalroRix.Shared.GUI.Controls
         {
           SelectedIndex = current - 1;
         }
-      }
-      else
-      {
-        lastIndex = SelectedIndex;
       }
 
       // Commits on every change, including the re-entrant ones from a skip.
