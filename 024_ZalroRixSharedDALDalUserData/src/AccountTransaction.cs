@@ -2311,7 +2311,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 
                     if ( coll2.Query.Load() )
                     {
-                        var account = new AccountTransaction(kindOfDB);
+                        var account = new AccountTransaction(kindOfDB, dbOpenMode);
                         if ( account.LoadByPrimaryKey( (Guid) coll2[0].AccountTransactionId ))
                         {
                             return account;
@@ -2483,7 +2483,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 
             try
             {
-                var trans = new AccountTransaction(KindOfDB.Productive, DbOpenMode.ReadWrite);
+                var trans = new AccountTransaction(kindOfDB, DbOpenMode.ReadWrite);
 
                 if (accountTransactionId != Guid.Empty)
                 {
@@ -2619,7 +2619,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
                 }
 
                 // delete transactions
-                var delTransactions = new AccountTransactionCollection(KindOfDB.Productive, DbOpenMode.ReadWrite);
+                var delTransactions = new AccountTransactionCollection(kindOfDB, DbOpenMode.ReadWrite);
+                delTransactions.Query.Where(delTransactions.Query.AccountId == accountId);
                 delTransactions.Query.Where(delTransactions.Query.AccountTransactionId.In(ids));
                 if (delTransactions.Query.Load())
                 {
@@ -2955,6 +2956,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
             }
             catch (Exception ex)
             {
+                UserContext.Instance.LastErrorMessage = ex.Message;
                 Utilities.LogException(ex);
             }
         }
