@@ -131,8 +131,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 
 
 		/// <summary>
-		/// Sets every description of the account with a flag above Assigned (2, 3 and 4) to
-		/// Assigned. This includes DeAssigned rows.
+		/// Sets every description of the account with a flag above DeAssigned (3 and 4) to
+		/// Assigned. DeAssigned rows are left for CommitPurges.
 		/// </summary>
 		public static void CommitAssignments(Guid accountId, DateTime dateFrom, DateTime dateTo)
 		{
@@ -144,7 +144,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			accountTransactionDescriptionQueryFilter.Select(accountTransactionDescriptionQueryFilter.AccountTransactionDescriptionId, accountTransactionDescriptionQueryFilter.Flag);
 			accountTransactionDescriptionQueryFilter.InnerJoin(accountTransactionQueryFilter).On(accountTransactionQueryFilter.AccountTransactionId == accountTransactionDescriptionQueryFilter.AccountTransactionId);
 			accountTransactionDescriptionQueryFilter.Where(accountTransactionQueryFilter.AccountId.Equal(accountId));			
-			accountTransactionDescriptionQueryFilter.Where(accountTransactionDescriptionQueryFilter.Flag.GreaterThan(AssignmentType.Assigned));
+			accountTransactionDescriptionQueryFilter.Where(accountTransactionDescriptionQueryFilter.Flag.GreaterThan(AssignmentType.DeAssigned));
 
 			var collFilter = new AccountTransactionDescriptionCollection(KindOfDB.UserData, DbOpenMode.ReadWrite);
 
