@@ -163,8 +163,10 @@ namespace ZalroRix.Shared.DAL.DalUserData
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                ZalroRix.Shared.Core.Utilities.LogException(ex);
+                throw;
             }
         }
         public static void ImportDetailsFromXml(ZalroRix.Shared.Core.KindOfDB kindOfDB, Guid accountTransactionId, XmlNodeList details)
