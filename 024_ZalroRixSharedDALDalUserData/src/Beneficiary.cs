@@ -162,7 +162,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
                         collBeneficiary = new BeneficiaryCollection(KindOfDB.UserData, DbOpenMode.ReadWrite);
                         collBeneficiary.Query.Where(
                             collBeneficiary.Query.MandatorId == UserContext.Instance.CurrentMandatorId,
-                            collBeneficiary.Query.BenAccount.Equal(account.Substring(0, 6)),
+                            collBeneficiary.Query.BenAccount.Like(account.Substring(0, 6) + "%"),
                             collBeneficiary.Query.BankAccount.Equal(strBankAccount),
                             collBeneficiary.Query.PaymentType.Equal((int)param.PaymentType)
                         );
