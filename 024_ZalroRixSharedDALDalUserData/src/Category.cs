@@ -232,8 +232,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 
         /// <summary>
         /// Reads through the VWCategory view because the mandator id is filtered there. A failed
-        /// query also yields false, which makes AddDefaultCategories treat the mandator as empty
-        /// and reseed.
+        /// query yields true, so AddDefaultCategories leaves the mandator's categories untouched.
         /// </summary>
         public static bool HasCategories(int  mandatorId)
         {
@@ -251,7 +250,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
             }
             catch
             {
-                return false;
+                return true;
             }
         }
 
