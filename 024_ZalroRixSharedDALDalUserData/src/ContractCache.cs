@@ -9,6 +9,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
     public sealed class ContractCache
     {
         private Dictionary<int, Contract> cache = new Dictionary<int, Contract>();
+        private readonly object cacheLock = new object();
 
         private ContractCache()
         {
@@ -19,7 +20,10 @@ namespace ZalroRix.Shared.DAL.DalUserData
         {
             // Drop every entry so the next Get reloads from the database after any contract
             // change.
-            this.cache.Clear();
+            lock (cacheLock)
+            {
+                this.cache.Clear();
+            }
         }
 
         /// <summary>
@@ -39,15 +43,18 @@ namespace ZalroRix.Shared.DAL.DalUserData
 
         public Contract Get(int contractId)
         {
-            if (cache.ContainsKey(contractId))
+            lock (cacheLock)
             {
-                return cache[contractId];
+                if (cache.ContainsKey(contractId))
+                {
+                    return cache[contractId];
+                }
+                // On a miss the result is stored as returned, so a null result is cached too and
+                // returned until the next clear.
+                Contract contract = Contract.GetContractLoginEntries(contractId);
+                cache.Add(contractId, contract);
+                return contract;
             }
-            // On a miss the result is stored as returned, so a null result is cached too and
-            // returned until the next clear.
-            Contract contract = Contract.GetContractLoginEntries(contractId);
-            cache.Add(contractId, contract);
-            return contract;
         }
     }
 }
