@@ -37,7 +37,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 
         public static bool SetInitialOnetimePassword(string userName, string initialOnetimePassword)
         {
-            User user = new User(KindOfDB.MasterDB);
+            User user = new User(KindOfDB.MasterDB, DbOpenMode.ReadWrite);
             user.Query.Where(user.Query.Name.Equal(userName));
             if (user.Query.Load())
             {
