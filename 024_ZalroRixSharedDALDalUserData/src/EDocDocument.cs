@@ -481,8 +481,6 @@ namespace ZalroRix.Shared.DAL.DalUserData
 
 		public static bool GetFilesFromDocument(Guid documentId, DataTable dataTable)
 		{
-			dataTable = null;
-
 			try
 			{
 				EDocFileQuery fileQuery = new EDocFileQuery(KindOfDB.UserDb);
@@ -498,9 +496,13 @@ namespace ZalroRix.Shared.DAL.DalUserData
 					.On(docuFileQuery.DocumentId.Equal(docuQuery.DocumentId))
 					.Where(docuQuery.DocumentId.Equal(documentId));
 
-				dataTable = fileQuery.LoadDataTable();
+				DataTable loadedTable = fileQuery.LoadDataTable();
+				if (dataTable != null)
+				{
+					dataTable.Merge(loadedTable);
+				}
 
-				return (dataTable.Rows.Count > 0);
+				return (loadedTable.Rows.Count > 0);
 			}
 			catch (Exception eError)
 			{
