@@ -373,13 +373,18 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			}
 			set
 			{
-				// AcceptChanges runs first so the forced state is not merged with earlier changes;
-				// an unrecognized state string leaves the entity unchanged.
+				// AcceptChanges runs first so the forced state is not merged with earlier changes
+				// (Modified keeps the marked columns); an unrecognized state string leaves the
+				// entity unchanged.
 				switch(value)
 				{
 					case "Unchanged":  this.theEntity.AcceptChanges(); break;
 					case "Added":  this.theEntity.AcceptChanges(); this.theEntity.es.RowState = EntitySpaces.Interfaces.esDataRowState.Added; break;
-					case "Modified":  this.theEntity.AcceptChanges(); this.theEntity.es.RowState = EntitySpaces.Interfaces.esDataRowState.Modified; break;
+					case "Modified":
+						List<string> dirtyColumns = this.theEntity.es.ModifiedColumns != null ? new List<string>(this.theEntity.es.ModifiedColumns) : null;
+						this.theEntity.AcceptChanges(); this.theEntity.es.RowState = EntitySpaces.Interfaces.esDataRowState.Modified;
+						if(dirtyColumns != null) this.theEntity.es.ModifiedColumns.AddRange(dirtyColumns);
+						break;
 					case "Deleted": this.theEntity.AcceptChanges(); this.theEntity.MarkAsDeleted(); break;
 				}
 			}
