@@ -1064,9 +1064,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
                         // empty comReference keeps the reference already in the code.
                         swissQRCode.PaymentReference.Reference = comReference.Replace(" ", "");  
                     }
-					// The QR amount is taken from the list item, not from the amount argument, so
-					// the QR code and Payments.Amount can differ.
-					swissQRCode.PaymentInformation.Amount = ZalroRix.Shared.Core.Utilities.ConvertAmountToString((double?)pli.Amount);
+					// The QR amount is taken from the amount argument, so the QR code matches
+					// Payments.Amount.
+					swissQRCode.PaymentInformation.Amount = ZalroRix.Shared.Core.Utilities.ConvertAmountToString((double?)Payments.Amount);
 					// This writes the rebuilt code back onto the caller's list item.
 					// Payments.QRCode is taken from it further down.
 					pli.QRCode = swissQRCode.StringValue;
