@@ -673,9 +673,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			}
 			set 
 			{ 
-				// value.Value throws InvalidOperationException when null is assigned, so a missing
-				// element leaves the enum at its default, but an explicit null fails.
-				this.Entity.BenAddressType = (ZalroRix.Shared.Core.StructuredAddress.AddressType)value.Value;
+				// A null value, sent when the column is left out, keeps the entity's address type.
+				if (value.HasValue)
+					this.Entity.BenAddressType = (ZalroRix.Shared.Core.StructuredAddress.AddressType)value.Value;
 			}
 		}
 
@@ -692,7 +692,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			}
 			set 
 			{ 
-				this.Entity.BankAddressType = (ZalroRix.Shared.Core.StructuredAddress.AddressType)value.Value;
+				if (value.HasValue)
+					this.Entity.BankAddressType = (ZalroRix.Shared.Core.StructuredAddress.AddressType)value.Value;
 			}
 		}
 
@@ -703,15 +704,15 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		{
 			get
 			{
-                // The Value call throws if the column is included but the entity holds null.
+                // Returns null when the column is excluded or the entity holds null.
                 return IncludeColumn(PaymentMetadata.ColumnNames.QRManuallyCreated)
-                         ? (int?)Entity.QRManuallyCreated.Value
+                         ? (int?)Entity.QRManuallyCreated
                          : null;
 			}
 			set 
 			{ 
-				// Assigning null throws InvalidOperationException because of the Value call.
-				this.Entity.QRManuallyCreated = value.Value;
+				// Null, as the getter sends it, clears the column.
+				this.Entity.QRManuallyCreated = value;
 			}
 		}
 
@@ -1131,8 +1132,11 @@ namespace ZalroRix.Shared.DAL.DalUserData
                         break;
 
                     case "Modified":
+                        // The columns the deserialized values marked stay marked for the update.
+                        List<string> dirtyColumns = new List<string>(this.theEntity.es.ModifiedColumns);
                         this.theEntity.AcceptChanges();
                         this.theEntity.es.RowState = EntitySpaces.Interfaces.esDataRowState.Modified;
+                        this.theEntity.es.ModifiedColumns.AddRange(dirtyColumns);
                         break;
 
                     case "Deleted":
