@@ -213,6 +213,10 @@ namespace ZalroRix.Shared.DAL.DalUserData
                 }
                 int day = 1;
                 int.TryParse(firstTime, out day);
+                if (firstTime.Length == 8)
+                {
+                    day = dt.Day;
+                }
                 // A value of one or two characters is a day of the month. For monthly and
                 // two-weekly plans it is anchored in the current month.
                 if (firstTime.Length <= 2)
