@@ -178,7 +178,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			parms.Add("CategoryId",categoryId);
 			// The parameter name must match the one used by the statement named in
 			// spLoadByPrimaryKey, or the load finds nothing.
-			return base.Load(esQueryType.Text, this.es.spLoadByPrimaryKey, parms);
+			return base.Load(esQueryType.StoredProcedure, this.es.spLoadByPrimaryKey, parms);
 		}
 
 		#region Columns
@@ -424,9 +424,11 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				}
 				set
 				{
-					// As with CategoryId, null or badly formed text throws rather than clearing
-					// the parent key.
-					entity.MainCategoryId = new Guid(value);
+					// Null clears the parent key; badly formed text throws.
+					if (value == null)
+						entity.MainCategoryId = null;
+					else
+						entity.MainCategoryId = new Guid(value);
 				}
 			}
 			
@@ -443,9 +445,12 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				}
 				set
 				{
-					// Convert.ToInt16 turns null into 0 rather than clearing the state, and throws
-					// on text outside -32768 to 32767 or not numeric.
-					entity.State = Convert.ToInt16(value);
+					// Null clears the state; Convert.ToInt16 throws on text outside -32768 to
+					// 32767 or not numeric.
+					if (value == null)
+						entity.State = null;
+					else
+						entity.State = Convert.ToInt16(value);
 				}
 			}
 			
@@ -1179,8 +1184,10 @@ namespace ZalroRix.Shared.DAL.DalUserData
 					// forced, or the row marked deleted. Without the reset a Modified entity set
 					// to "Added" could keep stale modified columns from before.
 					case "Modified":
+						List<string> modified = new List<string>(theEntity.es.ModifiedColumns);
 						theEntity.AcceptChanges();
 						theEntity.es.RowState = esDataRowState.Modified;
+						theEntity.es.ModifiedColumns.AddRange(modified);
 						break;
 					case "Deleted":
 						theEntity.AcceptChanges();
