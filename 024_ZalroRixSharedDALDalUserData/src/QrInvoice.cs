@@ -51,8 +51,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
         }
 
         /// <summary>
-        /// The row is loaded by key alone, then MandatorId is overwritten with the current
-        /// mandator. Returns false when the row is missing or saving fails.
+        /// The row is loaded by key and must belong to the current mandator. Returns false when
+        /// the row is missing, belongs to another mandator, or saving fails.
         /// </summary>
         public static bool Update(Guid id, string invNum, string templateName, string desc, string invItems, string qrCode, DateTime? dueDate, int? dueDatePeriod, string jsonSeries)
         {
@@ -61,7 +61,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
                 var upd = new QrInvoice(KindOfDB.UserDataDB, DbOpenMode.ForWriting);
                 // The key is stored as a string, so the Guid is converted the same way Insert
                 // creates it.
-                if (!upd.LoadByPrimaryKey(id.ToString()))
+                if (!upd.LoadByPrimaryKey(id.ToString())
+                    || !string.Equals(upd.MandatorId, UserContext.Instance.CurrentMandatorId.ToString(), StringComparison.OrdinalIgnoreCase))
                 {
                     return false;
                 }
