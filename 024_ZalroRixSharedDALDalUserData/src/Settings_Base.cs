@@ -193,8 +193,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			if (this.Meta.Columns.FindByPropertyName(name) != null)
 			{
 				
-				// Null falls into this string branch. For SettingsId and MandatorId the str()
-				// setters then try to convert null, which does not yield a null id.
+				// Null falls into this string branch. For SettingsId the str() setter then
+				// tries to convert null, which does not yield a null id.
 				if (value == null || value is string)
 				{
 					
@@ -341,9 +341,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					// Convert.ToInt32 turns null into 0 rather than null, and throws for text that
-					// is not an integer.
-					entity.MandatorId = System.Convert.ToInt32(value);
+					// Null clears the id, and text that is not an integer throws.
+					entity.MandatorId = value == null ? (System.Int32?)null : System.Convert.ToInt32(value);
 				}
 			}
 		
