@@ -54,7 +54,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			c.PropertyName = PropertyNames.Active;
 			m_columns.Add(c);
 
-			c = new esColumnMetadata(ColumnNames.Description, 2, typeof(string), esSystemType.Guid);
+			c = new esColumnMetadata(ColumnNames.Description, 2, typeof(string), esSystemType.String);
 			c.PropertyName = PropertyNames.Description;
 			m_columns.Add(c);
 
