@@ -259,7 +259,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
                         _UpToPaymentByStandingOrderId.es.Connection.ConnectionString = es.Connection.ConnectionString;
                         // Registering the object as a pre-save makes it save before this entity.
                         SetPreSave("UpToPaymentByStandingOrderId", _UpToPaymentByStandingOrderId);
-                        _UpToPaymentByStandingOrderId.Query.Load();
+                        _UpToPaymentByStandingOrderId.LoadByPrimaryKey((System.Guid)StandingOrderId);
                     }
                 }
 
@@ -308,7 +308,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
                         // property name. The setter below has to use the same key string so that
                         // it removes this registration.
                         SetPreSave("UpToStandingOrderPaymentByPaymentId", _UpToStandingOrderByPaymentId);
-                        _UpToStandingOrderByPaymentId.Query.Load();
+                        _UpToStandingOrderByPaymentId.LoadByPrimaryKey((System.Guid)PaymentId);
                     }
                 }
 
