@@ -367,6 +367,15 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				meta.AddTypeMap("FibuAccountNo", new esTypeMap("nvarchar", "System.String"));
 				meta.AddTypeMap("Active", new esTypeMap("bit", "System.Boolean"));
 				meta.AddTypeMap("MandatorId", new esTypeMap("int", "System.Int32"));
+				meta.AddTypeMap("HolderName", new esTypeMap("nvarchar", "System.String"));
+				meta.AddTypeMap("HolderStrtNm", new esTypeMap("nvarchar", "System.String"));
+				meta.AddTypeMap("HolderBldgNb", new esTypeMap("nvarchar", "System.String"));
+				meta.AddTypeMap("HolderPstCd", new esTypeMap("nvarchar", "System.String"));
+				meta.AddTypeMap("HolderTwnNm", new esTypeMap("nvarchar", "System.String"));
+				meta.AddTypeMap("HolderAdrLine1", new esTypeMap("nvarchar", "System.String"));
+				meta.AddTypeMap("HolderAdrLine2", new esTypeMap("nvarchar", "System.String"));
+				meta.AddTypeMap("HolderCtry", new esTypeMap("nvarchar", "System.String"));
+				meta.AddTypeMap("HolderAddressType", new esTypeMap("int", "System.Int32"));
 				// Source and Destination both name the view. Reads and writes go through
 				// VWAccount, and writes go through the stored procedures below.
 				meta.Source = "VWAccount";
@@ -441,8 +450,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				meta.AddTypeMap("Active", new esTypeMap("boolean", "System.Boolean"));
 				meta.AddTypeMap("MandatorId", new esTypeMap("integer", "System.Int32"));
 				// The SQLite map covers the structured holder address fields and
-				// HolderAddressType, but the default map stops at MandatorId. Under esDefault
-				// these columns have no type map.
+				// HolderAddressType, as the default map does. Under esDefault
+				// these columns have type maps too.
 				meta.AddTypeMap("HolderName", new esTypeMap("nvarchar", "System.String"));
 				meta.AddTypeMap("HolderStrtNm", new esTypeMap("nvarchar", "System.String"));
 				meta.AddTypeMap("HolderBldgNb", new esTypeMap("nvarchar", "System.String"));
