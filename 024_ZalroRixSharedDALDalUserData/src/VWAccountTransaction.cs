@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Globalization;
 using System.Linq;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;
@@ -42,8 +43,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
         }
 
         /// <summary>
-        /// The single-account overload returns null when nothing is found, so the RemoveDuplication
-        /// call here would fail on an empty result.
+        /// The single-account overload returns null when nothing is found; RemoveDuplication
+        /// hands null back as it is.
         /// </summary>
         public static VWAccountTransactionCollection LoadAllWithFilter(StatementFilter filter, Guid accountId, DateTime dateFrom, DateTime dateTo, bool removeDuplication = false)
         {
@@ -90,9 +91,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
                 dtPlannedTransactions.DefaultView.Sort = "BookingDate";
 
                 // The filter keeps only rows for this account whose BookingDate is after today, so
-                // bookings planned for today or earlier are skipped. Dates are compared as text
-                // built from DateTime.ToString(), which depends on the current culture.
-                DataRow[] rows = dtPlannedTransactions.Select(string.Format("{2} = '{0}' AND {3} > '#{1}#'", accId.ToString(), DateTime.Today.ToString(), "AccountId", "BookingDate"));
+                // bookings planned for today or earlier are skipped. The date literal is written
+                // in the invariant culture, and the rows are returned sorted by BookingDate.
+                DataRow[] rows = dtPlannedTransactions.Select(string.Format("{2} = '{0}' AND {3} > #{1}#", accId.ToString(), DateTime.Today.ToString(CultureInfo.InvariantCulture), "AccountId", "BookingDate"), "BookingDate");
 
                 // The running balance starts from the last stored balance and adds each future
                 // amount in row order. For example, a last balance of 1000.00 with planned rows of
@@ -101,8 +102,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
                 VWAccountTransactionCollection vtacol = new VWAccountTransactionCollection(KindOfDB.Data);
                 int intraDayCounter = 1;
                 DateTime bookingDate = DateTime.MinValue;
-                // Select returns rows in table order, not in DefaultView order, so the running
-                // balance and intra-day counter follow the order of the merged table.
+                // Select is given the BookingDate sort, so the running balance and intra-day
+                // counter follow the booking date order.
                 foreach (DataRow row in rows)
                 {
                     VWAccountTransaction vta = vtacol.AddNew();
