@@ -166,9 +166,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
                 {
                     if(!(obj.Type > 4))
                     {
-                        // No null check here, unlike the combo: a row with a null type would throw
-                        // on the cast below.
-                        if(type != obj.Type)
+                        // As in the combo, the HasValue check keeps a null type from producing a
+                        // heading, since the cast below would throw.
+                        if(type != obj.Type && obj.Type.HasValue)
                         {
                             type = (int)obj.Type;
 
@@ -271,7 +271,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
                 {
                     if(!(obj.Type > 4))
                     {
-                        if(type != obj.Type)
+                        if(type != obj.Type && obj.Type.HasValue)
                         {
                             type = (int)obj.Type;
 
