@@ -148,8 +148,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			// SetColumn; anything else throws.
 			if (this.Meta.Columns.FindByPropertyName(name) != null)
 			{
-				// Null is routed through the string setters, so a null value reaches Guid.Parse or
-				// Convert rather than being stored directly as null.
+				// Null is routed through the string setters, which store null or empty text as
+				// null.
 				if (value == null || value is System.String)
 				{
 					// Use the strongly typed property
@@ -297,8 +297,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					// Guid.Parse throws on null or malformed text instead of clearing the value.
-					entity.VersionId = System.Guid.Parse(value);
+					// Null or empty text clears the value; Guid.Parse throws on malformed text.
+					if (value == null || value.Length == 0) entity.VersionId = null;
+					else entity.VersionId = System.Guid.Parse(value);
 				}
 			}
 				
@@ -314,9 +315,10 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					// Convert.ToInt32 turns null into 0, not a null Version; non-numeric text
+					// Null or empty text clears Version; non-numeric text
 					// throws FormatException.
-					entity.Version = System.Convert.ToInt32(value);
+					if (value == null || value.Length == 0) entity.Version = null;
+					else entity.Version = System.Convert.ToInt32(value);
 				}
 			}
 				
@@ -332,9 +334,10 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					// Convert.ToDateTime turns null into DateTime.MinValue and parses with the
+					// Null or empty text clears the date; other text is parsed with the
 					// current culture.
-					entity.MigrationDate = System.Convert.ToDateTime(value);
+					if (value == null || value.Length == 0) entity.MigrationDate = null;
+					else entity.MigrationDate = System.Convert.ToDateTime(value);
 				}
 			}
 		}
