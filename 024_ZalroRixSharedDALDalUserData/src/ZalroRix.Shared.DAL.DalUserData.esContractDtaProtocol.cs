@@ -192,8 +192,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 					switch (name)
 					{
 					
-					// Here a null value reaches new Guid(null) in the string wrapper, so it does
-					// not clear the key.
+					// Here a null or empty value goes through the string wrapper, which clears
+					// the key.
 					case "ContractDtaProtocolId" : this.str().ContractDtaProtocolId = (string)value; break;							
 					case "ContractId" : this.str().ContractId = (string)value; break;							
 					case "Received" : this.str().Received = (string)value; break;							
@@ -325,8 +325,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					// Text that is not a valid Guid throws FormatException.
-					System.Guid? data = new System.Guid(value);					
+					// Null or empty clears the column; other text that is not a valid Guid throws FormatException.
+					System.Guid? data = String.IsNullOrEmpty(value) ? (System.Guid?)null : new System.Guid(value);					
 					this.entity.ContractDtaProtocolId = data;
 				}
 			}
@@ -341,8 +341,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					// Convert.ToInt32 turns null into 0, so it never clears the column.
-					System.Int32? data = Convert.ToInt32(value);					
+					// Null or empty clears the column; other text goes through Convert.ToInt32.
+					System.Int32? data = String.IsNullOrEmpty(value) ? (System.Int32?)null : Convert.ToInt32(value);					
 					this.entity.ContractId = data;
 				}
 			}
@@ -357,9 +357,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					// Convert.ToDateTime turns null into DateTime.MinValue and parses with the
-					// current culture.
-					System.DateTime? data = Convert.ToDateTime(value);					
+					// Null or empty clears the column; other text goes through Convert.ToDateTime,
+					// which parses with the current culture.
+					System.DateTime? data = String.IsNullOrEmpty(value) ? (System.DateTime?)null : Convert.ToDateTime(value);					
 					this.entity.Received = data;
 				}
 			}
