@@ -300,7 +300,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			set
 			{
 				// AcceptChanges runs first so earlier tracked changes are reset before the target
-				// state is applied; unknown strings leave the state unchanged.
+				// state is applied (Modified keeps the marked columns); unknown strings leave the
+				// state unchanged.
 				switch(value)
 				{
 					case "Unchanged":
@@ -313,8 +314,11 @@ namespace ZalroRix.Shared.DAL.DalUserData
 						break;
 						
 					case "Modified":
+						// The columns the deserialized values marked stay marked for the update.
+						List<string> dirtyColumns = new List<string>(this.theEntity.es.ModifiedColumns);
 						this.theEntity.AcceptChanges();
 						this.theEntity.es.RowState = EntitySpaces.Interfaces.esDataRowState.Modified;
+						this.theEntity.es.ModifiedColumns.AddRange(dirtyColumns);
 						break;
 						
 					case "Deleted":
