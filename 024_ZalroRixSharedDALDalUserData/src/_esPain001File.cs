@@ -380,9 +380,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 					return (data == null) ? System.String.Empty : ((System.Nullable<System.Guid>)data).ToString();
 				}
 				
-				// Throws FormatException on text that is not a Guid and ArgumentNullException on
-				// null, so SetProperty with a null value for this name fails here.
-				set { entity.Pain001FileId = new System.Guid(value); }
+				// Null or empty clears the column; other text that is not a Guid throws FormatException.
+				set { if (value == null || value.Length == 0) entity.Pain001FileId = null; else entity.Pain001FileId = new System.Guid(value); }
 			}
 			
 			public System.String MsgId
@@ -400,9 +399,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 					return (data == null) ? System.String.Empty : ((System.Nullable<System.DateTime>)data).ToString();
 				}
 				
-				// Convert.ToDateTime parses with the current culture, and a null string yields
-				// DateTime.MinValue rather than a null column.
-				set { entity.Created = System.Convert.ToDateTime(value); }
+				// Convert.ToDateTime parses with the current culture; a null or empty string clears
+				// the column.
+				set { if (value == null || value.Length == 0) entity.Created = null; else entity.Created = System.Convert.ToDateTime(value); }
 			}
 			
 			public System.String NbOfTxs
@@ -413,8 +412,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 					return (data == null) ? System.String.Empty : ((System.Nullable<System.Int32>)data).ToString();
 				}
 				
-				// A null string gives 0, not null; non-numeric text throws FormatException.
-				set { entity.NbOfTxs = System.Convert.ToInt32(value); }
+				// A null or empty string gives null; non-numeric text throws FormatException.
+				set { if (value == null || value.Length == 0) entity.NbOfTxs = null; else entity.NbOfTxs = System.Convert.ToInt32(value); }
 			}
 			
 			public System.String CtrlSum
@@ -425,9 +424,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 					return (data == null) ? System.String.Empty : ((System.Nullable<System.Decimal>)data).ToString();
 				}
 				
-				// A null string gives 0 rather than null, and parsing follows the current
+				// A null or empty string gives null, and parsing follows the current
 				// culture's decimal separator.
-				set { entity.CtrlSum = System.Convert.ToDecimal(value); }
+				set { if (value == null || value.Length == 0) entity.CtrlSum = null; else entity.CtrlSum = System.Convert.ToDecimal(value); }
 			}
 			
 			public System.String ValnerelClearingNo
