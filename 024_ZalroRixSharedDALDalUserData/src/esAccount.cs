@@ -974,7 +974,10 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				set
 				{
 					// This parses the text as a Guid. A malformed string throws a FormatException.
-					this.entity.AccountId = new System.Guid(value);
+					if(value == null)
+						this.entity.AccountId = null;
+					else
+						this.entity.AccountId = new System.Guid(value);
 				}
 			}
 			
@@ -1081,7 +1084,10 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				{
 					// Convert.ToInt32 parses with the current culture, and text that is not an
 					// integer throws a FormatException.
-					this.entity.Type = Convert.ToInt32(value);
+					if(value == null)
+						this.entity.Type = null;
+					else
+						this.entity.Type = Convert.ToInt32(value);
 				}
 			}
 			
