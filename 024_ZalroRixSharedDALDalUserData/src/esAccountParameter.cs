@@ -315,8 +315,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 						case "InterestCredit": this.str().InterestCredit = (string)value; break;							
 						case "InterestOverdraft": this.str().InterestOverdraft = (string)value; break;							
 						case "UpperBasicAmount": this.str().UpperBasicAmount = (string)value; break;							
-						// LowerBasicAmount has no case here, so a string or null value for it is
-						// ignored without error.
+						case "LowerBasicAmount": this.LowerBasicAmount = (value == null) ? (System.Nullable<System.Decimal>)null : System.Convert.ToDecimal((string)value); break;
 						case "SuggestedMovementAmount": this.str().SuggestedMovementAmount = (string)value; break;							
 					}
 				}
@@ -365,6 +364,11 @@ namespace ZalroRix.Shared.DAL.DalUserData
 						if (value == null || value is System.Decimal)
 							this.UpperBasicAmount = (System.Nullable<System.Decimal>)value;
 						OnPropertyChanged("UpperBasicAmount");
+						break;
+					case "LowerBasicAmount":
+						if (value == null || value is System.Decimal)
+							this.LowerBasicAmount = (System.Nullable<System.Decimal>)value;
+						OnPropertyChanged("LowerBasicAmount");
 						break;
 					case "SuggestedMovementAmount":
 						if (value == null || value is System.Decimal)
