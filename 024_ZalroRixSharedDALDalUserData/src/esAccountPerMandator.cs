@@ -265,8 +265,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 
 				set
 				{
-					// new Guid throws for null or badly formatted text.
-					entity.AccountPerMandatorId = new Guid(value);
+					// Null text clears the key; new Guid throws for badly formatted text.
+					if (value == null) entity.AccountPerMandatorId = null;
+					else entity.AccountPerMandatorId = new Guid(value);
 				}
 			}
 
@@ -279,9 +280,10 @@ namespace ZalroRix.Shared.DAL.DalUserData
 
 				set
 				{
-					// Convert.ToInt32 turns a null string into 0 and throws FormatException for
-					// text that is not a number.
-					entity.MandatorId = Convert.ToInt32(value);
+					// Null or empty text clears the key; Convert.ToInt32 throws FormatException
+					// for other text that is not a number.
+					if (String.IsNullOrEmpty(value)) entity.MandatorId = null;
+					else entity.MandatorId = Convert.ToInt32(value);
 				}
 			}
 
@@ -296,7 +298,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 
 				set
 				{
-					// Only AccountId maps null text back to a null key.
+					// Null text maps back to a null key.
 					if (value == null) entity.AccountId = null;
 					else entity.AccountId = new Guid(value);
 				}
@@ -311,9 +313,10 @@ namespace ZalroRix.Shared.DAL.DalUserData
 
 				set
 				{
-					// Convert.ToBoolean accepts only "True" or "False" (case-insensitive), and
-					// turns null into false.
-					entity.Active = Convert.ToBoolean(value);
+					// Convert.ToBoolean accepts only "True" or "False" (case-insensitive); null
+					// clears the flag.
+					if (value == null) entity.Active = null;
+					else entity.Active = Convert.ToBoolean(value);
 				}
 			}
 
