@@ -195,9 +195,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					// new Guid(string) throws on null or on badly formed text, so setting this to
-					// null never clears the value.
-					entity.AccountTransactionImageId = new System.Guid(value);
+					// new Guid(string) throws on badly formed text. Null or empty text clears the value.
+					if (value == null || value.Length == 0) entity.AccountTransactionImageId = null;
+					else entity.AccountTransactionImageId = new System.Guid(value);
 				}
 			}
 			
@@ -211,7 +211,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					entity.AccountTransactionId = new System.Guid(value);
+					if (value == null || value.Length == 0) entity.AccountTransactionId = null;
+					else entity.AccountTransactionId = new System.Guid(value);
 				}
 			}
 			
@@ -280,8 +281,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			}
 			else
 			{
-				// Null and string values are routed through str(), so a null Guid assignment ends
-				// in new Guid(null), and a string for SlipImage is silently ignored.
+				// Null and string values are routed through str(), so a null Guid assignment clears
+				// the value, and a string for SlipImage is silently ignored.
 				if (value == null || value is System.String)
 				{
 					switch (name)
