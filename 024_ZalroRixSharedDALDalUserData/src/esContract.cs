@@ -95,8 +95,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		{
 			if (this.Meta.Columns.FindByPropertyName(name) != null)
 			{
-				// A null or a string is routed through the str() accessors, so a null for
-				// ContractId or Iso20022 goes to Convert.ToInt32(null), which gives 0, not null.
+				// A null or a string is routed through the str() accessors, so a null or empty
+				// string for ContractId or Iso20022 clears the column.
 				if (value == null || value is System.String)
 				{
 					switch (name)
@@ -428,9 +428,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			public System.String ContractId
 			{
 				get { return Convert.ToString((object)entity.ContractId); }
-				// Convert.ToInt32 throws FormatException on text that is not a number, and turns
-				// null into 0. For example, "42" gives 42.
-				set { entity.ContractId = Convert.ToInt32(value); }
+				// A null or empty string sets null; Convert.ToInt32 throws FormatException on
+				// other text that is not a number. For example, "42" gives 42.
+				set { entity.ContractId = System.String.IsNullOrEmpty(value) ? (System.Int32?)null : Convert.ToInt32(value); }
 			}
 			
 			
@@ -441,7 +441,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			public System.String Iso20022
 			{
 				get { return Convert.ToString((object)entity.Iso20022); }
-				set { entity.Iso20022 = Convert.ToInt32(value); }
+				set { entity.Iso20022 = System.String.IsNullOrEmpty(value) ? (System.Int32?)null : Convert.ToInt32(value); }
 			}
 			
 			
