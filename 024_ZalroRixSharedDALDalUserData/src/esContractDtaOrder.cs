@@ -156,7 +156,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			if (this.Meta.Columns.FindByPropertyName(name) != null)
 			{
 				// DtaOrderId is a string, so it is only handled here; a null value routes through
-				// str() too, where Guid, Convert.ToInt32 and Convert.ToDateTime parsing apply.
+				// str() too, where it clears the column.
 				if (value == null || value is System.String)
 				{
 					switch (name)
@@ -251,8 +251,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					// An empty or malformed string throws FormatException from the Guid
-					// constructor; null throws as well.
+					// A null or empty string clears the column; a malformed string throws
+					// FormatException from the Guid constructor.
+					if (System.String.IsNullOrEmpty(value)) { entity.ContractDtaOrderId = null; return; }
 					System.Nullable<System.Guid> data = new System.Nullable<System.Guid>(new Guid(value));
 					entity.ContractDtaOrderId = data;
 				}
@@ -268,8 +269,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					// Convert.ToInt32 turns a null string into 0, so setting null stores 0 rather
-					// than clearing the column.
+					// A null or empty string clears the column rather than storing 0.
+					if (System.String.IsNullOrEmpty(value)) { entity.ContractId = null; return; }
 					System.Nullable<System.Int32> data = new System.Nullable<System.Int32>(System.Convert.ToInt32(value));
 					entity.ContractId = data;
 				}
@@ -286,7 +287,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				set
 				{
 					// Convert.ToDateTime uses the current culture, so the same text can parse
-					// differently on other machines; null becomes DateTime.MinValue.
+					// differently on other machines; a null or empty string clears the column.
+					if (System.String.IsNullOrEmpty(value)) { entity.Issued = null; return; }
 					System.Nullable<System.DateTime> data = new System.Nullable<System.DateTime>(System.Convert.ToDateTime(value));
 					entity.Issued = data;
 				}
