@@ -139,9 +139,11 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				}
 				set
 				{
-					// new Guid throws on null or malformed text, so a null string cannot clear the
-					// key through this setter.
-					entity.CostCenterId = new System.Nullable<System.Guid>(new System.Guid(value));
+					// Null clears the key; new Guid throws on malformed text.
+					if(value == null)
+						entity.CostCenterId = null;
+					else
+						entity.CostCenterId = new System.Nullable<System.Guid>(new System.Guid(value));
 				}
 			}
 		
@@ -173,9 +175,11 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				}
 				set
 				{
-					// Convert.ToInt32 turns null into 0, so setting null stores 0 rather than
-					// clearing the value; non-numeric text throws FormatException.
-					entity.MandatorId = new System.Nullable<System.Int32>(System.Convert.ToInt32(value));
+					// Setting null clears the value; non-numeric text throws FormatException.
+					if(value == null)
+						entity.MandatorId = null;
+					else
+						entity.MandatorId = new System.Nullable<System.Int32>(System.Convert.ToInt32(value));
 				}
 			}
 		
@@ -199,8 +203,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			// column is written raw; any other name throws.
 			if (this.Meta.Columns.FindByPropertyName(name) != null)
 			{
-				// Null and strings go through the string accessors, so "MandatorId" = null stores
-				// 0 as above.
+				// Null and strings go through the string accessors, so "MandatorId" = null clears
+				// the value as above.
 				if (value == null || value is System.String)
 				{
 					switch (name)
