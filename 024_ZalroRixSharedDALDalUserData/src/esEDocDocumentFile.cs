@@ -181,8 +181,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			}
 			else
 			{			
-				// Strings, and null, go through str(), where null or malformed text makes the Guid
-				// constructor throw.
+				// Strings, and null, go through str(), where null or empty text clears the key and
+				// malformed text makes the Guid constructor throw.
 				if (value == null || value is System.String)
 				{
 					switch (name)
@@ -252,9 +252,12 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					// new Guid throws ArgumentNullException on null and FormatException on
-					// malformed text; an empty key cannot be set through this path.
-					entity.DocumentId = new System.Guid(value);
+					// A null or empty string clears the key; new Guid throws FormatException on
+					// malformed text.
+					if (String.IsNullOrEmpty(value))
+						entity.DocumentId = null;
+					else
+						entity.DocumentId = new System.Guid(value);
 				}
 			}
 					
@@ -267,7 +270,10 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					entity.FileId = new System.Guid(value);
+					if (String.IsNullOrEmpty(value))
+						entity.FileId = null;
+					else
+						entity.FileId = new System.Guid(value);
 				}
 			}
 			
@@ -745,8 +751,10 @@ namespace ZalroRix.Shared.DAL.DalUserData
 						theEntity.es.RowState = EntitySpaces.Interfaces.esDataRowState.Added;
 						break;
 					case "Modified":
+						List<string> modified = new List<string>(theEntity.es.ModifiedColumns);
 						theEntity.AcceptChanges();
 						theEntity.es.RowState = EntitySpaces.Interfaces.esDataRowState.Modified;
+						theEntity.es.ModifiedColumns.AddRange(modified);
 						break;
 					case "Deleted":
 						theEntity.AcceptChanges();
