@@ -254,9 +254,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					// A null or malformed string throws here, whereas ParentId and AccountId
-					// accept null.
-					entity.NodeId = new System.Guid(value);
+					// A null or empty string clears the key, as for ParentId and AccountId; a
+					// malformed string throws.
+					entity.NodeId = String.IsNullOrEmpty(value) ? (Guid?)null : new System.Guid(value);
 				}
 				
 			}
@@ -266,15 +266,15 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				get
 				{
 				    System.Nullable<System.Guid> data = entity.ParentId;
-					// A null Guid reads as an empty string, but assigning an empty string back
-					// throws, because new Guid("") is invalid.
+					// A null Guid reads as an empty string, and assigning an empty string back
+					// stores null again.
 					return (data == null) ? String.Empty : System.Convert.ToString(data);
 					
 				}
 				
 				set
 				{
-                    entity.ParentId = (value == null) ? (Guid?)null : new System.Guid(value);
+                    entity.ParentId = String.IsNullOrEmpty(value) ? (Guid?)null : new System.Guid(value);
 				}
 				
 			}
@@ -320,9 +320,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					// Convert.ToInt32 of a null string yields 0, not null, so the column cannot be
-					// cleared through this setter.
-					entity.NodeType = System.Convert.ToInt32(value);
+					// A null or empty string clears the column.
+					entity.NodeType = String.IsNullOrEmpty(value) ? (int?)null : System.Convert.ToInt32(value);
 				}
 				
 			}
@@ -354,7 +353,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-                    entity.AccountId = (value == null) ? (Guid?)null : new System.Guid(value);
+                    entity.AccountId = String.IsNullOrEmpty(value) ? (Guid?)null : new System.Guid(value);
 				}
 				
 			}
@@ -369,7 +368,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					entity.MandatorId = System.Convert.ToInt32(value);
+					entity.MandatorId = String.IsNullOrEmpty(value) ? (int?)null : System.Convert.ToInt32(value);
 				}
 				
 			}
