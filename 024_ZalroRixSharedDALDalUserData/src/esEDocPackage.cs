@@ -247,15 +247,15 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				{
 					switch(name)
 					{
-						// A null here reaches new Guid(null), which throws ArgumentNullException.
+						// A null or empty string clears the key.
 						case "PackageId": this.str().PackageId = (System.String)value; break;
 						case "ValnerelClearingNo": this.str().ValnerelClearingNo = (System.String)value; break;
 						case "FileName": this.str().FileName = (System.String)value; break;
 						case "DateTimeCreation": this.str().DateTimeCreation = (System.String)value; break;
 						case "DateTimeDownload": this.str().DateTimeDownload = (System.String)value; break;
 						case "DateTimeImport": this.str().DateTimeImport = (System.String)value; break;
-						// Convert.ToInt32 of null gives 0, so a null string stores 0 rather than
-						// clearing DeliveryType; MandatorId behaves the same.
+						// A null or empty string clears DeliveryType rather than storing 0;
+						// MandatorId behaves the same.
 						case "DeliveryType": this.str().DeliveryType = (System.String)value; break;
 						case "Description": this.str().Description = (System.String)value; break;
 						case "MandatorId": this.str().MandatorId = (System.String)value; break;
@@ -364,7 +364,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					entity.PackageId = new System.Guid(value);
+					entity.PackageId = System.String.IsNullOrEmpty(value) ? (System.Nullable<System.Guid>)null : new System.Guid(value);
 				}
 			}
 				
@@ -449,7 +449,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					entity.DeliveryType = Convert.ToInt32(value);
+					entity.DeliveryType = System.String.IsNullOrEmpty(value) ? (System.Nullable<System.Int32>)null : Convert.ToInt32(value);
 				}
 			}
 				
@@ -477,7 +477,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					entity.MandatorId = Convert.ToInt32(value);
+					entity.MandatorId = System.String.IsNullOrEmpty(value) ? (System.Nullable<System.Int32>)null : Convert.ToInt32(value);
 				}
 			}
 			
