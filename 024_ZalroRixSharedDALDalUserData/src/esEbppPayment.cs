@@ -1182,8 +1182,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
             if (this.Meta.Columns.FindByPropertyName(name) != null)
             {
                 // A null value always goes through the string path, so null for a column is
-                // handled by that column's esStrings setter. Some of those setters throw on null
-                // or write a default value rather than null.
+                // handled by that column's esStrings setter. The address-type setters write a
+                // default value rather than null.
                 if (value == null || value is System.String)
                 {
                     switch (name)
@@ -1502,10 +1502,12 @@ namespace ZalroRix.Shared.DAL.DalUserData
                 
                 set
                 {
-                    // There is no null check, unlike PaymentId. A null or empty string makes the
-                    // Guid constructor throw, so the primary key can never be cleared through this
-                    // path.
-                    entity.EbppPaymentId = new System.Guid(value);
+                    // Like PaymentId, a null clears the key; an empty string makes the Guid
+                    // constructor throw.
+                    if(value == null)
+                        entity.EbppPaymentId = null;
+                    else
+                        entity.EbppPaymentId = new System.Guid(value);
                 }
             }
             		
@@ -1556,9 +1558,11 @@ namespace ZalroRix.Shared.DAL.DalUserData
                 
                 set
                 {
-                    // Convert.ToInt16(null) returns 0, so a null here stores 0 rather than
-                    // clearing DocType. A value such as "40000" overflows and throws.
-                    entity.DocType = System.Convert.ToInt16(value);
+                    // A null clears DocType. A value such as "40000" overflows and throws.
+                    if(value == null)
+                        entity.DocType = null;
+                    else
+                        entity.DocType = System.Convert.ToInt16(value);
                 }
             }
             		
@@ -1572,8 +1576,11 @@ namespace ZalroRix.Shared.DAL.DalUserData
                 
                 set
                 {
-                    // Like DocType, a null stores 0 and does not clear the field.
-                    entity.PaymentType = System.Convert.ToInt16(value);
+                    // Like DocType, a null clears the field.
+                    if(value == null)
+                        entity.PaymentType = null;
+                    else
+                        entity.PaymentType = System.Convert.ToInt16(value);
                 }
             }
             		
@@ -1859,10 +1866,13 @@ namespace ZalroRix.Shared.DAL.DalUserData
                 
                 set
                 {
-                    // A null string converts to 0m, so Amount becomes 0 rather than null. Parsing
+                    // A null clears Amount. Parsing
                     // uses the current culture, so "1,50" and "1.50" can give different amounts
                     // depending on the thread culture.
-                    entity.Amount = System.Convert.ToDecimal(value);
+                    if(value == null)
+                        entity.Amount = null;
+                    else
+                        entity.Amount = System.Convert.ToDecimal(value);
                 }
             }
             		
@@ -1891,9 +1901,11 @@ namespace ZalroRix.Shared.DAL.DalUserData
                 
                 set
                 {
-                    // Convert.ToDateTime(null) gives DateTime.MinValue rather than null, and text
-                    // is parsed with the current culture.
-                    entity.DueDate = System.Convert.ToDateTime(value);
+                    // A null clears DueDate, and text is parsed with the current culture.
+                    if(value == null)
+                        entity.DueDate = null;
+                    else
+                        entity.DueDate = System.Convert.ToDateTime(value);
                 }
             }
             		
@@ -1907,9 +1919,11 @@ namespace ZalroRix.Shared.DAL.DalUserData
                 
                 set
                 {
-                    // As with DueDate, a null stores DateTime.MinValue rather than clearing
-                    // InDate.
-                    entity.InDate = System.Convert.ToDateTime(value);
+                    // As with DueDate, a null clears InDate.
+                    if(value == null)
+                        entity.InDate = null;
+                    else
+                        entity.InDate = System.Convert.ToDateTime(value);
                 }
             }
             		
@@ -2008,9 +2022,12 @@ namespace ZalroRix.Shared.DAL.DalUserData
                 
                 set
                 {
-                    // A null stores 0 rather than null, and setting it still clears the cached
+                    // A null clears the key, and setting it still clears the cached
                     // Mandator through the MandatorId setter.
-                    entity.MandatorId = System.Convert.ToInt32(value);
+                    if(value == null)
+                        entity.MandatorId = null;
+                    else
+                        entity.MandatorId = System.Convert.ToInt32(value);
                 }
             }
             		
