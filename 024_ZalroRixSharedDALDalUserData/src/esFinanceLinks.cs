@@ -260,9 +260,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					// Convert.ToInt32(null) returns 0, so a null string stores 0 rather than null.
+					// A null or empty string stores null.
 					// Text that is not a number throws.
-					entity.MandatorId = new System.Nullable<System.Int32>(System.Convert.ToInt32(value));
+					entity.MandatorId = string.IsNullOrEmpty(value) ? null : new System.Nullable<System.Int32>(System.Convert.ToInt32(value));
 				}
 			}
 			
