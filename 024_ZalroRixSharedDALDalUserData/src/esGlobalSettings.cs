@@ -135,8 +135,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
                 {
                     switch (name)
                     {
-                        // Convert.ToInt32 throws FormatException on non-numeric text and turns
-                        // null into 0, not a null Dsn.
+                        // Convert.ToInt32 throws FormatException on non-numeric text; null or
+                        // empty text clears Dsn.
                         case "Dsn": this.str().Dsn = (string)value; break;
                         
                         case "Section": this.str().Section = (string)value; break;
@@ -255,7 +255,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					entity.Dsn = System.Convert.ToInt32(value);
+					if (value == null || value.Length == 0) entity.Dsn = null;
+					else entity.Dsn = System.Convert.ToInt32(value);
 				}
 			}
 			
