@@ -63,9 +63,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			esParameters parms = new esParameters();
 			parms.Add("MandatorId", mandatorId);
 			parms.Add("UserId", userId);
-			// The stored-procedure name is run with query type Text, so the provider receives the
-			// name as the command text.
-			return base.Load(esQueryType.Text, this.es.spLoadByPrimaryKey, parms);
+			// The stored-procedure name is run with query type StoredProcedure, so the provider
+			// calls the procedure with the named parameters.
+			return base.Load(esQueryType.StoredProcedure, this.es.spLoadByPrimaryKey, parms);
 		} 
 		#endregion
 
@@ -125,8 +125,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		{
 			if (this.Meta.Columns.FindByPropertyName(name) != null)
 			{
-				// Null and strings go through the string accessors, which convert with
-				// Convert.ToInt32; a null therefore becomes 0, not null.
+				// Null and strings go through the string accessors; null or empty text stores
+				// null, other text converts with Convert.ToInt32.
 				if(value == null || value is string)
 				{
 					switch (name)
@@ -194,7 +194,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				{
 					// Convert.ToInt32 throws FormatException for text that is not a whole number
 					// and OverflowException beyond the Int32 range.
-					entity.MandatorId = Convert.ToInt32(value);
+					entity.MandatorId = string.IsNullOrEmpty(value) ? (System.Nullable<System.Int32>)null : Convert.ToInt32(value);
 				}
 			}
 			public System.String UserId
@@ -205,7 +205,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				}
 				set 
 				{
-					entity.UserId = Convert.ToInt32(value);
+					entity.UserId = string.IsNullOrEmpty(value) ? (System.Nullable<System.Int32>)null : Convert.ToInt32(value);
 				}
 			}
 			private esMandatorUser entity;
