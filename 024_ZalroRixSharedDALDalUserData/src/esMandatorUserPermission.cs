@@ -152,8 +152,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		{
 			if (this.Meta.Columns.FindByPropertyName(name) != null)
 			{
-				// A null or string value goes through the string converters; a null therefore
-				// reaches Convert.ToInt32 and is stored as 0, not as null.
+				// A null or string value goes through the string converters; a null or empty
+				// string clears the column.
 				if (value == null || value is string)
 				{
 					switch (name)
@@ -292,10 +292,13 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-                    // Convert.ToInt32 returns 0 for null and throws FormatException or
+                    // Null or empty text clears the value; Convert.ToInt32 throws FormatException or
                     // OverflowException for text outside the Int32 range, for example
                     // "3000000000".
-                    this.entity.MandatorId = (System.Nullable<System.Int32>)System.Convert.ToInt32(value);
+                    if (value == null || value.Length == 0)
+                        this.entity.MandatorId = null;
+                    else
+                        this.entity.MandatorId = (System.Nullable<System.Int32>)System.Convert.ToInt32(value);
 				}
 			}
 			
@@ -309,7 +312,10 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-                    this.entity.UserId = (System.Nullable<System.Int32>)System.Convert.ToInt32(value);
+                    if (value == null || value.Length == 0)
+                        this.entity.UserId = null;
+                    else
+                        this.entity.UserId = (System.Nullable<System.Int32>)System.Convert.ToInt32(value);
 				}
 			}
 			
@@ -323,7 +329,10 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-                    this.entity.PermissionEnum = (System.Nullable<System.Int32>)System.Convert.ToInt32(value);
+                    if (value == null || value.Length == 0)
+                        this.entity.PermissionEnum = null;
+                    else
+                        this.entity.PermissionEnum = (System.Nullable<System.Int32>)System.Convert.ToInt32(value);
 				}
 			}
 			
