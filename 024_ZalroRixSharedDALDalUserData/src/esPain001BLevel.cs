@@ -252,7 +252,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			if (this.Meta.Columns.FindByPropertyName(name) != null)
 			{
 				// A null value always takes this text branch, so for Guid, bool and date columns
-				// it reaches str() setters that do not accept null.
+				// it reaches str() setters that treat it as clearing the column.
 				if (value == null || value is string)
 				{
 					switch (name)
@@ -421,9 +421,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					// new Guid throws on null or malformed text, so an empty text value cannot
-					// clear the key.
-					entity.Pain001BLevelId = new System.Guid(value);
+					// new Guid throws on malformed text; null or empty text clears the key.
+					if (value == null || value.Length == 0) entity.Pain001BLevelId = null;
+					else entity.Pain001BLevelId = new System.Guid(value);
 				}
 			}
 				
@@ -437,7 +437,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					entity.Pain001FileId = new System.Guid(value);
+					if (value == null || value.Length == 0) entity.Pain001FileId = null;
+					else entity.Pain001FileId = new System.Guid(value);
 				}
 			}
 				
@@ -479,9 +480,10 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					// Convert.ToBoolean accepts only "True" or "False" in any case, and a null
-					// string becomes false rather than null.
-					entity.BtchBookg = Convert.ToBoolean(value);
+					// Convert.ToBoolean accepts only "True" or "False" in any case; null or
+					// empty text clears the flag.
+					if (value == null || value.Length == 0) entity.BtchBookg = null;
+					else entity.BtchBookg = Convert.ToBoolean(value);
 				}
 			}
 				
@@ -510,8 +512,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				set
 				{
 					// Parsed with the current culture, so the same text can yield different dates
-					// on machines with different settings; a null string gives DateTime.MinValue.
-					entity.ReqdExctnDt = Convert.ToDateTime(value);
+					// on machines with different settings; null or empty text clears the date.
+					if (value == null || value.Length == 0) entity.ReqdExctnDt = null;
+					else entity.ReqdExctnDt = Convert.ToDateTime(value);
 				}
 			}
 				
