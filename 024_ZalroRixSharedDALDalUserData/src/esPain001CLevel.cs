@@ -290,7 +290,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					entity.PaymentId = new System.Guid(value);
+					entity.PaymentId = value == null ? (System.Guid?)null : new System.Guid(value);
 				}
 			}
 				
@@ -379,10 +379,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					// Convert.ToDecimal(null) gives 0, so setting null stores 0 rather than
-					// clearing Amount. Unparseable text throws FormatException, and parsing uses
-					// the current culture.
-					entity.Amount = Convert.ToDecimal(value);
+					// Setting null clears Amount. Unparseable text throws FormatException, and
+					// parsing uses the current culture.
+					entity.Amount = value == null ? (System.Decimal?)null : Convert.ToDecimal(value);
 				}
 			}
 				
