@@ -217,9 +217,9 @@ public abstract class esPain002File : esEntity
 			
 			set
 			{
-				// new Guid(value) throws FormatException on malformed text. An empty string also
-				// throws; only null clears the value.
-				System.Guid? data = value == null ? null : new System.Guid(value);
+				// new Guid(value) throws FormatException on malformed text. Null or an empty
+				// string clears the value.
+				System.Guid? data = String.IsNullOrEmpty(value) ? null : new System.Guid(value);
 				entity.Pain002FileId = data;
 			}
 		}
