@@ -481,7 +481,10 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			
 				set
 				{
-					entity.Pain001CLevelId = System.Guid.Parse(value);
+					if (value == null)
+						entity.Pain001CLevelId = null;
+					else
+						entity.Pain001CLevelId = System.Guid.Parse(value);
 				}
 			}
 			
