@@ -394,7 +394,10 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				}
 				set
 				{
-					entity.PaymentId = new System.Guid(value);
+					if(value == null)
+						entity.PaymentId = null;
+					else
+						entity.PaymentId = new System.Guid(value);
 				}
 			}
 			
@@ -408,7 +411,10 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				{
 					// Parsed with the current culture, so the same text can give different dates
 					// on differently configured machines.
-					entity.PayDueDate = System.Convert.ToDateTime(value);
+					if(value == null)
+						entity.PayDueDate = null;
+					else
+						entity.PayDueDate = System.Convert.ToDateTime(value);
 				}
 			}
 			
