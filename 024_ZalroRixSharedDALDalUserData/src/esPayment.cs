@@ -703,12 +703,12 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		{
 			get
 			{
-				return base.GetSystemInt32("QRManuallyCreated").Value;
+				return base.GetSystemInt32("QRManuallyCreated");
 			}
 			
 			set
 			{
-				if (base.SetSystemInt32("QRManuallyCreated", value.Value))
+				if (base.SetSystemInt32("QRManuallyCreated", value))
 					this.OnPropertyChanged("QRManuallyCreated");
 			}
 		}
@@ -1335,7 +1335,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				set
 				{
 					// The text must be a Guid in one of the formats the Guid constructor accepts.
-					entity.AccountId = new System.Guid(value);
+					entity.AccountId = value == null ? (System.Guid?) null : new System.Guid(value);
 				}
 			}
 			#endregion
@@ -1408,9 +1408,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					// Convert.ToDateTime turns null into DateTime.MinValue, so this column is
-					// never set to null through its string form.
-					entity.DueDate = System.Convert.ToDateTime(value);
+					// A null string clears DueDate. Other text is parsed with Convert.ToDateTime.
+					entity.DueDate = value == null ? (System.DateTime?) null : System.Convert.ToDateTime(value);
 				}
 			}
 			#endregion
@@ -1446,9 +1445,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					// Convert.ToDecimal turns a null string into 0, so an Amount set to null
-					// through its string form becomes zero rather than null.
-					entity.Amount = System.Convert.ToDecimal(value);
+					// A null string clears Amount. Other text is parsed with Convert.ToDecimal.
+					entity.Amount = value == null ? (System.Decimal?) null : System.Convert.ToDecimal(value);
 				}
 			}
 			#endregion
@@ -1909,9 +1907,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					// Convert.ToInt32 maps a null string to 0, so MandatorId becomes 0 rather than
-					// null, which also drops the cached Mandator when the value changes.
-					entity.MandatorId = System.Convert.ToInt32(value);
+					// A null string clears MandatorId. Other text is parsed with Convert.ToInt32,
+					// and a changed value also drops the cached Mandator.
+					entity.MandatorId = value == null ? (System.Int32?) null : System.Convert.ToInt32(value);
 				}
 			}
 			#endregion
@@ -1957,7 +1955,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			{
 				get
 				{
-				    return System.Convert.ToString(entity.QRManuallyCreated.Value);
+				    return System.Convert.ToString(entity.QRManuallyCreated);
 				}
 				
 				set
