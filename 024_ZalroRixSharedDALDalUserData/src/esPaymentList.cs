@@ -344,8 +344,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
                         
                         case "Flag": this.str().Flag = (string)value; break;
                         
-                        // The string converter uses Convert.ToInt32, which turns null into 0, so
-                        // null reaches MandatorId as 0 and not as null.
+                        // The string converter turns null or empty text into a null MandatorId.
                         case "MandatorId": this.str().MandatorId = (string)value; break;
                         
                         default:
@@ -519,9 +518,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				}
 				set
 				{
-					// Convert.ToInt32(null) is 0, so null text sets MandatorId to 0; as a result
-					// the cached Mandator is reset.
-					entity.MandatorId = Convert.ToInt32(value);
+					// Null or empty text clears MandatorId; other text must parse as an integer.
+					entity.MandatorId = String.IsNullOrEmpty(value) ? null : (System.Int32?)Convert.ToInt32(value);
 				}
 			}
 			
