@@ -376,9 +376,12 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				}
 				set
 				{
-					System.Nullable<System.Guid> data;
-					System.Guid guid = new System.Guid(value);
-					data = guid;
+					System.Nullable<System.Guid> data = null;
+					if (!String.IsNullOrEmpty(value))
+					{
+						System.Guid guid = new System.Guid(value);
+						data = guid;
+					}
 					entity.AccountId = data;
 				}
 			}
@@ -390,12 +393,12 @@ namespace ZalroRix.Shared.DAL.DalUserData
 					System.Nullable<System.Decimal> data = entity.Amount;
 					return Convert.ToString(data);
 				}
-				// Convert.ToDecimal turns a null string into 0, not null, and parses with the
+				// A null string clears the column to null; other text is parsed with the
 				// current culture, so "1,5" and "1.5" can differ between machines.
 				set
 				{
 					System.Nullable<System.Decimal> data;
-					data = Convert.ToDecimal(value);
+					data = (value == null) ? (System.Nullable<System.Decimal>)null : Convert.ToDecimal(value);
 					entity.Amount = data;
 				}
 			}
@@ -407,11 +410,11 @@ namespace ZalroRix.Shared.DAL.DalUserData
 					System.Nullable<System.Int32> data = entity.Periode;
 					return Convert.ToString(data);
 				}
-				// Convert.ToInt32 turns a null string into 0 rather than null.
+				// A null string clears the column to null.
 				set
 				{
 					System.Nullable<System.Int32> data;
-					data = Convert.ToInt32(value);
+					data = (value == null) ? (System.Nullable<System.Int32>)null : Convert.ToInt32(value);
 					entity.Periode = data;
 				}
 			}
@@ -435,7 +438,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 					System.Nullable<System.Int32> data = entity.Flag;
 					return (data == null) ? String.Empty : data.ToString();
 				}
-				// Unlike Amount and Periode, a null string here clears the column to null.
+				// As with Amount and Periode, a null string here clears the column to null.
 				set
 				{
 					System.Nullable<System.Int32> data;
