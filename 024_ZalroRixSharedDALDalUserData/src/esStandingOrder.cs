@@ -972,6 +972,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 						case "Period":
 							this.str().Period = (System.String)value;
 							break;
+						case "Ultimo":
+							this.str().Ultimo = (System.String)value;
+							break;
 						case "FirstTime":
 							this.str().FirstTime = (System.String)value;
 							break;
@@ -1332,10 +1335,13 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					// Convert.ToDateTime parses with the current culture and turns null into
-					// DateTime.MinValue, not a null column. The same holds for NextPer, FirstTime
-					// and LastTime.
-					entity.LastPer = System.Convert.ToDateTime(value);
+					// Convert.ToDateTime parses with the current culture. A null string clears
+					// LastPer, as it does NextPer and LastTime; FirstTime turns null into
+					// DateTime.MinValue.
+					if(value == null)
+						entity.LastPer = null;
+					else
+						entity.LastPer = System.Convert.ToDateTime(value);
 				}
 			}
 			
@@ -1348,7 +1354,10 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					entity.NextPer = System.Convert.ToDateTime(value);
+					if(value == null)
+						entity.NextPer = null;
+					else
+						entity.NextPer = System.Convert.ToDateTime(value);
 				}
 			}
 			
@@ -1405,7 +1414,10 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					entity.LastTime = System.Convert.ToDateTime(value);
+					if(value == null)
+						entity.LastTime = null;
+					else
+						entity.LastTime = System.Convert.ToDateTime(value);
 				}
 			}
 			
@@ -1418,10 +1430,13 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					// As with StandingOrderId, the text must parse as a Guid. Because this goes
-					// through the AccountId setter, a changed value also drops the cached Account
-					// reference.
-					entity.AccountId = new System.Guid(value);
+					// A null string clears AccountId; other text must parse as a Guid. Because this
+					// goes through the AccountId setter, a changed value also drops the cached
+					// Account reference.
+					if(value == null)
+						entity.AccountId = null;
+					else
+						entity.AccountId = new System.Guid(value);
 				}
 			}
 			
@@ -1452,9 +1467,12 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				set
 				{
 					// Convert.ToDecimal parses with the current culture. For example, "12,50" is
-					// 12.5 under a comma-decimal culture but 1250 under an invariant one. Null
-					// becomes 0 rather than a null amount.
-					entity.Amount = System.Convert.ToDecimal(value);
+					// 12.5 under a comma-decimal culture but 1250 under an invariant one. A null
+					// string clears Amount.
+					if(value == null)
+						entity.Amount = null;
+					else
+						entity.Amount = System.Convert.ToDecimal(value);
 				}
 			}
 			
@@ -1764,10 +1782,12 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					// Unlike BankBC and Flag, there is no null check here. A null string becomes
-					// MandatorId 0 through Convert.ToInt32, and non-numeric text throws
-					// FormatException.
-					entity.MandatorId = System.Convert.ToInt32(value);
+					// As with BankBC and Flag, a null string clears MandatorId, and non-numeric
+					// text throws FormatException.
+					if(value == null)
+						entity.MandatorId = null;
+					else
+						entity.MandatorId = System.Convert.ToInt32(value);
 				}
 			}
 			
@@ -2035,9 +2055,11 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					// As with Active, null text stores false, so UpdateFibu cannot be cleared to
-					// null through this path.
-					entity.UpdateFibu = System.Convert.ToBoolean(value);
+					// Unlike Active, a null string clears UpdateFibu.
+					if(value == null)
+						entity.UpdateFibu = null;
+					else
+						entity.UpdateFibu = System.Convert.ToBoolean(value);
 				}
 			}
 			
