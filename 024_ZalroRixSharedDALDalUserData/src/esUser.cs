@@ -302,10 +302,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		{
 			get
 			{
-				// .Value throws InvalidOperationException when the column is null, for example on
-				// a new entity before OTPWOptions has been set. The string path maps null or blank
-				// to 0 instead.
-				return (ZalroRix.Shared.Core.OnetimePasswordOptions)base.GetSystemInt32(UserMetadata.ColumnNames.OTPWOptions).Value;
+				// A null column, for example on a new entity before OTPWOptions has been set,
+				// reads as 0, as the string path maps null or blank to 0.
+				return (ZalroRix.Shared.Core.OnetimePasswordOptions)(base.GetSystemInt32(UserMetadata.ColumnNames.OTPWOptions) ?? 0);
 			}
 			
 			set
@@ -490,9 +489,12 @@ namespace ZalroRix.Shared.DAL.DalUserData
 					
 					set
 					{
-						// An empty or non-numeric string throws FormatException. A null string
-						// gives 0.
-						entity.UserId = Convert.ToInt32(value);
+						// A null or empty string clears UserId. Non-numeric text throws
+						// FormatException.
+						if (string.IsNullOrEmpty(value))
+							entity.UserId = null;
+						else
+							entity.UserId = Convert.ToInt32(value);
 					}
 				}				
 				
@@ -556,7 +558,10 @@ namespace ZalroRix.Shared.DAL.DalUserData
 					
 					set
 					{
-						entity.Type = Convert.ToInt32(value);
+						if (string.IsNullOrEmpty(value))
+							entity.Type = null;
+						else
+							entity.Type = Convert.ToInt32(value);
 					}
 				}				
 				
@@ -632,7 +637,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				{
 					get
 					{
-						// Reads through the typed getter, so a null column throws here as well.
+						// Reads through the typed getter, so a null column reads as 0 here as well.
 						return (int)entity.OTPWOptions;
 					}
 					
