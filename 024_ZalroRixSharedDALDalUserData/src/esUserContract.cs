@@ -117,7 +117,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			if(this.Meta.Columns.FindByPropertyName(name) != null)
 			{
 				// Strings and null go through str(), which converts them with Convert.ToInt32.
-				// Null becomes 0, and text that is not numeric throws FormatException.
+				// Null and empty strings become null, and text that is not numeric throws FormatException.
 				if(value == null || value is string)
 				{
 					switch (name)
@@ -185,7 +185,10 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{				
-					this.entity.UserId = Convert.ToInt32(value);
+					if (String.IsNullOrEmpty(value))
+						this.entity.UserId = null;
+					else
+						this.entity.UserId = Convert.ToInt32(value);
 				}
 			}
 			
@@ -201,7 +204,10 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{				
-					this.entity.ContractId = Convert.ToInt32(value);
+					if (String.IsNullOrEmpty(value))
+						this.entity.ContractId = null;
+					else
+						this.entity.ContractId = Convert.ToInt32(value);
 				}
 			}
 			
