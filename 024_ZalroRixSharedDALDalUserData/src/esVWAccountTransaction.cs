@@ -752,10 +752,9 @@ public virtual System.Int32? CMBookingId
 						// new Guid(null) throws, so null cannot be set here. A string that is not
 						// a valid Guid throws a FormatException.
 						case "AccountTransactionId": this.str().AccountTransactionId = (string)value; break;
+						// Null or empty text clears AccountId and the dates; date text is parsed
+						// with the current culture.
 						case "AccountId": this.str().AccountId = (string)value; break;
-						// Convert.ToDateTime(null) gives DateTime.MinValue, so null stores that
-						// value rather than clearing the date. Text is parsed with the current
-						// culture.
 						case "ValutaDate": this.str().ValutaDate = (string)value; break;
 						case "BookingDate": this.str().BookingDate = (string)value; break;
 						case "BookingText1": this.str().BookingText1 = (string)value; break;
@@ -766,9 +765,8 @@ public virtual System.Int32? CMBookingId
 						case "BookingText6": this.str().BookingText6 = (string)value; break;
 						case "BookingText7": this.str().BookingText7 = (string)value; break;
 						case "BookingText8": this.str().BookingText8 = (string)value; break;
-						// Convert.ToDecimal(null) gives 0, so null stores zero here. Text is
-						// parsed with the current culture, so "1,50" and "1.50" can give different
-						// amounts.
+						// Null or empty text clears the amount. Text is parsed with the current
+						// culture, so "1,50" and "1.50" can give different amounts.
 						case "Amount": this.str().Amount = (string)value; break;
 						case "OpeningBalance": this.str().OpeningBalance = (string)value; break;
 						case "OpeningBalanceType": this.str().OpeningBalanceType = (string)value; break;
@@ -1074,7 +1072,10 @@ public virtual System.Int32? CMBookingId
 				
 				set
 				{
-					this.entity.AccountId = new System.Guid(value);
+					if(String.IsNullOrEmpty(value))
+						this.entity.AccountId = null;
+					else
+						this.entity.AccountId = new System.Guid(value);
 				}
 			}
 			
@@ -1092,9 +1093,12 @@ public virtual System.Int32? CMBookingId
 				
 				set
 				{
-					// Null and empty text are handled differently. Null becomes DateTime.MinValue
-					// rather than clearing the date, while empty text throws a FormatException.
-					this.entity.ValutaDate = System.Convert.ToDateTime(value);
+					// Null and empty text both clear the date. Other text is parsed with the
+					// current culture.
+					if(String.IsNullOrEmpty(value))
+						this.entity.ValutaDate = null;
+					else
+						this.entity.ValutaDate = System.Convert.ToDateTime(value);
 				}
 			}
 			
@@ -1110,8 +1114,11 @@ public virtual System.Int32? CMBookingId
 				
 				set
 				{
-					// Null becomes DateTime.MinValue, and text is parsed with the current culture.
-					this.entity.BookingDate = System.Convert.ToDateTime(value);
+					// Null and empty text clear the date, and text is parsed with the current culture.
+					if(String.IsNullOrEmpty(value))
+						this.entity.BookingDate = null;
+					else
+						this.entity.BookingDate = System.Convert.ToDateTime(value);
 				}
 			}
 			
@@ -1291,8 +1298,11 @@ public virtual System.Int32? CMBookingId
 				
 				set
 				{
-					// Null becomes 0 here. Empty text throws a FormatException.
-					this.entity.Amount = System.Convert.ToDecimal(value);
+					// Null and empty text clear the amount.
+					if(String.IsNullOrEmpty(value))
+						this.entity.Amount = null;
+					else
+						this.entity.Amount = System.Convert.ToDecimal(value);
 				}
 			}
 			
