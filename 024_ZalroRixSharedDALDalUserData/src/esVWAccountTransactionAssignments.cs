@@ -482,7 +482,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					entity.AccountTransactionId = (System.Nullable<System.Guid>)new Guid(value);
+					entity.AccountTransactionId = (System.Nullable<System.Guid>)(value == null ? (object)null : new Guid(value));
 				}
 			}
 			
@@ -497,7 +497,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					entity.AccountId = (System.Nullable<System.Guid>)new Guid(value);
+					entity.AccountId = (System.Nullable<System.Guid>)(value == null ? (object)null : new Guid(value));
 				}
 			}
 			
@@ -514,7 +514,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				{
 					// Convert.ToDateTime uses the current culture. For example, "03.04.2024" reads
 					// as 3 April under de-DE and fails under en-US.
-					entity.BookingDate = (System.Nullable<System.DateTime>)Convert.ToDateTime(value);
+					entity.BookingDate = (System.Nullable<System.DateTime>)(value == null ? (object)null : Convert.ToDateTime(value));
 				}
 			}
 			
@@ -651,7 +651,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				{
 					// Convert.ToDecimal also uses the current culture. For example, "1,50" is 1.5
 					// under de-DE but 150 under en-US.
-					entity.Amount = (System.Nullable<System.Decimal>)Convert.ToDecimal(value);
+					entity.Amount = (System.Nullable<System.Decimal>)(value == null ? (object)null : Convert.ToDecimal(value));
 				}
 			}
 			
