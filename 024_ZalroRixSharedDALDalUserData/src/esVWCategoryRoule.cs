@@ -392,8 +392,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			else if (value == null || value is System.String)
 			{				
 				// Null also lands here, so each converter below sees a null string. Some
-				// converters turn null into a null value. Others turn it into false or 0, or
-				// throw, as noted on each one.
+				// converters turn null into a null value. Others throw, as noted on each one.
 				switch (name)
 				{
 					case "CategoryRouleId": this.str().CategoryRouleId = (string)value; break;							
@@ -556,7 +555,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{	
-					entity.AccountId = new System.Nullable<System.Guid>(new System.Guid(value));
+					entity.AccountId = value == null ? (System.Nullable<System.Guid>)null : new System.Nullable<System.Guid>(new System.Guid(value));
 				}
 			}
 			
@@ -570,7 +569,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{	
-					entity.CategoryId = new System.Nullable<System.Guid>(new System.Guid(value));
+					entity.CategoryId = value == null ? (System.Nullable<System.Guid>)null : new System.Nullable<System.Guid>(new System.Guid(value));
 				}
 			}
 			
@@ -584,8 +583,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{	
-					// Unlike the other id converters, a null string clears the cost centre instead
-					// of throwing.
+					// As with AccountId and CategoryId, a null string clears the cost centre.
+					// Only the CategoryRouleId converter throws for null.
 					entity.CostCenterId = value == null ? (System.Nullable<System.Guid>)null : new System.Nullable<System.Guid>(new System.Guid(value));
 				}
 			}
@@ -601,8 +600,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				set
 				{	
 					// Convert.ToBoolean accepts only "True" or "False", case-insensitive. A null
-					// string becomes false, not null.
-					entity.RouleStatus = new System.Nullable<System.Boolean>(System.Convert.ToBoolean(value));
+					// string clears the flag.
+					entity.RouleStatus = value == null ? (System.Nullable<System.Boolean>)null : new System.Nullable<System.Boolean>(System.Convert.ToBoolean(value));
 				}
 			}
 			
@@ -616,9 +615,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{	
-					// Convert.ToInt32 returns 0 for a null string, so the index becomes 0 rather
-					// than null. Non-numeric text throws FormatException.
-					entity.RouleIndex = new System.Nullable<System.Int32>(System.Convert.ToInt32(value));
+					// A null string clears the index. Non-numeric text throws FormatException.
+					entity.RouleIndex = value == null ? (System.Nullable<System.Int32>)null : new System.Nullable<System.Int32>(System.Convert.ToInt32(value));
 				}
 			}
 			
@@ -823,9 +821,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{	
-					// A null string becomes 0 here rather than null, since Convert.ToInt32 maps
-					// null to 0.
-					entity.MandatorId = new System.Nullable<System.Int32>(System.Convert.ToInt32(value));
+					// A null string clears the column.
+					entity.MandatorId = value == null ? (System.Nullable<System.Int32>)null : new System.Nullable<System.Int32>(System.Convert.ToInt32(value));
 				}
 			}
 			
