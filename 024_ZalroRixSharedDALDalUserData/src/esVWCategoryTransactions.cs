@@ -525,7 +525,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					entity.Index = Convert.ToInt32(value);
+					entity.Index = value == null ? (System.Nullable<System.Int32>)null : Convert.ToInt32(value);
 				}
 			}
 			
@@ -539,7 +539,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					entity.Flag = Convert.ToInt32(value);
+					entity.Flag = value == null ? (System.Nullable<System.Int32>)null : Convert.ToInt32(value);
 				}
 			}
 			
