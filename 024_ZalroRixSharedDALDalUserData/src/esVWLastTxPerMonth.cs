@@ -265,8 +265,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		}
 		
 		/// <summary>
-		/// Text view of the entity's columns. Empty or null values map to null, except for
-		/// AccountId, whose getter and setter go through Convert and the Guid constructor.
+		/// Text view of the entity's columns. Empty or null values map to null; AccountId's
+		/// getter goes through Convert and its setter through the Guid constructor.
 		/// </summary>
 		public sealed class esStrings
 		{
@@ -284,7 +284,10 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					this.entity.AccountId = new System.Guid(value);
+					if(string.IsNullOrEmpty(value))
+						this.entity.AccountId = null;
+					else
+						this.entity.AccountId = new System.Guid(value);
 				}
 			}
 			public System.String Year
@@ -298,7 +301,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					if(value == null)
+					if(string.IsNullOrEmpty(value))
 						this.entity.Year = null;
 					else
 						this.entity.Year = System.Convert.ToInt32(value);
@@ -314,7 +317,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					if(value == null)
+					if(string.IsNullOrEmpty(value))
 						this.entity.Month = null;
 					else
 						this.entity.Month = System.Convert.ToInt32(value);
@@ -332,7 +335,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					if(value == null)
+					if(string.IsNullOrEmpty(value))
 						this.entity.BookingDate = null;
 					else
 						this.entity.BookingDate = System.Convert.ToDateTime(value);
@@ -348,7 +351,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					if(value == null)
+					if(string.IsNullOrEmpty(value))
 						this.entity.ClosingBalance = null;
 					else
 						this.entity.ClosingBalance = System.Convert.ToDecimal(value);
