@@ -1542,7 +1542,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			
 			set
 			{
-				if(base.SetSystemInt32(VWPaymentMetadata.ColumnNames.QRManuallyCreated, value.Value))
+				if(base.SetSystemInt32(VWPaymentMetadata.ColumnNames.QRManuallyCreated, value))
 					this.OnPropertyChanged("QRManuallyCreated");
 			}
 		}
@@ -2100,9 +2100,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 	
 				set
 				{
-					// Convert.ToDateTime turns a null string into DateTime.MinValue, so null
-					// stores that value rather than clearing the column.
-					this.entity.DueDate = System.Convert.ToDateTime(value);
+					// Null clears the column. Other text is parsed with the current culture.
+					this.entity.DueDate = value == null ? (System.Nullable<System.DateTime>)null :  System.Convert.ToDateTime(value);
 				}
 			}
 			
@@ -2133,9 +2132,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 	
 				set
 				{
-					// Convert.ToDecimal turns a null string into 0, so null stores an amount of 0
-					// rather than clearing the column.
-					this.entity.Amount = System.Convert.ToDecimal(value);
+					// Null clears the column.
+					this.entity.Amount = value == null ? (System.Nullable<System.Decimal>)null :  System.Convert.ToDecimal(value);
 				}
 			}
 			
@@ -2649,9 +2647,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 	
 				set
 				{
-					// Convert.ToInt32 turns a null string into 0, so null stores 0 rather than
-					// clearing the column.
-					this.entity.MandatorId = System.Convert.ToInt32(value);
+					// Null clears the column.
+					this.entity.MandatorId = value == null ? (System.Nullable<System.Int32>)null :  System.Convert.ToInt32(value);
 				}
 			}
 			
