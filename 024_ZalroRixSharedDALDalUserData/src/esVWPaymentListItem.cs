@@ -2059,7 +2059,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 
 					// new Guid accepts the standard text layouts, such as 32 hex digits with or
 					// without hyphens and braces. Other text throws FormatException.
-					set { entity.PaymentListItemId = new System.Guid(value); }
+					set { entity.PaymentListItemId = value == null ? (System.Guid?)null : new System.Guid(value); }
 				}
 					
 				public System.String CategoryId
@@ -2261,9 +2261,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 						return Convert.ToString(data);
 					}
 
-					// Null text becomes 0m, not null, because Convert.ToDecimal returns zero for a
-					// null string.
-					set { entity.Amount = Convert.ToDecimal(value); }
+					// Null text clears the amount.
+					set { entity.Amount = value == null ? (System.Decimal?)null : Convert.ToDecimal(value); }
 				}
 					
 				public System.String BenAccount
@@ -2680,7 +2679,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 						return Convert.ToString(data);
 					}
 
-					set { entity.PaymentListId = new System.Guid(value); }
+					set { entity.PaymentListId = value == null ? (System.Guid?)null : new System.Guid(value); }
 				}
 					
 				public System.String HolderName
