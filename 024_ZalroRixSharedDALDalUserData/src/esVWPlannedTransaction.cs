@@ -318,7 +318,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			if (this.Meta.Columns.FindByPropertyName(name) != null)
 			{
 				// Null and string values are routed through str(), which converts text; a null for
-				// the Guid, Amount or Periode fields therefore throws in conversion there.
+				// PlannedTransactionId therefore throws in conversion there.
 				if (value == null || value is System.String)
 				{
 					switch (name)
@@ -477,7 +477,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-		  			entity.AccountId = new System.Nullable<System.Guid>(new System.Guid(value));
+		  			entity.AccountId = System.String.IsNullOrEmpty(value) ? null : new System.Nullable<System.Guid>(new System.Guid(value));
 				}
 			}
 			
@@ -599,9 +599,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-		  			// Convert.ToDecimal of null gives 0, so a null string stores 0 rather than
-		  			// null.
-		  			entity.Amount = new System.Nullable<System.Decimal>(System.Convert.ToDecimal(value));
+		  			// Convert.ToDecimal of null gives 0, so a null string is stored as null before
+		  			// conversion.
+		  			entity.Amount = value == null ? null : new System.Nullable<System.Decimal>(System.Convert.ToDecimal(value));
 				}
 			}
 			
@@ -616,8 +616,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-		  			// Convert.ToInt32 of null gives 0, so a null string stores 0 rather than null.
-		  			entity.Periode = new System.Nullable<System.Int32>(System.Convert.ToInt32(value));
+		  			// Convert.ToInt32 of null gives 0, so a null string is stored as null before conversion.
+		  			entity.Periode = value == null ? null : new System.Nullable<System.Int32>(System.Convert.ToInt32(value));
 				}
 			}
 			
