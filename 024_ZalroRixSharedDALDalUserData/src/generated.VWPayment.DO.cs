@@ -147,8 +147,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				meta.AddTypeMap("Beneficiary", new esTypeMap("nvarchar", "System.String"));			
 				meta.AddTypeMap("Bank", new esTypeMap("nvarchar", "System.String"));			
 				meta.AddTypeMap("Holder", new esTypeMap("nvarchar", "System.String"));			
-				// This map has no entry for QRManuallyCreated, although the column collection and
-				// the esDefault map both contain it.
+				// QRManuallyCreated is an Int32 column, mapped like the other Int32 columns here.
+				meta.AddTypeMap("QRManuallyCreated", new esTypeMap("integer", "System.Int32"));
 				meta.AddTypeMap("QRCode", new esTypeMap("nvarchar", "System.String"));			
 				
 				
@@ -860,8 +860,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				meta.AddTypeMap("Bank", new esTypeMap("nvarchar", "System.String"));									
 				meta.AddTypeMap("Holder", new esTypeMap("nvarchar", "System.String"));									
 				meta.AddTypeMap("QRCode", new esTypeMap("nvarchar", "System.String"));									
-				// This map includes QRManuallyCreated, so the two provider maps do not cover the
-				// same set of columns.
+				// This map includes QRManuallyCreated, as the SQLite map does.
 				meta.AddTypeMap("QRManuallyCreated", new esTypeMap("int", "System.Int32"));									
 				
 				
