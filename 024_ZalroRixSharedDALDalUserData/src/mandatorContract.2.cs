@@ -133,7 +133,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			if (this.Meta.Columns.FindByPropertyName(name) != null)
 			{
 				// String input is parsed through esStrings. A non-numeric string makes
-				// Convert.ToInt32 throw, and null becomes 0, not null.
+				// Convert.ToInt32 throw, and null or an empty string clears the value.
 				if (value == null || value is System.String)
 				{
 					switch (name)
@@ -205,7 +205,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					this.entity.MandatorId = Convert.ToInt32(value);
+					if (value == null || value.Length == 0) this.entity.MandatorId = null;
+					else this.entity.MandatorId = Convert.ToInt32(value);
 				}
 			}
 			
@@ -218,7 +219,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					this.entity.ContractId = Convert.ToInt32(value);
+					if (value == null || value.Length == 0) this.entity.ContractId = null;
+					else this.entity.ContractId = Convert.ToInt32(value);
 				}
 			}
 			
