@@ -12,8 +12,11 @@ namespace Melbetra.SQLiteExtensions
     {
         public override object Invoke(object[] args)
         {
-            // Length is read before the null check, so a NULL length fails even when the value is
-            // NULL.
+            // A NULL value or a NULL length gives NULL.
+            if (args[0] == DBNull.Value || args[1] == DBNull.Value)
+            {
+                return DBNull.Value;
+            }
             int length = Convert.ToInt32(args[1]);
             
             if (args[0] == DBNull.Value)
