@@ -39,7 +39,7 @@ namespace Sellaza.Welletro.Common.Communication
                 }
                 else
                 {
-                    webProxy.Credentials = null;
+                    webProxy.Credentials = CredentialCache.DefaultCredentials;
                 }
 
                 WebRequest.DefaultWebProxy = webProxy;
