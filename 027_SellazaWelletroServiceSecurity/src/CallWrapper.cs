@@ -177,6 +177,8 @@ namespace Sellaza.Welletro.ServiceSecurity
             catch (Exception ex)
             {
                 logger.Exception(ex);
+                if (ex is AuthenticationException)
+                    throw;
             }
 
             Correlation correlation = new Correlation
