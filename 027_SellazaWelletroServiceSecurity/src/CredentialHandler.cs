@@ -55,8 +55,8 @@ namespace Sellaza.Welletro.ServiceSecurity
                 var requestProperties = message.Properties[HttpRequestMessageProperty.Name] as HttpRequestMessageProperty;
                 var webHeaderCollection = requestProperties.Headers;
                 var reciviedAutorization = webHeaderCollection[HttpRequestHeader.Authorization.ToString()];
-                var astr = Convert.FromBase64String(reciviedAutorization);
-                var astru = System.Text.Encoding.UTF8.GetString(astr).Remove(0, "Basic ".Length);
+                var astr = Convert.FromBase64String(reciviedAutorization.Substring("Basic ".Length).Trim());
+                var astru = System.Text.Encoding.UTF8.GetString(astr);
                 var cred = astru.Split(new[] { ':' }, 2);
                 username = cred.FirstOrDefault();
                 password = cred.LastOrDefault();
