@@ -51,19 +51,23 @@ namespace Sellaza.Welletro.ServiceSecurity
 
             var arrIpRange = ipStringList.Where(i => i.Contains("-") == true).Select(i => new ipRange(i));
             var arrIpRangeC = arrIpRange.ToList()
-                                        .Where(i => (i.ipLeft.a <= ipCompare.a || i.ipLeft.a.Equals(-1)) &&
-                                                      (i.ipRight.a >= ipCompare.a || i.ipRight.a.Equals(-1)) &&
-                                                      (i.ipLeft.b <= ipCompare.b || i.ipLeft.b.Equals(-1)) &&
-                                                      (i.ipRight.b >= ipCompare.b || i.ipRight.b.Equals(-1)) &&
-                                                      (i.ipLeft.c <= ipCompare.c || i.ipLeft.c.Equals(-1)) &&
-                                                      (i.ipRight.c >= ipCompare.c || i.ipRight.c.Equals(-1)) &&
-                                                      (i.ipLeft.d <= ipCompare.d || i.ipLeft.d.Equals(-1)) &&
-                                                      (i.ipRight.d >= ipCompare.d || i.ipRight.d.Equals(-1)));
+                                        .Where(i => CompareIp(ipCompare, i.ipLeft) >= 0 &&
+                                                      CompareIp(ipCompare, i.ipRight) <= 0);
 
             if (arrIpC.Count() > 0 || arrIpRangeC.Count() > 0)
                 return true;
 
             return false;
+        }
+
+        private static int CompareIp(ip address, ip bound)
+        {
+            int[] x = { address.a, address.b, address.c, address.d };
+            int[] y = { bound.a, bound.b, bound.c, bound.d };
+            for (int k = 0; k < 4; k++)
+                if (y[k] != -1 && x[k] != y[k])
+                    return x[k].CompareTo(y[k]);
+            return 0;
         }
     }
 }
