@@ -126,7 +126,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.Contracts
                     throw new Exception(string.Format(Resources.StringResource.ErrorWrongContractType, c.Type.ToString()));
             }
 
-            if (metaData != null && metaData.Any())
+            if (cOut != null && metaData != null && metaData.Any())
             {
                 // InitState is saved and put back after reading and fixing, so the handler's work
                 // cannot change the state that callers see.
@@ -217,6 +217,10 @@ namespace Sellaza.Welletro.Valnerel.Implementation.Contracts
             // The full metadata, system items included, is read before the system items are
             // removed below.
             ContractBaseDTO cOut = GetContract(c, cDb, metaData, hlpMgr, ctx);
+            if (cOut == null)
+            {
+                return null;
+            }
             List<MetaDataPageDTO> pages = new List<MetaDataPageDTO>();
             foreach (MetaDataPageDTO page in metaData)
             {
