@@ -779,9 +779,9 @@ namespace Sellaza.Welletro.Valnerel.Implementation.Contracts
                     return string.Empty;
                 }
 
-                xml = xml.Descendants().FirstOrDefault();
+                XText text = xml.DescendantNodes().OfType<XText>().FirstOrDefault(t => t.Parent.Name != "ID");
 
-                if (xml == null)
+                if (text == null)
                 {
                     return string.Empty;
                 }
@@ -790,11 +790,11 @@ namespace Sellaza.Welletro.Valnerel.Implementation.Contracts
                     string val = string.Empty;
                     // Only text and CDATA nodes contribute a value. Any other node type leaves the
                     // message empty.
-                    switch (xml.NodeType)
+                    switch (text.NodeType)
                     {
                         case XmlNodeType.Text:
                         case XmlNodeType.CDATA:
-                            val = xml.Value;
+                            val = text.Value;
                             break;
                     }
                     return val;
