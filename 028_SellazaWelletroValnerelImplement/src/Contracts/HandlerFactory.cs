@@ -45,13 +45,10 @@ namespace Sellaza.Welletro.Valnerel.Implementation.Contracts
         {
             //no contract exit
             if (c == null) return null;
-            // A single shared instance is built on the first call; later calls reuse the helper
-            // manager and entity context from that first call and ignore the arguments passed in.
-            // The lazy check is not synchronized.
-            if (inst == null)
-                inst = new HandlerFactory(hlpMgr, ctx);
+            // A factory is built on each call with the helper manager and entity context passed in.
+            HandlerFactory factory = new HandlerFactory(hlpMgr, ctx);
             //escalate to callback
-            return c.Accept(inst);
+            return c.Accept(factory);
         }
         #region Concrete contract creation
 
