@@ -154,7 +154,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.Contracts
 				dbText = String.Format("{0}{1}{2}", dbText.Substring(0, 1012), this.data.ClientPublicKey.PadRight(352).Substring(0, 352), dbText.Substring(1364));
 				this.data.ClientPublicKey = null;
 			}
-			dbText = String.Format("{0}{1:-10}", dbText.Substring(0, 1374), (Int64)1);
+			dbText = String.Format("{0}{1,-10}", dbText.Substring(0, 1374), (Int64)1);
 			await MetaDataHandler.WriteBinaryFile(base._helperManager, keyFileRef, des.DesCbc(new String(Rsa.DeskeyDiskette), dbText, 173, true));
 		}
 
