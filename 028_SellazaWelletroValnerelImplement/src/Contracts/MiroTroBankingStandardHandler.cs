@@ -61,8 +61,8 @@ namespace Sellaza.Welletro.Valnerel.Implementation.Contracts
 				else
 				{
 					name.ValidationError = string.Empty;
-					// When a format pattern is set, a match alone passes and the duplicate check
-					// is skipped for that number.
+					// When a format pattern is set, the number must match it before the duplicate
+					// check runs.
 					if (!string.IsNullOrWhiteSpace(contract.RegEx))
 					{
 						// The pattern is built anew from the field on every validation, so it
@@ -79,7 +79,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.Contracts
 							currentPage.HasValidationErrors = true;
 						}
 					}
-					else if (IsDuplicate(data.Contract.Id, data.Contract.BankId,
+					if (!currentPage.HasValidationErrors && IsDuplicate(data.Contract.Id, data.Contract.BankId,
 						data.Contract.Number, data.GetUniqueNumber()))
 					{
 						contract.ValidationError = string.Format(
@@ -87,7 +87,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.Contracts
 							data.Contract.Number, data.Contract.BankId);
 						currentPage.HasValidationErrors = true;
 					}
-					else
+					else if (!currentPage.HasValidationErrors)
 						contract.ValidationError = string.Empty;
 				}
 				// Number and description are written again after the checks, leaving the data in
