@@ -341,7 +341,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.Contracts
             data.Rsa1 = mpdContents.Substring(96, 10);
             data.Rsa2 = mpdContents.Substring(106, 10);
             data.Url = mpdContents.Substring(116, 60);
-            data.DtaId = mpdContents.Substring(175, 5);
+            data.DtaId = mpdContents.Substring(176, 5);
         }
 
     }
