@@ -52,9 +52,9 @@ namespace Sellaza.Welletro.Valnerel.Implementation.Crypto
 
         private uint CalcCrc32(char c, uint crc)
         {
-            // Only the low 8 bits of a char are meant to index the table. A char above 255 goes
-            // out of range and throws.
-            return (uint)((crc >> 8) ^ this.myCrcTable[c ^ ((int)(crc) & 0xFF)]);
+            // Only the low 8 bits of a char are meant to index the table. Higher bits of a char
+            // above 255 are masked off.
+            return (uint)((crc >> 8) ^ this.myCrcTable[(c ^ (int)(crc)) & 0xFF]);
         }
 
         public uint CalcCrc32(string s)
