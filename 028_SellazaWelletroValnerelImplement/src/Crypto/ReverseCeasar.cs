@@ -17,7 +17,15 @@ namespace Sellaza.Welletro.Valnerel.Implementation.Crypto
 
             foreach (char element in text)
             {
-                tmp = Convert.ToInt16(element);
+                int code = element;
+
+                if (code > 256 + offset)
+                {
+                    strret.Append(element);
+                    continue;
+                }
+
+                tmp = (short)code;
 
                 if (tmp > offset)
                 {
