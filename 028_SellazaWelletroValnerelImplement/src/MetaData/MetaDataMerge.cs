@@ -191,7 +191,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.MetaData
         public void HandleGroup(MetaDataGroupDTO element)
         {
             var ex = GetElement<MetaDataGroupDTO>(element);
-            ex.Items = new List<MetaDataBaseDTO>();
+            if (ex.Items == null) ex.Items = new List<MetaDataBaseDTO>();
             var s = currentContext;
             currentContext = ex.Items;
             currentContext.RemoveAll((it) => it.IsSystem == false);
