@@ -110,6 +110,29 @@ namespace Sellaza.Welletro.Valnerel.Implementation.ProcessLogic
           };
 
         case ContractTypeDTO.EvvizaNet:
+          switch (authMode)
+          {
+            case AuthModeDTO.HardwareTokenNotConnected:
+              return new AuthenticationMethodDTO
+              {
+                Type = AuthModeDTO.HardwareTokenNotConnected,
+                Name = StringResource.AuthHardwareTokenNotConnected,
+                NeedsHardwareToken = false,
+                NeedsPersonalData = true,
+                HasKeys = false
+              };
+
+            case AuthModeDTO.Matrix:
+              return new AuthenticationMethodDTO
+              {
+                Type = AuthModeDTO.Matrix,
+                Name = StringResource.AuthMatrix,
+                NeedsHardwareToken = false,
+                NeedsPersonalData = true,
+                HasKeys = false
+              };
+          }
+
           return new AuthenticationMethodDTO
           {
             Type = AuthModeDTO.MTan,
@@ -457,6 +480,47 @@ namespace Sellaza.Welletro.Valnerel.Implementation.ProcessLogic
                 NeedsPersonalData = true,
                 HasKeys = false
               };
+          }
+
+          break;
+
+        case ContractTypeDTO.Sobaco:
+          switch (authMode)
+          {
+            case AuthModeDTO.MTan:
+              return new AuthenticationMethodDTO
+              {
+                Type = AuthModeDTO.MTan,
+                Name = StringResource.AuthMTanSobaco,
+                NeedsHardwareToken = false,
+                NeedsPersonalData = true,
+                HasKeys = false
+              };
+
+            case AuthModeDTO.HardwareTokenNotConnected:
+              return new AuthenticationMethodDTO
+              {
+                Type = AuthModeDTO.HardwareTokenNotConnected,
+                Name = StringResource.AuthHardwareTokenNotConnectedSobaco,
+                NeedsHardwareToken = false,
+                NeedsPersonalData = true,
+                HasKeys = false
+              };
+          }
+
+          break;
+
+        case ContractTypeDTO.YellowBill:
+          if (authMode == AuthModeDTO.UserIdPass)
+          {
+            return new AuthenticationMethodDTO
+            {
+              Type = AuthModeDTO.UserIdPass,
+              Name = StringResource.AuthUserIdPass,
+              NeedsHardwareToken = false,
+              NeedsPersonalData = true,
+              HasKeys = false
+            };
           }
 
           break;
