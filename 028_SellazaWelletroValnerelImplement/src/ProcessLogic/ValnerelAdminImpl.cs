@@ -588,7 +588,10 @@ namespace Sellaza.Welletro.Valnerel.Implementation.ProcessLogic
                     // provide the login token for the current user
                     batch.LoginToken = this._userToken.Token;
                 }
-                entity.Parameter = c.ToString();
+                if (entity != null)
+                {
+                    entity.Parameter = c.ToString();
+                }
                 pv.SaveChanges();
                 if (data.MetaData == null) data.CurrentPage = null;
                 else
