@@ -669,7 +669,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.ProcessLogic
 
         /// <summary>
         /// Adds a link for each id the parent does not yet have. A null fileIds takes the branch
-        /// that deletes by every existing item id of the parent.
+        /// that removes every existing link of the parent.
         /// </summary>
         public async Task AttachFiles(Guid parent, IEnumerable<Guid> fileIds, string tag)
         {
@@ -695,13 +695,13 @@ namespace Sellaza.Welletro.Valnerel.Implementation.ProcessLogic
                     foreach (IAttachedFile item in query)
                     {
                         if (!fileIds.Contains(item.ProxyFileRef.Id))
-                            entityProvider.FileReferenceProvider.Delete(item.Id);
+                            entityProvider.AttachedFileProvider.Delete(item.Id);
                     }
                 }
                 else
                 {
                     foreach (IAttachedFile item in query)
-                        entityProvider.FileReferenceProvider.Delete(item.Id);
+                        entityProvider.AttachedFileProvider.Delete(item.Id);
                 }
 
                
@@ -815,10 +815,10 @@ namespace Sellaza.Welletro.Valnerel.Implementation.ProcessLogic
                 foreach (var item in entityProvider.ContractProvider.Query().ToList())
                 {
                     // Contracts without parameters have no files to enumerate there, so
-                    // GetContract is skipped for them.
+                    // their settings are not read.
                     if (!string.IsNullOrWhiteSpace(item.Parameter))
                     {
-                        ContractBaseDTO dto = ContractFactory.GetContract(null, item, _helperManager, entityProvider);
+                        ContractBaseDTO dto = ContractBaseDTO.FromString(item.Parameter);
 
                         FileStore.HandleFiles(_valnerelHelperFactory, fileEnumerator, dto);
                     }
@@ -827,13 +827,13 @@ namespace Sellaza.Welletro.Valnerel.Implementation.ProcessLogic
                     {
                         try
                         {
-                            // A metadata page that fails to load is skipped. Its files are then
-                            // not counted as used and may be purged.
+                            // A metadata page that fails to load stops the run before any
+                            // unreferenced file is purged.
                             MetaDataPageDTO metaData = MetaData.MetaDataHandler.FromEntity(meta);
 
                             FileStore.HandleFiles(_valnerelHelperFactory, fileEnumerator, metaData);
                         }
-                        catch { }
+                        catch { throw; }
                     }
                 }
           
