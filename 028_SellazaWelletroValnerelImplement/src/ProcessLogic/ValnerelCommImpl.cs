@@ -99,12 +99,12 @@ namespace Sellaza.Welletro.Valnerel.Implementation.ProcessLogic
                 bool batchActive = false;
                 foreach (var itemBatch in findActiveBatchlog)
                 {
-                    // Each active batch found is repaired, that is forced to Failed, before being
-                    // checked. So batchActive stays true only if RepairBatchLog left a batch in a
-                    // different state.
-                    await RepairBatchLog(ep, itemBatch);
+                    // A batch found that is still not Done or Failed marks the contract busy and
+                    // is left as it is. A Done or Failed batch without FinishedAt is repaired.
                     if (itemBatch.State != ExecState.Done && itemBatch.State != ExecState.Failed)
                         batchActive = true;
+                    else
+                        await RepairBatchLog(ep, itemBatch);
                 }
 
                 // A busy contract still stores the batch, but as an immediate Failed with zero
@@ -258,12 +258,15 @@ namespace Sellaza.Welletro.Valnerel.Implementation.ProcessLogic
 
                 bool executable = true;
                 IBatchLog activeBatchLog = null;
-                // Every unfinished batch of the contract is repaired, which marks it Failed,
-                // before its state is tested. The Finishing match below therefore only sees the
-                // state that RepairBatchLog left behind.
+                // Only a batch of the contract that is already Done or Failed but lacks
+                // FinishedAt is repaired. Batches in any other state are tested as they are.
                 foreach (var itemBatch in findActiveBatchlog)
                 {
-                    await RepairBatchLog(ep, itemBatch);
+                    if (itemBatch.State == ExecState.Done || itemBatch.State == ExecState.Failed)
+                    {
+                        await RepairBatchLog(ep, itemBatch);
+                        continue;
+                    }
 
                     if (activeBatchLog == null)
                     {
@@ -692,13 +695,12 @@ namespace Sellaza.Welletro.Valnerel.Implementation.ProcessLogic
         public async Task<ListResult<BatchLogItemDTO>> GetBatchLogItemList(DateTime? from, DateTime? to, string sort, int skip, int take)
         {
             // The result list is created on the pool while the query is built, and awaited before
-            // it is filled. The from and to filters are applied after sort, skip and take, so one
-            // page can hold fewer than take items.
+            // it is filled. The from and to filters are applied before skip and take.
             var lrTask = Task.Run(() => new ListResult<BatchLogItemDTO>());
 
             using (var ep = _valnerelHelperFactory.GetEntityProvider())
             {
-                var qr = ep.BatchLogItemProvider.Query(sort, skip, take);
+                var qr = ep.BatchLogItemProvider.Query(sort, 0, int.MaxValue);
                 if (from.HasValue)
                 {
                     qr = qr.Where(it => it.CreatedAt >= from.Value);
@@ -708,6 +710,8 @@ namespace Sellaza.Welletro.Valnerel.Implementation.ProcessLogic
                 {
                     qr = qr.Where(it => it.CreatedAt <= to.Value);
                 }
+
+                qr = qr.Skip(skip).Take(take);
 
                 await Task.WhenAll(lrTask);
                 foreach (var bl in qr)
