@@ -74,10 +74,10 @@ namespace Sellaza.Welletro.Core.Service.DataContracts
 
             set
             {
-                // HasFlag tests whether every bit of the new value is already set. Assigning a
-                // subset of the current flags, including the zero value, is therefore ignored.
-                // Example: current Read|Write, new Read, no change.
-                if (!operationState.HasFlag(value))
+                // Any value that differs from the current one is stored, including a subset of
+                // the current flags or the zero value.
+                // Example: current Read|Write, new Read, changes to Read.
+                if (!Equals(operationState, value))
                 {
                     operationState = value;
 
