@@ -70,7 +70,7 @@ namespace Sellaza.Welletro.Core.Service.DataContracts
         public override int GetHashCode()
         {
             int hash = base.GetHashCode();
-            hash = (hash * 397) ^ this.NominalAmount.GetHashCode();
+            hash = (hash * 397) ^ (this.NominalAmount != null ? this.NominalAmount.GetHashCode() : 0);
             return hash;
         }
 
