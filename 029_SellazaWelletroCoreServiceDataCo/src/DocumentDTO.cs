@@ -368,6 +368,7 @@ namespace Sellaza.Welletro.Core.Service.DataContracts
             OlderEntity = otherDocumentDTO.OlderEntity;
             ValidFrom = otherDocumentDTO.ValidFrom;
             ValidTo = otherDocumentDTO.ValidTo;
+            CreatedAt = otherDocumentDTO.CreatedAt;
             Type = otherDocumentDTO.Type;
             Title = otherDocumentDTO.Title;
             // The byte arrays are assigned by reference, so both objects then share the same array
