@@ -179,9 +179,9 @@ namespace Sellaza.Welletro.Core.Service.DataContracts
         {
             // Only creationDate gets the sentinel re-tagging. ImportedAt is written unchanged.
             if (creationDate == DateTime.MinValue)
-                creationDate = new DateTime(DateTime.MinValue.Ticks, DateTimeKind.Local);
+                creationDate = new DateTime(DateTime.MinValue.Ticks, DateTimeKind.Utc);
             else if (creationDate == DateTime.MaxValue)
-                creationDate = new DateTime(DateTime.MaxValue.Ticks, DateTimeKind.Local);
+                creationDate = new DateTime(DateTime.MaxValue.Ticks, DateTimeKind.Utc);
         }
 
         /// <summary>
@@ -191,7 +191,7 @@ namespace Sellaza.Welletro.Core.Service.DataContracts
         [OnDeserialized]
         public void OnDeserializing(StreamingContext context)
         {
-            // This restores the plain MinValue or MaxValue that OnSerializing tagged as Local, so
+            // This restores the plain MinValue or MaxValue that OnSerializing tagged as Utc, so
             // equality checks against the constants still hold.
             if (creationDate == new DateTime(DateTime.MinValue.Ticks, DateTimeKind.Local))
                 creationDate = DateTime.MinValue;
@@ -226,12 +226,12 @@ namespace Sellaza.Welletro.Core.Service.DataContracts
         /// </returns>
         public virtual EDocumentListViewDTO CopyFrom(EDocumentListViewDTO otherEDocumentListViewDTO)
         {
-            // This throws NullReferenceException when the source is null. AccountName is not
-            // copied.
+            // This throws NullReferenceException when the source is null.
             Id = otherEDocumentListViewDTO.Id;
             CreationDate = otherEDocumentListViewDTO.CreationDate;
             FinancialInstitutionName = otherEDocumentListViewDTO.FinancialInstitutionName;
             IBAN = otherEDocumentListViewDTO.IBAN;
+            AccountName = otherEDocumentListViewDTO.AccountName;
             AccountNumber = otherEDocumentListViewDTO.AccountNumber;
             Subject = otherEDocumentListViewDTO.Subject;
             ImportedAt = otherEDocumentListViewDTO.ImportedAt;
