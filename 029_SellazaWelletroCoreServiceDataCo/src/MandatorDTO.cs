@@ -300,6 +300,7 @@ namespace Sellaza.Welletro.Core.Service.DataContracts
 			IsActive = otherMandatorDTO.IsActive;
 			RequiresTrustedDevices = otherMandatorDTO.RequiresTrustedDevices;
 			RequiresSecurityRelationChangeRequest = otherMandatorDTO.RequiresSecurityRelationChangeRequest;
+			Logo = otherMandatorDTO.Logo;
 			
 			return this;
 		}
