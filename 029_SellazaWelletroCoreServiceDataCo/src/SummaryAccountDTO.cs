@@ -27,10 +27,11 @@ namespace Sellaza.Welletro.Core.Service.DataContracts {
 
         #region Operation(s)
         /// <summary>
-        /// Only the base reset runs, so MandatorId keeps its value after Clear.
+        /// Runs the base reset, then resets MandatorId to Guid.Empty.
         /// </summary>
         public override void Clear() {
             base.Clear();
+            this.MandatorId = Guid.Empty;
         }
 
         /// <summary>
