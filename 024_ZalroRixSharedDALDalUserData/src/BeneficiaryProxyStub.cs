@@ -45,8 +45,10 @@ namespace ZalroRix.Shared.DAL.DalUserData
 						theEntity.es.RowState = EntitySpaces.Interfaces.esDataRowState.Added; 
 						break;
 					case "Modified":
+						List<string> modified = new List<string>(theEntity.es.ModifiedColumns);
 						theEntity.AcceptChanges();
 						theEntity.es.RowState = EntitySpaces.Interfaces.esDataRowState.Modified; 
+						theEntity.es.ModifiedColumns.AddRange(modified);
 						break;
 				}
 			}
@@ -424,8 +426,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			}
 			
 			// The incoming number is cast straight to AddressType without a range check, so
-			// numbers that AddressType does not name are kept as they are.
-			set { Entity.BenAddressType = ( ZalroRix.Shared.Core.StructuredAddress.AddressType )value.Value; }
+			// numbers that AddressType does not name are kept as they are. A null value, sent when
+			// the column is left out, keeps the entity's address type.
+			set { if (value.HasValue) Entity.BenAddressType = ( ZalroRix.Shared.Core.StructuredAddress.AddressType )value.Value; }
 		}
 
 		public System.Nullable< Int32> BankAddressType
@@ -438,7 +441,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				}	return null;
 			}
 			
-			set { Entity.BankAddressType = ( ZalroRix.Shared.Core.StructuredAddress.AddressType )value.Value; }
+			set { if (value.HasValue) Entity.BankAddressType = ( ZalroRix.Shared.Core.StructuredAddress.AddressType )value.Value; }
 		}
 
 		public System.String BenName

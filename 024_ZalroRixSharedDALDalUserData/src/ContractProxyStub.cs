@@ -314,7 +314,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		/// <summary>
 		/// The setter first accepts changes, which clears tracking, and then forces the state, so a
 		/// received stub ends up with only the sent state. For example, "Modified" makes the row
-		/// state Modified and leaves no original values.
+		/// state Modified and keeps the columns the setters changed.
 		/// </summary>
 		protected string TheRowState
 		{
@@ -335,8 +335,10 @@ namespace ZalroRix.Shared.DAL.DalUserData
 						theEntity.es.RowState = esDataRowState.Added;
 						break;
 					case "Modified":
+						List<string> modified = new List<string>(theEntity.es.ModifiedColumns);
 						theEntity.AcceptChanges();
 						theEntity.es.RowState = esDataRowState.Modified;
+						theEntity.es.ModifiedColumns.AddRange(modified);
 						break;
 					case "Deleted":
 						theEntity.AcceptChanges();

@@ -375,8 +375,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				}
 				set
 				{
-					// A null or malformed string throws from the Guid constructor.
-					entity.FileId = new System.Guid(value);
+					// Null or empty text clears the value; a malformed string throws from the Guid
+					// constructor.
+					entity.FileId = System.String.IsNullOrEmpty(value) ? (System.Guid?)null : new System.Guid(value);
 				}
 			}
 			
@@ -400,9 +401,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				}
 				set
 				{
-				    // Convert.ToInt32 turns a null string into 0, not into a null usage type; a
-				    // non-numeric string throws FormatException.
-				    entity.FileUsageType = System.Convert.ToInt32(value);
+				    // Null or empty text clears the usage type; a non-numeric string throws
+				    // FormatException.
+				    entity.FileUsageType = System.String.IsNullOrEmpty(value) ? (System.Int32?)null : System.Convert.ToInt32(value);
 				}
 			}
 
@@ -882,8 +883,10 @@ namespace ZalroRix.Shared.DAL.DalUserData
 						break;
 					
 					case "Modified":
+						List<string> modified = new List<string>(this.theEntity.es.ModifiedColumns);
 						this.theEntity.AcceptChanges();
 						this.theEntity.es.RowState = EntitySpaces.Interfaces.esDataRowState.Modified;
+						this.theEntity.es.ModifiedColumns.AddRange(modified);
 						break;
 					
 					case "Deleted":

@@ -315,8 +315,10 @@ namespace ZalroRix.Shared.DAL.DalUserData
 						this.theEntity.es.RowState = EntitySpaces.Interfaces.esDataRowState.Added;
 						break;
 					case "Modified":
+						System.Collections.Generic.List<string> modified = new System.Collections.Generic.List<string>(this.theEntity.es.ModifiedColumns);
 						this.theEntity.AcceptChanges();
 						this.theEntity.es.RowState = EntitySpaces.Interfaces.esDataRowState.Modified;
+						this.theEntity.es.ModifiedColumns.AddRange(modified);
 						break;
 					case "Deleted":
 						// MarkAsDeleted runs after AcceptChanges, so the deletion is recorded

@@ -319,7 +319,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			set
 			{
 				// Each state first accepts changes to reset tracking and then reapplies the target
-				// state; unknown names are ignored.
+				// state ("Modified" keeps the columns the setters changed); unknown names are ignored.
 				switch (value)
 				{
 					case "Unchanged":
@@ -330,8 +330,10 @@ namespace ZalroRix.Shared.DAL.DalUserData
 						this.theEntity.es.RowState = EntitySpaces.Interfaces.esDataRowState.Added;
 						break;
 					case "Modified":
+						List<string> modified = new List<string>(this.theEntity.es.ModifiedColumns);
 						this.theEntity.AcceptChanges();
 						this.theEntity.es.RowState = EntitySpaces.Interfaces.esDataRowState.Modified;
+						this.theEntity.es.ModifiedColumns.AddRange(modified);
 						break;
 					case "Deleted":
 						this.theEntity.AcceptChanges();

@@ -338,7 +338,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
             set
             {
                 // AcceptChanges runs first in every case to clear tracked changes before the sent
-                // state is forced; any other text is ignored.
+                // state is forced ("Modified" keeps the changed columns); any other text is ignored.
                 switch (value)
                 {
                     case "Unchanged":
@@ -349,8 +349,10 @@ namespace ZalroRix.Shared.DAL.DalUserData
                         this.theEntity.es.RowState = esDataRowState.Added;
                         break;
                     case "Modified":
+                        List<string> modified = new List<string>(this.theEntity.es.ModifiedColumns);
                         this.theEntity.AcceptChanges();
                         this.theEntity.es.RowState = esDataRowState.Modified;
+                        this.theEntity.es.ModifiedColumns.AddRange(modified);
                         break;
                     case "Deleted":
                         this.theEntity.AcceptChanges();

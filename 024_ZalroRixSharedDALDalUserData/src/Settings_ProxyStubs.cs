@@ -218,7 +218,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		{
 			get { return this.theEntity.es.RowState.ToString(); }
 			// AcceptChanges runs first so the state is set on a clean row. For example, "Modified"
-			// makes the row look changed without keeping any earlier changed-column list. An
+			// makes the row look changed and keeps the changed-column list the setters made. An
 			// unknown state string leaves the row as it is.
 			set {
 				switch (value)
@@ -233,8 +233,10 @@ namespace ZalroRix.Shared.DAL.DalUserData
 						break;
 
 					case "Modified":
+						List<string> modified = new List<string>(this.theEntity.es.ModifiedColumns);
 						this.theEntity.AcceptChanges();
 						this.theEntity.es.RowState = EntitySpaces.Interfaces.esDataRowState.Modified;
+						this.theEntity.es.ModifiedColumns.AddRange(modified);
 						break;
 
 					case "Deleted":

@@ -1032,15 +1032,15 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		{
 		    get
 		    {
-				// The enum is cast to int for serialization; the setter casts back. A null value
-				// on set makes the cast to the non-nullable enum throw InvalidOperationException,
-				// and an int with no matching member is stored without complaint.
+				// The enum is cast to int for serialization; the setter casts back. A null value,
+				// sent when the column is left out, keeps the entity's address type, and an int
+				// with no matching member is stored without complaint.
 				if(this.IncludeColumn("HolderAddressType"))
 					return (int)Entity.HolderAddressType;
 				else
 					return null;
 		    }
-		    set { Entity.HolderAddressType = (ZalroRix.Shared.Core.StructuredAddress.AddressType)value; }
+		    set { if (value.HasValue) Entity.HolderAddressType = (ZalroRix.Shared.Core.StructuredAddress.AddressType)value; }
 		}
 		
 		#endregion
@@ -1056,7 +1056,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				else
 					return null;
 		    }
-		    set { Entity.BenAddressType = (ZalroRix.Shared.Core.StructuredAddress.AddressType)value; }
+		    set { if (value.HasValue) Entity.BenAddressType = (ZalroRix.Shared.Core.StructuredAddress.AddressType)value; }
 		}
 		
 		#endregion
@@ -1072,7 +1072,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				else
 					return null;
 		    }
-		    set { Entity.BankAddressType = (ZalroRix.Shared.Core.StructuredAddress.AddressType)value; }
+		    set { if (value.HasValue) Entity.BankAddressType = (ZalroRix.Shared.Core.StructuredAddress.AddressType)value; }
 		}
 		
 		#endregion

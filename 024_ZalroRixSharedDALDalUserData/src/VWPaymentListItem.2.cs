@@ -695,16 +695,16 @@ public class VWPaymentListItemProxyStub
 				return (System.Int32)this.Entity.HolderAddressType;
 			return null;
 		}
-		// Assigning null here throws InvalidOperationException from value.Value. The enum cast
-		// does not check that the number is a defined AddressType member.
+		// A null value, sent when the column is left out, keeps the entity's address type. The enum
+		// cast does not check that the number is a defined AddressType member.
 		set
 		{
-			this.Entity.HolderAddressType = (ZalroRix.Shared.Core.StructuredAddress.AddressType)value.Value;
+			if (value.HasValue)
+				this.Entity.HolderAddressType = (ZalroRix.Shared.Core.StructuredAddress.AddressType)value.Value;
 		}
 	}
 	/// <summary>
-	/// This follows the same int-to-AddressType round trip as HolderAddressType. A null setter
-	/// value throws for the same reason.
+	/// This follows the same int-to-AddressType round trip as HolderAddressType, null included.
 	/// </summary>
 	public System.Nullable<System.Int32> BenAddressType
 	{
@@ -716,12 +716,12 @@ public class VWPaymentListItemProxyStub
 		}
 		set
 		{
-			this.Entity.BenAddressType = (ZalroRix.Shared.Core.StructuredAddress.AddressType)value.Value;
+			if (value.HasValue)
+				this.Entity.BenAddressType = (ZalroRix.Shared.Core.StructuredAddress.AddressType)value.Value;
 		}
 	}
 	/// <summary>
-	/// This also follows the same int-to-AddressType round trip as HolderAddressType. A null setter
-	/// value throws here too.
+	/// This also follows the same int-to-AddressType round trip as HolderAddressType, null included.
 	/// </summary>
 	public System.Nullable<System.Int32> BankAddressType
 	{
@@ -733,7 +733,8 @@ public class VWPaymentListItemProxyStub
 		}
 		set
 		{
-			this.Entity.BankAddressType = (ZalroRix.Shared.Core.StructuredAddress.AddressType)value.Value;
+			if (value.HasValue)
+				this.Entity.BankAddressType = (ZalroRix.Shared.Core.StructuredAddress.AddressType)value.Value;
 		}
 	}
 	public System.String BenName

@@ -253,8 +253,10 @@ namespace ZalroRix.Shared.DAL.DalUserData
 						break;
 					
 					case "Modified":
+						System.Collections.Generic.List<string> modified = new System.Collections.Generic.List<string>(this.theEntity.es.ModifiedColumns);
 						this.theEntity.AcceptChanges();
 						this.theEntity.es.RowState = esDataRowState.Modified;
+						this.theEntity.es.ModifiedColumns.AddRange(modified);
 						break;
 					
 					case "Deleted":

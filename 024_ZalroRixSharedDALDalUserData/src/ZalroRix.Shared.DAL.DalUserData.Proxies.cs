@@ -227,9 +227,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			set
 			{
 				// Every branch calls AcceptChanges first to clear the current state and modified
-				// list, then applies the incoming state. Calling MarkAsDeleted or setting the
-				// RowState before it would be wiped out. Any string not listed here leaves the
-				// entity as it is.
+				// list, then applies the incoming state; "Modified" puts the list back. Calling
+				// MarkAsDeleted or setting the RowState before it would be wiped out. Any string not
+				// listed here leaves the entity as it is.
 				switch (value)
 				{
 					case "Unchanged":
@@ -242,8 +242,10 @@ namespace ZalroRix.Shared.DAL.DalUserData
 						break;
 
 					case "Modified":
+						List<string> modified = new List<string>(this.theEntity.es.ModifiedColumns);
 						this.theEntity.AcceptChanges();
 						this.theEntity.es.RowState = esDataRowState.Modified;
+						this.theEntity.es.ModifiedColumns.AddRange(modified);
 						break;
 						
 					case "Deleted":
@@ -693,8 +695,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					// new Guid throws a FormatException when the text is not a valid Guid.
-					entity.MainCategoryId = new System.Nullable<System.Guid>(new System.Guid(value));
+					// Null or empty text clears the value; new Guid throws a FormatException when
+					// other text is not a valid Guid.
+					entity.MainCategoryId = System.String.IsNullOrEmpty(value) ? (System.Nullable<System.Guid>) null : new System.Nullable<System.Guid>(new System.Guid(value));
 				}
 			}
 				
@@ -708,9 +711,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					// Convert.ToInt16 turns null into 0 and throws an OverflowException outside
-					// -32768..32767, for example on "40000".
-					entity.Type = System.Convert.ToInt16(value);
+					// Null or empty text clears the value. Convert.ToInt16 throws an OverflowException
+					// outside -32768..32767, for example on "40000".
+					entity.Type = System.String.IsNullOrEmpty(value) ? (System.Nullable<System.Int16>) null : System.Convert.ToInt16(value);
 				}
 			}
 				
@@ -724,9 +727,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					// Convert.ToInt16 turns null into 0 and throws an OverflowException outside
-					// -32768..32767.
-					entity.SubType = System.Convert.ToInt16(value);
+					// Null or empty text clears the value. Convert.ToInt16 throws an OverflowException
+					// outside -32768..32767.
+					entity.SubType = System.String.IsNullOrEmpty(value) ? (System.Nullable<System.Int16>) null : System.Convert.ToInt16(value);
 				}
 			}
 				
@@ -756,9 +759,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					// Convert.ToInt32 turns null into 0. Non-numeric text throws a
+					// Null or empty text clears the value. Non-numeric text throws a
 					// FormatException.
-					entity.MandatorId = System.Convert.ToInt32(value);
+					entity.MandatorId = System.String.IsNullOrEmpty(value) ? (System.Nullable<System.Int32>) null : System.Convert.ToInt32(value);
 				}
 			}
 			
@@ -1166,8 +1169,10 @@ namespace ZalroRix.Shared.DAL.DalUserData
 						break;
 
 					case "Modified":
+						List<string> modified = new List<string>(this.theEntity.es.ModifiedColumns);
 						this.theEntity.AcceptChanges();
 						this.theEntity.es.RowState = esDataRowState.Modified;
+						this.theEntity.es.ModifiedColumns.AddRange(modified);
 						break;
 						
 					case "Deleted":

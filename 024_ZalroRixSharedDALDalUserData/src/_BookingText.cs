@@ -144,8 +144,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
         {
             if (this.Meta.Columns.FindByPropertyName(name) != null)
             {
-                // A null value lands here, so "BookingTextId": null reaches new Guid(null) and
-                // throws, and "MandatorId": null becomes 0, not null.
+                // A null value lands here, so "BookingTextId": null and "MandatorId": null clear
+                // the value.
                 if (value == null || value is string)
                 {
                 	switch(name)
@@ -217,8 +217,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					// Throws FormatException for text that is not a Guid, for example "abc".
-					entity.BookingTextId = new System.Guid(value);
+					// Null or empty text clears the value; throws FormatException for other text that
+					// is not a Guid, for example "abc".
+					entity.BookingTextId = System.String.IsNullOrEmpty(value) ? (System.Guid?)null : new System.Guid(value);
 				}
 			}
 			
@@ -245,9 +246,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					// Convert.ToInt32 turns null into 0 and throws on non-numeric text such as
-					// "x".
-					entity.MandatorId = System.Convert.ToInt32(value);
+					// Null or empty text clears the value; Convert.ToInt32 throws on non-numeric text
+					// such as "x".
+					entity.MandatorId = System.String.IsNullOrEmpty(value) ? (System.Int32?)null : System.Convert.ToInt32(value);
 				}				
 			}			
 
@@ -641,8 +642,10 @@ namespace ZalroRix.Shared.DAL.DalUserData
 						break;
 					
 					case "Modified":
+						List<string> modified = new List<string>(this.theEntity.es.ModifiedColumns);
 						this.theEntity.AcceptChanges();
 						this.theEntity.es.RowState = EntitySpaces.Interfaces.esDataRowState.Modified;
+						this.theEntity.es.ModifiedColumns.AddRange(modified);
 						break;
 
 					case "Deleted":

@@ -311,8 +311,10 @@ namespace ZalroRix.Shared.DAL.DalUserData
 					case "Added":		this.theEntity.AcceptChanges();
 										this.theEntity.es.RowState = EntitySpaces.Interfaces.esDataRowState.Added;									
 										break;
-					case "Modified":	this.theEntity.AcceptChanges();
+					case "Modified":	List<string> modified = new List<string>(this.theEntity.es.ModifiedColumns);
+										this.theEntity.AcceptChanges();
 										this.theEntity.es.RowState = EntitySpaces.Interfaces.esDataRowState.Modified;
+										this.theEntity.es.ModifiedColumns.AddRange(modified);
 										break;
 					// A deleted row is accepted first, so MarkAsDeleted acts on an unchanged row.
 					case "Deleted":		this.theEntity.AcceptChanges();

@@ -226,8 +226,10 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				}
 				else if (value == "Modified")
 				{
+					List<string> modified = new List<string>(this.theEntity.es.ModifiedColumns);
 					this.theEntity.AcceptChanges();
 					this.theEntity.es.RowState = esDataRowState.Modified;
+					this.theEntity.es.ModifiedColumns.AddRange(modified);
 				}
 				else if (value == "Deleted")
 				{

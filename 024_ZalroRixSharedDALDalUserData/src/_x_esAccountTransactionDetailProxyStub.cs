@@ -246,8 +246,10 @@ namespace ZalroRix.Shared.DAL.DalUserData
 						((esEntity)theEntity).es.RowState = EntitySpaces.Interfaces.esDataRowState.Added;
 						break;
 					case "Modified":
+						List<string> modified = new List<string>(((esEntity)theEntity).es.ModifiedColumns);
 						((esEntity)theEntity).AcceptChanges();
 						((esEntity)theEntity).es.RowState = EntitySpaces.Interfaces.esDataRowState.Modified;
+						((esEntity)theEntity).es.ModifiedColumns.AddRange(modified);
 						break;
 					case "Deleted":
 						((esEntity)theEntity).AcceptChanges();

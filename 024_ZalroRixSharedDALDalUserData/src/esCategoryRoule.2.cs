@@ -452,7 +452,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			set 
 			{
 				// AcceptChanges runs first in every case to clear tracked changes before the
-				// received state is applied; an unrecognised string leaves the entity untouched.
+				// received state is applied ("Modified" keeps the changed columns); an unrecognised
+				// string leaves the entity untouched.
 				switch (value)
 				{
 					case "Added":
@@ -461,8 +462,10 @@ namespace ZalroRix.Shared.DAL.DalUserData
 						break;
 						
 					case "Modified":
+                        System.Collections.Generic.List<string> modified = new System.Collections.Generic.List<string>(this.theEntity.es.ModifiedColumns);
                         this.theEntity.AcceptChanges();
 						this.theEntity.es.RowState = EntitySpaces.Interfaces.esDataRowState.Modified;
+						this.theEntity.es.ModifiedColumns.AddRange(modified);
 						break;
 						
 					case "Deleted":

@@ -237,7 +237,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			set 
 			{
 				// AcceptChanges runs first in every case so the received state replaces local
-				// tracking; an unknown string changes nothing.
+				// tracking ("Modified" keeps the changed columns); an unknown string changes nothing.
 				switch (value)
 				{
 					case "Added":
@@ -246,8 +246,10 @@ namespace ZalroRix.Shared.DAL.DalUserData
 						break;
 						
 					case "Modified":
+                        System.Collections.Generic.List<string> modified = new System.Collections.Generic.List<string>(this.theEntity.es.ModifiedColumns);
                         this.theEntity.AcceptChanges();
 						this.theEntity.es.RowState = EntitySpaces.Interfaces.esDataRowState.Modified;
+						this.theEntity.es.ModifiedColumns.AddRange(modified);
 						break;
 						
 					case "Deleted":

@@ -512,11 +512,11 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				else
 					return null;
 			}
-			// A null value throws here through value.Value, so these address types must always be
-			// present when the stub is rebuilt.
+			// A null value, sent when the column is left out, keeps the entity's address type.
 			set
 			{
-				Entity.BenAddressType = (StructuredAddress.AddressType)value.Value;
+				if (value.HasValue)
+					Entity.BenAddressType = (StructuredAddress.AddressType)value.Value;
 			}
 		}
 			
@@ -531,7 +531,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			}
 			set
 			{
-				Entity.BankAddressType = (StructuredAddress.AddressType)value.Value;
+				if (value.HasValue)
+					Entity.BankAddressType = (StructuredAddress.AddressType)value.Value;
 			}
 		}
 			
@@ -897,8 +898,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			{
 				// Accepting changes before forcing the state clears whatever edit state the
 				// deserializer's property setters left behind, so only the transferred state
-				// remains. A value other than these four names leaves the state as the setters
-				// made it.
+				// remains; a modified row keeps the changed columns the setters listed. A value
+				// other than these four names leaves the state as the setters made it.
 				switch (value)
 				{
 					case "Unchanged":
@@ -911,8 +912,10 @@ namespace ZalroRix.Shared.DAL.DalUserData
 						break;
 	            
 					case "Modified":
+						List<string> modified = new List<string>(this.theEntity.es.ModifiedColumns);
 						this.theEntity.AcceptChanges();
 						this.theEntity.es.RowState = EntitySpaces.Interfaces.esDataRowState.Modified;
+						this.theEntity.es.ModifiedColumns.AddRange(modified);
 						break;
 	            
 					// Deleted rows are first accepted, then marked as deleted, so the rebuilt
