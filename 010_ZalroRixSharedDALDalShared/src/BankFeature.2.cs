@@ -700,7 +700,7 @@ namespace ZalroRix.Shared.DAL.DalShared
             set
             {
                 // AcceptChanges first clears pending changes, and then the state is forced. For
-                // example, "Modified" ends as Modified with no dirty columns recorded. An
+                // example, "Modified" ends as Modified and keeps the dirty columns recorded. An
                 // unrecognized string leaves the state unchanged.
                 switch (value)
                 {
@@ -714,8 +714,10 @@ namespace ZalroRix.Shared.DAL.DalShared
                         break;
 
                     case "Modified":
+                        List<string> modified = new List<string>(this.theEntity.es.ModifiedColumns);
                         this.theEntity.AcceptChanges();
                         this.theEntity.es.RowState = esDataRowState.Modified;
+                        this.theEntity.es.ModifiedColumns.AddRange(modified);
                         break;
 
                     case "Deleted":

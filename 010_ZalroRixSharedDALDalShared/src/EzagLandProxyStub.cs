@@ -238,8 +238,10 @@ namespace ZalroRix.Shared.DAL.DalShared
 						this.theEntity.es.RowState = EntitySpaces.Interfaces.esDataRowState.Added;
 						break;
 					case "Modified": 
+						List<string> modified = new List<string>(this.theEntity.es.ModifiedColumns);
 						this.theEntity.AcceptChanges();
 						this.theEntity.es.RowState = EntitySpaces.Interfaces.esDataRowState.Modified;
+						this.theEntity.es.ModifiedColumns.AddRange(modified);
 						break;
 					case "Deleted": 
 						this.theEntity.AcceptChanges();

@@ -412,8 +412,10 @@ namespace ZalroRix.Shared.DAL.DalShared
 						}
 					case "Modified":
 						{
+							List<string> modified = new List<string>(this.theEntity.es.ModifiedColumns);
 							this.theEntity.AcceptChanges();
 							this.theEntity.es.RowState = esDataRowState.Modified;
+							this.theEntity.es.ModifiedColumns.AddRange(modified);
 							break;
 						}
 					case "Deleted":

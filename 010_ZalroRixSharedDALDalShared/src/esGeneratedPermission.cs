@@ -210,8 +210,10 @@ namespace ZalroRix.Shared.DAL.DalShared
 				else
 				if (value == "Modified")
 				{
+					List<string> modified = new List<string>(this.theEntity.es.ModifiedColumns);
 					this.theEntity.AcceptChanges();
 					this.theEntity.es.RowState = EntitySpaces.Interfaces.esDataRowState.Modified;
+					this.theEntity.es.ModifiedColumns.AddRange(modified);
 				}	
 				else
 				if (value == "Deleted")

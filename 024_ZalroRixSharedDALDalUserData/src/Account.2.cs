@@ -421,9 +421,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
                 return null;
             }
 
-            // value.Value throws InvalidOperationException when null is assigned, so a serialized
-            // null for this column cannot be read back.
-            set { this.Entity.HolderAddressType = (ZalroRix.Shared.Core.StructuredAddress.AddressType)value.Value; }
+            // A null value, sent when the column is left out, keeps the entity's address type.
+            set { if (value.HasValue) this.Entity.HolderAddressType = (ZalroRix.Shared.Core.StructuredAddress.AddressType)value.Value; }
         }
 
         #endregion
@@ -564,8 +563,10 @@ namespace ZalroRix.Shared.DAL.DalUserData
                         }
                     case "Modified":
                         {
+                            List<string> modified = new List<string>(this.theEntity.es.ModifiedColumns);
                             this.theEntity.AcceptChanges();
                             this.theEntity.es.RowState = EntitySpaces.Interfaces.esDataRowState.Modified;
+                            this.theEntity.es.ModifiedColumns.AddRange(modified);
                             break;
                         }
                     case "Deleted":

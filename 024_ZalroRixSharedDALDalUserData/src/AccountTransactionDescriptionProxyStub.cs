@@ -387,8 +387,10 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				}
                 else if (value == EntitySpaces.Interfaces.esDataRowState.Modified.ToString())
 				{                           
+					System.Collections.Generic.List<string> modified = new System.Collections.Generic.List<string>(this.theEntity.es.ModifiedColumns);
 					this.theEntity.AcceptChanges();
 					this.theEntity.es.RowState = EntitySpaces.Interfaces.esDataRowState.Modified;
+					this.theEntity.es.ModifiedColumns.AddRange(modified);
 				}
                 else if (value == EntitySpaces.Interfaces.esDataRowState.Deleted.ToString())
 				{

@@ -759,8 +759,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			
 			set
 			{
-				// Setting null throws, because value.Value is read without a HasValue check.
-				this.Entity.BenAddressType = (ZalroRix.Shared.Core.StructuredAddress.AddressType)value.Value;
+				// A null value, sent when the column is left out, keeps the entity's address type.
+				if (value.HasValue)
+					this.Entity.BenAddressType = (ZalroRix.Shared.Core.StructuredAddress.AddressType)value.Value;
 			}
 		}
 
@@ -780,7 +781,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			
 			set
 			{
-				this.Entity.BankAddressType = (ZalroRix.Shared.Core.StructuredAddress.AddressType)value.Value;
+				if (value.HasValue)
+					this.Entity.BankAddressType = (ZalroRix.Shared.Core.StructuredAddress.AddressType)value.Value;
 			}
 		}
 
@@ -1241,8 +1243,10 @@ namespace ZalroRix.Shared.DAL.DalUserData
 						this.theEntity.es.RowState = (EntitySpaces.Interfaces.esDataRowState)EntitySpaces.Interfaces.esDataRowState.Added;
 						break;
 					case "Modified":
+						List<string> modified = new List<string>(this.theEntity.es.ModifiedColumns);
 						this.theEntity.AcceptChanges();
 						this.theEntity.es.RowState = (EntitySpaces.Interfaces.esDataRowState)EntitySpaces.Interfaces.esDataRowState.Modified;
+						this.theEntity.es.ModifiedColumns.AddRange(modified);
 						break;
 					case "Deleted":
 						this.theEntity.AcceptChanges();

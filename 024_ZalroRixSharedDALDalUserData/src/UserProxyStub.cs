@@ -384,7 +384,11 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				{
 					case "Unchanged" : this.theEntity.AcceptChanges(); break;
 					case "Added" : this.theEntity.AcceptChanges(); this.theEntity.es.RowState = esDataRowState.Added; break;
-					case "Modified" : this.theEntity.AcceptChanges(); this.theEntity.es.RowState = esDataRowState.Modified; break;
+					case "Modified" :
+						List<string> modified = new List<string>(this.theEntity.es.ModifiedColumns);
+						this.theEntity.AcceptChanges(); this.theEntity.es.RowState = esDataRowState.Modified;
+						this.theEntity.es.ModifiedColumns.AddRange(modified);
+						break;
 					case "Deleted" : this.theEntity.AcceptChanges(); this.theEntity.MarkAsDeleted(); break;
 				}
 			}

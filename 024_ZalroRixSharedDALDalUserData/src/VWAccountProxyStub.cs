@@ -421,9 +421,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			}	
 			set 
 			{
-				// A null value throws InvalidOperationException from Value, unlike the other
-				// setters, which accept null.
-				Entity.HolderAddressType = (ZalroRix.Shared.Core.StructuredAddress.AddressType)value.Value;
+				// A null value, sent when the column is left out, keeps the entity's address type.
+				if (value.HasValue)
+					Entity.HolderAddressType = (ZalroRix.Shared.Core.StructuredAddress.AddressType)value.Value;
 			}
 		}
 		

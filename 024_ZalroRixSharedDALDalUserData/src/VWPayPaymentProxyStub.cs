@@ -1001,9 +1001,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			}
 			set
 			{
-				// value.Value throws InvalidOperationException when null is assigned, so a null
-				// address type cannot be written through this setter.
-				Entity.HolderAddressType = (ZalroRix.Shared.Core.StructuredAddress.AddressType)value.Value;
+				// A null value, sent when the column is left out, keeps the entity's address type.
+				if (value.HasValue)
+					Entity.HolderAddressType = (ZalroRix.Shared.Core.StructuredAddress.AddressType)value.Value;
 			}
 		}
 		
@@ -1018,7 +1018,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			}
 			set
 			{
-				Entity.BenAddressType = (ZalroRix.Shared.Core.StructuredAddress.AddressType)value.Value;
+				if (value.HasValue)
+					Entity.BenAddressType = (ZalroRix.Shared.Core.StructuredAddress.AddressType)value.Value;
 			}
 		}
 		
@@ -1033,7 +1034,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			}
 			set
 			{
-				Entity.BankAddressType = (ZalroRix.Shared.Core.StructuredAddress.AddressType)value.Value;
+				if (value.HasValue)
+					Entity.BankAddressType = (ZalroRix.Shared.Core.StructuredAddress.AddressType)value.Value;
 			}
 		}
 		

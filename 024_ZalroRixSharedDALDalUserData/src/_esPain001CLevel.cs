@@ -703,8 +703,10 @@ namespace ZalroRix.Shared.DAL.DalUserData
 						break;
 						
                     case "Modified":
+						List<string> modified = new List<string>(theEntity.es.ModifiedColumns);
 						theEntity.AcceptChanges();
 						theEntity.es.RowState = EntitySpaces.Interfaces.esDataRowState.Modified;
+						theEntity.es.ModifiedColumns.AddRange(modified);
 						break;
 
                     case "Deleted":

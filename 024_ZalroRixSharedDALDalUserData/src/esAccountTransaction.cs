@@ -690,9 +690,10 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					// Convert.ToDateTime(null) returns DateTime.MinValue, not null, so clearing
-					// through this path stores MinValue. Parsing follows the current culture.
-					entity.ValutaDate = Convert.ToDateTime(value);
+					// Only null clears the date, and parsing of other text follows the current
+					// culture.
+					if (value == null) entity.ValutaDate = null;
+					else entity.ValutaDate = Convert.ToDateTime(value);
 				}
 			}
 			
@@ -706,8 +707,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					// Same as ValutaDate: null becomes DateTime.MinValue and parsing is culture
-					// dependent.
+					// Null becomes DateTime.MinValue and parsing is culture dependent.
 					entity.BookingDate = Convert.ToDateTime(value);
 				}
 			}

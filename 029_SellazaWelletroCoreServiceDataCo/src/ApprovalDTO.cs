@@ -177,13 +177,13 @@ namespace Sellaza.Welletro.Core.Service.DataContracts
         [OnSerializing]
         public void OnSerializing(StreamingContext context)
         {
-            // A MinValue or MaxValue date is re-tagged as Local before it is written.
+            // A MinValue or MaxValue date is re-tagged as Utc before it is written.
             // OnDeserializing turns the tagged sentinel back into the plain constant, so the round
             // trip keeps the sentinel.
             if (date == DateTime.MinValue)
-                date = new DateTime(DateTime.MinValue.Ticks, DateTimeKind.Local);
+                date = new DateTime(DateTime.MinValue.Ticks, DateTimeKind.Utc);
             else if (date == DateTime.MaxValue)
-                date = new DateTime(DateTime.MaxValue.Ticks, DateTimeKind.Local);
+                date = new DateTime(DateTime.MaxValue.Ticks, DateTimeKind.Utc);
         }
 
         /// <summary>
@@ -193,7 +193,7 @@ namespace Sellaza.Welletro.Core.Service.DataContracts
         [OnDeserialized]
         public void OnDeserializing(StreamingContext context)
         {
-            // This reverses OnSerializing. A Local-kind MinValue or MaxValue becomes the
+            // This reverses OnSerializing. A Utc-kind MinValue or MaxValue becomes the
             // Unspecified constant again, so comparisons with DateTime.MinValue or
             // DateTime.MaxValue still succeed after a round trip.
             if (date == new DateTime(DateTime.MinValue.Ticks, DateTimeKind.Local))

@@ -86,12 +86,12 @@ namespace Sellaza.Welletro.Core.Service.DataContracts
         [OnSerializing]
         public void OnSerializing(StreamingContext context)
         {
-            // This maps the MinValue and MaxValue sentinels to Local kind before writing. The
+            // This maps the MinValue and MaxValue sentinels to Utc kind before writing. The
             // matching step in OnDeserializing restores them.
             if (date == DateTime.MinValue)
-                date = new DateTime(DateTime.MinValue.Ticks, DateTimeKind.Local);
+                date = new DateTime(DateTime.MinValue.Ticks, DateTimeKind.Utc);
             else if (date == DateTime.MaxValue)
-                date = new DateTime(DateTime.MaxValue.Ticks, DateTimeKind.Local);
+                date = new DateTime(DateTime.MaxValue.Ticks, DateTimeKind.Utc);
         }
 
         /// <summary>
@@ -101,7 +101,7 @@ namespace Sellaza.Welletro.Core.Service.DataContracts
         [OnDeserialized]
         public void OnDeserializing(StreamingContext context)
         {
-            // A Local-kind sentinel read from the wire is mapped back to the plain constant, so
+            // A Utc-kind sentinel read from the wire is mapped back to the plain constant, so
             // the balance date compares equal to DateTime.MinValue or DateTime.MaxValue again.
             if (date == new DateTime(DateTime.MinValue.Ticks, DateTimeKind.Local))
                 date = DateTime.MinValue;

@@ -257,8 +257,10 @@ namespace ZalroRix.Shared.DAL.DalWelletro
 						this.theEntity.es.RowState = esDataRowState.Added;
 						break;
 					case "Modified":
+						List<string> modified = new List<string>(this.theEntity.es.ModifiedColumns);
 						this.theEntity.AcceptChanges();
 						this.theEntity.es.RowState = esDataRowState.Modified;
+						this.theEntity.es.ModifiedColumns.AddRange(modified);
 						break;
 					case "Deleted":
 						this.theEntity.AcceptChanges();

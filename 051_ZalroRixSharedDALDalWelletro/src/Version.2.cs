@@ -721,8 +721,10 @@ namespace ZalroRix.Shared.DAL.DalWelletro
 						theEntity.es.RowState = esDataRowState.Added;
 						break;
 					case "Modified": 
+						List<string> modified = new List<string>(theEntity.es.ModifiedColumns);
 						theEntity.AcceptChanges();
 						theEntity.es.RowState = esDataRowState.Modified;
+						theEntity.es.ModifiedColumns.AddRange(modified);
 						break;
 					case "Deleted": 
 						theEntity.AcceptChanges();
