@@ -1,6 +1,7 @@
 using System.IO;
 using System.Text;
 using Sellaza.Welletro.Common.Service;
+using Sellaza.Welletro.Core.Service.DataContracts;
 using Sellaza.Welletro.Portable.FormatHandler;
 using Xunit;
 
@@ -103,6 +104,40 @@ namespace Sellaza.Welletro.Common.Tests
             {
                 File.Delete(path);
             }
+        }
+    }
+
+    public class DataContractTests
+    {
+        [Fact]
+        public void BulkItemState_TakesTheZeroStateBack()
+        {
+            var item = new BulkItemStateDTO<OperationState> { OperationState = OperationState.Fail };
+
+            item.OperationState = OperationState.Success;
+
+            Assert.Equal(OperationState.Success, item.OperationState);
+        }
+
+        [Fact]
+        public void CollateralArrangement_HashesWithoutNominalAmount()
+        {
+            var arrangement = new CollateralArrangementDTO { NominalAmount = null };
+
+            Assert.Equal(arrangement.GetHashCode(), arrangement.GetHashCode());
+        }
+
+        [Fact]
+        public void CopyFromAndClear_KeepNoOldMember()
+        {
+            var createdAt = new System.DateTime(2024, 5, 6);
+            Assert.Equal(createdAt, new DocumentDTO().CopyFrom(new DocumentDTO { CreatedAt = createdAt }).CreatedAt);
+            Assert.Equal("Lohnkonto", new EDocumentListViewDTO().CopyFrom(new EDocumentListViewDTO { AccountName = "Lohnkonto" }).AccountName);
+            var logo = new byte[] { 1, 2 };
+            Assert.Same(logo, new MandatorDTO().CopyFrom(new MandatorDTO { Logo = logo }).Logo);
+            var account = new SummaryAccountDTO { MandatorId = System.Guid.NewGuid() };
+            account.Clear();
+            Assert.Equal(System.Guid.Empty, account.MandatorId);
         }
     }
 }

@@ -75,6 +75,12 @@ namespace ZalroRix.Shared.DAL.Tests
         }
 
         [Fact]
+        public void A_monthly_plan_with_a_full_first_date_falls_on_its_day()
+        {
+            Assert.Equal(new DateTime(2027, 2, 15), PlannedTransaction.CalcNextEvent(6, "20260115", new DateTime(2027, 2, 1)));
+        }
+
+        [Fact]
         public void The_licence_checker_refuses_a_key_with_a_wrong_checksum()
         {
             // The checksum covers the first 21 characters; this key carries the next value instead.

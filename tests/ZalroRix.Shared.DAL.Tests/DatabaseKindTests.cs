@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using EntitySpaces.Core;
+using EntitySpaces.Interfaces;
 using Xunit;
 using ZalroRix.Shared.Core;
 using ZalroRix.Shared.DAL.DalShared;
@@ -40,6 +42,24 @@ namespace ZalroRix.Shared.DAL.Tests
             UserContext.Instance.BaseDataPath = Path.Combine(databases.Folder, "Base");
 
             Assert.Equal(Path.Combine(databases.Folder, "PmConfiguration.vdb4"), VistaDbMigration.GetVistaDbPathName(KindOfDB.MasterDb));
+        }
+
+        [Fact]
+        public void A_copied_entity_keeps_its_empty_columns_empty()
+        {
+            // Copying a row (an eDocument, the mandator import) sets every column through SetProperty, empty ones as null.
+            foreach (esEntity source in new esEntity[] { new Account(), new AccountParameter { LowerBasicAmount = 12.5m }, new AccountPerMandator(),
+                new AccountTransactionImage(), new Contract(), new ContractDtaOrder(), new CostCenter(), new EDocDocumentFile(), new EDocNode(),
+                new EDocPackage(), new EbppPayment(), new FinanceLinks(), new GlobalSettings(), new MandatorUser(), new MandatorUserPermission(), new Pain001BLevel(),
+                new AccountTransaction { AccountTransactionId = Guid.NewGuid(), AccountId = Guid.NewGuid(), BookingDate = DateTime.Today, Amount = 1m },
+                new StandingOrder { Id = Guid.NewGuid(), Active = true, FirstTime = DateTime.Today, StandingOrderType = 1, Abroad = false } })
+            {
+                var copy = (esEntity)Activator.CreateInstance(source.GetType());
+                foreach (esColumnMetadata column in source.es.Meta.Columns)
+                    copy.SetProperty(column.PropertyName, DalDBManager.GetProperty(source, column.Name));
+                foreach (esColumnMetadata column in source.es.Meta.Columns)
+                    Assert.Equal(DalDBManager.GetProperty(source, column.Name), DalDBManager.GetProperty(copy, column.Name));
+            }
         }
     }
 }

@@ -1,5 +1,8 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Xml.Serialization;
+using EntitySpaces.Interfaces;
 using Xunit;
 using ZalroRix.Shared.Core;
 using ZalroRix.Shared.DAL.DalUserData;
@@ -32,6 +35,55 @@ namespace ZalroRix.Shared.DAL.Tests
             Assert.True(categories.Query.Load());
             Assert.Contains(categories, c => c.MainCategory == "Wohnen" && c.Category == "Miete");
             Assert.Contains(categories, c => c.MainCategory == "Einzahlungen" && c.Category == "Bareinzahlung");
+        }
+
+        private static T RoundTrip<T>(T stub)
+        {
+            var serializer = new XmlSerializer(typeof(T));
+            var xml = new StringWriter();
+            serializer.Serialize(xml, stub);
+            return (T)serializer.Deserialize(new StringReader(xml.ToString()));
+        }
+
+        [Fact]
+        public void Proxy_stubs_carry_a_changed_setting_and_a_payment_sent_with_its_changed_columns_only()
+        {
+            var setting = new Settings(KindOfDB.UserData, DbOpenMode.ReadWrite);
+            setting.AddNew();
+            setting.SettingsId = Guid.NewGuid();
+            setting.Section = "Test";
+            setting.Key = "Farbe";
+            setting.Value = "rot";
+            setting.Save();
+            setting.Value = "blau";
+
+            Settings copy = RoundTrip(new SettingsProxyStub(setting));
+            Assert.Equal(esDataRowState.Modified, copy.es.RowState);
+            ZalroRix.Shared.DAL.DalShared.DalDBManager.SetConnectionString(copy.es.Connection, KindOfDB.UserData, DbOpenMode.ReadWrite);
+            copy.Save();
+            var stored = new Settings(KindOfDB.UserData);
+            Assert.True(stored.LoadByPrimaryKey(setting.SettingsId.Value));
+            Assert.Equal("blau", stored.Value);
+
+            var item = new PaymentListItem();
+            item.AcceptChanges();
+            item.BenName = "Muster AG";
+            PaymentListItem itemCopy = RoundTrip(new PaymentListItemProxyStub(item, true));
+            Assert.Equal("Muster AG", itemCopy.BenName);
+        }
+
+        [Fact]
+        public void SetProperty_with_null_clears_the_mandator()
+        {
+            var category = new MainCategory();
+            category.MandatorId = 3;
+            category.SetProperty("MandatorId", null);
+            Assert.Null(category.MandatorId);
+
+            var text = new BookingText();
+            text.MandatorId = 3;
+            text.SetProperty("MandatorId", null);
+            Assert.Null(text.MandatorId);
         }
 
         [Fact]

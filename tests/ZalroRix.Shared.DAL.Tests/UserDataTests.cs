@@ -148,5 +148,50 @@ namespace ZalroRix.Shared.DAL.Tests
             Assert.Equal(ZalroRix.Shared.DAL.DalWelletro.MigratePmWelletro.ExpectedVersion(), ZalroRix.Shared.DAL.DalWelletro.Version.GetMajorVersion());
             Assert.True(MigratePmUserData.MigrateDatabase(ZalroRix.Shared.DAL.DalUserData.Version.GetMajorVersion(), null));
         }
+
+        /// <summary>Deleting the transactions selected in one account's statement touches no other account's rows.</summary>
+        [Fact]
+        public void Deleting_selected_transactions_spares_those_of_another_account()
+        {
+            int mandatorId = SaveMandator("Muster AG", 1);
+            Guid own = Payment.Get(SaveAccountWithPayment(mandatorId, "CH9300762011623852957", 1m)).AccountId.Value;
+            Guid other = Payment.Get(SaveAccountWithPayment(mandatorId, "CH5604835012345678009", 1m)).AccountId.Value;
+            double balance;
+            DateTime at;
+            Guid mine = AccountTransaction.UpdateTransaction(KindOfDB.UserData, Guid.Empty, own, DateTime.Today, "Miete", "", -100m, out balance, out at);
+            Guid theirs = AccountTransaction.UpdateTransaction(KindOfDB.UserData, Guid.Empty, other, DateTime.Today, "Lohn", "", 50m, out balance, out at);
+
+            Assert.True(AccountTransaction.DeleteTransactions(KindOfDB.UserData, own, new[] { mine, theirs }, out balance, out at));
+            Assert.Null(AccountTransaction.GetTransactionFromId(mine));
+            Assert.NotNull(AccountTransaction.GetTransactionFromId(theirs));
+        }
+
+        /// <summary>An ISR payee whose address changed is found again by the start of its reference and its slip account.</summary>
+        [Fact]
+        public void An_isr_payee_whose_address_changed_stays_one_payee()
+        {
+            var payee = new BeneficiaryCreateOrUpdateParam { PaymentType = Constants.PaymentType.ESR5, BenAccount = "210000000003139471430009017",
+                BankAccount = "01-39139-1", BenAddr1 = "Robert Schneider AG", BenAddr2 = "Rue du Lac 1268", Date = DateTime.Today };
+            Guid first = Beneficiary.FreshUpAccount(payee);
+            payee.BenAddr2 = "Seeweg 5";
+
+            Assert.NotEqual(Guid.Empty, first);
+            Assert.Equal(first, Beneficiary.FreshUpAccount(payee));
+        }
+
+        /// <summary>A QR payment made from a payment list item with another amount carries that amount in its QR code.</summary>
+        [Fact]
+        public void A_qr_payment_from_a_list_item_has_the_amount_paid_in_its_qr_code()
+        {
+            var item = new VWPaymentListItem { PaymentType = (short)Constants.PaymentType.SwissQrCodeIsrPayment, Amount = 1949.75m, Currency = "CHF",
+                Abroad = false, QRManuallyCreated = 0, QRCode = string.Join("\r\n", "SPC", "0200", "1", "CH4431999123000889012", "S",
+                "Robert Schneider AG", "Rue du Lac", "1268", "2501", "Biel", "CH", "", "", "", "", "", "", "", "1949.75", "CHF", "", "", "", "", "", "",
+                "", "QRR", "210000000003139471430009017", "", "EPD") };
+            item.AccountId = Payment.Get(SaveAccountWithPayment(SaveMandator("Muster AG", 1), "CH9300762011623852957", 1m)).AccountId;
+
+            string qrCode = Payment.Get(Payment.AddPaymentFromPaymentList(item, "100", DateTime.Today, "", "", "", "", 0, 0)).QRCode;
+            Assert.Contains("100.00", qrCode);
+            Assert.DoesNotContain("1949.75", qrCode);
+        }
     }
 }

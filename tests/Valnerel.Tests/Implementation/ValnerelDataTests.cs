@@ -15,6 +15,7 @@ using Sellaza.Welletro.Valnerel.DataContracts;
 using Sellaza.Welletro.Valnerel.EntityContracts;
 using Sellaza.Welletro.Valnerel.EntityProvider.Providers;
 using Sellaza.Welletro.Valnerel.InternalContracts;
+using Sellaza.Welletro.Valnerel.Implementation.Crypto;
 using Sellaza.Welletro.Valnerel.Implementation.ProcessLogic;
 using XHelper;
 using XHelper.ServiceContracts;
@@ -106,6 +107,58 @@ namespace Valnerel.Tests.Implementation
             // The batch list and the worker's pending list page the same way.
             Assert.Empty((await new ValnerelCommImpl(this).GetBatchLogList("", 0, 10)).List);
             Assert.Empty((await new ValnerelIntraImpl(this).GetPendingBatchLogList(Guid.NewGuid())).List);
+        }
+
+        private ValnerelCommImpl CommWithFileStore()
+        {
+            HelperManager.ConfigManager.AppSettings["VALNERELStaticDataDir"] = Path.Combine(Path.GetTempPath(), "ValnerelDataTests", "Files");
+            return new ValnerelCommImpl(this);
+        }
+
+        [Fact]
+        public async Task AttachFilesWithoutIdsRemovesTheLinksAndKeepsTheFiles()
+        {
+            var comm = CommWithFileStore();
+            Guid parent = Guid.NewGuid();
+            Guid file = await comm.StartUploadFile(parent, Guid.Empty, "a.txt", "", "a.txt", "", "TXT", false, new byte[] { 1 }, 1);
+            await comm.AttachFile(parent, file, "Tag");
+
+            await comm.AttachFiles(parent, null, "Tag");
+            Assert.Empty((await comm.GetAttachedFiles(parent)).List);
+            Assert.NotNull(await comm.FindFileInfo(file));
+        }
+
+        [Fact]
+        public async Task BatchLogItemsAreFilteredByDateBeforeTheyArePaged()
+        {
+            // A batch log needs a stored contract, whose row the entities can't write here: the rows are written in SQL.
+            Guid batch = Guid.NewGuid(), older = Guid.NewGuid(), newer = Guid.NewGuid();
+            using (var connection = new SQLiteConnection(_connectionString))
+            using (var command = connection.CreateCommand())
+            {
+                connection.Open();
+                command.CommandText = "INSERT INTO Valnerel_BatchLog (Id, State, CreatedAt, CreatedByUserId, ModifiedAt, ModifiedByUserId, IsArchived, IsDeleted, ContractId, LogId) " +
+                    "VALUES (@b, 'Done', @new, @b, @new, @b, 0, 0, @b, @b);" +
+                    "INSERT INTO Valnerel_BatchLogItem (Id, Sequence, Type, State, CreatedAt, CreatedByUserId, ModifiedAt, ModifiedByUserId, IsArchived, IsDeleted, BatchLogId) " +
+                    "VALUES (@o, 1, 'KeyMgmReceiveE000', 'Done', @old, @b, @old, @b, 0, 0, @b), (@n, 2, 'KeyMgmReceiveE000', 'Done', @new, @b, @new, @b, 0, 0, @b)";
+                command.Parameters.AddWithValue("@b", batch);
+                command.Parameters.AddWithValue("@o", older);
+                command.Parameters.AddWithValue("@n", newer);
+                command.Parameters.AddWithValue("@old", new DateTime(2020, 1, 1));
+                command.Parameters.AddWithValue("@new", new DateTime(2024, 1, 1));
+                command.ExecuteNonQuery();
+            }
+
+            var page = (await new ValnerelCommImpl(this).GetBatchLogItemList(new DateTime(2023, 1, 1), null, "CreatedAt", 0, 1)).List;
+            Assert.Equal(newer, page.Single().Id);
+        }
+
+        [Fact]
+        public void ChecksumAndKeyFileCipherTakeLettersAboveLatin1()
+        {
+            // A user name or SBS login key with a euro sign: the checksum takes the letter's low byte, the cipher keeps it.
+            Assert.Equal(new Crc().CalcCrc32("CHF \u00AC"), new Crc().CalcCrc32("CHF \u20AC"));
+            Assert.Equal("Key \u20AC", ReverseCeasar.Decrypt(ReverseCeasar.Encrypt("Key \u20AC", 158), 158));
         }
 
         [Fact]
