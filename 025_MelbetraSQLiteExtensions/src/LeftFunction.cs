@@ -19,10 +19,6 @@ namespace Melbetra.SQLiteExtensions
             }
             int length = Convert.ToInt32(args[1]);
             
-            if (args[0] == DBNull.Value)
-            {
-                return DBNull.Value;
-            }
             if (args[0].GetType() == typeof(byte[]))
             {
                 byte[] orig = (byte[])args[0];

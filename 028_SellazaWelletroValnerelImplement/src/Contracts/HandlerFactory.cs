@@ -19,8 +19,6 @@ namespace Sellaza.Welletro.Valnerel.Implementation.Contracts
         /// Entity context interface
         /// </summary>
         private readonly IEntityProvider ctx;
-        //Static instance of factory
-        private static HandlerFactory inst;
         /// <summary>
         /// An empty static constructor stops the type from being marked beforefieldinit, so static
         /// field setup runs when the type is first used.
