@@ -140,7 +140,7 @@ namespace Sellaza.Welletro.Common.Service
 
         public virtual void Info(string message, object obj, [CallerMemberName] string memberName = "", [CallerFilePath] string sourceFilePath = "", [CallerLineNumber] int sourceLineNumber = 0)
         {
-            TrackerHelper.SendTrackerMessage(message, "", "Info", moduleName, sourceFilePath, sourceLineNumber, null, memberName, loggerContext, null, correlationId);
+            TrackerHelper.SendTrackerMessage(message, obj?.ToString() ?? "", "Info", moduleName, sourceFilePath, sourceLineNumber, null, memberName, loggerContext, null, correlationId);
         }
 
         public virtual void Trace(string message, Exception exception, Type typeOfCaller = null, [CallerMemberName] string memberName = "", [CallerFilePath] string sourceFilePath = "", [CallerLineNumber] int sourceLineNumber = 0, params object[] args)
