@@ -37,7 +37,10 @@ namespace Sellaza.Welletro.Common.Service
 
             // When the MailHost setting exists it replaces the host argument. MailPort and
             // MailTimeout keep the defaults above when their keys are absent.
-            NameValueCollections.TryGetValue(ConfigurationManager.AppSettings, "MailHost", ref host);
+            string configHost = null;
+            NameValueCollections.TryGetValue(ConfigurationManager.AppSettings, "MailHost", ref configHost);
+            if (configHost.IsVisible())
+                host = configHost;
             NameValueCollections.TryGetValue(ConfigurationManager.AppSettings, "MailPort", ref port);
             NameValueCollections.TryGetValue(ConfigurationManager.AppSettings, "MailSender", ref sender);
             NameValueCollections.TryGetValue(ConfigurationManager.AppSettings, "MailTestTo", ref testingTo);
