@@ -50,7 +50,7 @@ namespace Sellaza.Welletro.Common.Service
 
                 // Passing args makes message a format string, so braces in a plain message with
                 // args would throw and the message would be dropped.
-                if (args != null) message = string.Format(message, args);
+                if (args != null && args.Length > 0) message = string.Format(message, args);
                 string methodFullName;
                 if (typeOfCaller != null) methodFullName = string.Format("{0}.{1}", typeOfCaller.Name, method); else methodFullName = method;
                 var trackerMsg = new TraceMessage() { Message = message, Server = Environment.MachineName, Module = module, Method = methodFullName, Detail = detail, Duration = duration, MessageType = type, Source = source, CorrelationId = correlationId };
