@@ -27,10 +27,10 @@ namespace XHelper.Avaloq
         private string _activeSession = null;
         private WebProxy _proxy = null;
         /// <summary>
-        /// Static, so every instance shares the last client created; a login on one instance
-        /// replaces the client another instance's SubmitMTan or Logout will use.
+        /// Per instance, so a login on one instance does not replace the client another
+        /// instance's SubmitMTan or Logout will use.
         /// </summary>
-        private static Sellaza.Welletro.Valnerel.CommModule.Jobs.Avaloq.AuthenticatorImplService _service;
+        private Sellaza.Welletro.Valnerel.CommModule.Jobs.Avaloq.AuthenticatorImplService _service;
         #endregion
         public Func<string, int, object[], Task<bool>> LogDelegate = null;
         public LoginTypes LoginType { get; set; }
@@ -165,9 +165,12 @@ namespace XHelper.Avaloq
             };
             try
             {
-                // Built without the configured base URL and without the proxy, unlike
-                // DoPartialLogin.
-                _service = new AuthenticatorImplService();
+                // Built with the configured base URL and the proxy, like DoPartialLogin.
+                _service = new AuthenticatorImplService(BaseUrl + AUTHENTICATE_URL);
+                if (_proxy != null)
+                {
+                    _service.Proxy = _proxy;
+                }
                 _service.CookieContainer = new CookieContainer();
                 string str = _service.getSession(null);
                 authenticationResultTO aRs_ = _service.authenticate(c, str, null);
@@ -207,8 +210,12 @@ namespace XHelper.Avaloq
             request.UserAgent = UserAgent;
             request.MediaType = MEDIA_TYPE;
             // Reuses the SOAP client's certificates so both endpoints see the same client
-            // identity; no proxy is set here, unlike getXsrfCookeAsync.
+            // identity; the proxy is set as in getXsrfCookeAsync.
             request.ClientCertificates = _service.ClientCertificates;
+            if (_proxy != null)
+            {
+                request.Proxy = _proxy;
+            }
             try
             {
                 HttpWebResponse response = (HttpWebResponse)request.GetResponse();
@@ -335,9 +342,8 @@ namespace XHelper.Avaloq
             int userSelectedChoice_ = await userInputHandler.SelectUserChoiceTask(mtanNumberChoice_, batchLogId, "NumberSelection", "PleaseSelectPhoneNumber");
             if (userSelectedChoice_ != -1)
             {
-                // The index the user picked is not sent; the server's preselected entry (or "0")
-                // is sent instead.
-                newCredential_.userChoice = findMtanNumberChoice(result.mtanNumberChoices);
+                // The index the user picked is sent.
+                newCredential_.userChoice = userSelectedChoice_.ToString();
                 result = _service.authenticate(newCredential_, authSession, null);
                 await logger.Debug("Exited processMtanNumberChoirceRequired");
                 RetValue_.StatusCode = (int)result.resultType;
