@@ -174,7 +174,7 @@ namespace XHelper.Avaloq.Commands
                     {
                         // Quotes become spaces, not empty, so a quoted name keeps surrounding
                         // spaces; Path.GetFileName drops any directory part the server sends.
-                        string serverFileName = Path.GetFileName(headers.ContentDisposition.FileName.Replace('\"', ' '));
+                        string serverFileName = Path.GetFileName((headers.ContentDisposition.FileName ?? string.Empty).Replace('\"', ' '));
                         string candidatePath = Path.Combine(outputDirectory, serverFileName);
                         // The server name is used only when it is non-blank and its full path
                         // stays inside outputDirectory; a name that resolves outside it keeps the
