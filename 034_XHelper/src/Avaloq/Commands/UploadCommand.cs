@@ -177,17 +177,22 @@ namespace XHelper.Avaloq.Commands {
 		}
 
 		/// <summary>
-		/// Reads and rewrites the whole file with the default encoding, so it also alters the file
+		/// Reads and rewrites the whole file in its own encoding, so it also alters the file
 		/// the caller supplied.
 		/// </summary>
 		protected void removeCRLF(string fullPath) {
 			// Read text File_ 
-			string resultString = File.ReadAllText(fullPath);
+			string resultString;
+			Encoding encoding;
+			using (var reader = new StreamReader(fullPath, Encoding.GetEncoding(28591), true)) {
+				resultString = reader.ReadToEnd();
+				encoding = reader.CurrentEncoding;
+			}
 
 			// Convert all CRLF line endings to LF
 			resultString = resultString.Replace("\r\n", "\n");
 
-			File.WriteAllText(fullPath, resultString);
+			File.WriteAllText(fullPath, resultString, encoding);
 		}
 
 		#endregion Methods
