@@ -27,7 +27,7 @@ namespace XHelper.Crypto
 
             byte[] sha256 = _sha256.ComputeHash(s256HashValue);
 
-            _sha256.Clear();
+            _sha256.Initialize();
 
             return sha256;
         }
