@@ -125,7 +125,7 @@ namespace XHelper.Ebics
 			doc.AppendChild(doc_node);
 
 			/* Include parent namespaces... */
-			XAttribute[] attributes2Add = XDocument.Parse(sourceDoc.OuterXml).Descendants().Attributes().Where(x => x.IsNamespaceDeclaration).ToArray();
+			XAttribute[] attributes2Add = XDocument.Parse(sourceDoc.OuterXml).Descendants(XName.Get("SignedInfo", SigNs)).First().AncestorsAndSelf().Reverse().Attributes().Where(x => x.IsNamespaceDeclaration).ToArray();
 			foreach (XAttribute atr in attributes2Add)
 			{
 				string val = atr.Value;
