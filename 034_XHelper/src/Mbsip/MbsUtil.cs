@@ -217,16 +217,16 @@ namespace XHelper.Mbsip
 		}
 
 		/// <summary>
-		/// The outer and inner search both use "StsTxt", so statusText comes from the first StsTxt
-		/// nested inside the first StsTxt and StsNb is looked for only inside that element. True
-		/// only means the outer element exists; either out value may still be null.
+		/// statusText and statusNumber come from the first StsTxt and StsNb nested inside the
+		/// first MBS_Status_Responses element, the root or below it. True only means the outer
+		/// element exists; either out value may still be null.
 		/// </summary>
 		public static bool ParseTextFromResponseFailureXml(byte[] inputFile, out string statusText, out string statusNumber)
 		{
 			statusText = null;
 			statusNumber = null;
 			bool isValid = false;
-			const string StatusIndicationTag = "StsTxt";
+			const string StatusIndicationTag = "MBS_Status_Responses";
 			const string StatusTextIndicationTag = "StsTxt";
 			const string StatusNumberIndicationTag = "StsNb";
 			try
@@ -237,7 +237,7 @@ namespace XHelper.Mbsip
 				doc.Load(fs);
 				fs.Close();
 				fs = null;
-				XmlNodeList rootnl = doc.DocumentElement.GetElementsByTagName(StatusIndicationTag);
+				XmlNodeList rootnl = doc.GetElementsByTagName(StatusIndicationTag);
 				if (rootnl.Count > 0)
 				{
 					if (rootnl.Item(0) is XmlElement)
