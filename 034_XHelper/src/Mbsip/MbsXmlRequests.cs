@@ -14,8 +14,8 @@ namespace XHelper.Mbsip
 		private static bool _UnloadEventSet;
 
 		/// <summary>
-		/// Values are inserted by string.Format without XML escaping, so any '&lt;', '&amp;' or
-		/// quote in them changes the document. Argument 7 (RequestType) fills SubTp.
+		/// Values are XML-escaped before string.Format inserts them, so any '&lt;', '&amp;' or
+		/// quote in them stays text. Argument 7 (RequestType) fills SubTp.
 		/// </summary>
 		public static string CreateXmlSingleItemRequest(string MsgId, string BtchCtr, string Ccy, string IBAN, string RestrtDtTm, string DspsrNm, string DspsrNbr, string RequestType)
 		{
@@ -47,7 +47,7 @@ namespace XHelper.Mbsip
 "</AddtlSgntrInf>\r\n" +
 "</XMLDSig>\r\n" +
 "</MBS_Request_Message>\r\n" +
-"</Document>\r\n", MsgId, BtchCtr, Ccy, IBAN, RestrtDtTm, DspsrNm, DspsrNbr, RequestType);
+"</Document>\r\n", System.Security.SecurityElement.Escape(MsgId), System.Security.SecurityElement.Escape(BtchCtr), System.Security.SecurityElement.Escape(Ccy), System.Security.SecurityElement.Escape(IBAN), System.Security.SecurityElement.Escape(RestrtDtTm), System.Security.SecurityElement.Escape(DspsrNm), System.Security.SecurityElement.Escape(DspsrNbr), System.Security.SecurityElement.Escape(RequestType));
 
 
 			}
