@@ -618,7 +618,7 @@ namespace XHelper.Mbsip
                             }
                         }
                     }
-                    rez = true;
+                    rez = overallRez;
                 }
             }
             catch (Exception ex)
@@ -646,7 +646,8 @@ namespace XHelper.Mbsip
                         if (overallRez)
                         {
                             Byte[] FileBytes = null;
-                            if (MbsipUtil.LoadFileIntoBytes(FileNameToSend, out FileBytes))
+                            overallRez = MbsipUtil.LoadFileIntoBytes(FileNameToSend, out FileBytes);
+                            if (overallRez)
                             {
                                 if (FileBytes != null)
                                 {
@@ -695,7 +696,7 @@ namespace XHelper.Mbsip
                             }
                         }
                     }
-                    rez = true;
+                    rez = overallRez;
                 }
             }
             catch (Exception ex)
@@ -753,6 +754,7 @@ namespace XHelper.Mbsip
                             }
                         }
                     }
+                    rez = overallRez;
                 }
             }
             catch (Exception ex)
@@ -1293,7 +1295,19 @@ namespace XHelper.Mbsip
                     {
                         if ((PreviousByte == 92) && (CurrentByte == 234))
                         {
-                            read = true;
+                            cache_stream.WriteByte((byte)234);
+                            try
+                            {
+                                CurrentByte = this._sslStream.ReadByte();
+                            }
+                            catch (IOException ioex)
+                            {
+                                this.FatalCommunicationError = true;
+                                CurrentByte = -1;
+                                LoggerCS.Logs_Info("Timeout during read operation (12)");
+                                var innerEx = ioex.InnerException;
+                            }
+                            read = (CurrentByte != -1);
                         }
                         else
                         {
