@@ -103,7 +103,7 @@ namespace XHelper.Mbsip
                 // not necessarily overwritten.
                 MbsipUtil.SaveBytesIntoFileWithUniqueName(FilePathAndNameWhereToSave, _FileBytesDeCompressed);
             }
-            catch (Exception exp) { LoggerCS.Logs_Exception(exp.ToString()); }
+            catch (Exception exp) { LoggerCS.Logs_Exception(exp.ToString()); throw; }
         }
     }
 }
