@@ -394,7 +394,10 @@ namespace XHelper
                 memoryStream = new MemoryStream(cipheredText);
                 cryptoStream = new CryptoStream(memoryStream, decryptor, CryptoStreamMode.Read);
                 fromEncrypt = new byte[cipheredText.Length];
-                cryptoStream.Read(fromEncrypt, 0, fromEncrypt.Length);
+                int totalRead = 0;
+                int bytesRead;
+                while ((bytesRead = cryptoStream.Read(fromEncrypt, totalRead, fromEncrypt.Length - totalRead)) > 0) { totalRead += bytesRead; }
+                Array.Resize(ref fromEncrypt, totalRead);
             }
             finally
             {
