@@ -243,7 +243,7 @@ namespace XHelper
             {
                 await Task.Run(() =>
                 {
-                    using (FileStream sourceStream = new FileStream(fileName, FileMode.Open, FileAccess.ReadWrite,
+                    using (FileStream sourceStream = new FileStream(fileName, FileMode.Open, FileAccess.Read,
                         FileShare.ReadWrite))
                     {
                         using (StreamReader sourceReader = new StreamReader(sourceStream, Encoding.GetEncoding(_LATIN1)))
@@ -352,6 +352,7 @@ namespace XHelper
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
@@ -375,6 +376,7 @@ namespace XHelper
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
@@ -392,13 +394,15 @@ namespace XHelper
             {
                 if (overWrite)
                 {
-                    // The existence check and the delete are separate steps, so another writer can
-                    // recreate the destination before the move, which then fails silently.
+                    // The existence check and the copy are separate steps, so another writer can
+                    // change the destination in between.
                     if (await Exists(destFileName))
                     {
-                        // Deletion happens before the move is tried, so if the move fails the old
-                        // destination is already gone.
-                        await DeleteFile(destFileName);
+                        // The source is copied over the destination before it is removed, so if the
+                        // copy fails the old destination is kept.
+                        await CopyFile(sourceFileName, destFileName, true);
+                        await DeleteFile(sourceFileName);
+                        return;
                     }
                 }
                 await MoveFile(sourceFileName, destFileName);
@@ -420,10 +424,10 @@ namespace XHelper
         {
             try
             {
-                // With openIfExists true, an existing file is not truncated, so a shorter source
-                // leaves old trailing bytes; a null stream from CreateFile makes CopyTo throw,
-                // which returns false.
+                // With openIfExists true, an existing file is opened and truncated before copying;
+                // a null stream from CreateFile makes SetLength throw, which returns false.
                 Stream destinationStream = await this.CreateFile(newFileName, true);
+                destinationStream.SetLength(0);
                 sourceStream.CopyTo(destinationStream);
                 // Both streams are closed here only on success; on an exception they stay open.
                 sourceStream.Close();
@@ -581,9 +585,8 @@ namespace XHelper
                 using (var fs = new FileStream(sourceFile, FileMode.Open, FileAccess.Read))
                 {
                     // Segment numbers are one-based: segment 3 of size 1024 starts at byte 2048;
-                    // the multiplication is int, so large segment numbers or sizes overflow before
-                    // the EOF check.
-                    int startPosition = (segmentNumber - 1)*segmentSize;
+                    // the multiplication is done in long, so offsets beyond int range are kept.
+                    long startPosition = (long)(segmentNumber - 1)*segmentSize;
                     // The length is taken from FileInfo created before the stream was opened, so a
                     // file that changes in between can disagree with the stream.
                     if (startPosition >= fInfo.Length)
@@ -627,16 +630,14 @@ namespace XHelper
                     throw new FileNotFoundException("GetNumSegments() cannot find file.", sourceFile);
                 }
                 var fileInfo = new FileInfo(sourceFile);
-                // Integer division plus the +1 below counts a trailing partial segment, but an
-                // exact multiple also gains one extra segment: 2048 bytes at 1024 per segment
-                // gives 2 + 1 = 3, and ReadFile then throws for segment 3 because it starts at
-                // EOF.
-                numSegments = fileInfo.Length/segmentSize;
+                // Rounding the division up counts a trailing partial segment, while an exact
+                // multiple gains none: 2048 bytes at 1024 per segment gives 2.
+                numSegments = (fileInfo.Length + segmentSize - 1)/segmentSize;
             });
             
-            // An empty file still reports one segment; a segmentSize of zero throws
+            // An empty file reports no segments; a segmentSize of zero throws
             // DivideByZeroException inside the task.
-            return Convert.ToInt32(numSegments + 1);
+            return Convert.ToInt32(numSegments);
         }
 
 
