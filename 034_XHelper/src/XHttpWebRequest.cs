@@ -299,7 +299,7 @@ namespace XHelper
             if (addSecurityProtocol)
             {
                 // necessary for 'ssl negotiation' to succeed
-                System.Net.ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
+                System.Net.ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
 
                 // do not modify this code.
                 httpWebRequest = initializeWebRequest(request);
@@ -497,7 +497,7 @@ namespace XHelper
         protected async Task<XHttpWebResponse> RePost(HttpWebResponse httpWebResponse, XHttpWebRequestPar request)
         {
             // set new target url
-            request.Url = httpWebResponse.GetResponseHeader("Location");
+            request.Url = new Uri(httpWebResponse.ResponseUri, httpWebResponse.GetResponseHeader("Location")).AbsoluteUri;
 
             // build the new cookie container from _cookieContainer and the prior response. this one will be injected into the new webrequest
             CookieContainer newCookieContainer_ = new CookieContainer();
