@@ -35,7 +35,7 @@ namespace XHelper
 
         public async Task Info(string message, string objectDescription)
         {
-            await Task.Run(() => { Console.WriteLine( string.Format("Message: {0}\r\nDescription: {1}", message,objectDescription)); });
+            await Task.Run(() => { _logger.Info( string.Format("Message: {0}\r\nDescription: {1}", message,objectDescription)); });
         }
 
         public async Task Info<T>(IFormatProvider formatProvider, T value)
