@@ -472,8 +472,8 @@ namespace WelleTro.SELLAZAUpdate.ApplicationUpdater
           {
             if (0 == string.Compare(command, "copy", true))
             {
-              stringArray = arg.Split(' ');
-              File.Copy(stringArray[0], stringArray[1], true);
+              stringArray = attr.Value.Split(' ');
+              File.Copy(ResolveVariables(stringArray[0]), ResolveVariables(stringArray[1]), true);
               continue;
             }
             if (0 == string.Compare(command, "delete", true))
