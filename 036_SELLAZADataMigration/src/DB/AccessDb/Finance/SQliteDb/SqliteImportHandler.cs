@@ -48,6 +48,7 @@ namespace SELLAZA.DataMigration.DB.AccessDb.Finance.SQliteDb {
 						var properties = record.GetType().GetProperties();
 						var parameters = CreateParameters(record, properties);
 
+						cmd.Parameters.Clear();
 						cmd.Parameters.AddRange(parameters.ToArray());
 						cmd.Prepare();
 
@@ -104,6 +105,7 @@ namespace SELLAZA.DataMigration.DB.AccessDb.Finance.SQliteDb {
 						var properties = record.GetType().GetProperties();
 						var parameters = CreateParameters(record, properties);
 
+						cmd.Parameters.Clear();
 						cmd.Parameters.AddRange(parameters.ToArray());
 						cmd.Prepare();
 
