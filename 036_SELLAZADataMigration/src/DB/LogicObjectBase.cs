@@ -213,7 +213,7 @@ namespace SELLAZA.DataMigration.DB {
 						&& srcProp != null
 						&& srcProp.GetSetMethod(true) != null
 						&& !srcProp.GetSetMethod(true).IsPrivate
-						&& (srcProp.GetSetMethod().Attributes & MethodAttributes.Static) == 0
+						&& (srcProp.GetSetMethod(true).Attributes & MethodAttributes.Static) == 0
 						&& (excludedProperties is null || excludedProperties.Count == 0 || !excludedProperties.Contains(srcProp.Name)));
 				}
 			}
