@@ -61,8 +61,8 @@ namespace SELLAZA.DataMigration.Utils
 
             var tasksList = new List<Task>();
 
-            // The import handler is disposed when this block ends, which can happen before the
-            // queued insert task has finished.
+            // The import handler is disposed when this block ends, after the queued insert task
+            // has finished.
             using (var importHandler = new SqliteImportHandler(sqlitePath))
             {
                 var sqliteCustomers = mapper.MapCollection<Customer>(accessCustomers);
@@ -99,6 +99,8 @@ namespace SELLAZA.DataMigration.Utils
                     accessConnectionManager.Dispose();
                     contactsAccessDbContext.Dispose();
                 }
+
+                tasksList.ForEach(t => t.Wait());
             }
 
             // Wait rethrows any insert failure wrapped in an AggregateException, and in that case
