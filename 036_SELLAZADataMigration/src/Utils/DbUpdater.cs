@@ -292,23 +292,24 @@ namespace SELLAZA.DataMigration.Utils
                 break;
               case 7:
                 // Errors here are ignored so the step also runs on files where some of these views
-                // are missing. The drops stop at the first error.
+                // are missing. Each drop is tried on its own, so one missing view does not skip the
+                // others.
                 try
                 {
                   sql = "DROP VIEW [VWKontoblatt]";
-                  ExecuteString(sql, cmd);
+                  TryExecuteString(sql, cmd);
                   sql = "DROP VIEW [VWMWStAbrBruttoBetrag]";
-                  ExecuteString(sql, cmd);
+                  TryExecuteString(sql, cmd);
                   sql = "DROP VIEW [VWMWStAbrBruttoBetragGruppe]";
-                  ExecuteString(sql, cmd);
+                  TryExecuteString(sql, cmd);
                   sql = "DROP VIEW [VWMWStAbrMWStBetrag]";
-                  ExecuteString(sql, cmd);
+                  TryExecuteString(sql, cmd);
                   sql = "DROP VIEW [VWMWStAbrMWStBetragGruppe]";
-                  ExecuteString(sql, cmd);
+                  TryExecuteString(sql, cmd);
                   sql = "DROP VIEW [VWMWStAbrBetraege]";
-                  ExecuteString(sql, cmd);
+                  TryExecuteString(sql, cmd);
                   sql = "DROP VIEW [VWMWSTAbrechnungEffektiv]";
-                  ExecuteString(sql, cmd);
+                  TryExecuteString(sql, cmd);
                 }
                 catch (Exception)
                 {
@@ -982,6 +983,20 @@ namespace SELLAZA.DataMigration.Utils
     {
       cmd.CommandText = query;
       return cmd.ExecuteNonQuery();
+    }
+
+    /// <summary>
+    /// Runs the statement like ExecuteString, but ignores any error it raises.
+    /// </summary>
+    private void TryExecuteString(string query, OleDbCommand cmd)
+    {
+      try
+      {
+        ExecuteString(query, cmd);
+      }
+      catch (Exception)
+      {
+      }
     }
 
     /// <summary>
