@@ -131,9 +131,8 @@ namespace SELLAZA.DataMigration.Utils
                     List<FGSelteDorInvoiceDun> invoiceDuns = this.PopulateFGSelteDorInvoiceDun(documentMahn, invoiceIds);
                     List<FGSelteDorUnassignedPayM> unassignedPayMs = this.PupulateFGSelteDorUnassignedPayMs(documentBesr);
 
-                    // The using block can dispose the import handler as soon as the task is
-                    // queued, before the inserts run.
-                    using (var connection = new SqliteImportHandler(sqliteMandantFibuConnection))
+                    // The task disposes the import handler once its inserts are done.
+                    var connection = new SqliteImportHandler(sqliteMandantFibuConnection);
                     {
                         try
                         {
@@ -142,15 +141,18 @@ namespace SELLAZA.DataMigration.Utils
                             // reading the next Access file.
                             tasks.Add(Task.Run(() =>
                             {
-                                connection.Insert(journals);
-                                connection.Insert(financialInstitution);
-                                connection.Insert(invoice);
-                                connection.Insert(FGSelteDorFiscalYear);
-                                connection.Insert(chartOfAccounts);
-                                connection.Insert(fiscalYearAccounts);
-                                connection.Insert(invoiceItems);
-                                connection.Insert(invoiceDuns);
-                                connection.Insert(unassignedPayMs);
+                                using (connection)
+                                {
+                                    connection.Insert(journals);
+                                    connection.Insert(financialInstitution);
+                                    connection.Insert(invoice);
+                                    connection.Insert(FGSelteDorFiscalYear);
+                                    connection.Insert(chartOfAccounts);
+                                    connection.Insert(fiscalYearAccounts);
+                                    connection.Insert(invoiceItems);
+                                    connection.Insert(invoiceDuns);
+                                    connection.Insert(unassignedPayMs);
+                                }
                             }));
                         }
                         catch (Exception)
@@ -483,7 +485,7 @@ namespace SELLAZA.DataMigration.Utils
         {
             string result = string.Empty;
 
-            if (!string.IsNullOrEmpty(ERSTELLT))
+            if (!string.IsNullOrWhiteSpace(ERSTELLT))
             {
                 string year = ERSTELLT.Substring(0, 4);
                 string mounth = ERSTELLT.Substring(4, 2);
