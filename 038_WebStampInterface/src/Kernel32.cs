@@ -109,9 +109,9 @@ public class Kernel32
 
                 foreach (string item in tmp)
                 {
-                    // Lines whose value itself contains '=' split into more than two parts and are
-                    // skipped.
-                    string[] entry = item.Split(new Char[] { '=' });
+                    // Only the first '=' separates the key; later ones stay part of the
+                    // value.
+                    string[] entry = item.Split(new Char[] { '=' }, 2);
                     if (entry.Length == 2)
                     {
                         string key = entry[0];
