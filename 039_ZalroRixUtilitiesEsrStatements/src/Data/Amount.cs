@@ -118,7 +118,7 @@ namespace ZalroRix.Utilities.EsrStatements.Data
 
         public override int GetHashCode()
         {
-            return (int)this.value;
+            return this.value.HasValue ? (int)this.value.Value : 0;
         }
 
         /// <summary>
