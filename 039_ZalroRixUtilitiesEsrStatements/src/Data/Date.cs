@@ -191,7 +191,7 @@ namespace ZalroRix.Utilities.EsrStatements.Data
 
         public override int GetHashCode()
         {
-            return (int)this.date.Value.Ticks;
+            return this.date.HasValue ? (int)this.date.Value.Ticks : 0;
         }
 
         public static bool operator ==(Date date1, Date date2)
