@@ -27,8 +27,8 @@ namespace ZalroRix.Utilities.EsrStatements.Data
         private const string CsvFieldDelimiter = "\"";
 
         /// <summary>
-        /// Errors added through AddParseErrors land here. GetParseErrors also appends the
-        /// transaction and total errors into this same collection.
+        /// Errors added through AddParseErrors land here. GetParseErrors combines them with the
+        /// transaction and total errors in a separate collection.
         /// </summary>
         protected ParseErrors parseErrors;
 
@@ -536,15 +536,19 @@ namespace ZalroRix.Utilities.EsrStatements.Data
 
 
         /// <summary>
-        /// Adds into this instance's own collection rather than a copy and returns it.
+        /// Adds into a new collection rather than this instance's own one and returns it.
         /// listEsrCreditTransaction must not be null, or the foreach throws.
         /// </summary>
         private ParseErrors GetParseErrors()
         {
-            ParseErrors resultErrors = parseErrors;
+            ParseErrors resultErrors = new ParseErrors();
+            resultErrors.AddRange(parseErrors);
             foreach (EsrCreditTransaction esrCreditTransaction in listEsrCreditTransaction)
             {
-                resultErrors.AddRange(esrCreditTransaction.GetParseErrors());
+                if (esrCreditTransaction != null)
+                {
+                    resultErrors.AddRange(esrCreditTransaction.GetParseErrors());
+                }
             }
             if (esrTotalTransaction != null)
             {
