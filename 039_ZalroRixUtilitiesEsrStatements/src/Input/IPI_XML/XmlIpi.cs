@@ -232,7 +232,7 @@ namespace ZalroRix.Utilities.EsrStatements.Input.IPI_XML
                     referenceNumber = XmlFunctions.GetSingleNodeText(xmlNodeEntry, xmlNamespaceManager,
                         XPath_NodeRemittanceInfo, XmlFunctions.NodeType.EsrCustomerNo, ref parseErrors);
 
-                    if (transferReason == "11" || !string.IsNullOrEmpty(transferReason))
+                    if (!string.IsNullOrEmpty(referenceNumber))
                     {
                         referenceNumber = GetIpiReferenceNumber(referenceNumber);
                     }
