@@ -46,7 +46,7 @@ namespace ZalroRix.Utilities.EsrStatements.Input.V11
             {
                 case EsrFieldType.Numeric:
                     {
-                        bool isRecognized = this.esrFieldValue.text.IsNumeric() || this.esrFieldValue.text.IsAlphaNumeric();
+                        bool isRecognized = this.esrFieldValue.text.IsNumeric();
                         // Trimming is tried only after the raw text fails. After trimming only
                         // purely numeric text is accepted.
                         if (!isRecognized && (esrRecordDescription.trimmedChars != null))
