@@ -43,7 +43,7 @@ namespace ZalroRix.NovaCloud.NAXGUI.Configuration
 			this.listViewDataSet.PopulateListView += new ObjectListView.PopulateListViewHandler(this.listViewDataSet_PopulateListView);
 			this.listViewDataSet.ContextMenuStrip.Opening += new CancelEventHandler(this.ContextMenuStrip_Opening);
 			// Static event subscription keeps this panel reachable from the event centre, and it
-			// is never unsubscribed here.
+			// is removed again in Dispose.
 			EventCenter.NovaUsersSynchronized += new EventCenter.NovaUsersSynchronizedHandler(this.EventCenter_NovaUsersSynchronized);
 		}
 
@@ -199,6 +199,7 @@ namespace ZalroRix.NovaCloud.NAXGUI.Configuration
 
 		protected override void Dispose(bool disposing)
 		{
+			EventCenter.NovaUsersSynchronized -= new EventCenter.NovaUsersSynchronizedHandler(this.EventCenter_NovaUsersSynchronized);
 			if (disposing && this.components != null)
 			{
 				this.components.Dispose();
