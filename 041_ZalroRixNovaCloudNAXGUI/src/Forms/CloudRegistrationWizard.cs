@@ -119,7 +119,7 @@ namespace ZalroRix.NovaCloud.NAXGUI.Forms
         /// </summary>
         public void SetWebShopEmailAddress(string webShopEmailAddress, bool overwrite = false, bool updateUI = false)
         {
-            updateUI = WebShopEmailAddress == null;
+            updateUI = updateUI || WebShopEmailAddress == null;
 
             // An existing value is kept unless overwrite is true. With overwrite, passing null
             // clears the stored value.
@@ -145,7 +145,7 @@ namespace ZalroRix.NovaCloud.NAXGUI.Forms
         /// <param name="updateUI">Indicates whether the user interface should be updated</param>
         public void SetContactInfo(ContactInfoDto contactInfo, bool overwrite = false, bool updateUI = false)
         {
-            updateUI = ContactInfo == null;
+            updateUI = updateUI || ContactInfo == null;
 
             if (ContactInfo == null || overwrite)
             {
@@ -167,7 +167,7 @@ namespace ZalroRix.NovaCloud.NAXGUI.Forms
         /// <param name="updateUI">Indicates whether the user interface should be updated</param>
         public void SetRegistrationInfo(RegistrationInfoDto registrationInfo, bool overwrite = false, bool updateUI = false)
         {
-            updateUI = RegistrationInfo == null;
+            updateUI = updateUI || RegistrationInfo == null;
 
             if (RegistrationInfo == null || overwrite)
             {
