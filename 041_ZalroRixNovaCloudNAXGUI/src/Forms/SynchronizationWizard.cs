@@ -259,6 +259,7 @@ namespace ZalroRix.NovaCloud.NAXGUI.Forms
             {
                 using (new ShowWaitCursor(this))
                 {
+                    var previousStep = this.CurrentStep;
                     this.Manager.SynchronizationOption = this.SynchronizationOption;
                     // The option is copied to the manager before NextStep, because the step chosen
                     // may depend on it.
@@ -267,7 +268,7 @@ namespace ZalroRix.NovaCloud.NAXGUI.Forms
                     var oldIndex = e.OldIndex;
 
                     // Leaving a merge page with unset merge operations cancels the switch.
-                    // CurrentStep was already advanced above and is not reset.
+                    // CurrentStep was already advanced above and is reset to the previous step.
                     if (((oldIndex == (int)PaymentServiceSyncWizardPageIndices.SynchronizationUploadPage) && !this.uploadMergeControl.IsValid)
                         || ((oldIndex == (int)PaymentServiceSyncWizardPageIndices.SynchronizationDownloadPage) && !this.downloadMergeControl.IsValid))
                     {
@@ -277,6 +278,7 @@ namespace ZalroRix.NovaCloud.NAXGUI.Forms
                             MessageBox.Show(TextCodes.OnlyContinueIfAllMergeOperationsHaveBeenSet);
                         }
 
+                        this.CurrentStep = previousStep;
                         e.Cancel = true;
                         return;
                     }
