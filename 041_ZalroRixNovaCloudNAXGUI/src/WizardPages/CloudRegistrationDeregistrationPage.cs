@@ -46,7 +46,7 @@ namespace ZalroRix.NovaCloud.NAXGUI.WizardPages
             {
                 return Wizard.NextPages.Count > 1;
             }
-            return Wizard.BackPages.Count > 1;
+            return Wizard.BackPages.Count > 0;
         }
 
         protected override bool ProcessBeforeLeavePage(bool moveForward)
