@@ -35,11 +35,15 @@ namespace ZalroRix.InkassoApp.Commands
             return _targetExcecuteMethod != null;
         }
 
-        public void Execute(object parameter)
+        public async void Execute(object parameter)
         {
-            // Wait blocks the calling thread until the task finishes and wraps any failure in an
-            // AggregateException; on the UI thread a task that resumes there can deadlock.
-            _targetExcecuteMethod?.Invoke()?.Wait();
+            // Awaiting frees the calling thread until the task finishes; any failure is
+            // rethrown on the captured context.
+            var task = _targetExcecuteMethod?.Invoke();
+            if (task != null)
+            {
+                await task;
+            }
         }
     }
 }
