@@ -44,6 +44,7 @@ namespace InkassoApp
             {
                 // No window is created when migration fails; PrepareDatabase has already shown the
                 // message and logged the error.
+                Shutdown();
                 return;
             }
 
