@@ -73,7 +73,7 @@ namespace ZalroRix.InkassoApp.Services
         /// </summary>
         private async Task<bool> Import(string fileName)
         {
-            // Always ends with false, so the caller's reload branch is never reached from here.
+            // Ends with false unless ISR records were read, so the caller reloads only after a read.
             if (!string.IsNullOrWhiteSpace(fileName))
             {
                 using (Stream isrFileConverted = GetFileStream(fileName))
@@ -98,6 +98,7 @@ namespace ZalroRix.InkassoApp.Services
                         if (isr != null && isr.Records.Any())
                         {
                             MessageBox.Show($"Please process Isr records!");
+                            return true;
                         }
                     }
 
