@@ -43,10 +43,11 @@ namespace ZalroRix.InkassoApp.ViewModels
         {
             get
             {
-                // The first read loads the list synchronously by blocking on Reload, so the first
-                // binding stalls the caller until the repository answers.
+                // The first read loads the list synchronously by blocking on Reload, which runs off
+                // the calling thread, so the first binding stalls the caller until the repository
+                // answers.
                 if (_pendingLsvOrders == null)
-                    Reload().Wait();
+                    Task.Run(() => Reload()).Wait();
                 return _pendingLsvOrders;
             }
             private set
@@ -88,7 +89,7 @@ namespace ZalroRix.InkassoApp.ViewModels
                     NotifyPropertyChanged(nameof(SelectedStatusFilterOption));
                     // Each filter change reloads from the repository and blocks until the new list
                     // is set.
-                    Reload().Wait();
+                    Task.Run(() => Reload()).Wait();
                 }
             }
         }
