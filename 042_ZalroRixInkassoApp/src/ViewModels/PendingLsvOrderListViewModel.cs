@@ -42,7 +42,7 @@ namespace ZalroRix.InkassoApp.ViewModels
                 {
                     // Lazy first load: blocks on the reload so the first binding read returns a
                     // filled collection rather than null.
-                    Reload().Wait();
+                    Task.Run(() => Reload()).Wait();
                 }
 
                 return _pendingLsvOrders;
@@ -90,7 +90,7 @@ namespace ZalroRix.InkassoApp.ViewModels
                     NotifyPropertyChanged(nameof(SelectedCurrencyFilterOption));
                     // Changing the filter reloads synchronously, so PendingLsvOrders already
                     // reflects the new currency when the setter returns.
-                    Reload().Wait();
+                    Task.Run(() => Reload()).Wait();
                 }
             }
         }
