@@ -129,8 +129,8 @@ namespace ZalroRix.Shared.SwissQRCode
             if (singletonGroupRule == null)
             {
                 singletonGroupRule = new GroupRule(this.GetType().Name, false);
-                // Without parentheses, "^S|K$" accepts any value starting with S or ending with K.
-                singletonGroupRule.AddPropertyRule(ADDRESSTYPE, "^S|K$", false);
+                // The parentheses make both anchors apply to each alternative, so only "S" or "K" match.
+                singletonGroupRule.AddPropertyRule(ADDRESSTYPE, "^(S|K)$", false);
                 singletonGroupRule.AddPropertyRule(NAME, RegexPatterns.GetLatin(1, 70, true), false);
                 // Street and house number accept empty values, so 0 is the minimum length.
                 singletonGroupRule.AddPropertyRule(STREET, RegexPatterns.GetLatin(0, 70, true), true);
