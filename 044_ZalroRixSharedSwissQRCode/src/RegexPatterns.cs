@@ -24,16 +24,16 @@ namespace ZalroRix.Shared.SwissQRCode
         public const string LATIN_CHARACTERS =              @"[\x20-\x7F\u00C0-\u00D6\u00D8-\u00f6\u00f8-\u00ff\s]";
         public const string COUNTRY_CODE =                  @"^[A-Z]{2}$";
         /// <summary>
-        /// The month part allows 00 to 09, 11 and 12, and the day part allows 00 to 31. Only the
+        /// The month part allows 01 to 12, and the day part allows 00 to 31. Only the
         /// shape is checked, not the calendar.
         /// </summary>
-        public const string DATE =                          @"^\d{4}-(0\d|11|12)-([0-2]\d|30|31)$";
+        public const string DATE =                          @"^\d{4}-(0[1-9]|1[0-2])-([0-2]\d|30|31)$";
         public const string CURRENCY_CODE =                 @"^[A-Z]{3}$";
         /// <summary>
-        /// Alternation binds looser than the anchors, so this reads as ^QRR, or SCOR anywhere, or
-        /// NON$.
+        /// The parentheses make both anchors apply to each alternative, so only QRR, SCOR or NON
+        /// match.
         /// </summary>
-        public const string REFERENCE_TYPE =                @"^QRR|SCOR|NON$";
+        public const string REFERENCE_TYPE =                @"^(QRR|SCOR|NON)$";
         /// <summary>
         /// Two alphanumeric characters, then 1 to 98 characters with no line break, for a total of
         /// 3 to 100.
