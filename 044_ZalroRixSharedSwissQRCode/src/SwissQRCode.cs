@@ -220,9 +220,9 @@ namespace ZalroRix.Shared.SwissQRCode
         {
             get
             {
-                // Converts to bytes with the machine's default code page, then decodes them as
-                // UTF-8, so the result depends on the system encoding.
-                var outputBytes = System.Text.Encoding.Default.GetBytes(StringValue);
+                // Converts to UTF-8 bytes, then decodes them as UTF-8, so the result does not
+                // depend on the system encoding.
+                var outputBytes = System.Text.Encoding.UTF8.GetBytes(StringValue);
                 var newString = System.Text.Encoding.UTF8.GetString(outputBytes);
                 return newString;
             }
