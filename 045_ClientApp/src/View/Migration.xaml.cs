@@ -1967,7 +1967,7 @@ namespace ClientApp.View
                             if (chkItem.Dispatcher.Invoke(() => chkItem.IsChecked == true && chkItem.IsEnabled, DispatcherPriority.Background))
                             {
                                 Progress<int> progress = firstCol.Dispatcher.Invoke(() => new Progress<int>(value => pbrItem.Value = value), DispatcherPriority.Background);
-                                await Task.Run(() => ContactsDataMigration(progress, index)).ConfigureAwait(false);
+                                await Task.Run(() => ContactsDataMigration(progress, index));
                             }
                         index++;
                     }
@@ -2016,14 +2016,18 @@ namespace ClientApp.View
                 ShowNotification(tempMessage, "", "Error");
                 log.Error(ex, "File Upload Error");
             }
-            tabFinances.Dispatcher.Invoke(() => tabFinances.IsEnabled = true, DispatcherPriority.Background);
-            tabContacts.Dispatcher.Invoke(() => tabContacts.IsEnabled = true, DispatcherPriority.Background);
-            btnContactMe.Dispatcher.Invoke(() => btnContactMe.IsEnabled = true, DispatcherPriority.Background);
-            btnRegistration.Dispatcher.Invoke(() => btnRegistration.IsEnabled = true, DispatcherPriority.Background);
-            this.Dispatcher.BeginInvoke(new Action(() =>
+            finally
             {
-                this.RaiseEvent(new RoutedEventArgs(EnableParentLeftMenuEvent));
-            }), DispatcherPriority.Background);
+                contactUploadStarted = false;
+                tabFinances.Dispatcher.Invoke(() => tabFinances.IsEnabled = true, DispatcherPriority.Background);
+                tabContacts.Dispatcher.Invoke(() => tabContacts.IsEnabled = true, DispatcherPriority.Background);
+                btnContactMe.Dispatcher.Invoke(() => btnContactMe.IsEnabled = true, DispatcherPriority.Background);
+                btnRegistration.Dispatcher.Invoke(() => btnRegistration.IsEnabled = true, DispatcherPriority.Background);
+                this.Dispatcher.BeginInvoke(new Action(() =>
+                {
+                    this.RaiseEvent(new RoutedEventArgs(EnableParentLeftMenuEvent));
+                }), DispatcherPriority.Background);
+            }
         }
         /// <summary>
         /// Migrate the data for finance
@@ -2072,7 +2076,7 @@ namespace ClientApp.View
                             if (chkItem.Dispatcher.Invoke(() => chkItem.IsChecked == true && chkItem.IsEnabled, DispatcherPriority.Background))
                             {
                                 Progress<int> progress = firstCol.Dispatcher.Invoke(() => new Progress<int>(value => pbrItem.Value = value), DispatcherPriority.Background);
-                                await Task.Run(() => FinancesDataMigration(progress, index)).ConfigureAwait(false);
+                                await Task.Run(() => FinancesDataMigration(progress, index));
                             }
                         index++;
                     }
@@ -2118,15 +2122,19 @@ namespace ClientApp.View
                 ShowNotification(LanguageResource.LanguageResource.FileUploadError, "", "Error");
                 log.Error(ex, "File Upload Error");
             }
-            tabFinances.Dispatcher.Invoke(() => tabFinances.IsEnabled = true, DispatcherPriority.Background);
-            tabContacts.Dispatcher.Invoke(() => tabContacts.IsEnabled = true, DispatcherPriority.Background);
-            btnContactMe.Dispatcher.Invoke(() => btnContactMe.IsEnabled = true, DispatcherPriority.Background);
-            btnRegistration.Dispatcher.Invoke(() => btnRegistration.IsEnabled = true, DispatcherPriority.Background);
-            this.Dispatcher.BeginInvoke(new Action(() =>
+            finally
             {
-                this.RaiseEvent(new RoutedEventArgs(EnableParentLeftMenuEvent));
+                financeUploadStarted = false;
+                tabFinances.Dispatcher.Invoke(() => tabFinances.IsEnabled = true, DispatcherPriority.Background);
+                tabContacts.Dispatcher.Invoke(() => tabContacts.IsEnabled = true, DispatcherPriority.Background);
+                btnContactMe.Dispatcher.Invoke(() => btnContactMe.IsEnabled = true, DispatcherPriority.Background);
+                btnRegistration.Dispatcher.Invoke(() => btnRegistration.IsEnabled = true, DispatcherPriority.Background);
+                this.Dispatcher.BeginInvoke(new Action(() =>
+                {
+                    this.RaiseEvent(new RoutedEventArgs(EnableParentLeftMenuEvent));
 
-            }), DispatcherPriority.Background);
+                }), DispatcherPriority.Background);
+            }
         }
         //<11>
 
@@ -2273,6 +2281,7 @@ namespace ClientApp.View
             }
             catch
             {
+                result = null;
             }
         }
 
@@ -2288,7 +2297,7 @@ namespace ClientApp.View
                     _basicDataService.UpdateServerdata(appVersion);
                 }
             }
-            catch { }
+            catch { result = null; }
         }
 
         /// <summary>
