@@ -1936,7 +1936,7 @@ namespace ClientApp.View
                             tbkRegistration.Foreground = Brushes.Orange;
                             tbkRegistration.Text = LanguageResource.LanguageResource.StartedNotFinished;
                             btnRegistration.IsEnabled = false;
-                            ErrorHandlerDTO result = await _registrationService.SaveRegistrationDetails(registrationDTO, appVersion).ConfigureAwait(false);
+                            ErrorHandlerDTO result = await _registrationService.SaveRegistrationDetails(registrationDTO, appVersion);
 
                             if (!string.IsNullOrEmpty(result.message))
                             {
