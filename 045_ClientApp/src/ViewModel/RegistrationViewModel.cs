@@ -33,6 +33,7 @@ namespace ClientApp.ViewModel
         private string _salutation;
         private string _email;
         private string _mobile;
+        private string _faxnumber;
         private string _message;
         private string _clubid;
         private string _clubfoundingyear;
@@ -467,12 +468,12 @@ namespace ClientApp.ViewModel
 
         public string FaxNumber
         {
-            get { return _mobile; }
+            get { return _faxnumber; }
             set
             {
-                if (value != _mobile)
+                if (value != _faxnumber)
                 {
-                    _mobile = value;
+                    _faxnumber = value;
                 }
             }
         }
@@ -931,6 +932,12 @@ namespace ClientApp.ViewModel
                 ErrorsChanged?.Invoke(this, new DataErrorsChangedEventArgs(nameof(ClubFoundingYear)));
             }
 
+            if (!string.IsNullOrEmpty(Numberofmembers) && !IsAllDigits(Numberofmembers))
+            {
+                HasErrors = true;
+                ErrorsChanged?.Invoke(this, new DataErrorsChangedEventArgs(nameof(Numberofmembers)));
+            }
+
             if (string.IsNullOrWhiteSpace(ZipCode))
             {
                 HasErrors = true;
@@ -1174,6 +1181,7 @@ namespace ClientApp.ViewModel
                 observable.Add(GetValidationMessage("RepeatPassword"));
                 observable.Add(GetValidationMessage("Website"));
                 observable.Add(GetValidationMessage("ClubFoundingYear"));
+                observable.Add(GetValidationMessage("Numberofmembers"));
                 observable.Add(GetValidationMessage("ZipCode"));
                 observable.Add(GetValidationMessage("Location"));
                 observable.Add(GetValidationMessage("CountryName"));
@@ -1341,9 +1349,15 @@ namespace ClientApp.ViewModel
                     errMessage = LanguageResource.LanguageResource.ErrorPackage;
                 }
             }
-            // This check runs for every key, so a non-digit member count replaces the message for
-            // whichever field is being asked about.
-            if (!string.IsNullOrEmpty(Numberofmembers))
+            if (columnName == "BookedPackage")
+            {
+                if (BookedPackage <= 0)
+                {
+                    errMessage = LanguageResource.LanguageResource.ErrorPackage;
+                }
+            }
+            // This check runs only for the member count key.
+            if (columnName == "Numberofmembers" && !string.IsNullOrEmpty(Numberofmembers))
             {
                 // char.IsDigit accepts Unicode decimal digits from any script, not just ASCII 0 to
                 // 9.
@@ -1369,7 +1383,7 @@ namespace ClientApp.ViewModel
         #endregion
         /// <summary>
         /// Returns null for an empty property name and whenever HasErrors is false. Otherwise it
-        /// returns a one-item list, which may hold an empty string when that field is valid.
+        /// returns a one-item list for a failing field and an empty list when that field is valid.
         /// </summary>
         public IEnumerable GetErrors(string propertyName)
         {
@@ -1378,6 +1392,8 @@ namespace ClientApp.ViewModel
             || !HasErrors)
                 return null;
             var validationMessage = GetValidationMessage(propertyName);
+            if (string.IsNullOrEmpty(validationMessage))
+                return new List<string>();
             return new List<string>() { validationMessage };
         }
 
