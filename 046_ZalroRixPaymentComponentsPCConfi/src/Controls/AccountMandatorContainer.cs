@@ -128,11 +128,18 @@ namespace ZalroRix.PaymentComponents.PCConfig.Controls
             string accountId;
             string accountIBAN;
 
-            // The GUI is disabled around the blocking bank call and re-enabled afterwards. An
-            // exception thrown by EditContract would leave it disabled.
+            // The GUI is disabled around the blocking bank call and re-enabled afterwards, also
+            // when EditContract throws.
+            bool gotBasicContractData;
             EnableGui(false);
-            bool gotBasicContractData = financialBusinessFunctions.EditContract(this.Handle, valnerelContractId, contract.ValnerelClearingNo, out language, out contractNumber, out clearingNumber, out accountId, out accountIBAN);
-            EnableGui(true);
+            try
+            {
+                gotBasicContractData = financialBusinessFunctions.EditContract(this.Handle, valnerelContractId, contract.ValnerelClearingNo, out language, out contractNumber, out clearingNumber, out accountId, out accountIBAN);
+            }
+            finally
+            {
+                EnableGui(true);
+            }
 
             // A failed call or an empty contract number means the user cancelled or no data came
             // back, so no dialog opens.
@@ -201,9 +208,16 @@ namespace ZalroRix.PaymentComponents.PCConfig.Controls
                 this.Cursor = Cursors.WaitCursor;
                 EnableGui(false);
 
-                bool ret = financialBusinessFunctions.AddContract(this.Handle, out contractNumber, out clearingNumber, out language, out accountId, out valnerelContractId, out accountIBAN);
-                EnableGui(true);
-                this.Cursor = Cursors.Default;
+                bool ret;
+                try
+                {
+                    ret = financialBusinessFunctions.AddContract(this.Handle, out contractNumber, out clearingNumber, out language, out accountId, out valnerelContractId, out accountIBAN);
+                }
+                finally
+                {
+                    EnableGui(true);
+                    this.Cursor = Cursors.Default;
+                }
 
                 // Returning inside the using block still disposes the cursor guard.
                 if (!ret || string.IsNullOrEmpty(contractNumber))
