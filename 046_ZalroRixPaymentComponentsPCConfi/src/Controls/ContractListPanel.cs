@@ -173,7 +173,7 @@ namespace ZalroRix.PaymentComponents.PCConfig.Controls
                         
                         bool isIso = BankFeature.SendOnlyIso20022(bankClearingNumber) || IsoFilter.IsPainSelected(((VWContract)row).ValnerelContractId, BankFeature.SetIso20022AsDefault(bankClearingNumber));
 
-                        return Strings.String74;
+                        return isIso ? Strings.String74 : Strings.String75;
                     };
 
                     this.listViewDataSet.RowFormatter = delegate(OLVListItem olvi)
