@@ -181,6 +181,12 @@ namespace ZalroRix.PaymentComponents.PCConfig.Forms
 
             bool isIso20022 = BankFeature.SendOnlyIso20022(valnerelClearingNo);
 
+            // The non-ISO entry is offered whenever the bank accepts more than ISO 20022.
+            if (!isIso20022 && this.cbIso20022.Items.Contains(swift) == false)
+            {
+                this.cbIso20022.Items.Add(swift);
+            }
+
             // SEPA becomes the default when the bank accepts only ISO 20022, when this is the
             // first contract for the number, or when pain was selected earlier for this VALNEREL
             // contract id.
@@ -192,7 +198,7 @@ namespace ZalroRix.PaymentComponents.PCConfig.Forms
             }
             else
             {
-                this.cbIso20022.SelectedItem = liSepaCt;
+                this.cbIso20022.SelectedItem = swift;
             }
 
             // If the bank accepts only ISO 20022 there is nothing to choose, so the combo is
