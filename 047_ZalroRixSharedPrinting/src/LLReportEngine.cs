@@ -510,11 +510,16 @@ namespace ZalroRix.Shared.Printing
                             ll1.Fields.Add(colName, colName);
                         else
                         {
-                            var row = table.Rows[this.llRowIndex];
                             // FormatLLField is applied twice to the same value here. The row comes
-                            // from llRowIndex, which is 0 in design mode after Init, so a table
-                            // with no rows throws on this line.
-                            ll1.Fields.Add(colName, FormatLLField(null, colName, FormatLLField(null, colName, GetColumnValueOfDataRow(row, i))));
+                            // from llRowIndex, which is 0 in design mode after Init. A table
+                            // with no rows gives DBNull for the field.
+                            if (this.llRowIndex < table.Rows.Count)
+                            {
+                                var row = table.Rows[this.llRowIndex];
+                                ll1.Fields.Add(colName, FormatLLField(null, colName, FormatLLField(null, colName, GetColumnValueOfDataRow(row, i))));
+                            }
+                            else
+                                ll1.Fields.Add(colName, DBNull.Value);
                         }
                     }
                 }
