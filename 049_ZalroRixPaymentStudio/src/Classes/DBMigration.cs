@@ -176,7 +176,7 @@ namespace ZalroRix.PaymentStudio.Classes
             {
                 GuiUtilities.LogAndShowException(Strings.MigrationPmUserDataFailed, e.Error);
             }
-            else if (!e.Cancelled)
+            else if (null == e.Error && !e.Cancelled)
             {
                 // e.Result is read only without an error or cancellation, since reading it after
                 // an error rethrows that error.
