@@ -1333,6 +1333,7 @@ namespace ZalroRix.PaymentStudio.Forms
 								// The save runs on after this handler returns, so the close is
 								// cancelled here and finished later by DlgSaveData_SaveCompleted.
 								e.Cancel = true;
+								return;
 							}
 						}
 					}
