@@ -312,9 +312,9 @@ namespace SELLAZA.CoreLib
                 if (oUser != null)
                 {
                   string sEmailAddress = GetUserEmailAddress(oUser);
-                  // Only the account address is lower-cased, so a sender address passed with
-                  // capitals never matches and the default account is used.
-                  if (!String.IsNullOrWhiteSpace(sEmailAddress) && sEmailAddress.ToLower() == defaultSenderEmailAddress)
+                  // Both addresses are lower-cased, so the match ignores differences in
+                  // capitalisation.
+                  if (!String.IsNullOrWhiteSpace(sEmailAddress) && sEmailAddress.ToLower() == defaultSenderEmailAddress.ToLower())
                   {
                     // SendUsingAccount is set through reflection on the raw object rather than
                     // through the dynamic wrapper.
