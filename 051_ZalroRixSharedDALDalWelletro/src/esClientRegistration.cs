@@ -286,9 +286,10 @@ namespace ZalroRix.Shared.DAL.DalWelletro
     			}
     			set
     			{
-    				// Convert.ToInt32(null) gives 0, so a null string sets Id to 0 rather than
-    				// null. A non-numeric string throws FormatException.
-    				this.entity.Id = Convert.ToInt32(value);
+    				// A null or empty string sets Id to null. A non-numeric string throws
+    				// FormatException.
+    				if (value == null || value.Length == 0) this.entity.Id = null;
+    				else this.entity.Id = Convert.ToInt32(value);
     			}
     		}
     		
@@ -324,9 +325,10 @@ namespace ZalroRix.Shared.DAL.DalWelletro
     			}
     			set
     			{
-    				// Convert.ToDateTime(null) gives DateTime.MinValue, not null. An unparsable
+    				// A null or empty string sets LastAccess to null. An unparsable
     				// string throws FormatException.
-    				this.entity.LastAccess = Convert.ToDateTime(value);
+    				if (value == null || value.Length == 0) this.entity.LastAccess = null;
+    				else this.entity.LastAccess = Convert.ToDateTime(value);
     			}
     		}
     		
