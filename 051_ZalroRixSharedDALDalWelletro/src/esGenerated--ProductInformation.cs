@@ -1065,8 +1065,8 @@ namespace ZalroRix.Shared.DAL.DalWelletro
 				
 				return extras;
 			}
-			// Every extra column value is cast to int on the way in, so a non-integer value (a
-			// string, a date, null) throws InvalidCastException, and a duplicate key throws from
+			// Every extra column value is stored as read, so a string, a date or null is kept as
+			// is; a duplicate key throws from
 			// Dictionary.Add.
 			set
 			{
@@ -1074,7 +1074,7 @@ namespace ZalroRix.Shared.DAL.DalWelletro
 				
 				for (int i = 0; i < value.Length; i++)
 				{
-					extraColumns.Add((string)value[i].Key, (int)value[i].Value);
+					extraColumns.Add((string)value[i].Key, value[i].Value);
 				}
 				
 				this.Entity.SetExtraColumns(extraColumns);
