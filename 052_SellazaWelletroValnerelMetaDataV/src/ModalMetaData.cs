@@ -7,6 +7,7 @@ using Sellaza.Welletro.Valnerel.MetaDataView.Views;
 using Sellaza.Welletro.Valnerel.ServiceContracts;
 using System.Windows.Interop;
 using System.Threading.Tasks;
+using System.Runtime.ExceptionServices;
 
 namespace Sellaza.Welletro.Valnerel.MetaDataView
 {
@@ -57,12 +58,15 @@ namespace Sellaza.Welletro.Valnerel.MetaDataView
         public static void RunModal(long parentWindow, int partnerId, Guid batchLogId, MetaXchangeDTO metaXchange,  IValnerelCommService valnerelCommService)
         {
             bool wait;
+            ExceptionDispatchInfo error = null;
             try
             {
                 LogMessageToFile("Entered RunModal in MetaDataView.dll.");
                 wait = true;
                 Thread t = new Thread(() =>
                 {
+                    try
+                    {
                     // 180 one-second ticks, about three minutes before the dialog closes itself.
                     MetaDataWindow dialogWindow = new MetaDataWindow(180);
                     // Kept so that CloseWindow can reach the dialog. A newer dialog replaces an
@@ -91,9 +95,17 @@ namespace Sellaza.Welletro.Valnerel.MetaDataView
                     }
                     LogMessageToFile("Checkpoint7");
                     dialogWindow.ShowDialog();
-                    // The flag clears only after ShowDialog returns, so RunModal returns only once
-                    // the window has closed.
+                    }
+                    catch (Exception threadEx)
+                    {
+                        error = ExceptionDispatchInfo.Capture(threadEx);
+                    }
+                    finally
+                    {
+                    // The flag clears only after ShowDialog returns or the dialog fails, so RunModal
+                    // returns only once the window has closed or the failure is known.
                     wait = false;
+                    }
                 }
                 );
                 // WPF windows need an STA thread. The apartment state must be set before Start.
@@ -102,6 +114,10 @@ namespace Sellaza.Welletro.Valnerel.MetaDataView
                 while (wait)
                 {
                     System.Threading.Thread.Sleep(500);
+                }
+                if (error != null)
+                {
+                    error.Throw();
                 }
             }
             catch (Exception ex)
