@@ -29,6 +29,7 @@ namespace DataAccess.SQLExternalReference.Common
         /// </summary>
         public T GetFirstorDefault<T>(string dbFile, string sql, Func<IDataRecord, T> mapperFunction)
         {
+            SQLiteConnection connection = null;
             try
             {
                 if (mapperFunction == null)
@@ -37,11 +38,12 @@ namespace DataAccess.SQLExternalReference.Common
                 }
                 // The shared field is replaced on every call, so CheckIfTableExist works on
                 // whichever file the latest read opened.
-                myConnection = new SQLiteConnection(DataSource+ dbFile);
-                myConnection.Open();
+                connection = new SQLiteConnection(DataSource+ dbFile);
+                myConnection = connection;
+                connection.Open();
                 _readerWriterLock.EnterReadLock();
 
-                SQLiteCommand command = new SQLiteCommand(myConnection);
+                SQLiteCommand command = new SQLiteCommand(connection);
                 command.CommandText = sql;
                 // Disposing the reader closes the connection. The later Close then does nothing.
                 using (var reader = command.ExecuteReader(CommandBehavior.CloseConnection))
@@ -60,8 +62,9 @@ namespace DataAccess.SQLExternalReference.Common
             }
             finally
             {
-                _readerWriterLock.ExitReadLock();
-                myConnection.Close();
+                if (_readerWriterLock.IsReadLockHeld)
+                    _readerWriterLock.ExitReadLock();
+                connection?.Close();
             }
 
         }
@@ -71,6 +74,7 @@ namespace DataAccess.SQLExternalReference.Common
         /// </summary>
         public List<T> GetAll<T>(string dbFile, string sql, Func<IDataRecord, T> mapperFunction)
         {
+            SQLiteConnection connection = null;
             try
             {
                 if (mapperFunction == null)
@@ -79,11 +83,12 @@ namespace DataAccess.SQLExternalReference.Common
                 }
                 List<T> ListValue = new List<T>();
 
-                myConnection = new SQLiteConnection(DataSource + dbFile);
-                myConnection.Open();
+                connection = new SQLiteConnection(DataSource + dbFile);
+                myConnection = connection;
+                connection.Open();
                 _readerWriterLock.EnterReadLock();
 
-                SQLiteCommand command = new SQLiteCommand(myConnection);
+                SQLiteCommand command = new SQLiteCommand(connection);
                 command.CommandText = sql;
                 using (var reader = command.ExecuteReader(CommandBehavior.CloseConnection))
                 {
@@ -101,8 +106,9 @@ namespace DataAccess.SQLExternalReference.Common
             }
             finally
             {
-                _readerWriterLock.ExitReadLock();
-                myConnection.Close();
+                if (_readerWriterLock.IsReadLockHeld)
+                    _readerWriterLock.ExitReadLock();
+                connection?.Close();
             }
         }
 
