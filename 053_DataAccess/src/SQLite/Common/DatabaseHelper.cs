@@ -12,7 +12,8 @@ namespace DataAccess.SQLite.Common
 {
     /// <summary>
     /// Keeps one shared connection to the application database, opened and closed around each read.
-    /// Reads hold the read lock. Insert holds the write lock. Update, Delete, ClearTable and
+    /// Reads of the shared connection hold the write lock, so only one uses it at a time; IsTableAvailable,
+    /// with its own connection, holds the read lock. Insert holds the write lock. Update, Delete, ClearTable and
     /// ExecuteNonQuery take no lock.
     /// </summary>
     public class DatabaseHelper : IDatabaseHelper
@@ -46,10 +47,10 @@ namespace DataAccess.SQLite.Common
             DataTable table = new DataTable();
             try
             {
-                // The connection is opened before the lock is taken and closed in finally after
-                // the lock is released.
+                // The lock is taken before the connection is opened, and in finally it is
+                // released before the connection is closed.
+                _readerWriterLock.EnterWriteLock();
                 myConnection.Open();
-                _readerWriterLock.EnterReadLock();
                 SQLiteCommand cmd = new SQLiteCommand(myConnection);
                 cmd.CommandText = sql;
                 SQLiteDataReader reader = cmd.ExecuteReader();
@@ -62,7 +63,7 @@ namespace DataAccess.SQLite.Common
             }
             finally
             {
-                _readerWriterLock.ExitReadLock();
+                _readerWriterLock.ExitWriteLock();
                 myConnection.Close();
             }
             return table;
@@ -78,8 +79,8 @@ namespace DataAccess.SQLite.Common
             int CLubcount = 0;
             try
             {
+                _readerWriterLock.EnterWriteLock();
                 myConnection.Open();
-                _readerWriterLock.EnterReadLock();
                 SQLiteCommand Dcmd = new SQLiteCommand(myConnection);
                 Dcmd.CommandText = sql;
                 var result = Dcmd.ExecuteScalar();
@@ -91,7 +92,7 @@ namespace DataAccess.SQLite.Common
             }
             finally
             {
-                _readerWriterLock.ExitReadLock();
+                _readerWriterLock.ExitWriteLock();
                 myConnection.Close();
             }
             return CLubcount;
@@ -105,12 +106,12 @@ namespace DataAccess.SQLite.Common
         {
             try
             {
+                _readerWriterLock.EnterWriteLock();
                 if (mapperFunction == null)
                 {
                     throw new ArgumentNullException(nameof(mapperFunction));
                 }
                 myConnection.Open();
-                _readerWriterLock.EnterReadLock();
 
                 SQLiteCommand command = new SQLiteCommand(myConnection);
                 command.CommandText = sql;
@@ -132,7 +133,7 @@ namespace DataAccess.SQLite.Common
             }
             finally
             {
-                _readerWriterLock.ExitReadLock();
+                _readerWriterLock.ExitWriteLock();
                 myConnection.Close();
             }
 
@@ -148,8 +149,8 @@ namespace DataAccess.SQLite.Common
             var version = string.Empty;
             try
             {
+                _readerWriterLock.EnterWriteLock();
                 myConnection.Open();
-                _readerWriterLock.EnterReadLock();
 
                 SQLiteCommand cmd = new SQLiteCommand(myConnection);
                 cmd.CommandText = sql;
@@ -162,7 +163,7 @@ namespace DataAccess.SQLite.Common
             }
             finally
             {
-                _readerWriterLock.ExitReadLock();
+                _readerWriterLock.ExitWriteLock();
                 myConnection.Close();
             }
             return version;
@@ -179,8 +180,8 @@ namespace DataAccess.SQLite.Common
             int Checkcount = 0;
             try
             {
-                tempConnection.Open();
                 _readerWriterLock.EnterReadLock();
+                tempConnection.Open();
 
                 SQLiteCommand Dcmd = new SQLiteCommand(tempConnection);
                 Dcmd.CommandText = tableSql;
@@ -207,6 +208,7 @@ namespace DataAccess.SQLite.Common
         {
             try
             {
+                _readerWriterLock.EnterWriteLock();
                 if (mapperFunction == null)
                 {
                     throw new ArgumentNullException(nameof(mapperFunction));
@@ -214,7 +216,6 @@ namespace DataAccess.SQLite.Common
                 List<T> ListValue = new List<T>();
 
                 myConnection.Open();
-                _readerWriterLock.EnterReadLock();
 
                 SQLiteCommand command = new SQLiteCommand(myConnection);
                 command.CommandText = sql;
@@ -234,7 +235,7 @@ namespace DataAccess.SQLite.Common
             }
             finally
             {
-                _readerWriterLock.ExitReadLock();
+                _readerWriterLock.ExitWriteLock();
                 myConnection.Close();
             }
         }
