@@ -429,7 +429,7 @@ namespace DataAccess.SQLite
             }
             else
             {
-                var updateClubDetailsResult = _databaseHelper.Insert("fg_seltedor_club", jsonDictionaryclubDatas);
+                var updateClubDetailsResult = _databaseHelper.Insert("fg_seltedor_mandator", jsonDictionaryclubDatas);
                 var updateAddressDetailsResult = _databaseHelper.Insert("fg_seltedor_club_address", jsonDictionaryData);
                 var updateContactDetailsResult = _databaseHelper.Insert("fg_seltedor_club_contact", jsonDictionarycontactDatas);
             }
