@@ -223,7 +223,7 @@ namespace DataAccess.SQLite.Migration
                     string query = "update fg_seltedor_mandator set financemigration_status_id = 22 where cm_mandate_id = '" + EscapeSqlValue(mandateId) + "'";
                     _databaseHelper.ExecuteNonQuery(query);
 
-                    query = "delete from fg_seltedor_migration where migration_type = 'finance' and cm_mandate_id = '" + EscapeSqlValue(mandateId) + "'";
+                    query = "delete from fg_seltedor_migration where migration_type = 'finance' and mandator_id in (select id from fg_seltedor_mandator where cm_mandate_id = '" + EscapeSqlValue(mandateId) + "')";
                     _databaseHelper.ExecuteNonQuery(query);
                 }
 
@@ -233,7 +233,7 @@ namespace DataAccess.SQLite.Migration
                     string query = "update fg_seltedor_mandator set contactmigration_status_id = 10 where cm_mandate_id = '" + EscapeSqlValue(mandateId) + "'";
                     _databaseHelper.ExecuteNonQuery(query);
 
-                    query = "delete from fg_seltedor_migration where migration_type = 'contact' and cm_mandate_id = '" + EscapeSqlValue(mandateId) + "'";
+                    query = "delete from fg_seltedor_migration where migration_type = 'contact' and mandator_id in (select id from fg_seltedor_mandator where cm_mandate_id = '" + EscapeSqlValue(mandateId) + "')";
                     _databaseHelper.ExecuteNonQuery(query);
                 }
                 return true;
@@ -395,9 +395,8 @@ namespace DataAccess.SQLite.Migration
                         if (!string.IsNullOrEmpty(cddf.admin_filledon))
                             query += "cddf_admin_filledon = '" + EscapeSqlValue(cddf.admin_filledon) + "', ";
                         query += "cddf_status = '" + EscapeSqlValue(cddf.status) + "', cddf_link = '" + EscapeSqlValue(cddf.link) + "' where mandator_id = " + cddf.mandator_id;
-                        // Unlike InsertMigrateData, this update has no migration_type filter, so
-                        // cddf values are written to every row of that mandator, contact and
-                        // finance alike.
+                        // As in InsertMigrateData, only the mandator's contact row is updated.
+                        query += " and migration_type = 'contact'";
                         _databaseHelper.ExecuteNonQuery(query);
                     }
                 }
@@ -425,8 +424,8 @@ namespace DataAccess.SQLite.Migration
                         if (!string.IsNullOrEmpty(cddf.admin_filledon))
                             query += "cddf_admin_filledon = '" + EscapeSqlValue(cddf.admin_filledon) + "', ";
                         query += "cddf_status = '" + EscapeSqlValue(cddf.status) + "', cddf_link = '" + EscapeSqlValue(cddf.link) + "' where mandator_id = " + cddf.mandator_id;
-                        // Also not limited by migration_type; it overwrites the mandator's contact
-                        // rows as well.
+                        // Limited to the mandator's finance row.
+                        query += " and migration_type = 'finance'";
                         _databaseHelper.ExecuteNonQuery(query);
                     }
                 }
