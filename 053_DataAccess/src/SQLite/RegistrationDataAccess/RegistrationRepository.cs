@@ -36,7 +36,7 @@ namespace DataAccess.SQLite.RegistrationDataAccess
                 " A.number_contacts, D.corr_co, D.corr_country, D.corr_region, D.corr_city, " +
                 " D.corr_postbox, D.corr_street, D.corr_postalcode, D.inv_co, " +
                 " D.inv_country, D.inv_region, D.inv_city, D.inv_postbox, D.inv_street, D.inv_postalcode, " +
-                " A.workflow_status_id, 0 clubid, '' club_identifier, " +
+                " A.workflow_status_id, ifnull(A.CM_MANDATE_ID,A.cm_club_id) as CM_MANDATE_ID, 0 clubid, '' club_identifier, " +
                 " '' booked_package, '' booked_modules FROM fg_seltedor_mandator A " +
                 " INNER JOIN fg_seltedor_clientapp B on A.clientapp_id = B.id  " +
                 " INNER JOIN fg_seltedor_club_contact C on C.id = A.contact_id " +
