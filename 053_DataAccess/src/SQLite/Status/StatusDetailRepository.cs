@@ -300,6 +300,7 @@ namespace DataAccess.SQLite.Status
                     // the sync; this throws when there are more mandators now than stored before.
                     if (mandator.CM_MANDATE_ID.Trim().Length == 0)
                         mandator.CM_MANDATE_ID = prevMandators[index].cm_club_id;
+                    index++;
                     mandator.title = mandator.title.Replace("'", "''");
                     DeleteIfIDExists(mandator.id, "fg_seltedor_mandator");
                     var jsonMandator = JsonConvert.SerializeObject(mandator);
