@@ -62,7 +62,8 @@ namespace DataAccess.SQLite
         public string GetConfigValueByParam(string Param)
         {
             var query = "select value from fg_seltedor_meta where param = '" + (Param ?? string.Empty).Replace("'", "''") + "'";
-            return _databaseHelper.GetFirstorDefault(query, MapParamValue).value;
+            var config = _databaseHelper.GetFirstorDefault(query, MapParamValue);
+            return config == null ? null : config.value;
         }
 
         
