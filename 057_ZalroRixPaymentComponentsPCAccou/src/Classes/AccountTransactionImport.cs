@@ -75,6 +75,9 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Classes
                         AddToAccountTable(accGuid, dateFrom, dateTo, trxCount, accountTable);
                     }
 
+                    if (accGuid == Guid.Empty)
+                        continue;
+
                     // The first bound account wins. A later account, or one the user declined to
                     // bind, goes to the fallback that binds an unowned account for admins.
                     if (CheckAccountBindingToMandant(accGuid, UserContext.Instance.CurrentMandatorId, accountInserted) && accountId == Guid.Empty)
