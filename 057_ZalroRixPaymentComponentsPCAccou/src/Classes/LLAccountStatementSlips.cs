@@ -301,8 +301,11 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Classes
                     // is disposed once the variable has been added.
                     using (MemoryStream ms = new MemoryStream(item.SlipImage))
                     {
-                        Image img = Image.FromStream(ms);
-                        llc.Variables.Add(colName, img);
+                        using (Image src = Image.FromStream(ms))
+                        {
+                            Image img = new Bitmap(src);
+                            llc.Variables.Add(colName, img);
+                        }
                     }
                     return true;
                 }
