@@ -51,6 +51,8 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Classes
             {
                 // Downloading echter Transaktionen wird geblockt
                 EventCenter.FireStartImportAccountStatements();
+                try
+                {
 
                 LogManager.Instance.WriteLogMsg(LogManager.LogLevel.Medium, LogManager.LogType.File, Strings.ImportMT940);
                 ValnerelFinancialBusinessFunctions valnerelFinancialBusinessFunctions = new ValnerelFinancialBusinessFunctions();
@@ -101,8 +103,12 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Classes
 					accountListPanel.SetFocusToAccountList();
 				}
 
-                // Not reached if an exception escapes above, since it is outside any finally.
+                }
+                finally
+                {
+                // Also reached if an exception escapes above, since it is inside a finally.
                 EventCenter.FireStopImportAccountStatements();
+                }
             }
         }
 
