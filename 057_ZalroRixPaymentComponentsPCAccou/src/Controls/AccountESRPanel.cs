@@ -1662,7 +1662,9 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Controls
                                             // The prefix length is the length of the account's ESR
                                             // info, the same rule used when BesrId was derived
                                             // above.
-                                            var besrid = stmnt.ReferenceNo.Substring(0, esrInfo.Length);
+                                            var besrid = stmnt.ReferenceNo != null && stmnt.ReferenceNo.Length >= esrInfo.Length
+                                                ? stmnt.ReferenceNo.Substring(0, esrInfo.Length)
+                                                : string.Empty;
                                             stmnt.AccountId = ZalroRix.Shared.DAL.DalUserData.Account.GetAccountIdByEsrInfo(KindOfDB.UserData, bankClearingNo, besrid, acctType, UserContext.Instance.CurrentMandatorId, EsrAccountTypeId);
                                         }
                                         else
@@ -1696,6 +1698,7 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Controls
                                                 id = stmnt.BesrId;
                                             }
                                             accountId = ZalroRix.Shared.DAL.DalUserData.Account.GetAccountIdByEsrInfo(KindOfDB.UserData, bankClearingNo, id, acctType, UserContext.Instance.CurrentMandatorId, EsrAccountTypeId);
+                                            stmnt.AccountId = accountId;
                                             if (accountId == Guid.Empty)
                                             {
                                                 string strClearingHaupt = string.Empty;
@@ -1717,7 +1720,7 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Controls
                                                 var newAccountId =
                                                     ZalroRix.Shared.DAL.DalUserData.Account.InsertAccount(KindOfDB.UserData, string.Empty, acctType,
                                                         string.Empty, strClearingHaupt, string.Empty, address, string.Empty, id);
-                                                stmnt.AccountId = accountId;
+                                                stmnt.AccountId = newAccountId;
 
                                                 // Bind Account To Mandator
                                                 ZalroRix.Shared.DAL.DalUserData.AccountPerMandator.BindAccountPerMandator(newAccountId, UserContext.Instance.CurrentMandatorId, true);
