@@ -843,7 +843,7 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Forms
 			int index = this.lbContracts.IndexFromPoint((e as MouseEventArgs).Location);
 			if (index == -1) return;
 
-			if (this.lbContracts.SelectedItems.Count > 1)
+			if (this.lbContracts.SelectedItems.Count > 1 && UserContext.Instance.UserIsAdmin)
 			{
 				// the last entry (new connection) can't be selected together with other items
 				if (index == this.lbContracts.Items.Count - 1)
