@@ -12,7 +12,7 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Forms
 	{
 		/// <summary>
 		/// The caller's filter object is filled in directly when OK is pressed. Cancel leaves it
-		/// untouched, except for the FIBU search text, which is cleared in Load.
+		/// untouched.
 		/// </summary>
 		private StatementFilter statementFilter;
 		private bool formShown = false;
@@ -83,6 +83,7 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Forms
             statementFilter.CategoryId              = null;
             statementFilter.CostCenterId            = null;
             statementFilter.Comment                 = string.Empty;
+            statementFilter.FibuSearchText          = string.Empty;
 
 			if (chbBooktext.Checked)
 			{
@@ -161,10 +162,9 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Forms
 
             tbFIBUSearch.Text = statementFilter.FibuSearchText;
             chbFIBU.Checked = statementFilter.FibuSearchTextSet;
-            // The stored FIBU search text is cleared once it has been copied into the box.
+            // The stored FIBU search text is cleared when OK is pressed.
             // btnOK_Click writes it back only when chbFIBU is checked, so confirming with that box
             // unchecked leaves it empty.
-            statementFilter.FibuSearchText = String.Empty;
 
             // CheckedChanged fires only when the value actually changes. A box that stays
             // unchecked would never raise it, so every handler is called once here to bring the
