@@ -82,8 +82,11 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Forms
 
         private void contextMenuStrip1_ItemClicked(object sender, ToolStripItemClickedEventArgs e)
         {
-            // The menu is attached only to pictureBox2, so it always copies the slip image.
-            Clipboard.SetImage(this.pictureBox2.Image);
+            // The menu is attached only to pictureBox2, so it copies the slip image when one is shown.
+            if (this.pictureBox2.Image != null)
+            {
+                Clipboard.SetImage(this.pictureBox2.Image);
+            }
         }
 
         private void linkLabelDetails_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
