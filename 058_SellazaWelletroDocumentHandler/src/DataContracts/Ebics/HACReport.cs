@@ -93,7 +93,9 @@ namespace Sellaza.Welletro.DocumentHandler.DataContracts.Ebics
             t.OrderIdRef = this.OrderIdRef;
             t.OrderTypeRef = this.OrderTypeRef;
             t.AdminOrderTypeServiceName = this.AdminOrderTypeServiceName;
+            t.ServiceNameRef = this.ServiceNameRef;
             t.Scope = this.Scope;
+            t.ScopeRef = this.ScopeRef;
             t.ServiceOption = this.ServiceOption;
             t.ContainerType = this.ContainerType;
             t.MsgName = this.MsgName;
