@@ -120,13 +120,14 @@ namespace Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022
         }
 
         /// <summary>
-        /// OtherIds is not copied, so the clone's OtherIds is always null.
+        /// OtherIds is copied into a new list, or stays null when the source's is null.
         /// </summary>
         public AccountStatement Clone()
         {
             AccountStatement clone = new AccountStatement();
             clone.UniqueId = UniqueId;
             clone.Id = Id;
+            clone.OtherIds = OtherIds == null ? null : new List<string>(OtherIds);
             if (Pagination != null)
             {
                 clone.Pagination = Pagination.Clone();
