@@ -11,6 +11,7 @@ namespace Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022
     [Serializable]
     public class MetaDataList
     {
+        [Serializable]
         public class Metadata
         {
             public string Name { get; set; }
