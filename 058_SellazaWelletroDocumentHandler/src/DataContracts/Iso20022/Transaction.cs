@@ -164,6 +164,9 @@ namespace Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022
             result.Amount = Amount;
             result.ExchangeRate = ExchangeRate;
             result.ServiceLevel = ServiceLevel;
+            result.CategoryPurpose = CategoryPurpose;
+            if (LocalInstrument != null)
+                result.LocalInstrument = LocalInstrument.Clone();
             // ChargeBearer is assigned, not cloned; the copy shares the same Expenses value.
             result.ChargeBearer = ChargeBearer;
 
