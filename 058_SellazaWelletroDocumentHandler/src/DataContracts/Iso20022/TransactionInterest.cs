@@ -309,15 +309,15 @@ namespace Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022 {
             {
                 return;
             }
-            // These are lifted nullable additions: if either side is null the result is null. For
-            // example, 3 + null gives null, not 3.
-            this.NumberOfCredits = this.NumberOfCredits + other.NumberOfCredits;
-            this.NumberOfDebits = this.NumberOfDebits + other.NumberOfDebits;
-            this.NumberOfEntries = this.NumberOfEntries + other.NumberOfEntries;
-            this.Sum = this.Sum + other.Sum;
-            this.SumCredits = this.SumCredits + other.SumCredits;
-            this.SumDebits = this.SumDebits + other.SumDebits;
-            this.TotalNetAmount = this.TotalNetAmount + other.TotalNetAmount;
+            // A null on one side counts as zero; the result is null only when both sides are null.
+            // For example, 3 + null gives 3.
+            this.NumberOfCredits = this.NumberOfCredits == null ? other.NumberOfCredits : this.NumberOfCredits + (other.NumberOfCredits ?? 0);
+            this.NumberOfDebits = this.NumberOfDebits == null ? other.NumberOfDebits : this.NumberOfDebits + (other.NumberOfDebits ?? 0);
+            this.NumberOfEntries = this.NumberOfEntries == null ? other.NumberOfEntries : this.NumberOfEntries + (other.NumberOfEntries ?? 0);
+            this.Sum = this.Sum == null ? other.Sum : this.Sum + (other.Sum ?? 0);
+            this.SumCredits = this.SumCredits == null ? other.SumCredits : this.SumCredits + (other.SumCredits ?? 0);
+            this.SumDebits = this.SumDebits == null ? other.SumDebits : this.SumDebits + (other.SumDebits ?? 0);
+            this.TotalNetAmount = this.TotalNetAmount == null ? other.TotalNetAmount : this.TotalNetAmount + (other.TotalNetAmount ?? 0);
             if (this.TxCodeSummaries == null)
             {
                 // When this list is null, the same list object as other's is taken, not a copy, so
