@@ -199,14 +199,14 @@ namespace Sellaza.Welletro.DocumentHandler.DataContracts
             var pricesForDeposit = PricesForDeposit * 100;
             var postRaw = Post * 100;
 
-            // The code is recomputed from the amount: a positive amount gives 999; zero or
-            // negative gives 995. Any parsed Code is overwritten.
-            Code = (amount > 0) ? 999 : 995;
+            // The code is recomputed from the amount and type: a positive amount of a non-storno
+            // total gives 999; a storno total, zero or negative gives 995. Any parsed Code is overwritten.
+            Code = (amount > 0 && TxType != IsrRecord.TransactionType.TotalStorno) ? 999 : 995;
 
             recordSb.Append(Code.ToString("D3"));
             recordSb.Append(CustomerId.PadLeft(9, '0'));
             recordSb.Append(SortKey.PadLeft(27, '0'));
-            recordSb.Append(amount.ToString("0").PadLeft(12, '0'));
+            recordSb.Append(System.Math.Abs(amount).ToString("0").PadLeft(12, '0'));
             recordSb.Append(TransactionCount.ToString().PadLeft(12, '0'));
             recordSb.Append(CreationDate.ToString("yyMMdd"));
             recordSb.Append(pricesForDeposit.ToString("0").PadLeft(9, '0'));
