@@ -206,7 +206,7 @@ namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl
             statement.UniqueId = statement.Id;
 
             // *** Pagination ***
-            XElement xPagination = XmlTextHelper.GetXElement(xElem, $"{ElementName}Pgnt");
+            XElement xPagination = XmlTextHelper.GetXElement(xElem, $"{ElementName}Pgntn");
             if (xPagination != null)
             {
                 IntResult iPageNbR = FlatTextParser.Int32TokenR("Page number", XmlTextHelper.GetXmlValue(xPagination, "PgNb"));
