@@ -304,15 +304,15 @@ namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl
             }
 
             // The embedded document is rebuilt as a standalone XML text. The container's
-            // declaration is prepended and its declared encoding is used for the bytes. Without a
-            // declaration the system default code page is used.
+            // declaration is prepended and its declared encoding is used for the bytes, UTF-8 when it
+            // declares none, as XML does. Without a declaration the system default code page is used.
             StringBuilder strBuilder = new StringBuilder();
             System.Text.Encoding encoding = System.Text.Encoding.Default;
 
             if (xCnt.Declaration != null)
             {
                 strBuilder.Append(xCnt.Declaration);
-                encoding = System.Text.Encoding.GetEncoding(xCnt.Declaration.Encoding);
+                encoding = string.IsNullOrEmpty(xCnt.Declaration.Encoding) ? System.Text.Encoding.UTF8 : System.Text.Encoding.GetEncoding(xCnt.Declaration.Encoding);
             }
             strBuilder.Append(documentElement.ToString());
             var binDoc = strBuilder.ToString().ToArray(encoding);
