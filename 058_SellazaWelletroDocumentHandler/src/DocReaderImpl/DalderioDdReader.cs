@@ -45,12 +45,12 @@ namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl
                     // then cut purely by the fixed record length, regardless of how the file was
                     // wrapped.
                     string allData = sr.ReadToEnd().ToString().Replace("\n", "").Replace("\r", "");
-                    var fileLines = allData.Split(RecordLineSize);
+                    var fileLines = allData.Split(RecordSize);
                     string err;
                     foreach (var rec in fileLines)
                     {
-                        // Each chunk is RecordLineSize (840) long, but only the first RecordSize
-                        // (839) characters are treated as the record.
+                        // Each chunk is RecordSize (839) long, since the line breaks were
+                        // stripped, and is treated as the record.
                         string line = rec.Substring(0, RecordSize);
                         recCounter++;
                         int iPos = 0;
