@@ -46,6 +46,7 @@ namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl
             try
             {
                 headerExecuted = false;
+                earlyExit = false;
                 string info;
 
                 int recordNr = 0;
