@@ -51,7 +51,7 @@ namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl
                 using (TextReader tr = new NoCloseStreamReader(input, Encoding.Default))
                 {
                     var result = tr.ReadToEnd().ToString().Replace("\n", "").Replace("\r", "");
-                    foreach (var row in result.Split(RecordLineSize))
+                    foreach (var row in result.Split(RecordSize))
                     {
                         var recStr = row.Substring(0, RecordSize);
                         recCounter++;
@@ -462,8 +462,8 @@ namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl
             //1 digit
             //Referenzflag drucken (A=Ja, B=Nein)
             value = FlatTextParser.StrToken(rec, 1, ref iPos);
-            // Only "A" passes this check.
-            if (value != "A")
+            // Only "A" or "B" passes this check.
+            if (value != "A" && value != "B")
             {
                 sErr =
                     String.Format(
