@@ -228,10 +228,10 @@ namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl
                         break;
                 }
 
-                // An empty read means a bare CR or LF, such as the LF of a CRLF pair. It ends the
-                // search and returns null, which the caller treats as end of stream.
+                // An empty read means a bare CR or LF, such as the LF of a CRLF pair. It is
+                // skipped and the search goes on with the next line.
                 if (record.Length == 0)
-                    break;
+                    continue;
 
                 string line = record.ToString();
                 // The header line is read on up to 1280 characters and then dropped, since the
