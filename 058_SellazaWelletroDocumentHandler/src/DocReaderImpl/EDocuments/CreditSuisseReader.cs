@@ -218,10 +218,10 @@ namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl.EDocuments
                         {
                             var attachement = new Attachment { Filename = attachementName };
 
-                            // The main file is matched by name suffix and case-insensitively, so
-                            // it may sit in a subfolder. Enclosures below are matched by exact,
-                            // case-sensitive full path.
-                            var attachmentFile = archive.Entries.Where(x => x.FileName.EndsWith(attachement.Filename, StringComparison.OrdinalIgnoreCase)).FirstOrDefault();
+                            // The main file is matched by its whole name at the end of the entry
+                            // path and case-insensitively, so it may sit in a subfolder.
+                            // Enclosures below are matched by exact, case-sensitive full path.
+                            var attachmentFile = archive.Entries.Where(x => x.FileName.Equals(attachement.Filename, StringComparison.OrdinalIgnoreCase) || x.FileName.EndsWith("/" + attachement.Filename, StringComparison.OrdinalIgnoreCase)).FirstOrDefault();
 
                             if (attachmentFile == null)
                             {
