@@ -70,9 +70,8 @@ namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl.EDocuments
         {
             try
             {
-                // Only one document object exists; in the zip branch each entry overwrites its
-                // subject and PDF fields, so values from an earlier entry can remain when a later
-                // PDF lacks them.
+                // In the zip branch each entry gets its own document object, so values from an
+                // earlier entry do not carry over to a later one.
                 var doc = new EDocument
                 {
                     Subject = "E-Document (not interpreted)",
@@ -100,6 +99,12 @@ namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl.EDocuments
                             }
 
                             // update document information from attachment
+                            doc = new EDocument
+                            {
+                                Type = EDocumentTypes.Other,
+                                CreationDate = DateTime.Now,
+                                DownloadDateAndTime = DateTime.Now
+                            };
                             doc.Subject = Path.GetFileNameWithoutExtension(entry.FileName);
                             // Parse failures are swallowed inside, so non-PDF entries still reach
                             // the callbacks with only their file name as subject.
