@@ -96,8 +96,8 @@ namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl.EDocuments
                         }
                     }
 
-                    // One EDocument instance is reused for every "Datei", so fields the PDF does
-                    // not set keep the values of the previous document. If "erstelltAm" is
+                    // Each "Datei" gets a fresh EDocument that takes only the type, creation date
+                    // and download time from this template. If "erstelltAm" is
                     // missing, the current time is formatted and parsed back in the current
                     // culture.
                     var doc = new EDocument
@@ -109,6 +109,7 @@ namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl.EDocuments
 
                     foreach (XElement document in xmlContent.Descendants("Datei"))
                     {
+                        doc = new EDocument { Type = doc.Type, CreationDate = doc.CreationDate, DownloadDateAndTime = doc.DownloadDateAndTime };
                         doc.DocumentId = XmlTextHelper.GetXmlValue(document, "dokumentId", "", "");
                         doc.Subject = XmlTextHelper.GetXmlValue(document, "betreff", "", "");
 
