@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Xml;
@@ -24,8 +25,8 @@ namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl.Ebics
         /// <param name="cb">The cb.</param>
         public HTDResponseReader(IPartnerUserFileCallbacks cb)
         {
-            // The reader keeps state across calls: once earlyExit is set by one stream it stays
-            // set, so a reused instance skips the final EndOfFile(null) on later reads.
+            // earlyExit is cleared again at the start of each read, so a reused instance
+            // handles every stream afresh.
             this.earlyExit = false;
             this.callbacks = cb;
         }
@@ -50,6 +51,7 @@ namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl.Ebics
             string culture = null,
             string defaultClearingNumber = null)
         {
+            this.earlyExit = false;
             // Every failure ends in exactly one EndOfFile call: with an error list from EarlyExit,
             // or with null from the finally block when nothing set earlyExit.
             try
@@ -302,20 +304,20 @@ namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl.Ebics
                                         };
                                 }
 
-                                // AccountHolder and UsageOrderTypes are read only when a
-                                // NationalBankCode element exists; an account with only BankCode
-                                // leaves both unset.
-                                accountInfo.AccountHolder = XmlTextHelper.GetXmlValue(item, "AccountHolder");
+                            }
 
-                                localXml = XmlTextHelper.GetXElement(item, "UsageOrderTypes");
-                                if (localXml != null)
-                                {
-                                    string usageOrderTypes = XmlTextHelper.GetXmlValue(localXml, string.Empty, string.Empty, string.Empty);
-                                    // Splitting on a single space keeps empty entries, so "A  B"
-                                    // gives "A", "", "B"; GetListOfStrings below drops them
-                                    // instead.
-                                    accountInfo.AllowedOrderTypes = usageOrderTypes.Split(' ').ToList();
-                                }
+                            // AccountHolder and UsageOrderTypes are read whether or not a
+                            // NationalBankCode element exists.
+                            accountInfo.AccountHolder = XmlTextHelper.GetXmlValue(item, "AccountHolder");
+
+                            localXml = XmlTextHelper.GetXElement(item, "UsageOrderTypes");
+                            if (localXml != null)
+                            {
+                                string usageOrderTypes = XmlTextHelper.GetXmlValue(localXml, string.Empty, string.Empty, string.Empty);
+                                // Splitting on a single space keeps empty entries, so "A  B"
+                                // gives "A", "", "B"; GetListOfStrings below drops them
+                                // instead.
+                                accountInfo.AllowedOrderTypes = usageOrderTypes.Split(' ').ToList();
                             }
 
                             // Check are the one or other missing than it is fin, the reqquired version is missing.
@@ -506,10 +508,9 @@ namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl.Ebics
                         // without error, and its Currency is then not read either.
                         if (!tempValue.IsNullOrWhiteSpace())
                         {
-                            // decimal.TryParse uses the current thread culture here, not the
-                            // culture parameter, so "1,5" can read as 1.5 or 15 depending on the
-                            // machine.
-                            if (decimal.TryParse(tempValue, out decimal tmp))
+                            // XML numbers are parsed with the invariant culture, so the result
+                            // does not depend on the machine.
+                            if (decimal.TryParse(tempValue, NumberStyles.Number, CultureInfo.InvariantCulture, out decimal tmp))
                             {
                                 permission.MaxAmount = tmp;
 
