@@ -225,7 +225,7 @@ namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl
                 }
             }
 
-            pty.CountryOfResidence = idElem.GetXmlValue("CtryOfRes");
+            pty.CountryOfResidence = xElem.GetXmlValue("CtryOfRes");
 
             contactDetailsName = xElem.GetXmlValue("CtctDtls/Nm");
             contactDetailsOther = xElem.GetXmlValue("CtctDtls/Othr");
@@ -294,7 +294,7 @@ namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl
                 }
             }
 
-            pty.CountryOfResidence = idElem.GetXmlValue("CtryOfRes");
+            pty.CountryOfResidence = xElem.GetXmlValue("CtryOfRes");
 
             contactDetailsName = xElem.GetXmlValue("CtctDtls/Nm");
             contactDetailsOther = xElem.GetXmlValue("CtctDtls/Othr");
@@ -679,7 +679,7 @@ namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl
 
                 result.Value.TotalNetAmount = decResult?.Value;
 
-                var str = xElem.GetXmlValue("CdtDbtInd");
+                var str = xNtry.GetXmlValue("CdtDbtInd");
                 switch (str)
                 {
                     // Unlike a balance, a missing or empty indicator in the total-entries block is
