@@ -109,9 +109,10 @@ namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl
 
         private void ParseRecord(string record)
         {
+            var isrRecord = new IsrRecord(record);
             try
             {
-                callbacks?.Record(new IsrRecord(record), Encoding.Default.GetBytes(record));
+                callbacks?.Record(isrRecord, Encoding.Default.GetBytes(record));
             }
             catch (Exception ex)
             {
@@ -121,9 +122,10 @@ namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl
 
         private void ParseTotalRecord(string record)
         {
+            var isrTotalRecord = new IsrTotalRecord(record);
             try
             {
-                callbacks?.TotalRecord(new IsrTotalRecord(record), Encoding.Default.GetBytes(record));
+                callbacks?.TotalRecord(isrTotalRecord, Encoding.Default.GetBytes(record));
             }
             catch (Exception ex)
             {
