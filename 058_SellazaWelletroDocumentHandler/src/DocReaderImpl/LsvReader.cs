@@ -50,6 +50,7 @@ namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl {
       int recCounter = 0;
       int iPos = 0;
       try {
+        this.earlyExit = false;
         this.headerExecuted = false;
         this.doc = new DirectDebitDocument();
         this.senderId = string.Empty;
