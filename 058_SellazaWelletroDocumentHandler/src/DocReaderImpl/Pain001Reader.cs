@@ -53,6 +53,8 @@ namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl
                 // The record counter starts again at 1 for every stream and then keeps rising
                 // across all batches of that stream.
                 recCounter = 0;
+                earlyExit = false;
+                totalAmount = 0;
 
                 SchemaHelper.NamespaceAndVersion info = SchemaHelper.Validate(input, FileFormat.Pain001, false);
                 if (info.HasError)
@@ -389,7 +391,7 @@ namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl
             totalAmount += paymentTx.Amount;
 
             // A missing XchgRateInf parses as 0.
-            decRes = FlatTextParser.DecTokenR("XchgRateInf", xElem.GetXmlValue("XchgRateInf", "", "0"));
+            decRes = FlatTextParser.DecTokenR("XchgRateInf", xElem.GetXmlValue("XchgRateInf/XchgRate", "", "0"));
             if (decRes.HasError)
                 EarlyExit(decRes.Error);
             if (earlyExit) return;
@@ -436,7 +438,7 @@ namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl
                 { 
                     ChequeType = pmtTpInfElem.GetXmlValue("ChqTp")
                 };
-                pmtTpInfElem = xElem.GetXElement("DlvryMtd");
+                pmtTpInfElem = pmtTpInfElem.GetXElement("DlvryMtd");
                 if (pmtTpInfElem != null)
                 {
                     paymentTx.ChequeInstructions.DeliveryMethodCode = pmtTpInfElem.GetXmlValue("Cd");
