@@ -497,7 +497,7 @@ namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl
             // transaction when it has none already.
             if (invoice.CreditorSchemeIdentification == null)
             {
-                invoice.CreditorSchemeIdentification = GetIdentification(XmlTextHelper.GetXElement(xElem, "CdtrSchmeId/Id/PrvtId/Othr"));
+                invoice.CreditorSchemeIdentification = GetIdentification(XmlTextHelper.GetXElement(xElem, "DrctDbtTx/CdtrSchmeId/Id/PrvtId/Othr"));
             }
 
             if (invoice.UltimateCreditor == null)
