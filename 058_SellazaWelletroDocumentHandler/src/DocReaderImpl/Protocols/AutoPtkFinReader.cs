@@ -148,9 +148,9 @@ namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl.Protocols
                 }
             }
 
-            // When the status is unknown, the file is treated as rejected if it has no error
+            // When the status is unknown, the file is treated as rejected if it has an error
             // message or if it has error-list entries.
-            if (tGrpStatus == TransactionGroupStatusCode.Undefined && (string.IsNullOrEmpty(this.errorMsg) || this.errorList.Any()))
+            if (tGrpStatus == TransactionGroupStatusCode.Undefined && (!string.IsNullOrEmpty(this.errorMsg) || this.errorList.Any()))
             {
                 tGrpStatus = TransactionGroupStatusCode.Rejected;
             }
