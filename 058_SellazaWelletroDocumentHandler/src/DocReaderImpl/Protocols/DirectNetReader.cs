@@ -47,6 +47,7 @@ namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl.Protocols
         public void ReadStream(Stream input, bool rewind, string fileName = null, string culture = null,
             string defaultClearingNumber = null)
         {
+            earlyExit = false;
             try
             {
                 using (TextReader rd = new NoCloseStreamReader(input, Encoding.Default))
