@@ -46,6 +46,9 @@ namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl.Protocols
 
         public void ReadStream(Stream input, bool rewind, string fileName = null, string culture = null, string defaultClearingNumber = null)
         {
+            this.earlyExit = false;
+            this.creationDate = null;
+            this.anzahlZahlungen = null;
             try
             {
                 // NoCloseStreamReader is used so that disposing the reader leaves the input stream
