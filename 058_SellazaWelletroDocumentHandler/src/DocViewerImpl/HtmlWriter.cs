@@ -275,9 +275,9 @@ namespace Sellaza.Welletro.DocumentHandler.DocViewerImpl
             str = string.Empty;
             if (document.Initiator != null)
             {
-                str = document.Initiator.Name;
+                str = Encode(document.Initiator.Name);
                 if (document.Initiator.Id != null)
-                    str = document.Initiator.Id.Accept<string, string>(this, str, null);
+                    str = document.Initiator.Id.Accept<string, string>(this, document.Initiator.Name, null);
             }
             if (!str.IsNullOrWhiteSpace())
                 WriteTableEntry(new Row(RowType.General) { Cells = new List<Cell>() { new Cell(DocViewerResources.GeneratedBy, FormatType.Header), new Cell(str, FormatType.Text) } });
@@ -462,7 +462,7 @@ namespace Sellaza.Welletro.DocumentHandler.DocViewerImpl
                             str = rtrnInfo.ReturnOriginator.Name;
                             if (!string.IsNullOrEmpty(str))
                                 parties.AppendLine(string.Format("<b>{0}</b>", Encode(str)));
-                            if (rtrnInfo.ReturnOriginator.Id.Other != null)
+                            if (rtrnInfo.ReturnOriginator.Id != null && rtrnInfo.ReturnOriginator.Id.Other != null)
                                 foreach (Identification<string> party in rtrnInfo.ReturnOriginator.Id.Other)
                                     parties.AppendLine(Encode(string.Format("{0}: {1}", party.SchemeName, party.Id)));
                         }
@@ -527,7 +527,7 @@ namespace Sellaza.Welletro.DocumentHandler.DocViewerImpl
                 Cells = new List<Cell>()
                                             {
                                                 new Cell(DocViewerResources.Currency, FormatType.Header),
-                                                new Cell(Encode(trxDirectDebitList.First().Currency), FormatType.Text)
+                                                new Cell(Encode(trxDirectDebitList.FirstOrDefault()?.Currency), FormatType.Text)
                                             }
             });
 
@@ -648,7 +648,7 @@ namespace Sellaza.Welletro.DocumentHandler.DocViewerImpl
             {
                 tot_r.Cells.Add(new Cell("", FormatType.Text));
             }
-            tot_r.Cells.Add(new Cell(Encode(trxDirectDebitList.First().Currency), FormatType.Small));
+            tot_r.Cells.Add(new Cell(Encode(trxDirectDebitList.FirstOrDefault()?.Currency), FormatType.Small));
             tot_r.Cells.Add(new Cell(total.TotalAmount.ToString("N"), FormatType.Total));
             WriteTableEntry(tot_r);
 
