@@ -96,13 +96,13 @@ namespace Sellaza.Welletro.DocumentHandler.DocWriterImpl
                     {
                         if (movDet.BatchInfo != null && movDet.BatchInfo.NumberOfTrx.HasValue)
                             NumberOfTrx += movDet.BatchInfo.NumberOfTrx.Value;
-                        else
+                        else if (movDet.TrxDetails != null)
                             NumberOfTrx += movDet.TrxDetails.Count();
 
-                        // Only details that pass the check are written here; TrxDetails being null
-                        // is not guarded at this point, but the check above returns false when the
-                        // list as a whole is empty.
-                        movDet.TrxDetails.ForEach(x => WriteRecord(x, movDetList.Movement));
+                        // Only details that pass the check are written here; details without
+                        // transaction details write no detail record.
+                        if (movDet.TrxDetails != null)
+                            movDet.TrxDetails.ForEach(x => WriteRecord(x, movDetList.Movement));
                     }
 
                     // The total record reuses customerNr from the last detail record written, so
@@ -161,9 +161,8 @@ namespace Sellaza.Welletro.DocumentHandler.DocWriterImpl
                 throw new Exception("Instruction identification (reference no.) cannot be empty!");
 
 
-            // Only an id that is both non-numeric and not 27 long is rejected, so a numeric id of
-            // any length passes. The record then grows or shrinks with it.
-            if (!trxDet.References.InstructionId.IsNumeric() && trxDet.References.InstructionId.Length != 27)
+            // The id must be numeric and exactly 27 characters long.
+            if (!trxDet.References.InstructionId.IsNumeric() || trxDet.References.InstructionId.Length != 27)
             {
                 throw new Exception(String.Format("Reference no. is not valid! '{0}'", trxDet.References.InstructionId));
             }
