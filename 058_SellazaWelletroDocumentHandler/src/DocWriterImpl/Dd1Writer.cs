@@ -223,13 +223,16 @@ namespace Sellaza.Welletro.DocumentHandler.DocWriterImpl
                         {
                             countTrx += movDet.BatchInfo.NumberOfTrx.Value;
                         }
-                        else
+                        else if (movDet.TrxDetails != null)
                         {
-                            // TrxDetails is not null-checked here as it is when trxDetList is
-                            // built, so a detail without transactions throws at this point.
+                            // A detail without transactions adds nothing to the count, as it adds
+                            // nothing when trxDetList is built.
                             countTrx += movDet.TrxDetails.Count();
                         }
-                        movDet.TrxDetails.ForEach(x => { WriteRecord(x, tmpMovDetaillist.Movement); });
+                        if (movDet.TrxDetails != null)
+                        {
+                            movDet.TrxDetails.ForEach(x => { WriteRecord(x, tmpMovDetaillist.Movement); });
+                        }
                     }
                     WriteTotalRecord(tmpMovDetaillist.Movement, countTrx);
                 }
@@ -328,7 +331,7 @@ namespace Sellaza.Welletro.DocumentHandler.DocWriterImpl
             }
 
             // check InstructionId
-            if (!(trxDet.References.InstructionId.IsNullOrWhiteSpace()) && trxDet.References.InstructionId.Substring(0, 8).IsNumeric())
+            if (!(trxDet.References.InstructionId.IsNullOrWhiteSpace()) && trxDet.References.InstructionId.Length >= 8 && trxDet.References.InstructionId.Substring(0, 8).IsNumeric())
             {
                 prefixInstructionId = trxDet.References.InstructionId.Substring(0, 2);
                 instructionId = trxDet.References.InstructionId.Substring(2, 6);
@@ -443,10 +446,9 @@ namespace Sellaza.Welletro.DocumentHandler.DocWriterImpl
             if (trxDet.RelatedParties.Debitor.Name.Length > 35)
             {
                 // Only the characters after position 35 go here, so a name of 31 to 35 characters
-                // loses its tail: 30 fit in the first field and none reach this one. This Append
-                // has no length limit, so a name longer than 65 characters makes the line longer
-                // than 30 here.
-                sb.Append(trxDet.RelatedParties.Debitor.Name.Substring(35).Trim().PadRight(30));
+                // loses its tail: 30 fit in the first field and none reach this one. The rest is
+                // cut to 30 characters.
+                sb.Append(trxDet.RelatedParties.Debitor.Name.Substring(35).Trim().PadRight(30), 0, 30);
             }
             else
             {
@@ -459,13 +461,12 @@ namespace Sellaza.Welletro.DocumentHandler.DocWriterImpl
             }
             else
             {
-                // Street, Zip and City are not null-checked, so an address with any of them null
-                // throws here.
-                sb.Append(trxDet.RelatedParties.Debitor.Address.Street.PadRight(30), 0, 30);
+                // A missing Street, Zip or City is written as blanks.
+                sb.Append((trxDet.RelatedParties.Debitor.Address.Street ?? string.Empty).PadRight(30), 0, 30);
                 // postal code
-                sb.Append(trxDet.RelatedParties.Debitor.Address.Zip.PadRight(6), 0, 6);
+                sb.Append((trxDet.RelatedParties.Debitor.Address.Zip ?? string.Empty).PadRight(6), 0, 6);
                 // city
-                sb.Append(trxDet.RelatedParties.Debitor.Address.City.PadRight(24), 0, 24);
+                sb.Append((trxDet.RelatedParties.Debitor.Address.City ?? string.Empty).PadRight(24), 0, 24);
             }
             // This is a blank 120-char area after the debitor block.
             sb.Append(' ', 120);
@@ -538,11 +539,11 @@ namespace Sellaza.Welletro.DocumentHandler.DocWriterImpl
                 }
                 else
                 {
-                    sb.Append(accSta.Acc.Owner.Address.Street.PadRight(30), 0, 30);
+                    sb.Append((accSta.Acc.Owner.Address.Street ?? string.Empty).PadRight(30), 0, 30);
                     // postal code
-                    sb.Append(accSta.Acc.Owner.Address.Zip.PadRight(6), 0, 6);
+                    sb.Append((accSta.Acc.Owner.Address.Zip ?? string.Empty).PadRight(6), 0, 6);
                     // city
-                    sb.Append(accSta.Acc.Owner.Address.City.PadRight(24), 0, 24);
+                    sb.Append((accSta.Acc.Owner.Address.City ?? string.Empty).PadRight(24), 0, 24);
                 }
             }
 
