@@ -112,11 +112,14 @@ namespace Sellaza.Welletro.DocumentHandler.DocWriterImpl
                         {
                             count += det.BatchInfo.NumberOfTrx.Value;
                         }
-                        else
+                        else if (det.TrxDetails != null)
                         {
                             count += det.TrxDetails.Count();
                         }
-                        det.TrxDetails.ForEach(x => WriteRecord(x, t.Movement));
+                        if (det.TrxDetails != null)
+                        {
+                            det.TrxDetails.ForEach(x => WriteRecord(x, t.Movement));
+                        }
                     }
                     //write total record
                     WriteTotalRecord(t.Movement, count);
@@ -431,7 +434,10 @@ namespace Sellaza.Welletro.DocumentHandler.DocWriterImpl
             {
                 this.creationDate = d.CreatedAt;
             }
-            this.creationDate = DateTime.Now;
+            else
+            {
+                this.creationDate = DateTime.Now;
+            }
         }
 
         public void Statement(AccountStatement sta, byte[] data)
