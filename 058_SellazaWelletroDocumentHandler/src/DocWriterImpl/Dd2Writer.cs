@@ -111,9 +111,10 @@ namespace Sellaza.Welletro.DocumentHandler.DocWriterImpl
                     {
                         if (movDet.BatchInfo != null && movDet.BatchInfo.NumberOfTrx.HasValue)
                             trxCount += movDet.BatchInfo.NumberOfTrx.Value;
-                        else
+                        else if (movDet.TrxDetails != null)
                             trxCount += movDet.TrxDetails.Count();
-                        movDet.TrxDetails.ForEach(x => WriteRecord(x, mvm.Movement));
+                        if (movDet.TrxDetails != null)
+                            movDet.TrxDetails.ForEach(x => WriteRecord(x, mvm.Movement));
                     }
 
                     WriteTotalRecord(mvm.Movement, trxCount);
@@ -278,9 +279,9 @@ namespace Sellaza.Welletro.DocumentHandler.DocWriterImpl
             //Write name
             sb.Append(trxDet.RelatedParties.Debitor.Name.PadRight(35), 0, 35);
             // Names longer than 35 characters continue into a second 35-character field. The
-            // remainder is trimmed, and anything past 70 characters makes the record longer.
+            // remainder is trimmed and cut to 35 characters.
             if (trxDet.RelatedParties.Debitor.Name.Length > 35)
-                sb.Append(trxDet.RelatedParties.Debitor.Name.Substring(35).Trim().PadRight(35));
+                sb.Append(trxDet.RelatedParties.Debitor.Name.Substring(35).Trim().PadRight(35), 0, 35);
             else
                 sb.Append(' ', 35);
             //Write Address
@@ -290,11 +291,10 @@ namespace Sellaza.Welletro.DocumentHandler.DocWriterImpl
             }
             else
             {
-                // Street, Zip and City are padded before the substring append, so each one must be
-                // non-null once Address is present.
-                sb.Append(trxDet.RelatedParties.Debitor.Address.Street.PadRight(35), 0, 35);
-                sb.Append(trxDet.RelatedParties.Debitor.Address.Zip.PadRight(10), 0, 10);
-                sb.Append(trxDet.RelatedParties.Debitor.Address.City.PadRight(25), 0, 25);
+                // A missing Street, Zip or City is written as blanks.
+                sb.Append((trxDet.RelatedParties.Debitor.Address.Street ?? string.Empty).PadRight(35), 0, 35);
+                sb.Append((trxDet.RelatedParties.Debitor.Address.Zip ?? string.Empty).PadRight(10), 0, 10);
+                sb.Append((trxDet.RelatedParties.Debitor.Address.City ?? string.Empty).PadRight(25), 0, 25);
             }
 
             if (account.IsNullOrWhiteSpace())
@@ -352,9 +352,9 @@ namespace Sellaza.Welletro.DocumentHandler.DocWriterImpl
                 }
                 else
                 {
-                    sb.Append(accSta.Acc.Owner.Address.Street.PadRight(35), 0, 35);
-                    sb.Append(accSta.Acc.Owner.Address.Zip.PadRight(10), 0, 10);
-                    sb.Append(accSta.Acc.Owner.Address.City.PadRight(25), 0, 25);
+                    sb.Append((accSta.Acc.Owner.Address.Street ?? string.Empty).PadRight(35), 0, 35);
+                    sb.Append((accSta.Acc.Owner.Address.Zip ?? string.Empty).PadRight(10), 0, 10);
+                    sb.Append((accSta.Acc.Owner.Address.City ?? string.Empty).PadRight(25), 0, 25);
                 }
             }
 
