@@ -118,11 +118,11 @@ namespace Sellaza.Welletro.DocumentHandler.DocWriterImpl
                         if (sndMmbId.BatchInfo != null && sndMmbId.BatchInfo.NumberOfTrx.HasValue)
                             trxCount += sndMmbId.BatchInfo.NumberOfTrx.Value;
                         else
-                            trxCount += sndMmbId.TrxDetails.Count();
+                            trxCount += sndMmbId.TrxDetails?.Count() ?? 0;
 
                         // The records of one movement are written before its total record, so
                         // every total directly follows its booking.
-                        sndMmbId.TrxDetails.ForEach(x => WriteRecord(x, list.Movement));
+                        sndMmbId.TrxDetails?.ForEach(x => WriteRecord(x, list.Movement));
                     }
 
                     WriteTotalRecord(list.Movement, trxCount);
@@ -202,7 +202,7 @@ namespace Sellaza.Welletro.DocumentHandler.DocWriterImpl
                 // The first 8 characters must be numeric. Characters 0-1 go to
                 // postalCustomerNumber and characters 2-7 go to postalCheckDigit. If the check
                 // fails, both stay empty and are written as zeros.
-                if (trxDet.References.InstructionId.Substring(0, 8).IsNumeric())
+                if (trxDet.References.InstructionId.Length >= 8 && trxDet.References.InstructionId.Substring(0, 8).IsNumeric())
                 {
                     postalCustomerNumber = trxDet.References.InstructionId.Substring(0, 2);
                     postalCheckDigit = trxDet.References.InstructionId.Substring(2, 6);
@@ -460,8 +460,8 @@ namespace Sellaza.Welletro.DocumentHandler.DocWriterImpl
             // hier den Erstellzeitpunkt behandeln
             if (d.CreatedAt != DateTime.MinValue)
                 creationDate = d.CreatedAt;
-
-            creationDate = DateTime.Now;
+            else
+                creationDate = DateTime.Now;
         }
 
         /// <summary>
