@@ -840,10 +840,10 @@ namespace Sellaza.Welletro.DocumentHandler.DocWriterImpl
                 WriterFactory.WritwelleTroRoute)
             {
                 // Write payment route
-                if (Account.IsValidPostalAccount(t.CreditorAccount))
+                if (Account.IsValidPostalAccount(t.CreditorAgent.Other.Id))
                 {
-                    // The postal-account check is made on CreditorAccount, but what gets formatted
-                    // is CreditorAgent.Other.Id.
+                    // The postal-account check and the formatting are both made on
+                    // CreditorAgent.Other.Id.
                     sb.Append(Account.GetTechnicalFormatPostalAccount(t.CreditorAgent.Other.Id).ConvertToIso20022().PadRight(27), 0, 27);
                 }
                 else
