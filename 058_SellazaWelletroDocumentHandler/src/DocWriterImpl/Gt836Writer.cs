@@ -101,9 +101,9 @@ namespace Sellaza.Welletro.DocumentHandler.DocWriterImpl
             // total836All, so the printed total is twice the sum of all amounts: orders of 100 and
             // 50 give 300.
             Build890(t);
-            // Uses the system's ANSI code page, so the bytes written for the "…" separator depend
-            // on the machine's regional settings.
-            var sw = new NoCloseStreamWriter(this.output, Encoding.Default);
+            // Uses the Western Windows code page, so the "…" separator is always written as the
+            // single byte 0x85.
+            var sw = new NoCloseStreamWriter(this.output, Encoding.GetEncoding(1252));
             foreach (string s in records)
             {
                 sw.Write(s);
@@ -481,7 +481,7 @@ namespace Sellaza.Welletro.DocumentHandler.DocWriterImpl
                     if (i < lst.Count)
                     {
                         sb.Append(lst[i].Cut(lineLength));
-                        if (i < lst.Count - 1)
+                        if (i < lst.Count - 1 && i < lineCount - 1)
                         {
                             sb.Append("\r");
                             sb.Append("…");
