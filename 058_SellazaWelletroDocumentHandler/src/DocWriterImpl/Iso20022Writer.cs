@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -162,32 +163,32 @@ namespace Sellaza.Welletro.DocumentHandler.DocWriterImpl
 
                 // Trim removes the separator space when one of the two parts is empty or null.
                 string street = string.Format("{0} {1}", addr.Street, addr.BuildingNumber).Trim();
-                if (addr.AddressLines == null) { addr.AddressLines = new List<string>(); }
-                if (!street.IsNullOrWhiteSpace()) { addr.AddressLines.Insert(0, street.ConvertToIso20022()); }
+                List<string> lines = addr.AddressLines == null ? new List<string>() : new List<string>(addr.AddressLines);
+                if (!street.IsNullOrWhiteSpace()) { lines.Insert(0, street.ConvertToIso20022()); }
 
                 string cityAndZip = string.Format("{0} {1}", addr.Zip, addr.City).Trim();
-                if (!cityAndZip.IsNullOrWhiteSpace()) { addr.AddressLines.Add(cityAndZip.ConvertToIso20022()); }
+                if (!cityAndZip.IsNullOrWhiteSpace()) { lines.Add(cityAndZip.ConvertToIso20022()); }
 
                 // When there are more than two lines, any line mentioning a post-office box in one
                 // of the listed languages is dropped first. Then only the last two lines are kept,
                 // so the zip and city line always survives. For example, [street, "PO Box 12",
                 // extra, "8000 City"] becomes [extra, "8000 City"].
-                if (addr.AddressLines.Count > 2)
+                if (lines.Count > 2)
                 {
                     List<string> listPO = new List<string> { @"Postfach", @"PO Box", @"Case postale", @"Casella postale" };
 
                     // Remove PO [Postfach..]
-                    addr.AddressLines.RemoveAll(x => (listPO.Any(y => x.IndexOf(y, StringComparison.OrdinalIgnoreCase) >= 0)));
+                    lines.RemoveAll(x => (listPO.Any(y => x.IndexOf(y, StringComparison.OrdinalIgnoreCase) >= 0)));
 
                     // Reduce to the last 2 lines
-                    if (addr.AddressLines.Count > 2)
+                    if (lines.Count > 2)
                     {
-                        addr.AddressLines.RemoveRange(0, addr.AddressLines.Count - 2);
+                        lines.RemoveRange(0, lines.Count - 2);
                     }
                 }
 
                 // add street
-                foreach (string line in addr.AddressLines)
+                foreach (string line in lines)
                 {
                     elem.Add(new XElement("AdrLine", line.ConvertToIso20022().Cut(70)));
                 }
@@ -464,8 +465,8 @@ namespace Sellaza.Welletro.DocumentHandler.DocWriterImpl
             if (!currExchange.SourceCurrency.IsNullOrWhiteSpace()) { elem.Add(new XElement("SrcCcy", currExchange.SourceCurrency.ConvertToIso20022())); }
             if (!currExchange.TargetCurrency.IsNullOrWhiteSpace()) { elem.Add(new XElement("TrgtCcy", currExchange.TargetCurrency.ConvertToIso20022())); }
             if (!currExchange.UnitCurrency.IsNullOrWhiteSpace()) { elem.Add(new XElement("UnitCcy", currExchange.UnitCurrency.ConvertToIso20022())); }
-            // The exchange rate is written with only two decimals, and a zero rate is omitted.
-            if (currExchange.Rate != 0) { elem.Add(new XElement("XchgRate", currExchange.Rate.ToStringWithPoint(2))); }
+            // The exchange rate is written with its full precision, and a zero rate is omitted.
+            if (currExchange.Rate != 0) { elem.Add(new XElement("XchgRate", currExchange.Rate.ToString(CultureInfo.InvariantCulture))); }
             if (currExchange.QuotationDate.HasValue) { elem.Add(new XElement("QtnDt", currExchange.QuotationDate.Value.ToString("yyyy-MM-dd"))); }
 
             if (!elem.IsEmpty)
@@ -602,9 +603,9 @@ namespace Sellaza.Welletro.DocumentHandler.DocWriterImpl
             }
 
             XElement elem = new XElement(elemName);
-            // This pattern is not anchored, so it matches a BIC anywhere inside a longer string.
-            // Letters must be uppercase, because the match runs before ToUpper.
-            Regex bicRegex = new Regex("[A-Z]{6,6}[A-Z2-9][A-NP-Z0-9]([A-Z0-9]{3,3}){0,1}");
+            // This pattern is anchored, so the whole string must be a BIC.
+            // Letters may be in either case, because the value is uppercased when written.
+            Regex bicRegex = new Regex("^[A-Z]{6,6}[A-Z2-9][A-NP-Z0-9]([A-Z0-9]{3,3}){0,1}$", RegexOptions.IgnoreCase);
             bool writeOther = false;
 
             XElement finInstnId = new XElement("FinInstnId");
