@@ -91,8 +91,7 @@ namespace Sellaza.Welletro.DocumentHandler.DocWriterImpl
                     curMov = mov.Movement;
                     var transactionDetailList = new List<TransactionDetails>();
                     // Details whose TrxDetails is null are skipped here. The loop further down
-                    // calls TrxDetails on every detail, so a booking only gets that far when
-                    // HasIsrData accepted the flattened list.
+                    // skips their transaction details as well.
                     mov.MovementDetails.ForEach(x => { if (x.TrxDetails != null) x.TrxDetails.ForEach(y => { transactionDetailList.Add(y); }); });
 
                     //Check if has ISR payment
@@ -110,13 +109,13 @@ namespace Sellaza.Welletro.DocumentHandler.DocWriterImpl
                                 // A batch count from BatchInfo, when present, takes precedence
                                 // over the number of detail entries. The total count can therefore
                                 // differ from the number of records written for this booking.
-                                numberOfIsrTransaction += movDetail.TrxDetails.Count();
+                                numberOfIsrTransaction += movDetail.TrxDetails?.Count() ?? 0;
                             }
 
                             // Detail records of a booking are written before its total, so each
                             // total line follows the credits it sums. With merging on, only one
                             // total goes at the very end.
-                            movDetail.TrxDetails.ForEach(x => WriteRecord(x, mov.Movement));
+                            movDetail.TrxDetails?.ForEach(x => WriteRecord(x, mov.Movement));
                         }
 
                         WriteTotalRecord(mov.Movement, numberOfIsrTransaction);
