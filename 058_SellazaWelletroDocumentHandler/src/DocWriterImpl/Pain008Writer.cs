@@ -228,9 +228,9 @@ namespace Sellaza.Welletro.DocumentHandler.DocWriterImpl
             }
 
             var initgPty = new XElement("InitgPty");
-            // This dereferences curDoc.Initiator directly, so a document without an initiator
-            // fails here once the identifier has come from the callback.
-            if (!curDoc.Initiator.Name.IsNullOrWhiteSpace())
+            // A document without an initiator gets no name here, since the identifier may have
+            // come from the callback.
+            if (!(curDoc.Initiator?.Name).IsNullOrWhiteSpace())
             {
                 initgPty.Add(new XElement("Nm", curDoc.Initiator.Name.ConvertToIso20022().Cut(70)));
             }
@@ -247,7 +247,7 @@ namespace Sellaza.Welletro.DocumentHandler.DocWriterImpl
                 )
             );
 
-            if (curDoc.Initiator.ContactDetails != null)
+            if (curDoc.Initiator?.ContactDetails != null)
             {
                 var ctcDtls = new XElement("CtctDtls");
                 if (!curDoc.Initiator.ContactDetails.Name.IsNullOrWhiteSpace())
@@ -313,7 +313,8 @@ namespace Sellaza.Welletro.DocumentHandler.DocWriterImpl
             if ((t.CreditorSchemeIdentification != null)
                 && (!t.CreditorSchemeIdentification.Id.IsNullOrWhiteSpace())
                 && (lastServiceLevel == "CHDD")
-                && (t.CreditorSchemeIdentification.Id.Length == 6))
+                && (t.CreditorSchemeIdentification.Id.Length == 6)
+                && (callback != null))
             {
                 senderId = callback.LsvId(LsvType.CHDD, t.CreditorSchemeIdentification.Id);
             }
