@@ -77,7 +77,11 @@ namespace Sellaza.Welletro.DocumentHandler.DocWriterImpl.Protocols
                 for (int lineCount = 4; lineCount < lines.Length; lineCount++)
                 {
                     // Each field line starts with a 4-character tag such as ":20:". A line shorter
-                    // than four characters makes Remove and Substring throw.
+                    // than four characters is skipped like an unknown tag.
+                    if (lines[lineCount].Length < 4)
+                    {
+                        continue;
+                    }
                     content = lines[lineCount].Remove(0, 4);
                     string tag = lines[lineCount].Substring(0, 4);
                     switch (tag)
