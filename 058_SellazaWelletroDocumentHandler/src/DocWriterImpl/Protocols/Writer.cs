@@ -78,7 +78,7 @@ namespace Sellaza.Welletro.DocumentHandler.DocWriterImpl.Protocols
 			WriteFileEnd();
 
 			// transform the memory stream to the output stream, but not close the output stream
-			using (var stream = new NoCloseStreamWriter(this.output, Encoding.Default))
+			using (var stream = new NoCloseStreamWriter(this.output, new UTF8Encoding(false)))
 			{
 				// The whole report is buffered in memory and written once. The caller keeps
 				// ownership of the output stream, which stays open.
