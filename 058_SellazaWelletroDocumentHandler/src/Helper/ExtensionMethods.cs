@@ -475,8 +475,8 @@ namespace Sellaza.Welletro.DocumentHandler.Helper
 		}
 
 		/// <summary>
-		/// Shared by both decimal formatters, which set the separator before each use; concurrent
-		/// calls from different threads can see each other's separator.
+		/// Shared by both decimal formatters, which set the separator before each use while
+		/// holding a lock on it.
 		/// </summary>
 		private static NumberFormatInfo nfi = new NumberFormatInfo();
 
@@ -486,12 +486,15 @@ namespace Sellaza.Welletro.DocumentHandler.Helper
 		/// </summary>
 		public static string ToStringWithPoint(this decimal value, int numberOfDecimal = -1)
 		{
+			lock (ExtensionMethods.nfi)
+			{
 			ExtensionMethods.nfi.NumberDecimalSeparator = ".";
 			if (numberOfDecimal == -1)
 			{
 				return value.ToString(ExtensionMethods.nfi);
 			}
 			return value.ToString(string.Format("F{0}", numberOfDecimal.ToString()), ExtensionMethods.nfi);
+			}
 		}
 
 		/// <summary>
@@ -500,12 +503,15 @@ namespace Sellaza.Welletro.DocumentHandler.Helper
 		/// </summary>
 		public static string ToStringWithComma(this decimal value, int numberOfDecimal = -1)
 		{
+			lock (ExtensionMethods.nfi)
+			{
 			ExtensionMethods.nfi.NumberDecimalSeparator = ",";
 			if (numberOfDecimal == -1)
 			{
 				return value.ToString(ExtensionMethods.nfi);
 			}
 			return value.ToString(string.Format("F{0}", numberOfDecimal.ToString()), ExtensionMethods.nfi);
+			}
 		}
 
 		public static decimal GetIntegral(this decimal value)
