@@ -129,8 +129,8 @@ namespace Sellaza.Welletro.DocumentHandler.Helper
         }
 
         /// <summary>
-        /// Zero lines returns null. Nothing here skips the stop character between lines, so every
-        /// line after the first starts on a stop character unless a line was the last one.
+        /// Zero lines returns null. The stop character between lines is stepped over; after the
+        /// last line the position is left on the stop character, as with StrToken.
         /// </summary>
         public static List<string> StrList(string record, int lineCount, char stop, ref int iPos)
         {
@@ -144,6 +144,11 @@ namespace Sellaza.Welletro.DocumentHandler.Helper
             for (; lineCount > 0; lineCount--)
             {
                 l.Add(StrToken(record, stop, ref iPos));
+
+                if (lineCount > 1 && iPos < record.Length && record[iPos] == stop)
+                {
+                    iPos++;
+                }
             }
 
             return l;
@@ -169,6 +174,11 @@ namespace Sellaza.Welletro.DocumentHandler.Helper
             for (; lineCount > 0; lineCount--)
             {
                 l.Add(StrToken(record, minLineLen, stop, ref iPos));
+
+                if (lineCount > 1 && iPos < record.Length && record[iPos] == stop)
+                {
+                    iPos++;
+                }
             }
 
             return l;
@@ -332,8 +342,10 @@ namespace Sellaza.Welletro.DocumentHandler.Helper
                     // int.Parse on the whole part drops leading zeros and also limits it to the
                     // int range; a longer whole part, a field shorter than centLen or any
                     // non-digit ends up in the catch.
+                    var whole = int.Parse(s.Substring(0, s.Length - centLen));
+
                     s =
-                        $"{int.Parse(s.Substring(0, s.Length - centLen))}.{s.Substring(s.Length - centLen)}";
+                        $"{(whole == 0 && s[0] == '-' ? "-" : "")}{whole}.{s.Substring(s.Length - centLen)}";
                 }
 
                 // Fixed "." separator so the text built above parses the same whatever the current
@@ -369,8 +381,10 @@ namespace Sellaza.Welletro.DocumentHandler.Helper
 
                 if (centLen > 0)
                 {
+                    var whole = int.Parse(s.Substring(0, s.Length - centLen));
+
                     s =
-                        $"{int.Parse(s.Substring(0, s.Length - centLen))}.{s.Substring(s.Length - centLen)}";
+                        $"{(whole == 0 && s[0] == '-' ? "-" : "")}{whole}.{s.Substring(s.Length - centLen)}";
                 }
 
                 var numberFormat = new NumberFormatInfo { NumberDecimalSeparator = "." };
