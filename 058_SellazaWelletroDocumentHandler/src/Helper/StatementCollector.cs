@@ -198,7 +198,7 @@ namespace Sellaza.Welletro.DocumentHandler.Helper
 		public void CreditDebitNotification(Iso20022.AccountStatement n, byte[] data)
 		{
 			collect = false;
-			inner?.AccountReport(n, data);
+			inner?.CreditDebitNotification(n, data);
 		}
 
 		/// <summary>
