@@ -54,13 +54,14 @@ namespace Sellaza.Welletro.DocumentHandler
                     //if the char doesn't match the current char in the delim, restart from the begining
                     if (charActuallyInThis != delim[i])
                     {
-                        //if the char matches the first char of the delim, the match starts again from this char
-                        if ((i > 0) && (charActuallyInThis == delim[0]))
+                        //if the text read so far ends with a start of the delim, the match continues from there
+                        int matchedLength = MatchedPrefixLength(stringBuilder, delim, i);
+                        if (matchedLength > 0)
                         {
-                            // After the continue, i becomes 1, so the next char is compared with
-                            // delim[1]. With delim "ab" and input "aab", the second 'a' restarts
+                            // After the continue, i becomes matchedLength, so the next char is compared with
+                            // delim[matchedLength]. With delim "ab" and input "aab", the second 'a' restarts
                             // the match and 'b' completes it.
-                            i = 0; //reset inner loop, so that we effectively start from scratch
+                            i = matchedLength - 1; //reset inner loop to the length of the partial match
                             //but, we do NOT modify the outer loop, as we want to keep reading from the stream
                             continue;
                         }
@@ -82,6 +83,27 @@ namespace Sellaza.Welletro.DocumentHandler
             }
 
             return stringBuilder.ToString();
+        }
+
+        private static int MatchedPrefixLength(StringBuilder stringBuilder, string delim, int maxLength)
+        {
+            for (int length = maxLength; length > 0; length--)
+            {
+                bool matches = true;
+                for (int j = 0; j < length; j++)
+                {
+                    if (stringBuilder[stringBuilder.Length - length + j] != delim[j])
+                    {
+                        matches = false;
+                        break;
+                    }
+                }
+                if (matches)
+                {
+                    return length;
+                }
+            }
+            return 0;
         }
     }
 }
