@@ -40,9 +40,9 @@ namespace Sellaza.Welletro.DocumentHandler.Payments
 					return;
 				}
 
-				// A hard cast, unlike the 'as' in IsValidIsrReference. Any PaymentReason of
-				// another type throws InvalidCastException here instead of producing E1221.
-				var pay = (PaymentInformationStructured)t.PaymentReason;
+				// As in IsValidIsrReference, a PaymentReason of another type counts as a
+				// missing reference and produces E1221.
+				var pay = t.PaymentReason as PaymentInformationStructured;
 				if (pay?.CreditorRefInfo == null)
 				{
 					t.ErrorList.Add(new DataContracts.Error("E1221", "QR Reference is missing or wrong", recCounter));
