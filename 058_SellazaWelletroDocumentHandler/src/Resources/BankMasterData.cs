@@ -198,9 +198,10 @@ namespace Sellaza.Welletro.DocumentHandler.Resources
         /// <returns></returns>
         public static string GetBicByClearingNumber(int clearingNumber, bool headQuarter = false)
         {
-            // Entries with an empty SWIFT address are skipped, so only an entry with a BIC at this
-            // clearing number can match. A null SwiftAddress passes this filter.
-            var bankMasterDataItem = ListBankenstamm.Where(x => x.SwiftAddress != string.Empty && x.BcNumber == clearingNumber).FirstOrDefault();
+            // Entries with a SWIFT address are preferred; if none exists at this clearing number,
+            // any entry with it is taken. A null SwiftAddress passes this filter.
+            var bankMasterDataItem = ListBankenstamm.Where(x => x.SwiftAddress != string.Empty && x.BcNumber == clearingNumber).FirstOrDefault()
+                ?? ListBankenstamm.FirstOrDefault(x => x.BcNumber == clearingNumber);
 
             if (bankMasterDataItem == null)
             {
