@@ -55,7 +55,7 @@ namespace Sellaza.Welletro.DocumentHandler.Resources
                 "EE",
                 "FI",
                 "FR",
-                "GY",
+                "GF",
                 "PF",
                 "GP",
                 "MQ",
