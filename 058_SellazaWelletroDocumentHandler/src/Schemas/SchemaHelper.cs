@@ -278,7 +278,14 @@ namespace Sellaza.Welletro.DocumentHandler.Schemas
         /// <value>
         /// The return object.
         /// </value>
-        private static NamespaceAndVersion ReturnObject { get; set; }
+        private static NamespaceAndVersion ReturnObject
+        {
+            get { return returnObject; }
+            set { returnObject = value; }
+        }
+
+        [ThreadStatic]
+        private static NamespaceAndVersion returnObject;
 
         /// <summary>
         /// Validates the specified input with specific schema.
