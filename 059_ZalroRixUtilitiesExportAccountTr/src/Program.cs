@@ -46,7 +46,7 @@ namespace ZalroRix.Utilities.ExportAccountTransactions
 
 					// If no mandant is selected, nothing is exported and the exit code stays
 					// unchanged.
-					if (MainFormInitialization.SelectUserMandant(false, false, dialogOwner))
+					if (System.Environment.ExitCode == 0 && MainFormInitialization.SelectUserMandant(false, false, dialogOwner))
 					{
 						UserContext.Instance.MainWindowTitle = ProductInformation.GetMainWindowTitle();
 
@@ -144,6 +144,7 @@ namespace ZalroRix.Utilities.ExportAccountTransactions
 			catch (Exception ex)
 			{
 				GuiUtilities.LogAndShowException(Strings.StartupFailedCaption, ex, null, LogManager.LogLevel.Error, dialogOwner);
+				System.Environment.ExitCode = 1;
 				return;
 			}
 		}
