@@ -240,7 +240,8 @@ namespace Sellaza.Welletro.Valnerel.DataContracts
         public void CopyTo(BatchLogDTO tgt)
         {
             tgt.Id = this.Id;
-            tgt.CallbackUrl = this.CallbackUrl;
+            tgt.CreatedAt = this.CreatedAt;
+            tgt.ModifiedAt = this.ModifiedAt;
             tgt.ContractId = this.ContractId;
             tgt.FinishedAt = this.FinishedAt;
             tgt.LogId = this.LogId;
