@@ -306,6 +306,10 @@ namespace Sellaza.Welletro.Valnerel.DataContracts
         public void CopyTo(BatchLogItemDTO tgt)
         {
             tgt.Id = this.Id;
+            tgt.CreatedAt = this.CreatedAt;
+            tgt.ModifiedAt = this.ModifiedAt;
+            tgt.StartedAt = this.StartedAt;
+            tgt.FinishedAt = this.FinishedAt;
             tgt.BatchLogId = this.BatchLogId;
             tgt.DetailInfo = this.DetailInfo;
             // The list is copied so that adding or removing ids on the clone leaves the source
