@@ -179,6 +179,7 @@ namespace Sellaza.Welletro.Valnerel.DataContracts
             {
                 tgt.Proxy = Proxy.Clone();
             }
+            tgt.WithProxySetup = WithProxySetup;
             tgt.Host = Host;
             tgt.Port = Port;
             tgt.CanRetryInit = CanRetryInit;
