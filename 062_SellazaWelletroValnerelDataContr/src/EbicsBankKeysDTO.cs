@@ -62,8 +62,10 @@ namespace Sellaza.Welletro.Valnerel.DataContracts
 
         public override EbicsContractDTO Clone()
         {
-            var other = new EbicsClientKeysDTO();
-            CopyTo(other);
+            var other = new EbicsBankKeysDTO();
+            base.CopyTo(other);
+            other.AuthKey = this.AuthKey.Clone();
+            other.CryptoKey = this.CryptoKey.Clone();
             return other;
         }
 
