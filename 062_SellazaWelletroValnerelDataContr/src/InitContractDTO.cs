@@ -197,10 +197,8 @@ namespace Sellaza.Welletro.Valnerel.DataContracts
             }
             else
             {
-                // The copy is always a MetaDataChoiceRadioDTO, whatever concrete type the source's
-                // Buttons has.
-                tgt.Buttons = new MetaDataChoiceRadioDTO();
-                this.Buttons.CopyTo(tgt.Buttons);
+                // The copy has the same concrete type and data as the source's Buttons.
+                tgt.Buttons = (MetaDataSingleChoiceDTO)this.Buttons.Clone();
             }
 		}
 	}
