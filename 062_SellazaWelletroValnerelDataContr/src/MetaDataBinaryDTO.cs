@@ -114,11 +114,19 @@ namespace Sellaza.Welletro.Valnerel.DataContracts
 
             var a = new byte[tmpStr.Length / 2];
             var j = 0;
-            for (int i = 0, n = tmpStr.Length; i < n; i += 2)
+            try
             {
-                // A non-hex pair makes Convert.ToByte throw FormatException instead of returning
-                // false.
-                a[j++] = Convert.ToByte(tmpStr.Substring(i, 2), 16);
+                for (int i = 0, n = tmpStr.Length; i < n; i += 2)
+                {
+                    // A non-hex pair makes Convert.ToByte throw, which is reported as false.
+                    a[j++] = Convert.ToByte(tmpStr.Substring(i, 2), 16);
+                }
+            }
+            catch (Exception ex) when (ex is FormatException || ex is ArgumentException)
+            {
+                data = null;
+
+                return false;
             }
 
             data = a;
