@@ -1,10 +1,12 @@
+using System.Runtime.Serialization;
 using Sellaza.Welletro.Valnerel.DataContracts.MetaData;
 
 namespace Sellaza.Welletro.Valnerel.DataContracts
 {
     /// <summary>
-    /// Choice shown as check boxes; has no DataContract attribute, unlike its sibling types.
+    /// Choice shown as check boxes; has a DataContract attribute, like its sibling types.
     /// </summary>
+    [DataContract]
     public class MetaDataChoiceCheckDTO : MetaDataChoiceDTO
     {
         #region  - Copy functionality
