@@ -103,10 +103,13 @@ namespace  Sellaza.Welletro.Valnerel.DataContracts
         {
             base.CopyTo(tgt);
             tgt.Items = new List<MetaDataBaseDTO>();
-            // Items must not be null here, or the loop throws.
-            foreach (MetaDataBaseDTO item in Items)
+            // A null list yields an empty list on the copy.
+            if (null != Items)
             {
-                tgt.Items.Add(item.Clone());
+                foreach (MetaDataBaseDTO item in Items)
+                {
+                    tgt.Items.Add(item.Clone());
+                }
             }
         }
 
