@@ -206,16 +206,19 @@ namespace Sellaza.Welletro.Valnerel.DataContracts
         }
 
       
-        // Items are deep-cloned one by one. The base members are not copied here, and Items must
-        // not be null or the loop throws.
+        // Items are deep-cloned one by one. The base members are not copied here, and a null
+        // Items list stays null in the copy.
         public void CopyTo(MetaDataPageDTO tgt)
         {
             tgt.PageName = PageName;
             tgt.Title = Title;
-            tgt.Items = new List<MetaDataBaseDTO>();
-            foreach (MetaDataBaseDTO item in Items)
+            tgt.Items = null == Items ? null : new List<MetaDataBaseDTO>();
+            if (null != Items)
             {
-                tgt.Items.Add(item.Clone());
+                foreach (MetaDataBaseDTO item in Items)
+                {
+                    tgt.Items.Add(item.Clone());
+                }
             }
             tgt.HasValidationErrors = HasValidationErrors;
             tgt.AutoReloadTime = AutoReloadTime;
