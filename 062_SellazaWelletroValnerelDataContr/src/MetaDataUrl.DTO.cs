@@ -100,8 +100,8 @@ namespace Sellaza.Welletro.Valnerel.DataContracts
         }
 
         /// <summary>
-        /// Port is not passed to the builder, so Url keeps the builder's default port. The rebuild
-        /// then writes that default back here, which can overwrite the port just set.
+        /// A port above zero is passed to the builder, so Url carries it. Otherwise the builder's
+        /// default port is used and written back here.
         /// </summary>
         [DataMember]
         public int Port
@@ -229,6 +229,7 @@ namespace Sellaza.Welletro.Valnerel.DataContracts
                 UriBuilder builder = new UriBuilder();
                 builder.Scheme = Scheme;
                 builder.Host = HostName;
+                if (Port > 0) builder.Port = Port;
                 builder.Path = Path;
                 builder.Fragment = Fragment;
                 builder.Query = Query;
@@ -288,15 +289,15 @@ namespace Sellaza.Welletro.Valnerel.DataContracts
         }
 
         /// <summary>
-        /// Copying Url rebuilds all the parts in the target through parsing. Both lists must not be
-        /// null, or ToList throws.
+        /// Copying Url rebuilds all the parts in the target through parsing. A null list is copied
+        /// as null.
         /// </summary>
         public void CopyTo(MetaDataUrlDTO tgt)
         {
             base.CopyTo(tgt);
             // ToList makes a separate list, so the copy's list is not shared with the source.
-            tgt.EditFieldList = this.EditFieldList.ToList();
-            tgt.SchemeList = this.SchemeList.ToList();
+            tgt.EditFieldList = this.EditFieldList == null ? null : this.EditFieldList.ToList();
+            tgt.SchemeList = this.SchemeList == null ? null : this.SchemeList.ToList();
             tgt.Url = this.Url;
 
         }
