@@ -131,8 +131,9 @@ namespace Sellaza.Welletro.Valnerel.DataContracts
             tgt.Name = this.Name;
             tgt.City = this.City;
             tgt.ClearingNumber = this.ClearingNumber;
-            tgt.Protocols = new List<PartnerProtocolDTO>();
-            // Throws when Protocols is null, even though the property can be set to null.
+            tgt.Protocols = this.Protocols == null ? null : new List<PartnerProtocolDTO>();
+            // A null Protocols list is copied as null.
+            if (this.Protocols != null)
             foreach (PartnerProtocolDTO pp in this.Protocols)
             {
                 PartnerProtocolDTO tgtPP = new PartnerProtocolDTO();
@@ -187,8 +188,8 @@ namespace Sellaza.Welletro.Valnerel.DataContracts
         {
             base.CopyTo(tgt);
             // Copies into a new dictionary so both objects can change their entries independently;
-            // throws when AuthModes is null.
-            tgt.AuthModes = new Dictionary<AuthModeDTO, string>(this.AuthModes);
+            // a null AuthModes is copied as null.
+            tgt.AuthModes = this.AuthModes == null ? null : new Dictionary<AuthModeDTO, string>(this.AuthModes);
         }
         #endregion
     }
