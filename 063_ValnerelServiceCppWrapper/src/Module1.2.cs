@@ -1008,8 +1008,8 @@ internal partial class Module1
         if (contract != null)
         {
             MiroTroBankingHwTokenContractDTO miroTroBankingHwTokenContractDTO = new MiroTroBankingHwTokenContractDTO();
-            // This DTO is stored without a field-mapping call, so it carries only the values set
-            // by its constructor.
+            // The hardware-token variant uses the same beu field mapping as the other MiroTroBanking contracts.
+            beu(converter, contract, miroTroBankingHwTokenContractDTO);
             AssignContractPointer((DtoHandle*)((IntPtr)converter + 4), miroTroBankingHwTokenContractDTO);
         }
     }
