@@ -100,9 +100,9 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Common.UI
                 // the contract number comes first.
                 switch(authenticationType)
                 {
-                    // In the StringList layout, property 1 is not used, yet the code is taken from
-                    // Response1 here.
-                    case  QuestionType.StringList                  : { ret.ContractNumber = contractDetail.Number; ret.Password = password; ret.Code = dialogResponse.Response1; ret.IsCanceled = dialogResponse.IsCanceled; break; }
+                    // In the StringList layout, property 1 is not used, so the code is taken from
+                    // Response2 here.
+                    case  QuestionType.StringList                  : { ret.ContractNumber = contractDetail.Number; ret.Password = password; ret.Code = dialogResponse.Response2; ret.IsCanceled = dialogResponse.IsCanceled; break; }
                     case  QuestionType.PasswordAndNextPos          : { ret.ContractNumber = contractDetail.Number; ret.Password = dialogResponse.Response1; ret.Code = dialogResponse.Response2; ret.IsCanceled = dialogResponse.IsCanceled; break; }
                     case  QuestionType.ContractAndPasswordAndNextPos: { ret.ContractNumber = dialogResponse.Response1; ret.Password = dialogResponse.Response2; ret.Code = dialogResponse.Response3; ret.IsCanceled = dialogResponse.IsCanceled; break; }
                 }
