@@ -13,13 +13,12 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Common.Util
             var startingPos = str.IndexOf(start, startIndex, StringComparison.Ordinal);
             if (startingPos == -1)
                 return null;
-            // The end search begins at the start marker itself, not after it, so overlap is caught
-            // by the check below.
-            var endingPost = str.IndexOf(end, Math.Max(startingPos, startIndex), StringComparison.Ordinal);
+            // The end search begins after the start marker, so the end cannot overlap it.
+            var endingPost = str.IndexOf(end, startingPos + start.Length, StringComparison.Ordinal);
             if (endingPost == -1)
                 return null;
             startingPos = startingPos + start.Length;
-            // Happens when end lies inside start; example: "abc" with start "ab" and end "b".
+            // Guard only; the end search already starts after the start marker.
             if (startingPos > endingPost)
                 return null;
             return str.Substring(startingPos, endingPost - startingPos);
