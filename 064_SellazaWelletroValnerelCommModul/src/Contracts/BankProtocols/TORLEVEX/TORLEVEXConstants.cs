@@ -10,6 +10,6 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.TORLEVEX
         /// Path segments appended to URL_BASE; callers join LOGIN_PART_COMMON with one of the step
         /// suffixes.
         /// </summary>
-        public const string LOGIN_CRONTO_OTP  = "/cronto/otp/chcek";
+        public const string LOGIN_CRONTO_OTP  = "/cronto/otp/check";
     }
 }
