@@ -1,3 +1,4 @@
+using Sellaza.Welletro.Valnerel.CommModule.Common.IO;
 using Sellaza.Welletro.Valnerel.CommModule.Common.UI;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.Alsaria;
@@ -200,9 +201,9 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Alsaria.Login
             var composedUrl = $"https://{_alsariaParams.BaseUrl}{_alsariaParams.Url}";
 
             var httpBodyTemplate = "FUNCTION=LOGON&LANGUAGE={0}&BANK={1}&VERTRAG={2}&PASSWORT={3}&SECURID={4}&CLIENTVERSION={5}";
-            // Values go into the form body without URL-encoding, so a password containing '&' or
-            // '=' changes the posted fields.
-            string httpBody = string.Format(httpBodyTemplate, _languageCode, _alsariaParams.BankName, number, password, code, ClientVersion);
+            // The contract number and password are percent-encoded in Latin-1 before they go into
+            // the form body.
+            string httpBody = string.Format(httpBodyTemplate, _languageCode, _alsariaParams.BankName, TextUtil.FullEncode(responseEncoding.WebName, number ?? string.Empty), TextUtil.FullEncode(responseEncoding.WebName, password ?? string.Empty), code, ClientVersion);
             // The logged copy replaces the password with "xxx"; the code from the list is logged
             // as sent.
             string httpBodyForLog = string.Format(httpBodyTemplate, _languageCode, _alsariaParams.BankName, number, "xxx", code, ClientVersion);
