@@ -258,7 +258,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Alsaria.SessionTypes
         {
             // Lines split on CRLF only; empty lines are dropped, and a bare LF stays inside a
             // line.
-            var inputLines = new StreamReader(new MemoryStream(contentBytes)).ReadToEnd().Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
+            var inputLines = new StreamReader(new MemoryStream(contentBytes), Encoding.GetEncoding("windows-1252")).ReadToEnd().Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
 
             var sb = new StringBuilder();
             foreach (var lineStr in inputLines)
