@@ -708,9 +708,9 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Alsaria.SessionTypes
 
             public String GetTotal(Char decimalSign)
             {
-                // Formats with a '.' decimal point and then swaps it for the given sign. The sign
-                // of a negative total stays in the text.
-                return string.Format("{0:F" + _decimalPlaces + "}", (decimal)_total / _divider).Replace('.', decimalSign);
+                // Formats with a '.' decimal point and then swaps it for the given sign. The
+                // amount is written without a sign; VorzeichenCoD gives the direction.
+                return string.Format("{0:F" + _decimalPlaces + "}", (decimal)Math.Abs(_total) / _divider).Replace('.', decimalSign);
             }
 
             public String VorzeichenCoD
