@@ -165,11 +165,11 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Avaloq
         }
 
         /// <summary>
-        /// Returns the tasks' LoggedIn value as it is.
+        /// Returns the negation of the tasks' LoggedIn value.
         /// </summary>
         public override async Task<bool> IsLoginRequiredTask()
         {
-            return await _avaloqTasks.LoggedIn();
+            return !await _avaloqTasks.LoggedIn();
         }
 
         internal override string GetSwCode()
