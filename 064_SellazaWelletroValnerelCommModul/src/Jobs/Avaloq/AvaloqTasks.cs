@@ -50,7 +50,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Avaloq
 
         public async Task<bool> LoggedIn()
         {
-            return !_loggedIn;
+            return _loggedIn;
         }
 
         public AvaloqTasks(IValnerelLogManager valnerelLogger, LogType logType, IAvaloqManager manager, IValnerelIntraService valnerelIntraService, AvaloqContractDTO contract, BatchLogDTO batchLog, IHelperManager specificPlatform, string languageCode)
