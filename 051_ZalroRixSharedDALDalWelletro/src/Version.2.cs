@@ -168,9 +168,8 @@ namespace ZalroRix.Shared.DAL.DalWelletro
 		{
 			if (this.Meta.Columns.FindByPropertyName(name) != null)
 			{
-				// A null value always takes this string branch. Through esStrings, a null
-				// VersionId makes new Guid(null) throw. A null Version becomes 0 through
-				// Convert.ToInt32, and a null MigrationDate becomes DateTime.MinValue.
+				// A null value always takes this string branch, and the string converters store a
+				// null VersionId, and a null or empty Version or MigrationDate, as null.
 				if (value == null || value is System.String)
 				{
 					switch (name)
@@ -288,9 +287,8 @@ namespace ZalroRix.Shared.DAL.DalWelletro
 				}
 				set
 				{
-					// Guid parsing throws on null or malformed text. Use the typed property to
-					// clear the value.
-					entity.VersionId = new System.Guid(value);
+					// Null is stored as null; Guid parsing throws on malformed text.
+					entity.VersionId = value == null ? (System.Guid?)null : new System.Guid(value);
 				}
 			}
 			
@@ -303,9 +301,9 @@ namespace ZalroRix.Shared.DAL.DalWelletro
 				}
 				set
 				{
-					// Convert.ToInt32 throws FormatException on non-numeric text and
-					// OverflowException outside the Int32 range.
-					entity.Version = System.Convert.ToInt32(value);
+					// Null or empty text is stored as null. Convert.ToInt32 throws FormatException
+					// on non-numeric text and OverflowException outside the Int32 range.
+					entity.Version = string.IsNullOrEmpty(value) ? (System.Int32?)null : System.Convert.ToInt32(value);
 				}
 			}
 			
@@ -322,7 +320,7 @@ namespace ZalroRix.Shared.DAL.DalWelletro
 				{
 					// Parsing uses the current culture. Text such as "03/04/2020" can map to
 					// different dates on different machines.
-					entity.MigrationDate = System.Convert.ToDateTime(value);
+					entity.MigrationDate = string.IsNullOrEmpty(value) ? (System.DateTime?)null : System.Convert.ToDateTime(value);
 				}
 			}
 			
