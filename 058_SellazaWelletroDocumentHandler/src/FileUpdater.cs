@@ -170,7 +170,7 @@ namespace Sellaza.Welletro.DocumentHandler
                         {
                             var settings = new XmlWriterSettings()
                             {
-                                Encoding = Encoding.GetEncoding(xDoc.Declaration.Encoding),
+                                Encoding = Encoding.GetEncoding(xDoc.Declaration.Encoding ?? "utf-8"),
                                 OmitXmlDeclaration = true,
                                 Indent = false
                             };
@@ -222,7 +222,7 @@ namespace Sellaza.Welletro.DocumentHandler
         {
             var settings = new XmlWriterSettings()
             {
-                Encoding = Encoding.GetEncoding(xDoc.Declaration.Encoding)
+                Encoding = Encoding.GetEncoding(xDoc.Declaration.Encoding ?? "utf-8")
             };
             using (var writer = XmlWriter.Create(target, settings))
             {

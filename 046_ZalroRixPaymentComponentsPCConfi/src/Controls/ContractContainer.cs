@@ -138,13 +138,21 @@ public class ContractContainer : ContainerParent
                 ValnerelFinancialBusinessFunctions bf = new ValnerelFinancialBusinessFunctions();
                 // The screen stays disabled while the external edit runs modally against this
                 // window handle, so no second command can start; it is re-enabled before the
-                // result is checked, so a failure or cancel still leaves the screen usable.
+                // result is checked, so a failure, cancel or exception still leaves the screen usable.
                 EnableGui(false);
-                bool bRet = bf.EditContract(
-                    Handle, ValnerelContractId, view.ValnerelClearingNo,
-                    out var strContractNo, out var strContractName, out var strClearingNo,
-                    out var strDebitAccountNo, out var ValnerelClearingNo);
-                EnableGui(true);
+                bool bRet;
+                string strContractNo, strContractName, strClearingNo, strDebitAccountNo, ValnerelClearingNo;
+                try
+                {
+                    bRet = bf.EditContract(
+                        Handle, ValnerelContractId, view.ValnerelClearingNo,
+                        out strContractNo, out strContractName, out strClearingNo,
+                        out strDebitAccountNo, out ValnerelClearingNo);
+                }
+                finally
+                {
+                    EnableGui(true);
+                }
                 if (!bRet)
                 {
                     return;
@@ -226,11 +234,18 @@ public class ContractContainer : ContainerParent
                 {
                     Cursor = Cursors.WaitCursor;
                     EnableGui(false);
-                    var bRet = bf.AddContract(
-                        Handle, out strContractName, out strClearingNo, out strContractNo,
-                        out strDebitAccountNo, out ValnerelContractId, out ValnerelClearingNo);
-                    EnableGui(true);
-                    Cursor = Cursors.Default;
+                    bool bRet;
+                    try
+                    {
+                        bRet = bf.AddContract(
+                            Handle, out strContractName, out strClearingNo, out strContractNo,
+                            out strDebitAccountNo, out ValnerelContractId, out ValnerelClearingNo);
+                    }
+                    finally
+                    {
+                        EnableGui(true);
+                        Cursor = Cursors.Default;
+                    }
 
                     if (!bRet)
                     {

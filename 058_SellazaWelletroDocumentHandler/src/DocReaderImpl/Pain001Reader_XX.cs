@@ -463,7 +463,7 @@ namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl
             totalAmount += trx.Amount;
 
             // Read exchange rate
-            amountR = FlatTextParser.DecTokenR("XchgRateInf", XmlTextHelper.GetXmlValue(xElem, "XchgRateInf", defaultReturnValue: "0"), '.');
+            amountR = FlatTextParser.DecTokenR("XchgRateInf", XmlTextHelper.GetXmlValue(xElem, "XchgRateInf/XchgRate", defaultReturnValue: "0"), '.');
             if (amountR.HasError)
                 EarlyExit(amountR.Error);
             if (earlyExit)

@@ -453,7 +453,7 @@ namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl
             // Transaction-level scheme id and ultimate creditor are used only when the batch did
             // not already supply them through CreateDirectDebit.
             if (debitTx.CreditorSchemeIdentification == null)
-                debitTx.CreditorSchemeIdentification = GetIdentification(xElem.GetXElement("CdtrSchmeId/Id/PrvtId/Othr"));
+                debitTx.CreditorSchemeIdentification = GetIdentification(xElem.GetXElement("DrctDbtTx/CdtrSchmeId/Id/PrvtId/Othr"));
 
             if (debitTx.UltimateCreditor == null)
                 debitTx.UltimateCreditor = GetParty(xElem.GetXElement("UltmtCdtr"));

@@ -147,8 +147,10 @@ namespace Sellaza.Welletro.DocumentHandler.DocWriterImpl
             
 
 
-            foreach (TransactionDetails td in movDetail.TrxDetails)
-                Iso20022Writer.WriteTransactionDetails("TxDtls", td, EntryDetails);
+            // A detail with only batch data has no transaction details to write.
+            if (movDetail.TrxDetails != null)
+                foreach (TransactionDetails td in movDetail.TrxDetails)
+                    Iso20022Writer.WriteTransactionDetails("TxDtls", td, EntryDetails);
         }
 
         public void AccountReport(AccountStatement rpt, byte[] data)

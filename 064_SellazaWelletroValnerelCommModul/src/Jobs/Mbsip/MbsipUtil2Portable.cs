@@ -30,7 +30,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Mbsip
                 XNamespace ns = doc.Root.GetDefaultNamespace();
                 // Only the first matching element is read; later status blocks in the same reply
                 // are ignored.
-                var elem = doc.Descendants(ns + "StsTxt").FirstOrDefault();
+                var elem = doc.Descendants(ns + "MBS_Status_Responses").FirstOrDefault();
                 if (elem != null)
                 {
                     // Searches only below the matched element, so a number that is a sibling
