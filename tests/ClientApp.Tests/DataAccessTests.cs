@@ -4,6 +4,7 @@ using System.Linq;
 using DataAccess.External.LanrelorIntermediateServer.Model;
 using DataAccess.SQLite;
 using DataAccess.SQLite.Common;
+using DataAccess.SQLite.Migration;
 using DataAccess.SQLite.RegistrationDataAccess;
 using DataAccess.SQLite.Status;
 using Infrastructure.Cache;
@@ -75,6 +76,46 @@ namespace ClientApp.Tests
                 db.Execute("DROP TABLE fg_seltedor_migration");
                 Assert.False(status.IsPrerequisitesAvailable(ref failed));
                 Assert.Equal("13000", failed);
+            }
+        }
+
+        /// <summary>
+        /// A club entered anew is stored as a mandator, the table the contact list reads.
+        /// </summary>
+        [Fact]
+        public void NewClubIsStoredAsMandator()
+        {
+            using (var db = new IntermediateDatabase())
+            {
+                db.WriteHandOver();
+                var contacts = new ContactDetailsRepository(new DatabaseHelper(), new DataRecordMappingHelper(), new ApplicationState());
+                contacts.UpdateClubContactDetails(new ContactDetailsInput
+                {
+                    ClubData = new ClubData { ClientId = "M-3", ClientTitle = "SC Thun" },
+                    ContactData = new ContactData { FirstName = "Urs" },
+                    ClubContactData = new ClubContactData { Location = "Thun" }
+                });
+
+                Assert.Equal("M-3", db.Scalar("select cm_club_id from fg_seltedor_mandator where title = 'SC Thun'"));
+            }
+        }
+
+        /// <summary>
+        /// Reverting a migration of a mandate removes that mandator's migration row of the type and
+        /// keeps the other.
+        /// </summary>
+        [Fact]
+        public void RevertingAMigrationRemovesItsRow()
+        {
+            using (var db = new IntermediateDatabase())
+            {
+                db.WriteHandOver();
+                db.Execute("UPDATE fg_seltedor_mandator SET cm_mandate_id = 'MD-1' WHERE id = 1;" +
+                    "INSERT INTO fg_seltedor_migration (mandator_id, migration_type, migration_status) VALUES (1, 'contact', 'uploaded'), (1, 'finance', 'uploaded')");
+                var migration = new MigrationRepository(new DatabaseHelper(), new DataRecordMappingHelper(), new ApplicationState());
+
+                Assert.True(migration.RevertMigrationStatusToExported("contact", "MD-1"));
+                Assert.Equal("finance", db.Scalar("select group_concat(migration_type) from fg_seltedor_migration"));
             }
         }
 

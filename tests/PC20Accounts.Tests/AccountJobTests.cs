@@ -147,11 +147,11 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Tests
         }
 
         /// <summary>The ISR panel of the account, its import started with the file chosen in the file dialog.</summary>
-        private DataListView ImportIsrFile(string file)
+        private DataListView ImportIsrFile(string file, Guid? account = null)
         {
             ShowPane();
             AccountDetailsPanel details = Dialogs.Find<AccountDetailsPanel>(mainForm, "accountDetailsPanel1");
-            details.RefreshStatements(new[] { data.Bank }, AccountsData.Iban, "Betriebskonto", "Muster AG", AccountsData.BesrId);
+            details.RefreshStatements(new[] { account ?? data.Bank }, AccountsData.Iban, "Betriebskonto", "Muster AG", AccountsData.BesrId);
             Dialogs.Find<RadioButton>(details, "radioButton2").Checked = true;
             AccountESRPanel isr = Dialogs.Find<AccountESRPanel>(details, "accountESRPanel1");
             dialogs.ChooseFile(file);
@@ -203,6 +203,36 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Tests
             string kept = Directory.GetFiles(UserContext.Instance.ExportPath, "*.esr").Single();
             Assert.Contains(Path.GetFileName(kept), dialogs.Messages.Single());
             Assert.Equal(File.ReadAllBytes(file), File.ReadAllBytes(kept));
+        }
+
+        [Fact]
+        public void Isr_file_of_another_customer_id_imported_books_its_credits_to_a_new_account_of_that_id()
+        {
+            // An account without a clearing number: the new account needs no head office from the bank list.
+            Guid account = data.AddAccount("CH5604835012345678009", "", "", "Spenden", new ZalroRix.Shared.Core.StructuredAddress.StructuredAddress(), AccountsData.BesrId);
+            string file = IsrFile("654321");
+            dialogs.On<DlgEsrInfoAccount>(dialog => Dialogs.Find<Button>(dialog, "btnOK").PerformClick());
+
+            ImportIsrFile(file, account);
+
+            Dialogs.Until(() => IsrCredits().Count == 2);
+            var statements = new EsrStatementCollection(KindOfDB.UserData);
+            statements.LoadAll();
+            Guid booked = statements.Cast<EsrStatement>().Select(s => s.AccountId.Value).Distinct().Single();
+            Assert.Equal("654321", Account.GetAccount(KindOfDB.UserData, booked).ESRInfo);
+        }
+
+        [Fact]
+        public void Filter_dialog_cancelled_keeps_the_fibu_search_of_the_filter()
+        {
+            var filter = new StatementFilter { FibuSearchTextSet = true, FibuSearchText = "4711" };
+            using (var dialog = new DlgFilter(filter))
+            {
+                dialog.Show();
+                Dialogs.Find<GlassButton>(dialog, "btnCancel").PerformClick();
+            }
+
+            Assert.Equal("4711", filter.FibuSearchText);
         }
 
         [Fact]

@@ -7,6 +7,7 @@ using Ionic.Zip;
 using Sellaza.Welletro.Common.Constants;
 using Sellaza.Welletro.DocumentHandler.DataContracts;
 using Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022;
+using Sellaza.Welletro.DocumentHandler.DirectDebits;
 using Sellaza.Welletro.DocumentHandler.DocReaderImpl;
 using Sellaza.Welletro.DocumentHandler.DocViewerImpl;
 using Sellaza.Welletro.DocumentHandler.DocWriterImpl;
@@ -21,7 +22,7 @@ namespace Sellaza.Welletro.DocumentHandler.Tests
     /// <summary>
     /// Records what a reader reports through the callback interfaces.
     /// </summary>
-    public class Recorder : IPaymentCallbacks, IPaymentInfo, IStatementCallbacks, IIsrCallbacks, IPaymentReportCallbacks, IEDocumentCallbacks
+    public class Recorder : IPaymentCallbacks, IPaymentInfo, IStatementCallbacks, IIsrCallbacks, IPaymentReportCallbacks, IEDocumentCallbacks, IDirectDebitCallbacks
     {
         public readonly List<Transaction> Payments = new List<Transaction>();
         public readonly List<Movement> Movements = new List<Movement>();
@@ -29,6 +30,7 @@ namespace Sellaza.Welletro.DocumentHandler.Tests
         public readonly List<IsrRecord> IsrRecords = new List<IsrRecord>();
         public readonly List<PaymentGroupReport> Groups = new List<PaymentGroupReport>();
         public readonly List<Attachment> Attachments = new List<Attachment>();
+        public readonly List<TransactionDirectDebit> Invoices = new List<TransactionDirectDebit>();
         public readonly List<Error> Errors = new List<Error>();
         public Total ReadTotal;
         public IsrTotalRecord IsrTotal;
@@ -79,6 +81,10 @@ namespace Sellaza.Welletro.DocumentHandler.Tests
 
         public void Document(EDocument d) { }
         public void Attachment(Attachment a) => Attachments.Add(a);
+
+        public void Document(DirectDebitDocument d, byte[] data) { }
+        public void Batch(DirectDebitBatchInformation b, byte[] data) { }
+        public void Invoice(TransactionDirectDebit t, byte[] data) => Invoices.Add(t);
     }
 
     public class DocumentHandlerTests
@@ -134,6 +140,19 @@ namespace Sellaza.Welletro.DocumentHandler.Tests
             Assert.Equal(new[] { "CH9300762011623852957", "CH5604835012345678009" }, read.Payments.Select(p => p.CreditorAccount.Replace(" ", "")));
             Assert.Equal(2, read.ReadTotal.NumberOfTransactions);
             Assert.Equal(350.75m, read.ReadTotal.TotalAmount);
+        }
+
+        [Fact]
+        public void Pain001_TransactionWithExchangeRate_ReadsRate()
+        {
+            var xml = Encoding.UTF8.GetString(WritePain001(100.25m, CreditTransfer("CH9300762011623852957", 100.25m)).ToArray());
+            var withRate = xml.Replace("</Amt>", "</Amt><XchgRateInf><UnitCcy>EUR</UnitCcy><XchgRate>1.05</XchgRate></XchgRateInf>");
+            Assert.NotEqual(xml, withRate);
+
+            var read = Read(Text(withRate));
+
+            Assert.Empty(read.Errors);
+            Assert.Equal(1.05m, Assert.Single(read.Payments).ExchangeRate);
         }
 
         [Fact]
@@ -281,6 +300,51 @@ namespace Sellaza.Welletro.DocumentHandler.Tests
             var badReference = IsrCredit.Replace("000000000000000000012345676", "000000000000000000012345677");
 
             Assert.NotEqual(FileFormat.ISR, ReaderFactory.GetFileType(Text(badReference + "\r\n" + IsrTotal + "\r\n")).Format);
+        }
+
+        [Fact]
+        public void Dta_SegmentsOnCrlfLines_ReadsEveryPayment()
+        {
+            var output = new MemoryStream();
+            var writer = (IPaymentCallbacks)WriterFactory.GetWriterPayment("DTA", output, null, new Recorder());
+            writer.Document(new PaymentDocument { Initiator = new InitiatingParty { Name = "Muster AG" } });
+            writer.ChIntPayment(CreditTransfer("CH9300762011623852957", 100.25m), Enums.PaymentCountry.HomeCountry, null);
+            writer.ChIntPayment(CreditTransfer("CH5604835012345678009", 250.50m), Enums.PaymentCountry.HomeCountry, null);
+            writer.Total(new Total { NumberOfTransactions = 2, TotalAmount = 350.75m });
+            writer.EndOfFile();
+            // The 128-character segments, one per CRLF line.
+            var dta = Encoding.UTF8.GetString(output.ToArray()).TrimStart('\uFEFF');
+            var lines = string.Concat(Enumerable.Range(0, dta.Length / 128).Select(i => dta.Substring(i * 128, 128) + "\r\n"));
+
+            var read = Read(Text(lines));
+
+            Assert.Empty(read.Errors);
+            Assert.Equal(new[] { 100.25m, 250.50m }, read.Payments.Select(p => p.Amount));
+        }
+
+        /// <summary>An 839-character DALDERIO direct debit record (transaction 47) with the given values at their offsets.</summary>
+        private static string DalderioDdRecord(string reference, string amountInCents)
+        {
+            var rec = new StringBuilder(new string(' ', 839));
+            void Put(int offset, string value) { rec.Remove(offset, value.Length); rec.Insert(offset, value); }
+            Put(0, "MANDAT-1"); Put(35, "MSG-1"); Put(70, "036"); Put(73, "261215"); Put(105, "47");
+            Put(120, "CHF"); Put(123, amountInCents); Put(157, "AB" + reference); Put(192, "Kunde AG");
+            Put(332, reference); Put(367, "CH12ZZZ00000012345"); Put(402, "DALDERIO");
+            Put(437, "CH9300762011623852957"); Put(650, "CH5604835012345678009"); Put(685, "Verein Muster");
+            return rec.ToString();
+        }
+
+        [Fact]
+        public void DalderioDd_RecordsOnSeparateLines_ReadsEveryRecord()
+        {
+            var file = DalderioDdRecord("REF-1", "0000000012550") + "\r\n" + DalderioDdRecord("REF-2", "0000000020000") + "\r\n";
+            var recorder = new Recorder();
+
+            ReaderFactory.GetReaderDirectDebit(FileFormat.DalderioDD, recorder).ReadStream(Text(file), true);
+
+            Assert.Empty(recorder.Errors);
+            Assert.Equal(new[] { 125.50m, 200.00m }, recorder.Invoices.Select(i => i.Amount));
+            Assert.Equal(2, recorder.ReadTotal.NumberOfTransactions);
         }
 
         [Fact]

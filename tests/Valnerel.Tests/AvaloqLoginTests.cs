@@ -97,6 +97,27 @@ namespace Valnerel.Tests
             bank.server.Stop();
         }
 
+        private class PickSecond : IUserInputHandler
+        {
+            public Task<short> SelectUserChoiceTask(string[] inputStrings, Guid batchLogId, string propertyName, string label) => Task.FromResult((short)1);
+            public string GetLanguageCode() => "de";
+        }
+
+        [Fact]
+        public async Task PartialLogin_NumberChoice_SendsTheNumberTheUserPicked()
+        {
+            var bank = Bank("<mtanNumberChoices><maskedPhoneNumber>+41 79 *** 11</maskedPhoneNumber><preSelected>true</preSelected></mtanNumberChoices>" +
+                "<mtanNumberChoices><maskedPhoneNumber>+41 79 *** 22</maskedPhoneNumber><preSelected>false</preSelected></mtanNumberChoices>" +
+                "<resultType>MTAN_NUMBER_CHOICE_REQUIRED</resultType>", "<resultType>TOKEN_REQUIRED</resultType>");
+            var logger = new XHelperManager().LogManager.GetLogger("Valnerel.Tests");
+            var avaloq = new AvaloqProtocol { BaseUrl = bank.url };
+
+            var login = await avaloq.DoPartialLogin("user1", "secret", logger, new PickSecond(), Guid.NewGuid());
+
+            bank.server.Stop();
+            Assert.Contains("<userChoice>1</userChoice>", bank.requests.ToString());
+        }
+
         [Fact]
         public async Task PartialLogin_NoServer_ReportsTheErrorAsStatus()
         {

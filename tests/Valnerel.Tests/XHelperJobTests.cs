@@ -90,6 +90,23 @@ namespace Valnerel.Tests
         }
 
         [Fact]
+        public async Task FileSegments_AnExactMultipleOfTheSegmentSizeEndsWithAFullSegment()
+        {
+            var file = Path.GetTempFileName();
+            try
+            {
+                File.WriteAllBytes(file, new byte[2048]);
+                int segments = await _platform.FileManager.GetNumSegments(file, 1024);
+                Assert.Equal(2, segments);
+                Assert.Equal(1024, (await _platform.FileManager.ReadFile(file, segments, 1024)).Length);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
         public void Aes_RoundTrip_AndWrongKeyFails()
         {
             var aes = _platform.CryptoManager.Aes();

@@ -38,7 +38,7 @@ namespace WelleTro.SELLAZAUpdate.Tests
             File.SetLastWriteTime(path, OldTime);
         }
 
-        private Updater CreateUpdater(Action<ZipFile> fillZip, Action<string> changeZip = null)
+        private Updater CreateUpdater(Action<ZipFile> fillZip, Action<string> changeZip = null, string dest = null)
         {
             string zipPath = Path.Combine(Source, "update.zip");
             using (var zip = new ZipFile())
@@ -48,7 +48,7 @@ namespace WelleTro.SELLAZAUpdate.Tests
             }
             changeZip?.Invoke(zipPath);
             var updateInfos = new UpdateInfos(new[] { new FileInfo(zipPath) }, Source, "2.0.0.0");
-            return new Updater(Guid.NewGuid().ToString(), Source, Dest, "App.exe", "NoSuchProcess" + Guid.NewGuid().ToString("N"), "2.0.0.0",
+            return new Updater(Guid.NewGuid().ToString(), Source, dest ?? Dest, "App.exe", "NoSuchProcess" + Guid.NewGuid().ToString("N"), "2.0.0.0",
                 null, BackupDir, false, true, false, updateInfos, CultureInfo.InvariantCulture);
         }
 
@@ -95,6 +95,26 @@ namespace WelleTro.SELLAZAUpdate.Tests
                 Assert.Equal(new[] { "a.txt", "sub/b.txt" }, backup.EntryFileNames.OrderBy(n => n));
                 Assert.Equal("old a", Content(backup["a.txt"]));
             }
+        }
+
+        [Fact]
+        public void CopyCommandTakesAnInstallFolderWithSpaces()
+        {
+            string dest = Path.Combine(root, "Program Files", "App");
+            Directory.CreateDirectory(dest);
+            File.WriteAllText(Path.Combine(dest, "a.txt"), "old a");
+            Updater updater = CreateUpdater(zip =>
+            {
+                zip.AddEntry("a.txt", "new a");
+                zip.AddEntry("PreInstallCommands.xml",
+                    "<Commands><Command DisplayName='keep a' Command='copy' Arguments='[DestinationFolder]/a.txt [DestinationFolder]/a.pre' /></Commands>");
+            }, dest: dest);
+
+            updater.Execute();
+
+            Assert.False(updater.InstallAborted);
+            Assert.Equal("old a", File.ReadAllText(Path.Combine(dest, "a.pre")));
+            Assert.Equal("new a", File.ReadAllText(Path.Combine(dest, "a.txt")));
         }
 
         [Fact]

@@ -77,5 +77,15 @@ namespace ZalroRix.Utilities.Tests
             Assert.False(Convert(Type4Credit(Reference).Substring(0, 110) + "\r\n" + Type4Total("000000000001") + "\r\n", out xml, out errorMessage));
             Assert.Empty(Texts(xml, "//Transaction"));
         }
+
+        [Fact]
+        public void LettersInAnAmountAreAParseErrorOfTheFile()
+        {
+            XmlDocument xml;
+            string errorMessage;
+            Assert.False(Convert(Type3Credit(Reference, "00000012A0") + "\r\n" + Type3Total("000000001250", "000000000001", "000000090") + "\r\n", out xml, out errorMessage));
+            Assert.NotNull(errorMessage);
+            Assert.Empty(Texts(xml, "//Transaction"));
+        }
     }
 }

@@ -75,5 +75,25 @@ namespace ZalroRix.Utilities.Tests
             Assert.False(qrCode.Validate(brokenRules));
             Assert.Contains(nameof(PaymentReference.Reference), brokenRules);
         }
+
+        [Fact]
+        public void ReferenceTypeMustBeOneOfTheThreeCodes()
+        {
+            SwissQRCode qrCode = SwissQRCode.CreateEmpty();
+            qrCode.Header.QRType = "SPC";
+            qrCode.Header.Version = "0200";
+            qrCode.Header.CodingType = "1";
+            qrCode.CreditorInformation.Iban = "CH9300762011623852957";
+            qrCode.Creditor.AddressTypeAsEnum = SwissQRCodeAddressType.Combined;
+            qrCode.Creditor.Name = "Robert Schneider AG";
+            qrCode.Creditor.HouseNumberOrAddressLine2 = "2501 Biel";
+            qrCode.PaymentInformation.CurrencyCode = "CHF";
+            qrCode.PaymentReference.ReferenceType = "SCORE";
+            qrCode.PaymentReference.Reference = "RF18539007547034";
+
+            List<string> brokenRules = new List<string>();
+            Assert.False(qrCode.Validate(brokenRules));
+            Assert.Contains(nameof(PaymentReference.ReferenceType), brokenRules);
+        }
     }
 }
