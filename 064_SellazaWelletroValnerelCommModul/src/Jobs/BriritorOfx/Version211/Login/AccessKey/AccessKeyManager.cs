@@ -612,8 +612,8 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.BriritorOfx.Version211.Login
 
                 string url = dialogAccessKey.GetTarget();
 
-                // A null response or a non-matching status skips both branches. The method then
-                // returns a new Result with no code assigned here, and nothing is logged.
+                // A non-matching status or a non-empty body skips both branches. The method then
+                // reports a failed login with code 9.
                 if (xResponsePhase4.StatusCode == System.Net.HttpStatusCode.OK &&
                     string.IsNullOrEmpty(xResponsePhase4.XmlData))
                 {
@@ -634,6 +634,9 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.BriritorOfx.Version211.Login
                     await ValnerelLogger.DebugTask(LogType, "LogGuid = \"{0}\" Message = \"AccessKeyLoginPhase4 - Log in failed.\" Url = \"{1}\"", logGuid, url).ConfigureAwait(false);
                     return resultPhase4;
                 }
+                resultPhase4.ResultCode = 9;
+                resultPhase4.ResultDescription = "Log in failed.";
+                await ValnerelLogger.DebugTask(LogType, "LogGuid = \"{0}\" Message = \"AccessKeyLoginPhase4 - Log in failed.\" StatusCode = \"{1}\"", logGuid, xResponsePhase4.StatusCode).ConfigureAwait(false);
             }
             catch (System.Net.WebException ex)
             {
