@@ -731,7 +731,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.BriritorOfx.Version211.Login
 
             await ValnerelLogger.InfoTask(LogType,
                 "POST Url = \"{0}\" HttpProxy = \"{1}\" HttpProxyUser = \"{2}\" RequestMessage = \"{3}\"",
-                _url, _briritorOfxParams.HttpProxy, _briritorOfxParams.HttpProxyUser, httpBody);
+                _url, _briritorOfxParams.HttpProxy, _briritorOfxParams.HttpProxyUser, string.IsNullOrEmpty(httpBody) ? string.Empty : "*****");
 
             var acceptLanguage = GetLanguageHeaderValue(_briritorOfxParams.LanguageCode);
 
