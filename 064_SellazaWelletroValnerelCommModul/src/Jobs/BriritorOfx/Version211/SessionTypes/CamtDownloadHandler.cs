@@ -141,10 +141,12 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.BriritorOfx.Version211.Sessi
 
             foreach (var account in _accounts)
             {
-                // Ends this call early. The result keeps the status and code set at the top, and
-                // only this text is added to its description.
+                // Ends this call early with IspError and code 1, and this text is added to the
+                // description.
                 if (account.BankAcctInfo == null || account.BankAcctInfo.BankAcctFrom == null)
                 {
+                    result.Status = ExeStatus.IspError;
+                    result.Result.ResultCode = 1;
                     result.Result.ResultDescription += " BANKACCTFROM is NULL.";
                     return result;
                 }
