@@ -106,11 +106,13 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.BriritorOfx.Version211.Sessi
             var lists4AllAcc = new List<BriritorBesrListResponse>();
             foreach (var account in _accounts)
             {
-                // An account without BANKACCTFROM stops the whole run, but status and code stay at
-                // IspContinue and 0, so the caller only sees the note in the description. Lists
-                // gathered for earlier accounts are dropped.
+                // An account without BANKACCTFROM stops the whole run with IspError and code 1,
+                // and this text is added to the description. Lists gathered for earlier accounts
+                // are dropped.
                 if (account.BankAcctInfo == null || account.BankAcctInfo.BankAcctFrom == null)
                 {
+                    res.Status = ExeStatus.IspError;
+                    res.Result.ResultCode = 1;
                     res.Result.ResultDescription += " BANKACCTFROM is NULL.";
                     return res;
                 }
