@@ -73,15 +73,15 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.BriritorOfx.Version211.Sessi
             StringBuilder builder = new StringBuilder();
             // "Today" is the local machine date. Transactions dated before it are skipped.
             string currentDate = DateTime.Now.ToString("yyyyMMdd");
-            bool currentBchDateNeeded = true;
+            bool currentBchDateNeeded = DateTime.ParseExact(statementTransactionDate, "yyyyMMdd", CultureInfo.InvariantCulture)
+                                        >= DateTime.ParseExact(currentDate, "yyyyMMdd", CultureInfo.InvariantCulture);
 
             if (currentBchDate != statementTransactionDate)
             {
                 DateTime transactionBatchDate = DateTime.ParseExact(statementTransactionDate, "yyyyMMdd", CultureInfo.InvariantCulture);
                 DateTime currentHpDate = DateTime.ParseExact(currentDate, "yyyyMMdd", CultureInfo.InvariantCulture);
-                // The check runs only when the date changes. A repeat of an already skipped date
-                // comes back with currentBchDateNeeded left true, so it is written without a
-                // header.
+                // The header is written only when the date changes. A repeat of an already skipped
+                // date keeps currentBchDateNeeded false from the check above, so it is skipped too.
                 currentBchDateNeeded = (transactionBatchDate >= currentHpDate);
 
                 if (currentBchDateNeeded)
