@@ -31,8 +31,6 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.BriritorOfx.Version211.Sessi
         public void Clear()
         {
             _total = decimal.Zero;
-            _dTotal = decimal.Zero;
-            _cTotal = decimal.Zero;
         }
 
         public void Add(string input)
