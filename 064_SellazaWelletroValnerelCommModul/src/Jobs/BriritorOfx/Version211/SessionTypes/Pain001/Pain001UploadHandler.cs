@@ -148,7 +148,8 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.BriritorOfx.Version211.Sessi
       dtaRes.Result.ResultCode = 0;
       string sRequest = XmlUtil.Serialize<OfxPainUploadRequest>(request, Encoding.UTF8);
       // Replaces the last character of the base URL with "_iso/". For example, ".../ofx/" becomes
-      // ".../ofx_iso/". The result is written back to _url, so every call appends to it again.
+      // ".../ofx_iso/". The result is set on _url for the post, and the original is restored after it.
+      string originalUrl = _url;
       string url = _url.Remove(_url.Length - 1) + "_iso/";
       _url = url;
       try
@@ -170,6 +171,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.BriritorOfx.Version211.Sessi
         dtaRes.Result.ResultDescription = string.Format("Exception in Pain001UploadHandler.UploadTask: Message = \"{0}\"", e.Message);
       }
 
+      _url = originalUrl;
       if (capturedException != null && capturedException.SourceException != null)
       {
         await ValnerelLogger.FatalExceptionTask(LogType, capturedException.SourceException, "Exception in Pain001UploadHandler.UploadTask: ");
