@@ -173,9 +173,9 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.CyberIbis.Login
             var lastLoginMessage = (CyberIbisLoginResult)lastLoginResult;
             CodeResponse tan = await GetTan(logGuid, contractDetailDto, batchLogDto, batchLogItem, lastLoginMessage).ConfigureAwait(false);
 
-            // GetTan may return null, and in that case this line throws NullReferenceException.
-            // The exception is not caught here.
-            if (tan.IsCanceled)
+            // GetTan may return null, and in that case the session ends as if the dialog was
+            // cancelled.
+            if (tan == null || tan.IsCanceled)
             {
                 await _valnerelLogger.DebugTask(_logType, "LogGuid = \"{0}\" Message = \"Session cancelled by the user.\"", logGuid)
                     .ConfigureAwait(false);
