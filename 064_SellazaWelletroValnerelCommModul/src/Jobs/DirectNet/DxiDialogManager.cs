@@ -55,9 +55,9 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.DirectNet
         {
             //Always delete previously prepared png file
             ChallengeUserInput eCodeRes = null;
-            // This method is async void and is not awaited. Emptying the folder may still run
-            // while the new file is created, and its failures reach only the log.
-            deletePreviousFiles();
+            // Emptying the folder completes before the new file is created; its failures reach
+            // only the log.
+            await deletePreviousFiles();
 
             Guid imageFileId = await CreateSecureSignFileTask(challenge, _contract, batchLogItem);
             // An empty Guid means no image file was created; the method then returns null instead
@@ -72,7 +72,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.DirectNet
         /// <summary>
         /// Deletes any previously created secure sign files.
         /// </summary>
-        private async void deletePreviousFiles()
+        private async Task deletePreviousFiles()
         {
             try
             {
