@@ -479,9 +479,9 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.DirectNet
 			if (request.Type != RequestType.Logoff)
 			{
 				// Every body except logout is sent as a single form field named requestXML; logout
-				// posts an empty body. The XML is not URL-encoded here, even though the content
-				// type is form-urlencoded.
-				xmlMessage = $"requestXML={xmlMessage}";
+				// posts an empty body. The XML is URL-encoded to match the form-urlencoded
+				// content type.
+				xmlMessage = $"requestXML={WebUtility.UrlEncode(xmlMessage)}";
 			}
 
 			// No certificate is passed, so the HTTP helper's default server validation applies.
