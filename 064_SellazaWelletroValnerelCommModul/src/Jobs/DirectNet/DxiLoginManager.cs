@@ -133,9 +133,9 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.DirectNet
 				await _valnerelLogger.FatalTask(_logType, "Exception in DxiLoginManager.SelectTokenTask: Parameter of type List<Token> is mandatory!");
 				throw new ArgumentNullException("tokenList", "The token list not received!");
 			}
-			// With a single token that token is used whatever its value. With several, only the
-			// one whose Value is "securesign" is chosen.
-			Token tokenToSelect = ((tokenList.Count <= 1) ? tokenList.FirstOrDefault() : tokenList.Find((Token t) => t.Value == "securesign"));
+			// With a single token that token is used whatever its value. With several, the one
+			// whose Value is "securesign" is chosen, else the first token.
+			Token tokenToSelect = ((tokenList.Count <= 1) ? tokenList.FirstOrDefault() : (tokenList.Find((Token t) => t.Value == "securesign") ?? tokenList[0]));
 			string value = GetTransactionId("4712", transactionIdCounter);
 			DxiRequest request = new DxiRequest
 			{
