@@ -647,8 +647,8 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.DirectNet
             var xmlTokenChallenge = responseNode.Descendants("TokenChallenge").FirstOrDefault();
 
             var result = new Token();
-            result.TokenType = tmp.Value;
-            result.Description = xmlTokenDescription.Value;
+            result.TokenType = tmp != null ? tmp.Value : string.Empty;
+            result.Description = xmlTokenDescription != null ? xmlTokenDescription.Value : string.Empty;
 
             // TokenChallenge is optional. When the element is missing it stays at its default.
             if (xmlTokenChallenge != null)
