@@ -52,9 +52,8 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.EFinance.Login
 
             //  Query TAN
             var response = await GetTan(logGuid, contractDetailDto, batchLogDto, batchLogItem, lastLoginResult);
-            // A null response is not checked here, so GetTan returning null ends in a
-            // NullReferenceException rather than a clean stop.
-            if (response.IsCanceled)
+            // A null response from GetTan is treated like a cancel and stops the session.
+            if (response == null || response.IsCanceled)
             {
                 await _valnerelLogger.DebugTask(_logType, "LogGuid = \"{0}\" Message = \"Session cancelled by the user.\"", logGuid);
                 result.Status = ExeStatus.IspTerminate;
@@ -248,15 +247,15 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.EFinance.Login
             var readPosition = 0;
             for (; counter < numerOfAccounts; counter++)
             {
-                // readPosition only counts how many id markers exist; extraction below always
-                // starts at offset 0.
+                // readPosition points at the current account's id marker; extraction below
+                // starts there.
                 readPosition = xmlRes.IndexOf("BEGIN_EBILL_ACCOUNT_ID", readPosition, StringComparison.Ordinal);
                 if(readPosition < 0) break;
-                // Because extraction starts at 0, every entry gets the first account's id and
-                // name; with a count of 3, the list gets three copies.
-                var accountId = StringUtil.ExtractSubString(xmlRes, "BEGIN_EBILL_ACCOUNT_ID", "END_EBILL_ACCOUNT_ID", 0);
+                // Because extraction starts at the current marker, each entry gets its own
+                // account's id and name.
+                var accountId = StringUtil.ExtractSubString(xmlRes, "BEGIN_EBILL_ACCOUNT_ID", "END_EBILL_ACCOUNT_ID", readPosition);
                 if(string.IsNullOrWhiteSpace(accountId)) break;
-                var accountName = StringUtil.ExtractSubString(xmlRes, "BEGIN_EBILL_ACCOUNT_NAME", "END_EBILL_ACCOUNT_NAME", 0);
+                var accountName = StringUtil.ExtractSubString(xmlRes, "BEGIN_EBILL_ACCOUNT_NAME", "END_EBILL_ACCOUNT_NAME", readPosition);
                 if (string.IsNullOrWhiteSpace(accountName)) break;
                 res.EBillAccounts.Add(new EFinanceEBillAccountData()
                 {
