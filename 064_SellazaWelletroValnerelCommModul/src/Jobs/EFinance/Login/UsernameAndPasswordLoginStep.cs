@@ -62,9 +62,8 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.EFinance.Login
             int loginAttemptNo = 0;
             while (loginAttemptNo < maxAttempts)
             {
-                // The prompt text comes from the error message passed in by the caller, not from
-                // the failed attempts in this loop, so the user sees the same bank message on
-                // every retry.
+                // On a retry the prompt text comes from the bank's reply to the previous failed
+                // attempt in this loop.
                 UserCredentialResponse ucResponse = await GetUsernameAndPassword(logGuid, contractDetailDto, batchLogDto, loginAttemptNo,lastLoginErrorMessage?.Result.ResultDescription, res);
 
                 if (ucResponse == null || (ucResponse.IsCanceled))
@@ -82,12 +81,13 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.EFinance.Login
                     return loginResult;
                 }
 
+                lastLoginErrorMessage = loginResult;
                 loginAttemptNo++;
             }
 
-            // Reached only after five failed attempts. The result returned is the fresh one
-            // created above, not the last bank error, so Status and Result keep their defaults.
-            return res;
+            // Reached only after five failed attempts. The result returned is the last failed
+            // attempt's, so Status and Result carry the last bank error.
+            return lastLoginErrorMessage;
         }
 
         #region Private method
@@ -121,6 +121,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.EFinance.Login
             catch (Exception ex)
             {
                 capturedException = System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(ex);
+                res.Status = ExeStatus.IspError;
                 res.Result = new Result()
                 {
                     ResultCode = -1, // Fatal Exception
