@@ -230,9 +230,10 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.EFinance.SessionTypes
             file.Headers.Add("Content-Type", "text/plain");
             file.Headers.ContentDisposition = (new ContentDispositionHeaderValue("form-data") { Name = "\"p_kd_file_name\"", FileName = fileInfoExt.ValnerelFileInfo.OriginalPath });
             form.Add(file, "\"p_kd_file_name\"", fileInfoExt.ValnerelFileInfo.OriginalPath);
-            // The multipart body is turned into a string here and sent encoded as ISO-8859-1. File
-            // bytes outside that encoding may not survive the round trip.
-            return await form.ReadAsStringAsync();
+            // The multipart body is turned into a string here and sent encoded as ISO-8859-1. The
+            // bytes are read as ISO-8859-1, so the file content is kept byte for byte.
+            byte[] body = await form.ReadAsByteArrayAsync();
+            return Encoding.GetEncoding("ISO-8859-1").GetString(body);
         }
 
         /// <summary>
