@@ -228,8 +228,8 @@ All files: {(_allFiles ? "old & new" : "new only")}
 
             await _fileManager.Write2File(fileInfo.FullFilePath, typeFileString);
 
-            // DownloadTask does not throw. Exceptions come back as ResultCode -1 with no Data, so
-            // the count parse below then gives "no data".
+            // DownloadTask does not throw. Exceptions come back as ResultCode -1 with no Data, and
+            // any result other than OK ends the task as an error after the trace is written.
             CommResponse response = await DownloadTask(logGuid, typeByteMap);
 
             fileDef = new FileDef { FileName = @"FileList.Txt", FileExtension = @"EFi.I005" };
@@ -251,6 +251,15 @@ All files: {(_allFiles ? "old & new" : "new only")}
             // The raw list is kept as a trace before it is parsed, whatever its content.
             await _fileManager.Write2File(fileInfo.FullFilePath, response.Data);
 
+
+            if (response.Result.ResultCode != (int)DownloadResult.RESULT_OK)
+            {
+                return new ExeResult
+                {
+                    Result = response.Result,
+                    Status = ExeStatus.IspFatalError
+                };
+            }
 
             string numberOfFilesString = StringUtil.ExtractSubString(response.Data, @"BEGIN_NBR_OF_FILES", @"END_NBR_OF_FILES", 0);
             int numberOfFiles = 0;
@@ -327,7 +336,7 @@ All files: {(_allFiles ? "old & new" : "new only")}
                         break;
 
                     case 8:
-                        ok2DownloadThisFileFormat = searchFormatType == 7 || searchFormatType < 0 || searchFormatType == 9;
+                        ok2DownloadThisFileFormat = searchFormatType == 8 || searchFormatType < 0 || searchFormatType == 9;
                         break;
                 }
 
@@ -655,12 +664,12 @@ All files: {(_allFiles ? "old & new" : "new only")}
         }
 
         /// <summary>
-        /// Each occurrence of the marker starts a new entry, and fields are searched from that
-        /// position onward. An empty data string yields no entries.
+        /// Each occurrence of the entry marker (not a longer field marker) starts a new entry, and
+        /// fields are searched from that position onward. An empty data string yields no entries.
         /// </summary>
         private IEnumerable<FileData> GetFiles(string data)
         {
-            int nextIndex = data.IndexOf(@"BEGIN_FILE");
+            int nextIndex = IndexOfEntryMarker(data, 0);
             while (nextIndex >= 0)
             {
                 var fileData = new FileData
@@ -682,10 +691,18 @@ All files: {(_allFiles ? "old & new" : "new only")}
 
                 // The next search starts after the 10 characters of "BEGIN_FILE". Without that
                 // step, IndexOf would keep finding the same position and never end.
-                nextIndex = data.IndexOf(@"BEGIN_FILE", nextIndex + 10);
+                nextIndex = IndexOfEntryMarker(data, nextIndex + 10);
 
                 yield return fileData;
             }
+        }
+
+        private static int IndexOfEntryMarker(string data, int startIndex)
+        {
+            int index = data.IndexOf(@"BEGIN_FILE", startIndex);
+            while (index >= 0 && index + 10 < data.Length && (data[index + 10] == '_' || char.IsLetterOrDigit(data[index + 10])))
+                index = data.IndexOf(@"BEGIN_FILE", index + 10);
+            return index;
         }
 
         /// <summary>
