@@ -120,13 +120,14 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Ebics
 
                 if (bankKeysAccepted)
                 {
-                    // AcceptKey is async void: its save is not awaited and its exceptions are not
+                    // The acceptance is awaited, so its save completes and its exceptions are
                     // observed here.
-                    AcceptKey();
+                    await AcceptKeyTask();
                 }
             }
             else
             {
+                _dataSetClientConfig = new DataSetClientConfig();
                 CreateMyRsaKeys();
                 await SaveConfigData();
             }
@@ -667,6 +668,11 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Ebics
         /// acceptance time and is not saved again.
         /// </summary>
         internal async void AcceptKey()
+        {
+            await AcceptKeyTask();
+        }
+
+        private async Task AcceptKeyTask()
         {
             var banks = _dataSetClientConfig.DataTableInstitute.Select(i => i).ToArray();
             if (banks.Length == 0)
