@@ -1877,7 +1877,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Ebics
                 else
                 {
                     await _fileManager.AppendText(tempFname, orderData);
-                    // For bank "230" DTA items, the text is parsed as an acknowledgement and the
+                    // For bank "230" DTA and LSV+ items, the text is parsed as an acknowledgement and the
                     // file is renamed to "Ack{seq}.{confirm}". A parse or rename error only logs
                     // and leaves Ack null, so the caller treats the download as having no
                     // acknowledgement.
@@ -1887,7 +1887,8 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Ebics
                         try
                         {
                             var newPath = string.Empty;
-                            if (BatchLogItemDto.Type == SessionTypeDTO.EbicsUploadDta)
+                            if (BatchLogItemDto.Type == SessionTypeDTO.EbicsUploadDta
+                                || BatchLogItemDto.Type == SessionTypeDTO.EbicsUpload_Valnerel_LsvPlus)
                             {
                                 rc.Ack = new BriritorAck(orderData);
                                 var pn = string.Format("Ack{0}.{1}", rc.Ack.SeqNumber, rc.Ack.MsgConfirm);
@@ -2073,7 +2074,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Ebics
                     // the sent one.
                     if (session.ExpectedSequenceNumber == 0)
                         session.ExpectedSequenceNumber = lastSeqNumber + 1;
-                    if (session.ExpectedSequenceNumber < session.SentSequenceNumber)
+                    if (session.ExpectedSequenceNumber <= session.SentSequenceNumber)
                     {
                         // Catches a stale expected number, for example expected 5 and sent 12
                         // gives 13. A small expected number below a sent number above 99000 is
