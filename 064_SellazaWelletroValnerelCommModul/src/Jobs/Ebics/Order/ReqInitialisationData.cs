@@ -64,7 +64,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Ebics.Order
                 case "ECS":
                 case "POZ":
                 case "DTV":
-                case "GenericSendFile":
+                case "GENERICSENDFILE":
                     useOrderId = true;
                     orderdetailsOrderAttribute = "OZHNN";
                     break;
@@ -82,7 +82,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Ebics.Order
                 case "ZB3":
                 case "ZB1":
                 case "HAC":
-                case "GenericDownldFile":
+                case "GENERICDOWNLDFILE":
                     useNonce = true;
                     useOrderId = false;
                     orderdetailsOrderAttribute = "DZHNN";
