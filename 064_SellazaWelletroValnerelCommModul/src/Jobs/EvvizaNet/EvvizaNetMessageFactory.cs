@@ -1,5 +1,6 @@
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.EvvizaNet;
 using System;
+using System.Security;
 using System.Text;
 using Newtonsoft.Json;
 
@@ -42,12 +43,13 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.EvvizaNet
             }
 
             var ans = new StringBuilder("<authentication xsi:schemaLocation=°http://baseurl/AuthenticationPwdReq AuthenticationPwdRequest.xsd° xmlns=°http://base-url/AuthenticationPwdReq° xmlns:xsi=°http://www.w3.org/2001/XMLSchema-instance°><password>");
-            // The password is inserted raw, with no XML escaping. In JSON mode the serializer
+            // The password is XML-escaped and inserted after the quote swap. In JSON mode the serializer
             // handles escaping.
-            ans.Append(pass);
+            ans.Replace('°', '"');
+            ans.Append(SecurityElement.Escape(pass));
             ans.Append(@"</password></authentication>");
 
-            return ans.Replace('°', '"').ToString();
+            return ans.ToString();
         }
 
         public static string GetSendChallengeResponse(string challenge, string createMessageMode)
