@@ -21,12 +21,12 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.EvvizaNet.Login.CalcLogin
             : base(dialogManager, valnerelLogger, logType, evvizaNetContractDto, languageCode, applicatiom, version, sellazaParams, specificPlatform) {}
 
         /// <summary>
-        /// Only the step after eSendChallenge is swapped for the calculator variant; every other
-        /// transition follows the base algorithm.
+        /// Only the challenge step after the credentials step is swapped for the calculator
+        /// variant; every other transition follows the base algorithm.
         /// </summary>
         public override IStep GetNextStep(EvvizaLoginResult prevoiousStepResult, IStep previousStep)
         {
-            if (previousStep.GetStepType() == LoginStepType.eSendChallenge)
+            if (previousStep.GetStepType() == LoginStepType.eSendCredentials)
                 return new SendChallengeStepCalc(_dialogManager, _valnerelLogger, _logType, _evvizaNetContractDto, _languageCode, _applicatiom,
                     _version, _sellazaParams, _specificPlatform);
             return base.GetNextStep(prevoiousStepResult, previousStep);
