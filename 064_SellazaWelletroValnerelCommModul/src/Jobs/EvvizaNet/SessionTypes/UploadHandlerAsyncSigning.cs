@@ -120,8 +120,8 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.EvvizaNet.SessionTypes
             // Any error id other than 10026 ends polling and is reported as a failure after the
             // loop.
             while (errorCode == 10026 && !_evvizaNetDialogManager.QuitPooling) {
-              // Blocks the current thread for the delay instead of awaiting it.
-              Task.Delay(1000).Wait();
+              // Waits for the delay without blocking the current thread.
+              await Task.Delay(1000);
               webResponse_ = await _specificPlatform.HttpWebRequest.Get(syncPool_);
               res.Response = webResponse_.XmlData;
               if (isResponsePositive(webResponse_.StatusCode)) {
