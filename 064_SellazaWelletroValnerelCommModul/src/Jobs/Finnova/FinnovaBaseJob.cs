@@ -767,9 +767,8 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Finnova
             downloadSessions.Add((int)DataContracts.SessionTypeDTO.EdocFilesDownload); 
             downloadSessions.Add((int)DataContracts.SessionTypeDTO.Camt53GetFilesDownload);
             downloadSessions.Add((int)DataContracts.SessionTypeDTO.Camt54FilesDownload);
-            // Isabel upload is registered here even though GetSessionHandler has no handler for
-            // it. LsvFilesUpload has a handler but is not in this list.
-            downloadSessions.Add((int)DataContracts.SessionTypeDTO.IsabelFilesUpload);
+            // Only types that GetSessionHandler can serve are registered here.
+            downloadSessions.Add((int)DataContracts.SessionTypeDTO.LsvFilesUpload);
 
             await this.SaveSessions(downloadSessions, logGuid, this.LogType);
         }
