@@ -30,7 +30,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Finnova.SessionTypes
         {
             // The confirm function is set only for CAMT053GET; any other command sends an empty
             // FUNCTION value.
-            var confirmString = "FUNCTION=" + (_command == "CAMT053GET" ? "CAMTO53CONFIRM" : string.Empty);
+            var confirmString = "FUNCTION=" + (_command == "CAMT053GET" ? "CAMT053CONFIRM" : string.Empty);
             return confirmString;
         }
 
