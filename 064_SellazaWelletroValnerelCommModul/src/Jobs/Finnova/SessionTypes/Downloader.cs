@@ -210,9 +210,9 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Finnova.SessionTypes
                 var responseType = file.Substring(0, startIndex);
 
                 var sectionContract = string.Format("{0}_{1}", responseType, downloadParameters.ContractNumber);
-                // The first six lines of the overview are skipped; every remaining line must have
-                // an account number in its second ';' field, or fields[1] throws.
-                var accounts = file.Split('\n').Skip(6);
+                // The first six lines of the overview are skipped; every remaining non-blank line
+                // must have an account number in its second ';' field, or fields[1] throws.
+                var accounts = file.Split('\n').Skip(6).Where(l => !string.IsNullOrWhiteSpace(l));
                 var enumerable = accounts as string[] ?? accounts.ToArray();
                 if (!enumerable.Any())
                 {
