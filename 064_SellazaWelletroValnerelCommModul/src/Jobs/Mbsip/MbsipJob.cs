@@ -141,8 +141,9 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Mbsip
             }
             catch (Exception ex)
             {
-                await ValnerelLogger.InfoTask(LogType.LogByBatchLogId, ex.ToString());
-                await ValnerelLogger.InfoTask(LogType.Application, ex.ToString());
+                await ValnerelLogger.FatalTask(LogType.LogByBatchLogId, ex.ToString());
+                await ValnerelLogger.FatalTask(LogType.Application, ex.ToString());
+                throw;
             }
 
 
