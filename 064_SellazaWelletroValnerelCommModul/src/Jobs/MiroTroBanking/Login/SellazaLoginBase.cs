@@ -91,14 +91,13 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.MiroTroBanking.Login
 			switch (EbankingParams.ServerType)
 			{
 				case 3:
-					// The Fqdn is joined directly to "root", so it must end with a slash here,
-					// while the status URL adds its own.
-					url = Invariant($"https://{EbankingParams.Fqdn}root/extras/logout/");
+					// The Fqdn is joined to "root" with a slash, as in the status URL.
+					url = Invariant($"https://{EbankingParams.Fqdn}/root/extras/logout/");
 					httpBody = "logout";
 					data = url + "?logout";
 					break;
 				case 4:
-					url = Invariant($"https://{EbankingParams.Fqdn}{EbankingParams.ClientPath}root/extras/logout");
+					url = Invariant($"https://{EbankingParams.Fqdn}{EbankingParams.ClientPath}/root/extras/logout");
 					httpBody = "output=xml";
 					data = url + "?output=xml";
 					break;
@@ -127,6 +126,8 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.MiroTroBanking.Login
 			{
 				Method = HttpMethod.Post,
 				Url = url,
+				ProxyUrl = EbankingParams.HttpProxy,
+				ProxyCredentials = String.IsNullOrEmpty(EbankingParams.HttpProxyUser) ? null : new System.Net.NetworkCredential(EbankingParams.HttpProxyUser, EbankingParams.HttpProxyPassword),
 				Timeout = timeout,
 				ContentType = contentType,
 				Message = httpBody,
@@ -242,6 +243,8 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.MiroTroBanking.Login
 			{
 				Method = HttpMethod.Get,
 				Url = url,
+				ProxyUrl = EbankingParams.HttpProxy,
+				ProxyCredentials = String.IsNullOrEmpty(EbankingParams.HttpProxyUser) ? null : new System.Net.NetworkCredential(EbankingParams.HttpProxyUser, EbankingParams.HttpProxyPassword),
 				Timeout = timeout,
 				ContentType = contentType,
 				Message = string.Empty,
