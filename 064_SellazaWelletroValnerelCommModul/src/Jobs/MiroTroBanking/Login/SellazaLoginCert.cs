@@ -269,7 +269,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.MiroTroBanking.Login
             if (!String.IsNullOrEmpty(newPassword))
             {
                 newMessage = System.Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(newPassword));
-                strNewPassword = String.Format("&new_password=={0}", newMessage);
+                strNewPassword = String.Format("&new_password={0}", newMessage);
             }
 
             var strLang = String.Format("lang={0}", _languageCode);
@@ -326,8 +326,8 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.MiroTroBanking.Login
         {
             String contentType = string.Empty;
             String url = String.Format("https://{0}{1}/offlinetool/", EbankingParams.Fqdn, EbankingParams.SoftCertAktivationPath);
-            // Activation posts the two codes to the activation path without a client certificate
-            // or proxy credentials.
+            // Activation posts the two codes to the activation path without a client certificate,
+            // with proxy credentials when a proxy user is configured.
             var httpBody = String.Format("lang={0}&codeA={1}&codeB={2}", _languageCode, codeA, codeB);
             Encoding encoding = Encoding.GetEncoding(ENCODING);
             int? timeout = null;
@@ -348,7 +348,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.MiroTroBanking.Login
             {
                 Url = url,
                 ProxyUrl = EbankingParams.HttpProxy,
-                ProxyCredentials = null,
+                ProxyCredentials = String.IsNullOrEmpty(EbankingParams.HttpProxyUser) ? null : new NetworkCredential(EbankingParams.HttpProxyUser, EbankingParams.HttpProxyPassword),
                 Timeout = timeout,
                 UserAgent = userAgent,
                 ContentType = contentType,
