@@ -76,8 +76,8 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.MiroTroBanking.Login
                 LastLoginErrorMessage = string.Empty
             };
 
-            // This is computed once from the original arguments. If either value was missing, the
-            // user is prompted for both on every step-1 attempt, including retries.
+            // This starts from the original arguments and is set once the bank rejects step 1. When
+            // set, the user is prompted for both on every step-1 attempt, including retries.
             bool isCredentialLack = String.IsNullOrEmpty(password) || String.IsNullOrEmpty(contractDetailDto.Number);
 
             do
@@ -117,12 +117,15 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.MiroTroBanking.Login
                     context.LoginAttemptNo++;
                     context.ResponseCode = loginContractPwdResponse.Result.ResultCode;
                     context.ResultDescription = loginContractPwdResponse.Result.ResultDescription;
+                    if (context.ResponseCode == 1)
+                    {
+                        isCredentialLack = true;
+                    }
 
                     #region Analyze Login result
 
-                    // Only a zero result from step 1 leads to asking for the code. A code of 5
-                    // reaches HandleResponseCode directly, and so do failures such as 1, 99 and
-                    // -1.
+                    // A zero or 5 result from step 1 leads to asking for the code. Failures such
+                    // as 1, 99 and -1 reach HandleResponseCode directly.
                     if (context.ResponseCode == 0)
                     {
                         // Any challenge id other than "mTAN" is treated as a grid/list challenge.
@@ -146,7 +149,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.MiroTroBanking.Login
                         // type the bank returned. A mismatch is fatal and is not retried.
                         if (!isAuthModeValid)
                         { 
-                            string message = String.Format("Contract authorization type is {1} but detected is \"{2}\" and cannot be accepted!", context.ContractDetail.AuthMethod.Type, detectedAuthType);
+                            string message = String.Format("Contract authorization type is {0} but detected is \"{1}\" and cannot be accepted!", context.ContractDetail.AuthMethod.Type, detectedAuthType);
                             await ValnerelLogger.FatalTask(LogType, "LogGuid = \"{0}\" Message = \"{1}\"", logGuid, message);
                             result.ExeResult.Status = ExeStatus.IspFatalError;
                             result.ExeResult.Result.ResultDescription = message;
@@ -176,6 +179,18 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.MiroTroBanking.Login
 
                         context.ResponseCode = codeResult.ResultCode;
                         context.ResultDescription = codeResult.ResultDescription;
+                    }
+                    else if (context.ResponseCode == 5)
+                    {
+                        CodeResponse newPwdCodeResponse = await GetCodeTask(context, loginContractPwdResponse, context.LastLoginErrorMessage);
+                        if (newPwdCodeResponse == null || newPwdCodeResponse.IsCanceled)
+                        {
+                            await ValnerelLogger.FatalTask(LogType, "LogGuid = \"{0}\" Message = \"TAN / CODE not received! Session cancelled by the user!\"", logGuid);
+                            result.ExeResult.Status = ExeStatus.IspTerminate;
+                            result.ExeResult.Result.ResultDescription = "Session cancelled by the user.";
+                            return result;
+                        }
+                        context.Code = newPwdCodeResponse.Code;
                     }
 
                     #endregion
@@ -300,9 +315,8 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.MiroTroBanking.Login
 
                     context.NewPassword =  newPasswordResponse.NewPassword;
                     // RetryLogin stays true, and Status is left as set by the earlier iteration,
-                    // so the do/while loop continues with step 2. Nothing in this class assigns
-                    // context.Code, so the value sent with the new password is whatever the
-                    // context already holds.
+                    // so the do/while loop continues with step 2. context.Code holds the code
+                    // entered after step 1, and it is sent with the new password.
                     context.RetryLogin = true;
                     break;
                 }
@@ -842,13 +856,15 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.MiroTroBanking.Login
 
             await ValnerelLogger.InfoTask(LogType, "LogGuid = \"{0}\" HttpProxy = \"{1}\" HttpProxyUser = \"{2}\" UserAgent = \"{3}\" RequestMessage = \"{4}\"", logGuid, EbankingParams.HttpProxy, EbankingParams.HttpProxyUser, EbankingParams.UserAgent ?? string.Empty, getUrl);
 
-            // This request has no UserAgent or ProxyCredentials set, unlike the step-1 request.
+            // This request sets UserAgent and ProxyCredentials the same way as the step-1 request.
             XHttpWebRequestPar infoReqPar = new XHttpWebRequestPar
             {
                 Method = HttpMethod.Post,
                 Url = url,
                 ProxyUrl = EbankingParams.HttpProxy,
+                ProxyCredentials = String.IsNullOrEmpty(EbankingParams.HttpProxyUser) ? null : new System.Net.NetworkCredential(EbankingParams.HttpProxyUser, EbankingParams.HttpProxyPassword),
                 Timeout = timeout,
+                UserAgent = Constants.UserAgent,
                 ContentType = contentType,
                 Message = httpBody,
                 RequestEncoding = encoding,
