@@ -124,9 +124,8 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.MiroTroBanking.SessionTypes
                     string mtResultXml = XmlUtil.GetFirstOrDefaultNodeValue(xml, "EXPORT_DATA");
                     GetReportType(sessionType, out string _, out string sellazaReportType);
                     res.Data = mtResultXml;
-                    // Here an encoded CR becomes "\n\r", while the default branch below uses "\r"
-                    // alone.
-                    res.Data = res.Data.Replace("&#13;", "\n\r");
+                    // Here an encoded CR becomes "\r", as in the default branch below.
+                    res.Data = res.Data.Replace("&#13;", "\r");
                     res.Data = res.Data.Replace("&lt;REPORT&gt;", "");
                     // When a report type is known, only a REPORT_TYPE element holding exactly that
                     // text, for example "MT 535", is removed. An element with other text stays in
@@ -233,9 +232,8 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.MiroTroBanking.SessionTypes
             switch (_ebankingParams.ServerType)
             {
                 case ServerTypeDTO.BC:
-                    // Fqdn is joined straight to the path with no slash, so for BC it must already
-                    // end in '/'.
-                    url = $"https://{_ebankingParams.Fqdn}root/datatransfer/{qs}";
+                    // Fqdn is joined to the path with a slash, as in the status URL.
+                    url = $"https://{_ebankingParams.Fqdn}/root/datatransfer/{qs}";
                     break;
                 case ServerTypeDTO.BC2:
                     // On BC2, ProfessionalDocuments is served under /root/extras; every other type
