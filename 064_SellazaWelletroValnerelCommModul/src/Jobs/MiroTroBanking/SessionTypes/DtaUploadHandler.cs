@@ -263,14 +263,13 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.MiroTroBanking.SessionTypes
             UploadContext context = new UploadContext();
             context.Request = httpBody;
             string url = string.Empty;
-            // The URL depends on the server type. For types 3 and 4, Fqdn is joined without a
-            // separator, so its configured value has to supply any needed slash. Any other type
-            // leaves the URL empty.
+            // The URL depends on the server type. For types 3 and 4, Fqdn is joined to the path
+            // with a slash, as in the status URL. Any other type leaves the URL empty.
             switch (_ebankingParams.ServerType)
             {
                 case 3:
                     url = string.Format(
-                        "https://{0}root/datatransfer/dta-upload",
+                        "https://{0}/root/datatransfer/dta-upload",
                         _ebankingParams.Fqdn
                     );
                     break;
@@ -494,7 +493,8 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.MiroTroBanking.SessionTypes
 
             // The body is turned into text here so that it can be logged, corrected and resent as
             // a string.
-            return await content.ReadAsStringAsync();
+            byte[] bodyBytes = await content.ReadAsByteArrayAsync();
+            return Encoding.GetEncoding("ISO-8859-1").GetString(bodyBytes);
         }
 
         public string TransactionId { get; set; }
