@@ -133,16 +133,24 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.PayNet.SessionTypes
         // nach Download kopieren eines Files Anzeigen zur weiteren Bearbeitung
         Result result = await _fileManager.ConfirmReceivedFile(logGuid, fileInfo);
 
-        // The receipt result is overwritten below by the confirmation result, so a failed
-        // confirmation hides a successful local receipt and the reverse.
+        // A failed local receipt is returned as is; otherwise the receipt result is overwritten
+        // below by the confirmation result.
         exeResult.Result.ResultCode = result.ResultCode;
         exeResult.Result.ResultDescription = result.ResultDescription;
+        if (result.ResultCode != (int)Result.ProcessResult.Successful)
+        {
+          return exeResult;
+        }
 
         // Confirm response
         var confirmResponse = await ConfirmResponse(logGuid, batchLogItem, shipmentId);
 
         exeResult.Result.ResultCode = confirmResponse.Result.ResultCode;
         exeResult.Result.ResultDescription = confirmResponse.Result.ResultDescription;
+        if (confirmResponse.IsCanceled)
+        {
+          exeResult.Status = ExeStatus.IspTerminate;
+        }
 
       }
       else
