@@ -41,8 +41,8 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.PayNet.SessionTypes
         }
 
         /// <summary>
-        /// Returns IspTerminate when login is cancelled; otherwise the list is serialized and
-        /// stored even if it is empty.
+        /// Returns IspTerminate when login is cancelled or the list cannot be fetched; otherwise
+        /// the list is serialized and stored even if it is empty.
         /// </summary>
         public async Task<ExeResult> ExecuteTask(string logGuid, ContractDetailDTO contractDetail, BatchLogItemDTO batchLogItem)
         {
@@ -61,8 +61,17 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.PayNet.SessionTypes
             }
 
 
-            // When GetList failed, Data has been cleared, so an empty list is serialized and
-            // stored while the status stays IspContinue.
+            // When GetList failed, its error code and description are passed on and nothing is
+            // stored.
+            if (listResponse.Result.ResultCode != 0)
+            {
+                exeResult.Result.ResultCode = listResponse.Result.ResultCode;
+                exeResult.Result.ResultDescription = listResponse.Result.ResultDescription;
+                exeResult.Status = ExeStatus.IspTerminate;
+
+                return exeResult;
+            }
+
             string listXml = XmlUtil.Serialize<List<ShipmentListMsgReplyShipment>>(listResponse.Data);
 
 
