@@ -60,14 +60,14 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.PayNet.SessionTypes
             // request.
             var uploadResponse = await DoUpload(logGuid, fileInfoExt);
 
-            if (uploadResponse.Result.ResultCode == 0)
+            if (uploadResponse.Result.ResultCode == 0 && !uploadResponse.IsCanceled)
                 await _valnerelLogger.DebugTask(_logType, "LogGuid = \"{0}\" Message = \"Upload is successful - out of the loop\"", logGuid);
 
             exeResult.Result.ResultCode = uploadResponse.Result.ResultCode;
             exeResult.Result.ResultDescription = uploadResponse.Result.ResultDescription;
-            // A cancelled login leaves ResultCode at 0, so it is reported as IspContinue, not as a
+            // A cancelled login leaves ResultCode at 0, so IsCanceled is checked to report it as a
             // termination.
-            exeResult.Status = uploadResponse.Result.ResultCode == 0 ? ExeStatus.IspContinue : ExeStatus.IspFatalError;
+            exeResult.Status = uploadResponse.IsCanceled ? ExeStatus.IspTerminate : uploadResponse.Result.ResultCode == 0 ? ExeStatus.IspContinue : ExeStatus.IspFatalError;
 
             return exeResult;
         }
