@@ -133,6 +133,10 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.QuickLink.Login
                                 result.ExecutionResult = await processNetworkCommError(response.StatusCode.ToString(), response.XmlData, (int)response.StatusCode, 99);
                             }
                         }
+                        else
+                        {
+                            result = new AuthenticatedResult { ExecutionResult = await handleNoOKStatus((int)response.StatusCode) };
+                        }
                     }
                     else
                     {
@@ -262,7 +266,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.QuickLink.Login
             var url = _commParams.Url + SMART_LOGIN_POOL_URL;
             // The interval is also passed as the request timeout, in the unit CreateHttpRequest
             // expects for that argument.
-            var poolingRequest = QuickLinkJob.CreateHttpRequest(HttpMethod.Get, url, interval, String.Empty, _commParams);
+            var poolingRequest = QuickLinkJob.CreateHttpRequest(HttpMethod.Get, url, interval * 1000, String.Empty, _commParams);
             poolingRequest.Cookies = cookies_;
             XHelper.ServiceContracts.Data.XHttpWebResponse poolResponse = null;
            
@@ -287,8 +291,8 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.QuickLink.Login
                     break;
                 }
                 timeout -= interval;
-                // Blocks the thread for the interval between polls.
-                System.Threading.Tasks.Task.Delay(interval * 1000).Wait();
+                // Waits the interval between polls without blocking the thread.
+                await System.Threading.Tasks.Task.Delay(interval * 1000);
             }
             return poolResponse;
         }
