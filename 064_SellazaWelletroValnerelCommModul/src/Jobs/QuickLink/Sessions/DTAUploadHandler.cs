@@ -31,9 +31,13 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.QuickLink.Sessions
 
         public override async Task<ExeResult> ExecuteTask(string logGuid, ContractDetailDTO contractDetail, BatchLogItemDTO batchLogItem)
         {
-            // The base result is replaced below on every path, so a base failure does not stop the
-            // POST.
+            // The base result is returned as is when the base did not prepare the file info;
+            // otherwise it is replaced below on every path.
             ExeResult result_ = await base.ExecuteTask(logGuid, contractDetail, batchLogItem);
+            if (_fileInfoExt == null)
+            {
+                return result_;
+            }
             string url_ = _sellazaParams.Url + UPLOAD_DTA_URL;
 
             string jsonPayload_ = JsonConvert.SerializeObject(new DtaUploadRequest()
