@@ -42,9 +42,9 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.QuickLink.Sessions
 
         public override async Task<ExeResult> ExecuteTask(string logGuid, ContractDetailDTO contractDetail, BatchLogItemDTO batchLogItem)
         {
-            // The base call loads _fileInfoExt. Its result is overwritten below, so a missing file
-            // still goes on to the next lines with _fileInfoExt null.
+            // The base call loads _fileInfoExt. When no file was loaded, its result is returned as is.
             var result_ = await base.ExecuteTask(logGuid, contractDetail, batchLogItem);
+            if (_fileInfoExt == null) return result_;
             String url = _sellazaParams.Url + UPLOAD_PAIN_SYNC_URL;
             // Compress the File Content and Base64 Encode the CompressedBytes as a String
             var requestBody = new Pain001UploadRequest
