@@ -199,7 +199,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Sobaco.Login
             // The secure ID is always sent empty from here.
             string secureId = string.Empty;
 
-            string data = $"username={userId}&password={password}&tokenType={tokenType}&secureID={secureId}&mainLanguage={SobacoParams.LanguageCode}&portalFilter=true";
+            string data = $"username={Uri.EscapeDataString(userId)}&password={Uri.EscapeDataString(password)}&tokenType={tokenType}&secureID={secureId}&mainLanguage={SobacoParams.LanguageCode}&portalFilter=true";
             string url = $"https://{SobacoParams.Url}/controlCC/login";
 
             CommResponse commRes;
