@@ -50,9 +50,13 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Sobaco.SessionTypes
                 }
 
                 // An empty list for any account ends the whole run with IspNoMoreData. Content
-                // already gathered from earlier accounts is then not saved.
+                // already gathered from earlier accounts is then saved first.
                 if (esrFileListRes.EsrFileList == null || esrFileListRes.EsrFileList.Count == 0)
                 {
+                    if (fileData.Length > 0)
+                    {
+                        return await SaveDownloadedContent(logGuid, fileData);
+                    }
                     finalRes.Status = ExeStatus.IspNoMoreData;
                     return finalRes;
                 }
