@@ -66,10 +66,10 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Sobaco
             string logGuid = Guid.NewGuid().ToString();
             await ValnerelLogger.InfoTask(LogType, "LogGuid = \"{0}\" Entered Sobaco.IsLoginRequiredTask", logGuid);
 
-            // Login is required while LastCall is within the last 3 minutes 30 seconds of local
-            // time, and not once it is older. Example: LastCall 10:00:00, now 10:02:00 gives true;
-            // now 10:04:00 gives false.
-            bool isRequired = !(DateTime.Now - new TimeSpan(0, 3, 30) > _sharedData.LastCall);
+            // Login is required once LastCall is older than 3 minutes 30 seconds of local
+            // time, and not while it is within that window. Example: LastCall 10:00:00, now 10:02:00 gives false;
+            // now 10:04:00 gives true.
+            bool isRequired = DateTime.Now - new TimeSpan(0, 3, 30) > _sharedData.LastCall;
             await ValnerelLogger.InfoTask(LogType, "LogGuid = \"{0}\" Exit Sobaco.IsLoginRequiredTask:  IsLoginRequired = \"{1}\"", logGuid, isRequired);
             return isRequired;
         }
