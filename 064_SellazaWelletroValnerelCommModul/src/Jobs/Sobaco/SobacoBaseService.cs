@@ -75,7 +75,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Sobaco
 
         protected async Task<CommResponse> PostTask(string logGuid, string url, string httpBody)
         {
-            string contentType = "Content-Type: application/x-www-form-urlencoded; boundary=";
+            string contentType = "application/x-www-form-urlencoded";
             return await PostTask(logGuid, url, httpBody, contentType);
         }
 
