@@ -218,9 +218,10 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.TORLEVEX
 
                 if(_specificPlatform.FileCompression.IsValidZipArchive(unencodedDocument)) {
                     byte[] decompessed = _specificPlatform.FileCompression.DecompressBytes(unencodedDocument);
-                    // The decompressed text is put into contents, but the file below is always
-                    // written from the still-compressed bytes.
+                    // The decompressed text is put into contents, and the file below is written
+                    // from the decompressed bytes.
                     contents = Encoding.UTF8.GetString(decompessed, 0, decompessed.Length);
+                    unencodedDocument = decompessed;
                 }
 
                 await _fileManager.Write2File(fileInfo.FullFilePath, unencodedDocument);
