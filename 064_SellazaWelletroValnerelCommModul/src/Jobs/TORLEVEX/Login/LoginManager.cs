@@ -63,8 +63,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.TORLEVEX.Login
 
         public async Task<AuthenticatedResult> ExecuteLogin(LoginRequest torlevexLoginRequest, BatchLogItemDTO batchLogItem)
         {
-            // The result starts out empty. Paths that only log, such as an unexpected next step,
-            // return it without cookies and with an ExecutionResult that was never set.
+            // The result starts out empty.
             AuthenticatedResult result_ = new AuthenticatedResult();
 
             TORLEVEXParams params_ = new TORLEVEXParams();
@@ -86,7 +85,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.TORLEVEX.Login
                 {
                     await _logManager.DebugTask(_logType, "Login response 1st step, StatusCode : {0}, Message : {1}", response_.StatusCode.ToString(), response_.XmlData);
                     // Only CRONTO_OTP_REQUIRED leads on to the photo code. Any other next step is
-                    // only logged.
+                    // logged and reported as an error.
                     if (JsonConvert.DeserializeObject<LoginResponse>(response_.XmlData).data.attributes.nextAuthStep == "CRONTO_OTP_REQUIRED")
                     {
                         CrontoChallengeResponse crontoResponse_ = await getCrontoChallengeResponse(params_);
@@ -162,6 +161,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.TORLEVEX.Login
                     else
                     {
                         await _logManager.DebugTask(_logType, "No second login step ?!?");
+                        result_.ExecutionResult = await processGeneralError("Unexpected next login step");
                     }
                 }
                 else
