@@ -62,9 +62,8 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.TORLEVEX
             initBaseUrl();
             _debugParameters = new Contracts.OverrideParameters();
             readOverrideParameters(new string[] { "8800", "8731" }, _torlevexContract, _debugParameters);
-            // A non-empty override host, or initialized override parameters, replaces the base
-            // URL; in the second case the host may be empty and the URL with it.
-            if (_debugParameters.Initialized || !string.IsNullOrEmpty(_debugParameters.Fqdn))
+            // A non-empty override host replaces the base URL.
+            if (!string.IsNullOrEmpty(_debugParameters.Fqdn))
             {
                 _baseUrl = _debugParameters.Fqdn;
             }
