@@ -86,8 +86,8 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.TORLEVEX
                 string logResponseFileName = await _fileManager.GenerateResponseFileNameTask("TORLEVEX", fileInfoExt.ValnerelFileInfo.OriginalName, "xml");
                 string fileExtension = FileManager.GetDefaultFileExtension(SessionTypeDTO.PAIN1, contractDetail);
                 bool bOk = true;
-                // When a status report is present it is saved and the sign branch is skipped, so
-                // the result stays the default ExeResult even when the report contains "RJCT".
+                // When a status report is present it is saved and the sign branch is skipped; a
+                // report that contains "RJCT" ends the item as a rejected payment.
                 if (!string.IsNullOrEmpty(uploadResponse.Pain002Response))
                 {
                     if (uploadResponse.Pain002Response.Contains("RJCT"))
@@ -95,6 +95,10 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.TORLEVEX
                         bOk = false;
                     }
                     await this._fileManager.AddFile2BatchLogItem(batchLogItem, contractDetail, logResponseFileName, xResponse.XmlData, "AUTO.PTK.TORLEVEX.P002", FilePurposeDTO.OTHER);
+                    if (!bOk)
+                    {
+                        exeResult = await this.processGeneralError(Resources.StringResource.TORLEVEX_PaymentRejected, null);
+                    }
                 }
                 else if (uploadResponse.SignRequest != null && bOk == true)
                 {
@@ -155,6 +159,10 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.TORLEVEX
             {
                 exeResult = await this.processNetworkCommError(Resources.StringResource.TORLEVEX_ErrorSendingPayment, xResponse.XmlData, (int)xResponse.StatusCode, 99);
 
+            }
+            else
+            {
+                exeResult = await this.processNetworkCommError(Resources.StringResource.TORLEVEX_ErrorSendingPayment, string.Empty, (int)xResponse.StatusCode, 99);
             }
 
 
