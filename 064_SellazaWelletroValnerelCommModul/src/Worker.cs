@@ -255,6 +255,9 @@ namespace Sellaza.Welletro.Valnerel.CommModule
 
             if (entryApproved)
             {
+                bool gateReleased = false;
+                try
+                {
                 await _valnerelLog.InfoTask(LogType.Application,
                     "Entered Sellaza.Welletro.Valnerel.CommModule.Worker.Run: LanguageCode = \"{0}\" BatchLogDTO.Id = \"{1}\" BatchLogDTO.ContractId = \"{2}\" BatchLogDTO.CreatedAt = \"{3}\"",
                     languageCode, batchLog.Id, batchLog.ContractId, batchLog.CreatedAt);
@@ -287,6 +290,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule
                         if (!continueProcess)
                         {
                             FileTransferStatuses.TryRemove(batchLog.ContractId, out _);
+                            gateReleased = true;
                         }
                     }
 
@@ -311,6 +315,17 @@ namespace Sellaza.Welletro.Valnerel.CommModule
                         pendingList = await _valnerelIntraService.GetPendingBatchLogList(batchLog.ContractId);
                     }
                 }
+                }
+                finally
+                {
+                    if (!gateReleased)
+                    {
+                        lock (DictLock)
+                        {
+                            FileTransferStatuses.TryRemove(batchLog.ContractId, out _);
+                        }
+                    }
+                }
             }
         }
 
@@ -330,6 +345,9 @@ namespace Sellaza.Welletro.Valnerel.CommModule
 
             if (entryApproved)
             {
+                bool gateReleased = false;
+                try
+                {
                 await RunBatchLog(batchLogId, languageCode);
 
                 ListResult<BatchLogInternalDTO> pendingList = await _valnerelIntraService.GetPendingBatchLogList(contractId);
@@ -345,6 +363,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule
                         if (!continueProcess)
                         {
                             FileTransferStatuses.TryRemove(contractId, out _);
+                            gateReleased = true;
                         }
                     }
 
@@ -356,6 +375,17 @@ namespace Sellaza.Welletro.Valnerel.CommModule
                     if (continueProcess)
                     {
                         pendingList = await _valnerelIntraService.GetPendingBatchLogList(contractId);
+                    }
+                }
+                }
+                finally
+                {
+                    if (!gateReleased)
+                    {
+                        lock (DictLock)
+                        {
+                            FileTransferStatuses.TryRemove(contractId, out _);
+                        }
                     }
                 }
             }
@@ -735,8 +765,8 @@ namespace Sellaza.Welletro.Valnerel.CommModule
                 {
                     batchLog.State = ExecStateDTO.ExceptionOccurred;
                     batchLog.FinishedAt = System.DateTime.Now;
-                    await job.SaveTask(batchLogItem, logType);
                     job.UpdateState(batchLogItem, loginExeResult);
+                    await job.SaveTask(batchLogItem, logType);
                     await job.SaveTask(batchLog, logType);
                 }
             }
