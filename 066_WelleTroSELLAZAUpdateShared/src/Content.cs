@@ -289,7 +289,12 @@ namespace WelleTro.SELLAZAUpdate.Shared
         }
         public string MandatorName
         {
-            get { return GetApplicationInfo("MandatorName"); }
+            get
+            {
+                XmlNode userInfo = this.xmlDoc.SelectSingleNode("ApplicationInfo/UserInfo");
+                XmlAttribute attrib = (userInfo != null) ? (XmlAttribute)userInfo.Attributes.GetNamedItem("MandatorName") : null;
+                return (attrib != null) ? attrib.Value : GetApplicationInfo("MandatorName");
+            }
         }
         public string BaseDataPath
         {
@@ -342,7 +347,7 @@ namespace WelleTro.SELLAZAUpdate.Shared
                 {
                     // throws a FormatException if does not parse
                     try {
-                        newTime = DateTime.ParseExact(strTime, CultureInfo.InvariantCulture.DateTimeFormat.FullDateTimePattern, null);
+                        newTime = DateTime.ParseExact(strTime, CultureInfo.InvariantCulture.DateTimeFormat.FullDateTimePattern, CultureInfo.InvariantCulture);
                     } catch (FormatException e) {
                         // A value that does not match the pattern is traced and treated as no
                         // time, so the getter never throws a FormatException.
@@ -357,7 +362,7 @@ namespace WelleTro.SELLAZAUpdate.Shared
                 string timeStr = null;
                 if (value.HasValue)
                 {
-                    timeStr = value.Value.ToString(CultureInfo.InvariantCulture.DateTimeFormat.FullDateTimePattern);
+                    timeStr = value.Value.ToString(CultureInfo.InvariantCulture.DateTimeFormat.FullDateTimePattern, CultureInfo.InvariantCulture);
                 }
                 SetApplicationInfo("LastUpdateNewsTime", timeStr);
             }
