@@ -128,10 +128,13 @@ namespace WelleTro.SELLAZAUpdate.Shared
                 xmlUpdateFile.Attributes.Append(fileSize);
 
                 var filePath = xmlDoc.CreateAttribute("FilePath");
-                // This makes the path relative by removing sourcePath wherever it occurs, not only
-                // as a prefix. For example, with "C:\src" and "C:\src\Addon", the result is
+                // This makes the path relative by removing sourcePath as a leading part, ignoring
+                // letter case and a trailing separator. For example, with "C:\src" and "C:\src\Addon", the result is
                 // "\Addon". The leading separator is stripped later by UpdateFileInfo.
-                filePath.Value = fileInfo.DirectoryName.Replace(sourcePath, string.Empty);
+                var trimmedSource = sourcePath.TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
+                filePath.Value = fileInfo.DirectoryName.StartsWith(trimmedSource, StringComparison.OrdinalIgnoreCase)
+                    ? fileInfo.DirectoryName.Substring(trimmedSource.Length)
+                    : fileInfo.DirectoryName.Replace(sourcePath, string.Empty);
                 xmlUpdateFile.Attributes.Append(filePath);
 
                 // Entries built here carry only FileName, FileSize and FilePath. Reading them back
