@@ -144,11 +144,10 @@ namespace Applications.Services.BasicData
                 return new ErrorHandlerDTO();
             }
             catch (Exception e) { }
-            // Reached only when reading the output throws. If contactDetailsOutput is null, this
-            // line throws again, because it reads the output.
+            // Reached only when reading the output throws, that is when contactDetailsOutput is null.
             return new ErrorHandlerDTO()
             {
-                message = contactDetailsOutput.ErrorDetails.message
+                message = contactDetailsOutput?.ErrorDetails?.message
             };
         }
 
