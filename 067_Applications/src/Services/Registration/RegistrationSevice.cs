@@ -96,7 +96,7 @@ namespace Applications.Services.Registration
             {
 
             }
-            return new ErrorHandlerDTO { message = contactDetailsOutput.ErrorDetails.message };
+            return new ErrorHandlerDTO { message = contactDetailsOutput?.ErrorDetails?.message };
         }
 
         private RegistrationDetailsInput MapDto(RegistrationDTO registrationDTO)
