@@ -108,7 +108,7 @@ namespace Applications.Services.ServerData
             }
             catch (Exception ex)
             {
-
+                _logger.Error(ex, "Failed to get or store server data.");
             }
            
             return serverData;
@@ -124,6 +124,7 @@ namespace Applications.Services.ServerData
                 if (result.Result != null)
                 {
                     _statusDetailRepository.InsertData(result.Result);
+                    serverData = result.Result;
                 }
             }
             catch (Exception e)
