@@ -36,7 +36,7 @@ namespace Settings
 
                 Parameters =
                 {
-                    new NLog.Targets.DatabaseParameterInfo("@Timestamp","${date:format=yyyy-dd-MM HH\\:mm\\:ss.fff}"),
+                    new NLog.Targets.DatabaseParameterInfo("@Timestamp","${date:format=yyyy-MM-dd HH\\:mm\\:ss.fff}"),
                     new NLog.Targets.DatabaseParameterInfo("@level","${level:uppercase=true}"),
                     new NLog.Targets.DatabaseParameterInfo("@logger","${logger}"),
                     new NLog.Targets.DatabaseParameterInfo("@message","${message}"),
