@@ -135,9 +135,10 @@ namespace DocHandlerInterface
             {
                 string result = "";
                 string EndToEndRef = trx.References.EndToEndId;
-                // Empfaeger and Verarbeitungsstatus are set only when a value exists, so a
-                // transaction without one takes the previous transaction's value, or "_" if none
-                // came before.
+                // Empfaeger and Verarbeitungsstatus are reset for each transaction, so a
+                // transaction without one gets "_".
+                Empfaeger = null;
+                Verarbeitungsstatus = null;
                 if (!(trx.RelatedParties.Debitor is null))
                 {
                     Empfaeger = trx.RelatedParties.Debitor.Name + " " + trx.RelatedParties.Debitor.Address;
