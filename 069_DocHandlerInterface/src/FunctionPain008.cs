@@ -171,9 +171,12 @@ namespace DocHandlerInterface
                 theCurrentTransaction.LocalInstrument.Proprietary = LclInstrmPrtry;
 
                 DateTime theReqdColltnDt;
-                // The result of TryParse is ignored, so a date that cannot be parsed becomes
-                // DateTime.MinValue and no error is returned.
-                DateTime.TryParse(ReqdColltnDt, out theReqdColltnDt);
+                // A date that cannot be parsed is logged and returns -1.
+                if (!DateTime.TryParse(ReqdColltnDt, out theReqdColltnDt))
+                {
+                    Log("SetPaymentInformation: collection date {0} cannot be parsed", ReqdColltnDt);
+                    return -1;
+                }
 
                 theCurrentTransaction.RequestedCollectionDate = theReqdColltnDt;
                 theCurrentTransaction.Currency = currency;
@@ -268,12 +271,12 @@ namespace DocHandlerInterface
                 pain008Handler = new Pain008Handler("PAIN008", ms);
                 pain008Handler.Document(theDoc, data);
 
+                theTotal.TotalAmount = 0;
                 foreach (TransactionDirectDebit t in transationList)
                 {
                     pain008Handler.Invoice(t, data);
-                    // TotalAmount is never reset here, so a second GetPain008 call without
-                    // CreateDocument adds every amount again, e.g. two debits of 10 give a total
-                    // of 40.
+                    // TotalAmount is reset before the loop, so each GetPain008 call sums the
+                    // listed debits once.
                     theTotal.TotalAmount += t.Amount;
                 }
                 pain008Handler.Total(theTotal, data);
