@@ -76,9 +76,9 @@ namespace NorviVo
                 InterpreteCertType1();
             }
             foreach (X509Extension extension in theCert.Extensions) {
-                // This matches on the friendly name, which may be localised. If nothing matches,
+                // This matches on the extension type. If nothing matches,
                 // an empty string is returned.
-                if (extension.Oid.FriendlyName == "Subject Key Identifier") {
+                if (extension is X509SubjectKeyIdentifierExtension) {
                     X509SubjectKeyIdentifierExtension ext2;
                     ext2 = (X509SubjectKeyIdentifierExtension)extension;
                     return ext2.SubjectKeyIdentifier;
@@ -114,6 +114,9 @@ namespace NorviVo
         internal bool VerifySignature(string originalText, byte[] signature) {
             // Verification is only meant for a counterparty's public certificate, so a certificate
             // carrying a private key is refused here.
+            if (!interType1Done) {
+                InterpreteCertType1();
+            }
             if (theCert.HasPrivateKey) {
                 throw new Exception("Unexpected certificate with private key.");
             }
@@ -130,6 +133,9 @@ namespace NorviVo
         /// Sign takes a general text using the current certificates private key, and returns the signature bytes.
         /// </summary>
         internal byte[] Sign(string originalText) {
+            if (!interType1Done) {
+                InterpreteCertType1();
+            }
             if (!theCert.HasPrivateKey) {
                 throw new Exception("Certificate does not have a private key.");
             }
