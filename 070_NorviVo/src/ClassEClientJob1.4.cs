@@ -90,30 +90,29 @@ namespace NorviVo
         {
             // Normalises every line ending to '\n' so that a single separator can split the text.
             modemIniString = modemIniString.Replace("\r\n", "\n").Replace("\r\n", "\n").Replace("\r", "\n");
-            // Splitting on both '\n' and '=' gives alternating key and value entries. This only
-            // holds while every line has exactly one '='. A blank line or an extra '=' shifts the
-            // pairing for every line after it.
-            var modemIniParts = modemIniString.Split(new char[] { '\n', '=' });
+            // Each line is split at its first '=' into key and value; other lines are skipped.
+            var modemIniParts = modemIniString.Split(new char[] { '\n' });
             string startOfLine = string.Format("{0}.EBICS", jobNr);
 
-            // Steps by two so that i always points at a key and i + 1 at its value.
-            for (int i = 0; i < modemIniParts.Length; i += 2)
+            for (int i = 0; i < modemIniParts.Length; i++)
             {
-                if (modemIniParts[i] == startOfLine)
+                int eq = modemIniParts[i].IndexOf('=');
+                if (eq >= 0 && modemIniParts[i].Substring(0, eq) == startOfLine)
                 {
+                    string value = modemIniParts[i].Substring(eq + 1);
                     // Values shorter than eight characters are rejected so the fixed-position
                     // substrings below stay in range.
-                    if (modemIniParts[i + 1].Length < 8)
+                    if (value.Length < 8)
                     {
                         throw new Exception(string.Format(
-                        "Invalid Modem.Ini entry: {0}={1}", modemIniParts[i], modemIniParts[i + 1]));
+                        "Invalid Modem.Ini entry: {0}={1}", startOfLine, value));
                     }
                     // The first three characters pick the direction: "RCV" means receive, anything
                     // else means send.
-                    isReveive = modemIniParts[i + 1].Substring(0, 3) == "RCV";
+                    isReveive = value.Substring(0, 3) == "RCV";
                     // Drops the first four characters and the last one. For example, the value
                     // "RCV(ZK5)" has length 8 and yields "ZK5".
-                    orderType = modemIniParts[i + 1].Substring(4, modemIniParts[i + 1].Length - 5);
+                    orderType = value.Substring(4, value.Length - 5);
                     return;
                 }
             }
@@ -1067,12 +1066,20 @@ namespace NorviVo
             }
             catch (Exception ex)
             {
-                // On any exception the job result is set to 9, even for a secondary job, and the
-                // method returns an empty string.
+                // On any exception the result is 9, stored in the job result for a primary job and
+                // in the out values otherwise, and the method returns an empty string.
                 success = false;
                 nodata = true;
                 errMsg = string.Format("Error: {0}", ex.ToString());
-                SaveJobResult(9, errMsg);
+                if (isPrimayJob)
+                {
+                    SaveJobResult(9, errMsg);
+                }
+                else
+                {
+                    secondJobRc = 9;
+                    secondJobErrMsg = errMsg;
+                }
                 WriteLog(errMsg);
                 return string.Empty;
             }
