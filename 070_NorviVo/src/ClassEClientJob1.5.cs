@@ -393,9 +393,10 @@ namespace NorviVo
             }
             catch (Exception ex)
             {
-                // Extraction errors are only logged. In that case the ".tmp" archive stays on disk
+                // Extraction errors are logged and passed on to the caller. In that case the ".tmp" archive stays on disk
                 // and the list file may be incomplete.
                 WriteLog("ExtractZipArchive_ZipArchive(" + sourceZip + "): Cannot extract ZipArchive. Exception\r\n" + ex.ToString());
+                throw;
             }
         }
 
