@@ -97,6 +97,14 @@ namespace NorviVo
 				// carries the new public-key order data.
 				signature = CreateSignatureV3(config, signVersion, partnerId, userId, ebicsVersion, out hcsPubKeyOrderDataB64);
 
+				// XSG only signs. The signature file and the job result are already written, so no upload follows.
+				if (!string.IsNullOrWhiteSpace(this.filename) && this.ebicsOrderParams.GetAdminOrderType() == "XSG")
+				{
+					success = true;
+					nodata = true;
+					return string.Empty;
+				}
+
 				// Build upload request (data file sent in the request payload).
 				string plaintextFileToUploadIn64;
 				this.GetValnerelParam(this.jobNr, this.modemIniString, out plaintextFileToUploadIn64);
@@ -351,7 +359,7 @@ namespace NorviVo
 							this.errMsg = "There is no file or hash for the upload specified (order type '" + orderType + "'.";
 							this.SaveJobResult(9, this.errMsg);
 							this.WriteLog(errMsg);
-							return errMsg;
+							throw new Exception(errMsg);
 						}
 						break;
 					case "HCS":
