@@ -645,7 +645,7 @@ namespace NorviVo
 		{
 			return string.Format("OrderType: {0}; Format: {1}; Contract Right: {2}; Name: {3}/{4}; Session/intern: {5}/{6}",
 				session.OrderType, session.Format, session.IsContractRight ? "true" : "false",
-				session.NameG, session.NameE, session.Session, session.SessionIntern);
+				session.IsNameGNull() ? string.Empty : session.NameG, session.IsNameENull() ? string.Empty : session.NameE, session.Session, session.SessionIntern);
 		}
 
 		private void GetEbicsHv_OrderParams(string jobParameter,
