@@ -34,10 +34,9 @@ namespace NorviVo
             this.userId = userId;
             this.config = config;
 
-            // The type is upper-cased before the switch, so the mixed-case "GenericSendFile" and
-            // "GenericDownldFile" labels can never match here, and those types fall through to the
-            // default branch.
-            orderdetailsOrderType = orderType.ToUpper();
+            // The type is upper-cased before the switch, except for the mixed-case "GenericSendFile"
+            // and "GenericDownldFile" labels, which are kept as given so their cases match.
+            orderdetailsOrderType = (orderType == "GenericSendFile" || orderType == "GenericDownldFile") ? orderType : orderType.ToUpper();
             useXmldsigReference = true;
             // Every request gets a fresh nonce. Only the HEV branch clears it again, because the
             // version query sends none.
