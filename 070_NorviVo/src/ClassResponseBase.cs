@@ -408,7 +408,13 @@ namespace NorviVo
                 csDecryptor   = new CryptoStream(memStream, decryptor, CryptoStreamMode.Read);
 
                 decryptedText = new byte[cipheredText.Length];
-                int bytesRead = csDecryptor.Read(decryptedText, 0, decryptedText.Length);
+                int bytesRead = 0;
+                int chunkRead;
+                while ((chunkRead = csDecryptor.Read(decryptedText, bytesRead, decryptedText.Length - bytesRead)) > 0)
+                {
+                    bytesRead += chunkRead;
+                }
+                Array.Resize(ref decryptedText, bytesRead);
 
                 return decryptedText;
             }
