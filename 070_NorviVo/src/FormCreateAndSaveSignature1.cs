@@ -56,7 +56,7 @@ namespace NorviVo
         /// </summary>
         private void SetTargetFilename()
         {
-            string baseFilename = textBoxPainFile.Text + ".#{0}.sig.xml";
+            string baseFilename = textBoxPainFile.Text.Replace("{", "{{").Replace("}", "}}") + ".#{0}.sig.xml";
             int counter = 0;
             string filename = String.Empty;
             do
