@@ -123,13 +123,14 @@ namespace NorviVo
             }
             catch (Exception ex)
             {
-                // Errors other than SOAP faults are only shown in a dialog here; the job result
-                // already written by the caller stays as it is.
+                // Errors other than SOAP faults are shown in a dialog here and then passed on to
+                // the caller, which writes the job result.
                 MessageBox.Show(string.Format("Source: {1}{0}Message: {2}{0}{0}Stacktrace: {3}",
                     Environment.NewLine,
                     ex.Source,
                     ex.Message,
                     ex.StackTrace));
+                throw;
             }
 
             // SOAP faults are handled after the try block, so the message box appears outside the
@@ -321,10 +322,11 @@ namespace NorviVo
                     i++;
                 }
             }
-            // Blocks until a line is read from the console before the action runs.
+            // Blocks until a line is read from the console before the action runs, unless input is redirected.
             Console.WriteLine("There were {0} lines.", i);
             // Suspend the screen.
-            Console.ReadLine();
+            if (!Console.IsInputRedirected)
+                Console.ReadLine();
         }
 
         private void SendFile()
