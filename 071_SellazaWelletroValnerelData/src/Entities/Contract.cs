@@ -4,6 +4,7 @@ using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Data.Entity;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Sellaza.Welletro.Common.Database;
 using Sellaza.Welletro.Common.Database.Common;
 using Sellaza.Welletro.Common.Database.Entities;
@@ -325,10 +326,10 @@ namespace Sellaza.Welletro.Valnerel.Data.Entities
             }
             else
             {
-                // Number is not mapped, so sorting has to use the column property. Because this is
-                // a plain text replace, any sort term that contains "Number", such as
-                // UniqueNumber, is changed as well.
-                sort = sort.Replace(nameof(Number), nameof(EncryptedNumber));
+                // Number and UniqueNumber are not mapped, so sorting has to use the column properties.
+                // Only whole sort terms are replaced, so terms that already name a column stay as
+                // they are.
+                sort = Regex.Replace(sort, @"\b(Unique)?Number\b", "Encrypted$1Number");
             }
 
             return context
