@@ -212,13 +212,14 @@ namespace Sellaza.Welletro.Valnerel.Data.Entities
 		}
 
 		/// <summary>
-		/// Filtering on Type, which is not mapped, cannot be translated to SQL by Entity Framework,
-		/// so this query fails when it runs. Only the first match is returned if a contract has
+		/// Filters on TypeString, the mapped column that stores Type, so Entity Framework can
+		/// translate the query to SQL. Only the first match is returned if a contract has
 		/// several.
 		/// </summary>
 		public static Session FindByContract(IValnerelDbContext context, Guid contractId, SessionType t)
 		{
-			return context.SessionSet.Where(it => !it.IsDeleted && it.Contract.Id == contractId && it.Type == t).FirstOrDefault();
+			var typeString = DbEnums.GetDbString(t);
+			return context.SessionSet.Where(it => !it.IsDeleted && it.Contract.Id == contractId && it.TypeString == typeString).FirstOrDefault();
 		}
 
 		
