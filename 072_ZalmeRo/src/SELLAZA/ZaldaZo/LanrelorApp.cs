@@ -298,7 +298,7 @@ namespace SELLAZA.ZaldaZo
                 string userLanguage = this.GetLanguageString(UserContext.Instance.Language);
 
                 //parameters: Echo=1 - force selfupdate with a log file update
-                string args = "uilang=" + userLanguage + " errorlog=true debug=true documentspath=" + UserContext.Instance.UserDataPath + " Echo=1";
+                string args = "uilang=" + userLanguage + " errorlog=true debug=true documentspath=" + QuotePath(UserContext.Instance.UserDataPath) + " Echo=1";
 
                 if (!clientApp)
                 {
@@ -373,7 +373,7 @@ namespace SELLAZA.ZaldaZo
 
                 string userLanguage = this.GetLanguageString(UserContext.Instance.Language);
 
-                string args = "uilang=" + userLanguage + " errorlog=true debug=true lastversion=" + UserContext.Instance.ProgramVersion + " documentspath=" + UserContext.Instance.UserDataPath;
+                string args = "uilang=" + userLanguage + " errorlog=true debug=true lastversion=" + UserContext.Instance.ProgramVersion + " documentspath=" + QuotePath(UserContext.Instance.UserDataPath);
                 if (selfUpdate)
                 {
                     args += " checkupdates=true";
@@ -391,6 +391,7 @@ namespace SELLAZA.ZaldaZo
                     }
                 };
 
+                process.EnableRaisingEvents = true;
                 process.Exited += new EventHandler(Process_Exited);
                 // Only the client process is tracked; updater processes are not kept.
                 currentProcess = process;
@@ -435,6 +436,15 @@ namespace SELLAZA.ZaldaZo
             {
                 LogManager.Instance.WriteLogMsg(LogManager.LogLevel.Error, LogManager.LogType.File, "Couldn't start FG application.");
             }
+        }
+
+        private static string QuotePath(string path)
+        {
+            if (path != null && path.EndsWith("\\"))
+            {
+                path += "\\";
+            }
+            return "\"" + path + "\"";
         }
 
         string GetLanguageString(Constants.UserLanguage userLang)
