@@ -47,7 +47,14 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions
                 // The value is set as InnerXml, which means markup in the value becomes child
                 // nodes. The fallback below sets InnerText, so the same value can produce
                 // different results.
-                keyNode.InnerXml = value;
+                try
+                {
+                    keyNode.InnerXml = value;
+                }
+                catch (XmlException)
+                {
+                    keyNode.InnerText = value;
+                }
                 sectionNode.AppendChild(keyNode);
                 // Only a section directly under a root named Config is found. Any other root ends
                 // up with a duplicate section appended.
