@@ -447,6 +447,8 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions
       errorInfo = string.Empty;
       bankMessage = string.Empty;
       additionalInfo = string.Empty;
+      data = null;
+      dataList = null;
     }
 
     #endregion
