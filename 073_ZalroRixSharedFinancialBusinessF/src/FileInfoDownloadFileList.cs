@@ -53,9 +53,9 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions
       try
       {
         // Uses the original fileName argument, so a bare name is resolved against the current
-        // directory. For a file that does not exist, GetCreationTime returns a fixed placeholder
-        // date without throwing, so the catch only covers invalid paths.
-        this.CreatedAt = File.GetCreationTime(fileName);
+        // directory. For a file that does not exist, the current time is used, and the catch
+        // covers invalid paths.
+        this.CreatedAt = File.Exists(fileName) ? File.GetCreationTime(fileName) : DateTime.Now;
       }
       catch
       {
