@@ -50,9 +50,17 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.ImportExport
             // whether anything was written to the file.
             accountEmpty = true;
             // FileMode.Create truncates an existing file at filePath. The stream is opened at
-            // construction and stays open for the writer to use.
+            // construction and stays open for the writer to use until EndOfFile.
             fs = new FileStream(filePath, FileMode.Create, FileAccess.ReadWrite);
-            writer = WriterFactory.GetWriterStatement("CAMT053", fs, null, null) as IStatementCallbacks;
+            try
+            {
+                writer = WriterFactory.GetWriterStatement("CAMT053", fs, null, null) as IStatementCallbacks;
+            }
+            catch
+            {
+                fs.Dispose();
+                throw;
+            }
         }
 
         public void AccountReport(AccountStatement rpt, byte[] data)
@@ -95,7 +103,14 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.ImportExport
 
         public void EndOfFile()
         {
-            writer.EndOfFile();
+            try
+            {
+                writer.EndOfFile();
+            }
+            finally
+            {
+                fs.Dispose();
+            }
         }
 
         public Attachment FindPictureByReference(string reference, string[] extensions)
@@ -108,7 +123,14 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.ImportExport
         /// </summary>
         public void EndOfFile(List<Error> errorList = null)
         {
-            writer.EndOfFile();
+            try
+            {
+                writer.EndOfFile();
+            }
+            finally
+            {
+                fs.Dispose();
+            }
         }
     }
 
