@@ -299,7 +299,7 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.ImportExport
             var needToFireExternalAccountListModifiedEvent = false;
             Guid? fileId = null;
 
-            using (var checkFile = new FileStream(FilePath, FileMode.Open))
+            using (var checkFile = new FileStream(FilePath, FileMode.Open, FileAccess.Read))
             {
                 // InitImport runs once per file, so all entries of one archive add to the same
                 // lists and summary table.
@@ -316,13 +316,13 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.ImportExport
 
                         foreach (var item in unzip.Entries)
                         {
-                            using (var memoryStream = new MemoryStream())
+                            var memoryStream = new MemoryStream();
                             {
                                 item.Extract(memoryStream);
                                 memoryStream.Seek(0, SeekOrigin.Begin);
-                                // byteData is the whole file as read from disk, including for a
-                                // zipped entry.
-                                returnvalue = ImportStream(workCommand, memoryStream, byteData, null, out needToFireExternalAccountListModifiedEvent, out fileId);
+                                // A zipped entry passes its own extracted content as original
+                                // data.
+                                returnvalue = ImportStream(workCommand, memoryStream, memoryStream.ToArray(), null, out needToFireExternalAccountListModifiedEvent, out fileId);
                                 newAccts.AddRange(newAccounts);
                             }
                         }
@@ -489,6 +489,7 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.ImportExport
 
             foreach (var item in handler.accountStatements)
             {
+                esrInfo = string.Empty;
                 string clearingNo;
                 string accountNumber;
 
@@ -962,6 +963,7 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.ImportExport
             fileIsQR = false;
             foreach (AccountStatement item in handler.creditDebitNotification)
             {
+                esrInfo = string.Empty;
                 DateTime dateFrom;
                 DateTime dateTo;
                 int trxCount;
