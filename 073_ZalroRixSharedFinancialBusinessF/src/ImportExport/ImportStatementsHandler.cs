@@ -85,7 +85,8 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.ImportExport
             String bic = String.Empty;
 
             // A first page is kept only if it has a closing available, an opening booked or a previously
-            // closed booked balance.
+            // closed booked balance. A last page with a closing booked balance is kept too when it is
+            // also the first page or no statement was kept before it.
             bool containsClosingAvailableBalance = statement.Balances.Where(x => x.Type.Code == BalanceTypeCode.ClosingAvailable || x.Type.Code == BalanceTypeCode.OpeningBooked || x.Type.Code == BalanceTypeCode.PreviouslyClosedBooked).Any();
             bool containsClosingBookedBalance = statement.Balances.Where(x => x.Type.Code == BalanceTypeCode.ClosingBooked).Any();
 
@@ -110,7 +111,7 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.ImportExport
                     bc = bc.TrimStart('0');
                 }
             }
-            if (firstPage & containsClosingAvailableBalance)
+            if ((firstPage & containsClosingAvailableBalance) || (lastPage & containsClosingBookedBalance & (firstPage || !accountStatements.Any())))
             {
                 accountStatements.Add(statement);
                 items.Add(statement);
@@ -173,9 +174,9 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.ImportExport
                 {
                     if (string.IsNullOrEmpty(accWithoutIban) == false)
                     {
-                        // IndexOf returns 0 for the first entry in the list, and that case also
-                        // adds the account again.
-                        if (reportAccountList.IndexOf(accWithoutIban) > 0)
+                        // IndexOf returns 0 for the first entry in the list, and that case is
+                        // also skipped.
+                        if (reportAccountList.IndexOf(accWithoutIban) >= 0)
                         {
                             shouldAssignItem = false;
                         }
