@@ -67,7 +67,7 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions
                 // <xs:element name="MESSAGEDOWNLOAD_RESPONSE">
                 //      <xs:sequence>
                 //          <xs:element ref="table" minOccurs="0" maxOccurs="100"/>
-                nlResponse = xmlDoc.SelectSingleNode("MESSAGEDOWNLOAD_RESPONSE/table");
+                nlResponse = xmlDoc.SelectSingleNode("MESSAGEDOWNLOAD_RESPONSE");
             }
             catch (System.Exception ex)
             {
