@@ -201,7 +201,7 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.MelbetraSentinel
         internal static void SetHttpSettings(ref HttpWebRequest httpWebRequest)
         {
             httpWebRequest.ProtocolVersion = HttpVersion.Version11;
-            ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
+            ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
             ServicePointManager.DefaultConnectionLimit = 2000;
             ServicePointManager.Expect100Continue = false;
             httpWebRequest.ServicePoint.Expect100Continue = false;
@@ -378,15 +378,22 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.MelbetraSentinel
                         {
                             fieldInfo.SetValue(anInstance, useUnsafeHeaderParsing);
 
-                            System.Configuration.Configuration aConfig = System.Configuration.ConfigurationManager.OpenExeConfiguration(System.Configuration.ConfigurationUserLevel.None);
-                            SettingsSection section = (SettingsSection)aConfig.GetSection("system.net/settings");
-                            section.HttpWebRequest.UseUnsafeHeaderParsing = true;
-                            aConfig.Save(); 
+                            try
+                            {
+                                System.Configuration.Configuration aConfig = System.Configuration.ConfigurationManager.OpenExeConfiguration(System.Configuration.ConfigurationUserLevel.None);
+                                SettingsSection section = (SettingsSection)aConfig.GetSection("system.net/settings");
+                                section.HttpWebRequest.UseUnsafeHeaderParsing = true;
+                                aConfig.Save(); 
 
-                            System.Configuration.Configuration aConfig1 = System.Configuration.ConfigurationManager.OpenExeConfiguration("PaymentStudio.exe");
-                            NetSectionGroup sctGrp = (NetSectionGroup)aConfig1.GetSectionGroup("system.net");
-                            sctGrp.Settings.HttpWebRequest.UseUnsafeHeaderParsing = true;
-                            aConfig1.Save(System.Configuration.ConfigurationSaveMode.Modified);
+                                System.Configuration.Configuration aConfig1 = System.Configuration.ConfigurationManager.OpenExeConfiguration("PaymentStudio.exe");
+                                NetSectionGroup sctGrp = (NetSectionGroup)aConfig1.GetSectionGroup("system.net");
+                                sctGrp.Settings.HttpWebRequest.UseUnsafeHeaderParsing = true;
+                                aConfig1.Save(System.Configuration.ConfigurationSaveMode.Modified);
+                            }
+                            catch (Exception exception)
+                            {
+                                LogManager.Instance.WriteLogMsg(LogManager.LogLevel.Level2, LogManager.LogType.Error, exception);
+                            }
 
                             HttpWebRequestElement httpWebRequestElement = new HttpWebRequestElement();
                             httpWebRequestElement.UseUnsafeHeaderParsing = true;
