@@ -2191,6 +2191,7 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.VALNEREL
                     //EVVIZA returns status PARTIAL_OK also for totally failed orders. If no status received -> use countPaymentsValid
                     if (dictionary.ContainsKey("status") == false)
                     {
+                        knownResponseDetected = true;
                         if (countPaymentsValid == 0)
                         {
                             negativeServerFeedback = true;
@@ -2198,6 +2199,7 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.VALNEREL
                         else
                         {
                             positiveServerFeedback = true;
+                            negativeServerFeedback = false;
                         }
 
                         if (countPaymentsValid > 0 && countPaymentsError > 0)
