@@ -90,8 +90,16 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.VALNEREL
                 {
                     // The whole file is read a second time and Base64-encoded into the log and
                     // exception data; a large file makes a large log entry, and if this read
-                    // throws, the exception leaves the method uncaught.
-                    var bytesString = Convert.ToBase64String(File.ReadAllBytes(pathFileName));
+                    // throws, the content is logged as empty.
+                    string bytesString;
+                    try
+                    {
+                        bytesString = Convert.ToBase64String(File.ReadAllBytes(pathFileName));
+                    }
+                    catch (Exception)
+                    {
+                        bytesString = string.Empty;
+                    }
                     e.AddData("pathFileName", pathFileName);
                     e.AddData("encoding", encoding);
                     e.AddData("content", bytesString);
