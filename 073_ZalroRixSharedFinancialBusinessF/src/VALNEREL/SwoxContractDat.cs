@@ -443,9 +443,8 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.VALNEREL
 		}
 
 		/// <summary>
-		/// Matches the first occurrence of keyName anywhere in the section text, with no check for
-		/// a whole word or the start of a line. For example, "Contract" would also match inside
-		/// "ContractType" if that line came first.
+		/// Matches the first line whose key is exactly keyName, optionally surrounded by spaces
+		/// and followed by "=". For example, "Contract" does not match "ContractType".
 		/// </summary>
 		private string GetCurrentKeyValue(string currentSectionKeys, string keyName)
 		{
@@ -454,6 +453,10 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.VALNEREL
 			if (!string.IsNullOrEmpty(currentSectionKeys))
 			{
 				int keyStartPos = currentSectionKeys.IndexOf(keyName);
+				while (keyStartPos >= 0 && !IsWholeKeyAt(currentSectionKeys, keyStartPos, keyName))
+				{
+					keyStartPos = currentSectionKeys.IndexOf(keyName, keyStartPos + 1);
+				}
 				if (keyStartPos >= 0)
 				{
 					keyStartPos += keyName.Length;
@@ -486,6 +489,24 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.VALNEREL
 				}
 			}
 			return currentKeyValue;
+		}
+
+		private static bool IsWholeKeyAt(string text, int pos, string keyName)
+		{
+			int lineStart = text.LastIndexOf('\n', pos);
+			for (int i = lineStart + 1; i < pos; i++)
+			{
+				if (!char.IsWhiteSpace(text[i]))
+				{
+					return false;
+				}
+			}
+			int afterKey = pos + keyName.Length;
+			while (afterKey < text.Length && text[afterKey] != '\n' && char.IsWhiteSpace(text[afterKey]))
+			{
+				afterKey++;
+			}
+			return afterKey < text.Length && text[afterKey] == '=';
 		}
 
 		/// <summary>
