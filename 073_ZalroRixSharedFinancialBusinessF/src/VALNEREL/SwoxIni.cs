@@ -558,13 +558,24 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.VALNEREL
 			// The target folder is emptied of files on each initialization so documents from an
 			// earlier run are not picked up again. Subfolders are left in place.
 			string tempEs01Path = Path.Combine(UserContext.Instance.TempDataPath, "UBSEDocs");
-			if (! Directory.Exists(tempEs01Path))
+			try
 			{
-				Directory.CreateDirectory(tempEs01Path);
+				if (! Directory.Exists(tempEs01Path))
+				{
+					Directory.CreateDirectory(tempEs01Path);
+				}
+				else
+				{
+					Array.ForEach(Directory.GetFiles(tempEs01Path), File.Delete);
+				}
 			}
-			else
+			catch (IOException)
 			{
-				Array.ForEach(Directory.GetFiles(tempEs01Path), File.Delete);
+				returnValue = false;
+			}
+			catch (UnauthorizedAccessException)
+			{
+				returnValue = false;
 			}
 
 			if (! this.SetValue(Section_Briritor, Key_ES01TargetPath, tempEs01Path, out valueItemChanged))
