@@ -2608,6 +2608,11 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.VALNEREL
         #region Asynchronous and synchronous VALNEREL executions
         #region Main workflow
         #region AddJobList()
+        private static bool IsWrapperResultCode(int result)
+        {
+            return (result == ValnerelResultChangeModeFailed) || (result == ValnerelResultFailed) || (result == ValnerelResultExceptionOccurred) || (result == ValnerelResultUninitialized);
+        }
+
         private bool AddJobList(IntPtr parentWindowHandle, bool logout, ValnerelJobList valnerelJobList, ref CommonResponseBag commonResponseBag)
         {
             bool retVal = false;
@@ -2625,9 +2630,9 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.VALNEREL
                             ValnerelJobSendFileEx valnerelJobSendFile = (ValnerelJobSendFileEx)valnerelJob;
 
                             int jobSequenceSendFile = SendFileEx(ValnerelMode.DontChangeMode, parentWindowHandle, logout, valnerelJobSendFile.ValnerelContractPath, valnerelJobSendFile.PathFileNameDataToSend, valnerelJobSendFile.SType);
-                            // Only negative results count as errors here. Any non-negative value
-                            // is stored as the job's sequence number.
-                            errorState = (jobSequenceSendFile < 0);
+                            // Negative results and the wrapper's own result codes count as errors
+                            // here. Any other non-negative value is stored as the job's sequence number.
+                            errorState = (jobSequenceSendFile < 0) || IsWrapperResultCode(jobSequenceSendFile);
 
                             //ATTENTION: It is not allowed to differentiate between bank and user errors to log level error level, because there may be bank erorrs silenced in VALNEREL and confirmed by the user. 
                             if (!errorState)
@@ -2680,7 +2685,7 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.VALNEREL
                                 jobSequenceReceiveFile = ValnerelResultFailed;
                             }
 
-                            errorState = (jobSequenceReceiveFile < 0);
+                            errorState = (jobSequenceReceiveFile < 0) || IsWrapperResultCode(jobSequenceReceiveFile);
 
                             //ATTENTION: It is not allowed to differentiate between bank and user errors to log level error level, because there may be bank erorrs silenced in VALNEREL and confirmed by the user. 
                             if (!errorState)
@@ -2699,7 +2704,7 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.VALNEREL
                             int jobSequenceCreateShipmentListEx2 = CreateShipmentListEx2(ValnerelMode.DontChangeMode, parentWindowHandle, valnerelJobCreateShipmentListEx2.ValnerelContractPath,
                                                                                              (int)valnerelJobCreateShipmentListEx2.ListType, valnerelJobCreateShipmentListEx2.FetchMode.ToString(), valnerelJobCreateShipmentListEx2.StartTimeAsText,
                                                                                              valnerelJobCreateShipmentListEx2.EndTimeAsText, "", (int)valnerelJobCreateShipmentListEx2.UserType);
-                            errorState = (jobSequenceCreateShipmentListEx2 < 0);
+                            errorState = (jobSequenceCreateShipmentListEx2 < 0) || IsWrapperResultCode(jobSequenceCreateShipmentListEx2);
 
                             //ATTENTION: It is not allowed to differentiate between bank and user errors to log level error level, because there may be bank erorrs silenced in VALNEREL and confirmed by the user. 
                             if (!errorState)
@@ -2717,7 +2722,7 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.VALNEREL
 
                             int jobSequenceReceivePayNetFile2 = ReceivePayNetFile2(ValnerelMode.DontChangeMode, parentWindowHandle, valnerelJobReceivePayNetFile2.ValnerelContractPath, valnerelJobReceivePayNetFile2.FileId,
                                                                                        valnerelJobReceivePayNetFile2.PathFileNameReceivedBill, (int)valnerelJobReceivePayNetFile2.UserType);
-                            errorState = (jobSequenceReceivePayNetFile2 < 0);
+                            errorState = (jobSequenceReceivePayNetFile2 < 0) || IsWrapperResultCode(jobSequenceReceivePayNetFile2);
 
                             //ATTENTION: It is not allowed to differentiate between bank and user errors to log level error level, because there may be bank erorrs silenced in VALNEREL and confirmed by the user. 
                             if (!errorState)
@@ -2924,6 +2929,7 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.VALNEREL
                 }
                 else
                 {
+                    idleState = true;
                     isExpectedResult = true;
                 }
             }
@@ -2937,7 +2943,7 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.VALNEREL
             }
             LogManager.Instance.WriteLogMsg(LogManager.LogLevel.Info, LogManager.LogType.Trace, logMsg, logDetails);
 
-            // idleState is only set in asynchronous mode, so the synchronous path returns false.
+            // In synchronous mode idleState is set directly, so the synchronous path returns true.
             return idleState;
         }
         #endregion //WaitUntilJobsExecuted()
