@@ -1877,12 +1877,15 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.VALNEREL
 
         #region file name helper functions
 
+        private static int shortUniqueFileNameCounter;
+
         private static string GetShortUniqueFileName()
         {
             DateTime dtNow = System.DateTime.Now;
+            int counter = System.Threading.Interlocked.Increment(ref shortUniqueFileNameCounter) & 0xFFFF;
             string extension = ".xml";
             // length of file name (without extension) must fit in VALNEREL fileName field (max. 25 chars)
-            string fileNameWithoutExtension = string.Format("{0}{1}", dtNow.ToString("yyMMddHH"), GetIntraHoursSecs(dtNow));
+            string fileNameWithoutExtension = string.Format("{0}{1}{2}", dtNow.ToString("yyMMddHH"), GetIntraHoursSecs(dtNow), counter.ToString("x4"));
             string fileNameWithExtension = string.Concat(fileNameWithoutExtension, extension);
             return fileNameWithExtension;
         }
