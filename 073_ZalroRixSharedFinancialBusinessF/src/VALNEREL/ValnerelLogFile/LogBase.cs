@@ -67,7 +67,7 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.VALNEREL.ValnerelLogFile
 
         internal void LogLastEntries()
         {
-            LogAllEntriesDDMMYY(swoxDllLogPathFileName, currentDate.Value);
+            LogAllEntriesDDMMYY(swoxDllLogPathFileName, currentDate.GetValueOrDefault());
         }
     }
 
@@ -90,7 +90,7 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.VALNEREL.ValnerelLogFile
 
         internal void LogLastEntries()
         {
-            LogAllEntriesDDMMYY(swox_xx_LogTxtPathFileName, currentDate.Value);
+            LogAllEntriesDDMMYY(swox_xx_LogTxtPathFileName, currentDate.GetValueOrDefault());
         }
     }
 
@@ -113,7 +113,7 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.VALNEREL.ValnerelLogFile
 
         internal void LogLastEntries()
         {
-            LogAllEntriesDDMMYY(valnerel_xx_LogTxtPathFileName, currentDate.Value);
+            LogAllEntriesDDMMYY(valnerel_xx_LogTxtPathFileName, currentDate.GetValueOrDefault());
         }
     }
 
