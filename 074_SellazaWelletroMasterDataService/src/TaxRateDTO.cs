@@ -12,6 +12,7 @@ namespace Sellaza.Welletro.MasterData.Service.DataContracts
     public class TaxRateDTO : IdDTO
     {
         private Guid vatCodeId;
+        [DataMember]
         public Guid VatCodeId
         {
             get
@@ -31,6 +32,7 @@ namespace Sellaza.Welletro.MasterData.Service.DataContracts
         }
 
         private DateTime validFrom;
+        [DataMember]
         public DateTime ValidFrom
         {
             get
@@ -50,6 +52,7 @@ namespace Sellaza.Welletro.MasterData.Service.DataContracts
         }
 
         private decimal rate;
+        [DataMember]
         public decimal Rate
         {
             get
@@ -69,6 +72,7 @@ namespace Sellaza.Welletro.MasterData.Service.DataContracts
         }
 
         private bool isArchived;
+        [DataMember]
         public bool IsArchived
         {
             get
@@ -86,6 +90,7 @@ namespace Sellaza.Welletro.MasterData.Service.DataContracts
         }
 
         private bool isDeleted;
+        [DataMember]
         public bool IsDeleted
         {
             get
