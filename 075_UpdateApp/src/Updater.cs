@@ -53,8 +53,8 @@ namespace UpdateApp
                 Title = Title.Replace("__^^__", " ");
 
                 // appArgs is built before the path is trimmed, so the client is restarted with the
-                // raw form of ClientAppPath, "=" prefix included.
-                string appArgs = appName + " " + port + " " + NetworkDebug + " " + ClientAppPath;
+                // raw form of ClientAppPath, "=" prefix included, quoted so that a path with spaces stays one argument.
+                string appArgs = appName + " " + port + " " + NetworkDebug + " \"" + ClientAppPath.TrimEnd('\\') + "\"";
 
                 Title += @"\";
                 string formatclientAppPath_var_11 = ClientAppPath;

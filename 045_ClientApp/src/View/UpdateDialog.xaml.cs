@@ -260,7 +260,7 @@ namespace ClientApp.View
                 localAppFolder2pass=localAppFolder.Replace(" ", "__^^__");
 
                 // To Start Client app after Updation pass Local Folder Name
-                string arguments = $"{serverAppVersion.ToString()} {serverApiVersion.ToString()} {serverDbVersion.ToString()} {errorLog} {debug} {language} {documentsPath} {repairreqd} {updaterVersion.ToString()} {localAppFolder2pass}";
+                string arguments = $"{serverAppVersion.ToString()} {serverApiVersion.ToString()} {serverDbVersion.ToString()} {errorLog} {debug} {language} \"{documentsPath.TrimEnd('\\')}\" {repairreqd} {updaterVersion.ToString()} {localAppFolder2pass}";
 
                 var processInfo = new System.Diagnostics.ProcessStartInfo();
                 string tempNewExe = updaterVersion.ToString().Replace(".", "_");

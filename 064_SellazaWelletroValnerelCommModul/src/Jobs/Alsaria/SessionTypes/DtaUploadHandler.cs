@@ -251,7 +251,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Alsaria.SessionTypes
 
             // The form is turned into a string and posted as the message, so the boundary here
             // must match the one in ContentType.
-            return await form.ReadAsStringAsync();
+            return Encoding.GetEncoding("ISO-8859-1").GetString(await form.ReadAsByteArrayAsync());
         }
 
         private string GetContent(byte[] contentBytes)

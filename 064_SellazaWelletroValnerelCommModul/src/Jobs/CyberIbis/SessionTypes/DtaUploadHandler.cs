@@ -270,9 +270,9 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.CyberIbis.SessionTypes
             };
             content2.Headers.Add("Content-Type", "text/plain");
             multipartFormDataContent2.Add(content2, "\"file\"", fileUpload);
-            // The string form of the body decodes the file bytes as text. The request encoding in
-            // HttpPostTask then decides which bytes actually go out.
-            return await multipartFormDataContent.ReadAsStringAsync();
+            // The body is read as ISO-8859-1, the request encoding in HttpPostTask, so the file
+            // bytes go out unchanged.
+            return Encoding.GetEncoding("ISO-8859-1").GetString(await multipartFormDataContent.ReadAsByteArrayAsync());
         }
 
         private async Task<UploadContext> HttpPostTask(string logGuid, string httpBody)

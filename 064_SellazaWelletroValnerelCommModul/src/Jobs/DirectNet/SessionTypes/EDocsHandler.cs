@@ -609,8 +609,8 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.DirectNet.SessionTypes
                 logGuid, formattedUrl, _dxiParams.HttpProxy);
 
             // The service expects the XML as the value of a single form field, which matches the
-            // url-encoded content type set below.
-            xmlMessage = "requestXML=" + xmlMessage;
+            // url-encoded content type set below, so the XML is URL-encoded.
+            xmlMessage = "requestXML=" + WebUtility.UrlEncode(xmlMessage);
 
             NetworkCredential proxyCredentials = null;
 

@@ -314,7 +314,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Finnova.SessionTypes
 
             // The whole form is serialised to a string so it can be resent as-is on retries and
             // logged.
-            return await content.ReadAsStringAsync();
+            return System.Text.Encoding.GetEncoding("ISO-8859-15").GetString(await content.ReadAsByteArrayAsync());
         }
         protected virtual string GetFileAlias(string valnerelFilename)
         {

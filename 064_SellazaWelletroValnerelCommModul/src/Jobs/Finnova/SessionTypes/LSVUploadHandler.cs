@@ -49,7 +49,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Finnova.SessionTypes
             // above, which used the raw path.
             dataContent.Add(fileCon, "\"FILE\"", datapath);
             // Only the serialized multipart body is returned; the base class sends it.
-            return await dataContent.ReadAsStringAsync();
+            return System.Text.Encoding.GetEncoding("ISO-8859-15").GetString(await dataContent.ReadAsByteArrayAsync());
         }
     }
 }

@@ -59,7 +59,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Finnova.SessionTypes
             // The filename given here replaces the disposition set above and uses the
             // slash-normalized path.
             dataContent.Add(fileCon, "\"FILE\"", datapath);
-            return await dataContent.ReadAsStringAsync();
+            return System.Text.Encoding.GetEncoding("ISO-8859-15").GetString(await dataContent.ReadAsByteArrayAsync());
         }
     }
 }

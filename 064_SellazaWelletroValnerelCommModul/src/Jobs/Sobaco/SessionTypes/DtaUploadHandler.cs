@@ -74,7 +74,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Sobaco.SessionTypes
             var multipart = await GetMultipartMessageTask(fileInfoExt);
             
             var url = string.Format("https://{0}/controlCC/transferDta", SobacoParams.Url);
-            var contentType = "Content-Type: multipart/form-data; boundary=" + _BOUNDARY;
+            var contentType = "multipart/form-data; boundary=" + _BOUNDARY;
 
             var uploadResult = await PostTask(logGuid, url, multipart, contentType);
             // Records the call time whether or not the post succeeded.

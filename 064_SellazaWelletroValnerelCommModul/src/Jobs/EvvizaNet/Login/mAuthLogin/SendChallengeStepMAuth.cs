@@ -155,8 +155,8 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.EvvizaNet.Login.mAuthLogin
                     // plus request time.
                     while(retCode == 10024 && nCount_ < timeout && !customDialogManager.QuitPooling)
                     {
-                        // Wait blocks the thread for the second instead of yielding it.
-                        Task.Delay(1000).Wait();
+                        // Waits for the second without blocking the current thread.
+                        await Task.Delay(1000);
                         log.Add(string.Format(" SignPayment Method = \"GET\" Url = \"{0}\"", poolLink));
                         httpResponse = await _specificPlatform.HttpWebRequest.Get(reqPar);
 
