@@ -2,9 +2,14 @@ using System;
 using System.Linq;
 using Applications.DTO.Registration;
 using Applications.DTO.Version;
+using Applications.Services.AuthTokenGeneration;
 using Applications.Services.Registration;
+using Applications.Services.ServerData;
 using Applications.Services.VersionControl.Contract;
 using ClientApp.NinjectModules;
+using DataAccess.External.Contract;
+using DataAccess.SQLite.Common;
+using DataAccess.SQLite.Status;
 using Infrastructure.Cache.Contract;
 using Ninject;
 using Xunit;
@@ -81,6 +86,29 @@ namespace ClientApp.Tests
                 var sent = server.Requests.Single(r => r.Item1 == "POST /" + AppVersion + "/register");
                 Assert.Contains("\"club_title\":\"Junioren\"", sent.Item2);
                 Assert.Contains("\"mandator\":7", sent.Item2);
+            }
+        }
+
+        /// <summary>
+        /// Changed data from the server is stored and handed back, so the screens reload it.
+        /// </summary>
+        [Fact]
+        public void ChangedServerDataIsStoredAndReturned()
+        {
+            var kernel = KernelWithToken();
+            Func<string, string, Tuple<int, string>> answer = (request, body) => request == "POST /" + AppVersion + "/data"
+                ? Tuple.Create(200, "{\"client\":{\"id\":1,\"installation_id\":\"inst-1\",\"workflow_status_id\":3},\"mandator\":[],\"club\":[],\"linked\":[]}")
+                : null;
+            using (var db = new IntermediateDatabase())
+            using (new IntermediateServerFake(answer))
+            {
+                db.WriteHandOver();
+                // The kernel's database helper is a singleton bound to the first test's file.
+                var service = new ServerDataService(kernel.Get<ILanrelorIntermediateServerClient>(), kernel.Get<NLog.ILogger>(),
+                    new StatusDetailRepository(new DatabaseHelper(), new DataRecordMappingHelper()), kernel.Get<ITokenGeneratorService>());
+                var serverData = service.IsServerDataChanged(AppVersion);
+
+                Assert.Equal(3, serverData.client.workflow_status_id);
             }
         }
     }

@@ -244,6 +244,25 @@ namespace NorviVo.Tests
 		}
 
 		[Fact]
+		public void ZippedDownloadThatCannotBeExtracted_FailsAndStaysWithTheBank()
+		{
+			SetUpContract(dir, "USER0006");
+			string bankFolder = Path.Combine(bank.Folder, "download", "ZZK");
+			Directory.CreateDirectory(bankFolder);
+			string zip = Path.Combine(bankFolder, "camt054.zip");
+			using (var archive = new Ionic.Zip.ZipFile())
+			{
+				archive.AddEntry("2024/camt054.xml", "<Document />");
+				archive.Save(zip);
+			}
+
+			string[] results = RunQueued(Job(51, 259, Path.Combine(dir, "camt054.xml"), "51.EBICS=RCV(ZZK)", 8836, dir));
+
+			Assert.StartsWith("SaveJobResult\t51\t9\t", Assert.Single(results));
+			Assert.True(File.Exists(zip));
+		}
+
+		[Fact]
 		public void JobForAContractThatDoesNotExist_HandsItsErrorBack()
 		{
 			string missing = Path.Combine(dir, "no-contract");

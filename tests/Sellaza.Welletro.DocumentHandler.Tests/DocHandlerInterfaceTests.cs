@@ -42,6 +42,21 @@ namespace Sellaza.Welletro.DocumentHandler.Tests
         }
 
         [Fact]
+        public void Camt054_TransactionWithoutDebtor_ShowsNoneOfThePreviousOne()
+        {
+            var path = Path.GetTempFileName();
+            File.WriteAllText(path, DocumentHandlerTests.Camt054.Replace("</TxDtls></NtryDtls>",
+                "</TxDtls><TxDtls><Refs><EndToEndId>E2E-2</EndToEndId></Refs><Amt Ccy=\"CHF\">10.00</Amt><CdtDbtInd>CRDT</CdtDbtInd>" +
+                "<BkTxCd><Domn><Cd>PMNT</Cd><Fmly><Cd>RCDT</Cd><SubFmlyCd>VCOM</SubFmlyCd></Fmly></Domn></BkTxCd><RltdPties><Cdtr><Nm>Muster AG</Nm></Cdtr></RltdPties><RltdDts><IntrBkSttlmDt>2026-12-02</IntrBkSttlmDt></RltdDts></TxDtls></NtryDtls>"));
+            string content = null, invoices = null;
+
+            Assert.Equal(0, new FunctionPain008().ReadCamt054(path, 0, ref content, ref invoices));
+            File.Delete(path);
+
+            Assert.Contains("E2E-2;75.25;_;_;", invoices);
+        }
+
+        [Fact]
         public void Convert2IBAN_PostalAccount_GivesIban()
         {
             var account = "80-2-2";

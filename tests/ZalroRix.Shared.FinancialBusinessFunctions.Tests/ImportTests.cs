@@ -169,6 +169,24 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.Tests
         }
 
         [Fact]
+        public void Zipped_camt054_stays_readable_for_the_isr_check_and_stores_its_own_content()
+        {
+            string path = Path.Combine(databases.Folder, "avis.zip");
+            byte[] notification = Encoding.UTF8.GetBytes(Camt054(Iban1));
+            using (var zip = new Ionic.Zip.ZipFile())
+            {
+                zip.AddEntry("avis.xml", notification);
+                zip.Save(path);
+            }
+
+            Assert.True(Import.MT940(WorkCommand.MT940Import, path, out _));
+            Assert.True(Import.HasNoEsrFiles());
+            var files = new EsrFileCollection(KindOfDB.UserData);
+            files.LoadAll();
+            Assert.Equal(notification, Assert.Single(files).FileData);
+        }
+
+        [Fact]
         public void Pain002_is_read_for_protocol_downloads_and_refused_as_statement()
         {
             byte[] report = Encoding.UTF8.GetBytes(Pain002);

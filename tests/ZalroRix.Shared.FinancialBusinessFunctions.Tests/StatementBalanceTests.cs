@@ -99,6 +99,7 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.Tests
         [Theory]
         [InlineData("PRCD")]
         [InlineData("OPBD")]
+        [InlineData("ITBD")]
         public void Camt053_gives_the_account_its_closing_booked_balance(string openingCode)
         {
             Assert.True(Import("auszug.xml", Camt053(openingCode)));

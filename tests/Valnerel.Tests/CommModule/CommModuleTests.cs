@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Security.Cryptography;
 using System.Text;
@@ -8,7 +9,11 @@ using Sellaza.Welletro.Valnerel.CommModule;
 using Sellaza.Welletro.Valnerel.CommModule.Common.Crypto;
 using Sellaza.Welletro.Valnerel.CommModule.Common.IO;
 using Sellaza.Welletro.Valnerel.CommModule.Common.Util;
+using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols;
+using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.BriritorOfx;
+using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.BriritorOfx.Version211.Accounts;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.Common.IO;
+using Sellaza.Welletro.Valnerel.CommModule.Jobs.BriritorOfx.Version211.SessionTypes;
 using Sellaza.Welletro.Valnerel.CommModule.Jobs.DirectNet;
 using Sellaza.Welletro.Valnerel.CommModule.Jobs.QuickLink;
 using Sellaza.Welletro.Valnerel.DataContracts;
@@ -91,6 +96,23 @@ namespace Valnerel.Tests.CommModule
                 byte[] compressed = aes.Decrypt(Convert.FromBase64String(response.CipherB64));
                 Assert.Equal("<Document>order data</Document>", ZlibStream.UncompressString(compressed));
             }
+        }
+
+        [Fact]
+        public async Task BriritorDownload_AccountWithoutBankAccount_EndsWithAnError()
+        {
+            var platform = new XHelperManager();
+            var log = new ValnerelLogManager(platform);
+            var accounts = new List<AccountInfo> { new AccountInfo() };
+            var camt = await new CamtDownloadHandler(null, platform, log, LogType.Application, new BriritorOfxParams(), new SessionSharedData(), "1", accounts)
+                .ExecuteTask("g", new ContractDetailDTO(), new BatchLogItemDTO());
+            var esr = await new EsrDownloadHandler(null, platform, log, LogType.Application, new BriritorOfxParams(), new SessionSharedData(), "1", accounts)
+                .ExecuteTask("g", new ContractDetailDTO(), new BatchLogItemDTO());
+
+            Assert.Equal(ExeStatus.IspError, camt.Status);
+            Assert.Equal(1, camt.Result.ResultCode);
+            Assert.Equal(ExeStatus.IspError, esr.Status);
+            Assert.Equal(1, esr.Result.ResultCode);
         }
 
         [Fact]

@@ -154,6 +154,26 @@ namespace Valnerel.Tests.Implementation
         }
 
         [Fact]
+        public void SessionIsFoundByContractAndType()
+        {
+            Guid contract = Guid.NewGuid(), session = Guid.NewGuid();
+            using (var connection = new SQLiteConnection(_connectionString))
+            using (var command = connection.CreateCommand())
+            {
+                connection.Open();
+                command.CommandText = "INSERT INTO Valnerel_Session (Id, IsAllowed, IsActive, SequenceNumber, ExpectedSequenceNumber, SentSequenceNumber, Type, " +
+                    "CreatedAt, CreatedByUserId, ModifiedAt, ModifiedByUserId, IsArchived, IsDeleted, ContractId) VALUES (@s, 1, 1, 0, 0, 0, 'KeyMgmReceiveE000', @t, @s, @t, @s, 0, 0, @c)";
+                command.Parameters.AddWithValue("@s", session);
+                command.Parameters.AddWithValue("@c", contract);
+                command.Parameters.AddWithValue("@t", new DateTime(2024, 1, 1));
+                command.ExecuteNonQuery();
+            }
+
+            using (IEntityProvider provider = GetEntityProvider())
+                Assert.Equal(session, provider.SessionProvider.FindByContract(contract, SessionType.KeyMgmReceiveE000).Id);
+        }
+
+        [Fact]
         public void ChecksumAndKeyFileCipherTakeLettersAboveLatin1()
         {
             // A user name or SBS login key with a euro sign: the checksum takes the letter's low byte, the cipher keeps it.

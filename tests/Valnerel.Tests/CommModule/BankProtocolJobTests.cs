@@ -1,0 +1,77 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
+using System.Text;
+using System.Threading.Tasks;
+using Sellaza.Welletro.Valnerel.CommModule.Common.IO;
+using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols;
+using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.EvvizaNet;
+using Sellaza.Welletro.Valnerel.CommModule.Contracts.Common.IO;
+using Sellaza.Welletro.Valnerel.CommModule.Jobs.EFinance.SessionTypes;
+using Sellaza.Welletro.Valnerel.CommModule.Jobs.EvvizaNet.Login;
+using Sellaza.Welletro.Valnerel.CommModule.Jobs.EvvizaNet.Login.CalcLogin;
+using Sellaza.Welletro.Valnerel.CommModule.Jobs.EvvizaNet.Login.SmsLogin;
+using Sellaza.Welletro.Valnerel.DataContracts;
+using XHelper;
+using XHelper.ServiceContracts;
+using XHelper.ServiceContracts.Data;
+using Xunit;
+
+namespace Valnerel.Tests.CommModule
+{
+    /// <summary>
+    /// The EvvizaNet login steps and the e-finance upload body, with stand-ins for the platform.
+    /// </summary>
+    public class BankProtocolJobTests
+    {
+        [Fact]
+        public void EvvizaNetCalcLogin_AsksTheCalculatorCodeAfterThePassword_ThenEnds()
+        {
+            var calc = new CalcAuthenticationAlgorithm(null, null, LogType.Application, null, "de", "app", "1", new EvvizaParams(), null);
+            var steps = new List<string>();
+            // The steps follow each other as the login manager asks for them while every step succeeds.
+            IStep step = new CreateSessionStep(null, null, LogType.Application, null, "de", "app", "1", new EvvizaParams(), null);
+            while ((step = calc.GetNextStep(new EvvizaLoginResult(), step)) != null && steps.Count < 5)
+                steps.Add(step.GetType().Name);
+
+            Assert.Equal(new[] { nameof(SendCredentialsStep), nameof(SendChallengeStepCalc) }, steps);
+        }
+
+        /// <summary>
+        /// Answers every call with what the given function returns.
+        /// </summary>
+        private class Stub : RealProxy
+        {
+            private readonly Func<object> _answer;
+
+            public Stub(Type type, Func<object> answer) : base(type) { _answer = answer; }
+
+            public override IMessage Invoke(IMessage msg)
+            {
+                var call = (IMethodCallMessage)msg;
+                return new ReturnMessage(_answer(), null, 0, call.LogicalCallContext, call);
+            }
+        }
+
+        private class Upload : BaseUploadHandler
+        {
+            public Upload(IHelperManager platform) : base(platform, null, new ValnerelLogManager(new XHelperManager()), LogType.Application,
+                new SellazaParams(), SessionTypeDTO.CenterUpload, null, "S1") { }
+
+            public async Task<string> Send(byte[] file) => (await UploadTask(new FileInfoExt { ContentBytes = file, ValnerelFileInfo = new FileInfoDTO { OriginalPath = "pay.dta" } },
+                "pay.dta", 0, 0, 0, 0, 0, 1, new BatchLogItemDTO(), 0, "g", null)).Request;
+        }
+
+        [Fact]
+        public async Task EFinanceUpload_SendsALatin1FileUnchanged()
+        {
+            var http = new Stub(typeof(IHttpWebRequest), () => Task.FromResult<XHttpWebResponse>(null)).GetTransparentProxy();
+            var platform = (IHelperManager)new Stub(typeof(IHelperManager), () => http).GetTransparentProxy();
+            byte[] file = Encoding.GetEncoding("ISO-8859-1").GetBytes("Müller AG, Zürich");
+
+            // The body is sent encoded as ISO-8859-1.
+            Assert.Contains("Müller AG, Zürich", await new Upload(platform).Send(file));
+        }
+    }
+}
