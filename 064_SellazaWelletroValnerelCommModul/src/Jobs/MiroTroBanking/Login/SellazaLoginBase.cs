@@ -36,6 +36,14 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.MiroTroBanking.Login
 		#region Methods
 
 		/// <summary>
+		/// The proxy credentials of the contract, or null when no proxy user is configured.
+		/// </summary>
+		protected System.Net.NetworkCredential GetProxyCredentials()
+		{
+			return String.IsNullOrEmpty(EbankingParams.HttpProxyUser) ? null : new System.Net.NetworkCredential(EbankingParams.HttpProxyUser, EbankingParams.HttpProxyPassword);
+		}
+
+		/// <summary>
 		/// Any exception from the logout request is logged and swallowed, so callers never see a
 		/// failed logout.
 		/// </summary>
@@ -127,7 +135,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.MiroTroBanking.Login
 				Method = HttpMethod.Post,
 				Url = url,
 				ProxyUrl = EbankingParams.HttpProxy,
-				ProxyCredentials = String.IsNullOrEmpty(EbankingParams.HttpProxyUser) ? null : new System.Net.NetworkCredential(EbankingParams.HttpProxyUser, EbankingParams.HttpProxyPassword),
+				ProxyCredentials = GetProxyCredentials(),
 				Timeout = timeout,
 				ContentType = contentType,
 				Message = httpBody,
@@ -244,7 +252,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.MiroTroBanking.Login
 				Method = HttpMethod.Get,
 				Url = url,
 				ProxyUrl = EbankingParams.HttpProxy,
-				ProxyCredentials = String.IsNullOrEmpty(EbankingParams.HttpProxyUser) ? null : new System.Net.NetworkCredential(EbankingParams.HttpProxyUser, EbankingParams.HttpProxyPassword),
+				ProxyCredentials = GetProxyCredentials(),
 				Timeout = timeout,
 				ContentType = contentType,
 				Message = string.Empty,

@@ -348,7 +348,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.MiroTroBanking.Login
             {
                 Url = url,
                 ProxyUrl = EbankingParams.HttpProxy,
-                ProxyCredentials = String.IsNullOrEmpty(EbankingParams.HttpProxyUser) ? null : new NetworkCredential(EbankingParams.HttpProxyUser, EbankingParams.HttpProxyPassword),
+                ProxyCredentials = GetProxyCredentials(),
                 Timeout = timeout,
                 UserAgent = userAgent,
                 ContentType = contentType,

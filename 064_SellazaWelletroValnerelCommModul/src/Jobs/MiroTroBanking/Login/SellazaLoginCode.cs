@@ -862,7 +862,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.MiroTroBanking.Login
                 Method = HttpMethod.Post,
                 Url = url,
                 ProxyUrl = EbankingParams.HttpProxy,
-                ProxyCredentials = String.IsNullOrEmpty(EbankingParams.HttpProxyUser) ? null : new System.Net.NetworkCredential(EbankingParams.HttpProxyUser, EbankingParams.HttpProxyPassword),
+                ProxyCredentials = GetProxyCredentials(),
                 Timeout = timeout,
                 UserAgent = Constants.UserAgent,
                 ContentType = contentType,
