@@ -1,4 +1,4 @@
-// Stand-in for DbLinq's DataContext (DbLinq.Data.Linq), written from the callers in 036/072. It reads
+// Stand-in for DbLinq's DataContext (DbLinq.Data.Linq), written from the callers in SELLAZA.DataMigration and ZalmeRo. It reads
 // and writes the tables named by the System.Data.Linq.Mapping attributes through the connection given.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stand-in for DbLinq's EntityRef<T> (DbLinq.Data.Linq), written from the callers in 036/072.
+// Stand-in for DbLinq's EntityRef<T> (DbLinq.Data.Linq), written from the callers in SELLAZA.DataMigration and ZalmeRo.
 namespace DbLinq.Data.Linq
 {
     /// <summary>

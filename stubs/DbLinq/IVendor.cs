@@ -1,4 +1,4 @@
-// Stand-in for DbLinq's vendor interface (DbLinq.Vendor.IVendor), written from the callers in 036/072.
+// Stand-in for DbLinq's vendor interface (DbLinq.Vendor.IVendor), written from the callers in SELLAZA.DataMigration and ZalmeRo.
 using System.Data;
 
 namespace DbLinq.Vendor

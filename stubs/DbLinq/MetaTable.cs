@@ -1,4 +1,4 @@
-// Stand-in for DbLinq's attribute mapping, written from the callers in 036/072: the table and the
+// Stand-in for DbLinq's attribute mapping, written from the callers in SELLAZA.DataMigration and ZalmeRo: the table and the
 // columns of an entity class as its System.Data.Linq.Mapping attributes name them.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stand-in for DbLinq's Table<T> (DbLinq.Data.Linq), written from the callers in 036/072.
+// Stand-in for DbLinq's Table<T> (DbLinq.Data.Linq), written from the callers in SELLAZA.DataMigration and ZalmeRo.
 using System;
 using System.Collections;
 using System.Collections.Generic;

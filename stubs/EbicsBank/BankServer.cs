@@ -1,4 +1,4 @@
-// Stand-in for a bank's EBICS server (EBICS 2.4 and 2.5, H003 and H004) on this machine, for NorviVo (070): no bank
+// Stand-in for a bank's EBICS server (EBICS 2.4 and 2.5, H003 and H004) on this machine, for NorviVo: no bank
 // is here, so this small server does the server's part of what NorviVo sends, written from NorviVo's own requests and
 // responses and the published EBICS standard.
 // - HEV: the versions it speaks. INI and HIA: keeps the subscriber's public keys. HPB: its own X002 and E002 keys, made

@@ -1,5 +1,6 @@
 // Stand-in for the NovaCloud services: hosts the MakerConnector, SystemAccess login and Nax member services that NovaCloud
-// (021) calls, over http on this machine (WSHttpBinding without security, the binding 026 gives an http address).
+// (ZalroRix.NovaCloud.NAXBusinessLogic) calls, over http on this machine (WSHttpBinding without security, the binding
+// Sellaza.Welletro.Common.Communication gives an http address).
 using System;
 using System.ServiceModel;
 using System.ServiceModel.Channels;

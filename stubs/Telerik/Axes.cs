@@ -1,5 +1,5 @@
-// Stand-in for Telerik's chart axes, area and grid (Telerik.WinControls.UI, Telerik.Charting), written from 008's
-// LiquidityView: the axis titles and the grid settings RadChartView draws with.
+// Stand-in for Telerik's chart axes, area and grid (Telerik.WinControls.UI, Telerik.Charting), written from
+// PCHousehold's LiquidityView: the axis titles and the grid settings RadChartView draws with.
 using System.Drawing;
 using System.Drawing.Drawing2D;
 

@@ -1,4 +1,4 @@
-// Stand-in for Telerik's element tree (Telerik.WinControls), written from 008's LiquidityView: the root element the
+// Stand-in for Telerik's element tree (Telerik.WinControls), written from PCHousehold's LiquidityView: the root element the
 // designer code sets, the chart element with its background picture and legend.
 using System.Collections.Generic;
 using System.Drawing;

@@ -1,5 +1,5 @@
-// Stand-in for Telerik's chart series and data points (Telerik.WinControls.UI, Telerik.Charting), written from 008's
-// LiquidityView: categorical points collected per series, drawn as bars or as a line by RadChartView.
+// Stand-in for Telerik's chart series and data points (Telerik.WinControls.UI, Telerik.Charting), written from
+// PCHousehold's LiquidityView: categorical points collected per series, drawn as bars or as a line by RadChartView.
 using System.Collections.ObjectModel;
 using System.Drawing;
 using Telerik.Charting;

@@ -1,5 +1,5 @@
 /*
- * Stand-in for swox.dll, the native job queue of the VALNEREL engine that NorviVo (070) loads from its folder.
+ * Stand-in for swox.dll, the native job queue of the VALNEREL engine that NorviVo loads from its folder.
  * The engine itself is not here: this library only hands NorviVo the jobs written into a text file and records
  * what NorviVo hands back.
  *

@@ -1,6 +1,6 @@
-// Stand-in for List & Label's combit.Reporting.DataProviders.ObjectDataProvider, written from its caller in 002: it hands
+// Stand-in for List & Label's combit.Reporting.DataProviders.ObjectDataProvider, written from its caller in PCQrInvoice: it hands
 // an object (or each item of a collection) to the report, its public properties as the record's fields and those of a
-// nested object as "Property.Child" fields (002's QR invoice prints PayableBy.Name, PayableBy.StreetName, ...).
+// nested object as "Property.Child" fields (PCQrInvoice's QR invoice prints PayableBy.Name, PayableBy.StreetName, ...).
 using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;

@@ -1,4 +1,4 @@
-// Stand-in for List & Label's project object model (combit.Reporting.Dom), written from its caller in 002 (a list project
+// Stand-in for List & Label's project object model (combit.Reporting.Dom), written from its caller in PCQrInvoice (a list project
 // made of PDF objects, one per page). Save writes the project as a small XML file; no List & Label project format is made.
 using System;
 using System.Collections.Generic;
