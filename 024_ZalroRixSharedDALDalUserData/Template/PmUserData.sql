@@ -1493,7 +1493,7 @@ SELECT
   u.[Type] AS [Type]
 FROM [User] u JOIN [MandatorUser] mu ON mu.[UserId] = u.[UserId] JOIN [Mandator] m ON m.[MandatorId] = mu.[MandatorId];
 
--- NovaCloud (023 NaxDatabaseContext, written from its entities): the cloud registration, the service registrations of the
+-- NovaCloud (NAXDatabase's NaxDatabaseContext, written from its entities): the cloud registration, the service registrations of the
 -- mandators with their cloud users and permissions, the synchronisation history and the recorded changes.
 CREATE TABLE [Registration] (
   [Id] uniqueidentifier NOT NULL,

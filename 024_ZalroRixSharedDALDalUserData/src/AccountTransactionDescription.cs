@@ -309,7 +309,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
             DeAssigned = 2,
             NewManual = 3,
             NewRoule = 4,
-            // The names the statement panels and the category summary (057) use: an assignment
+            // The names the statement panels and the category summary (PCAccounts) use: an assignment
             // saved from the statement list is a committed manual one; in the summary a new manual
             // assignment is pending (purged when the summary is cancelled), a rule's one is a new
             // rule assignment, and a detached one is pending de-assignment (skipped).

@@ -1168,7 +1168,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			French = 2,
 			Italian = 3,
 			English = 4,
-			// The names the e-document center (016) uses:
+			// The names the e-document center (PCEDocCenter) uses:
 			DE = German, GERMAN = German, FRENCH = French, ITALIAN = Italian, ENGLISH = English,
 		}
 
@@ -1198,7 +1198,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			DebitorVerarbeitungsmeldung = 109,
 			DebitorListeTransaktionen = 110,
 
-			// The names the PostFinance statement reader (043) gives by file number: ZV = credit transfers, AV = direct debits.
+			// The names the PostFinance statement reader (AccountStatements) gives by file number: ZV = credit transfers, AV = direct debits.
 			KontoExport = Kontoauszug,
 			Unknown = Undefined,
 			ZVConfirmationOrderData = KreditorListeTransaktionen,
@@ -1211,7 +1211,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			AVConfirmationOrder = DebitorAuftragsbestaetigung,
 			AVConfirmationProcessing = DebitorVerarbeitungsmeldung,
 			AVConfirmationRejection = DebitorAusfuehrungsbestaetigung,
-			// The names the e-document center (016) uses: PostFinance's rep/as = statement, cre/cs = credit advice,
+			// The names the e-document center (PCEDocCenter) uses: PostFinance's rep/as = statement, cre/cs = credit advice,
 			// deb/ds = debit advice, dpo = depot; BCO = camt.054 of ESR/QR credits, BTO = any other camt.054; a
 			// document of no fixed type (Document, VALNEREL) is shown by its package's description.
 			AssetReport = Kontoauszug, Credit = Debitormeldung, Debit = Kreditormeldung, TransactionReport = Depotmeldung,
@@ -1226,7 +1226,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			Undefined = 0,
 			PDF = 1,
 			XML = 2,
-			// The names the e-document center (016) uses:
+			// The names the e-document center (PCEDocCenter) uses:
 			Pdf = PDF, Document = PDF, EMail = PDF, Camt054 = XML, OnlyInfos = XML, File = XML,
 		}
 

@@ -32,7 +32,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
             Main = 0,
             Additional = 1,
             DocumentImage = 2,
-            // The names the e-document center (016) uses: the document's own file (the one shown), the files that
+            // The names the e-document center (PCEDocCenter) uses: the document's own file (the one shown), the files that
             // come with it, its pictures.
             eDocFile = Main, Description = Main, Attachment = Additional, Payload = Additional, Picture = DocumentImage, Logo = DocumentImage
         }

@@ -29,7 +29,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
             Produktion = 1,
             Rekonstruktion = 2,
             Test = 3,
-            // The names the e-document center (016) uses: PostFinance's delivery flag p/r/t, and a bank download.
+            // The names the e-document center (PCEDocCenter) uses: PostFinance's delivery flag p/r/t, and a bank download.
             Production = Produktion, RealTest = Rekonstruktion, EmitterTest = Test, Download = Produktion
         }
 

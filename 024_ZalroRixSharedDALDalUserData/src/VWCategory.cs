@@ -385,11 +385,11 @@ namespace ZalroRix.Shared.DAL.DalUserData
             EditObject    = -2,
             MainCategory  = -3,
             MainMainCategory  = -4,
-            // The names 057's category combos use: the no-assignment entry they start on, and the
+            // The names PCAccounts' category combos use: the no-assignment entry they start on, and the
             // split entry.
             Category = NullObject, CategoryType_Account = NullObject, Unknown = NullObject,
             Category_Splits = SplitObject,
-            // The rule editor (057) keeps rule amounts of the outgoing category types (stored
+            // The rule editor (PCAccounts) keeps rule amounts of the outgoing category types (stored
             // types 2 Auszahlungen and 4 Ausgaben, debited below zero) negative under these names.
             Transfer = 2, Income = 4,
         }
