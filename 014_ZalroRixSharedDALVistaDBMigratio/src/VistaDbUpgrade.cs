@@ -4,7 +4,7 @@ using ZalroRix.Shared.Core;
 namespace ZalroRix.Shared.DAL.VistaDBMigration
 {
     /// <summary>
-    /// One schema step of an old VistaDB (or SQL Server) database, as 010's DbUpgrade is for SQLite: the step
+    /// One schema step of an old VistaDB (or SQL Server) database, as DalShared's DbUpgrade is for SQLite: the step
     /// runs the hook of the database the migration reads from (VistaDbMigration.UsedDatabase). Step tells
     /// which statement of the step is running, for the failure message.
     /// </summary>
