@@ -61,7 +61,7 @@ namespace ZalroRix.Shared.DAL.VistaDBMigration.PmMandator
             }
         }
 
-        protected virtual void UpgradeVistaDB(IVistaDBDatabase db1)
+        protected virtual void UpgradeVistaDB(IVistaDBDatabase database)
         {
         }
 

@@ -13,9 +13,9 @@ namespace ZalroRix.Shared.DAL.VistaDBMigration.PmMandator
     {
         public override int VersionNumber => 16;
 
-        protected override void UpgradeVistaDB(IVistaDBDatabase db1)
+        protected override void UpgradeVistaDB(IVistaDBDatabase database)
         {
-            using (var connection = new VistaDBConnection(db1))
+            using (var connection = new VistaDBConnection(database))
             {
                 connection.Open();
                 {

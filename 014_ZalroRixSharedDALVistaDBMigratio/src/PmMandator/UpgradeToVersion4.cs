@@ -18,11 +18,11 @@ namespace ZalroRix.Shared.DAL.VistaDBMigration.PmMandator
         /// The whole batch runs inside a single database-level transaction, which is committed only
         /// after step 14 succeeds.
         /// </summary>
-        protected override void UpgradeVistaDB(IVistaDBDatabase db1)
+        protected override void UpgradeVistaDB(IVistaDBDatabase database)
         {
-            db1.BeginTransaction();
+            database.BeginTransaction();
 
-            using (var connection = new VistaDBConnection(db1))
+            using (var connection = new VistaDBConnection(database))
             {
                 // One command object is reused for every statement, with only CommandText swapped
                 // between them.
@@ -93,7 +93,7 @@ namespace ZalroRix.Shared.DAL.VistaDBMigration.PmMandator
                     command.ExecuteNonQuery();
                 }
             }
-            db1.CommitTransaction();
+            database.CommitTransaction();
         }
 
         /// <summary>

@@ -18,11 +18,11 @@ namespace ZalroRix.Shared.DAL.VistaDBMigration.PmMandator
         /// All six statements run inside one database-level transaction, which is committed after
         /// step 6.
         /// </summary>
-        protected override void UpgradeVistaDB(IVistaDBDatabase db1)
+        protected override void UpgradeVistaDB(IVistaDBDatabase database)
         {
-            db1.BeginTransaction();
+            database.BeginTransaction();
 
-            using (var connection = new VistaDBConnection(db1))
+            using (var connection = new VistaDBConnection(database))
             {
                 var command = new VistaDBCommand
                 {
@@ -57,7 +57,7 @@ namespace ZalroRix.Shared.DAL.VistaDBMigration.PmMandator
                     command.ExecuteNonQuery();
                 }
             }
-            db1.CommitTransaction();
+            database.CommitTransaction();
         }
 
         /// <summary>

@@ -16,9 +16,9 @@ namespace ZalroRix.Shared.DAL.VistaDBMigration.PmMandator
         /// <summary>
         /// Unlike versions 4, 5 and 7, this method opens no database-level transaction of its own.
         /// </summary>
-        protected override void UpgradeVistaDB(IVistaDBDatabase db1)
+        protected override void UpgradeVistaDB(IVistaDBDatabase database)
         {
-            using (var connection = new VistaDBConnection(db1))
+            using (var connection = new VistaDBConnection(database))
             {
                 var command = new VistaDBCommand
                 {

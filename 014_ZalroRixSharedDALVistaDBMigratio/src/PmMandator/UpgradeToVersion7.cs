@@ -18,11 +18,11 @@ namespace ZalroRix.Shared.DAL.VistaDBMigration.PmMandator
         /// The four statements run inside one database-level transaction, which is committed only
         /// after step 4.
         /// </summary>
-        protected override void UpgradeVistaDB(IVistaDBDatabase db1)
+        protected override void UpgradeVistaDB(IVistaDBDatabase database)
         {
-            db1.BeginTransaction();
+            database.BeginTransaction();
 
-            using (var connection = new VistaDBConnection(db1))
+            using (var connection = new VistaDBConnection(database))
             {
                 var command = new VistaDBCommand
                 {
@@ -49,7 +49,7 @@ namespace ZalroRix.Shared.DAL.VistaDBMigration.PmMandator
                     command.ExecuteNonQuery();
                 }
             }
-            db1.CommitTransaction();
+            database.CommitTransaction();
         }
 
         /// <summary>

@@ -16,9 +16,9 @@ namespace ZalroRix.Shared.DAL.VistaDBMigration.PmMandator
         /// <summary>
         /// This method opens the connection explicitly and uses no database-level transaction.
         /// </summary>
-        protected override void UpgradeVistaDB(IVistaDBDatabase db1)
+        protected override void UpgradeVistaDB(IVistaDBDatabase database)
         {
-            using (var connection = new VistaDBConnection(db1))
+            using (var connection = new VistaDBConnection(database))
             {
                 connection.Open();
                 using (var command = new VistaDBCommand())

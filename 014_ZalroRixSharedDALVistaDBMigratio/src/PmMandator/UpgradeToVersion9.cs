@@ -18,9 +18,9 @@ namespace ZalroRix.Shared.DAL.VistaDBMigration.PmMandator
         /// The connection is opened explicitly and the command is disposed after step 3; no
         /// database-level transaction is used.
         /// </summary>
-        protected override void UpgradeVistaDB(IVistaDBDatabase db1)
+        protected override void UpgradeVistaDB(IVistaDBDatabase database)
         {
-            using (var connection = new VistaDBConnection(db1))
+            using (var connection = new VistaDBConnection(database))
             {
                 connection.Open();
                 using (var command = new VistaDBCommand())
