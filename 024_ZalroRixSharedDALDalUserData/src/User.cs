@@ -140,25 +140,25 @@ namespace ZalroRix.Shared.DAL.DalUserData
 
         public static int GetUserCount(ref int userId, ref string userName, ref string userHash)
         {
-            int user = 0;
+            int userCount = 0;
 
-            UserCollection user2 = new UserCollection(KindOfDB.MasterDB);
-            if(user2.LoadAll())
+            UserCollection users = new UserCollection(KindOfDB.MasterDB);
+            if(users.LoadAll())
             {
-                user = user2.Count;
+                userCount = users.Count;
 
-                if (user == 1)
+                if (userCount == 1)
                 {
-                    foreach (User u2 in user2)
+                    foreach (User user in users)
                     {
-                        userId = u2.UserId.Value;
-                        userName = u2.Name;
-                        userHash = u2.PasswordHash;
+                        userId = user.UserId.Value;
+                        userName = user.Name;
+                        userHash = user.PasswordHash;
                     }
                 }
             }
 
-            return user;
+            return userCount;
         }
 
 
