@@ -324,13 +324,13 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			UserContext.Instance.LastErrorMessage = "";
 			try
 			{
-				string wahr = fields["WAEHRUNG"].ToString();
+				string currency = fields["WAEHRUNG"].ToString();
 				// The null check runs after ToString, so a null value has already thrown by this
 				// point. Empty, "0" and the "0\xFF\xFF" filler all fall back to CHF.
-				if (wahr == "0" || wahr == null || wahr.Length == 0 || wahr == "0\xFF\xFF")
-					wahr = "CHF";
-				if (wahr == "WIR")
-					wahr = "CHW";
+				if (currency == "0" || currency == null || currency.Length == 0 || currency == "0\xFF\xFF")
+					currency = "CHF";
+				if (currency == "WIR")
+					currency = "CHW";
 
 				if (accountId != Guid.Empty)
 				{
@@ -386,7 +386,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 							string.Empty,
 							string.Empty,
 							string.Empty,
-							wahr,
+							currency,
 							fields["BETRAG"].ToString(),
 							fields["REFNUM"].ToString().Length > 0 ? ESRFunc.TransferFormatRN(fields["ENDKONTO"].ToString(), fields["REFNUM"].ToString()) : string.Empty,
 							string.Empty,
@@ -432,7 +432,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 								bc,
 								string.Empty,
 								string.Empty,
-								wahr,
+								currency,
 								fields["BETRAG"].ToString(),
 								string.Empty,
 								fields["GRUND"].ToString(),
@@ -454,7 +454,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 							{
 								pt = Shared.Core.Constants.PaymentType.vl;
 								string bankaccount = fields["BANKKONTO"].ToString().Trim();
-								string lkl = fields["LAND"].ToString().Trim();
+								string countryCode = fields["LAND"].ToString().Trim();
 
 								if (strA1.Length == 0)
 								{
@@ -474,11 +474,11 @@ namespace ZalroRix.Shared.DAL.DalUserData
 								{
 									pt = Shared.Core.Constants.PaymentType.vl_sepa;
 									flag = PaymentFlag.ExpenseOur;
-									if (lkl.Length != 2)
+									if (countryCode.Length != 2)
 									{
 										// Substring(0, 2) throws for an ENDKONTO shorter than two
 										// characters. The catch then turns that into Guid.Empty.
-										lkl = fields["ENDKONTO"].ToString().Substring(0, 2);
+										countryCode = fields["ENDKONTO"].ToString().Substring(0, 2);
 									}
 								}
 								else
@@ -488,9 +488,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 										bankaccount = Strings.String9;
 									}
 
-									if (lkl.Length != 2)
+									if (countryCode.Length != 2)
 									{
-										lkl = "CH";
+										countryCode = "CH";
 									}
 
 									flag |= ((fields["SWIFT"].ToString() == "F") ? Shared.Core.PaymentFlag.ExpenseOur : Shared.Core.PaymentFlag.None);
@@ -510,14 +510,14 @@ namespace ZalroRix.Shared.DAL.DalUserData
 									string.Empty,
 									bankaccount,
 									fields["BANKSWIFT"].ToString(),
-									wahr,
+									currency,
 									fields["BETRAG"].ToString(),
 									String.Empty,
 									fields["GRUND"].ToString(),
 									flag,
 									true,
 									string.Empty,
-									lkl,
+									countryCode,
 									fields["SOLL"].ToString().Trim(),
 									fields["HABEN"].ToString().Trim()
 									);
@@ -571,7 +571,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 								string.Empty,
 								fields["BANKKONTO"].ToString(),
 								fields["BANKSWIFT"].ToString(),
-								wahr,
+								currency,
 								fields["BETRAG"].ToString(),
 								String.Empty,
 								fields["GRUND"].ToString(),
@@ -611,7 +611,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 							fields["ANBC"].ToString(),
 							ESRFunc.TransferFormatPK(fields["BANKKONTO"].ToString()),
 							string.Empty,
-							wahr,
+							currency,
 							fields["BETRAG"].ToString(),
 							String.Empty,
 							fields["GRUND"].ToString(),
@@ -642,7 +642,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 							string.Empty,
 							string.Empty,
 							string.Empty,
-							wahr,
+							currency,
 							fields["BETRAG"].ToString(),
 							String.Empty,
 							fields["GRUND"].ToString(),
@@ -724,7 +724,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 									string.Empty,
 									swiftCode,
 									string.Empty,
-									wahr,
+									currency,
 									fields["BETRAG"].ToString(),
 									String.Empty,
 									fields["GRUND"].ToString(),
@@ -750,7 +750,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 								string.Empty,
 								string.Empty,
 								swiftCode,
-								wahr,
+								currency,
 								fields["BETRAG"].ToString(),
 								String.Empty,
 								fields["GRUND"].ToString(),
@@ -788,7 +788,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 								string.Empty,
 								fields["BANKKONTO"].ToString(),
 								fields["BANKSWIFT"].ToString(),
-								wahr,
+								currency,
 								fields["BETRAG"].ToString(),
 								String.Empty,
 								fields["GRUND"].ToString(),
