@@ -167,7 +167,7 @@ namespace ZalroRix.Shared.DAL.DalShared
 			};
 		}
 
-		private static object CreateProJectEngineInstance()
+		private static object CreateJetEngineInstance()
 		{
 			return Activator.CreateInstance(Type.GetTypeFromProgID(JROJETENGINE));
 		}
@@ -183,7 +183,7 @@ namespace ZalroRix.Shared.DAL.DalShared
 				object o = null;
 				try
 				{
-					o = CreateProJectEngineInstance();
+					o = CreateJetEngineInstance();
 					return true;
 				}
 				catch { }
@@ -216,7 +216,7 @@ namespace ZalroRix.Shared.DAL.DalShared
 						object o = null;
 						try
 						{
-							o = CreateProJectEngineInstance();
+							o = CreateJetEngineInstance();
 
 							object[] paramArray = new object[2]
 							{
