@@ -299,8 +299,7 @@ namespace ZalroRix.Shared.DAL.DalWelletro
             {
                 applicationInfo.SetPatchState(null);
             }
-            string value2 = ZalroRix.Shared.Core.UserContext.Instance.UsedDatabase.ToString();
-            applicationInfo.SetDatabaseEngine(value2);
+            applicationInfo.SetDatabaseEngine(ZalroRix.Shared.Core.UserContext.Instance.UsedDatabase.ToString());
             applicationInfo.SetProductId(new long?(ZalroRix.Shared.Core.UserContext.Instance.ProductId));
             return applicationInfo;
         }
