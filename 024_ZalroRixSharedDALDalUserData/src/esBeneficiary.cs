@@ -538,7 +538,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				if(base.GetSystemInt32(BeneficiaryMetadata.ColumnNames.BenAddressType) != null)
 					return (AddressType)base.GetSystemInt32(BeneficiaryMetadata.ColumnNames.BenAddressType);
                 else
-                    return (AddressType)255;
+                    return AddressType.Unknown;
 			}
 			set
 			{
@@ -562,7 +562,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				if(base.GetSystemInt32(BeneficiaryMetadata.ColumnNames.BankAddressType) != null)
 					return (AddressType)base.GetSystemInt32(BeneficiaryMetadata.ColumnNames.BankAddressType);
                 else
-                    return (AddressType) 255;
+                    return AddressType.Unknown;
 			}
 			set
 			{

@@ -793,7 +793,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
                 // An unset BenAddressType column reads back as (AddressType)255, not as
                 // default(AddressType). Callers that test for "no address type" must compare
                 // against 255, because a stored 0 and a missing value are different here.
-                return base.GetSystemInt32("BenAddressType") == null ? (AddressType)255 : (AddressType)base.GetSystemInt32("BenAddressType");
+                return base.GetSystemInt32("BenAddressType") == null ? AddressType.Unknown : (AddressType)base.GetSystemInt32("BenAddressType");
 			}
 			set
 			{
@@ -818,7 +818,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
                 // This getter follows the same rule as BenAddressType. A null BankAddressType
                 // column reads as (AddressType)255, so a missing value stays apart from the enum's
                 // zero member.
-                return base.GetSystemInt32("BankAddressType") == null ? (AddressType)255 : (AddressType)base.GetSystemInt32("BankAddressType");
+                return base.GetSystemInt32("BankAddressType") == null ? AddressType.Unknown : (AddressType)base.GetSystemInt32("BankAddressType");
 			}
 			set
 			{

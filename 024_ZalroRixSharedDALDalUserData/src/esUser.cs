@@ -421,7 +421,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 						case "OTPWOptions":
                                 if (value == null)
                                 {
-                                    this.OTPWOptions = (ZalroRix.Shared.Core.OnetimePasswordOptions)0;
+                                    this.OTPWOptions = ZalroRix.Shared.Core.OnetimePasswordOptions.None;
                                 }
                                 else if (value.GetType().ToString() == "ZalroRix.Shared.Core.OnetimePasswordOptions")
                                 {

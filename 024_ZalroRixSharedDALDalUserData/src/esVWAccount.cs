@@ -883,7 +883,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 					// An empty or null string stores AddressType 0, not a database null. On read
 					// this is indistinguishable from an explicit 0.
 					if(string.IsNullOrEmpty(value))
-						entity.HolderAddressType = (AddressType) 0;
+						entity.HolderAddressType = AddressType.Unstructured;
 					else
 						entity.HolderAddressType = (AddressType) System.Convert.ToInt32(value);
 				}
@@ -1216,7 +1216,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 						        if (value != null && value is AddressType)
 						            this.HolderAddressType = (AddressType)value;
 						        else
-						        this.HolderAddressType = (AddressType) 0;
+						        this.HolderAddressType = AddressType.Unstructured;
 						    // This raises the event a second time whenever the setter already
 						    // reported a change.
 						    OnPropertyChanged("HolderAddressType");

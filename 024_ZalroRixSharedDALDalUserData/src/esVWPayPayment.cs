@@ -1188,7 +1188,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				// A null column reads back as AddressType 255, not NotDefined, so callers
 				// comparing against NotDefined will not match a row whose column is empty.
 				if(base.GetSystemInt32(VWPayPaymentMetadata.ColumnNames.HolderAddressType) == null)
-					return (ZalroRix.Shared.Core.StructuredAddress.AddressType)255;
+					return ZalroRix.Shared.Core.StructuredAddress.AddressType.Unknown;
 				else
 					return (ZalroRix.Shared.Core.StructuredAddress.AddressType)base.GetSystemInt32(VWPayPaymentMetadata.ColumnNames.HolderAddressType).Value;
 			}
@@ -1214,7 +1214,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				// A null beneficiary address type reads as AddressType 255, not NotDefined, just
 				// as the holder type does.
 				if(base.GetSystemInt32(VWPayPaymentMetadata.ColumnNames.BenAddressType) == null)
-					return (ZalroRix.Shared.Core.StructuredAddress.AddressType)255;
+					return ZalroRix.Shared.Core.StructuredAddress.AddressType.Unknown;
 				else
 					return (ZalroRix.Shared.Core.StructuredAddress.AddressType)base.GetSystemInt32(VWPayPaymentMetadata.ColumnNames.BenAddressType).Value;
 			}
@@ -1240,7 +1240,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				// A null bank address type also reads as AddressType 255; only a stored integer
 				// passes through the cast unchanged.
 				if(base.GetSystemInt32(VWPayPaymentMetadata.ColumnNames.BankAddressType) == null)
-					return (ZalroRix.Shared.Core.StructuredAddress.AddressType)255;
+					return ZalroRix.Shared.Core.StructuredAddress.AddressType.Unknown;
 				else
 					return (ZalroRix.Shared.Core.StructuredAddress.AddressType)base.GetSystemInt32(VWPayPaymentMetadata.ColumnNames.BankAddressType).Value;
 			}
