@@ -270,7 +270,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			{
                 Dictionary<string, object> eColumns = new Dictionary<string,object>();
 				for (int i = 0; i < value.Length; i++)
-                    eColumns.Add((String)value[i].Key, (object)value[i].Value);
+                    eColumns.Add((String)value[i].Key, value[i].Value);
 
                 this.Entity.SetExtraColumns(eColumns);
 			}

@@ -60,7 +60,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 
         public static explicit operator CostCenterQuery(string query)
         {
-            return (CostCenterQuery)(object)EntitySpaces.DynamicQuery.esDynamicQuerySerializable.SerializeHelper.FromXml(query, typeof(CostCenterQuery));
+            return (CostCenterQuery)EntitySpaces.DynamicQuery.esDynamicQuerySerializable.SerializeHelper.FromXml(query, typeof(CostCenterQuery));
         }
     }
 }

@@ -250,7 +250,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			get
 			{
 				// The entity is created on first access, so Entity is never null when it is read.
-				if((object)this.entity == null)
+				if(this.entity == null)
 					this.theEntity = this.entity = new GlobalSettings();
 					
 				return this.entity;
@@ -405,7 +405,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		{
 			// The rebuilt collection is cached on first call. Stubs added to Collection afterwards
 			// do not appear in later results.
-			if((object)this._coll == null)
+			if(this._coll == null)
 			{
 				this._coll = new GlobalSettingsCollection();			
 				foreach(GlobalSettingsProxyStub p in this.Collection)
@@ -463,7 +463,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			// The map name must be one that was registered, either "esDefault" or "SQLITE".
 			MapToMeta mapMethod = mapDelegates[mapName];
 
-			if ((object)mapMethod != null)
+			if (mapMethod != null)
 				return mapMethod(mapName);
 			else
 				return null;

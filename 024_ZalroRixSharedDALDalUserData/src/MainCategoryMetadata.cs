@@ -51,7 +51,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			// The map name must be one that was registered, either "SQLITE" or "esDefault".
 			MapToMeta mapMethod = mapDelegates[mapName];
 
-			if ((object)mapMethod != null)
+			if (mapMethod != null)
 				return mapMethod(mapName);
 			else
 				return null;

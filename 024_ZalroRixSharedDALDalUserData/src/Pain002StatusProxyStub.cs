@@ -222,7 +222,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				Dictionary<string, object> extraColumns = new Dictionary<string, object>();
 				for (int i = 0; i < value.Length; i++)
 				{
-					extraColumns.Add(value[i].Key.ToString(), (object)value[i].Value);
+					extraColumns.Add(value[i].Key.ToString(), value[i].Value);
 				}
 
 				this.Entity.SetExtraColumns(extraColumns); 

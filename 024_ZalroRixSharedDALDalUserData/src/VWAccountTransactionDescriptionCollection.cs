@@ -399,7 +399,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				// Each value is stored as it was read, and a repeated key makes Add throw.
 				for(int i = 0; i < value.Length; i++)
 				{
-					extra.Add((string)value[i].Key, (object)(value[i].Value));
+					extra.Add((string)value[i].Key, value[i].Value);
 				}
 																  
 				Entity.SetExtraColumns(extra);

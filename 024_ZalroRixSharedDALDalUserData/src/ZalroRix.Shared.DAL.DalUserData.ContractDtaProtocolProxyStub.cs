@@ -56,7 +56,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				// Deleted rows keep only original values, so the key is read from those to
 				// identify the row.
 				if(this.Entity.es.IsDeleted)
-					return (System.Guid?)(object) this.Entity.GetOriginalColumnValue("ContractDtaProtocolId");
+					return (System.Guid?)this.Entity.GetOriginalColumnValue("ContractDtaProtocolId");
 
 				return Entity.ContractDtaProtocolId;
 			}

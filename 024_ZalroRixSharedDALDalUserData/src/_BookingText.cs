@@ -212,7 +212,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			{
 				get
 				{
-					return System.Convert.ToString((object)entity.BookingTextId);
+					return System.Convert.ToString(entity.BookingTextId);
 				}
 				
 				set
@@ -241,7 +241,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			{
 				get
 				{
-					return System.Convert.ToString((object)entity.MandatorId);
+					return System.Convert.ToString(entity.MandatorId);
 				}
 				
 				set

@@ -263,7 +263,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				for(int i = 0; i < value.Length; i++)
 				{
 					// Duplicate keys in the incoming array make Dictionary.Add throw.
-					eec.Add((string)value[i].Key, (object)value[i].Value);
+					eec.Add((string)value[i].Key, value[i].Value);
 				}
 				this.Entity.SetExtraColumns(eec);
 			}

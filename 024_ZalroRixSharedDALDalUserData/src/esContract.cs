@@ -427,7 +427,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			/// </summary>
 			public System.String ContractId
 			{
-				get { return Convert.ToString((object)entity.ContractId); }
+				get { return Convert.ToString(entity.ContractId); }
 				// A null or empty string sets null; Convert.ToInt32 throws FormatException on
 				// other text that is not a number. For example, "42" gives 42.
 				set { entity.ContractId = System.String.IsNullOrEmpty(value) ? (System.Int32?)null : Convert.ToInt32(value); }
@@ -440,7 +440,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			/// </summary>
 			public System.String Iso20022
 			{
-				get { return Convert.ToString((object)entity.Iso20022); }
+				get { return Convert.ToString(entity.Iso20022); }
 				set { entity.Iso20022 = System.String.IsNullOrEmpty(value) ? (System.Int32?)null : Convert.ToInt32(value); }
 			}
 			
