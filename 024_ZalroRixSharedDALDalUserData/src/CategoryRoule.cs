@@ -140,8 +140,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
         public override esEntity CreateInstance()
         {
             // Returns a plain instance with no connection set and no mandator.
-            var obj = new CategoryRoule();
-            return obj;
+            return new CategoryRoule();
         }
 
         /// <summary>

@@ -234,8 +234,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				if (strTemp.Length == 0)
 					return defaultDateTime; // string has no value
 
-				DateTime result = DateTime.ParseExact(strTemp, FormatDateTime, CultureInfo.InvariantCulture);
-				return result;
+				return DateTime.ParseExact(strTemp, FormatDateTime, CultureInfo.InvariantCulture);
 			}
 			catch (Exception)
 			{

@@ -420,8 +420,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			
 			try
 			{
-				bool bRetVal = entity.LoadByPrimaryKey(settingsId);
-				if (bRetVal)
+				if (entity.LoadByPrimaryKey(settingsId))
 					return entity;
 				else
 					return null;

@@ -88,8 +88,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		{
 			get
 			{
-				bool include = this.IncludeColumn(VWAccountMetadata.ColumnNames.AccountId);
-				if (include)
+				if (this.IncludeColumn(VWAccountMetadata.ColumnNames.AccountId))
 				{
 					return Entity.AccountId;
 				}
@@ -105,8 +104,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		{
 			get
 			{
-				bool include = this.IncludeColumn(VWAccountMetadata.ColumnNames.HashValue);
-				if (include)
+				if (this.IncludeColumn(VWAccountMetadata.ColumnNames.HashValue))
 				{
 					return Entity.HashValue;
 				}
@@ -122,8 +120,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		{
 			get
 			{
-				bool include = this.IncludeColumn(VWAccountMetadata.ColumnNames.Number);
-				if (include)
+				if (this.IncludeColumn(VWAccountMetadata.ColumnNames.Number))
 				{
 					return Entity.Number;
 				}
@@ -139,8 +136,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		{
 			get
 			{
-				bool include = this.IncludeColumn(VWAccountMetadata.ColumnNames.QRIban);
-				if (include)
+				if (this.IncludeColumn(VWAccountMetadata.ColumnNames.QRIban))
 				{
 					return Entity.QRIban;
 				}
@@ -156,8 +152,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		{
 			get
 			{
-				bool include = this.IncludeColumn(VWAccountMetadata.ColumnNames.PropNumber);
-				if (include)
+				if (this.IncludeColumn(VWAccountMetadata.ColumnNames.PropNumber))
 				{
 					return Entity.PropNumber;
 				}
@@ -173,8 +168,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		{
 			get
 			{
-				bool include = this.IncludeColumn(VWAccountMetadata.ColumnNames.Bc);
-				if (include)
+				if (this.IncludeColumn(VWAccountMetadata.ColumnNames.Bc))
 				{
 					return Entity.Bc;
 				}
@@ -190,8 +184,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		{
 			get
 			{
-				bool include = this.IncludeColumn(VWAccountMetadata.ColumnNames.Type);
-				if (include)
+				if (this.IncludeColumn(VWAccountMetadata.ColumnNames.Type))
 				{
 					return Entity.Type;
 				}
@@ -207,8 +200,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		{
 			get
 			{
-				bool include = this.IncludeColumn(VWAccountMetadata.ColumnNames.HolderAddr1);
-				if (include)
+				if (this.IncludeColumn(VWAccountMetadata.ColumnNames.HolderAddr1))
 				{
 					return Entity.HolderAddr1;
 				}
@@ -224,8 +216,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		{
 			get
 			{
-				bool include = this.IncludeColumn(VWAccountMetadata.ColumnNames.Description);
-				if (include)
+				if (this.IncludeColumn(VWAccountMetadata.ColumnNames.Description))
 				{
 					return Entity.Description;
 				}
@@ -241,8 +232,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		{
 			get
 			{
-				bool include = this.IncludeColumn(VWAccountMetadata.ColumnNames.HolderAddr2);
-				if (include)
+				if (this.IncludeColumn(VWAccountMetadata.ColumnNames.HolderAddr2))
 				{
 					return Entity.HolderAddr2;
 				}
@@ -258,8 +248,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		{
 			get
 			{
-				bool include = this.IncludeColumn(VWAccountMetadata.ColumnNames.HolderAddr3);
-				if (include)
+				if (this.IncludeColumn(VWAccountMetadata.ColumnNames.HolderAddr3))
 				{
 					return Entity.HolderAddr3;
 				}
@@ -275,8 +264,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		{
 			get
 			{
-				bool include = this.IncludeColumn(VWAccountMetadata.ColumnNames.HolderAddr4);
-				if (include)
+				if (this.IncludeColumn(VWAccountMetadata.ColumnNames.HolderAddr4))
 				{
 					return Entity.HolderAddr4;
 				}
@@ -292,8 +280,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		{
 			get
 			{
-				bool include = this.IncludeColumn(VWAccountMetadata.ColumnNames.Currency);
-				if (include)
+				if (this.IncludeColumn(VWAccountMetadata.ColumnNames.Currency))
 				{
 					return Entity.Currency;
 				}
@@ -309,8 +296,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		{
 			get
 			{
-				bool include = this.IncludeColumn(VWAccountMetadata.ColumnNames.Balance);
-				if (include)
+				if (this.IncludeColumn(VWAccountMetadata.ColumnNames.Balance))
 				{
 					return Entity.Balance;
 				}
@@ -326,8 +312,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		{
 			get
 			{
-				bool include = this.IncludeColumn(VWAccountMetadata.ColumnNames.LastUpdate);
-				if (include)
+				if (this.IncludeColumn(VWAccountMetadata.ColumnNames.LastUpdate))
 				{
 					return Entity.LastUpdate;
 				}
@@ -343,8 +328,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		{
 			get
 			{
-				bool include = this.IncludeColumn(VWAccountMetadata.ColumnNames.ESRInfo);
-				if (include)
+				if (this.IncludeColumn(VWAccountMetadata.ColumnNames.ESRInfo))
 				{
 					return Entity.ESRInfo;
 				}
@@ -360,8 +344,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		{
 			get
 			{
-				bool include = this.IncludeColumn(VWAccountMetadata.ColumnNames.FibuAccountNo);
-				if (include)
+				if (this.IncludeColumn(VWAccountMetadata.ColumnNames.FibuAccountNo))
 				{
 					return Entity.FibuAccountNo;
 				}
@@ -377,8 +360,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		{
 			get
 			{
-				bool include = this.IncludeColumn(VWAccountMetadata.ColumnNames.Active);
-				if (include)
+				if (this.IncludeColumn(VWAccountMetadata.ColumnNames.Active))
 				{
 					return Entity.Active;
 				}
@@ -394,8 +376,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		{
 			get
 			{
-				bool include = this.IncludeColumn(VWAccountMetadata.ColumnNames.MandatorId);
-				if (include)
+				if (this.IncludeColumn(VWAccountMetadata.ColumnNames.MandatorId))
 				{
 					return Entity.MandatorId;
 				}
@@ -411,8 +392,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		{
 			get
 			{
-				bool include = this.IncludeColumn(VWAccountMetadata.ColumnNames.HolderAddressType);
-				if (include)
+				if (this.IncludeColumn(VWAccountMetadata.ColumnNames.HolderAddressType))
 				{
 					// The enum is cast to int so it serializes as a plain number.
 					return (System.Int32?)((int)Entity.HolderAddressType);
@@ -431,8 +411,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		{
 			get
 			{
-				bool include = this.IncludeColumn(VWAccountMetadata.ColumnNames.HolderName);
-				if (include)
+				if (this.IncludeColumn(VWAccountMetadata.ColumnNames.HolderName))
 				{
 					return Entity.HolderName;
 				}
@@ -448,8 +427,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		{
 			get
 			{
-				bool include = this.IncludeColumn(VWAccountMetadata.ColumnNames.HolderStrtNm);
-				if (include)
+				if (this.IncludeColumn(VWAccountMetadata.ColumnNames.HolderStrtNm))
 				{
 					return Entity.HolderStrtNm;
 				}
@@ -465,8 +443,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		{
 			get
 			{
-				bool include = this.IncludeColumn(VWAccountMetadata.ColumnNames.HolderBldgNb);
-				if (include)
+				if (this.IncludeColumn(VWAccountMetadata.ColumnNames.HolderBldgNb))
 				{
 					return Entity.HolderBldgNb;
 				}
@@ -482,8 +459,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		{
 			get
 			{
-				bool include = this.IncludeColumn(VWAccountMetadata.ColumnNames.HolderPstCd);
-				if (include)
+				if (this.IncludeColumn(VWAccountMetadata.ColumnNames.HolderPstCd))
 				{
 					return Entity.HolderPstCd;
 				}
@@ -499,8 +475,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		{
 			get
 			{
-				bool include = this.IncludeColumn(VWAccountMetadata.ColumnNames.HolderTwnNm);
-				if (include)
+				if (this.IncludeColumn(VWAccountMetadata.ColumnNames.HolderTwnNm))
 				{
 					return Entity.HolderTwnNm;
 				}
@@ -516,8 +491,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		{
 			get
 			{
-				bool include = this.IncludeColumn(VWAccountMetadata.ColumnNames.HolderAdrLine1);
-				if (include)
+				if (this.IncludeColumn(VWAccountMetadata.ColumnNames.HolderAdrLine1))
 				{
 					return Entity.HolderAdrLine1;
 				}
@@ -533,8 +507,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		{
 			get
 			{
-				bool include = this.IncludeColumn(VWAccountMetadata.ColumnNames.HolderAdrLine2);
-				if (include)
+				if (this.IncludeColumn(VWAccountMetadata.ColumnNames.HolderAdrLine2))
 				{
 					return Entity.HolderAdrLine2;
 				}
@@ -550,8 +523,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		{
 			get
 			{
-				bool include = this.IncludeColumn(VWAccountMetadata.ColumnNames.HolderCtry);
-				if (include)
+				if (this.IncludeColumn(VWAccountMetadata.ColumnNames.HolderCtry))
 				{
 					return Entity.HolderCtry;
 				}

@@ -26,8 +26,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		/// </summary>
 		public static VWPayPaymentSummaryCollection GetCollection()
 		{
-			VWPayPaymentSummaryCollection coll = new VWPayPaymentSummaryCollection(DalDBManager.DefaultKindOfDB);
-			return coll;
+			return new VWPayPaymentSummaryCollection(DalDBManager.DefaultKindOfDB);
 		}
 		public override string ToString()
 		{

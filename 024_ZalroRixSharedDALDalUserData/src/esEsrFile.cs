@@ -336,8 +336,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			{
 				get
 				{
-					System.String data = entity.UserName;
-					return data;
+					return entity.UserName;
 				}
 				set
 				{
