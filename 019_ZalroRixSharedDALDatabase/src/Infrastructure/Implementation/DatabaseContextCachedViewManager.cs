@@ -16,8 +16,7 @@ namespace ZalroRix.Shared.DAL.Database.Infrastructure.Implementation
                 (StorageMappingItemCollection)((IObjectContextAdapter)dbContext).ObjectContext.MetadataWorkspace.GetItemCollection(DataSpace.CSSpace);
             var _viewGenErrors = new List<EdmSchemaError>();
             // Errors from view generation collect in the list and are never checked.
-            var viewsCache = _mappingItemCollection.GenerateViews(_viewGenErrors);
-            return viewsCache;
+            return _mappingItemCollection.GenerateViews(_viewGenErrors);
         }
         public static string GetHashValue(this DbContext dbContext)
         {
