@@ -1819,8 +1819,7 @@ namespace ZalroRix.Shared.DAL.VistaDBMigration
         public static string GetVistaDbFileName(KindOfDB kindOfDb)
         {
             // The file name is the declared name of the kind, for example PmMandator.vdb4.
-            var fileName = GetFileBaseName(kindOfDb) + ".vdb4";
-            return fileName;
+            return GetFileBaseName(kindOfDb) + ".vdb4";
         }
 
         /// <summary>
