@@ -97,7 +97,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
         /// Loads only contracts with no bank connection type or type "VALNEREL". It uses a new query
         /// bound to ePlug4_4 regardless of the connection this collection was built with.
         /// </summary>
-        public bool LoadAll2()
+        public bool LoadAllRelevant()
         {
             var x = new VWContractQuery(ZalroRix.Shared.Core.KindOfDB.ePlug4_4);
             // IsNull is needed separately because an equality test never matches a NULL column.

@@ -65,7 +65,7 @@ namespace ZalroRix.PaymentComponents.PCConfig.Controls
                 mandatorTable = VWContractMandator.GetMandatorContractTable();
 
                 tbp = new VWContractCollection(KindOfDB.UserData);
-                return tbp.LoadAll2();
+                return tbp.LoadAllRelevant();
             };
 
             Action<bool> uiAction = delegate(bool loaded)
