@@ -610,7 +610,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		public static void DeleteNode(Guid nodeId, out int countEDocuments, bool deleteNodesAndEDocuments)
 		{
 			countEDocuments = 0;
-			DeleteNode2(nodeId, ref countEDocuments, deleteNodesAndEDocuments);
+			DeleteNodeRecursively(nodeId, ref countEDocuments, deleteNodesAndEDocuments);
 		}
 
 		/// <summary>
@@ -619,14 +619,14 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		/// deleteNodesAndEDocuments false nothing is written and only the document total below
 		/// nodeId, the node included, is added to countEDocuments.
 		/// </summary>
-		private static void DeleteNode2(Guid nodeId, ref int countEDocuments, bool deleteNodesAndEDocuments)
+		private static void DeleteNodeRecursively(Guid nodeId, ref int countEDocuments, bool deleteNodesAndEDocuments)
 		{
 			// delete all subnodes
 			EDocNodeCollection nodeCollection = EDocNode.GetSubNodes(nodeId);
 			if (nodeCollection != null)
 			{
 				foreach (EDocNode node in nodeCollection)
-					DeleteNode2(node.NodeId.Value, ref countEDocuments, deleteNodesAndEDocuments);
+					DeleteNodeRecursively(node.NodeId.Value, ref countEDocuments, deleteNodesAndEDocuments);
 			}
 
 			// delete eDoc documents of node
