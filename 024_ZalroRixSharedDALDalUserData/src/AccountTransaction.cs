@@ -2304,17 +2304,17 @@ namespace ZalroRix.Shared.DAL.DalUserData
             {
                 try
                 {
-                    var coll2 = new AccountTransactionCollection(kindOfDB, dbOpenMode);
+                    var coll = new AccountTransactionCollection(kindOfDB, dbOpenMode);
 
-                    coll2.Query.Where(coll2.Query.AccountId == accountId);
-                    coll2.Query.Where(coll2.Query.Hash == hash);
+                    coll.Query.Where(coll.Query.AccountId == accountId);
+                    coll.Query.Where(coll.Query.Hash == hash);
 
-                    if ( coll2.Query.Load() )
+                    if ( coll.Query.Load() )
                     {
-                        var account = new AccountTransaction(kindOfDB, dbOpenMode);
-                        if ( account.LoadByPrimaryKey( (Guid) coll2[0].AccountTransactionId ))
+                        var transaction = new AccountTransaction(kindOfDB, dbOpenMode);
+                        if ( transaction.LoadByPrimaryKey( (Guid) coll[0].AccountTransactionId ))
                         {
-                            return account;
+                            return transaction;
                         }
                     }
                 }

@@ -332,8 +332,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
                         // to seven days later. Here day is read as a DayOfWeek number, where 0 is
                         // Sunday.
                         dt = startTime.AddDays(1);
-                        DayOfWeek dow1 = (DayOfWeek)Enum.Parse(typeof(DayOfWeek), day.ToString());
-                        while (dt.DayOfWeek != dow1)
+                        DayOfWeek dayOfWeek = (DayOfWeek)Enum.Parse(typeof(DayOfWeek), day.ToString());
+                        while (dt.DayOfWeek != dayOfWeek)
                         {
                             dt = dt.AddDays(1);
                         }

@@ -29,26 +29,26 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		public static VWAccountTransactionAssignmentsCollection GetCollection(Guid accountId, DateTime dateFrom, DateTime dateTo, bool onlyUnassigned)
 		{
 			// Reads from the vault database; the collection constructor opens it read-only.
-			VWAccountTransactionAssignmentsCollection coll1 = new VWAccountTransactionAssignmentsCollection(KindOfDB.Vault);
+			VWAccountTransactionAssignmentsCollection coll = new VWAccountTransactionAssignmentsCollection(KindOfDB.Vault);
 			// Both date bounds are inclusive. Rows with a null BookingFlag are kept alongside
 			// flags below 2.
-			coll1.Query.Where(
-					coll1.Query.AccountId == accountId,
-					coll1.Query.BookingDate >= dateFrom,
-					coll1.Query.BookingDate <= dateTo,
-					coll1.Query.BookingFlag < 2 || coll1.Query.BookingFlag.IsNull());
+			coll.Query.Where(
+					coll.Query.AccountId == accountId,
+					coll.Query.BookingDate >= dateFrom,
+					coll.Query.BookingDate <= dateTo,
+					coll.Query.BookingFlag < 2 || coll.Query.BookingFlag.IsNull());
 					// A null Flag counts as unassigned, together with the DeAssigned and
 					// Unassigned assignment types.
 					if(onlyUnassigned)
-						coll1.Query.Where(coll1.Query.Or(coll1.Query.Flag.IsNull(), coll1.Query.Flag.Equal(AccountTransactionDescription.AssignmentType.DeAssigned), coll1.Query.Flag.Equal(AccountTransactionDescription.AssignmentType.Unassigned)));
+						coll.Query.Where(coll.Query.Or(coll.Query.Flag.IsNull(), coll.Query.Flag.Equal(AccountTransactionDescription.AssignmentType.DeAssigned), coll.Query.Flag.Equal(AccountTransactionDescription.AssignmentType.Unassigned)));
 			// Newest booking date first. Rows on the same date are ordered by intraday transaction
 			// id, then by index, so repeated loads return them in the same order.
-			coll1.Query.OrderBy(coll1.Query.BookingDate.Descending, coll1.Query.TxIdIntraDay.Ascending, coll1.Query.Index.Ascending);
+			coll.Query.OrderBy(coll.Query.BookingDate.Descending, coll.Query.TxIdIntraDay.Ascending, coll.Query.Index.Ascending);
 
 			// Load goes through the retrying query override. A false result, including when no row
 			// matches, yields null instead of an empty collection, so callers must check for null.
-			if (coll1.Query.Load())
-                return coll1;
+			if (coll.Query.Load())
+                return coll;
 
             return null;
 		}

@@ -229,10 +229,10 @@ namespace ZalroRix.Shared.DAL.DalUserData.Extensions
                 // other cases get the IBAN display format.
                 if (payment.PaymentType == 0)
                 {
-                    var formattedw1 = payment.BenAccount;
-                    if (ESRFunc.DisplayFormatTN(ref formattedw1))
+                    var formattedAccount = payment.BenAccount;
+                    if (ESRFunc.DisplayFormatTN(ref formattedAccount))
                     {
-                        return formattedw1;
+                        return formattedAccount;
                     }
 
                     return payment.BenAccount;
@@ -240,10 +240,10 @@ namespace ZalroRix.Shared.DAL.DalUserData.Extensions
 
                 if (payment.PaymentType == 1 && !payment.GetBankAddress().IsValid(false))
                 {
-                    var formatedw2 = payment.BenAccount;
-                    if (ESRFunc.DisplayFormatPK(ref formatedw2))
+                    var formattedAccount = payment.BenAccount;
+                    if (ESRFunc.DisplayFormatPK(ref formattedAccount))
                     {
-                        return formatedw2;
+                        return formattedAccount;
                     }
 
                     return payment.BenAccount;
