@@ -255,7 +255,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Tests
         [Fact]
         public void Collection_program_is_started_with_language_data_and_mandator()
         {
-            // The Inkasso program (042) is a WPF program: a stand-in script in the program's extensions32 folder
+            // The Inkasso program (ZalroRix.InkassoApp) is a WPF program: a stand-in script in the program's extensions32 folder
             // writes the command line it gets. It is started as the pane's LSV menu starts it.
             ShowPane(0);
             string program = Path.Combine(data.Folder, "Program");

@@ -9,7 +9,7 @@ using ZalroRix.Shared.GUI.Controls.PropertyGrid;
 namespace PCConfig.Tests
 {
     /// <summary>
-    /// A settings page the Configuration pane loads from Config*.dll (003, the payment defaults).
+    /// A settings page the Configuration pane loads from Config*.dll (ConfigPayments, the payment defaults).
     /// </summary>
     [Collection("UserContext")]
     public class SettingsPageTests : Installation

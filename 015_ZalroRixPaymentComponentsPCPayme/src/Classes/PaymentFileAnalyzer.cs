@@ -145,7 +145,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
 			{
 				switch (fileType.Format)
 				{
-					// 058's FileChecker names a pain.001 file by its schema (PAIN001 and its DE/AT variants).
+					// DocumentHandler's FileChecker names a pain.001 file by its schema (PAIN001 and its DE/AT variants).
 					case FileFormat.PAIN001:
 					case FileFormat.PAIN001_DE:
 					case FileFormat.PAIN001_AT:

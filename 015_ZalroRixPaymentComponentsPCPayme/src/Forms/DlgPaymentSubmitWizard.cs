@@ -495,7 +495,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
 
             if (this.sepaSupported)
             {
-                // pain.001 (PaymentFormat.Sepa is the EZAG stream of PostFinance in 022's enum, see
+                // pain.001 (PaymentFormat.Sepa is the EZAG stream of PostFinance in Shared.Core's enum, see
                 // TransferPendingPaymentsManager's format switch).
                 if (this.painEnabled)
                     paymentFormat = PaymentFormat.Pain001;
