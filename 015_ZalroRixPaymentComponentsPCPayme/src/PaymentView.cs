@@ -449,9 +449,9 @@ namespace ZalroRix.PaymentComponents.PCPayments
 
             // RefreshList takes an object, so these two calls pass a boxed int and a boxed Guid.
             // Both calls are made, in this order.
-            beneficiaryContainer1.RefreshList((object)0);
-            beneficiaryContainer1.RefreshList((object)Guid.Empty);
-            bookingTextContainer1.RefreshList((object)Guid.Empty);
+            beneficiaryContainer1.RefreshList(0);
+            beneficiaryContainer1.RefreshList(Guid.Empty);
+            bookingTextContainer1.RefreshList(Guid.Empty);
         }
 
         public void RefreshArchive(Guid paymentId)

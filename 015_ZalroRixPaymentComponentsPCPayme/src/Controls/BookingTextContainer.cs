@@ -84,7 +84,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Controls
             using (var dlg = new DlgBookingText(id))
             {
                 if (dlg.ShowDialog() == DialogResult.OK)
-                    RefreshList((object)id);
+                    RefreshList(id);
             }
         }
 
@@ -93,7 +93,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Controls
             using (var dlg = new DlgBookingText())
             {
                 if (dlg.ShowDialog() == DialogResult.OK)
-                    RefreshList((object)dlg.AddedID);
+                    RefreshList(dlg.AddedID);
             }
         }
 

@@ -465,7 +465,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Controls
                 aPictureBox.Size = pictureBoxInfo.Size;
                 aPictureBox.Image = pictureBoxInfo.Image;
                 aPictureBox.Cursor = pictureBoxInfo.Cursor;
-                aPictureBox.Tag = (object)hint;
+                aPictureBox.Tag = hint;
                 // With no hint the info icon is hidden and the list starts at the icon's x
                 // position, widened by x1 - x2 to keep its right edge where it was.
                 if (hint == string.Empty)
