@@ -700,8 +700,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Controls
 
                 olvColumnBeg.ToolTipGetter = (row) =>
                 {
-                    string strKonto = String.Empty;
-                    return strKonto;
+                    return String.Empty;
                 };
 
                 // The four thresholds create five amount groups, so the label array must have

@@ -27,8 +27,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Managers
                 try
                 {
                     var serializer = new JavaScriptSerializer();
-                    var winFibuData = serializer.Deserialize<WinFibuData>(json);
-                    return winFibuData;
+                    return serializer.Deserialize<WinFibuData>(json);
                 }
                 catch { }
             }
