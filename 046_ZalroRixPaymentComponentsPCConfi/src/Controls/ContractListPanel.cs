@@ -118,8 +118,7 @@ namespace ZalroRix.PaymentComponents.PCConfig.Controls
                         string bankClearingNumber = ((VWContract)row).ValnerelClearingNo;
                         ValnerelFinancialBusinessFunctions valnerel = new ValnerelFinancialBusinessFunctions();
 
-                        string bank = BankClearing.Instance.GetBankName(bankClearingNumber, false);
-                        return bank;
+                        return BankClearing.Instance.GetBankName(bankClearingNumber, false);
                     };
 
                     this.olvUsers.AspectGetter = delegate(object row)
