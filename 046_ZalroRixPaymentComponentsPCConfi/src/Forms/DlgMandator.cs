@@ -245,7 +245,7 @@ namespace ZalroRix.PaymentComponents.PCConfig.Forms
 			// The accounting tab is removed when the feature is off or no accounting kernel handle
 			// exists, so chbFibu stays at its loaded value and cannot be changed by the user in
 			// that case.
-			if (!UserContext.Instance.IsEnabled(Feature.MandatorFibu) || UserContext.Instance.WinFibuKernel == (IntPtr)0)
+			if (!UserContext.Instance.IsEnabled(Feature.MandatorFibu) || UserContext.Instance.WinFibuKernel == IntPtr.Zero)
 			{
 				tabControl1.TabPages.Remove(tabFibu);
 			}
