@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022;
 using Sellaza.Welletro.DocumentHandler.Resources;
 using System.Text.RegularExpressions;
-using tmpStatusCode = ZalroRix.PaymentComponents.PCPayments.Classes.Pain002Feedback.StatusCode;
+using Pain002StatusCode = ZalroRix.PaymentComponents.PCPayments.Classes.Pain002Feedback.StatusCode;
 
 namespace ZalroRix.PaymentComponents.PCPayments.Controls
 {
@@ -22,7 +22,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Controls
                 string statusReasonCode = string.Empty;
                 string statusReasonInfo = string.Empty;
                 string statusInfoText;
-                tmpStatusCode status;
+                Pain002StatusCode status;
                 string addInfo, desc;
                 Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.Enums.StatusReasonCode ec = default(Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.Enums.StatusReasonCode);
 
@@ -39,7 +39,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Controls
 
                     // Without a status flag the line shows only the timestamp and, if present, the
                     // reason text.
-                    status = tmpStatusCode.Undefined;
+                    status = Pain002StatusCode.Undefined;
                     if (info.SELLAZAStatusFlag.HasValue)
                     {
                         status = ZalroRix.PaymentComponents.PCPayments.Classes.Pain002Feedback.GetStatus(info.SELLAZAStatusFlag);
@@ -49,7 +49,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Controls
 
                     // Accepted lines never get reason text; any other status, including Undefined,
                     // appends the status text when it is present.
-                    if (status != tmpStatusCode.Accepted && (! String.IsNullOrEmpty(info.SELLAZAStatusText)))
+                    if (status != Pain002StatusCode.Accepted && (! String.IsNullOrEmpty(info.SELLAZAStatusText)))
                     {
                         // Reset per line because these variables are declared outside the loop.
                         statusReasonCode = string.Empty;
