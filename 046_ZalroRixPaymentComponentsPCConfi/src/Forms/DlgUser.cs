@@ -87,9 +87,9 @@ namespace ZalroRix.PaymentComponents.PCConfig.Forms
 			// This setting is read once per dialog. It decides whether unassigned clients start
 			// with every permission granted.
 			this.grantAllRights = Shared.DAL.DalUserData.GlobalSettings.GetProfileBoolean("CommonApplicationProperties", "GrantUserPermissions", Defaults.DefaultgrantPermissions, null, false);
-			foreach (TabPage current in this.tabControl1.TabPages)
+			foreach (TabPage tabPage in this.tabControl1.TabPages)
 			{
-				current.BackColor = ColorSettings.GlobalBackColor;
+				tabPage.BackColor = ColorSettings.GlobalBackColor;
 			}
 			this.cpanMandator.BackColor = ColorSettings.GlobalPanelBackColor;
 			this.cpanContract.BackColor = ColorSettings.GlobalPanelBackColor;
@@ -152,17 +152,17 @@ namespace ZalroRix.PaymentComponents.PCConfig.Forms
 			});
 			if (vWContractUserCollection.Query.Load())
 			{
-				foreach (VWContractUser current in vWContractUserCollection)
+				foreach (VWContractUser contractUser in vWContractUserCollection)
 				{
-					if (!string.IsNullOrEmpty(current.ContractNo))
+					if (!string.IsNullOrEmpty(contractUser.ContractNo))
 					{
-						this.lbContract2.Items.Add(new PropertyListBoxItem(current.ContractNo, current.ContractId.Value));
+						this.lbContract2.Items.Add(new PropertyListBoxItem(contractUser.ContractNo, contractUser.ContractId.Value));
 					}
 					else
 					{
-						if (current.ContractName != null)
+						if (contractUser.ContractName != null)
 						{
-							this.lbContract2.Items.Add(new PropertyListBoxItem(current.ContractName, current.ContractId.Value));
+							this.lbContract2.Items.Add(new PropertyListBoxItem(contractUser.ContractName, contractUser.ContractId.Value));
 						}
 					}
 				}
@@ -171,34 +171,34 @@ namespace ZalroRix.PaymentComponents.PCConfig.Forms
 			ContractCollection contractCollection = new ContractCollection(KindOfDB.MSSql);
 			if (contractCollection.LoadAllRelevant())
 			{
-				foreach (Contract current2 in contractCollection)
+				foreach (Contract contract in contractCollection)
 				{
-					bool flag = false;
+					bool isAssigned = false;
 					// Contracts already assigned to this user go only to the right list, so no
 					// contract shows in both. Ids are matched only when ContractId has a value.
 					foreach (PropertyListBoxItem propertyListBoxItem in this.lbContract2.Items)
 					{
-						int? contractId = current2.ContractId;
+						int? contractId = contract.ContractId;
 						int id = propertyListBoxItem.Id;
 						if (contractId.GetValueOrDefault() == id && contractId.HasValue)
 						{
-							flag = true;
+							isAssigned = true;
 							break;
 						}
 					}
-					if (!flag)
+					if (!isAssigned)
 					{
 						// The contract number is the display text. The name is used only when
 						// there is no number, and a contract with neither is not listed.
-						if (!string.IsNullOrEmpty(current2.ContractNo))
+						if (!string.IsNullOrEmpty(contract.ContractNo))
 						{
-							this.lbContract1.Items.Add(new PropertyListBoxItem(current2.ContractNo, current2.ContractId.Value));
+							this.lbContract1.Items.Add(new PropertyListBoxItem(contract.ContractNo, contract.ContractId.Value));
 						}
 						else
 						{
-							if (current2.ContractName != null)
+							if (contract.ContractName != null)
 							{
-								this.lbContract1.Items.Add(new PropertyListBoxItem(current2.ContractName, current2.ContractId.Value));
+								this.lbContract1.Items.Add(new PropertyListBoxItem(contract.ContractName, contract.ContractId.Value));
 							}
 						}
 					}
@@ -212,60 +212,59 @@ namespace ZalroRix.PaymentComponents.PCConfig.Forms
 			});
 			if (vWUserMandatorCollection.Query.Load())
 			{
-				foreach (VWUserMandator current3 in vWUserMandatorCollection)
+				foreach (VWUserMandator userMandator in vWUserMandatorCollection)
 				{
-					PropertyListBoxItem propertyListBoxItem2 = new PropertyListBoxItem(current3.Mandator, current3.MandatorId.Value);
-					MandatorUserPermissionCollection permissionsForMandatorUser = MandatorUserPermission.GetPermissionsForMandatorUser(current3.MandatorId.Value, nUserId);
+					PropertyListBoxItem mandatorItem = new PropertyListBoxItem(userMandator.Mandator, userMandator.MandatorId.Value);
+					MandatorUserPermissionCollection permissionsForMandatorUser = MandatorUserPermission.GetPermissionsForMandatorUser(userMandator.MandatorId.Value, nUserId);
 					if (permissionsForMandatorUser != null)
 					{
 						// Each stored permission becomes a granted PermissionItem. If the
 						// collection is null, m_oPermit keeps the value set by the
 						// PropertyListBoxItem constructor.
-						propertyListBoxItem2.m_oPermit = Array.CreateInstance(typeof(PermissionItem), permissionsForMandatorUser.Count);
-						int num = 0;
-						foreach (MandatorUserPermission current4 in permissionsForMandatorUser)
+						mandatorItem.m_oPermit = Array.CreateInstance(typeof(PermissionItem), permissionsForMandatorUser.Count);
+						int permissionIndex = 0;
+						foreach (MandatorUserPermission permission in permissionsForMandatorUser)
 						{
-							Type typeFromHandle = typeof(ComponentPermission);
-							int? permissionEnum = current4.PermissionEnum;
+							int? permissionEnum = permission.PermissionEnum;
 							// PermissionEnum is parsed through its string form. A null value gives
 							// an empty string, and Enum.Parse throws on it instead of skipping the
 							// row.
-							ComponentPermission value = (ComponentPermission)Enum.Parse(typeFromHandle, permissionEnum.ToString());
-							propertyListBoxItem2.m_oPermit.SetValue(new PermissionItem(value, true), num);
-							num++;
+							ComponentPermission value = (ComponentPermission)Enum.Parse(typeof(ComponentPermission), permissionEnum.ToString());
+							mandatorItem.m_oPermit.SetValue(new PermissionItem(value, true), permissionIndex);
+							permissionIndex++;
 						}
 					}
-					this.lbMand2.Items.Add(propertyListBoxItem2);
+					this.lbMand2.Items.Add(mandatorItem);
 				}
 			}
 			this.lbMand1.Items.Clear();
 			MandatorCollection mandatorCollection = new MandatorCollection(KindOfDB.MSSql);
 			if (mandatorCollection.LoadAll())
 			{
-				foreach (Mandator current5 in mandatorCollection)
+				foreach (Mandator mandator in mandatorCollection)
 				{
-					bool flag2 = false;
-					foreach (PropertyListBoxItem propertyListBoxItem3 in this.lbMand2.Items)
+					bool isAssigned = false;
+					foreach (PropertyListBoxItem assignedItem in this.lbMand2.Items)
 					{
-						int? mandatorId = current5.MandatorId;
-						int id = propertyListBoxItem3.Id;
+						int? mandatorId = mandator.MandatorId;
+						int id = assignedItem.Id;
 						if (mandatorId.GetValueOrDefault() == id && mandatorId.HasValue)
 						{
-							flag2 = true;
+							isAssigned = true;
 							break;
 						}
 					}
-					if (!flag2)
+					if (!isAssigned)
 					{
-						PropertyListBoxItem propertyListBoxItem4 = new PropertyListBoxItem(current5.Name, current5.MandatorId.Value);
+						PropertyListBoxItem mandatorItem = new PropertyListBoxItem(mandator.Name, mandator.MandatorId.Value);
 						// Clients that are not assigned start with all permissions granted when
 						// GrantUserPermissions is set. Moving one to the right list keeps those
 						// permissions.
 						if (this.grantAllRights)
 						{
-							Permission.CreatePositivePermissionList(ref propertyListBoxItem4.m_oPermit);
+							Permission.CreatePositivePermissionList(ref mandatorItem.m_oPermit);
 						}
-						this.lbMand1.Items.Add(propertyListBoxItem4);
+						this.lbMand1.Items.Add(mandatorItem);
 					}
 				}
 			}
@@ -300,17 +299,17 @@ namespace ZalroRix.PaymentComponents.PCConfig.Forms
 			ContractCollection contractCollection = new ContractCollection(KindOfDB.MSSql);
 			if (contractCollection.LoadAllRelevant())
 			{
-				foreach (Contract current in contractCollection)
+				foreach (Contract contract in contractCollection)
 				{
-					if (!string.IsNullOrEmpty(current.ContractNo))
+					if (!string.IsNullOrEmpty(contract.ContractNo))
 					{
-						this.lbContract1.Items.Add(new PropertyListBoxItem(current.ContractNo, current.ContractId.Value));
+						this.lbContract1.Items.Add(new PropertyListBoxItem(contract.ContractNo, contract.ContractId.Value));
 					}
 					else
 					{
-						if (current.ContractName != null)
+						if (contract.ContractName != null)
 						{
-							this.lbContract1.Items.Add(new PropertyListBoxItem(current.ContractName, current.ContractId.Value));
+							this.lbContract1.Items.Add(new PropertyListBoxItem(contract.ContractName, contract.ContractId.Value));
 						}
 					}
 				}
@@ -318,9 +317,9 @@ namespace ZalroRix.PaymentComponents.PCConfig.Forms
 			MandatorCollection mandatorCollection = new MandatorCollection(KindOfDB.MSSql);
 			if (mandatorCollection.LoadAll())
 			{
-				foreach (Mandator current2 in mandatorCollection)
+				foreach (Mandator mandator in mandatorCollection)
 				{
-					PropertyListBoxItem propertyListBoxItem = new PropertyListBoxItem(current2.Name, current2.MandatorId.Value);
+					PropertyListBoxItem propertyListBoxItem = new PropertyListBoxItem(mandator.Name, mandator.MandatorId.Value);
 					if (this.grantAllRights)
 					{
 						Permission.CreatePositivePermissionList(ref propertyListBoxItem.m_oPermit);
@@ -447,12 +446,12 @@ namespace ZalroRix.PaymentComponents.PCConfig.Forms
 				// lbContract2 and lbMand2 hold the assigned items, and they are saved in full.
 				// Whatever is missing from these lists is passed to the save methods as
 				// unassigned.
-				PropertyListBoxItem[] array = new PropertyListBoxItem[this.lbContract2.Items.Count];
-				this.lbContract2.Items.CopyTo(array, 0);
-				UserContract.SaveContractsForUserId(this.userID, array);
-				PropertyListBoxItem[] array2 = new PropertyListBoxItem[this.lbMand2.Items.Count];
-				this.lbMand2.Items.CopyTo(array2, 0);
-				MandatorUser.SaveMandatorsForUserId(this.userID, array2);
+				PropertyListBoxItem[] contractItems = new PropertyListBoxItem[this.lbContract2.Items.Count];
+				this.lbContract2.Items.CopyTo(contractItems, 0);
+				UserContract.SaveContractsForUserId(this.userID, contractItems);
+				PropertyListBoxItem[] mandatorItems = new PropertyListBoxItem[this.lbMand2.Items.Count];
+				this.lbMand2.Items.CopyTo(mandatorItems, 0);
+				MandatorUser.SaveMandatorsForUserId(this.userID, mandatorItems);
 				eSTransactionScope.Complete();
 				result = true;
 			}
