@@ -116,7 +116,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
 
                 // Bit 1 of Flag marks the payment as urgent, and urgent payments get the salary
                 // purpose code just like salary payments.
-                bool urgent = payment.Flag.HasValue && (payment.Flag.Value & (byte)1) == 1;
+                bool urgent = payment.Flag.HasValue && (payment.Flag.Value & 1) == 1;
                 if ((payment.Salary.HasValue && payment.Salary.Value) | urgent)
                     transaction.Purpose = Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.Enums.PurposeCode.SalaryPayment;
 

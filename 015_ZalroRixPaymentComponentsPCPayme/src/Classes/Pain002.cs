@@ -522,7 +522,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
                 pain002.GroupHeader = new Pain002GroupHeader();
                 pain002.GroupHeader.CreationDateTime = d.CreatedAt;
                 IdentifierPainDocument docElement = new IdentifierPainDocument();
-                ((IIdentifier)docElement).Deserialize(d.Identifier);
+                docElement.Deserialize(d.Identifier);
                 pain002.GroupHeader.MessageIdentification = docElement.MsgId;
                 if (d.Initiator != null)
                 {

@@ -181,7 +181,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
         public void FillDebitorAccounts(ComboBox comboBox = null)
         {
             DataTable data;
-            Account.GetAccountsSortedForDropdown(out data, (string)null, null, DebitAccountType.All, false);
+            Account.GetAccountsSortedForDropdown(out data, null, null, DebitAccountType.All, false);
             // The blank row gives the combo an empty choice. It has no account number, so it never
             // enters the maps.
             DataRow emptyRow = data.NewRow();

@@ -317,10 +317,10 @@ namespace ZalroRix.PaymentComponents.PCPayments.Controls
                         ((ToolStripMenuItem)ti).Checked = this.listViewDataSet.View == System.Windows.Forms.View.Details;
                         break;
                     case "PDF":
-                        ti.Image = (Image)ZalroRix.Shared.Core.Utilities.GetStandardIcon("pdf");
+                        ti.Image = ZalroRix.Shared.Core.Utilities.GetStandardIcon("pdf");
                         break;
                     case "HTML":
-                        ti.Image = (Image)ZalroRix.Shared.Core.Utilities.GetStandardIcon("html");
+                        ti.Image = ZalroRix.Shared.Core.Utilities.GetStandardIcon("html");
                         break;
                 }
             }
@@ -652,7 +652,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Controls
                                 // Type 0 uses the TN format and type 1 the PK format. A type 1 row
                                 // with a valid bank address gets IBAN format instead. Other types
                                 // show the raw account, and a failed format keeps the raw text.
-                                if ((int?)iType == 0)
+                                if (iType == 0)
                                 {
                                     string tstrKonto = strKonto;
                                     if (ESRFunc.DisplayFormatTN(ref tstrKonto))
@@ -660,7 +660,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Controls
                                 }
                                 else
                                 {
-                                    if ((int?)iType == 1)
+                                    if (iType == 1)
                                     {
                                         if (!((VWArchiv)row).GetBankAddress().IsValid(false))
                                         {

@@ -85,7 +85,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Controls
 
         public void RefreshList()
         {
-            RefreshList((List<object>)this.listViewDataSet.SelectedTags);
+            RefreshList(this.listViewDataSet.SelectedTags);
         }
 
         /// <summary>
@@ -382,8 +382,8 @@ namespace ZalroRix.PaymentComponents.PCPayments.Controls
             ToolStripDropDownItem TPRINT = (ToolStripDropDownItem)sender;
             // Icons are set each time the drop-down opens, so they follow the current standard
             // icon set.
-            TPDF.Image = (System.Drawing.Image)Utilities.GetStandardIcon("pdf");
-            THTML.Image = (System.Drawing.Image)Utilities.GetStandardIcon("html");
+            TPDF.Image = Utilities.GetStandardIcon("pdf");
+            THTML.Image = Utilities.GetStandardIcon("html");
         }
 
         private void OnPrepareClick(object sender, EventArgs e)

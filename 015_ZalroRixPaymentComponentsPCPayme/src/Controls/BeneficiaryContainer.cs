@@ -291,7 +291,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Controls {
 
     private void CNEWPAY_Click(object sender, EventArgs e) {
       if (this.listViewDataSet.SelectedItem != null) {
-        Beneficiary ben = (Beneficiary)((OLVListItem)this.listViewDataSet.SelectedItem).RowObject;
+        Beneficiary ben = (Beneficiary)this.listViewDataSet.SelectedItem.RowObject;
         if (this.AddNewPayment != null) {
           this.AddNewPayment(ben.BeneficiaryID.GetSafeGuid());
         }

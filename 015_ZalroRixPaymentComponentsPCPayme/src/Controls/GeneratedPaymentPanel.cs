@@ -115,7 +115,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Controls
 				{
 					int iResult = 0;
 
-					int? paymentType = (int?)((VWPayment)row).PaymentType;
+					int? paymentType = ((VWPayment)row).PaymentType;
 					// Payment types from ESR through ESFIleWithData use their own numeric value as
 					// the image index, so that enum range must stay aligned with the first entries
 					// of imageList1; other types map to the fixed indexes below, and unknown types

@@ -572,11 +572,11 @@ namespace ZalroRix.PaymentComponents.PCPayments.Controls
                                 break;
 
                             case "PDF":
-                                item.Image = (Image)Utilities.GetStandardIcon("pdf");
+                                item.Image = Utilities.GetStandardIcon("pdf");
                                 break;
 
                             case "HTML":
-                                item.Image = (Image)Utilities.GetStandardIcon("html");
+                                item.Image = Utilities.GetStandardIcon("html");
                                 break;
                         }
                     }
@@ -688,7 +688,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Controls
             {
                 #region Spalten
 
-                olvColumnBeg.ImageGetter = (ImageGetterDelegate)(row =>
+                olvColumnBeg.ImageGetter = row =>
                     {
                         // The payment type is first turned into an icon index, then mapped onto
                         // imageList1, which holds only the indices 0 to 13. Indices 0 to 5 pass
@@ -743,7 +743,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Controls
                             return 4;
                         }
                         return 0;
-                    });
+                    };
 
                 olvColumnBeg.ToolTipGetter = row =>
                 {
@@ -759,7 +759,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Controls
                     return strKonto;
                 };
 
-                olvColumnVisum.AspectGetter = (AspectGetterDelegate)(row =>
+                olvColumnVisum.AspectGetter = row =>
                 {
                     // The visum aspect value selects an image in the MappedImageRenderer below. 0
                     // means no visa, 1 and 2 mean one visa, and 3 and 4 mean two visas. The higher
@@ -775,7 +775,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Controls
                     }
 
                     return 0;
-                });
+                };
 
                 // The group boundaries 1, 2 and 3 split the aspect values 0 to 4 into four groups,
                 // one title each. Values 3 and 4 share the last group.
@@ -797,7 +797,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Controls
 
                 // GetSafeInt turns a missing DocType into a number, so that the map below can
                 // match it. Value 0 maps to no image.
-                olvColumnSource.AspectGetter = (AspectGetterDelegate)(row => Utilities.GetSafeInt(((VWPayment)row).DocType));
+                olvColumnSource.AspectGetter = row => Utilities.GetSafeInt(((VWPayment)row).DocType);
 
                 olvColumnSource.Renderer = new MappedImageRenderer(new Object[] { 1, Images.paynet,
                                                                                   2, Images.paynet_gs,
@@ -817,13 +817,13 @@ namespace ZalroRix.PaymentComponents.PCPayments.Controls
                                              });
 
 
-                olvColumnBeg.AspectGetter = (AspectGetterDelegate)(row => ((VWPayment)row).GetBeneficiaryAddress().ToDisplayText(", "));
+                olvColumnBeg.AspectGetter = row => ((VWPayment)row).GetBeneficiaryAddress().ToDisplayText(", ");
 
-                olvColumnTermin.AspectGetter = (AspectGetterDelegate)(row => ((VWPayment)row).DueDate);
+                olvColumnTermin.AspectGetter = row => ((VWPayment)row).DueDate;
 
-                olvColumnWaehrung.AspectGetter = (AspectGetterDelegate)(row => ((VWPayment)row).Currency);
+                olvColumnWaehrung.AspectGetter = row => ((VWPayment)row).Currency;
 
-                olvColumnBetrag.AspectGetter = (AspectGetterDelegate)(row => ((VWPayment)row).Amount);
+                olvColumnBetrag.AspectGetter = row => ((VWPayment)row).Amount;
 
                 olvColumnBegKonto.AspectGetter = row =>
                 {
@@ -1981,7 +1981,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Controls
             }
 
             //hole die Zahlung des angewählten Items
-            VWPayment dataRow = (VWPayment)((OLVListItem)listViewDataSet.SelectedItem).RowObject;
+            VWPayment dataRow = (VWPayment)listViewDataSet.SelectedItem.RowObject;
 
             //Click Event für die Spalte mit dem Einzel/Doppel- Visum-Icon
             OnMouseClickVisum(sender, e, this.listViewDataSet, this.olvColumnVisum, dataRow.VisumUser1, dataRow.VisumUser2);

@@ -154,7 +154,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Controls
                 // Iterate over DSNs of items that should be set as selected...
                 for (int i = 0; i < DSNs.GetLength(0); i++)
                 {
-                    if (((esStandingOrder)st).Id == DSNs[i])
+                    if (st.Id == DSNs[i])
                     {
                         numItemsSet++;
                         item.Selected = true;
@@ -523,11 +523,11 @@ namespace ZalroRix.PaymentComponents.PCPayments.Controls
                             break;
 
                         case "PDF":
-                            tsi.Image = (Image)Utilities.GetStandardIcon("pdf");
+                            tsi.Image = Utilities.GetStandardIcon("pdf");
                             break;
 
                         case "HTML":
-                            tsi.Image = (Image)Utilities.GetStandardIcon("html");
+                            tsi.Image = Utilities.GetStandardIcon("html");
                             break;
                     }
                 }
@@ -1217,11 +1217,11 @@ namespace ZalroRix.PaymentComponents.PCPayments.Controls
                     {
                         // Value throws when StandingOrderType is null. Types without a case here
                         // leave result as Cancel, so nothing happens.
-                        int type = ((esStandingOrder)currentStandingOrder).StandingOrderType.Value;
+                        int type = currentStandingOrder.StandingOrderType.Value;
                         Boolean readOnly = false;
 
                         //Only to the fields different from 0 will be written in the dialogbox.
-                        Guid id = Utilities.GetSafeGuid(((esStandingOrder)currentStandingOrder).Id);
+                        Guid id = Utilities.GetSafeGuid(currentStandingOrder.Id);
 
                         if (id != Guid.Empty)
                         {
@@ -1573,35 +1573,35 @@ namespace ZalroRix.PaymentComponents.PCPayments.Controls
             if (beneficiary != null)
             {
                 //Get the value from the enum, that corresponds to the passed value
-                PaymentType type = (PaymentType)Enum.Parse(typeof(PaymentType), ((esBeneficiary)beneficiary).PaymentType.ToString());
+                PaymentType type = (PaymentType)Enum.Parse(typeof(PaymentType), beneficiary.PaymentType.ToString());
                 
                 switch (type)
                 {
                     case PaymentType.ESR:
-                        AddESR(string.Empty, ((esBeneficiary)beneficiary).BenAccount, 0, ((esBeneficiary)beneficiary).Currency, Guid.Empty, string.Empty, string.Empty, false);
+                        AddESR(string.Empty, beneficiary.BenAccount, 0, beneficiary.Currency, Guid.Empty, string.Empty, string.Empty, false);
                         break;
 
                     // ESScr beneficiaries open the ESR dialog with the bank account and the
                     // beneficiary id, while plain ESR uses BenAccount and no id.
                     case PaymentType.ESScr:
-                        AddESR(string.Empty, ((esBeneficiary)beneficiary).BankAccount, 0, ((esBeneficiary)beneficiary).Currency, beneficiaryID, string.Empty, string.Empty, false);
+                        AddESR(string.Empty, beneficiary.BankAccount, 0, beneficiary.Currency, beneficiaryID, string.Empty, string.Empty, false);
                         break;
 
                     case PaymentType.ES:
-                        tempFlag = Payment.GetPaymentFlag(((esBeneficiary)beneficiary).Flag);
-                        AddES(string.Empty, ((esBeneficiary)beneficiary).BenAccount, 0, ((esBeneficiary)beneficiary).Currency, tempFlag, Guid.Empty, string.Empty, string.Empty, string.Empty, false);
+                        tempFlag = Payment.GetPaymentFlag(beneficiary.Flag);
+                        AddES(string.Empty, beneficiary.BenAccount, 0, beneficiary.Currency, tempFlag, Guid.Empty, string.Empty, string.Empty, string.Empty, false);
                         break;
 
                     case PaymentType.BC:
                     case PaymentType.EVVIZA:
-                        AddBank(string.Empty, ((esBeneficiary)beneficiary).BenAccount, 0, ((esBeneficiary)beneficiary).Currency, false, Utilities.GetSafeGuid(((esBeneficiary)beneficiary).BeneficiaryID));
+                        AddBank(string.Empty, beneficiary.BenAccount, 0, beneficiary.Currency, false, Utilities.GetSafeGuid(beneficiary.BeneficiaryID));
                         break;
 
                     // Both WIR kinds open the plain bank dialog with the beneficiary's own
                     // currency, not forced to CHW.
                     case PaymentType.WIR:
                     case PaymentType.WIRD:
-                        AddBank(string.Empty, ((esBeneficiary)beneficiary).BenAccount, 0, ((esBeneficiary)beneficiary).Currency, false, Utilities.GetSafeGuid(((esBeneficiary)beneficiary).BeneficiaryID));
+                        AddBank(string.Empty, beneficiary.BenAccount, 0, beneficiary.Currency, false, Utilities.GetSafeGuid(beneficiary.BeneficiaryID));
                         break;
 
                     case PaymentType.BCN:
@@ -1610,7 +1610,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Controls
                     case PaymentType.BCNCOV:
                     case PaymentType.BCNCASH:
                     case PaymentType.BCR:
-                        AddBankAusland(string.Empty, ((esBeneficiary)beneficiary).BenAccount, 0, ((esBeneficiary)beneficiary).Currency, false, beneficiaryID);
+                        AddBankAusland(string.Empty, beneficiary.BenAccount, 0, beneficiary.Currency, false, beneficiaryID);
                         break;
                 }
             }
@@ -1744,7 +1744,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Controls
                 SelectedStandingOrder = standingOrder;
                 selectedCount++;
 
-                selectedAmount += Utilities.GetSafeDecimal(((esStandingOrder)standingOrder).Amount);
+                selectedAmount += Utilities.GetSafeDecimal(standingOrder.Amount);
             }
             if (PendingChanged != null)
             {

@@ -111,7 +111,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
                 // Round-trips the stored short through its name so paymentType holds the enum
                 // member; a stored number with no matching member makes Enum.Parse throw.
                 paymentType = (Constants.PaymentType) Enum.Parse(typeof(Constants.PaymentType), b.PaymentType.ToString());
-                pictureBox1.Image = (Image)imageList1.Images[Beneficiary.GetTypeIconIndex(b)];
+                pictureBox1.Image = imageList1.Images[Beneficiary.GetTypeIconIndex(b)];
                 lblType.Text = Beneficiary.GetTypeText(b);
                 tbAccount.Text = Beneficiary.GetBenAccount(b);
                 lblAccount.Text = tbAccount.Text;

@@ -75,7 +75,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
         {
             if (listViewDataSet.SelectedItem != null)
             {
-                RawFileInfo info = (RawFileInfo)((OLVListItem)listViewDataSet.SelectedItem).RowObject;
+                RawFileInfo info = (RawFileInfo)listViewDataSet.SelectedItem.RowObject;
                 try
                 {
                     // Marked read before opening, so a file that fails to open still shows as

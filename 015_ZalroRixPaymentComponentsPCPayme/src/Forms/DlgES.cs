@@ -624,7 +624,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
 			if (dialog.ShowDialog() == DialogResult.OK)
 			{
 				this.tbBC.Text = dialog.EntryBC;
-				this.plzAddress1.Address = (AddressBase)dialog.BankAddress;
+				this.plzAddress1.Address = dialog.BankAddress;
 
 				if (!this.plzAddress2.Address.IsValid(false))
 				{

@@ -120,9 +120,9 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
         private void DlgEbppGutschrift_Load(object sender, EventArgs e)
         {
             // Anzeigen von Icon für PDF- / HTML-Link
-            this.pbPdf.Image = (System.Drawing.Image)Utilities.GetStandardIcon("pdf");
-            this.pbHtml.Image = (System.Drawing.Image)Utilities.GetStandardIcon("html");
-            this.pbXml.Image = (System.Drawing.Image)Utilities.GetStandardIcon("xml");
+            this.pbPdf.Image = Utilities.GetStandardIcon("pdf");
+            this.pbHtml.Image = Utilities.GetStandardIcon("html");
+            this.pbXml.Image = Utilities.GetStandardIcon("xml");
 
             PrepareEbppControls(Utilities.GetSafeInt(this.ebpp.DocType), Utilities.GetSafeDateTime(this.ebpp.InDate),
                 Utilities.GetSafeString(this.ebpp.DetailLink1), Utilities.GetSafeBool(this.ebpp.XmlAvailable),

@@ -204,7 +204,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms {
             if ((sender as CheckBox).Checked) {
                 this.cbDebitAccounts.Focus();
                 if (this.formShown) {
-                    (this.cbDebitAccounts.Combobox as ComboBox).DroppedDown = true;
+                    this.cbDebitAccounts.Combobox.DroppedDown = true;
                 }
             }
         }
@@ -238,7 +238,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms {
             if ((sender as CheckBox).Checked) {
                 this.cbBookingtexts1.Focus();
                 if (this.formShown) {
-                    (this.cbBookingtexts1 as ComboBox).DroppedDown = true;
+                    this.cbBookingtexts1.DroppedDown = true;
                 }
             }
         }
@@ -262,7 +262,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms {
             if ((sender as CheckBox).Checked) {
                 this.cbCurrencies.Focus();
                 if (this.formShown) {
-                    (this.cbCurrencies.ComboBox as ComboBox).DroppedDown = true;
+                    this.cbCurrencies.ComboBox.DroppedDown = true;
                 }
             }
         }
@@ -275,7 +275,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms {
                 // field is a separate control enabled by the same box.
                 this.cbCompareAmount.Focus();
                 if (this.formShown) {
-                    (this.cbCompareAmount as ComboBox).DroppedDown = true;
+                    this.cbCompareAmount.DroppedDown = true;
                 }
             }
         }

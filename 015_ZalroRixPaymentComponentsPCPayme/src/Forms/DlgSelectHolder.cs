@@ -151,7 +151,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
 				// Each row's Tag carries the payee ID.
 				listViewDataSet.RowFormatter = delegate( OLVListItem olvi )
 				{
-					( olvi as ListViewItem ).Tag = ( olvi.RowObject as Beneficiary ).BeneficiaryID;
+					olvi.Tag = ( olvi.RowObject as Beneficiary ).BeneficiaryID;
 				};
 
 				listViewDataSet.DataSource = bcol;

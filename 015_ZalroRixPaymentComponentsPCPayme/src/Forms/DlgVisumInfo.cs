@@ -32,7 +32,7 @@ public class DlgVisumInfo : DlgParent
 
     private void DlgVisumInfo_Load(object sender, EventArgs e)
     {
-        this.pictureBox1.Image = (Image) SystemIcons.Information.ToBitmap();
+        this.pictureBox1.Image = SystemIcons.Information.ToBitmap();
         // Place the window above and left of the pointer with a 10-pixel gap, e.g. pointer
         // (500,300), size 200x100 gives (290,190).
         this.Location = new Point(this.mousePosition.X - (this.Size.Width + 10), this.mousePosition.Y - (this.Size.Height + 10));

@@ -563,8 +563,8 @@ namespace ZalroRix.PaymentComponents.PCPayments.Managers
       if (dueDatesOfExistingPayments != null && dueDatesOfExistingPayments.Any())
       {
         //  Gibt es Zahlungen die Generiert wurden die ein Datum haben die maximal die halbe Anzahl der Tage der Period abweichen (abgeschnitten).
-        var daysToAddNegative = ((int)(periodInDays / 2)) * -1;
-        var maxDays = ((int)(periodInDays / 2));
+        var daysToAddNegative = (periodInDays / 2) * -1;
+        var maxDays = (periodInDays / 2);
 
         var minDueDate = dueDate.AddDays(daysToAddNegative);
         var maxDueDate = dueDate.AddDays(maxDays);
