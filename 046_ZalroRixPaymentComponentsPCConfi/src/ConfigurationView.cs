@@ -658,13 +658,13 @@ namespace ZalroRix.PaymentComponents.PCConfig {
 
 		private void ClientMenu2_DropDownItemClicked(object sender, ToolStripItemClickedEventArgs e) {
 			if (clientContainer1.Visible)
-				((ZalroRix.Shared.GUI.Controls.ListPanelParent)clientContainer1.ListPanel).HandleViewDropDownEvent(e);
+				clientContainer1.ListPanel.HandleViewDropDownEvent(e);
 		}
 
 		private void ClientMenu2_DropDownOpening(object sender, EventArgs e) {
 			ToolStripDropDownItem ts = (ToolStripDropDownItem)sender;
 			if (clientContainer1.Visible)
-				((ZalroRix.Shared.GUI.Controls.ListPanelParent)clientContainer1.ListPanel).HandleViewDropDown(ts.DropDownItems);
+				clientContainer1.ListPanel.HandleViewDropDown(ts.DropDownItems);
 		}
 
 		private void ClientMenu2Sort_DropDownItemClicked(object sender, ToolStripItemClickedEventArgs e) {

@@ -150,7 +150,7 @@ namespace ZalroRix.PaymentComponents.PCConfig.Controls
 
             // Passing the existing ContractId makes the dialog edit that contract instead of
             // creating one.
-            DlgContract f = new DlgContract(Utilities.GetSafeInt(((esVWContract)contract).ContractId), contractNumber, clearingNumber, language, accountId, valnerelContractId);
+            DlgContract f = new DlgContract(Utilities.GetSafeInt(contract.ContractId), contractNumber, clearingNumber, language, accountId, valnerelContractId);
 
             if (f.ShowDialog() == DialogResult.OK)
             {

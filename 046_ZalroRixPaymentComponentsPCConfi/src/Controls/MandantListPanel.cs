@@ -347,7 +347,7 @@ namespace ZalroRix.PaymentComponents.PCConfig.Controls
                         {
                             try
                             {
-                                Mandator.DeleteMandator((long)perMandator.MandatorId.Value);
+                                Mandator.DeleteMandator(perMandator.MandatorId.Value);
                             }
                             catch (ObjectsNotDeletableException ex)
                             {
