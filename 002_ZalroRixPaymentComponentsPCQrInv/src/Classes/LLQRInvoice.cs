@@ -190,7 +190,7 @@ namespace ZalroRix.PaymentComponents.PCQrInvoice.Classes
                     // With a non-empty list, the reference count wins over Quantity. With an empty
                     // list and references on, references[i] would fail.
                     int    loopValue         = references?.Count > 0 ? references.Count : this.Model.InvoiceSeries.Quantity;
-                    DlgWaitWindow wiatWindow = new DlgWaitWindow(!print ? Strings.QrInvoicesExportingProgressMsg : Strings.QrInvoicesExportingMergedProgressMsg, true, false, (DoWorkEventHandler)null, (RunWorkerCompletedEventHandler)null, !print ? "..." : string.Empty, null, null, null);
+                    DlgWaitWindow wiatWindow = new DlgWaitWindow(!print ? Strings.QrInvoicesExportingProgressMsg : Strings.QrInvoicesExportingMergedProgressMsg, true, false, null, null, !print ? "..." : string.Empty, null, null, null);
                     wiatWindow.SetTextAlignementAndSize(ContentAlignment.TopLeft, 500, false, !print);
 
                     try
@@ -321,7 +321,7 @@ namespace ZalroRix.PaymentComponents.PCQrInvoice.Classes
                     var    orgInvoicingModel = this.Model.Clone();
                     string qrSimpleString    = this.Model.QrCode;
                     int    loopValue         = importedObjects?.Count > 0 ? importedObjects.Count : 0;
-                    DlgWaitWindow wiatWindow = new DlgWaitWindow(!print ? Strings.QrInvoicesExportingProgressMsg : Strings.QrInvoicesExportingMergedProgressMsg, true, false, (DoWorkEventHandler)null, (RunWorkerCompletedEventHandler)null, !print ? "..." : string.Empty, null, null, null);
+                    DlgWaitWindow wiatWindow = new DlgWaitWindow(!print ? Strings.QrInvoicesExportingProgressMsg : Strings.QrInvoicesExportingMergedProgressMsg, true, false, null, null, !print ? "..." : string.Empty, null, null, null);
                     wiatWindow.SetTextAlignementAndSize(ContentAlignment.TopLeft, 500, false, !print);
                     try
                     {

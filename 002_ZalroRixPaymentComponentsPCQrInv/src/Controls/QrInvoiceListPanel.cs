@@ -455,7 +455,7 @@ namespace ZalroRix.PaymentComponents.PCQrInvoice.Controls
             {
                 // An Id that is missing or empty gives Guid.Empty, which makes the row an insert
                 // even in edit mode. A non-empty Id must parse as a Guid or Guid.Parse throws.
-                Guid invoiceId = !string.IsNullOrEmpty(((QrInvoice)dlg.Invoice)?.Id) ? Guid.Parse(((QrInvoice)dlg.Invoice).Id) : Guid.Empty;
+                Guid invoiceId = !string.IsNullOrEmpty(dlg.Invoice?.Id) ? Guid.Parse(dlg.Invoice.Id) : Guid.Empty;
                 if (edit && invoiceId != Guid.Empty)
                 {
                     Shared.DAL.DalUserData.QrInvoice.Update(invoiceId, row);
@@ -492,8 +492,8 @@ namespace ZalroRix.PaymentComponents.PCQrInvoice.Controls
 
             if (edit)
             {
-                items = ((QrInvoice)dlg.Invoice)?.InvoiceItems;
-                series = ((QrInvoice)dlg.Invoice)?.InvoiceSeries;
+                items = dlg.Invoice?.InvoiceItems;
+                series = dlg.Invoice?.InvoiceSeries;
             }
 
             // When editing, the stored items and series are passed into the items dialog. A new
@@ -537,7 +537,7 @@ namespace ZalroRix.PaymentComponents.PCQrInvoice.Controls
 
                     // The same Id rule applies as in SaveQrInvoice: without a parsable stored Id
                     // the row is inserted.
-                    Guid invoiceId = !string.IsNullOrEmpty(((QrInvoice)dlg.Invoice)?.Id) ? Guid.Parse(((QrInvoice)dlg.Invoice).Id) : Guid.Empty;
+                    Guid invoiceId = !string.IsNullOrEmpty(dlg.Invoice?.Id) ? Guid.Parse(dlg.Invoice.Id) : Guid.Empty;
                     if (edit && invoiceId != Guid.Empty)
                     {
                         Shared.DAL.DalUserData.QrInvoice.Update(invoiceId, row);
