@@ -468,7 +468,7 @@ namespace ZalroRix.PaymentComponents.PCConfig.Forms
             }					
         }
 
-        private bool DelegatedFunc() 
+        private bool ShowPayNetActivationStatus() 
         {
             DlgPayNetActivationStatus DlgPayNetActivationStatus = new DlgPayNetActivationStatus();
             DialogResult dialogResult = DlgPayNetActivationStatus.ShowDialog();
@@ -501,9 +501,9 @@ namespace ZalroRix.PaymentComponents.PCConfig.Forms
                 }
 
                 ValnerelFinancialBusinessFunctions valnerelDataHandler = new ValnerelFinancialBusinessFunctions();
-                // DelegatedFunc is passed as a callback. A false result only shows a warning;
+                // ShowPayNetActivationStatus is passed as a callback. A false result only shows a warning;
                 // exceptions are reported by the catch below.
-                if (!valnerelDataHandler.ConfigureContract(this.Handle, this.valnerelContractId, this.valnerelContractNumber, this.valnerelClearingNo, this.DelegatedFunc))
+                if (!valnerelDataHandler.ConfigureContract(this.Handle, this.valnerelContractId, this.valnerelContractNumber, this.valnerelClearingNo, this.ShowPayNetActivationStatus))
                 {
                     MessageBox.Show(Strings.EditContractError, Strings.EditContract, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 }
