@@ -424,8 +424,8 @@ namespace ZalroRix.Utilities.SwiftMessage.Common
                         }
                         SwiftMessageText tempSwiftMessageText = new SwiftMessageText(tempString, 1, 1, null);
                         SwiftMessageText tag = null;
-                        SwiftMessageText text2 = null;
-                        var splitResult = ListSwiftMessageFieldsWithBankinfo.SplitSwiftMessageField(tempSwiftMessageText, fieldType, out tag, out text2);
+                        SwiftMessageText fieldValue = null;
+                        var splitResult = ListSwiftMessageFieldsWithBankinfo.SplitSwiftMessageField(tempSwiftMessageText, fieldType, out tag, out fieldValue);
                         if (splitResult == ListSwiftMessageFieldsWithBankinfo.FieldSplitResult.TagExists)
                         {
                             tagCounter++;

@@ -131,10 +131,10 @@ namespace ZalroRix.Utilities.SwiftMessage.Common.List
                         firstLine = textFirstLineTrimmed.GetFirstLine();
                     }
 
-                    SwiftMessageText swiftMessageTextField = null;
                     SwiftMessageText swiftMessageTextTag = null;
+                    SwiftMessageText swiftMessageTextField = null;
 
-                    if (ListSwiftMessageFieldsWithBankinfo.SplitSwiftMessageField(firstLine, ListSwiftMessageFieldsWithBankinfo.FieldType.FieldInTextBlock, out swiftMessageTextField, out swiftMessageTextTag) == ListSwiftMessageFieldsWithBankinfo.FieldSplitResult.TagExists)
+                    if (ListSwiftMessageFieldsWithBankinfo.SplitSwiftMessageField(firstLine, ListSwiftMessageFieldsWithBankinfo.FieldType.FieldInTextBlock, out swiftMessageTextTag, out swiftMessageTextField) == ListSwiftMessageFieldsWithBankinfo.FieldSplitResult.TagExists)
                     {
                         swiftMessageBlock = new SwiftMessageBlock();
                         swiftMessageBlock.swiftMessageBlockType = SwiftMessageBlock.SwiftMessageBlockType.TextBlock;
