@@ -1503,23 +1503,23 @@ namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl
                     ReferredDocAmount = val.GetXmlValue("RfrdDocAmt"),
                 };
 
-                var val1 = val.GetXElement("CdtrRefInf");
-                if (val1 != null)
+                var creditorRefElement = val.GetXElement("CdtrRefInf");
+                if (creditorRefElement != null)
                 {
                     ris.CreditorRefInfo = new CreditorReferenceInfo();
 
-                    var val2 = val1.GetXElement("Tp");
-                    if (val2 != null)
+                    var referenceTypeElement = creditorRefElement.GetXElement("Tp");
+                    if (referenceTypeElement != null)
                     {
                         ris.CreditorRefInfo.Type = new CodeProprietary<string>
                         {
-                            Code = val2.GetXmlValue("CdOrPrtry/Cd"),
-                            Proprietary = val2.GetXmlValue("CdOrPrtry/Prtry"),
-                            Issuer = val2.GetXmlValue("Issr"),
+                            Code = referenceTypeElement.GetXmlValue("CdOrPrtry/Cd"),
+                            Proprietary = referenceTypeElement.GetXmlValue("CdOrPrtry/Prtry"),
+                            Issuer = referenceTypeElement.GetXmlValue("Issr"),
                         };
                     }
 
-                    ris.CreditorRefInfo.Reference = val1.GetXmlValue("Ref");
+                    ris.CreditorRefInfo.Reference = creditorRefElement.GetXmlValue("Ref");
                 }
 
                 ris.Invoicer = val.GetXmlValue("Invcr");
@@ -1561,23 +1561,23 @@ namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl
                     ReferredDocAmount = val.GetXmlValue("RfrdDocAmt"),
                 };
 
-                var val1 = val.GetXElement("CdtrRefInf");
-                if (val1 != null)
+                var creditorRefElement = val.GetXElement("CdtrRefInf");
+                if (creditorRefElement != null)
                 {
                     ri.Strd.CreditorRefInfo = new CreditorReferenceInfo();
 
-                    var val2 = val1.GetXElement("Tp");
-                    if (val2 != null)
+                    var referenceTypeElement = creditorRefElement.GetXElement("Tp");
+                    if (referenceTypeElement != null)
                     {
                         ri.Strd.CreditorRefInfo.Type = new CodeProprietary<string>
                         {
-                            Code = val2.GetXmlValue("CdOrPrtry/Cd"),
-                            Proprietary = val2.GetXmlValue("CdOrPrtry/Prtry"),
-                            Issuer = val2.GetXmlValue("Issr"),
+                            Code = referenceTypeElement.GetXmlValue("CdOrPrtry/Cd"),
+                            Proprietary = referenceTypeElement.GetXmlValue("CdOrPrtry/Prtry"),
+                            Issuer = referenceTypeElement.GetXmlValue("Issr"),
                         };
                     }
 
-                    ri.Strd.CreditorRefInfo.Reference = val1.GetXmlValue("Ref");
+                    ri.Strd.CreditorRefInfo.Reference = creditorRefElement.GetXmlValue("Ref");
                 }
 
                 ri.Strd.Invoicer = val.GetXmlValue("Invcr");

@@ -435,9 +435,9 @@ namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl
         {
             foreach (IsrSplitResultElement fileRecordsPair in result.FileToRecordsList)
             {
-                decimal num = default(decimal);
-                decimal num2 = default(decimal);
-                decimal num3 = default(decimal);
+                decimal amountSum = default(decimal);
+                decimal pricesForDepositSum = default(decimal);
+                decimal postSum = default(decimal);
 
                 foreach (var current in fileRecordsPair.RecordStringList)
                 {
@@ -445,43 +445,43 @@ namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl
                     if (transactionType == IsrRecord.TransactionType.Total || transactionType == IsrRecord.TransactionType.TotalStorno)
                     {
                         IsrTotalRecord isrTotalRecord = new IsrTotalRecord(current);
-                        num3 += isrTotalRecord.Post;
+                        postSum += isrTotalRecord.Post;
                     }
                     else
                     {
                         IsrRecord isrRecord = new IsrRecord(current);
                         if (IsNegativeTransaction(transactionType))
                         {
-                            num -= isrRecord.Amount;
-                            num2 -= isrRecord.PricesForDeposit;
+                            amountSum -= isrRecord.Amount;
+                            pricesForDepositSum -= isrRecord.PricesForDeposit;
                         }
                         else
                         {
-                            num += isrRecord.Amount;
-                            num2 += isrRecord.PricesForDeposit;
+                            amountSum += isrRecord.Amount;
+                            pricesForDepositSum += isrRecord.PricesForDeposit;
                         }
                     }
                 }
 
-                IsrTotalRecord isrTotalRecord2 = null;
-                string text = fileRecordsPair.RecordStringList.LastOrDefault(f => IsrRecord.GetTransactionType(f) == IsrRecord.TransactionType.Total || IsrRecord.GetTransactionType(f) == IsrRecord.TransactionType.TotalStorno);
+                IsrTotalRecord newTotalRecord = null;
+                string lastTotalRecordText = fileRecordsPair.RecordStringList.LastOrDefault(f => IsrRecord.GetTransactionType(f) == IsrRecord.TransactionType.Total || IsrRecord.GetTransactionType(f) == IsrRecord.TransactionType.TotalStorno);
 
                 // The last existing total serves as a template so its header fields are kept.
                 // Without one, a total is built from the last transaction's booking date and
                 // customer id.
-                if (!string.IsNullOrEmpty(text))
+                if (!string.IsNullOrEmpty(lastTotalRecordText))
                 {
-                    isrTotalRecord2 = new IsrTotalRecord(text);
+                    newTotalRecord = new IsrTotalRecord(lastTotalRecordText);
                 }
                 else
                 {
-                    IsrRecord isrRecord2 = new IsrRecord(fileRecordsPair.RecordStringList.Last(f => IsrRecord.GetTransactionType(f) != IsrRecord.TransactionType.Total && IsrRecord.GetTransactionType(f) != IsrRecord.TransactionType.TotalStorno));
-                    isrTotalRecord2 = new IsrTotalRecord
+                    IsrRecord lastTransactionRecord = new IsrRecord(fileRecordsPair.RecordStringList.Last(f => IsrRecord.GetTransactionType(f) != IsrRecord.TransactionType.Total && IsrRecord.GetTransactionType(f) != IsrRecord.TransactionType.TotalStorno));
+                    newTotalRecord = new IsrTotalRecord
                     {
                         TxType = IsrRecord.TransactionType.Total,
                         SortKey = "999999999999999999999999999",
-                        CreationDate = isrRecord2.BookingDate,
-                        CustomerId = isrRecord2.CustomerId
+                        CreationDate = lastTransactionRecord.BookingDate,
+                        CustomerId = lastTransactionRecord.CustomerId
                     };
                 }
 
@@ -489,13 +489,13 @@ namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl
                 // transaction records and the new total is appended as the file's last line.
                 fileRecordsPair.RecordStringList.RemoveAll(f => IsrRecord.GetTransactionType(f) == IsrRecord.TransactionType.Total || IsrRecord.GetTransactionType(f) == IsrRecord.TransactionType.TotalStorno);
 
-                isrTotalRecord2.TransactionCount = fileRecordsPair.RecordStringList.Count;
+                newTotalRecord.TransactionCount = fileRecordsPair.RecordStringList.Count;
                 // Totals carry no sign, so absolute values are written; a file dominated by
                 // stornos gets a positive sum.
-                isrTotalRecord2.Post = Math.Abs(num3);
-                isrTotalRecord2.PricesForDeposit = Math.Abs(num2);
-                isrTotalRecord2.Amount = Math.Abs(num);
-                result.Add(fileRecordsPair.RelFilePath, isrTotalRecord2.ToString());
+                newTotalRecord.Post = Math.Abs(postSum);
+                newTotalRecord.PricesForDeposit = Math.Abs(pricesForDepositSum);
+                newTotalRecord.Amount = Math.Abs(amountSum);
+                result.Add(fileRecordsPair.RelFilePath, newTotalRecord.ToString());
             }
         }
 

@@ -398,11 +398,11 @@ namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl
                 batch.CalcNumberOfTrx++;
             }
 
-            var e1 = batch.CheckTotals("pain.008");
+            var totalsError = batch.CheckTotals("pain.008");
 
-            if (e1 != null)
+            if (totalsError != null)
             {
-                EarlyExit(e1);
+                EarlyExit(totalsError);
             }
 
             if (earlyExit)

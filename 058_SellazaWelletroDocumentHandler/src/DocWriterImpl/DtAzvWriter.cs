@@ -548,7 +548,7 @@ namespace Sellaza.Welletro.DocumentHandler.DocWriterImpl
                     debitorCodeText = split[1].ConvertToDin6603().Trim();
                     if (keyList != null)
                     {
-                        bool b91 = false;
+                        bool hasKey91 = false;
                         if (!IsCheckOrder(paymentType))
                         {
                             // Keys are checked before key 91 is moved, so 91 counts toward the
@@ -561,7 +561,7 @@ namespace Sellaza.Welletro.DocumentHandler.DocWriterImpl
                         if (keyList.Contains("91"))
                         {
                             keyList.Remove("91");
-                            b91 = true;
+                            hasKey91 = true;
                         }
                         // Only the first four remaining keys are placed. If 91 is present, it
                         // overwrites the fourth.
@@ -590,7 +590,7 @@ namespace Sellaza.Welletro.DocumentHandler.DocWriterImpl
                             }
                             idc = idc + 1;
                         }
-                        if (b91)
+                        if (hasKey91)
                         {
                             debitorCode4 = ("91");
                         }

@@ -92,17 +92,17 @@ namespace Sellaza.Welletro.DocumentHandler.DocWriterImpl
 			grpHdr.Add(nbOfTxs);
 			ctrlSum = new XElement("CtrlSum");
 			grpHdr.Add(ctrlSum);
-			XElement xElement = new XElement("InitgPty");
+			XElement initgPty = new XElement("InitgPty");
 			if (d.Initiator != null && !d.Initiator.Name.IsNullOrWhiteSpace())
 			{
-				xElement.Add(new XElement("Nm", d.Initiator.Name.ConvertToIso20022().Cut(70)));
+				initgPty.Add(new XElement("Nm", d.Initiator.Name.ConvertToIso20022().Cut(70)));
 			}
 			else
 			{
 				// If no initiator name is given, the literal UNKNOWN is written.
-				xElement.Add(new XElement("Nm", "UNKNOWN"));
+				initgPty.Add(new XElement("Nm", "UNKNOWN"));
 			}
-			grpHdr.Add(xElement);
+			grpHdr.Add(initgPty);
 			numberOfTransactions = 0;
 			totalAmount = 0m;
 		}
@@ -164,9 +164,9 @@ namespace Sellaza.Welletro.DocumentHandler.DocWriterImpl
 			ctrlSum.Add(this.totalAmount.ToStringWithPoint(2));
 			// Namespace fixing runs over the whole tree just before output, so elements added
 			// earlier need no namespace.
-			foreach (XElement item2 in root.Descendants())
+			foreach (XElement element in root.Descendants())
 			{
-				FixNameSpace(item2, xmlns);
+				FixNameSpace(element, xmlns);
 			}
 			WriteOutputStream();
 		}
@@ -177,75 +177,75 @@ namespace Sellaza.Welletro.DocumentHandler.DocWriterImpl
 
 		public virtual XElement BuildPaymentInformation(Transaction t, XElement paymentTypeInformation = null)
 		{
-			XElement xElement = null;
-			XElement xElement2 = new XElement("PmtInf");
-			xElement2.Add(new XElement("PmtMtd", "TRF"));
+			XElement dbtrElement = null;
+			XElement pmtInf = new XElement("PmtInf");
+			pmtInf.Add(new XElement("PmtMtd", "TRF"));
 			if (t.BatchBooking.HasValue)
 			{
-				xElement2.Add(new XElement("BtchBookg", t.BatchBooking.Value ? "true" : "false"));
+				pmtInf.Add(new XElement("BtchBookg", t.BatchBooking.Value ? "true" : "false"));
 			}
 			BLvlCtrlSumNbrOfTrx bLvlCtrlSumNbrOfTrx = new BLvlCtrlSumNbrOfTrx();
 			if (writeBLvlSum)
 			{
 				bLvlCtrlSumNbrOfTrx.NbOfTrx = new XElement("NbOfTxs");
-				xElement2.Add(bLvlCtrlSumNbrOfTrx.NbOfTrx);
+				pmtInf.Add(bLvlCtrlSumNbrOfTrx.NbOfTrx);
 				bLvlCtrlSumNbrOfTrx.CtrlSum = new XElement("CtrlSum");
-				xElement2.Add(bLvlCtrlSumNbrOfTrx.CtrlSum);
+				pmtInf.Add(bLvlCtrlSumNbrOfTrx.CtrlSum);
 			}
 			if (paymentTypeInformation != null)
 			{
-				xElement2.Add(paymentTypeInformation);
+				pmtInf.Add(paymentTypeInformation);
 			}
 			if (schema == SchemaPayment.Pain00109)
 			{
 				// Pain00109 writes DtTm only when the value date has a time part. A date at
 				// exactly midnight is written as a plain Dt.
 				XElement content = ((!(t.ValueDate.TimeOfDay == new TimeSpan(0, 0, 0))) ? new XElement("DtTm", t.ValueDate.ToString("s")) : new XElement("Dt", t.ValueDate.ToString("yyyy-MM-dd")));
-				xElement2.Add(new XElement("ReqdExctnDt", content));
+				pmtInf.Add(new XElement("ReqdExctnDt", content));
 			}
 			else
 			{
-				xElement2.Add(new XElement("ReqdExctnDt", t.ValueDate.ToString("yyyy-MM-dd")));
+				pmtInf.Add(new XElement("ReqdExctnDt", t.ValueDate.ToString("yyyy-MM-dd")));
 			}
 			if (t.Debitor == null || t.Debitor.Name.IsNullOrWhiteSpace())
 			{
 				throw new Exception("Debitor name must be specified.");
 			}
-			Iso20022Writer.WriteParty("Dbtr", t.Debitor, xElement2, bicOrBeiElemName, true);
+			Iso20022Writer.WriteParty("Dbtr", t.Debitor, pmtInf, bicOrBeiElemName, true);
 			// The debitor IBAN is checked before it is reformatted, so an invalid account never
 			// reaches the XML.
 			if (!IsValidIban(t.DebitorAccount))
 			{
 				throw new Exception($"Debitor account must be a valid IBAN [{(t.DebitorAccount.IsNullOrWhiteSpace() ? "null" : t.DebitorAccount)}].");
 			}
-			xElement = new XElement("DbtrAcct", new XElement("Id", new XElement("IBAN", GetTechnicalFormatIban(t.DebitorAccount))));
+			dbtrElement = new XElement("DbtrAcct", new XElement("Id", new XElement("IBAN", GetTechnicalFormatIban(t.DebitorAccount))));
 			if (!string.IsNullOrEmpty(t.DebitorAccountCurrency))
 			{
-				xElement.Add(new XElement("Ccy", t.DebitorAccountCurrency));
+				dbtrElement.Add(new XElement("Ccy", t.DebitorAccountCurrency));
 			}
-			xElement2.Add(xElement);
-			xElement = new XElement("DbtrAgt");
-			XElement xElement3 = new XElement("FinInstnId");
+			pmtInf.Add(dbtrElement);
+			dbtrElement = new XElement("DbtrAgt");
+			XElement finInstnId = new XElement("FinInstnId");
 			if (t.DebitorAgent != null && !t.DebitorAgent.Bic.IsNullOrWhiteSpace())
 			{
 				if (!IsValidBic(t.DebitorAgent.Bic))
 				{
 					throw new Exception($"BIC of debitor agent is not valid [{t.DebitorAgent.Bic}].");
 				}
-				xElement3.Add(new XElement(bicElemName, t.DebitorAgent.Bic.ConvertToIso20022().ToUpper()));
+				finInstnId.Add(new XElement(bicElemName, t.DebitorAgent.Bic.ConvertToIso20022().ToUpper()));
 			}
 			else
 			{
 				// Without a BIC, the agent is written as Othr/Id "NOTPROVIDED" instead of leaving
 				// FinInstnId empty.
-				xElement3.Add(new XElement("Othr", new XElement("Id", "NOTPROVIDED")));
+				finInstnId.Add(new XElement("Othr", new XElement("Id", "NOTPROVIDED")));
 			}
-			xElement.Add(xElement3);
-			xElement2.Add(xElement);
-			Iso20022Writer.WriteChargeBearer(t.ChargeBearer, xElement2);
+			dbtrElement.Add(finInstnId);
+			pmtInf.Add(dbtrElement);
+			Iso20022Writer.WriteChargeBearer(t.ChargeBearer, pmtInf);
 			// The block built above may be dropped if GetOrCreatePmntInf returns an existing one.
 			// Callers must use the returned element.
-			XElement orCreatePmntInf = GetOrCreatePmntInf(xElement2, t);
+			XElement existingOrNewPmtInf = GetOrCreatePmntInf(pmtInf, t);
 			if (writeBLvlSum)
 			{
 				IdentifierPainTransaction identifierPainTransaction = new IdentifierPainTransaction();
@@ -253,29 +253,29 @@ namespace Sellaza.Welletro.DocumentHandler.DocWriterImpl
 				// Transactions are grouped into block sums by the PmtInfId in their identifier.
 				// The first transaction with a new id registers the block's sum holder, and later
 				// ones add to that same holder.
-				BLvlCtrlSumNbrOfTrx bLvlCtrlSumNbrOfTrx2 = bLvlSumList.Where((BLvlCtrlSumNbrOfTrx x) => x.PmntInfId == identifierPainTransaction.PmtInfId).FirstOrDefault();
-				if (bLvlCtrlSumNbrOfTrx2 == null)
+				BLvlCtrlSumNbrOfTrx existingBLvlSum = bLvlSumList.Where((BLvlCtrlSumNbrOfTrx x) => x.PmntInfId == identifierPainTransaction.PmtInfId).FirstOrDefault();
+				if (existingBLvlSum == null)
 				{
 					bLvlCtrlSumNbrOfTrx.PmntInfId = identifierPainTransaction.PmtInfId;
 					bLvlSumList.Add(bLvlCtrlSumNbrOfTrx);
 					curBLvlSum = bLvlCtrlSumNbrOfTrx;
-					return orCreatePmntInf;
+					return existingOrNewPmtInf;
 				}
-				curBLvlSum = bLvlCtrlSumNbrOfTrx2;
+				curBLvlSum = existingBLvlSum;
 			}
-			return orCreatePmntInf;
+			return existingOrNewPmtInf;
 		}
 
 		public virtual XElement BuildTransactionInformation(Transaction t)
 		{
-			XElement xElement = new XElement("CdtTrfTxInf");
-			XElement xElement2 = new XElement("PmtId");
-			xElement.Add(xElement2);
+			XElement cdtTrfTxInf = new XElement("CdtTrfTxInf");
+			XElement pmtId = new XElement("PmtId");
+			cdtTrfTxInf.Add(pmtId);
 			IdentifierPainTransaction identifierPainTransaction = new IdentifierPainTransaction();
 			identifierPainTransaction.Deserialize(t.Identifier);
 			if (!identifierPainTransaction.InstrId.IsNullOrWhiteSpace())
 			{
-				xElement2.Add(new XElement("InstrId", identifierPainTransaction.InstrId.Cut(35)));
+				pmtId.Add(new XElement("InstrId", identifierPainTransaction.InstrId.Cut(35)));
 			}
 			if (t.EndToEndId.IsNullOrWhiteSpace())
 			{
@@ -283,7 +283,7 @@ namespace Sellaza.Welletro.DocumentHandler.DocWriterImpl
 				// caller sees the id that was sent.
 				t.EndToEndId = GetEndToEndId();
 			}
-			xElement2.Add(new XElement("EndToEndId", t.EndToEndId.Cut(35)));
+			pmtId.Add(new XElement("EndToEndId", t.EndToEndId.Cut(35)));
 			decimal amount = t.Amount;
 			// The running total and count are updated before formatting. Each call therefore
 			// counts once, even if the caller later discards the element.
@@ -300,9 +300,9 @@ namespace Sellaza.Welletro.DocumentHandler.DocWriterImpl
 			{
 				value = amount.ToStringWithPoint(2);
 			}
-			XElement xElement3 = new XElement("InstdAmt", value);
-			xElement3.Add(new XAttribute("Ccy", t.Currency));
-			xElement.Add(new XElement("Amt", xElement3));
+			XElement instdAmt = new XElement("InstdAmt", value);
+			instdAmt.Add(new XAttribute("Ccy", t.Currency));
+			cdtTrfTxInf.Add(new XElement("Amt", instdAmt));
 			if (writeBLvlSum)
 			{
 				BLvlCtrlSumNbrOfTrx obj = curBLvlSum;
@@ -310,7 +310,7 @@ namespace Sellaza.Welletro.DocumentHandler.DocWriterImpl
 				obj.NbOfTrxCalc = nbOfTrxCalc;
 				curBLvlSum.CtrlSumCalc += t.Amount;
 			}
-			return xElement;
+			return cdtTrfTxInf;
 		}
 
 		public virtual XElement GetPaymentTypeInformationB(Transaction t, string localInstrumentCd = "", string localInstrumentPrtry = "")
@@ -327,7 +327,7 @@ namespace Sellaza.Welletro.DocumentHandler.DocWriterImpl
 				// apply unless another level is given explicitly.
 				t.ServiceLevel = "SEPA";
 			}
-			XElement xElement = new XElement("PmtTpInf");
+			XElement pmtTpInf = new XElement("PmtTpInf");
 			if (t.ServiceLevel.ToUpper() == "SEPA")
 			{
 				string creditorAccount = t.CreditorAccount;
@@ -348,32 +348,32 @@ namespace Sellaza.Welletro.DocumentHandler.DocWriterImpl
 			}
 			if (t.Priority == PaymentPriority.Express)
 			{
-				xElement.Add(new XElement("InstrPrty", "HIGH"));
+				pmtTpInf.Add(new XElement("InstrPrty", "HIGH"));
 			}
 			if (!t.ServiceLevel.IsNullOrWhiteSpace())
 			{
-				xElement.Add(new XElement("SvcLvl", new XElement("Cd", t.ServiceLevel)));
+				pmtTpInf.Add(new XElement("SvcLvl", new XElement("Cd", t.ServiceLevel)));
 			}
 			if (!string.IsNullOrWhiteSpace(localInstrumentCd))
 			{
-				xElement.Add(new XElement("LclInstrm", new XElement("Cd", localInstrumentCd)));
+				pmtTpInf.Add(new XElement("LclInstrm", new XElement("Cd", localInstrumentCd)));
 			}
 			else if (!string.IsNullOrWhiteSpace(localInstrumentPrtry))
 			{
-				xElement.Add(new XElement("LclInstrm", new XElement("Prtry", localInstrumentPrtry)));
+				pmtTpInf.Add(new XElement("LclInstrm", new XElement("Prtry", localInstrumentPrtry)));
 			}
 			// Proprietary has no code to write, so it is skipped.
 			if (t.CategoryPurpose.HasValue && t.CategoryPurpose != CategoryPurposeCode.Proprietary)
 			{
-				xElement.Add(new XElement("CtgyPurp", new XElement("Cd", t.CategoryPurpose.GetEnumDescription(""))));
+				pmtTpInf.Add(new XElement("CtgyPurp", new XElement("Cd", t.CategoryPurpose.GetEnumDescription(""))));
 			}
 			// With ServiceLevel always set, SvcLvl is always present. So PmtTpInf is never empty
 			// here, and this null return is not reached.
-			if (xElement.IsEmpty)
+			if (pmtTpInf.IsEmpty)
 			{
 				return null;
 			}
-			return xElement;
+			return pmtTpInf;
 		}
 
 		public virtual string GetTechnicalFormatIban(string value)

@@ -61,9 +61,9 @@ namespace Sellaza.Welletro.DocumentHandler.DocWriterImpl
             if (d.Initiator == null || d.Initiator.Name.IsNullOrWhiteSpace())
                 throw new Exception("Initiating Party Identifier can not be empty.");
 
-            var n = new XElement("InitgPty");
-            n.Add(new XElement("Nm", d.Initiator.Name.ConvertToIso20022().Cut(70)));
-            grpHdr.Add(n);
+            var initgPty = new XElement("InitgPty");
+            initgPty.Add(new XElement("Nm", d.Initiator.Name.ConvertToIso20022().Cut(70)));
+            grpHdr.Add(initgPty);
 
             // The counters restart for each document. They are checked against the supplied total
             // in Total.
@@ -76,9 +76,9 @@ namespace Sellaza.Welletro.DocumentHandler.DocWriterImpl
         }
         public virtual void Invoice(TransactionDirectDebit t, byte[] data)
         {
-            XElement p = BuildPaymentInformation(t);
-            XElement x = BuildTransactionInformation(t);
-            p.Add(x);
+            XElement pmtInf = BuildPaymentInformation(t);
+            XElement txInf = BuildTransactionInformation(t);
+            pmtInf.Add(txInf);
         }
 
         public virtual void Total(Total t, byte[] data)
@@ -87,10 +87,10 @@ namespace Sellaza.Welletro.DocumentHandler.DocWriterImpl
             // the placeholders created in BuildPaymentInformation.
             if (this.writeBLvlSum)
             {
-                foreach (var ni in this.bLvlSumList)
+                foreach (var bLvlSum in this.bLvlSumList)
                 {
-                    ni.NbOfTrx.Add(ni.NbOfTrxCalc.ToString());
-                    ni.CtrlSum.Add(ni.CtrlSumCalc.ToStringWithPoint(2));
+                    bLvlSum.NbOfTrx.Add(bLvlSum.NbOfTrxCalc.ToString());
+                    bLvlSum.CtrlSum.Add(bLvlSum.CtrlSumCalc.ToStringWithPoint(2));
                 }
             }
 
@@ -119,29 +119,29 @@ namespace Sellaza.Welletro.DocumentHandler.DocWriterImpl
         {
             var localInstrumentText = string.Empty;
 
-            XElement o = new XElement("PmtInf");
+            XElement pmtInf = new XElement("PmtInf");
 
-            o.Add(new XElement("PmtMtd", "DD"));
+            pmtInf.Add(new XElement("PmtMtd", "DD"));
 
             if (t.BatchBooking.HasValue)
-                o.Add(new XElement("BtchBookg", (t.BatchBooking.Value ? "true" : "false")));
+                pmtInf.Add(new XElement("BtchBookg", (t.BatchBooking.Value ? "true" : "false")));
 
             // When block sums are on, the empty NbOfTxs and CtrlSum are placed before PmtTpInf to
             // hold their position. The values are added in Total.
-            BLvlCtrlSumNbrOfTrx w = new BLvlCtrlSumNbrOfTrx();
+            BLvlCtrlSumNbrOfTrx bLvlSum = new BLvlCtrlSumNbrOfTrx();
             if (this.writeBLvlSum)
             {
-                w.NbOfTrx = new XElement("NbOfTxs");
-                o.Add(w.NbOfTrx);
+                bLvlSum.NbOfTrx = new XElement("NbOfTxs");
+                pmtInf.Add(bLvlSum.NbOfTrx);
 
-                w.CtrlSum = new XElement("CtrlSum");
-                o.Add(w.CtrlSum);
+                bLvlSum.CtrlSum = new XElement("CtrlSum");
+                pmtInf.Add(bLvlSum.CtrlSum);
             }
 
-            XElement k = new XElement("PmtTpInf");
-            o.Add(k);
+            XElement pmtTpInf = new XElement("PmtTpInf");
+            pmtInf.Add(pmtTpInf);
 
-            k.Add(new XElement("SvcLvl",
+            pmtTpInf.Add(new XElement("SvcLvl",
                       new XElement("Cd", "SEPA")));
 
             if (t.LocalInstrument == null)
@@ -160,15 +160,15 @@ namespace Sellaza.Welletro.DocumentHandler.DocWriterImpl
             if (lastLocalInstrument != "CORE" && lastLocalInstrument != "B2B")
                 throw new Exception(string.Format("Local Instrument allowed only the values 'CORE' and 'B2B'. [{0}]", lastLocalInstrument));
 
-            k.Add(new XElement("LclInstrm",
+            pmtTpInf.Add(new XElement("LclInstrm",
                       new XElement("Cd", lastLocalInstrument)));
-            k.Add(new XElement("SeqTp",
+            pmtTpInf.Add(new XElement("SeqTp",
                     t.SequenceType.GetEnumDescription()));
 
-            o.Add(new XElement("ReqdColltnDt", t.RequestedCollectionDate.ToString("yyyy-MM-dd")));
+            pmtInf.Add(new XElement("ReqdColltnDt", t.RequestedCollectionDate.ToString("yyyy-MM-dd")));
             if (t.Creditor == null || t.Creditor.Name.IsNullOrWhiteSpace())
                 throw new Exception("Creditor cannot be empty.");
-            Iso20022Writer.WriteParty("Cdtr", t.Creditor, o, null, true);
+            Iso20022Writer.WriteParty("Cdtr", t.Creditor, pmtInf, null, true);
 
             if (t.CreditorAccount.IsNullOrWhiteSpace())
                 throw new Exception("Creditor account cannot be empty.");
@@ -176,43 +176,43 @@ namespace Sellaza.Welletro.DocumentHandler.DocWriterImpl
                 throw new Exception(string.Format("Creditor account must be a valid iban! [{0}]", t.CreditorAccount));
             // The IBAN is written without spaces and in upper case, so the same account entered
             // with or without spacing gives the same text and the same payment block key.
-            XElement i = new XElement("CdtrAcct", new XElement("Id", new XElement("IBAN", this.GetTechnicalFormatIban(t.CreditorAccount))));
+            XElement cdtrAcct = new XElement("CdtrAcct", new XElement("Id", new XElement("IBAN", this.GetTechnicalFormatIban(t.CreditorAccount))));
             if (!string.IsNullOrEmpty(t.CreditorAccountCurrency))
-                i.Add(new XElement("Ccy", t.CreditorAccountCurrency));
-            o.Add(i);
+                cdtrAcct.Add(new XElement("Ccy", t.CreditorAccountCurrency));
+            pmtInf.Add(cdtrAcct);
 
-            XElement u = new XElement("CdtrAgt");
-            XElement s = new XElement("FinInstnId");
+            XElement cdtrAgt = new XElement("CdtrAgt");
+            XElement finInstnId = new XElement("FinInstnId");
             if (t.CreditorAgent != null && (!t.CreditorAgent.Bic.IsNullOrWhiteSpace()))
             {
                 if (!IsValidBic(t.CreditorAgent.Bic))
                     throw new Exception(string.Format("BIC of creditor agent is not valid [{0}].", t.CreditorAgent.Bic));
-                s.Add(new XElement("BIC", t.CreditorAgent.Bic.ConvertToIso20022().ToUpper()));
+                finInstnId.Add(new XElement("BIC", t.CreditorAgent.Bic.ConvertToIso20022().ToUpper()));
             }
             else
             {
                 // Without a BIC, the agent is written as Othr/Id NOTPROVIDED.
-                s.Add(new XElement("Othr", new XElement("Id", "NOTPROVIDED")));
+                finInstnId.Add(new XElement("Othr", new XElement("Id", "NOTPROVIDED")));
             }
-            u.Add(s);
-            o.Add(u);
+            cdtrAgt.Add(finInstnId);
+            pmtInf.Add(cdtrAgt);
 
-            o.Add(new XElement("ChrgBr", "SLEV"));
+            pmtInf.Add(new XElement("ChrgBr", "SLEV"));
             if (t.CreditorSchemeIdentification == null || t.CreditorSchemeIdentification.Id.IsNullOrWhiteSpace())
                 throw new Exception("Creditor Identifier (CI) cannot be empty!");
-            XElement l = new XElement("Othr");
-            l.Add(new XElement("Id", t.CreditorSchemeIdentification.Id));
-            l.Add(new XElement("SchmeNm", new XElement("Prtry", "SEPA")));
-            o.Add(new XElement("CdtrSchmeId", new XElement("Id", new XElement("PrvtId", l))));
+            XElement othr = new XElement("Othr");
+            othr.Add(new XElement("Id", t.CreditorSchemeIdentification.Id));
+            othr.Add(new XElement("SchmeNm", new XElement("Prtry", "SEPA")));
+            pmtInf.Add(new XElement("CdtrSchmeId", new XElement("Id", new XElement("PrvtId", othr))));
 
             // The whole serialized PmtInf, plus the currency, is the grouping key. Transactions
             // whose block-level fields are identical share one block. When a match exists, the
             // element built above is dropped and the existing one is returned.
-            XElement y = base.GetOrCreatePmntInf(o, t);
+            XElement existingOrNewPmtInf = base.GetOrCreatePmntInf(pmtInf, t);
 
             // GetOrCreatePmntInf has already written PmtInfId back into t.Identifier, so it is
             // read again here. A block-sum entry is registered only for a PmtInfId not seen
-            // before; otherwise the existing entry becomes current and the new placeholders in o
+            // before; otherwise the existing entry becomes current and the new placeholders in pmtInf
             // are unused.
             if (this.writeBLvlSum)
             {
@@ -222,36 +222,36 @@ namespace Sellaza.Welletro.DocumentHandler.DocWriterImpl
                 var chk = this.bLvlSumList.Where(x => x.PmntInfId == ipt.PmtInfId).FirstOrDefault();
                 if (chk == null)
                 {
-                    w.PmntInfId = ipt.PmtInfId;
-                    this.bLvlSumList.Add(w);
-                    this.curBLvlSum = w;
+                    bLvlSum.PmntInfId = ipt.PmtInfId;
+                    this.bLvlSumList.Add(bLvlSum);
+                    this.curBLvlSum = bLvlSum;
                 }
                 else
                     this.curBLvlSum = chk;
             }
 
-            return y;
+            return existingOrNewPmtInf;
         }
 
         public virtual XElement BuildTransactionInformation(TransactionDirectDebit t)
         {
-            XElement v = null;
+            XElement dbtrElement = null;
 
-            XElement e = new XElement("DrctDbtTxInf");
+            XElement drctDbtTxInf = new XElement("DrctDbtTxInf");
 
-            XElement j = new XElement("PmtId");
-            e.Add(j);
+            XElement pmtId = new XElement("PmtId");
+            drctDbtTxInf.Add(pmtId);
 
             var painTrx = new IdentifierPainTransaction();
             painTrx.Deserialize(t.Identifier);
 
             if (!painTrx.InstrId.IsNullOrWhiteSpace())
-                j.Add(new XElement("InstrId", painTrx.InstrId.Cut(35)));
+                pmtId.Add(new XElement("InstrId", painTrx.InstrId.Cut(35)));
             // An empty EndToEndId is replaced with NOTPROVIDED, and that value is written back to
             // the transaction.
             if (t.EndToEndId.IsNullOrWhiteSpace())
                 t.EndToEndId = "NOTPROVIDED";
-            j.Add(new XElement("EndToEndId", t.EndToEndId.Cut(35)));
+            pmtId.Add(new XElement("EndToEndId", t.EndToEndId.Cut(35)));
 
             string amountText;
             // Currencies without minor units are written with no decimals, for example 100 rather
@@ -261,9 +261,9 @@ namespace Sellaza.Welletro.DocumentHandler.DocWriterImpl
             else
                 amountText = t.Amount.ToStringWithPoint(2);
 
-            XElement g = new XElement("InstdAmt", amountText);
-            g.Add(new XAttribute("Ccy", t.Currency.Trim().ToUpper()));
-            e.Add(g);
+            XElement instdAmt = new XElement("InstdAmt", amountText);
+            instdAmt.Add(new XAttribute("Ccy", t.Currency.Trim().ToUpper()));
+            drctDbtTxInf.Add(instdAmt);
 
             // The message and block totals are increased before the mandate, debtor and IBAN
             // checks below. If one of those throws, the amount is already counted.
@@ -278,28 +278,28 @@ namespace Sellaza.Welletro.DocumentHandler.DocWriterImpl
 
             if (t.MandateReleatedInformation == null || t.MandateReleatedInformation.MandateIdentification.IsNullOrWhiteSpace())
                 throw new Exception("Mandate identification cannot be empty!");
-            Iso20022Writer.WriteMandateReleatedInformation(t.MandateReleatedInformation, e, null, null);
-            Iso20022Writer.WriteParty("UltmtCdtr", t.UltimateCreditor, e, null, true);
+            Iso20022Writer.WriteMandateReleatedInformation(t.MandateReleatedInformation, drctDbtTxInf, null, null);
+            Iso20022Writer.WriteParty("UltmtCdtr", t.UltimateCreditor, drctDbtTxInf, null, true);
 
-            v = new XElement("DbtrAgt");
+            dbtrElement = new XElement("DbtrAgt");
             string debitorAgentCountryId = string.Empty;
-            XElement m = new XElement("FinInstnId");
+            XElement finInstnId = new XElement("FinInstnId");
             if (t.DebitorAgent != null && (!t.DebitorAgent.Bic.IsNullOrWhiteSpace()))
             {
                 if (!this.IsValidBic(t.DebitorAgent.Bic))
                     throw new Exception(string.Format("BIC of debtor agent is not valid [{0}].", t.DebitorAgent.Bic));
 
-                m.Add(new XElement("BIC", t.DebitorAgent.Bic.ConvertToIso20022().ToUpper()));
+                finInstnId.Add(new XElement("BIC", t.DebitorAgent.Bic.ConvertToIso20022().ToUpper()));
                 // Characters 5 and 6 of a BIC are its country code. For example, a BIC with "CH"
                 // in those positions gives debitorAgentCountryId "CH".
                 debitorAgentCountryId = t.DebitorAgent.Bic.Substring(4, 2).ToUpper();
             }
             else
             {
-                m.Add(new XElement("Othr", new XElement("Id", "NOTPROVIDED")));
+                finInstnId.Add(new XElement("Othr", new XElement("Id", "NOTPROVIDED")));
             }
-            v.Add(m);
-            e.Add(v);
+            dbtrElement.Add(finInstnId);
+            drctDbtTxInf.Add(dbtrElement);
 
             if (t.Debitor == null || t.Debitor.Name.IsNullOrWhiteSpace())
                 throw new Exception("Debtor cannot be empty!");
@@ -313,13 +313,13 @@ namespace Sellaza.Welletro.DocumentHandler.DocWriterImpl
                 if (t.Debitor.Address.Country.IsNullOrWhiteSpace())
                     t.Debitor.Address.Country = debitorAgentCountryId;
             }
-            Iso20022Writer.WriteParty("Dbtr", t.Debitor, e, null, true);
+            Iso20022Writer.WriteParty("Dbtr", t.Debitor, drctDbtTxInf, null, true);
             if (!IsValidIban(t.DebitorAccount))
                 throw new Exception(string.Format("Debtor account must be a valid IBAN [{0}].", (t.DebitorAccount.IsNullOrWhiteSpace() ? "null" : t.DebitorAccount)));
-            v = new XElement("DbtrAcct", new XElement("Id", new XElement("IBAN", this.GetTechnicalFormatIban(t.DebitorAccount))));
-            e.Add(v);
+            dbtrElement = new XElement("DbtrAcct", new XElement("Id", new XElement("IBAN", this.GetTechnicalFormatIban(t.DebitorAccount))));
+            drctDbtTxInf.Add(dbtrElement);
 
-            Iso20022Writer.WriteParty("UltmtDbtr", t.UltimateDebitor, e, null, true);
+            Iso20022Writer.WriteParty("UltmtDbtr", t.UltimateDebitor, drctDbtTxInf, null, true);
 
             // Only unstructured remittance information is written, limited to 140 characters. Any
             // other PaymentReason type is left out.
@@ -327,10 +327,10 @@ namespace Sellaza.Welletro.DocumentHandler.DocWriterImpl
                 t.PaymentReason.GetType() == typeof(PaymentInformationUnstructured))
             {
                 var sXml = t.PaymentReason.Accept<XElement, int>(new Iso20022Writer(), 140);
-                e.Add(new XElement("RmtInf", sXml));
+                drctDbtTxInf.Add(new XElement("RmtInf", sXml));
             }
 
-            return e;
+            return drctDbtTxInf;
         }
 
         public virtual string GetTechnicalFormatIban(string value)
