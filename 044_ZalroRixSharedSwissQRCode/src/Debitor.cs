@@ -214,8 +214,7 @@ namespace ZalroRix.Shared.SwissQRCode
         /// </summary>
         protected override List<String> GetBrokenRules()
         {
-            List<String> retVal = base.GetBrokenRules();
-            return retVal;
+            return base.GetBrokenRules();
         }
 
     }

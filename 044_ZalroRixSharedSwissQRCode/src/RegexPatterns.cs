@@ -99,8 +99,7 @@ namespace ZalroRix.Shared.SwissQRCode
 
             if (includeStartAndEnd) result.Append("$");
 
-            var finalString = result.ToString();
-            return finalString;
+            return result.ToString();
         }
 
         internal static bool IsValid(string inputString, string regPattern, bool includeStartAndEnd = true)

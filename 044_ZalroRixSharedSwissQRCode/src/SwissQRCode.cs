@@ -112,8 +112,7 @@ namespace ZalroRix.Shared.SwissQRCode
         //
         public static SwissQRCode CreateEmpty()
         {
-            var result = new SwissQRCode();
-            return result;
+            return new SwissQRCode();
         }
 
         #endregion
@@ -223,8 +222,7 @@ namespace ZalroRix.Shared.SwissQRCode
                 // Converts to UTF-8 bytes, then decodes them as UTF-8, so the result does not
                 // depend on the system encoding.
                 var outputBytes = System.Text.Encoding.UTF8.GetBytes(StringValue);
-                var newString = System.Text.Encoding.UTF8.GetString(outputBytes);
-                return newString;
+                return System.Text.Encoding.UTF8.GetString(outputBytes);
             }
         }
 
