@@ -305,9 +305,7 @@ namespace Sellaza.Welletro.DocumentHandler.DocWriterImpl
 			cdtTrfTxInf.Add(new XElement("Amt", instdAmt));
 			if (writeBLvlSum)
 			{
-				BLvlCtrlSumNbrOfTrx obj = curBLvlSum;
-				int nbOfTrxCalc = obj.NbOfTrxCalc + 1;
-				obj.NbOfTrxCalc = nbOfTrxCalc;
+				curBLvlSum.NbOfTrxCalc++;
 				curBLvlSum.CtrlSumCalc += t.Amount;
 			}
 			return cdtTrfTxInf;

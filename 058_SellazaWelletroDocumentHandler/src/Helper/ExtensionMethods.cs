@@ -77,8 +77,7 @@ namespace Sellaza.Welletro.DocumentHandler.Helper
                     }
                 }
                 root.Add(el);
-                string result = doc.ToString();
-                return result;
+                return doc.ToString();
             }
             catch
             {

@@ -86,8 +86,7 @@ namespace Sellaza.Welletro.DocumentHandler.Resources
 
                 // Resource keys are upper case, so "e1001" still finds the E1001 entry.
                 code = code.ToUpper();
-                var errorText = ErrorCodes.ResourceManager.GetString(code, new CultureInfo(culture));
-                return errorText;
+                return ErrorCodes.ResourceManager.GetString(code, new CultureInfo(culture));
             }
             catch (Exception)
             {
