@@ -644,10 +644,10 @@ namespace Sellaza.Welletro.DocumentHandler.DocWriterImpl
                 && Account.IsValidBankAccount(creditorAccount)
                 && SepaData.IsSepaCountry(creditorAccount.Substring(0, 2)))
             {
-                // SEPA is chosen only when the charge bearer is ServiceLevel, Undefined or the raw
-                // value 0. Any other bearer falls through to the domestic or foreign routes.
+                // SEPA is chosen only when the charge bearer is ServiceLevel, Shared
+                // or Undefined. Any other bearer falls through to the domestic or foreign routes.
                 if (t.ChargeBearer == DataContract.Enums.Expenses.ServiceLevel
-                    || (int)t.ChargeBearer == 0
+                    || t.ChargeBearer == DataContract.Enums.Expenses.Shared
                     || t.ChargeBearer == DataContract.Enums.Expenses.Undefined)
                 {
                     IntPaymentSepa(t, data);
