@@ -537,7 +537,7 @@ namespace Sellaza.Welletro.DocumentHandler.Helper
 			try
 			{
 				decimal integral = Math.Truncate(value);
-				decimal powDigits = (decimal)Math.Pow(10.0, (double)digits);
+				decimal powDigits = (decimal)Math.Pow(10.0, digits);
 				if (value < 0m)
 				{
 					result = Math.Truncate((integral - value) * powDigits);
