@@ -313,31 +313,31 @@ namespace Sellaza.Welletro.DocumentHandler.DocWriterImpl
                 // QRR Payment
                 if (t?.PaymentReason?.GetType() != typeof(DataContract.PaymentInformationStructured))
                     throw new Exception("QR - reference cannot be empty");
-                var z = (DataContract.PaymentInformationStructured)t.PaymentReason;
+                var structuredReason = (DataContract.PaymentInformationStructured)t.PaymentReason;
                 // Each check runs before the reference is cast or its type is read, so the
                 // exceptions name the problem. A missing reference fails the IsValidQrReference
                 // check first.
-                if (!Account.IsValidQrReference(z.CreditorRefInfo?.Reference))
+                if (!Account.IsValidQrReference(structuredReason.CreditorRefInfo?.Reference))
                     throw new Exception("QR - reference is missing or wrong");
                 // we expect to have QRR valie here as proprietary
 
-                if (z.CreditorRefInfo.Type == null)
-                    z.CreditorRefInfo.Type = new DataContract.CodeProprietary<string> { Proprietary = "QRR" };
-                if (z.CreditorRefInfo.Type.Proprietary != "QRR")
-                    throw new Exception($@"QR payment allows only the code 'QRR' '({z.CreditorRefInfo.Type.Proprietary})'.");
-                z.CreditorRefInfo.Type.Code = null;
-                t.PaymentReason = z;
+                if (structuredReason.CreditorRefInfo.Type == null)
+                    structuredReason.CreditorRefInfo.Type = new DataContract.CodeProprietary<string> { Proprietary = "QRR" };
+                if (structuredReason.CreditorRefInfo.Type.Proprietary != "QRR")
+                    throw new Exception($@"QR payment allows only the code 'QRR' '({structuredReason.CreditorRefInfo.Type.Proprietary})'.");
+                structuredReason.CreditorRefInfo.Type.Code = null;
+                t.PaymentReason = structuredReason;
             }
             else
             {
                 if (t?.PaymentReason?.GetType() == typeof(DataContract.PaymentInformationStructured))
                 {
                     // SCOR Payment
-                    var z = (DataContract.PaymentInformationStructured)t.PaymentReason;
+                    var structuredReason = (DataContract.PaymentInformationStructured)t.PaymentReason;
                     // A structured reference without a type code passes. Only an explicit code
                     // other than SCOR is rejected.
-                    if (z.CreditorRefInfo?.Type?.Code != null && z.CreditorRefInfo.Type.Code != "SCOR")
-                        throw new Exception($@"For sturctured reference only the code 'SCOR' allowed '({z.CreditorRefInfo.Type.Code})'.");
+                    if (structuredReason.CreditorRefInfo?.Type?.Code != null && structuredReason.CreditorRefInfo.Type.Code != "SCOR")
+                        throw new Exception($@"For sturctured reference only the code 'SCOR' allowed '({structuredReason.CreditorRefInfo.Type.Code})'.");
                 }
             }
 
