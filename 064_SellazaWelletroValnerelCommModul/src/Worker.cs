@@ -961,7 +961,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule
         /// </summary>
         public virtual JobBase HandleEbics(EbicsStandardContractDTO c)
         {
-            return new EbicsStandardob(_platformSpecificManager, c);
+            return new EbicsStandardJob(_platformSpecificManager, c);
         }
 
         // Not Implemented in new version!!!!

@@ -28,7 +28,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Ebics
         public KeyHandling KeysIni;
         public KeyHandling KeysHiaAuth;
         public KeyHandling KeysHiaCryp;
-        private readonly EbicsStandardob ebicsJob;
+        private readonly EbicsStandardJob ebicsJob;
         #endregion FIELDS
 
         public DataSetClientConfig DataSetClientConfig => _dataSetClientConfig;
@@ -36,7 +36,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Ebics
 
         #region CCTOR
 
-        public ClientConfiguration(EbicsStandardob ebicsJob)
+        public ClientConfiguration(EbicsStandardJob ebicsJob)
         {
             this.ebicsJob = ebicsJob;
             _aesManager = new AESManager(ebicsJob.ValnerelSpecificPlatform.CryptoManager);

@@ -28,7 +28,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Ebics
     /// item. For bank id "230" it also polls acknowledgement files and keeps per-session sequence
     /// numbers.
     /// </summary>
-    public class EbicsStandardob : JobBase
+    public class EbicsStandardJob : JobBase
     {
         private readonly IHelperManager _specificPlatform;
         private FileManager _fileManager;
@@ -53,7 +53,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Ebics
         /// hashes, the key letter id and sessions are written back through
         /// ValnerelIntraService.SaveContract/SaveSession.
         /// </summary>
-        public EbicsStandardob(IHelperManager specificPlatform, EbicsStandardContractDTO c) : base(specificPlatform)
+        public EbicsStandardJob(IHelperManager specificPlatform, EbicsStandardContractDTO c) : base(specificPlatform)
         {
             _specificPlatform = specificPlatform;
             _contract = c;
