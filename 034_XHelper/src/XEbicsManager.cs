@@ -499,7 +499,7 @@ namespace XHelper
             RSAParameters publicKeyParameters = new RSAParameters();
             publicKeyParameters.Exponent = exponent;
             publicKeyParameters.Modulus = modulus;
-            XmlSignaturesAndDigests1 videns = new XmlSignaturesAndDigests1(responseDoc);
+            XmlSignaturesAndDigests videns = new XmlSignaturesAndDigests(responseDoc);
             bool verifyDigestOk;
             bool verifySignatureOk;
             bool validSig = videns.VerifyDigestAndSignature(publicKeyParameters, out verifyDigestOk, out verifySignatureOk);

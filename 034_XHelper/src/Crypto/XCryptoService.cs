@@ -63,7 +63,7 @@ namespace XHelper.Crypto
 
         public void SignXmlWithMultipleFragments(bool oldNodeCheck, string signedInfoXmlNs, IRSACryptoServiceProvider key, string sourceString, out string targetString)
         {
-            targetString = XmlSignaturesAndDigests1.CreateAuthSignature(sourceString, signedInfoXmlNs, oldNodeCheck, key);
+            targetString = XmlSignaturesAndDigests.CreateAuthSignature(sourceString, signedInfoXmlNs, oldNodeCheck, key);
         }
 
         /// <summary>

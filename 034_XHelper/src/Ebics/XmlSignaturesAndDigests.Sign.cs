@@ -10,7 +10,7 @@ namespace XHelper.Ebics
 	/// SignedInfo, SHA-256 digest over every element with authenticate="true") is put right after
 	/// the header, so VerifyDigestAndSignature accepts the result with the matching public key.
 	/// </summary>
-	partial class XmlSignaturesAndDigests1
+	partial class XmlSignaturesAndDigests
 	{
 		private const string C14NAlgorithm = "http://www.w3.org/TR/2001/REC-xml-c14n-20010315";
 
@@ -46,7 +46,7 @@ namespace XHelper.Ebics
 			// Signed as the receiver sees it: parsed again from the text that is sent.
 			var doc = new XmlDocument { PreserveWhitespace = true };
 			doc.LoadXml(template.OuterXml);
-			var signer = new XmlSignaturesAndDigests1(doc);
+			var signer = new XmlSignaturesAndDigests(doc);
 			doc.GetElementsByTagName("DigestValue", SigNs)[0].InnerText = signer.CreateDigestB64(signer.GetMultipleFrags4Digest(doc));
 			byte[] signedInfoData = new ASCIIEncoding().GetBytes(signer.GetMultipleFragsNormalized2Sign(doc));
 			doc.GetElementsByTagName("SignatureValue", SigNs)[0].InnerText = Convert.ToBase64String(key.SignData(signedInfoData, "SHA256"));

@@ -14,7 +14,7 @@ namespace XHelper.Ebics
 	/// RSA/SHA-256 signature with ds:SignatureValue, both taken from the single AuthSignature
 	/// element.
 	/// </summary>
-	partial class XmlSignaturesAndDigests1
+	partial class XmlSignaturesAndDigests
 	{
 		private readonly string defNs;
 		const string SigNs = @"http://www.w3.org/2000/09/xmldsig#";
@@ -23,7 +23,7 @@ namespace XHelper.Ebics
 		private XmlDocument sourceDoc;
 		private string saveSignFragment2Verify = string.Empty, saveDigestFragment = string.Empty;
 
-		public XmlSignaturesAndDigests1(XmlDocument sourceDoc)
+		public XmlSignaturesAndDigests(XmlDocument sourceDoc)
 		{
 			this.sourceDoc = sourceDoc;
 			var root = sourceDoc.DocumentElement as XmlElement;
