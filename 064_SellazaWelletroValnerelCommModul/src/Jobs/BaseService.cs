@@ -156,8 +156,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs
         /// </summary>
         protected virtual void readOverrideParameters(string[] banks, ContractBaseDTO contract, Contracts.OverrideParameters parameters)
         {
-            // Throws InvalidCastException if contract.Contract is not a ContractDTO.
-            string bankId = ((ContractDTO)contract.Contract).BankId;
+            string bankId = contract.Contract.BankId;
             // Relative path, resolved against the process working directory.
             string sectionFile = @".\isclnt.config.txt";
 

@@ -38,7 +38,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.BriritorOfx
         {
             // Padding width is the fixed 36 minus the digit count of the counter. For counter 42
             // this is 36 - 2 = 34.
-            int replacementLength = (int)BriritorOfxConstants.TRANSACTION_ID_LENGTH - transactionIdCounter
+            int replacementLength = BriritorOfxConstants.TRANSACTION_ID_LENGTH - transactionIdCounter
                 .ToString().Length;
             // PadRight pads the single "0" up to the full width, so counter 42 yields 34 zeros
             // followed by "42", 36 characters in total. An int has at most 11 characters with its

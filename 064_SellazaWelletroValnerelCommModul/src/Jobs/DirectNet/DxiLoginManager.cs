@@ -69,7 +69,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.DirectNet
 		public async Task<UserCredentialResponse> GetUserIdAndPasswordTask(string userId, int loginAttempt, string lastLoginErrMsg, ContractDetailDTO contractDetail, BatchLogDTO batchLog)
 		{
 			string logGuid = Guid.NewGuid().ToString();
-			await _valnerelLogger.DebugTask(_logType, "LogGuid = \"{0}\" Entered DxiLoginManager.GetUserIdAndPasswordTask: BatchLogDTO.Id = \"{1}\" ContractDetailDTO.Id = \"{2}\" UserId = \"{3}\"", logGuid, batchLog.Id, ((ContractDTO)contractDetail).Id, userId);
+			await _valnerelLogger.DebugTask(_logType, "LogGuid = \"{0}\" Entered DxiLoginManager.GetUserIdAndPasswordTask: BatchLogDTO.Id = \"{1}\" ContractDetailDTO.Id = \"{2}\" UserId = \"{3}\"", logGuid, batchLog.Id, contractDetail.Id, userId);
 			UserCredentialResponse response = await _commonDialogManager.GetUserIdAndPasswordTask(userId, loginAttempt, lastLoginErrMsg, contractDetail, batchLog);
 			if (response == null)
 			{

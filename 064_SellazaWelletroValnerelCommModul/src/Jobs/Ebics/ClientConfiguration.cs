@@ -394,7 +394,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Ebics
 
         internal async Task<int> SaveInitstate(int newState)
         {
-            return await SaveInitstate(newState, (string)null, (string)null, (string)null);
+            return await SaveInitstate(newState, null, null, null);
         }
 
         /// <summary>

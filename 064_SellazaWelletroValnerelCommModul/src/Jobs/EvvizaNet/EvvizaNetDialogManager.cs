@@ -333,7 +333,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.EvvizaNet
 			// Amount arrives as an integer count of hundredths, e.g. "123456" becomes 1234.56.
 			// decimal.Parse uses the current culture and throws on null, empty or non-numeric
 			// input, so the e-code dialog can only be built for a parseable amount.
-			decimal decim = decimal.Parse(amount) / (decimal)100;  
+			decimal decim = decimal.Parse(amount) / 100;  
 			// Always two decimals, e.g. 5 becomes "0.05". The decimal separator follows the
 			// current culture.
 			string displayAmount = string.Format("{0:0.00}", decim); 

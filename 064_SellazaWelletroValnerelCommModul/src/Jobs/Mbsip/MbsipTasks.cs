@@ -53,7 +53,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Mbsip
             _languageCode = languageCode;
             // The cast requires the logger to be an ValnerelLogManager. Any other ILogger
             // implementation passed in would make the constructor throw an InvalidCastException.
-            _injectLogger = new MbsipLogWrapper((ValnerelLogManager)(object)valnerelLogger);
+            _injectLogger = new MbsipLogWrapper((ValnerelLogManager)valnerelLogger);
         }
 
         /// <summary>

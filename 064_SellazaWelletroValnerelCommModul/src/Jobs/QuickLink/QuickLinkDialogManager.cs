@@ -98,7 +98,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.QuickLink
 
 			// get dialog and challenge code
 			MetaXchangeDTO mxDTO = await GetMetaXchange4ChallengeDialog(string.Empty, isSignature, bankNick);
-			MetaXchangeDTO result = await _dialogManager.GetUserInputByValnerelIntraTask(mxDTO, _batchLogDto, (EvvizaNetDialogManager)null);
+			MetaXchangeDTO result = await _dialogManager.GetUserInputByValnerelIntraTask(mxDTO, _batchLogDto, null);
 			if (!_backgroundCloseDialog)
 			{
 				if (result == null)

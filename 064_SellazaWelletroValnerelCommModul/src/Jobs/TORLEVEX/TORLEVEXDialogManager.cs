@@ -69,7 +69,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.TORLEVEX
             MetaXchangeDTO mxRequest = await this.GetMetaXchange4ChallengeDialog(String.Empty, isSignature, imageFileId);
 
             //call user gateway service with mx request
-            MetaXchangeDTO mxResponse = await _dialogManager.GetUserInputByValnerelIntraTask(mxRequest, _batchLogDto, (EvvizaNetDialogManager)null);
+            MetaXchangeDTO mxResponse = await _dialogManager.GetUserInputByValnerelIntraTask(mxRequest, _batchLogDto, null);
             // When the dialog was closed in the background, the bare result with a default
             // ExeResult is returned and the response is not read.
             if (!_backgroundCloseDialog)

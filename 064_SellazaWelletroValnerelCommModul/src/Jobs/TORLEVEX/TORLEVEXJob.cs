@@ -149,23 +149,23 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.TORLEVEX
             switch (type)
             {
                 case SessionTypeDTO.PAIN1:
-                    sessionHandler = (ISessionHandler)new UploadHandler(ValnerelIntraService, SpecificPlatform, ValnerelLogger, LogType, BatchLogDto, GetParams(), _torlevexTasks.RootDialogManager, _torlevexTasks.BaseUrl);
+                    sessionHandler = new UploadHandler(ValnerelIntraService, SpecificPlatform, ValnerelLogger, LogType, BatchLogDto, GetParams(), _torlevexTasks.RootDialogManager, _torlevexTasks.BaseUrl);
                     ((UploadHandler)sessionHandler).AuthCookies = cookies;
                     break;
                 case SessionTypeDTO.CAMT53:
-                    sessionHandler = (ISessionHandler)new DownloadHandler(ValnerelIntraService, SpecificPlatform, ValnerelLogger, LogType, BatchLogDto, GetParams(), "camt053", _torlevexTasks.DebugParameters, _torlevexTasks.BaseUrl);
+                    sessionHandler = new DownloadHandler(ValnerelIntraService, SpecificPlatform, ValnerelLogger, LogType, BatchLogDto, GetParams(), "camt053", _torlevexTasks.DebugParameters, _torlevexTasks.BaseUrl);
                     break;
                 case SessionTypeDTO.CAMT54:
-                    sessionHandler = (ISessionHandler)new DownloadHandler(ValnerelIntraService, SpecificPlatform, ValnerelLogger, LogType, BatchLogDto, GetParams(), "camt054", _torlevexTasks.DebugParameters, _torlevexTasks.BaseUrl);
+                    sessionHandler = new DownloadHandler(ValnerelIntraService, SpecificPlatform, ValnerelLogger, LogType, BatchLogDto, GetParams(), "camt054", _torlevexTasks.DebugParameters, _torlevexTasks.BaseUrl);
                     break;
                 case SessionTypeDTO.MT940:
-                    sessionHandler = (ISessionHandler)new DownloadHandler(ValnerelIntraService, SpecificPlatform, ValnerelLogger, LogType, BatchLogDto, GetParams(), "mt940", _torlevexTasks.DebugParameters, _torlevexTasks.BaseUrl);
+                    sessionHandler = new DownloadHandler(ValnerelIntraService, SpecificPlatform, ValnerelLogger, LogType, BatchLogDto, GetParams(), "mt940", _torlevexTasks.DebugParameters, _torlevexTasks.BaseUrl);
                     break;
                 case SessionTypeDTO.MT571:
-                    sessionHandler = (ISessionHandler)new DownloadHandler(ValnerelIntraService, SpecificPlatform, ValnerelLogger, LogType, BatchLogDto, GetParams(), "mt571", _torlevexTasks.DebugParameters, _torlevexTasks.BaseUrl);
+                    sessionHandler = new DownloadHandler(ValnerelIntraService, SpecificPlatform, ValnerelLogger, LogType, BatchLogDto, GetParams(), "mt571", _torlevexTasks.DebugParameters, _torlevexTasks.BaseUrl);
                     break;
                 case SessionTypeDTO.CAMT52:
-                    sessionHandler = (ISessionHandler)new DownloadHandler(ValnerelIntraService, SpecificPlatform, ValnerelLogger, LogType, BatchLogDto, GetParams(), "receiptDocuments", _torlevexTasks.DebugParameters, _torlevexTasks.BaseUrl);
+                    sessionHandler = new DownloadHandler(ValnerelIntraService, SpecificPlatform, ValnerelLogger, LogType, BatchLogDto, GetParams(), "receiptDocuments", _torlevexTasks.DebugParameters, _torlevexTasks.BaseUrl);
                     break;
                 default:
                     throw (new NotImplementedException("Unsupported file type in TORLEVEX"));

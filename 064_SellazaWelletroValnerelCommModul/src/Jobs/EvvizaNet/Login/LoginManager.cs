@@ -232,7 +232,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.EvvizaNet.Login
 		private async Task ShowInfoMessage(BatchLogDTO batchLogDto, string contractNumber, string message)
 		{
 			Welletro.Valnerel.DataContracts.MetaXchangeDTO metaXchange = GetMetaXchange4InfoMessage(contractNumber, message);
-			await _dialogManager.GetUserInputByValnerelIntraTask(metaXchange, batchLogDto, (EvvizaNetDialogManager)null);
+			await _dialogManager.GetUserInputByValnerelIntraTask(metaXchange, batchLogDto, null);
 		}
 
 		/// <summary>

@@ -150,7 +150,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.EvvizaNet.SessionTypes
       }
       PaymentFileSigningBase confirmationLinks_;
       try {
-        confirmationLinks_ = (PaymentFileSigningBase) JsonConvert.DeserializeObject<PaymentFileSigningBase>(webResponse_.XmlData);
+        confirmationLinks_ = JsonConvert.DeserializeObject<PaymentFileSigningBase>(webResponse_.XmlData);
       } catch (Exception exc) {
         initFailedEvvizaResult(res, ExeStatus.IspFatalError,
           $@"Message = ""Exception in SignPaymentTask: Not possible to deserialize received json"" ExceptionMessage =""{exc.Message}"" StackTrace = ""{

@@ -111,7 +111,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.EvvizaNet.SessionTypes
 
       try
       {
-        confirmationLinks_ = (PaymentFileSigningBase) JsonConvert.DeserializeObject<PaymentFileSigningBase>(signTransactionRes_.XmlData);
+        confirmationLinks_ = JsonConvert.DeserializeObject<PaymentFileSigningBase>(signTransactionRes_.XmlData);
       }
       catch (Exception exc)
       {

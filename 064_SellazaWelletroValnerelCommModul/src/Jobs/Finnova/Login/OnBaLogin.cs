@@ -63,8 +63,8 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Finnova.Login
                               LastLoginErrorMessage = string.Empty,
                               IsNewChallenge = false,
                               ContractNumber = FinnovaParams.BankId == 788 
-                                    ? ((ContractDTO) contractDetailDto).Number.ToUpper() 
-                                    : ((ContractDTO) contractDetailDto).Number,
+                                    ? contractDetailDto.Number.ToUpper() 
+                                    : contractDetailDto.Number,
                               Cert = certInfo,
                           };
 
@@ -322,10 +322,10 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Finnova.Login
         {
             var logGuid = Guid.NewGuid().ToString();
             await ValnerelLogger.DebugTask(LogType, "LogGuid = \"{0}\" Entered CreatePhotoTanFileTask: ContractDetailDTO.Number = \"{1}\" BatchLogItemDTO.Id = \"{2}\"",
-                                      new object[] { logGuid, ((ContractDTO) contract).Number, batchLogItem.Id });
+                                      new object[] { logGuid, contract.Number, batchLogItem.Id });
 
             await ValnerelLogger.DebugTask(LogType, "LogGuid = \"{0}\" Call ValnerelIntraService.CreateEmptyFile", logGuid);
-            var imageFileId = await ValnerelIntra.CreateEmptyFile(((ContractDTO) contract).Id, batchLogItem.Id, "PhotoTan.Png", "c:\\tmpData\\",
+            var imageFileId = await ValnerelIntra.CreateEmptyFile(contract.Id, batchLogItem.Id, "PhotoTan.Png", "c:\\tmpData\\",
                                                       "PhotoTan.Png", "c:\\tmpData\\", "PTAN",
                                                       FilePurposeDTO.PhotoTan);
             await
@@ -501,8 +501,8 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Finnova.Login
         private async Task<string> GetFinnovaIni(string logGuid, ContractDetailDTO contractDetail)
         {
             await ValnerelLogger.DebugTask(LogType, "LogGuid = \"{0}\" Call ValnerelIntraService.GetAttachedFilesByTag: ContractDetailDTO.Id = \"{1}\" Tag = \"Finnova.ini\"",
-                                      logGuid, ((ContractDTO) contractDetail).Id);
-            var result = await ValnerelIntra.GetAttachedFilesByTag(((ContractDTO) contractDetail).Id, "Finnova.ini");
+                                      logGuid, contractDetail.Id);
+            var result = await ValnerelIntra.GetAttachedFilesByTag(contractDetail.Id, "Finnova.ini");
             Guid finnovaIniId;
             if (result != null && result.List.Count > 0)
             {
@@ -512,15 +512,15 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Finnova.Login
             {
                 await
                     ValnerelLogger.DebugTask(LogType, "LogGuid = \"{0}\" Call ValnerelIntraService.CreateEmptyFile: ContractDetailDTO.Id = \"{1}\" OrigName = \"Finnova.ini\"",
-                                        logGuid, ((ContractDTO) contractDetail).Id);
-                finnovaIniId = await ValnerelIntra.CreateEmptyFile(((ContractDTO) contractDetail).Id, Guid.NewGuid(),
+                                        logGuid, contractDetail.Id);
+                finnovaIniId = await ValnerelIntra.CreateEmptyFile(contractDetail.Id, Guid.NewGuid(),
                                                               "Finnova.ini", "c:\\VALNEREL NG\\Internal",
                                                               "Finnova.ini", "c:\\VALNEREL NG\\Internal",
                                                               "INI", FilePurposeDTO.PrintFile);
                 await
                     ValnerelLogger.DebugTask(LogType, "LogGuid = \"{0}\" Call ValnerelIntraService.AttachFile: ContractDetailDTO.Id = \"{1}\" FileId = \"{2}\" Tag = \"Finnova.ini\"",
-                                        logGuid, ((ContractDTO) contractDetail).Id, finnovaIniId);
-                await ValnerelIntra.AttachFile(((ContractDTO) contractDetail).Id, finnovaIniId, "Finnova.ini");
+                                        logGuid, contractDetail.Id, finnovaIniId);
+                await ValnerelIntra.AttachFile(contractDetail.Id, finnovaIniId, "Finnova.ini");
             }
             return await ValnerelIntra.GetFilePath(finnovaIniId);
         }

@@ -107,7 +107,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.TORLEVEX.Login
         /// </summary>
         public async Task<AuthenticatedResult> ExecuteLogin(LoginRequest torlevexLoginRequest, BatchLogItemDTO batchLogItem)
         {
-            ((ContractDTO)_contract.Contract).Number = torlevexLoginRequest.username;
+            _contract.Contract.Number = torlevexLoginRequest.username;
             _contract.Password = torlevexLoginRequest.password;
 
             AuthenticatedResult result_ = null;

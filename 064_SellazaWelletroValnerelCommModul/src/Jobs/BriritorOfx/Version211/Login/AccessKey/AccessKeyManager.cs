@@ -462,7 +462,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.BriritorOfx.Version211.Login
             // Passing a null char array trims whitespace. This removes leading and trailing
             // whitespace from the contract number before it is sent. A null contract number throws
             // here, outside the try, so it reaches the caller.
-            contractNumber = contractNumber.TrimStart((char[])null).TrimEnd((char[])null);
+            contractNumber = contractNumber.TrimStart(null).TrimEnd(null);
             try
             {
                 ret = new SendContractNoAndPinResult(await Post2BankTask(logGuid, guiXml, contractNumber, cardPin).ConfigureAwait(false));
