@@ -40,7 +40,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.Contracts
                 // The number is copied into the contract before it is checked, so the contract
                 // holds the entered value even when validation fails.
                 var numberItem = MetaDataHandler.GetItem<MetaDataStringDTO>(currentPage, "Number");
-                data.Contract.Number = numberItem.Data as string;
+                data.Contract.Number = numberItem.Data;
                 // An empty number stops here, so the duplicate lookup only ever runs with a
                 // non-empty number.
                 if (string.IsNullOrEmpty(numberItem.Data)) {
@@ -59,7 +59,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.Contracts
 
                 // Description is optional, so it is copied without any check.
                 var descrItem = MetaDataHandler.GetItem<MetaDataStringDTO>(currentPage, "Name");
-                data.Contract.Description = descrItem.Data as string;
+                data.Contract.Description = descrItem.Data;
             }
         }
 
@@ -121,10 +121,10 @@ namespace Sellaza.Welletro.Valnerel.Implementation.Contracts
                 return;
 
             var number = MetaDataHandler.GetItem<MetaDataStringDTO>(pg, "Number");
-            data.Contract.Number = number.Data as string;
+            data.Contract.Number = number.Data;
 
             var descr = MetaDataHandler.GetItem<MetaDataStringDTO>(pg, "Name");
-            data.Contract.Description = descr.Data as string;
+            data.Contract.Description = descr.Data;
 
             // The password item sits directly on the "Common" page, so the page's own items are
             // passed as the group.

@@ -33,7 +33,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.Contracts
                 currentPage.HasValidationErrors = false;
 
                 var common = MetaDataHandler.GetItem<MetaDataStringDTO>(currentPage, "Number");
-                data.Contract.Number = common.Data as string;
+                data.Contract.Number = common.Data;
                 // An empty number skips the duplicate lookup; the password and file checks below
                 // still run, so all errors appear in one pass.
                 if (string.IsNullOrEmpty(common.Data)) {
@@ -49,7 +49,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.Contracts
                 }
 
                 common = MetaDataHandler.GetItem<MetaDataStringDTO>(currentPage, "Name");
-                data.Contract.Description = common.Data as string;
+                data.Contract.Description = common.Data;
 
                 // Pass and CrossOffList are fetched from the "Other" group, not from the page,
                 // because this handler nests them inside it.
@@ -154,10 +154,10 @@ namespace Sellaza.Welletro.Valnerel.Implementation.Contracts
                 return;
 
             var number = MetaDataHandler.GetItem<MetaDataStringDTO>(pg, "Number");
-            data.Contract.Number = number.Data as string;
+            data.Contract.Number = number.Data;
 
             var descr = MetaDataHandler.GetItem<MetaDataStringDTO>(pg, "Name");
-            data.Contract.Description = descr.Data as string;
+            data.Contract.Description = descr.Data;
 
             // FindItem is used here instead of GetItem, so a "Common" page without the "Other"
             // group just skips reading the password and file.

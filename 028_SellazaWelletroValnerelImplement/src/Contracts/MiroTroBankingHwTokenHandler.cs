@@ -32,8 +32,8 @@ namespace Sellaza.Welletro.Valnerel.Implementation.Contracts
 
                 var numberItem = MetaDataHandler.GetItem<MetaDataStringDTO>(currentPage, "Number");
                 var nameItem = MetaDataHandler.GetItem<MetaDataStringDTO>(currentPage, "Name");
-                data.Contract.Number = numberItem.Data as string;
-                data.Contract.Description = nameItem.Data as string;
+                data.Contract.Number = numberItem.Data;
+                data.Contract.Description = nameItem.Data;
 
                 // Whitespace-only input counts as empty here, unlike the IsNullOrEmpty checks in
                 // the other handlers.
@@ -111,10 +111,10 @@ namespace Sellaza.Welletro.Valnerel.Implementation.Contracts
                 return;
 
             var number = MetaDataHandler.GetItem<MetaDataStringDTO>(pg, "Number");
-            data.Contract.Number = number.Data as string;
+            data.Contract.Number = number.Data;
 
             var descr = MetaDataHandler.GetItem<MetaDataStringDTO>(pg, "Name");
-            data.Contract.Description = descr.Data as string;
+            data.Contract.Description = descr.Data;
         }
     }
 }

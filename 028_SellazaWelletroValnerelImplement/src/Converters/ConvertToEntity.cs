@@ -31,7 +31,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.Converters
 			// left as is, which avoids a provider lookup.
 			if (element.ContractId.Equals(Guid.Empty))
 			{
-				entity.ProxyContract = (IContract)null;
+				entity.ProxyContract = null;
 			}
 			else if (entity.ProxyContract == null || entity.ProxyContract.Id != element.ContractId)
 			{
@@ -53,7 +53,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.Converters
 
 			if (element.LogId.Equals(Guid.Empty))
 			{
-				entity.ProxyLog = (IFileReference)null;
+				entity.ProxyLog = null;
 			}
 			else if (entity.ProxyLog == null || entity.ProxyLog.Id != element.LogId)
 			{
@@ -89,7 +89,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.Converters
 
 			if (element.BatchLogId.Equals(Guid.Empty))
 			{
-				entity.ProxyBatchLog = (IBatchLog)null;
+				entity.ProxyBatchLog = null;
 			}
 			else if (entity.ProxyBatchLog == null || entity.ProxyBatchLog.Id != element.BatchLogId)
 			{
@@ -234,7 +234,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.Converters
 			// empty id detaches the page from any batch.
 			if (batchLogId.Equals(Guid.Empty))
 			{
-				entity.ProxyBatch = (IBatchLog)null;
+				entity.ProxyBatch = null;
 			}
 			else if (entity.ProxyBatch == null || entity.ProxyBatch.Id != batchLogId)
 			{

@@ -54,7 +54,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.Crypto
         {
             // Only the low 8 bits of a char are meant to index the table. Higher bits of a char
             // above 255 are masked off.
-            return (uint)((crc >> 8) ^ this.myCrcTable[(c ^ (int)(crc)) & 0xFF]);
+            return (crc >> 8) ^ this.myCrcTable[(c ^ (int)(crc)) & 0xFF];
         }
 
         public uint CalcCrc32(string s)

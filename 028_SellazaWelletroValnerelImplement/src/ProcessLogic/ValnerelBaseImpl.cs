@@ -565,7 +565,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.ProcessLogic
 
                             stream.Position = start;
 
-                            int count2 = (int)stream.Read(result, 0, count);
+                            int count2 = stream.Read(result, 0, count);
 
                             // A stream may return fewer bytes than asked, so the result is trimmed
                             // to the count actually read.
