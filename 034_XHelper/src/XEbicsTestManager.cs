@@ -391,12 +391,12 @@ namespace XHelper
                 targetFile.XmlResolver = null;
                 // The signature schema comes first because the EBICS schema refers to its types.
                 targetFile.DtdProcessing = DtdProcessing.Parse; // DEPRECATED code, but might be necessary for "xmldsig-core-schema.xsd".
-                ebicsDoc.Schemas.Add("http://www.w3.org/2000/09/xmldsig#", targetFile as XmlTextReader);
+                ebicsDoc.Schemas.Add("http://www.w3.org/2000/09/xmldsig#", targetFile);
 
                 processedXmlFileName = xsdSourceFile;
                 targetFile = new XmlTextReader(xsdSourceFile);
                 targetFile.DtdProcessing = DtdProcessing.Parse;
-                ebicsDoc.Schemas.Add(ebicsNamespace, targetFile as XmlTextReader);
+                ebicsDoc.Schemas.Add(ebicsNamespace, targetFile);
             }
             catch (Exception ex)
             {

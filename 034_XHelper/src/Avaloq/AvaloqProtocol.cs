@@ -282,7 +282,7 @@ namespace XHelper.Avaloq
             credentialTO credential_ = new credentialTO();
             // Every code except MATRIX_CHALLENGE is sent as RESPONSE_TO_CHALLENGE, so the
             // challengeType value decides only which field is filled.
-            credential_.credentialType = (credentialType)((chalengeType == (int)credentialType.MATRIX_CHALLENGE) ? credentialType.MATRIX_CHALLENGE : credentialType.RESPONSE_TO_CHALLENGE);
+            credential_.credentialType = (chalengeType == (int)credentialType.MATRIX_CHALLENGE) ? credentialType.MATRIX_CHALLENGE : credentialType.RESPONSE_TO_CHALLENGE;
             credential_.credentialTypeSpecified = true;
             // Token-style challenges get the code in both fields; other challenges get it only in
             // responseToChallenge.

@@ -26,7 +26,7 @@ namespace XHelper.Ebics
 		public XmlSignaturesAndDigests(XmlDocument sourceDoc)
 		{
 			this.sourceDoc = sourceDoc;
-			var root = sourceDoc.DocumentElement as XmlElement;
+			var root = sourceDoc.DocumentElement;
 			// The Version attribute selects the namespace that AuthSignature is looked up in;
 			// other versions are rejected at construction.
 			if (!root.HasAttributes || !root.HasAttribute("Version"))

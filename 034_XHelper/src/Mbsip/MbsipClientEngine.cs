@@ -1295,7 +1295,7 @@ namespace XHelper.Mbsip
                     {
                         if ((PreviousByte == 92) && (CurrentByte == 234))
                         {
-                            cache_stream.WriteByte((byte)234);
+                            cache_stream.WriteByte(234);
                             try
                             {
                                 CurrentByte = this._sslStream.ReadByte();
@@ -1371,16 +1371,16 @@ namespace XHelper.Mbsip
                         temp = (data[i]);
                         if (temp == 234)
                         {
-                            this._sslStream.WriteByte((byte)92);
-                            this._sslStream.WriteByte((byte)234);
+                            this._sslStream.WriteByte(92);
+                            this._sslStream.WriteByte(234);
                         }
                         else
                         {
                             this._sslStream.WriteByte((byte)temp);
                         }
                     }
-                    this._sslStream.WriteByte((byte)234);
-                    this._sslStream.WriteByte((byte)234);
+                    this._sslStream.WriteByte(234);
+                    this._sslStream.WriteByte(234);
                     this._sslStream.Flush();
                 }
                 rez = true;
