@@ -43,10 +43,10 @@ namespace Sellaza.Welletro.Valnerel.MetaDataView
                 Application.Current.Resources.MergedDictionaries.Add(Application.LoadComponent(new Uri("/Sellaza.Welletro.Valnerel.MetaDataView;component/Styles/RadioButtonTemplates.xaml", UriKind.Relative)) as ResourceDictionary);
                 Application.Current.Resources.MergedDictionaries.Add(Application.LoadComponent(new Uri("/Sellaza.Welletro.Valnerel.MetaDataView;component/Styles/DatePickerTemplates.xaml", UriKind.Relative)) as ResourceDictionary);
 
-                Application.Current.Dispatcher.Invoke((Action)(() =>
+                Application.Current.Dispatcher.Invoke(() =>
                 {
                     _window = new Window { Visibility = Visibility.Hidden };
-                }));
+                });
             }            
         } 
 
