@@ -754,8 +754,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.ProcessLogic
             {
                 // This throws when the batch has no MetaXchange record; only the first record is
                 // returned.
-                var mx = ConvertFromEntity.Convert(ep.MetaXchangeProvider.QueryByBatchLog(batchLogId).First());
-                return mx;
+                return ConvertFromEntity.Convert(ep.MetaXchangeProvider.QueryByBatchLog(batchLogId).First());
             }
         }
 

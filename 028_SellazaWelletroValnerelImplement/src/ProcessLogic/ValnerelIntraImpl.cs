@@ -555,8 +555,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.ProcessLogic
         {
             using (IEntityProvider entityProvider = _valnerelHelperFactory.GetEntityProvider())
             {
-                SessionDTO s = ConvertFromEntity.Convert(entityProvider.SessionProvider.FindByContract(contractId, t.To<SessionType>()), new ConfigProvider(_helperManager));
-                return s;
+                return ConvertFromEntity.Convert(entityProvider.SessionProvider.FindByContract(contractId, t.To<SessionType>()), new ConfigProvider(_helperManager));
             }
         }
 
