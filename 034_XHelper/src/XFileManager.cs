@@ -479,8 +479,7 @@ namespace XHelper
                 filePath = Path.Combine(_applicationFolder, fileName);
             }
             
-            var r = await CreateFileTask(filePath);
-            return r;
+            return await CreateFileTask(filePath);
         }
 
         public async Task<bool> DeleteFileTask(string fileName, bool isTemporaryLocation)

@@ -546,9 +546,7 @@ namespace XHelper.Avaloq
             command_.Logger = logger;
             WebRequestHandler requestHandler_ = command_.BuildRequest(BaseUrl + RestUrl);
             HttpClient client = prepareHttpClient(requestHandler_);
-            IAvaloqResult result = await command_.ExecuteCommand(client);
-
-            return result;
+            return await command_.ExecuteCommand(client);
         }
         public async Task<IAvaloqResult> UploadFile(string dtaFilePath, string adviceOption, ILogger logger, string lang, string paymentFileType)
         {
@@ -565,9 +563,7 @@ namespace XHelper.Avaloq
 
             WebRequestHandler requestHandler_ = command_.BuildRequest(BaseUrl + RestUrl);
             HttpClient client = prepareHttpClient(requestHandler_);
-            IAvaloqResult result = await command_.ExecuteCommand(client);
-
-            return result;
+            return await command_.ExecuteCommand(client);
         }
 
         public async Task<IAvaloqResult> UploadFile(byte[] fileContents, string adviceOption, ILogger logger, string lang, string paymentFileType)
@@ -584,9 +580,7 @@ namespace XHelper.Avaloq
 
             WebRequestHandler requestHandler_ = command_.BuildRequest(BaseUrl + RestUrl);
             HttpClient client = prepareHttpClient(requestHandler_);
-            IAvaloqResult result = await command_.ExecuteCommand(client);
-
-            return result;
+            return await command_.ExecuteCommand(client);
         }
         public async Task<IAvaloqResult> UploadFile(byte[] fileContents, string adviceOption, string responseFilePath, ILogger logger, string lang, string paymentFileType)
         {  // This method writes the server response file to the given path.
@@ -607,8 +601,7 @@ namespace XHelper.Avaloq
             // Only this overload gives the command a logger; the other upload overloads leave it
             // null.
             command_.Logger = logger;
-            IAvaloqResult result = await command_.ExecuteCommand(client);
-            return result;
+            return await command_.ExecuteCommand(client);
         }
 
         protected Commands.UploadCommand prepareUploadCommand()

@@ -871,8 +871,7 @@ namespace XHelper.Mbsip
         }
         private string ConvertBytesToHexString(byte[] inputBuffer, int length_)
         {
-            string rez = BitConverter.ToString(inputBuffer, 0, length_);
-            return rez;
+            return BitConverter.ToString(inputBuffer, 0, length_);
         }
         public static void LogCommand(MbsipCommandType1 command)
         {
