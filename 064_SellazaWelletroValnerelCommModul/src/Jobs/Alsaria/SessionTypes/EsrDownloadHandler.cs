@@ -255,9 +255,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Alsaria.SessionTypes
 
             await _valnerelLogger.InfoTask(_logType, "LogGuid = \"{0}\" XmlResponse = \"{1}\"", logGuid, resData);
 
-            var res = await GetDownloadResponse(logGuid, resData);
-
-            return res;
+            return await GetDownloadResponse(logGuid, resData);
         }
 
         private async Task<CommResponse> GetDownloadResponse(string logGuid, string xmlRes)

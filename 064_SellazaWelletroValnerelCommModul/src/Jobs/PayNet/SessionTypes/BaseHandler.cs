@@ -109,8 +109,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.PayNet.SessionTypes
       {
         displayMessage = $"Bitte geben sie die fehlenden Vertragsdaten ein. Diese werden nicht gespeichert.";
       }
-      var result = await _dialogManager.GetUserIdAndPasswordTask(_logType, loginAttemptNo, displayMessage, contractDetailDto, _batchLogDto);
-      return result;
+      return await _dialogManager.GetUserIdAndPasswordTask(_logType, loginAttemptNo, displayMessage, contractDetailDto, _batchLogDto);
     }
 
     /// <summary>
