@@ -216,8 +216,7 @@ namespace Sellaza.Welletro.Valnerel.Data.Entities
         public static IQueryable<MetaData> QueryByContract(IValnerelDbContext context, System.Guid contractId)
         {
             // Unlike Query, this skips the Cast and returns MetaDataSet's element type directly.
-            var res = context.MetaDataSet.Where(it => !it.IsDeleted && it.Contract.Id == contractId);
-            return res;
+            return context.MetaDataSet.Where(it => !it.IsDeleted && it.Contract.Id == contractId);
         }
 
         /// <summary>
@@ -229,15 +228,13 @@ namespace Sellaza.Welletro.Valnerel.Data.Entities
             // The name is encrypted in memory and compared against the stored ciphertext, because
             // the plain Tag is not mapped and cannot be queried.
             var tmp = CryptographerFactory.Instance.Encrypt(pageName);
-            var res = context.MetaDataSet.First(it => !it.IsDeleted && it.Contract.Id == contractId && it.EncryptedTag == tmp);
-            return res;
+            return context.MetaDataSet.First(it => !it.IsDeleted && it.Contract.Id == contractId && it.EncryptedTag == tmp);
         }
 
         public static MetaData FindByPageName(IValnerelDbContext context, System.Guid contractId, string pageName)
         {
             var tmp = CryptographerFactory.Instance.Encrypt(pageName);
-            var res = context.MetaDataSet.FirstOrDefault(it => !it.IsDeleted && it.Contract.Id == contractId && it.EncryptedTag == tmp);
-            return res;
+            return context.MetaDataSet.FirstOrDefault(it => !it.IsDeleted && it.Contract.Id == contractId && it.EncryptedTag == tmp);
         }
 
         /// <summary>
