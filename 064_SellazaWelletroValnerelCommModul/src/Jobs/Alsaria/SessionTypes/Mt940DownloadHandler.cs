@@ -306,8 +306,8 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Alsaria.SessionTypes
 
             // With no posting rows, no statement is produced and Data stays null. ExecuteTask then
             // treats the account as having no data.
-            var num = statementItems.Count - 1;
-            if (num < 0)
+            var lastIndex = statementItems.Count - 1;
+            if (lastIndex < 0)
             {
                 res.Result.ResultDescription = "Keine Umsatzzeile gefunden.";
                 return res;
@@ -322,19 +322,19 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Alsaria.SessionTypes
             var addBAi = "NONREF";
             var referenceFor1 = "";
 
-            string a;
+            string line;
             // Rows are walked from the last to the first. This lets the balance rebuilt above be
             // moved forward posting by posting.
-            for (var i = num; i >= 0; i--)
+            for (var i = lastIndex; i >= 0; i--)
             {
-                var xx = statementItems[i];
+                var row = statementItems[i];
                 // Reorders dd.MM.yy into yyMMdd. For example, "05.03.24" becomes "240305".
-                var thisDate = xx.Substring(6, 2) + xx.Substring(3, 2) + xx.Substring(0, 2);
+                var thisDate = row.Substring(6, 2) + row.Substring(3, 2) + row.Substring(0, 2);
                 // The text field is 35 characters starting at column 10.
-                var xy = xx.Substring(posTextStart, lenText).Trim(); //trimmen fehlt im WEB-Programm
-                var xz = xx.Substring(45, 11).Trim();
-                var zpm = xx[56];
-                var thisAaDat = xx.Substring(68, 2) + xx.Substring(65, 2) + xx.Substring(62, 2);
+                var bookingText = row.Substring(posTextStart, lenText).Trim(); //trimmen fehlt im WEB-Programm
+                var amount = row.Substring(45, 11).Trim();
+                var sign = row[56];
+                var thisAaDat = row.Substring(68, 2) + row.Substring(65, 2) + row.Substring(62, 2);
 
                 // Each new booking date starts a new statement block. The block has a :62 closing
                 // balance for the previous date, then :20/:25/:28 headers and a :60 opening
@@ -346,37 +346,37 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Alsaria.SessionTypes
                         var kapbchd = calc.VorzeichenCoD;
                         var kapPlus = calc.IsPlus;
                         var kapTotal = calc.GetTotal(',');
-                        a = string.Format(":62{0}:{1}{2}{3}{4}\r\n", ww, kapbchd, lastDate, currency, kapTotal);
-                        sb.Append(a);
+                        line = string.Format(":62{0}:{1}{2}{3}{4}\r\n", ww, kapbchd, lastDate, currency, kapTotal);
+                        sb.Append(line);
                     }
                     lastDate = thisDate;
                     var auftragsDat = this.GetAuftragsNummer(thisDate);
-                    a = string.Format("\r\n:20:{0}\r\n:25:{1}/{2}\r\n:28:{3}\r\n", "STARTUMS", _sellazaParams.BankId, kontoNr, auftragsDat);
-                    sb.Append(a);
+                    line = string.Format("\r\n:20:{0}\r\n:25:{1}/{2}\r\n:28:{3}\r\n", "STARTUMS", _sellazaParams.BankId, kontoNr, auftragsDat);
+                    sb.Append(line);
                     //
                     //Saldo am Von-Datum
                     //
                     var bilsc = calc.VorzeichenCoD;
                     var plus = calc.IsPlus;
                     var total = calc.GetTotal(',');
-                    a = string.Format(":60{0}:{1}{2}{3}{4}\r\n", ww, bilsc, lastDate, currency, total);
-                    sb.Append(a);
+                    line = string.Format(":60{0}:{1}{2}{3}{4}\r\n", ww, bilsc, lastDate, currency, total);
+                    sb.Append(line);
                 }
                 // Moves the balance forward. This is the opposite sign to the rebuild loop, so
                 // after the last row the total equals the current balance again.
-                if (zpm != '-')
-                    calc.Add(xz);
+                if (sign != '-')
+                    calc.Add(amount);
                 else
-                    calc.Sub(xz);
+                    calc.Sub(amount);
 
-                zpm = zpm == '-' ? 'D' : 'C';
-                xz = xz.Replace(",", "").Replace('.', ',');
+                sign = sign == '-' ? 'D' : 'C';
+                amount = amount.Replace(",", "").Replace('.', ',');
                 // The :61 line holds the value date as yyMMdd, the booking date as MMdd (the yy is
                 // dropped by Substring(2)), D/C, "F", the amount and fixed type/reference fields.
-                a = string.Format(":61:{0}{1}{2}{3}{4}{5}{6}//{7}\r\n", thisAaDat, thisDate.Substring(2), zpm, ww, xz, dummy, addBAi, referenceFor1);
-                sb.Append(a);
-                a = string.Format(":86:{0}\r\n", xy);
-                sb.Append(a);
+                line = string.Format(":61:{0}{1}{2}{3}{4}{5}{6}//{7}\r\n", thisAaDat, thisDate.Substring(2), sign, ww, amount, dummy, addBAi, referenceFor1);
+                sb.Append(line);
+                line = string.Format(":86:{0}\r\n", bookingText);
+                sb.Append(line);
             }
             //
             //Saldo am Bis-Datum (auch am von-Datum, falls es keine Einzelpositionen gibt)
@@ -385,8 +385,8 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Alsaria.SessionTypes
             {
                 var kursc = calc.VorzeichenCoD;
                 var total = calc.GetTotal(',');
-                a = string.Format(":62{0}:{1}{2}{3}{4}\r\n", ww, kursc, lastDate, currency, total);
-                sb.Append(a);
+                line = string.Format(":62{0}:{1}{2}{3}{4}\r\n", ww, kursc, lastDate, currency, total);
+                sb.Append(line);
             }
             
             res.Data = sb.ToString();

@@ -168,15 +168,15 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.CyberIbis.SessionTypes
                 }
                 else
                 {
-                    if (!int.TryParse(statusStr, out var num))
+                    if (!int.TryParse(statusStr, out var statusCode))
                     {
                         uploadResponse.Result.ResultCode = 99;
                         uploadResponse.Result.ResultDescription = "Unexpected page received! 'STATUS' Not an integer.";
                     }
                     else
                     {
-                        uploadResponse.Result.ResultCode = num;
-                        switch (num)
+                        uploadResponse.Result.ResultCode = statusCode;
+                        switch (statusCode)
                         {
                             case 1:
                                 uploadResponse.Result.ResultDescription = "Fehlerhafte Aufträge";

@@ -275,11 +275,11 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Finnova.SessionTypes
             }
             else if (!string.IsNullOrEmpty(statusId))
             {
-                int num;
-                int.TryParse(statusId.Substring(1), out num);
+                int statusNumber;
+                int.TryParse(statusId.Substring(1), out statusNumber);
                 // Other statuses take their numeric part, at least 1, so an unparseable "Exyz"
                 // still yields a failure code of 1.
-                baseResponse.Result.ResultCode = Math.Max(1, num);
+                baseResponse.Result.ResultCode = Math.Max(1, statusNumber);
             }
 
             return baseResponse;
