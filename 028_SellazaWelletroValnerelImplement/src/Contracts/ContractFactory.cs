@@ -181,7 +181,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.Contracts
         /// </summary>
         public static bool FixContract(IHelperManager hlpMgr, IEntityProvider ctx, IContract cDb, ContractDetailDTO c)
         {
-            bool b = false;
+            bool changed = false;
 
             if (cDb == null)
             {
@@ -190,21 +190,21 @@ namespace Sellaza.Welletro.Valnerel.Implementation.Contracts
 
             if (string.IsNullOrWhiteSpace(cDb.Parameter))
             {
-                b = true;
+                changed = true;
                 FixMetaData(hlpMgr, ctx, cDb, c);
             }
             else
             {
                 ContractBaseDTO cOut = ContractBaseDTO.FromString(cDb.Parameter);
                 cOut.Contract = c;
-                b = HandlerFactory.CreateHandler(hlpMgr, ctx, cOut).FixContract(cDb);
+                changed = HandlerFactory.CreateHandler(hlpMgr, ctx, cOut).FixContract(cDb);
 
                 // Writes the possibly fixed settings back so the stored text matches what the
                 // handler changed.
                 cDb.Parameter = cOut.ToString();
             }
 
-            return b;
+            return changed;
         }
 
         /// <summary>

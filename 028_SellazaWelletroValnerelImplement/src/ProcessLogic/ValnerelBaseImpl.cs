@@ -565,11 +565,11 @@ namespace Sellaza.Welletro.Valnerel.Implementation.ProcessLogic
 
                             stream.Position = start;
 
-                            int count2 = stream.Read(result, 0, count);
+                            int bytesRead = stream.Read(result, 0, count);
 
                             // A stream may return fewer bytes than asked, so the result is trimmed
                             // to the count actually read.
-                            return count2 < count ? result.Take(count2).ToArray() : result;
+                            return bytesRead < count ? result.Take(bytesRead).ToArray() : result;
                         }
 
                         return new byte[0];
