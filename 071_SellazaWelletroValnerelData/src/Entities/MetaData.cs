@@ -227,14 +227,14 @@ namespace Sellaza.Welletro.Valnerel.Data.Entities
         {
             // The name is encrypted in memory and compared against the stored ciphertext, because
             // the plain Tag is not mapped and cannot be queried.
-            var tmp = CryptographerFactory.Instance.Encrypt(pageName);
-            return context.MetaDataSet.First(it => !it.IsDeleted && it.Contract.Id == contractId && it.EncryptedTag == tmp);
+            var encryptedPageName = CryptographerFactory.Instance.Encrypt(pageName);
+            return context.MetaDataSet.First(it => !it.IsDeleted && it.Contract.Id == contractId && it.EncryptedTag == encryptedPageName);
         }
 
         public static MetaData FindByPageName(IValnerelDbContext context, System.Guid contractId, string pageName)
         {
-            var tmp = CryptographerFactory.Instance.Encrypt(pageName);
-            return context.MetaDataSet.FirstOrDefault(it => !it.IsDeleted && it.Contract.Id == contractId && it.EncryptedTag == tmp);
+            var encryptedPageName = CryptographerFactory.Instance.Encrypt(pageName);
+            return context.MetaDataSet.FirstOrDefault(it => !it.IsDeleted && it.Contract.Id == contractId && it.EncryptedTag == encryptedPageName);
         }
 
         /// <summary>
