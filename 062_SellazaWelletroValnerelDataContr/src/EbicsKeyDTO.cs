@@ -127,10 +127,10 @@ namespace Sellaza.Welletro.Valnerel.DataContracts
         /// </summary>
         public override void Accept(IDataContractBaseVisitor visitor, object[] args = null)
         {
-            IValnerelDataContractVisitor<EbicsKeyDTO<T>> ctwn = visitor as IValnerelDataContractVisitor<EbicsKeyDTO<T>> ;
+            IValnerelDataContractVisitor<EbicsKeyDTO<T>> thisVisitor = visitor as IValnerelDataContractVisitor<EbicsKeyDTO<T>> ;
 
-            if (ctwn != null) {
-                ctwn.Visit(this);
+            if (thisVisitor != null) {
+                thisVisitor.Visit(this);
             }
             else {
                 // Any other visitor throws a plain Exception that names the visitor's type and the

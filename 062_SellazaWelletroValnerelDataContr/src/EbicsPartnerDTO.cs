@@ -170,11 +170,11 @@ namespace Sellaza.Welletro.Valnerel.DataContracts
         /// </summary>
         public override void Accept(IDataContractBaseVisitor visitor, object[] args = null)
         {
-            IValnerelDataContractVisitor<EbicsPartnerDTO> ctwn =
+            IValnerelDataContractVisitor<EbicsPartnerDTO> thisVisitor =
                 visitor as IValnerelDataContractVisitor<EbicsPartnerDTO> ;
 
-            if (ctwn != null) {
-                ctwn.Visit(this);
+            if (thisVisitor != null) {
+                thisVisitor.Visit(this);
             }
             else {
                 throw new Exception(

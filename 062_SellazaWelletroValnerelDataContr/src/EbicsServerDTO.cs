@@ -85,10 +85,10 @@ namespace Sellaza.Welletro.Valnerel.DataContracts
         /// </summary>
         public override void Accept(IDataContractBaseVisitor visitor, object[] args = null)
         {
-            IValnerelDataContractVisitor<EbicsServerDTO> ctwn = visitor as IValnerelDataContractVisitor<EbicsServerDTO> ;
+            IValnerelDataContractVisitor<EbicsServerDTO> thisVisitor = visitor as IValnerelDataContractVisitor<EbicsServerDTO> ;
 
-            if (ctwn != null) {
-                ctwn.Visit(this);
+            if (thisVisitor != null) {
+                thisVisitor.Visit(this);
             }
             else {
                 throw new Exception(
