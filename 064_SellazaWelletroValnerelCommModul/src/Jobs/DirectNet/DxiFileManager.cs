@@ -403,8 +403,8 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.DirectNet
 
             SetTransactionId(request, filenameLength, originalFileName);
 
-            request.RequestContent.DtaUploadFileRequestParams.Filename = TrimFilenameProperty(filenameLength, originalFileName, 150, false);
-            request.RequestContent.DtaUploadFileRequestParams.Alias = TrimFilenameProperty(filenameLength, originalFileName, 30, true);
+            request.RequestContent.DtaUploadFileRequestParams.Filename = TrimFilenameProperty(filenameLength, originalFileName, DxiConstants.FilenameMaxLength, false);
+            request.RequestContent.DtaUploadFileRequestParams.Alias = TrimFilenameProperty(filenameLength, originalFileName, DxiConstants.AliasMaxLength, true);
             request.RequestContent.DtaUploadFileRequestParams.DtaAdviceType = await GetAdviceType(adviceTypeCode);
 
             await _valnerelLogger.DebugTask(_logType, "Parameters to send within the request : Filename={0}, Alias={1}, DtaAdviceType={2} ", request.RequestContent.DtaUploadFileRequestParams.Filename, request.RequestContent.DtaUploadFileRequestParams.Alias, 
@@ -450,7 +450,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.DirectNet
             // off. The cut is therefore measured against the longer length and can drop more
             // leading characters than a 35-character limit needs. For a short name with a long
             // extension, Substring can get a negative start index and throw.
-            request.RequestContent.TransactionId = TrimFilenameProperty(fileNameLength, originalFileName, 35, true);
+            request.RequestContent.TransactionId = TrimFilenameProperty(fileNameLength, originalFileName, DxiConstants.TransactionIdMaxLength, true);
         }
 
         private static string TrimFilenameProperty(int filenameLength, string originalFilename, int maxLength, bool shouldReplace)
@@ -503,7 +503,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.DirectNet
 
         private string GetTransactionId(string transactionIdSeed, int transactionIdCounter)
         {
-            int lengthOfResult = 34;
+            int lengthOfResult = DxiConstants.TRANSACTION_ID_LENGTH;
             int counterSize = transactionIdCounter.ToString().Length;
             int zeroCount = lengthOfResult - counterSize;
             // Worked example for seed "9" and counter 42: counterSize is 2 and zeroCount is 32, so

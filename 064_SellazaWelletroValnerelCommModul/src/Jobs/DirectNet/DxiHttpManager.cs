@@ -218,7 +218,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.DirectNet
 			ret.Result = tmp.Result;
 			// Password login counts as successful only when the bank returns code 1, not just when
 			// the response is valid.
-			ret.Result.IsOk = ret.Result.IsOk && ret.Result.ResultCode == 1;
+			ret.Result.IsOk = ret.Result.IsOk && ret.Result.ResultCode == DxiConstants.RESPONSE_CODE_SUCCESS_LOGIN_USERID_PWD;
 			ret.Data = tokenList;
 			return ret;
 		}
@@ -233,7 +233,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.DirectNet
 			   out var returnCode, out var returnMessage);
 
 			// Secure-code login accepts both return code 0 and return code 3 as success.
-			dxiResponse.Result.IsOk = isValid && (returnCode == 3 || returnCode == 0);
+			dxiResponse.Result.IsOk = isValid && (returnCode == DxiConstants.LOGIN_CHALLENGE_SUCCESS_RESPONSE_CODE || returnCode == 0);
 			dxiResponse.Result.ResultCode = returnCode;
 			dxiResponse.Result.ResultDescription = returnMessage;
 
@@ -260,7 +260,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.DirectNet
 			dxiResponse.Result = new TransactionResult();
 			// Contract selection succeeds only on a valid response that also has return code 0.
 			dxiResponse.Result.IsOk = XmlResponseHandler.IsValid(dxiResponse.Data, request.Type,
-				out var returnCode, out var returnMessage) && returnCode == 0;
+				out var returnCode, out var returnMessage) && returnCode == DxiConstants.LOGIN_CONTRACT_COLLECTION_SELECTION_SUCCESS_RESPONSE_CODE;
 
 			dxiResponse.Result.ResultCode = returnCode;
 			dxiResponse.Result.ResultDescription = returnMessage;

@@ -156,7 +156,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.DirectNet
 			await _valnerelLogger.InfoTask(_logType, "IsOk = \"{0}\" ResultCode = \"{1}\" ResultDescription = \"{2}\"", args);
 			// Success for this step means ResultCode 2, not the IsOk flag from the response. The
 			// flag is overwritten in place on the shared result object.
-			loginByUserIdPwdTokenRes.Result.IsOk = loginByUserIdPwdTokenRes.Result.ResultCode == 2;
+			loginByUserIdPwdTokenRes.Result.IsOk = loginByUserIdPwdTokenRes.Result.ResultCode == DxiConstants.RESPONSE_CODE_SUCCESS_LOGIN_TOKEN;
 			// The challenge is cut out of the raw response text between the TokenChallenge tags
 			// and kept on the chosen token for the later challenge step.
 			tokenToSelect.TokenChallenge = StringUtil.ExtractSubString(loginByUserIdPwdTokenRes.Data, "<TokenChallenge>", "</TokenChallenge>", 0);
@@ -276,7 +276,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.DirectNet
 			changeInitialPwdResponse.Result = changeInitialPwdRes.Result;
 			// Success for this step means ResultCode 5. As with token selection, the server's IsOk
 			// is overwritten before it is logged.
-			changeInitialPwdResponse.Result.IsOk = changeInitialPwdRes.Result.ResultCode == 5;
+			changeInitialPwdResponse.Result.IsOk = changeInitialPwdRes.Result.ResultCode == DxiConstants.RESPONSE_CODE_SUCCESS_LOGIN_CHANGE_INITIAL_PWD;
 			object[] args = new object[3]
 			{
 				(changeInitialPwdResponse.Result != null) ? changeInitialPwdResponse.Result.IsOk.ToString() : string.Empty,
