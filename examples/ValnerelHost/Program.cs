@@ -1,6 +1,6 @@
 // Example host of the VALNEREL stack (not a part of the product). The stack is a library its host creates: this program does
-// the host's part as the engine would, with 034's XHelperManager, 011's EntityProvider over a SQLite file made from 071's
-// schema, and 028's services, and prints what each job gives. Usage: ValnerelHost.exe [data folder, else <temp>/ValnerelHost]
+// the host's part as the engine would, with XHelper's XHelperManager, the EntityProvider over a SQLite file made from Valnerel.Data's
+// schema, and Valnerel.Implementation's services, and prints what each job gives. Usage: ValnerelHost.exe [data folder, else <temp>/ValnerelHost]
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -63,7 +63,7 @@ namespace ValnerelHost
             Console.WriteLine($"Batches: {(await comm.GetBatchLogList("", 0, 100)).List.Count}, pending for the contract: {(await intra.GetPendingBatchLogList(contract.Id)).List.Count}");
 
             // A batch of the contract, in which a job (on its own thread, as in the CommModule's worker) asks the user through
-            // 064's DialogManager and waits; the user's answer comes back through SaveUserInput.
+            // the CommModule's DialogManager and waits; the user's answer comes back through SaveUserInput.
             try
             {
                 Guid batchId;
@@ -109,7 +109,7 @@ namespace ValnerelHost
         }
 
         /// <summary>
-        /// Creates the SQLite file with 071's tables, once.
+        /// Creates the SQLite file with Valnerel.Data's tables, once.
         /// </summary>
         public static void CreateDatabase(string path)
         {
