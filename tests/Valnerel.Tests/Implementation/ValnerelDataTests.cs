@@ -24,7 +24,7 @@ using Xunit;
 namespace Valnerel.Tests.Implementation
 {
     /// <summary>
-    /// 028's services over 011's EntityProvider and 071's context on a SQLite file made from 071's schema, created as a host
+    /// Valnerel.Implementation's services over the EntityProvider and Valnerel.Data's context on a SQLite file made from its schema, created as a host
     /// creates them. The provider is set in code (as examples/ValnerelHost's App.config sets it): once System.Web's SOAP client
     /// of the Avaloq tests has run, Mono reads no connection strings from this assembly's config file.
     /// </summary>
