@@ -1166,14 +1166,14 @@ namespace XHelper.Mbsip
                 int LengthOfReceviedData = i_rValue + 1;
 
                 cache_stream.SetLength(LengthOfReceviedData);
-                Byte[] temp2 = cache_stream.ToArray();
+                Byte[] receivedData = cache_stream.ToArray();
                 cache_stream.Close();
                 cache_stream = null;
                 if (this.TurnOnAdvancedLogging)
                 {
-                    LoggerCS.Logs_Rx(ConvertBytesToHexString(temp2, LengthOfReceviedData));
+                    LoggerCS.Logs_Rx(ConvertBytesToHexString(receivedData, LengthOfReceviedData));
                 }
-                Data = temp2;
+                Data = receivedData;
             }
             catch (Exception ex)
             {
@@ -1221,14 +1221,14 @@ namespace XHelper.Mbsip
 
                 LoggerCS.Logs_Rx("~~~ Reading binary data, bytes " + LengthOfReceviedData + " ~~~");
                 cache_stream.SetLength(LengthOfReceviedData);
-                Byte[] temp2 = cache_stream.ToArray();
+                Byte[] receivedData = cache_stream.ToArray();
                 cache_stream.Close();
                 cache_stream = null;
                 if (this.TurnOnAdvancedLogging)
                 {
-                    LoggerCS.Logs_Rx(ConvertBytesToHexString(temp2, LengthOfReceviedData));
+                    LoggerCS.Logs_Rx(ConvertBytesToHexString(receivedData, LengthOfReceviedData));
                 }
-                Data = temp2;
+                Data = receivedData;
             }
             catch (Exception ex)
             {
@@ -1325,14 +1325,14 @@ namespace XHelper.Mbsip
                     PreviousByte = CurrentByte;
                 }
 
-                Byte[] temp2 = cache_stream.ToArray();
+                Byte[] receivedData = cache_stream.ToArray();
                 cache_stream.Close();
                 cache_stream = null;
                 if (this.TurnOnAdvancedLogging)
                 {
-                    LoggerCS.Logs_Rx(ConvertBytesToHexString(temp2, temp2.Length));
+                    LoggerCS.Logs_Rx(ConvertBytesToHexString(receivedData, receivedData.Length));
                 }
-                Data = temp2;
+                Data = receivedData;
             }
             catch (Exception ex)
             {
