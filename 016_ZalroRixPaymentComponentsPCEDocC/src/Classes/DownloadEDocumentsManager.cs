@@ -49,17 +49,17 @@ namespace ZalroRix.PaymentComponents.PCEDocCenter.Classes
             // taken twice.
             this.ReleaseDownloadLock();
             VALNERELLockArea area = new VALNERELLockArea();
-            AccountListLockArea area2 = new AccountListLockArea();
+            AccountListLockArea accountListArea = new AccountListLockArea();
             // Both areas are locked together so an account-list change cannot run while documents
             // are fetched; a null result means the lock could not be taken and nothing is started.
-            this.EDocumentDownloadLock = UserContext.Instance.LockManager.LockWithRetry(this.EDocCenterView, new TimeSpan(0, 0, 1), new LockArea[] { area, area2 });
+            this.EDocumentDownloadLock = UserContext.Instance.LockManager.LockWithRetry(this.EDocCenterView, new TimeSpan(0, 0, 1), new LockArea[] { area, accountListArea });
             if (this.EDocumentDownloadLock == null)
             {
                 return;
             }
             // Set only once the background work is queued; from then on DoUIWork owns the lock and
             // releases it, so finally must not.
-            bool flag = false;
+            bool workQueued = false;
             try
             {
                 DlgAccountDownloadWizard dlg = new DlgAccountDownloadWizard(WorkCommand.GetAllEDocuments, Feature.Custody);
@@ -82,14 +82,14 @@ namespace ZalroRix.PaymentComponents.PCEDocCenter.Classes
                             EDocsDownloadRequestBag = rb
                         };
                         Func<EDocsDownloadThreadBag> getWork = () => this.DoBackgroundWork(eDocsDownloadThreadBag);
-                        Action<EDocsDownloadThreadBag> action2 = delegate (EDocsDownloadThreadBag t) {
+                        Action<EDocsDownloadThreadBag> uiAction = delegate (EDocsDownloadThreadBag t) {
                             this.DoUIWork(t);
                         };
                         EDocCenterView view = this.EDocCenterView;
                         // Passing true hands the UI action to the UI thread once the background
                         // work ends, where the lock is released.
-                        getWork.ExecuteFollowedByUIAction<EDocsDownloadThreadBag>(action2, true, (view != null) ? view.ParentForm : null);
-                        flag = true;
+                        getWork.ExecuteFollowedByUIAction<EDocsDownloadThreadBag>(uiAction, true, (view != null) ? view.ParentForm : null);
+                        workQueued = true;
                     }
                 }
             }
@@ -100,7 +100,7 @@ namespace ZalroRix.PaymentComponents.PCEDocCenter.Classes
             }
             finally
             {
-                if (!flag)
+                if (!workQueued)
                 {
                     this.ReleaseDownloadLock();
                 }
@@ -142,19 +142,19 @@ namespace ZalroRix.PaymentComponents.PCEDocCenter.Classes
                 {
                     UserContext.Instance.SetCurrentThreadUICulture();
                     EDocsDownloadRequestBag rb = eDocsDownloadThreadBag.EDocsDownloadRequestBag;
-                    CommonResponseBag bag2 = eDocsDownloadThreadBag.CommonResponseBag;
+                    CommonResponseBag responseBag = eDocsDownloadThreadBag.CommonResponseBag;
                     if (UserContext.Instance.IsEnabled(Feature.ExportImport))
                     {
                         // The list is cleared before checking the raw files.
-                        bag2.FileInfoDownloadFileList = null;
-                        bool flag = false;
-                        bool flag2 = true;
+                        responseBag.FileInfoDownloadFileList = null;
+                        bool statementFound = false;
+                        bool statementImportAllowed = true;
                         // Account statements are taken only for clearing number "1" and only when
                         // no file is HSVBESR or BLIND_ESR; any such file turns off the statement
                         // import for the whole batch.
-                        if (((bag2.ListRawFileInfo != null) && flag2) && (rb.ValnerelClearingNo == "1"))
+                        if (((responseBag.ListRawFileInfo != null) && statementImportAllowed) && (rb.ValnerelClearingNo == "1"))
                         {
-                            foreach (RawFileInfo info in bag2.ListRawFileInfo)
+                            foreach (RawFileInfo info in responseBag.ListRawFileInfo)
                             {
                                 // If the file type cannot be read, the default FileType stays in
                                 // place, the error is only logged and the loop goes on.
@@ -170,35 +170,35 @@ namespace ZalroRix.PaymentComponents.PCEDocCenter.Classes
                                 }
                                 if (fileType.Format == Sellaza.Welletro.Common.Constants.FileFormat.HSVBESR)
                                 {
-                                    flag2 = false;
+                                    statementImportAllowed = false;
                                 }
                                 if (fileType.Format == Sellaza.Welletro.Common.Constants.FileFormat.BLIND_ESR)
                                 {
-                                    flag2 = false;
+                                    statementImportAllowed = false;
                                 }
                                 // A file whose name starts with "as" (any case) is taken as the
                                 // statement; if several match, the last one wins.
                                 if (info.FileName.ToLower().StartsWith("as"))
                                 {
-                                    flag = true;
-                                    bag2.Data = info.FileContent;
+                                    statementFound = true;
+                                    responseBag.Data = info.FileContent;
                                 }
                             }
-                            if (flag2 & flag)
+                            if (statementImportAllowed & statementFound)
                             {
-                                new ValnerelFinancialBusinessFunctions().ConvertValnerelData(WorkCommand.ConvertCamt52ToStage3, ref bag2, null);
-                                EventCenter.FireImportXmlAccountStatements(bag2, rb.ValnerelClearingNo, this.EDocCenterView.Handle, false);
+                                new ValnerelFinancialBusinessFunctions().ConvertValnerelData(WorkCommand.ConvertCamt52ToStage3, ref responseBag, null);
+                                EventCenter.FireImportXmlAccountStatements(responseBag, rb.ValnerelClearingNo, this.EDocCenterView.Handle, false);
                                 new DlgKtoXML().ShowDialog();
                             }
                         }
                     }
                     // E-documents are imported whether or not statements were imported.
-                    EventCenter.FireImportEDocuments(bag2, rb.ValnerelClearingNo, this.EDocCenterView.ParentForm.Handle, true);
+                    EventCenter.FireImportEDocuments(responseBag, rb.ValnerelClearingNo, this.EDocCenterView.ParentForm.Handle, true);
                 }
             }
-            catch (Exception exception2)
+            catch (Exception exception)
             {
-                LogManager.Instance.WriteLogMsg(LogManager.LogLevel.Error, LogManager.LogType.Error, "DownloadEDocumentsManager.DoUIWork failed", exception2);
+                LogManager.Instance.WriteLogMsg(LogManager.LogLevel.Error, LogManager.LogType.Error, "DownloadEDocumentsManager.DoUIWork failed", exception);
                 throw;
             }
             finally
