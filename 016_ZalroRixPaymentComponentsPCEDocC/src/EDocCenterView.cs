@@ -746,7 +746,7 @@ namespace ZalroRix.PaymentComponents.PCEDocCenter {
                             // The package decides the text for VALNEREL documents and for packages
                             // whose clearing number is missing or not "1". Other documents keep
                             // the type text.
-                            if (type == EDocDocument.TypeOfDocument.VALNEREL || ePackage.ValnerelClearingNo == null || (!ePackage.ValnerelClearingNo.Equals("1"))) {
+                            if (type == EDocDocument.TypeOfDocument.VALNEREL || ePackage.ValnerelClearingNo == null || (!ePackage.ValnerelClearingNo.Equals(Constants.constPostFinanceValnerelClearingNo))) {
                                 if (ePackage.Description != null) {
                                     try {
                                         // A Description that names an enum value is shown as that
@@ -1761,7 +1761,7 @@ namespace ZalroRix.PaymentComponents.PCEDocCenter {
                 SaveSpaceInfoImport saveSpaceInfoImport = new SaveSpaceInfoImport(baseImportPath);
                 if (!saveSpaceInfoImport.SaveSpaceCancledByUser) {
                     // Imports from files and folders use clearing number "1".
-                    String ValnerelClearingNo = "1";
+                    String ValnerelClearingNo = Constants.constPostFinanceValnerelClearingNo;
                     EnableGui(false);
                     if (UserContext.Instance.IsEnabled(Feature.eCampt054)) {
                         // When a folder is imported automatically, the statement message is
@@ -1785,7 +1785,7 @@ namespace ZalroRix.PaymentComponents.PCEDocCenter {
             if (importPathFileNames != null && importPathFileNames.Length > 0) {
                 SaveSpaceInfoImport saveSpaceInfoImport = new SaveSpaceInfoImport();
                 if (!saveSpaceInfoImport.SaveSpaceCancledByUser) {
-                    String ValnerelClearingNo = "1";
+                    String ValnerelClearingNo = Constants.constPostFinanceValnerelClearingNo;
                     EnableGui(false);
                     if (UserContext.Instance.IsEnabled(Feature.eCampt054)) {
                         ShowProgressBar(Strings.FilesAccountStatements, 0, 100);

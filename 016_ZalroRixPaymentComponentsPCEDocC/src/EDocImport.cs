@@ -339,7 +339,7 @@ namespace ZalroRix.PaymentComponents.PCEDocCenter
                 {
                     // Archive packages are always stored with clearing number "1". The
                     // valnerelClearingNo passed in is ignored for this branch.
-                    valnerelClearingNo = "1";
+                    valnerelClearingNo = Constants.constPostFinanceValnerelClearingNo;
 
                     List<TargzFile> tarfiles = Targz.GetListFiles(new MemoryStream(eDocumentInfo.FileContent) { Position = 0 }, EDocCenterUtilities.DefaultEncodingFile);
 

@@ -136,7 +136,7 @@ namespace ZalroRix.PaymentComponents.PCEDocCenter
 
 				// Only clearing number "1" unpacks .tar.gz archives. Other .tar.gz files skip the
 				// .pdf and .zip tests and go to the content check in the final else.
-				if (eDocumentInfo.FileName.ToLower().EndsWith(".tar.gz") && (valnerelClearingNo == "1"))
+				if (eDocumentInfo.FileName.ToLower().EndsWith(".tar.gz") && (valnerelClearingNo == Constants.constPostFinanceValnerelClearingNo))
 				{
 					// A null list means the archive could not be read. That case is logged below
 					// and returns false.

@@ -152,7 +152,7 @@ namespace ZalroRix.PaymentComponents.PCEDocCenter.Classes
                         // Account statements are taken only for clearing number "1" and only when
                         // no file is HSVBESR or BLIND_ESR; any such file turns off the statement
                         // import for the whole batch.
-                        if (((responseBag.ListRawFileInfo != null) && statementImportAllowed) && (rb.ValnerelClearingNo == "1"))
+                        if (((responseBag.ListRawFileInfo != null) && statementImportAllowed) && (rb.ValnerelClearingNo == Constants.constPostFinanceValnerelClearingNo))
                         {
                             foreach (RawFileInfo info in responseBag.ListRawFileInfo)
                             {
