@@ -451,7 +451,7 @@ namespace ZalroRix.Shared.Core
                         }
 
                         // Applied only when no record gave a non-empty name for "3".
-                        if (String.IsNullOrEmpty(ret) && valnerelClearingNo == "3")
+                        if (String.IsNullOrEmpty(ret) && valnerelClearingNo == Constants.constPayNetValnerelClearingNo)
                         {
                             ret = BankNamePayNet;
                         }
