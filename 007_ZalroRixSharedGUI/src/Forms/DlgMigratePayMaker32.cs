@@ -541,7 +541,7 @@ namespace ZalroRix.Shared.GUI.Forms
                 {
                     // The instance is created but not kept.
                     new FinancialBusinessFunctions.VALNEREL.ValnerelFinancialBusinessFunctions();
-                    if (BankClearing.Instance.GetHauptsitzClearingNo(accountNo) == "230")
+                    if (BankClearing.Instance.GetHauptsitzClearingNo(accountNo) == Constants.constBriritorBC)
                     {
                         BRIRITORAccountMigration.UpdateValnerelBriritorPhoenixIni(accountId, accountNo, clearing);
                     }
