@@ -271,7 +271,7 @@ namespace ZalroRix.PaymentComponents.PCEDocCenter
 
 					switch (valnerelClearingNo)
 					{
-						case "1":
+						case Constants.constPostFinanceValnerelClearingNo:
 							using (var transaction = new esTransactionScope())
 							{
 								PostFinancePDFFileInfo pFPDFInfo = new PostFinancePDFFileInfo(eDocumentInfo.FileName);
@@ -296,7 +296,7 @@ namespace ZalroRix.PaymentComponents.PCEDocCenter
 							}
 							break;
 
-						case "700":
+						case Constants.constZHKBValnerelClearingNo:
 							using (var transaction = new esTransactionScope())
 							{
 								// The cast to the Zhkb type throws for another type. That
@@ -317,14 +317,14 @@ namespace ZalroRix.PaymentComponents.PCEDocCenter
 							}
 							break;
 
-						case "761":
-						case "769":
-						case "770":
-						case "781":
-						case "784":
-						case "8334":
-						case "8440":
-						case "778":
+						case Constants.constAKBValnerelClearingNo:
+						case Constants.constBLKBValnerelClearingNo:
+						case Constants.constBKBValnerelClearingNo:
+						case Constants.constSGKBValnerelClearingNo:
+						case Constants.constTKBValnerelClearingNo:
+						case Constants.constBaloiseBankSoBaValnerelClearingNo:
+						case Constants.constBankCoopAGValnerelClearingNo:
+						case Constants.constLUKBValnerelClearingNo:
 							using (var transaction = new esTransactionScope())
 							{
 								// Every clearing number listed above must deliver this download
@@ -351,7 +351,7 @@ namespace ZalroRix.PaymentComponents.PCEDocCenter
 							}
 							break;
 
-						case "230" :
+						case Constants.constBRIRITORValnerelClearingNo:
 							using (var transaction = new esTransactionScope())
 							{
 								BriritorPDFFileInfo briritorPdfInfo = new BriritorPDFFileInfo(eDocumentInfo.FileName);
