@@ -1015,7 +1015,7 @@ namespace ZalroRix.Shared.GUI.Forms
 			foreach(DAL.DalUserData.Account account in accounts)
 			{
 				// Accounts with clearing 99999 are left out unless includeIgnored is true.
-				if(account.Bc != "99999" || includeIgnored)
+				if(account.Bc != Constants.constIgnoredClearingNo || includeIgnored)
 				{
 
 					if(IBANFunc.IsIBAN(account.Number) == IBANType.SwissIBAN)

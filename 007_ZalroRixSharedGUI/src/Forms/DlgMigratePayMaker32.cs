@@ -792,7 +792,7 @@ namespace ZalroRix.Shared.GUI.Forms
 
                 StructuredAddress address = new StructuredAddress();
                 Guid dsn = Account.InsertAccount(KindOfDB.CLIENT_SERVER, Account.GetInactiveAccountNumber(account),
-                    DebitAccountType.Unknown, string.Empty, "99999",
+                    DebitAccountType.Unknown, string.Empty, Constants.constIgnoredClearingNo,
                     Strings.String126, address, "CHF", string.Empty);
                 accounts.Add(accountNo, dsn);
                 return dsn;
