@@ -256,11 +256,11 @@ namespace ZalroRix.PaymentComponents.PCEDocCenter
         // Loads every earlier package again, so the cost is quadratic in the list length.
         for( var j = 0; j < indexCurrentPackage; j++ )
         {
-          var eDocPackage1 = EDocPackage.Load( list[j] );
+          var earlierPackage = EDocPackage.Load( list[j] );
 
-          if( eDocPackage1 != null && eDocPackage1.FileContent != null )
+          if( earlierPackage != null && earlierPackage.FileContent != null )
           {
-            if( eDocPackage.FileName == eDocPackage1.FileName && ByteArray.Equals( eDocPackage.FileContent, eDocPackage1.FileContent ) )
+            if( eDocPackage.FileName == earlierPackage.FileName && ByteArray.Equals( eDocPackage.FileContent, earlierPackage.FileContent ) )
             {
               multipleFile = true;
               break;

@@ -472,7 +472,7 @@ namespace ZalroRix.PaymentComponents.PCEDocCenter {
                     }
 
                     // ensure that we indent the text to match the position in edit mode
-                    Rectangle row2 = new Rectangle(entryRectangle.X, entryRectangle.Y, entryRectangle.Width, entryRectangle.Height - 2);
+                    Rectangle textBounds = new Rectangle(entryRectangle.X, entryRectangle.Y, entryRectangle.Width, entryRectangle.Height - 2);
 
                     Brush grayBrush = Brushes.White;
                     Size sizeOfDocType = TextRenderer.MeasureText(docType, font);
@@ -480,22 +480,22 @@ namespace ZalroRix.PaymentComponents.PCEDocCenter {
                     Size sizeOfStoredPeriod = TextRenderer.MeasureText(storedPeriod, datefont);
                     Size sizeOfCalcPeriod = TextRenderer.MeasureText(calcPeriod, datefont);
 
-                    Point pDocType = new Point(row2.X, row2.Y);
+                    Point pDocType = new Point(textBounds.X, textBounds.Y);
 
                     Point pDateTimeCreation;
                     // The creation date is right-aligned when it fits beside the type text.
                     // Otherwise it follows the type text directly.
-                    if (pDocType.X + sizeOfDocType.Width < row2.X + row2.Width - sizeOfDateTimeCreation.Width) {
-                        pDateTimeCreation = new Point(row2.X + row2.Width - sizeOfDateTimeCreation.Width, row2.Y + row2.Height);
+                    if (pDocType.X + sizeOfDocType.Width < textBounds.X + textBounds.Width - sizeOfDateTimeCreation.Width) {
+                        pDateTimeCreation = new Point(textBounds.X + textBounds.Width - sizeOfDateTimeCreation.Width, textBounds.Y + textBounds.Height);
                     } else
-                        pDateTimeCreation = new Point(row2.X + sizeOfDocType.Width, row2.Y + row2.Height);
+                        pDateTimeCreation = new Point(textBounds.X + sizeOfDocType.Width, textBounds.Y + textBounds.Height);
 
                     // The period is drawn on the second line, below the icon's text line.
-                    Point pStoredPeriod = new Point(row2.X, row2.Y + row2.Height - (readingGlassImageWithoutMargin.Height - e.InheritedRowStyle.Font.Height));
+                    Point pStoredPeriod = new Point(textBounds.X, textBounds.Y + textBounds.Height - (readingGlassImageWithoutMargin.Height - e.InheritedRowStyle.Font.Height));
 
-                    Point pCalcPeriod = new Point(row2.X + row2.Width - sizeOfCalcPeriod.Width, row2.Y + row2.Height - sizeOfCalcPeriod.Height);
+                    Point pCalcPeriod = new Point(textBounds.X + textBounds.Width - sizeOfCalcPeriod.Width, textBounds.Y + textBounds.Height - sizeOfCalcPeriod.Height);
 
-                    e.Graphics.DrawIcon(readingGlassImageWithoutMargin, 2, row2.Y + 1);
+                    e.Graphics.DrawIcon(readingGlassImageWithoutMargin, 2, textBounds.Y + 1);
 
                     Brush dimgrayBrush = Brushes.DimGray;
 

@@ -53,10 +53,9 @@ namespace ZalroRix.PaymentComponents.PCEDocCenter
             // This is a plain substring test in both directions, so "C:\Docs" counts as the same
             // as "C:\Docs\Import" and also as "C:\Docs2". The test is case-sensitive, and a null
             // argument throws.
-            bool result1 = importDir.Contains(saveDir);
-            bool result2 = saveDir.Contains(importDir);
-            bool result = result1 || result2;
-            return result;
+            bool importDirContainsSaveDir = importDir.Contains(saveDir);
+            bool saveDirContainsImportDir = saveDir.Contains(importDir);
+            return importDirContainsSaveDir || saveDirContainsImportDir;
         }
         #endregion
     }

@@ -49,10 +49,10 @@ namespace ZalroRix.PaymentComponents.PCEDocCenter.Classes
                 object tag = treeNode.Tag;
                 if (tag != null)
                 {
-                    TreeNodeInfo info2 = tag as TreeNodeInfo;
-                    if ((info2 != null) && (info2.EDocNode != null))
+                    TreeNodeInfo nodeInfo = tag as TreeNodeInfo;
+                    if ((nodeInfo != null) && (nodeInfo.EDocNode != null))
                     {
-                        string key = this.GetKey(info2.EDocNode);
+                        string key = this.GetKey(nodeInfo.EDocNode);
                         if (expandedNodeKeys.Contains(key))
                         {
                             treeNode.Expand();
@@ -112,12 +112,12 @@ namespace ZalroRix.PaymentComponents.PCEDocCenter.Classes
                     if (!string.IsNullOrWhiteSpace(pair.Value))
                     {
                         char[] separator = new char[] { '|' };
-                        string[] strArray = pair.Value.Split(separator, StringSplitOptions.RemoveEmptyEntries);
-                        if ((strArray != null) && strArray.Any<string>())
+                        string[] nodeKeys = pair.Value.Split(separator, StringSplitOptions.RemoveEmptyEntries);
+                        if ((nodeKeys != null) && nodeKeys.Any<string>())
                         {
-                            foreach (string str2 in strArray)
+                            foreach (string nodeKey in nodeKeys)
                             {
-                                set.Add(str2);
+                                set.Add(nodeKey);
                             }
                         }
                     }

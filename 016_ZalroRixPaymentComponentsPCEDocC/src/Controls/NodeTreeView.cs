@@ -83,13 +83,13 @@ namespace ZalroRix.PaymentComponents.PCEDocCenter.Controls
 		private void GetChildNodes(TreeNode node)
 		{
 			TreeNode tn = null;
-			EDocNode node1 = (EDocNode)node.Tag;
-			foreach (EDocNode node2 in this.eDocNodes)
+			EDocNode parentEDocNode = (EDocNode)node.Tag;
+			foreach (EDocNode eDocNode in this.eDocNodes)
             {
-                if(node2.ParentId == node1.NodeId)
+                if(eDocNode.ParentId == parentEDocNode.NodeId)
                 {
-                    tn = node.Nodes.Add(node2.Name);
-                    tn.Tag = node2;
+                    tn = node.Nodes.Add(eDocNode.Name);
+                    tn.Tag = eDocNode;
                     GetChildNodes(tn);
                 }
 			}
