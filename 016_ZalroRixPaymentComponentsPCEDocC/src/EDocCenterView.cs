@@ -873,7 +873,6 @@ namespace ZalroRix.PaymentComponents.PCEDocCenter {
             Guid docGuid;
 
             foreach (DataGridViewRow row in DocumentListView.SelectedRows) {
-                DataGridViewRow row1 = row;
                 ZalroRix.Shared.Core.Utilities.GuidTryParse(dv[DocumentListView.SelectedRows[i].Index][1].ToString(), out docGuid); // index 1 is the documentId
                 if (docGuid != Guid.Empty)
                     guids[i] = docGuid;
