@@ -63,9 +63,7 @@ namespace ZalroRix.Shared.GUI.Forms
 		#region public methods
 		public void PrepareNormalLogin()
 		{
-			string userNameOld2 = UserContext.Instance.UserName;
-
-			textBox1.Text = userNameOld2;
+			textBox1.Text = UserContext.Instance.UserName;
 			this.focusControl = textBox1;
 		}
 		
