@@ -77,7 +77,7 @@ namespace ZalroRix.Shared.GUI.Forms
 			bool useCurrentWindowsUserImplicitLogin = GlobalSettings.GetProfileBoolean(UserProfileSections.CommonApplicationProperties, UserProfileKeys.AutoUser, Defaults.DefaultAutoUser, null);
 
 			// read saved user which was last used
-			string userNameOld2 = GlobalSettings.GetProfileString(UserProfileSections.Options, UserProfileKeys.LastUser, string.Empty, null);
+			string lastUserName = GlobalSettings.GetProfileString(UserProfileSections.Options, UserProfileKeys.LastUser, string.Empty, null);
 
 			// check if one user exists only; prepare to auto-login ...
 			userAccountCount = User.GetUserCount(ref userAccountCount, ref userNameOld, ref passwordHashOld);
@@ -89,16 +89,16 @@ namespace ZalroRix.Shared.GUI.Forms
 				useCurrentWindowsUserImplicitLogin = true;
 			}
 			// if multiple users are defined ...
-			else if (userAccountCount > 1 && useCurrentWindowsUserImplicitLogin && userNameOld2.Length > 0)
+			else if (userAccountCount > 1 && useCurrentWindowsUserImplicitLogin && lastUserName.Length > 0)
 			{
-				textBox1.Text = userNameOld2;
+				textBox1.Text = lastUserName;
  				passwordHashOld = User.GetPasswordHashFromUsername(textBox1.Text);
 				passwordMustBeEntered = passwordHashOld != null && Utilities.GetMd5HashString(string.Empty) != passwordHashOld;
 			}
 			// if saved user exists: propose ...
 			else
 			{
-				textBox1.Text = userNameOld2;
+				textBox1.Text = lastUserName;
 			}
 
 			User primaryUser;

@@ -141,12 +141,12 @@ namespace ZalroRix.Shared.GUI.Controls.TextBoxes
                 {
                     // Each check is run on its own line so every field updates its error display.
                     // Combining them with && would skip the later checks after the first failure.
-                    bool valid1 = this.CheckName(adr);
-                    bool valid2 = this.CheckPostCode(adr);
-                    bool valid3 = this.CheckStreetName(adr);
-                    bool valid4 = this.CheckCountryCode(adr);
+                    bool nameValid = this.CheckName(adr);
+                    bool postCodeValid = this.CheckPostCode(adr);
+                    bool streetNameValid = this.CheckStreetName(adr);
+                    bool countryCodeValid = this.CheckCountryCode(adr);
 
-                    var allvalid = valid1 && valid2 && valid3 && valid4;
+                    var allvalid = nameValid && postCodeValid && streetNameValid && countryCodeValid;
 
                     // Writes Enabled only when it changes, to avoid needless state changes on the
                     // button.
