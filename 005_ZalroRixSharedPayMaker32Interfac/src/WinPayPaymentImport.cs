@@ -534,8 +534,8 @@ namespace ZalroRix.Shared.PayMaker32Interface
                         {
                             Utilities.LogException(ex);
 
-                            string errMsg = String.Format(Strings.String9, (object)itemValue);
-                            errMsg += String.Format(Strings.String11, (object)ex.Message);
+                            string errMsg = String.Format(Strings.String9, itemValue);
+                            errMsg += String.Format(Strings.String11, ex.Message);
 
                             MessageBox.Show(errMsg, Strings.String10, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                             LogManager.Instance.WriteLogMsg(LogManager.LogLevel.WARNING, LogManager.LogType.DB, errMsg);
@@ -546,7 +546,7 @@ namespace ZalroRix.Shared.PayMaker32Interface
                         if (StringComparer.CurrentCultureIgnoreCase.Compare(itemKeys[i], "Labels") == 0)
                             iniFile.DeleteSetting(sectionName, itemKeys[i]);
                         else
-                            MessageBox.Show(String.Format(Strings.String9, (object)itemValue), Strings.String10, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                            MessageBox.Show(String.Format(Strings.String9, itemValue), Strings.String10, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     }
                 }
             }
