@@ -140,7 +140,7 @@ namespace ZalroRix.Shared.GUI.Forms
                     if ((ActiveControl.GetType() == typeof(System.Windows.Forms.TextBox))
                         || (ActiveControl.GetType() == typeof(TBMessage)))
                     {
-                        System.Windows.Forms.TextBox tb = (System.Windows.Forms.TextBox)(object)ActiveControl;
+                        System.Windows.Forms.TextBox tb = (System.Windows.Forms.TextBox)ActiveControl;
                         if (tb.Multiline == true)
                             return;
                     }
