@@ -42,8 +42,7 @@ namespace ZalroRix.Shared.Core
             // this order.
             this.fileVersionInfos.Sort(CompareFileVersionInfo);
 
-            FileVersionInfo[] fileVersionsArray = this.fileVersionInfos.ToArray();
-            return fileVersionsArray;
+            return this.fileVersionInfos.ToArray();
         }
 
         /// <summary>
@@ -80,8 +79,7 @@ namespace ZalroRix.Shared.Core
 
             fileVersionInfos.Sort(CompareFileVersionInfo);
 
-            FileVersionInfo[] fileVersionsArray = this.fileVersionInfos.ToArray();
-            return fileVersionsArray;
+            return this.fileVersionInfos.ToArray();
         }
 
         #endregion
@@ -123,9 +121,7 @@ namespace ZalroRix.Shared.Core
 
             // Ordering is by file name only, ignoring directory, so equal names from different
             // folders sort next to each other in no fixed order.
-            int res = string.Compare(xFileName, yFileName);
-
-            return res;
+            return string.Compare(xFileName, yFileName);
         }
     #endregion
     }

@@ -869,8 +869,7 @@ namespace ZalroRix.Shared.Core
             LogManager.Instance.WriteLogMsg(LogManager.LogLevel.Error, LogManager.LogType.Technical, resultMsg, ex);
 
             // inform user
-            var exception = new InvalidOperationException(resultMsg + Environment.NewLine + Environment.NewLine + SELLAZA.Sia.Strings.String10 + Environment.NewLine + ex.Message, ex);
-            return exception;
+            return new InvalidOperationException(resultMsg + Environment.NewLine + Environment.NewLine + SELLAZA.Sia.Strings.String10 + Environment.NewLine + ex.Message, ex);
         }
 
         /// <summary>

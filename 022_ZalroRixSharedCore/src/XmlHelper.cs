@@ -19,9 +19,7 @@ namespace ZalroRix.Shared.Core
             // The StreamReader detects a BOM if the writer emitted one and otherwise reads
             // the encoding that was passed in (UTF-8 when none was given).
             StreamReader reader = new StreamReader(stm, encoding ?? System.Text.Encoding.UTF8);
-            string text = reader.ReadToEnd();
-
-            return text;
+            return reader.ReadToEnd();
         }
         #region Get-Safe Xml Functions
         public static String GetSafeNodeString(XmlDocument doc, String path)

@@ -285,9 +285,7 @@ namespace ZalroRix.Shared.Core.Log
             System.IO.FileStream file = System.IO.File.Open(filePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);           
           
 
-            StreamReader stream = new StreamReader(file, Encoding.UTF8);
-
-            return stream;
+            return new StreamReader(file, Encoding.UTF8);
         }
 
         internal static XmlReader CreateLogReader(StreamReader logStream)
@@ -296,9 +294,7 @@ namespace ZalroRix.Shared.Core.Log
             settings.ConformanceLevel = ConformanceLevel.Fragment;
             settings.ValidationType = ValidationType.None;
 
-            XmlReader reader = XmlReader.Create(logStream, settings);
-
-            return reader;
+            return XmlReader.Create(logStream, settings);
         }
 
         #region Internal methods
