@@ -31,7 +31,7 @@ namespace ZalroRix.Shared.PayMaker32Interface
 		UserCancelled = -1,
 		MandatorDBError = -2,
 		MandatorNotFound = -3,
-		// The results the migration summary names: a cancel is UserCancelled; 005's import returns none of the others.
+		// The results the migration summary names: a cancel is UserCancelled; this import returns none of the others.
 		ImportCanceled = UserCancelled, ImportedWithWarnings = 2, AlreadyExists = -4, AlreadyExisting = -5
 	}
 }
