@@ -25,7 +25,7 @@ namespace ZalroRix.Shared.GUI.Controls.ComboBoxes
       NoAssignment = 0x00,
       Split = 0x01,
       Edit = 0x02,
-      // The names 057 uses: the default list (the no-assignment entry and the categories) and the
+      // The names PCAccounts uses: the default list (the no-assignment entry and the categories) and the
       // split entry.
       StyleDefault = NoAssignment, AllCategories = NoAssignment, Splits = Split,
     }

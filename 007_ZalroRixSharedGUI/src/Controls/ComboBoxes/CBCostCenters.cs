@@ -22,7 +22,7 @@ namespace ZalroRix.Shared.GUI.Controls.ComboBoxes
 			EditCostCenter = 0x01,
 			NoAssignment = 0x02,
 			All = 0x03,
-			// The names 057 uses: the transaction and rule editors offer the no-assignment and edit
+			// The names PCAccounts uses: the transaction and rule editors offer the no-assignment and edit
 			// entries; the statement filter offers only the cost centers themselves.
 			AllAndNone = All, Involved = All, Assigned = 0x00,
 		}
