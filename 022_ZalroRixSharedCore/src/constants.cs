@@ -618,7 +618,7 @@ namespace ZalroRix.Shared.Core
             TaxAccountCustodianFees = 27,
             BankAddress = 28,
             Debitor = 29,
-            // The names the payment component (015), the search (056) and the PayMaker32 imports use, by the dialog,
+            // The names the payment component (PCPayments), the search (PCSearch) and the PayMaker32 imports use, by the dialog,
             // export or handler each one is routed to. ESR, orange slip with reference:
             Esr = ESR, esr = ESR, ESRWithRef = ESR, ESR_Z = ESR, ESR_ES = ESR, CHF_ESR = ESR, EpoESR = ESR, ExpenseEsr = ESR,
             ES_Einzahlung = ESR, EsrDebitAdvice = ESR, ESR_Overbooking = ESR, NavQr = ESR, Ch = ESR,
@@ -633,7 +633,7 @@ namespace ZalroRix.Shared.Core
             BankCHAccountNumber = BC, BankBC = BC, CHVIREMENT = BC, Fichier_SAG_BEDAG_BC = BC, InDTAUberweisung = BC,
             ESRVirement = BC, InDTAUberweisungSalaer = BC, EUR_ESR_S = BC, Cash = BC, Urgent = BC, Giro = BC,
             PPXML_CHFBC = BC,
-            // Credit transfer order (056 shows it as UTrag):
+            // Credit transfer order (PCSearch shows it as UTrag):
             CreditTransfer = UTrag, EVVIZA = UTrag, ESRWithoutRef = UTrag,
             // Payments abroad:
             BankAusland = FW, PaymentAbroad = FW, IATPayment = FW, InternationalPayment_SWIFT = FW,
