@@ -1,4 +1,4 @@
-// Written anew (not in the tree): the engine of this WebChart copy, from its callers (008 BalanceGraph.LoadChart and the
+// Written anew (not in the tree): the engine of this WebChart copy, from its callers (PCHousehold's BalanceGraph.LoadChart and the
 // chart classes here). GetBitmap draws the titles, the legend, the value grid, the axis values and every chart with
 // System.Drawing into a bitmap of the engine's size.
 using System;
