@@ -317,7 +317,7 @@ namespace ZalroRix.Shared.GUI.Classes
 						{
 							if (InstallUpdate(updateInfos))
 							{
-								// Warning: "safe exit" might hang on patch installed (see "Mantis Entry 08  -15.12.2008 - Warning "Unsafe exit"")
+								// Warning: "safe exit" might hang on patch installed
 								// Warning: "safe exit" is very dangerous on patch installation
 								// No "safe exit" indicator -> e.g. useless warning on next online update: "[12:28:02:779 Programmbetrieb     ] Vorheriger Online Update-Vorgang wurde nicht sauber beendet."
 								UserContext.Instance.SuppressSafeOnExit = true;
