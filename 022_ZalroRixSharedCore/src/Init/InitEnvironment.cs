@@ -106,7 +106,7 @@ namespace ZalroRix.Shared.Core.Init
               rootDataPath.StartsWith(commondocumentspath, true, null))
           {
             // implies creation of new directory
-            // grant permission to all limited users for Rootdatapath (bug 2556)
+            // grant permission to all limited users for Rootdatapath
             // => all users have access to datafiles
             IdentityReference usersGroup = new SecurityIdentifier(
               WellKnownSidType.BuiltinUsersSid, null).Translate(typeof(NTAccount));
