@@ -59,26 +59,26 @@ namespace ZalroRix.Shared.GUI.Forms
 		{
 			User user2 = null;
 
-			if ((user != null) && (string.IsNullOrEmpty(((ZalroRix.Shared.DAL.DalUserData.esUser)(user)).OTPWSecret) == false))
+			if ((user != null) && (string.IsNullOrEmpty(user.OTPWSecret) == false))
 			{
 				int numberOfRetries = 3;
 				DialogResult result;
 				do
 				{
 					numberOfRetries--;
-					if(string.IsNullOrWhiteSpace(((ZalroRix.Shared.DAL.DalUserData.esUser)(user)).OTPWInitialPassword) == false)
+					if(string.IsNullOrWhiteSpace(user.OTPWInitialPassword) == false)
 					{
 						if(option != OnetimePasswordOptions.None)
 						{ 
-							if(((ZalroRix.Shared.DAL.DalUserData.esUser)(user)).OTPWOptions.Has(option) == false)
+							if(user.OTPWOptions.Has(option) == false)
 							{
 								return true;
 							}
 						}
 
-						string name = ((ZalroRix.Shared.DAL.DalUserData.esUser)(user)).Name;
-						string otpw_secret = ((ZalroRix.Shared.DAL.DalUserData.esUser)(user)).OTPWSecret;
-						using (DlgLoginAuthenticator dlg = new DlgLoginAuthenticator(name, otpw_secret, ((numberOfRetries == 0) && (((ZalroRix.Shared.DAL.DalUserData.esUser)(user)).Type == (int)UserTypes.Administrator)), false))
+						string name = user.Name;
+						string otpw_secret = user.OTPWSecret;
+						using (DlgLoginAuthenticator dlg = new DlgLoginAuthenticator(name, otpw_secret, ((numberOfRetries == 0) && (user.Type == (int)UserTypes.Administrator)), false))
 						{
 							result = dlg.ShowDialog(owner);
 							if (result == System.Windows.Forms.DialogResult.Retry)
@@ -99,7 +99,7 @@ namespace ZalroRix.Shared.GUI.Forms
 					{ //
 					  // User defined an authenticator in the program, but did not execute the initialization yet.
 					  //
-						using (DlgLoginAuthenticatorInitialization dlgInit = new DlgLoginAuthenticatorInitialization(((ZalroRix.Shared.DAL.DalUserData.esUser)(user)).Name, ((ZalroRix.Shared.DAL.DalUserData.esUser)(user)).OTPWSecret, true, true))
+						using (DlgLoginAuthenticatorInitialization dlgInit = new DlgLoginAuthenticatorInitialization(user.Name, user.OTPWSecret, true, true))
 						{
 							result = dlgInit.ShowDialog(owner);
 							if (result == System.Windows.Forms.DialogResult.Retry)
@@ -110,13 +110,13 @@ namespace ZalroRix.Shared.GUI.Forms
 							{
 								if (System.Windows.Forms.MessageBox.Show(owner, Strings.PrintInitializationLetterDetails, Strings.PrintInitializationLetter, System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Question, System.Windows.Forms.MessageBoxDefaultButton.Button2) == System.Windows.Forms.DialogResult.Yes)
 								{
-									AuthenticatorActivationLetterManager.PrintLetter(((ZalroRix.Shared.DAL.DalUserData.esUser)(user)).Name, ((ZalroRix.Shared.DAL.DalUserData.esUser)(user)).OTPWSecret);
+									AuthenticatorActivationLetterManager.PrintLetter(user.Name, user.OTPWSecret);
 								}
 								return true;
 							}
 							else
 							{
-								if (((ZalroRix.Shared.DAL.DalUserData.esUser)(user)).Type == (int)UserTypes.Administrator)
+								if (user.Type == (int)UserTypes.Administrator)
 								{
 									return true;
 								}
@@ -127,9 +127,9 @@ namespace ZalroRix.Shared.GUI.Forms
 				}
 				while (numberOfRetries > 0);
 
-				if(((ZalroRix.Shared.DAL.DalUserData.esUser)(user)).Type == (int)UserTypes.Administrator)
+				if(user.Type == (int)UserTypes.Administrator)
 				{
-					if((((ZalroRix.Shared.DAL.DalUserData.esUser)(user)).Name == "Administrator") || (User.IsUserDefined("Administrator", out user2) == false))
+					if((user.Name == "Administrator") || (User.IsUserDefined("Administrator", out user2) == false))
 					{
 						MessageBox.Show(owner, Strings.InvalidOnetimePassword3TimesAdmin, Strings.TwoFactorAuthentification, MessageBoxButtons.OK, MessageBoxIcon.Error);
 					}
@@ -217,7 +217,7 @@ namespace ZalroRix.Shared.GUI.Forms
 				return;
 			}
 
-			if(((ZalroRix.Shared.DAL.DalUserData.esUser)(user)).Type != (int)UserTypes.Administrator)
+			if(user.Type != (int)UserTypes.Administrator)
 			{
 				MessageBox.Show(this, Strings.OnlyUserWithAdminPrivilegeCanExecuteOperation, Strings.RequestInitializationCodeByEmail, MessageBoxButtons.OK, MessageBoxIcon.Hand);
 				return;
@@ -225,7 +225,7 @@ namespace ZalroRix.Shared.GUI.Forms
 
 			if((this.UserName != "Administrator") && (User.IsUserDefined("Administrator", out user2) == true))
 			{
-				if(((ZalroRix.Shared.DAL.DalUserData.esUser)(user2)).Type == (int)UserTypes.Administrator)
+				if(user2.Type == (int)UserTypes.Administrator)
 				{
 					MessageBox.Show(this, Strings.OnlyUserWithNameAdministratorCanExceuteOperation, Strings.RequestInitializationCodeByEmail, MessageBoxButtons.OK, MessageBoxIcon.Hand);
 					return;
