@@ -57,7 +57,7 @@ namespace ZalroRix.Shared.GUI.Forms
 
 		public static bool ShowDialogIfRequired(IWin32Window owner, ZalroRix.Shared.DAL.DalUserData.User user, OnetimePasswordOptions option)
 		{
-			User user2 = null;
+			User administratorUser = null;
 
 			if ((user != null) && (string.IsNullOrEmpty(user.OTPWSecret) == false))
 			{
@@ -129,7 +129,7 @@ namespace ZalroRix.Shared.GUI.Forms
 
 				if(user.Type == (int)UserTypes.Administrator)
 				{
-					if((user.Name == "Administrator") || (User.IsUserDefined("Administrator", out user2) == false))
+					if((user.Name == "Administrator") || (User.IsUserDefined("Administrator", out administratorUser) == false))
 					{
 						MessageBox.Show(owner, Strings.InvalidOnetimePassword3TimesAdmin, Strings.TwoFactorAuthentification, MessageBoxButtons.OK, MessageBoxIcon.Error);
 					}
@@ -208,7 +208,7 @@ namespace ZalroRix.Shared.GUI.Forms
 		private void btnReset_Click(object sender, EventArgs e)
 		{
 			ZalroRix.Shared.DAL.DalUserData.User user = new ZalroRix.Shared.DAL.DalUserData.User();
-			ZalroRix.Shared.DAL.DalUserData.User user2 = new ZalroRix.Shared.DAL.DalUserData.User();
+			ZalroRix.Shared.DAL.DalUserData.User administratorUser = new ZalroRix.Shared.DAL.DalUserData.User();
 
 			if(User.IsUserDefined(this.UserName, out user) == false)
 			{
@@ -223,9 +223,9 @@ namespace ZalroRix.Shared.GUI.Forms
 				return;
 			}
 
-			if((this.UserName != "Administrator") && (User.IsUserDefined("Administrator", out user2) == true))
+			if((this.UserName != "Administrator") && (User.IsUserDefined("Administrator", out administratorUser) == true))
 			{
-				if(user2.Type == (int)UserTypes.Administrator)
+				if(administratorUser.Type == (int)UserTypes.Administrator)
 				{
 					MessageBox.Show(this, Strings.OnlyUserWithNameAdministratorCanExceuteOperation, Strings.RequestInitializationCodeByEmail, MessageBoxButtons.OK, MessageBoxIcon.Hand);
 					return;
