@@ -25,10 +25,10 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions
         Nodata = NoData, NODATA = NoData, NoDataPresent = NoData, NoFilesOnServer = NoData,
         CancelledByUser = UserCanceled, GuiCancel = UserCanceled, RequestCancelled = UserCanceled, Canceled = UserCanceled,
         DOWNLOAD_ERROR = Failed, Running = UNINITIALIZED, NotDefined = UNINITIALIZED,
-        // The e-document center (016): the file was already fetched; a result to report as a warning only.
+        // The e-document center (PCEDocCenter): the file was already fetched; a result to report as a warning only.
         TransferFailedFileExists = DuplicateData,
         Warning = 16,
-        // ExportAccountTransactions (059) imports no response of a session the engine closed; nothing sets it yet.
+        // ExportAccountTransactions imports no response of a session the engine closed; nothing sets it yet.
         SessionClosed = 17,
     }
 
@@ -59,20 +59,20 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions
         IsAuthentCredentialsImported = 603,
         DTAProtocolDownload = 700,
         MT940Import = 800,
-        // The names the account download wizard (057) uses, by the command each one means (account information
+        // The names the account download wizard (PCAccounts) uses, by the command each one means (account information
         // comes with the statement download; the XA statements of SNSF files are converted as statements):
         IBankDownloadMT940 = MT940Download, DownloadAccountInfo = MT940Download, DownloadQuestXA = MT940Download,
         ImportMT940 = MT940Import, IBankDownloadESR = ESRDownload, IBankDownloadEDocuments = EDocsDownload,
         DTA700LsvProtocol = DTAProtocolDownload, UpEBillDownloadEBill = EBillDownload, UpLsvFile = LSVUpload,
         IBankDownloadLsvFeedback = LSVFeedbackDownload, DTA702LsvFeedback = LSVFeedbackDownload,
-        // The names the payments component (015) uses:
+        // The names the payments component (PCPayments) uses:
         DtaProtocol = DTAProtocolDownload, ValnerelLsvDebit = LSVUpload, LsvFeedbackDownloadStatus = LSVFeedbackDownload,
         GetEBill = EBillDownload, EBillReceive = EBillDownload,
-        // The names the e-document center (016) uses (the statement of a PostFinance e-document download is
+        // The names the e-document center (PCEDocCenter) uses (the statement of a PostFinance e-document download is
         // converted as statements; an imported camt.054 is imported as a statement file is):
         GetAllEDocuments = EDocsDownload, ConvertCamt52ToStage3 = MT940Download, CAMT054_IMPORT = MT940Import,
-        // The names the helper programs use: the ESR download (017; its ISR import is converted as an ESR download),
-        // the pain.008 upload (017) and the account statement download (059):
+        // The names the helper programs use: the ESR download (SellazaWfBesr; its ISR import is converted as an ESR download),
+        // the pain.008 upload (SellazaWfBesr) and the account statement download (ExportAccountTransactions):
         Ctazv = ESRDownload, ValnerelLsv008 = LSVUpload, AccountTransactionDownload = MT940Download,
     }
 }

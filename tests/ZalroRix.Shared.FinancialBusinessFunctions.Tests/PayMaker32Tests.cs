@@ -9,7 +9,7 @@ using ZalroRix.Shared.PayMaker32Interface;
 namespace ZalroRix.Shared.FinancialBusinessFunctions.Tests
 {
     /// <summary>
-    /// 005's WinPay payment import: the records its reader hands on, made here, and the native reader it
+    /// PayMaker32Interface's WinPay payment import: the records its reader hands on, made here, and the native reader it
     /// needs, which is not on this machine.
     /// </summary>
     public class PayMaker32Tests : IDisposable
