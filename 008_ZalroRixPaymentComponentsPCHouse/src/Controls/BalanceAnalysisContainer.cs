@@ -16,7 +16,7 @@ namespace ZalroRix.PaymentComponents.PCHousehold.Controls
 	/// <summary>
 	/// Balance history of the HOUSEHOLD pane (missing from the tree; written from its callers, HouseholdView and
 	/// LLBalanceAnalysis): the mandator's accounts with their balance at the end of each of twelve months, computed by
-	/// the balance engine (004), and the balance graph of the selected accounts, or of all when none is selected.
+	/// the balance engine (Sellaza.Welletro.Balance), and the balance graph of the selected accounts, or of all when none is selected.
 	/// </summary>
 	[ToolboxItem(false)]
 	public class BalanceAnalysisContainer : UserControl
