@@ -557,7 +557,7 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.ImportExport
                               && mov.TrxDetails.First().PaymentReason != null
                               && mov.TrxDetails.First().PaymentReason.GetType() == typeof(PaymentInformationStructured))
                             {
-                                var pay = (PaymentInformationStructured)(object)mov.TrxDetails.First().PaymentReason;
+                                var pay = (PaymentInformationStructured)mov.TrxDetails.First().PaymentReason;
                                 if (pay.CreditorRefInfo != null && ESRNumber.IsValid(pay.CreditorRefInfo.Reference))
                                 {
                                     // Only the first six characters of a valid creditor reference
@@ -874,7 +874,7 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.ImportExport
                 // A FileStream is copied into memory so the entry outlives the file handle. Any
                 // other stream is stored as is, so the entry and the caller share the same
                 // MemoryStream instance.
-                fileListItem.CamtFile = stream is FileStream ? new MemoryStream(stream.ToArray()) : (MemoryStream)(object)stream;
+                fileListItem.CamtFile = stream is FileStream ? new MemoryStream(stream.ToArray()) : (MemoryStream)stream;
                 fileListItem.IsrFile = handler.isrFile;
                 isrFileList.Add(fileListItem);
                 hasIsrFile = true;
@@ -882,7 +882,7 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.ImportExport
             else
             {
                 var fileListItem = new IsrFileAndAccountId();
-                fileListItem.CamtFile = stream is FileStream ? new MemoryStream(stream.ToArray()) : (MemoryStream)(object)stream;
+                fileListItem.CamtFile = stream is FileStream ? new MemoryStream(stream.ToArray()) : (MemoryStream)stream;
                 isrFileList.Add(fileListItem);
             }
 
@@ -1022,7 +1022,7 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.ImportExport
                               && mov.TrxDetails.First().PaymentReason != null
                               && mov.TrxDetails.First().PaymentReason.GetType() == typeof(PaymentInformationStructured))
                             {
-                                var pay = (PaymentInformationStructured)(object)mov.TrxDetails.First().PaymentReason;
+                                var pay = (PaymentInformationStructured)mov.TrxDetails.First().PaymentReason;
                                 if (pay.CreditorRefInfo != null && ESRNumber.IsValid(pay.CreditorRefInfo.Reference))
                                 {
                                     if (pay.CreditorRefInfo.Reference.Length >= 6)
@@ -1197,7 +1197,7 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.ImportExport
                         && mov.TrxDetails.First().PaymentReason != null
                         && mov.TrxDetails.First().PaymentReason.GetType() == typeof(PaymentInformationStructured))
                     {
-                        var pay = (PaymentInformationStructured)(object)mov.TrxDetails.First().PaymentReason;
+                        var pay = (PaymentInformationStructured)mov.TrxDetails.First().PaymentReason;
                         if (pay.CreditorRefInfo != null && ESRNumber.IsValid(pay.CreditorRefInfo.Reference))
                         {
                             if (pay.CreditorRefInfo.Reference.Length >= 6)
