@@ -389,25 +389,25 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.ImportExport
                                     // information type add nothing.
                                     if (trxDetail.PaymentReason.GetType() == typeof(PaymentInformationUnstructured))
                                     {
-                                        var unstr = trxDetail.PaymentReason as PaymentInformationUnstructured;
+                                        var unstructured = trxDetail.PaymentReason as PaymentInformationUnstructured;
 
-                                        if (!string.IsNullOrEmpty(unstr.Value))
+                                        if (!string.IsNullOrEmpty(unstructured.Value))
                                         {
-                                            sb.AppendLine(unstr.Value);
+                                            sb.AppendLine(unstructured.Value);
                                         }
                                     }
                                     else if (trxDetail.PaymentReason.GetType() == typeof(PaymentInformationStructured))
                                     {
-                                        var str = trxDetail.PaymentReason as PaymentInformationStructured;
+                                        var structured = trxDetail.PaymentReason as PaymentInformationStructured;
 
-                                        if (str.CreditorRefInfo != null && !string.IsNullOrEmpty(str.CreditorRefInfo.Reference))
+                                        if (structured.CreditorRefInfo != null && !string.IsNullOrEmpty(structured.CreditorRefInfo.Reference))
                                         {
-                                            sb.AppendLine(str.CreditorRefInfo.Reference);
+                                            sb.AppendLine(structured.CreditorRefInfo.Reference);
                                         }
 
-                                        if (str.AdditionalInfo != null && str.AdditionalInfo.Any())
+                                        if (structured.AdditionalInfo != null && structured.AdditionalInfo.Any())
                                         {
-                                            str.AdditionalInfo.ForEach(x => { sb.AppendLine(x); });
+                                            structured.AdditionalInfo.ForEach(x => { sb.AppendLine(x); });
                                         }
                                     }
                                 }

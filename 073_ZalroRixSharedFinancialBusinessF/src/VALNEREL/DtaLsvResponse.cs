@@ -705,26 +705,26 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.VALNEREL
                             // are skipped. Example: "Muster AG", "", "Zürich" becomes "Muster AG
                             // Zürich". Only lines 2 to 4 are trimmed.
                             StringBuilder sbBeneficiary = new StringBuilder();
-                            string temp = null;
-                            GetXPathValue(zahlung, "beguenstigter1", ref temp, ref xpathFound);
-                            if (!string.IsNullOrWhiteSpace(temp))
+                            string beneficiaryLine = null;
+                            GetXPathValue(zahlung, "beguenstigter1", ref beneficiaryLine, ref xpathFound);
+                            if (!string.IsNullOrWhiteSpace(beneficiaryLine))
                             {
-                                sbBeneficiary.Append(temp);
+                                sbBeneficiary.Append(beneficiaryLine);
                             }
-                            GetXPathValue(zahlung, "beguenstigter2", ref temp, ref xpathFound);
-                            if (!string.IsNullOrWhiteSpace(temp))
+                            GetXPathValue(zahlung, "beguenstigter2", ref beneficiaryLine, ref xpathFound);
+                            if (!string.IsNullOrWhiteSpace(beneficiaryLine))
                             {
-                                sbBeneficiary.AppendFormat(" {0}", temp.Trim());
+                                sbBeneficiary.AppendFormat(" {0}", beneficiaryLine.Trim());
                             }
-                            GetXPathValue(zahlung, "beguenstigter3", ref temp, ref xpathFound);
-                            if (!string.IsNullOrWhiteSpace(temp))
+                            GetXPathValue(zahlung, "beguenstigter3", ref beneficiaryLine, ref xpathFound);
+                            if (!string.IsNullOrWhiteSpace(beneficiaryLine))
                             {
-                                sbBeneficiary.AppendFormat(" {0}", temp.Trim());
+                                sbBeneficiary.AppendFormat(" {0}", beneficiaryLine.Trim());
                             }
-                            GetXPathValue(zahlung, "beguenstigter4", ref temp, ref xpathFound);
-                            if (!string.IsNullOrWhiteSpace(temp))
+                            GetXPathValue(zahlung, "beguenstigter4", ref beneficiaryLine, ref xpathFound);
+                            if (!string.IsNullOrWhiteSpace(beneficiaryLine))
                             {
-                                sbBeneficiary.AppendFormat(" {0}", temp.Trim());
+                                sbBeneficiary.AppendFormat(" {0}", beneficiaryLine.Trim());
                             }
                             paymentsErrorTableRow[CommonResponseBag.DataColumnNamwelleTroBeneficiary] = sbBeneficiary.ToString();
 
