@@ -493,7 +493,7 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Controls
                     this.listViewDataSet.Columns.Remove(this.olvComment);
             }
 
-            listViewDataSet.AlternateRowBackColor = ((ZalroRix.Shared.GUI.Controls.NavigationPane.NavigateBar)(object)UserContext.Instance.NavigateBar).NavigateBarColorTable.AlternateData;
+            listViewDataSet.AlternateRowBackColor = ((ZalroRix.Shared.GUI.Controls.NavigationPane.NavigateBar)UserContext.Instance.NavigateBar).NavigateBarColorTable.AlternateData;
             // Two text lines per row, because the booking text column can hold BookingText1 and
             // BookingText2 separated by a line break.
             listViewDataSet.RowHeight = listViewDataSet.Font.Height * 2 + 2 ;

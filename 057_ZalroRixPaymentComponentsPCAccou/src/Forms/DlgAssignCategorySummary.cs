@@ -357,7 +357,7 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Forms
                     foreach (OLVListItem item in this.listViewDataSet.Items)
                     {
                         Guid? accountTransactionId =
-                            ((VWAccountTransactionAssignments)(object)item.RowObject).AccountTransactionId;
+                            ((VWAccountTransactionAssignments)item.RowObject).AccountTransactionId;
 
                         if (accountTransactionId == affectedDSN)
                         {
@@ -394,7 +394,7 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Forms
             if (this.listViewDataSet.SelectedItems.Count > 0)
             {
                 Guid accountTransactionId =
-                    ((VWAccountTransactionAssignments)(object)((OLVListItem)this.listViewDataSet.SelectedItems[0]).RowObject).AccountTransactionId.GetSafeGuid();
+                    ((VWAccountTransactionAssignments)((OLVListItem)this.listViewDataSet.SelectedItems[0]).RowObject).AccountTransactionId.GetSafeGuid();
 
                 // A row without a transaction id yields Guid.Empty and opens no editor.
                 if (accountTransactionId != Guid.Empty)
@@ -437,7 +437,7 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Forms
         private void DetachSingle()
         {
             VWAccountTransactionAssignments trans = (VWAccountTransactionAssignments)
-                (object)((OLVListItem)this.listViewDataSet.SelectedItems[0]).RowObject;
+                ((OLVListItem)this.listViewDataSet.SelectedItems[0]).RowObject;
 
             // Rows without a flag, or already Skipped or Unassigned, have nothing to detach.
             if (!trans.Flag.HasValue ||
@@ -479,7 +479,7 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Forms
                 foreach (OLVListItem item in this.listViewDataSet.SelectedItems)
                 {
                     VWAccountTransactionAssignments vw =
-                        (VWAccountTransactionAssignments)(object)item.RowObject;
+                        (VWAccountTransactionAssignments)item.RowObject;
 
                     if (lastId == Guid.Empty)
                     {
