@@ -100,16 +100,16 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Classes
                 if (_accounts == null)
                 {
                     _accounts = new List<esEntity>();
-                    List<VWAccount> tmpList = new List<VWAccount>();
+                    List<VWAccount> accountList = new List<VWAccount>();
                     foreach (VWAccount item in base.DataItems)
                     {
-                        tmpList.Add(item);
+                        accountList.Add(item);
                     }
-                    if (tmpList.Any())
+                    if (accountList.Any())
                     {
                         // Sorted by currency, so rows and the running total go currency by
                         // currency.
-                        _accounts.AddRange(from a in tmpList
+                        _accounts.AddRange(from a in accountList
                                            orderby a.Currency
                                            select a);
                     }
@@ -123,28 +123,28 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Classes
         {
             if (colName == "BenAccount" || colName == "Number")
             {
-                string tmp_result = data.ToString();
+                string accountNumber = data.ToString();
                 // A 9-character number is shown in a postal format; any other length goes through
                 // the IBAN formatter.
-                if (tmp_result.Length == 9)
+                if (accountNumber.Length == 9)
                 {
                     // Numbers starting with 01 or 03 use the TN format, all other 9-character
                     // numbers the PK format.
-                    if(tmp_result.Substring(0, 2) == "01" || tmp_result.Substring(0, 2) == "03")
+                    if(accountNumber.Substring(0, 2) == "01" || accountNumber.Substring(0, 2) == "03")
                     {
-                        tmp_result = ESRFunc.DisplayFormatTN(tmp_result);
+                        accountNumber = ESRFunc.DisplayFormatTN(accountNumber);
                     }
                     else
                     {
-                        tmp_result = ESRFunc.DisplayFormatPK(tmp_result);
+                        accountNumber = ESRFunc.DisplayFormatPK(accountNumber);
                     }
 
                 }
                 else
                 {
-                    tmp_result = IBANFunc.DisplayFormat(tmp_result);
+                    accountNumber = IBANFunc.DisplayFormat(accountNumber);
                 }
-                return tmp_result;
+                return accountNumber;
             }
             return data;
         }

@@ -1904,18 +1904,18 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Controls
 
             if (!silent)
             {
-                using (DlgEsrCamtFileExport testdlg = new DlgEsrCamtFileExport(fileIdList))
+                using (DlgEsrCamtFileExport exportDlg = new DlgEsrCamtFileExport(fileIdList))
                 {
-                    if (testdlg.ShowDialog() == DialogResult.OK)
+                    if (exportDlg.ShowDialog() == DialogResult.OK)
                     {
-                        savePath = testdlg.FilePath;
+                        savePath = exportDlg.FilePath;
                     }
                     else
                     {
                         return;
                     }
 
-                    if (!testdlg.OpenEsrV11DialogFlag)
+                    if (!exportDlg.OpenEsrV11DialogFlag)
                         return;
                 }
             }

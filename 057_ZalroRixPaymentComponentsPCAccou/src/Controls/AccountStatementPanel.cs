@@ -1468,11 +1468,11 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Controls
                 DlgAllOrOne.DlgAllOrOneType type;
                 type = DlgAllOrOne.DlgAllOrOneType.AllSelectedRows;
 
-                DlgAllOrOne dlg1 = new DlgAllOrOne(type);
-                if (dlg1.ShowDialog() != DialogResult.OK)
+                DlgAllOrOne dlg = new DlgAllOrOne(type);
+                if (dlg.ShowDialog() != DialogResult.OK)
                     return;
 
-                if (dlg1.AllSelected)
+                if (dlg.AllSelected)
                     bPrintAll = true;
             }
             else if (this.listViewDataSet.SelectedItems.Count == 0 && this.listViewDataSet.Items.Count >= 1)
@@ -1500,11 +1500,11 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Controls
                 DlgAllOrOne.DlgAllOrOneType type;
                 type = DlgAllOrOne.DlgAllOrOneType.AllSelectedRows;
 
-                DlgAllOrOne dlg1 = new DlgAllOrOne(type);
-                if (dlg1.ShowDialog() != DialogResult.OK)
+                DlgAllOrOne dlg = new DlgAllOrOne(type);
+                if (dlg.ShowDialog() != DialogResult.OK)
                     return;
 
-                if (dlg1.AllSelected)
+                if (dlg.AllSelected)
                     bPrintAll = true;
             }
             else if (this.listViewDataSet.SelectedItems.Count == 0 && this.listViewDataSet.Items.Count >= 1)

@@ -508,10 +508,10 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Forms
             // Delete old entries      
             AccountTransactionDescription.DeleteOrDeassignAssignments(accountTransactionId, _deAssignmentIds);
 
-            Guid? cpcnt = null;
+            Guid? costCenterId = null;
             // Treat an empty Guid from the cost centre combo the same as no selection.
             if (cbCostCenters.SelectedCostCenterID != null && cbCostCenters.SelectedCostCenterID != Guid.Empty)
-                cpcnt = cbCostCenters.SelectedCostCenterID.Value;
+                costCenterId = cbCostCenters.SelectedCostCenterID.Value;
 
             bool result = true;
 
@@ -522,7 +522,7 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Forms
                     totalAmount *= -1;
             }
             if (cbCategories.SelectedCategoryId != null && cbCategories.SelectedCategoryId != Guid.Empty)
-                result = AccountTransactionDescription.SaveAssignment(accountTransactionId, (Guid)cbCategories.SelectedCategoryId, tbComment.Text, cpcnt, totalAmount, defaultAssignType, 0);
+                result = AccountTransactionDescription.SaveAssignment(accountTransactionId, (Guid)cbCategories.SelectedCategoryId, tbComment.Text, costCenterId, totalAmount, defaultAssignType, 0);
 
             return result;
         }
@@ -538,19 +538,19 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Forms
             // Delete old entries
             AccountTransactionDescription.DeleteOrDeassignAssignments(accountTransactionId, _deAssignmentIds);
 
-            Guid? cpcnt;
+            Guid? costCenterId;
             decimal amount;
             int position = 0;
 
             foreach (DataRow r in splitTable.Rows)
             {
                 if (r["CostCenterId"] == DBNull.Value)
-                    cpcnt = null;
+                    costCenterId = null;
                 else
-                    cpcnt = ConvertEx.ToGuid(r["CostCenterId"]);
+                    costCenterId = ConvertEx.ToGuid(r["CostCenterId"]);
 
                 // Store an empty cost centre Guid as null.
-                if (cpcnt == Guid.Empty) cpcnt = null;
+                if (costCenterId == Guid.Empty) costCenterId = null;
 
                 amount = Utilities.GetSafeDecimal(r["Amount"] as decimal?);
                 // Reapply the sign. Cash expenses and negative account amounts are stored
@@ -560,7 +560,7 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Forms
                     amount *= -1;
 
                 if (AccountTransactionDescription.SaveAssignment(accountTransactionId, Utilities.GetSafeGuid(r["CategoryId"] as Guid?),
-                    r["Comment"] as string, cpcnt, amount, defaultAssignType, position) == false)
+                    r["Comment"] as string, costCenterId, amount, defaultAssignType, position) == false)
                     return false;
 
                 position++;
