@@ -117,7 +117,7 @@ namespace ZalroRix.PaymentComponents.PCHousehold.Classes
             var mydate = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1);
             if (mydate <= itemDate)
             {
-                olvi.SubItems[index].BackColor = ((NavigateBar)(object)UserContext.Instance.NavigateBar).NavigateBarColorTable.AlternateData;
+                olvi.SubItems[index].BackColor = ((NavigateBar)UserContext.Instance.NavigateBar).NavigateBarColorTable.AlternateData;
             }
         }
 
