@@ -149,10 +149,10 @@ namespace ZalroRix.PaymentComponents.PCHousehold.Classes
             var periodeId = row.Periode.GetSafeInt();
             var firstEvent = row.FirstEvent;
             // MinValue means no next event, and an empty text is shown for it.
-            var tempDate = PlannedTransaction.CalcNextEvent(periodeId, firstEvent, System.DateTime.Today); ;
-            if (tempDate != System.DateTime.MinValue)
+            var nextEvent = PlannedTransaction.CalcNextEvent(periodeId, firstEvent, System.DateTime.Today); ;
+            if (nextEvent != System.DateTime.MinValue)
             {
-                return tempDate.ToShortDateString();
+                return nextEvent.ToShortDateString();
             }
             return string.Empty;
 

@@ -149,12 +149,12 @@ namespace ZalroRix.PaymentComponents.PCHousehold.Classes
             while (creditLimitList.Count > 0)
             {
                 selAc1 = creditLimitList[0];
-                Account a = AccountParameters.GetAccount(selAc1.AccountId.Value);
+                Account account1 = AccountParameters.GetAccount(selAc1.AccountId.Value);
                 selAmount1 = AccountParameters.GetAccountBalance(selAc1.AccountId.Value);
                 for (int x = 1; x < creditLimitList.Count; x++)
                 {
                     selAc2 = creditLimitList[x];
-                    Account b = AccountParameters.GetAccount(selAc2.AccountId.Value);
+                    Account account2 = AccountParameters.GetAccount(selAc2.AccountId.Value);
                     double amountInterest2 = AccountParameters.GetAccountBalance(selAc2.AccountId.Value);
                     double interest1 = 1.0;
                     // When the text cannot be parsed, TryParse leaves the interest at 0, not at
@@ -279,7 +279,7 @@ namespace ZalroRix.PaymentComponents.PCHousehold.Classes
                 AccountParameterItem ci = creditLimitList[x];
                 AccountParameter parameter = null;
                 decimal val = 0;
-                bool b = false;
+                bool flag = false;
 
                 // An empty id, or an id with no stored record, leads to a new record for the
                 // account.
@@ -294,8 +294,8 @@ namespace ZalroRix.PaymentComponents.PCHousehold.Classes
 
                     parameter = new AccountParameter(KindOfDB.DbProgram, DbOpenMode.New);
                     parameter.Id = System.Guid.NewGuid();
-                    Account a = AccountParameters.GetAccount(ci.AccountId.Value);
-                    parameter.AccountId = a.AccountId;
+                    Account account = AccountParameters.GetAccount(ci.AccountId.Value);
+                    parameter.AccountId = account.AccountId;
                     parameter.UpperBasicAmount = 0;
                     parameter.Checked = false;
                     parameter.IsTargetAccount = false;
@@ -323,11 +323,11 @@ namespace ZalroRix.PaymentComponents.PCHousehold.Classes
                 }
                 else
                 {
-                    bool.TryParse(ci.Checked, out b);
-                    parameter.Checked = b;
+                    bool.TryParse(ci.Checked, out flag);
+                    parameter.Checked = flag;
 
-                    bool.TryParse(ci.IsTargetAccount, out b);
-                    parameter.IsTargetAccount = b;
+                    bool.TryParse(ci.IsTargetAccount, out flag);
+                    parameter.IsTargetAccount = flag;
 
                     if (ci.UpperBasicAmount != null)
                     {
@@ -396,16 +396,16 @@ namespace ZalroRix.PaymentComponents.PCHousehold.Classes
         public static Account GetAccount(Guid id)
         {
             // Searches the cache by id, but the cache is keyed by account number.
-            Account a1 = AccountParameters.myAccounts.Values.Where(x => x.AccountId == id).FirstOrDefault();
+            Account cachedAccount = AccountParameters.myAccounts.Values.Where(x => x.AccountId == id).FirstOrDefault();
 
-            if (a1 != null)
-                return a1;
+            if (cachedAccount != null)
+                return cachedAccount;
 
-            Account a = Account.Load(id, DbOpenMode.ReadOnly);
-            if (a == null)
+            Account account = Account.Load(id, DbOpenMode.ReadOnly);
+            if (account == null)
                 return null;
-            AccountParameters.myAccounts[a.Number] = a;
-            return a;
+            AccountParameters.myAccounts[account.Number] = account;
+            return account;
         }
 
         /// <summary>

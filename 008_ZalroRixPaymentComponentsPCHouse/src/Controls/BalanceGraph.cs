@@ -515,34 +515,34 @@ namespace ZalroRix.PaymentComponents.PCHousehold.Controls
                 // Example: a max of 45,000 and a min of -5,000 give 50,000 / 10 = 5,000, and the
                 // step is 5,000. Above 1,000,000 the step is set to 0, which leaves the library's
                 // default spacing.
-                decimal tmpVal = (yValue_max - yValue_min) / 10;
-                if (tmpVal > 1000000)
+                decimal tenthOfRange = (yValue_max - yValue_min) / 10;
+                if (tenthOfRange > 1000000)
                 {
                     engine.YValuesInterval = 0; //Interval Y values are plotted at .. if not set drawn at 1/10th of the plot height
                 }
-                else if (tmpVal > 100000)
+                else if (tenthOfRange > 100000)
                 {
-                    engine.YValuesInterval = (int)(tmpVal / 100000) * 100000;
+                    engine.YValuesInterval = (int)(tenthOfRange / 100000) * 100000;
                 }
-                else if (tmpVal > 10000)
+                else if (tenthOfRange > 10000)
                 {
-                    engine.YValuesInterval = (int)(tmpVal / 10000) * 10000;
+                    engine.YValuesInterval = (int)(tenthOfRange / 10000) * 10000;
                 }
-                else if (tmpVal > 1000)
+                else if (tenthOfRange > 1000)
                 {
-                    engine.YValuesInterval = (int)(tmpVal / 1000) * 1000;
+                    engine.YValuesInterval = (int)(tenthOfRange / 1000) * 1000;
                 }
-                else if (tmpVal > 100)
+                else if (tenthOfRange > 100)
                 {
-                    engine.YValuesInterval = (int)(tmpVal / 100) * 100;
+                    engine.YValuesInterval = (int)(tenthOfRange / 100) * 100;
                 }
-                else if (tmpVal > 10)
+                else if (tenthOfRange > 10)
                 {
-                    engine.YValuesInterval = (int)(tmpVal / 10) * 10;
+                    engine.YValuesInterval = (int)(tenthOfRange / 10) * 10;
                 }
                 else
                 {
-                    engine.YValuesInterval = (int)tmpVal;
+                    engine.YValuesInterval = (int)tenthOfRange;
                 }
                 engine.Legend.Background.Color = ((NavigateBar)UserContext.Instance.NavigateBar).NavigateBarColorTable.AlternateData;
                 engine.Legend.Position = LegendPosition.Left;
