@@ -60,9 +60,9 @@ namespace ZalroRix.PaymentStudio.Favorit
             // Up and down only make sense for exactly one selected item; with none or several
             // selected both buttons are disabled.
             listViewFavoriteMenu.ItemSelectionChanged += new ListViewItemSelectionChangedEventHandler((object sender, ListViewItemSelectionChangedEventArgs e) => {
-                var r = listViewFavoriteMenu.SelectedItems != null && listViewFavoriteMenu.SelectedItems.Count == 1;
-                buttonMoveSelectedDown.Enabled = r;
-                buttonMoveSelectedUp.Enabled = r;
+                var oneSelected = listViewFavoriteMenu.SelectedItems != null && listViewFavoriteMenu.SelectedItems.Count == 1;
+                buttonMoveSelectedDown.Enabled = oneSelected;
+                buttonMoveSelectedUp.Enabled = oneSelected;
             });
         }
 
@@ -91,17 +91,17 @@ namespace ZalroRix.PaymentStudio.Favorit
         {
             get
             {
-                var r = new HashSet<string>();
+                var classNames = new HashSet<string>();
 
                 if (listViewFavoriteMenu.Items != null)
                 {
                     foreach (var iter in listViewFavoriteMenu.Items)
                     {
-                        r.Add(FavoriteMenuItemManager.GetFavoriteMenuClassName(((ListViewItem)iter).Text));
+                        classNames.Add(FavoriteMenuItemManager.GetFavoriteMenuClassName(((ListViewItem)iter).Text));
                     }
                 }
 
-                return r;
+                return classNames;
             }
         }
 

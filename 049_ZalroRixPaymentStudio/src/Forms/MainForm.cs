@@ -783,12 +783,12 @@ namespace ZalroRix.PaymentStudio.Forms
 			RemovePCToolbars();
 
 			// nach dem Separator alle DM-Menüs entfernen
-			ToolStripItem tmp = menuFile.DropDownItems[0];
-			while (tmp.GetType() != typeof(ToolStripSeparator))
+			ToolStripItem firstItem = menuFile.DropDownItems[0];
+			while (firstItem.GetType() != typeof(ToolStripSeparator))
 			{
-				menuFile.DropDownItems.Remove(tmp);
-				tmp.Dispose();
-				tmp = menuFile.DropDownItems[0];
+				menuFile.DropDownItems.Remove(firstItem);
+				firstItem.Dispose();
+				firstItem = menuFile.DropDownItems[0];
 			}
 			RemovePCItems();
 			// The current component is cleared so that RemovePCMenues and SetMenuAndToolbar do not
