@@ -316,7 +316,7 @@ namespace ZalroRix.PaymentStudio.Forms
 		public void WinFibuInitMandator()
 		{
 			// init the winfibu-mandator
-			if (UserContext.Instance.WinFibuKernel == (IntPtr)0 || UserContext.Instance.CurrentMandatorFibuType == 0)       // keine winfibu-datenbank-verbindung
+			if (UserContext.Instance.WinFibuKernel == IntPtr.Zero || UserContext.Instance.CurrentMandatorFibuType == 0)       // keine winfibu-datenbank-verbindung
 			{
 				WinFibu.WFDeinit();
 				UserContext.Instance.WinFibuJob = 0;
@@ -333,7 +333,7 @@ namespace ZalroRix.PaymentStudio.Forms
 				winFibuMenu.Visible = true;  // winfibu-menü anzeigen
 
 				UserContext.Instance.WinFibuJob = 0;            // keine Buchung erstellen (winfibu-export-to-slip über mtPayableSettled)
-				UserContext.Instance.WinFibuMWStArt = (WinFibuMWStArt)0;
+				UserContext.Instance.WinFibuMWStArt = WinFibuMWStArt.MWST_Keine;
 				// When the "AutoOpen" setting is missing it counts as true, so the login window
 				// appears by default.
 				if (Settings.GetProfileBool("WinFibu", "AutoOpen", true))  // WinFibu laden + Login-Fenster zeigen
@@ -1531,7 +1531,7 @@ namespace ZalroRix.PaymentStudio.Forms
 
 		private void buchhaltungÖffnenverknüpfenToolStripMenuItem_Click(object sender, EventArgs e)
 		{
-			if (UserContext.Instance.WinFibuKernel == (IntPtr)0)
+			if (UserContext.Instance.WinFibuKernel == IntPtr.Zero)
 				return;
 
 			WinFibu.WFDeinit();
