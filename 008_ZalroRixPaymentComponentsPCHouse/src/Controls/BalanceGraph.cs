@@ -196,7 +196,7 @@ namespace ZalroRix.PaymentComponents.PCHousehold.Controls
                     {
                         dt = new DateTime(dt.Year, dt.Month, 1).AddDays(-1);
                     }
-                    DataRow dr = (DataRow)dtAccGraph.NewRow();
+                    DataRow dr = dtAccGraph.NewRow();
                     dr["BookingDate"] = dt;
                     dr["ClosingBalance"] = DBNull.Value;
                     dtAccGraph.Rows.Add(dr);
