@@ -37,64 +37,36 @@ namespace ClientApp.View
     public partial class Migration : UserControl
     {
         #region Global variable declaration
-        //<01>
         private IMigrationService _migrationService;
-        //<03>
         public IRegistrationSevice _registrationService;
-        //<05>
-        public IServerDataService _serverDataService;//<47>
-        //<14 60>
+        public IServerDataService _serverDataService;
         public IBasicDataService _basicDataService;
-        //<49>
         private string success = "";
-        //<50>
         private string failed = "";
-        //<61>
         private int contacts = 0;
-        //<62>
         private int contactsWorkFlowstatus = 0;
-        //<66>
         private int finances = 0;
-        //<68>
         private int financesWorkFlowstatus = 0;
-        //<69>
         private ErrorHandlerDTO result;
-        //<69>
         private string appVersion = "api/V" + Assembly.GetExecutingAssembly().GetName().Version.ToString();
-        //<73>
         private string contactsStarted = null;
-        //<70>
         private string contactsCompleted = null;
-        //<74>
         private string cntMgrStartedat = string.Empty;
-        //<72>
         private string financesStarted = null;
-        //<75>
         private string financesCompleted = null;
-        //<99>
         public string selectedTab = string.Empty;
-        //<130>
         private List<ClubIDDTO> mandateIdDTOList = null;
-        //<125>
         private string cddfStatus = null;
-        //<125>
         private string cddfUrl = null;
-        //<125>
         private string cddfCustomer = null;
-        //<125>
         private string cddfAdmin = null;
-        //<138>
         private List<ClubIDDTO> contactClubDTOList = null;
-        //<139>
         private List<ClubIDDTO> financeClubDTOList = null;
-        //<136>
         public bool contactUploadStarted = false;
-        //<136>
         public bool financeUploadStarted = false;
 
 
 
-        //<104>
         // Routed Event related declaration's
         /// <summary>
         /// Event id to close parent left side menu
@@ -163,35 +135,32 @@ namespace ClientApp.View
 
 
         /// <summary>
-        /// Migration constructor - <01>
+        /// Migration constructor
         /// </summary>
         public Migration()
         {
-            //<01>
             InitializeComponent();
 
-            //<05>
             _serverDataService = NinjectBootstrapper.GetConfiguredKernel().Get<IServerDataService>();
 
-            //<60> Get service <01>
+            // Get service
             _migrationService = NinjectBootstrapper.GetConfiguredKernel().Get<IMigrationService>();
 
-            //<14> Getting Service and Resolving dependency
-            _basicDataService = NinjectBootstrapper.GetConfiguredKernel().Get<IBasicDataService>();   //<14>
+            // Getting Service and Resolving dependency
+            _basicDataService = NinjectBootstrapper.GetConfiguredKernel().Get<IBasicDataService>();
 
-        } // <01>
+        }
 
         /// <summary>
         /// Loads the Migration view
         /// </summary>
-        public void LoadData() //<01>
+        public void LoadData()
         {
             cddfUrl = string.Empty;
 
-            // <11>
             log.Debug("Inside Loadata from Migration");
 
-            CheckForUpdation(); //<11_1> 
+            CheckForUpdation();
 
             int contactMigrationStatus = _migrationService.GetContactMigrationStatus();
             int financeMigrationStatus = _migrationService.GetFinanceMigrationStatus();
@@ -212,32 +181,28 @@ namespace ClientApp.View
                 _basicDataService.CreateFinanceDB();
             }
 
-            try //<11>
+            try
             {
                 this.Loaded += OnMigrationLoaded;
 
-                //<02>
                 if (CheckForInternetConnection())
                 {
-                    // <55> Getting club detials using mandate Id
+                    // Getting club detials using mandate Id
                     _migrationService.GetMigrationData(appVersion);
                 }
-                else // <20>
+                else
                 {
                     MessageBox.Show(LanguageResource.LanguageResource.AppGlobalExceptionEx + " (ERRORCODE-55555)", "Error", MessageBoxButton.OK, MessageBoxImage.Error);
-                    log.Fatal("Unable to connect to internet - In Migration(1)"); // <63>
-                    //<03>
+                    log.Fatal("Unable to connect to internet - In Migration(1)");
                     Environment.Exit(1);
-                } // <20>
+                }
 
-                mandateIdDTOList = _migrationService.GetMandateClubData(); // Contact Club Data <60>
-                contactClubDTOList = _migrationService.GetContactMigrationData(); // Contact Club Data <27>
-                financeClubDTOList = _migrationService.GetFinanceMigrationData(); // Finance Club Data - payment <30>
+                mandateIdDTOList = _migrationService.GetMandateClubData(); // Contact Club Data
+                contactClubDTOList = _migrationService.GetContactMigrationData(); // Contact Club Data
+                financeClubDTOList = _migrationService.GetFinanceMigrationData(); // Finance Club Data - payment
 
-                //<74>
                 SetContactsWorkFlowStatus();
-                //<21>
-                DisplayContactsData(); //<09>
+                DisplayContactsData();
                 Enable_DisableContactButton();
 
                 tabContacts.IsSelected = true;
@@ -251,8 +216,8 @@ namespace ClientApp.View
                 SetFinanceWorkflowEx();
                 Enable_DisableFinanceButton();
                 SetCddfStatus_Finance();
-            } // <10>
-            catch (Exception ex) //<11>
+            }
+            catch (Exception ex)
             {
                 log.Error(ex, "Error Fetching Migration Data");
             }
@@ -269,7 +234,7 @@ namespace ClientApp.View
         }
 
         /// <summary>
-        ///  Check Internet connection - <02>
+        ///  Check Internet connection
         /// </summary>
         /// <returns>Return true when online else false</returns>
         public static bool CheckForInternetConnection()
@@ -285,7 +250,7 @@ namespace ClientApp.View
             }
             catch
             {
-                return CheckforInterConnectionEx(); // <20>
+                return CheckforInterConnectionEx();
             }
         }
 
@@ -320,71 +285,69 @@ namespace ClientApp.View
             tbkFinAdmin.Dispatcher.Invoke(() => tbkFinAdmin.Visibility = Visibility.Collapsed, DispatcherPriority.Background);
             tbkNotFinFilled.Dispatcher.Invoke(() => tbkNotFinFilled.Visibility = Visibility.Collapsed, DispatcherPriority.Background);
 
-            if (mandateIdDTOList != null && mandateIdDTOList.Count > 0) // <125_13>
+            if (mandateIdDTOList != null && mandateIdDTOList.Count > 0)
             {
                 this.Dispatcher.Invoke(() =>
                 {
-                    foreach (ClubIDDTO mandateIdDTO in mandateIdDTOList) //<125_14>
+                    foreach (ClubIDDTO mandateIdDTO in mandateIdDTOList)
                     {
-                        if (mandateIdDTO.migration_type == "finance")  //<125_15>
+                        if (mandateIdDTO.migration_type == "finance")
                         {
-                            if (mandateIdDTO.cddf_status != null && mandateIdDTO.cddf_status == "finalized" && cddfStatus != "finalized") // <125_16>  <224>
+                            if (mandateIdDTO.cddf_status != null && mandateIdDTO.cddf_status == "finalized" && cddfStatus != "finalized")
                             {
-                                cddfStatus = mandateIdDTO.cddf_status; //<125_17>
+                                cddfStatus = mandateIdDTO.cddf_status;
                                 cddfUrl = mandateIdDTO.cddf_link;
                                 cddfAdmin = mandateIdDTO.cddf_admin_filledon;
                                 cddfCustomer = mandateIdDTO.cddf_customer_filledon;
-                            } // <125_16>    
+                            }
                             else if (mandateIdDTO.cddf_status != null && mandateIdDTO.cddf_status != "not_published" && cddfStatus != "finalized" && cddfStatus != "published")
                             {
-                                cddfStatus = mandateIdDTO.cddf_status; //<125_17>
+                                cddfStatus = mandateIdDTO.cddf_status;
                                 cddfUrl = mandateIdDTO.cddf_link;
                                 cddfAdmin = mandateIdDTO.cddf_admin_filledon;
                                 cddfCustomer = mandateIdDTO.cddf_customer_filledon;
                             }
                             else
                             {
-                                if (cddfStatus == null && mandateIdDTO.cddf_status != null) // <125_17>
+                                if (cddfStatus == null && mandateIdDTO.cddf_status != null)
                                 {
-                                    cddfStatus = mandateIdDTO.cddf_status; //<125_17>
+                                    cddfStatus = mandateIdDTO.cddf_status;
                                 }
-                                if (cddfUrl == null && mandateIdDTO.cddf_link != null) // <125_20>
+                                if (cddfUrl == null && mandateIdDTO.cddf_link != null)
                                 {
                                     cddfUrl = mandateIdDTO.cddf_link;
                                 }
-                                if (cddfAdmin == null && mandateIdDTO.cddf_admin_filledon != null) // <125_18>
+                                if (cddfAdmin == null && mandateIdDTO.cddf_admin_filledon != null)
                                 {
                                     cddfAdmin = mandateIdDTO.cddf_admin_filledon;
                                 }
-                                if (cddfCustomer == null && mandateIdDTO.cddf_customer_filledon != null) // <125_19>
+                                if (cddfCustomer == null && mandateIdDTO.cddf_customer_filledon != null)
                                 {
                                     cddfCustomer = mandateIdDTO.cddf_customer_filledon;
                                 }
                             }
                         }
                     }
-                    if (!string.IsNullOrEmpty(cddfUrl)) //<125_11>
+                    if (!string.IsNullOrEmpty(cddfUrl))
                     {
-                        //<125_12>
                         btnCDDF.IsEnabled = true;
                     }
                     else
                     {
-                        //<125_12>
                         btnCDDF.IsEnabled = false;
                     }
 
-                    if (cddfCustomer != null || cddfAdmin != null) //<125_21>
+                    if (cddfCustomer != null || cddfAdmin != null)
                     {
 
-                        if (cddfCustomer != null) // <125_22>
+                        if (cddfCustomer != null)
                         {
                             tbkFinCustomer.Dispatcher.Invoke(() => tbkFinCustomer.Visibility = Visibility.Visible, DispatcherPriority.Background);
                             tbkNotFinFilled.Dispatcher.Invoke(() => tbkNotFinFilled.Visibility = Visibility.Collapsed, DispatcherPriority.Background);
                             cddfCustomer = Convert.ToDateTime(cddfCustomer).ToString("dd.MM.yyyy");
                             tbkFinCustomer.Dispatcher.Invoke(() => tbkFinCustomer.Text = LanguageResource.LanguageResource.CustomerFinFilled + " " + cddfCustomer + " (" + LanguageResource.LanguageResource.Customer + ")", DispatcherPriority.Background);
                         }
-                        if (cddfAdmin != null) // <125_22>
+                        if (cddfAdmin != null)
                         {
                             tbkFinCustomer.Dispatcher.Invoke(() => tbkFinCustomer.Visibility = Visibility.Collapsed, DispatcherPriority.Background);
                             tbkFinAdmin.Dispatcher.Invoke(() => tbkFinAdmin.Visibility = Visibility.Visible, DispatcherPriority.Background);
@@ -394,14 +357,13 @@ namespace ClientApp.View
 
                         }
                     }
-                    else //<125_23>
+                    else
                     {
                         tbkFinCustomer.Dispatcher.Invoke(() => tbkFinCustomer.Visibility = Visibility.Collapsed, DispatcherPriority.Background);
                         tbkFinAdmin.Dispatcher.Invoke(() => tbkFinAdmin.Visibility = Visibility.Collapsed, DispatcherPriority.Background);
                         tbkNotFinFilled.Dispatcher.Invoke(() => tbkNotFinFilled.Visibility = Visibility.Visible, DispatcherPriority.Background);
 
 
-                        //<129>
                         if (cddfStatus != null && cddfStatus != "not_published")
                         {
                             tbkNotFinFilled.Dispatcher.Invoke(() => tbkNotFinFilled.Text = LanguageResource.LanguageResource.NotFinFilled, DispatcherPriority.Background);
@@ -431,43 +393,43 @@ namespace ClientApp.View
             tbkAdmin.Dispatcher.Invoke(() => tbkAdmin.Visibility = Visibility.Collapsed, DispatcherPriority.Background);
             tbkNotFilled.Dispatcher.Invoke(() => tbkNotFilled.Visibility = Visibility.Collapsed, DispatcherPriority.Background);
 
-            if (mandateIdDTOList != null && mandateIdDTOList.Count > 0) // <125_1>
+            if (mandateIdDTOList != null && mandateIdDTOList.Count > 0)
             {
                 this.Dispatcher.Invoke(() =>
                 {
-                    foreach (ClubIDDTO mandateIdDTO in mandateIdDTOList) //<125_2>
+                    foreach (ClubIDDTO mandateIdDTO in mandateIdDTOList)
                     {
-                        if (mandateIdDTO.migration_type == "contact") //<125_3>
+                        if (mandateIdDTO.migration_type == "contact")
                         {
-                            if (mandateIdDTO.cddf_status != null && mandateIdDTO.cddf_status == "finalized" && cddfStatus != "finalized") //<125_4> <184>
+                            if (mandateIdDTO.cddf_status != null && mandateIdDTO.cddf_status == "finalized" && cddfStatus != "finalized")
                             {
-                                cddfStatus = mandateIdDTO.cddf_status; //<125_5>
+                                cddfStatus = mandateIdDTO.cddf_status;
                                 cddfUrl = mandateIdDTO.cddf_link;
                                 cddfAdmin = mandateIdDTO.cddf_admin_filledon;
                                 cddfCustomer = mandateIdDTO.cddf_customer_filledon;
                             }
                             else if (mandateIdDTO.cddf_status != null && mandateIdDTO.cddf_status != "not_published" && cddfStatus != "finalized" && cddfStatus != "published")
                             {
-                                cddfStatus = mandateIdDTO.cddf_status; //<125_5>
+                                cddfStatus = mandateIdDTO.cddf_status;
                                 cddfUrl = mandateIdDTO.cddf_link;
                                 cddfAdmin = mandateIdDTO.cddf_admin_filledon;
                                 cddfCustomer = mandateIdDTO.cddf_customer_filledon;
-                            } // <125_4>
+                            }
                             else
                             {
-                                if (cddfStatus == null && mandateIdDTO.cddf_status != null) // <125_5>
+                                if (cddfStatus == null && mandateIdDTO.cddf_status != null)
                                 {
-                                    cddfStatus = mandateIdDTO.cddf_status; //<125_5>
+                                    cddfStatus = mandateIdDTO.cddf_status;
                                 }
-                                if (cddfUrl == null && mandateIdDTO.cddf_link != null) // <125_8>
+                                if (cddfUrl == null && mandateIdDTO.cddf_link != null)
                                 {
                                     cddfUrl = mandateIdDTO.cddf_link;
                                 }
-                                if (cddfAdmin == null && mandateIdDTO.cddf_admin_filledon != null) // <125_6>
+                                if (cddfAdmin == null && mandateIdDTO.cddf_admin_filledon != null)
                                 {
                                     cddfAdmin = mandateIdDTO.cddf_admin_filledon;
                                 }
-                                if (cddfCustomer == null && mandateIdDTO.cddf_customer_filledon != null) // <125_7>
+                                if (cddfCustomer == null && mandateIdDTO.cddf_customer_filledon != null)
                                 {
                                     cddfCustomer = mandateIdDTO.cddf_customer_filledon;
                                 }
@@ -475,7 +437,7 @@ namespace ClientApp.View
                         }
                     }
 
-                    if (!string.IsNullOrEmpty(cddfUrl)) //<125_9>
+                    if (!string.IsNullOrEmpty(cddfUrl))
                     {
                         btnCDDF.IsEnabled = true;
                     }
@@ -484,9 +446,9 @@ namespace ClientApp.View
                         btnCDDF.IsEnabled = false;
                     }
 
-                    if (cddfCustomer != null || cddfAdmin != null) //<125_21>
+                    if (cddfCustomer != null || cddfAdmin != null)
                     {
-                        if (cddfCustomer != null) //<125_22>
+                        if (cddfCustomer != null)
                         {
                             tbkCustomer.Dispatcher.Invoke(() => tbkCustomer.Visibility = Visibility.Visible, DispatcherPriority.Background);
                             tbkNotFilled.Dispatcher.Invoke(() => tbkNotFilled.Visibility = Visibility.Collapsed, DispatcherPriority.Background);
@@ -494,7 +456,7 @@ namespace ClientApp.View
                             tbkCustomer.Dispatcher.Invoke(() => tbkCustomer.Text = LanguageResource.LanguageResource.CustomerFilled + " " + cddfCustomer + " (" + LanguageResource.LanguageResource.Customer + ")", DispatcherPriority.Background);
 
                         }
-                        if (cddfAdmin != null) //<125_22>
+                        if (cddfAdmin != null)
                         {
                             tbkCustomer.Dispatcher.Invoke(() => tbkCustomer.Visibility = Visibility.Collapsed, DispatcherPriority.Background);
                             tbkAdmin.Dispatcher.Invoke(() => tbkAdmin.Visibility = Visibility.Visible, DispatcherPriority.Background);
@@ -503,7 +465,7 @@ namespace ClientApp.View
                             tbkAdmin.Dispatcher.Invoke(() => tbkAdmin.Text = LanguageResource.LanguageResource.AdminFilled + " " + cddfAdmin + " (" + LanguageResource.LanguageResource.Lanrelor + ")", DispatcherPriority.Background);
                         }
                     }
-                    else //<125_23>
+                    else
                     {
                         tbkCustomer.Dispatcher.Invoke(() => tbkCustomer.Visibility = Visibility.Collapsed, DispatcherPriority.Background);
                         tbkAdmin.Dispatcher.Invoke(() => tbkAdmin.Visibility = Visibility.Collapsed, DispatcherPriority.Background);
@@ -530,10 +492,8 @@ namespace ClientApp.View
             int workFlow = 0;
             IApplicationState appState = NinjectBootstrapper.kernel.Get<IApplicationState>();
             string cntMgrCancelledat = string.Empty;
-            //<55>
             workFlow = appState.GetValue<int>("workflowstatus");
 
-            //<14 button status>
             int fncMigStatus = _migrationService.GetFinanceMigrationStatus();
             string cntMigraCompledtedAt = string.Empty;
             if (fncMigStatus == 30)
@@ -557,7 +517,7 @@ namespace ClientApp.View
                         contactsStarted = Convert.ToDateTime(contactsStarted).ToString("dd.MM.yyyy");
                     if (contactsCompleted != null)
                         contactsCompleted = Convert.ToDateTime(contactsCompleted).ToString("dd.MM.yyyy");
-                    if (workFlow >= 3) // <64>
+                    if (workFlow >= 3)
                     {
                         // Step 1 - To contact Lanrelor (Customer Required)
                         tbkContactMe.Dispatcher.Invoke(() => tbkContactMe.Foreground = Brushes.Green, DispatcherPriority.Background);
@@ -565,10 +525,10 @@ namespace ClientApp.View
                         btnContactMe.Dispatcher.Invoke(() => btnContactMe.Background = (Brush)converter.ConvertFromString("#dddddd"), DispatcherPriority.Background);
                         btnContactMe.Dispatcher.Invoke(() => btnContactMe.Foreground = (Brush)converter.ConvertFromString("#303030"), DispatcherPriority.Background);
 
-                        if (workFlow >= 3) // <64>
+                        if (workFlow >= 3)
                         {
                             // step 2 -- Registration Process (Customer Required)
-                            if (workFlow >= 4) // <64>
+                            if (workFlow >= 4)
                             {
                                 // Step 3 - Migration I (Customer Required)
                                 tbkRegistration.Dispatcher.Invoke(() => tbkRegistration.Foreground = Brushes.Green, DispatcherPriority.Background);
@@ -576,7 +536,7 @@ namespace ClientApp.View
                                 btnRegistration.Dispatcher.Invoke(() => btnRegistration.Background = (Brush)converter.ConvertFromString("#dddddd"), DispatcherPriority.Background);
                                 btnRegistration.Dispatcher.Invoke(() => btnRegistration.Foreground = (Brush)converter.ConvertFromString("#303030"), DispatcherPriority.Background);
 
-                            } // <64>
+                            }
 
                             // Step 4 - Migration I (Actual)
                             bdrMigration.Dispatcher.Invoke(() => bdrMigration.IsEnabled = true, DispatcherPriority.Background);
@@ -594,7 +554,7 @@ namespace ClientApp.View
                                     btnFinances.Background = (Brush)converter.ConvertFromString("#dddddd");
                                     btnFinances.Foreground = (Brush)converter.ConvertFromString("#000000");
                                 }
-                                // In Progress Continue <14 Button status>
+                                // In Progress Continue
                                 if (fncMigStatus > 26) // //In Progress Continue
                                 {
                                     tbkFinances.Dispatcher.Invoke(() => tbkFinances.Foreground = Brushes.Green, DispatcherPriority.Background);
@@ -610,7 +570,7 @@ namespace ClientApp.View
                                     tbkFinancesSuccess.Dispatcher.Invoke(() => tbkFinancesSuccess.Foreground = Brushes.Peru, DispatcherPriority.Background);
                                     tbkFinancesSuccess.Dispatcher.Invoke(() => tbkFinancesSuccess.Text = LanguageResource.LanguageResource.StartedOn + " " + cntMgrStartedat, DispatcherPriority.Background);
                                 }
-                                // Aborted <14 Button status>
+                                // Aborted
                                 if (fncMigStatus == 30) // //Deny
                                 {
                                     tbkFinances.Dispatcher.Invoke(() => tbkFinances.Foreground = Brushes.Orange, DispatcherPriority.Background);
@@ -621,7 +581,7 @@ namespace ClientApp.View
                                     tbkFinancesSuccess.Dispatcher.Invoke(() => tbkFinancesSuccess.Foreground = (Brush)converter.ConvertFromString("#b25252"), DispatcherPriority.Background);
                                     tbkFinancesSuccess.Dispatcher.Invoke(() => tbkFinancesSuccess.Text = LanguageResource.LanguageResource.AbortedOn + " " + cntMgrCancelledat, DispatcherPriority.Background);
                                 }
-                                // In Finish(3.0 process complete) <14 Button status>
+                                // In Finish(3.0 process complete)
                                 if (fncMigStatus == 31) // //3.0 Process complete
                                 {
                                     btnFinances.Dispatcher.Invoke(() => btnFinances.Background = (Brush)converter.ConvertFromString("#dddddd"), DispatcherPriority.Background);
@@ -632,8 +592,8 @@ namespace ClientApp.View
                                     tbkFinancesSuccess.Dispatcher.Invoke(() => tbkFinancesSuccess.Text = LanguageResource.LanguageResource.CompletedOn + " " + cntMigraCompledtedAt, DispatcherPriority.Background);
                                 }
                             }
-                        } // <64>
-                    } // <64>
+                        }
+                    }
                 });
             }
         }
@@ -645,11 +605,9 @@ namespace ClientApp.View
             int workFlow = 0;
             IApplicationState appState = NinjectBootstrapper.kernel.Get<IApplicationState>();
             string cntMgrCancelledat = string.Empty;
-            //<55>
             workFlow = appState.GetValue<int>("workflowstatus");
 
 
-            //<14 button status>
             int cntMigstatus = _migrationService.GetContactMigrationStatus();
             string cntMigraCompledtedAt = string.Empty;
             if (cntMigstatus == 18)
@@ -672,7 +630,7 @@ namespace ClientApp.View
                         contactsStarted = Convert.ToDateTime(contactsStarted).ToString("dd.MM.yyyy");
                     if (contactsCompleted != null)
                         contactsCompleted = Convert.ToDateTime(contactsCompleted).ToString("dd.MM.yyyy");
-                    if (workFlow >= 3) // <64>
+                    if (workFlow >= 3)
                     {
                         // Step 1 - To contact Lanrelor (Customer Required)
                         tbkContactMe.Dispatcher.Invoke(() => tbkContactMe.Foreground = Brushes.Green, DispatcherPriority.Background);
@@ -680,24 +638,24 @@ namespace ClientApp.View
                         btnContactMe.Dispatcher.Invoke(() => btnContactMe.Background = (Brush)converter.ConvertFromString("#dddddd"), DispatcherPriority.Background);
                         btnContactMe.Dispatcher.Invoke(() => btnContactMe.Foreground = (Brush)converter.ConvertFromString("#303030"), DispatcherPriority.Background);
 
-                        if (workFlow >= 3) // <64>
+                        if (workFlow >= 3)
                         {
                             // step 2 -- Registration Process (Customer Required)
-                            if (workFlow >= 4) // <64>
+                            if (workFlow >= 4)
                             {
                                 // Step 3 - Migration I (Customer Required)
                                 tbkRegistration.Dispatcher.Invoke(() => tbkRegistration.Foreground = Brushes.Green, DispatcherPriority.Background);
                                 tbkRegistration.Dispatcher.Invoke(() => tbkRegistration.Text = LanguageResource.LanguageResource.Done, DispatcherPriority.Background);
                                 btnRegistration.Dispatcher.Invoke(() => btnRegistration.Background = (Brush)converter.ConvertFromString("#dddddd"), DispatcherPriority.Background);
                                 btnRegistration.Dispatcher.Invoke(() => btnRegistration.Foreground = (Brush)converter.ConvertFromString("#303030"), DispatcherPriority.Background);
-                            } // <64>
+                            }
 
                             // Step 4 - Migration I (Actual)
                             bdrMigration.Dispatcher.Invoke(() => bdrMigration.IsEnabled = true, DispatcherPriority.Background);
                             dtgContacts.Dispatcher.Invoke(() => dtgContacts.IsEnabled = true, DispatcherPriority.Background);
                             dtgFinances.Dispatcher.Invoke(() => dtgFinances.IsEnabled = true, DispatcherPriority.Background);
 
-                            // Migration second part starts here.. 10-Dec <14>
+                            // Migration second part starts here.. 10-Dec
                             if (cntMigstatus >= 10) // In Progress
                             {
                                 // In Progress
@@ -775,10 +733,10 @@ namespace ClientApp.View
                                 btnContacts.Background = (Brush)converter.ConvertFromString("#dddddd");
                                 btnContacts.Foreground = (Brush)converter.ConvertFromString("#303030");
 
-                            } // <14>
-                        } // <64>
+                            }
+                        }
 
-                    } // <64>
+                    }
 
                 });
             }
@@ -800,7 +758,7 @@ namespace ClientApp.View
             {
 
 
-                try //<20>
+                try
                 {
                     if (_migrationService.GetContactMigrationStatus() >= 10)
                     {
@@ -862,7 +820,7 @@ namespace ClientApp.View
                         }
 
 
-                        if (getRowdata == 1 || (_migrationService.GetContactMigrationStatus() >= 10)) // <mg_21
+                        if (getRowdata == 1 || (_migrationService.GetContactMigrationStatus() >= 10))
                         {
                             if (_migrationService.GetContactMigrationStatus() == 10)
                             {
@@ -872,8 +830,8 @@ namespace ClientApp.View
                                 btnContacts.Background = (Brush)converter.ConvertFromString("#dddddd");
                                 btnContacts.Foreground = (Brush)converter.ConvertFromString("#000000");
                             }
-                            // Migration second part starts here.. - <9> contact & revoked status
-                            if (_migrationService.GetContactMigrationStatus() > 10) // In Progress<9>
+                            // Migration second part starts here.. - contact & revoked status
+                            if (_migrationService.GetContactMigrationStatus() > 10) // In Progress
                             {
                                 btnContacts.Dispatcher.Invoke(() => btnContacts.IsEnabled = true, DispatcherPriority.Background);
                                 tbkContacts.Dispatcher.Invoke(() => tbkContacts.Foreground = Brushes.Orange, DispatcherPriority.Background);
@@ -888,7 +846,7 @@ namespace ClientApp.View
                         if (getRowdata == 0 || SelectAndEnable == 0)
                         {
                             btnContacts.Dispatcher.Invoke(() => btnContacts.IsEnabled = false, DispatcherPriority.Background);
-                            if (_migrationService.GetContactMigrationStatus() > 10) // In Progress<9>
+                            if (_migrationService.GetContactMigrationStatus() > 10) // In Progress
                             {
                                 tbkContacts.Dispatcher.Invoke(() => tbkContacts.Foreground = Brushes.Orange, DispatcherPriority.Background);
                                 tbkContacts.Dispatcher.Invoke(() => tbkContacts.Text = LanguageResource.LanguageResource.StartedNotFinished, DispatcherPriority.Background);
@@ -902,8 +860,8 @@ namespace ClientApp.View
                         {
                             btnContacts.Dispatcher.Invoke(() => btnContacts.IsEnabled = true, DispatcherPriority.Background);
                         }
-                        // Aborted <14>
-                        if (_migrationService.GetContactMigrationStatus() == 18) // //Deny <mg_23>
+                        // Aborted
+                        if (_migrationService.GetContactMigrationStatus() == 18) // //Deny
                         {
                             string cntMgrCancelledat = _migrationService.GetContactMigrationAbortedAt().ToString("dd.MM.yyyy");
                             btnContacts.Dispatcher.Invoke(() => btnContacts.IsEnabled = false, DispatcherPriority.Background);
@@ -917,26 +875,26 @@ namespace ClientApp.View
                         }
                         int contactStat;
                         contactStat = _migrationService.GetContactMigrationStatus();
-                        if (contactStat == 14 || contactStat == 15 || contactStat == 16 || // <mg_24>
-                            contactStat == 17 || contactStat == 20 || contactStat == 21) // <mg_24>
+                        if (contactStat == 14 || contactStat == 15 || contactStat == 16 ||
+                            contactStat == 17 || contactStat == 20 || contactStat == 21)
                         {
                             tbkContacts.Dispatcher.Invoke(() => tbkContacts.Foreground = Brushes.Green, DispatcherPriority.Background);
                             tbkContacts.Dispatcher.Invoke(() => tbkContacts.Text = LanguageResource.LanguageResource.Done, DispatcherPriority.Background);
                             btnContacts.Dispatcher.Invoke(() => btnContacts.Background = (Brush)converter.ConvertFromString("#dddddd"), DispatcherPriority.Background);
                             btnContacts.Dispatcher.Invoke(() => btnContacts.Foreground = (Brush)converter.ConvertFromString("#303030"), DispatcherPriority.Background);
                         }
-                        if (_migrationService.GetContactMigrationStatus() == 14) // //In Progress Continue <mg_22>
+                        if (_migrationService.GetContactMigrationStatus() == 14) // //In Progress Continue
                         {
                             tbkContacts.Dispatcher.Invoke(() => tbkContacts.Foreground = Brushes.Green, DispatcherPriority.Background);
                             tbkContacts.Dispatcher.Invoke(() => tbkContacts.Text = LanguageResource.LanguageResource.Done, DispatcherPriority.Background);
                             btnContacts.Dispatcher.Invoke(() => btnContacts.Background = (Brush)converter.ConvertFromString("#dddddd"), DispatcherPriority.Background);
                             btnContacts.Dispatcher.Invoke(() => btnContacts.Foreground = (Brush)converter.ConvertFromString("#303030"), DispatcherPriority.Background);
                         }
-                        if (_migrationService.GetContactMigrationStatus() == 19) // //3.0 Process complete <14>
+                        if (_migrationService.GetContactMigrationStatus() == 19) // //3.0 Process complete
                         {
                             tbkContacts.Dispatcher.Invoke(() => tbkContacts.Foreground = Brushes.Green, DispatcherPriority.Background);
                             tbkContacts.Dispatcher.Invoke(() => tbkContacts.Text = LanguageResource.LanguageResource.Done, DispatcherPriority.Background);
-                            string cntMigraCompledtedAt = _migrationService.GetContactMigrationCompletedAt().ToString("dd.MM.yyyy"); //mg_26
+                            string cntMigraCompledtedAt = _migrationService.GetContactMigrationCompletedAt().ToString("dd.MM.yyyy");
                             btnContacts.Dispatcher.Invoke(() => btnContacts.Background = (Brush)converter.ConvertFromString("#dddddd"), DispatcherPriority.Background);
                             btnContacts.Dispatcher.Invoke(() => btnContacts.Foreground = (Brush)converter.ConvertFromString("#303030"), DispatcherPriority.Background);
                             splContactsStatus.Dispatcher.Invoke(() => splContactsStatus.Background = (Brush)converter.ConvertFromString("#B6D7A8"), DispatcherPriority.Background);
@@ -945,7 +903,7 @@ namespace ClientApp.View
                             tbkContactsSuccess.Dispatcher.Invoke(() => tbkContactsSuccess.Text = LanguageResource.LanguageResource.CompletedOn + " " + cntMigraCompledtedAt, DispatcherPriority.Background);
                         }
 
-                        if (_migrationService.GetContactMigrationStatus() == 11 || _migrationService.GetContactMigrationStatus() == 15) // <25>
+                        if (_migrationService.GetContactMigrationStatus() == 11 || _migrationService.GetContactMigrationStatus() == 15)
                         {
                             if (getRowdata == 1 && SelectAndEnable == 1)
                             {
@@ -963,7 +921,7 @@ namespace ClientApp.View
                         if (_migrationService.GetContactMigrationStatus() > 10)
                         {
 
-                            // In Progress - mg_27 - outside 11 until 18
+                            // In Progress - outside 11 until 18
                             DateTime cntMgrStartedat = _migrationService.GetContactMigrationStartedAt();
                             string cntMgrStartedatdt = cntMgrStartedat.ToString("dd.MM.yyyy");
                             if (cntMgrStartedat.Year < 2020 || cntMgrStartedatdt.Trim().Length == 0)
@@ -986,7 +944,7 @@ namespace ClientApp.View
 
                     }
                 }
-                catch (Exception) //<20>
+                catch (Exception)
                 {
                 }
             }
@@ -1003,9 +961,9 @@ namespace ClientApp.View
             }
             else
             {
-                try //<20>
+                try
                 {
-                    if (_migrationService.GetFinanceMigrationStatus() >= 22) // <25>
+                    if (_migrationService.GetFinanceMigrationStatus() >= 22)
                     {
                         int getRowdata = 0; int SelectAndEnable = 0;
                         foreach (ClubIDDTO financedata in financeClubDTOList)
@@ -1053,7 +1011,7 @@ namespace ClientApp.View
 
                         if (getRowdata == 1 || (_migrationService.GetFinanceMigrationStatus() >= 22))
                         {
-                            if (_migrationService.GetFinanceMigrationStatus() == 22) // Upload certain data Blue Text <25>
+                            if (_migrationService.GetFinanceMigrationStatus() == 22) // Upload certain data Blue Text
                             {
                                 tbkFinances.Dispatcher.Invoke(() => tbkFinances.Foreground = Brushes.Red, DispatcherPriority.Background);
                                 tbkFinances.Dispatcher.Invoke(() => tbkFinances.Text = LanguageResource.LanguageResource.ToBeDone, DispatcherPriority.Background);
@@ -1062,7 +1020,7 @@ namespace ClientApp.View
                                 btnFinances.Foreground = (Brush)converter.ConvertFromString("#000000");
                             }
                             // Migration second part starts here..
-                            if (_migrationService.GetFinanceMigrationStatus() > 22) // In Progress<14>
+                            if (_migrationService.GetFinanceMigrationStatus() > 22) // In Progress
                             {
                                 btnFinances.Background = (Brush)converter.ConvertFromString("#dddddd");
                                 btnFinances.Foreground = (Brush)converter.ConvertFromString("#000000");
@@ -1079,7 +1037,7 @@ namespace ClientApp.View
                         if (getRowdata == 0 || SelectAndEnable == 0)
                         {
                             btnFinances.Dispatcher.Invoke(() => btnFinances.IsEnabled = false, DispatcherPriority.Background);
-                            if (_migrationService.GetFinanceMigrationStatus() > 22) // <25>
+                            if (_migrationService.GetFinanceMigrationStatus() > 22)
                             {
                                 tbkFinances.Dispatcher.Invoke(() => tbkFinances.Foreground = Brushes.Orange, DispatcherPriority.Background);
                                 tbkFinances.Dispatcher.Invoke(() => tbkFinances.Text = LanguageResource.LanguageResource.StartedNotFinished, DispatcherPriority.Background);
@@ -1094,7 +1052,7 @@ namespace ClientApp.View
                             btnFinances.Dispatcher.Invoke(() => btnFinances.IsEnabled = true, DispatcherPriority.Background);
                         }
                         // Aborted
-                        if (_migrationService.GetFinanceMigrationStatus() == 30) // //Deny <mg_29>
+                        if (_migrationService.GetFinanceMigrationStatus() == 30) // //Deny
                         {
                             string cntMgrCancelledat = _migrationService.GetFinamceMigrationAbortedAt().ToString("dd.MM.yyyy");
                             tbkFinances.Dispatcher.Invoke(() => tbkFinances.Foreground = Brushes.Orange, DispatcherPriority.Background);
@@ -1109,13 +1067,13 @@ namespace ClientApp.View
                         // 3.0 Process Complete <containd 28 and 30>
                         if (financeStat == 29)
                         {
-                            //mg_30 - any time , case fail, case success
+                            // any time , case fail, case success
                             tbkFinances.Dispatcher.Invoke(() => tbkFinances.Foreground = Brushes.Green, DispatcherPriority.Background);
                             tbkFinances.Dispatcher.Invoke(() => tbkFinances.Text = LanguageResource.LanguageResource.Done, DispatcherPriority.Background);
                             btnFinances.Dispatcher.Invoke(() => btnFinances.Background = (Brush)converter.ConvertFromString("#dddddd"), DispatcherPriority.Background);
                             btnFinances.Dispatcher.Invoke(() => btnFinances.Foreground = (Brush)converter.ConvertFromString("#303030"), DispatcherPriority.Background);
                         }
-                        if (financeStat == 26) //// 3.0 Process Complete <28>
+                        if (financeStat == 26) //// 3.0 Process Complete
                         {
                             tbkFinances.Dispatcher.Invoke(() => tbkFinances.Foreground = Brushes.Green, DispatcherPriority.Background);
                             tbkFinances.Dispatcher.Invoke(() => tbkFinances.Text = LanguageResource.LanguageResource.Done, DispatcherPriority.Background);
@@ -1126,7 +1084,7 @@ namespace ClientApp.View
                         {
                             tbkFinances.Dispatcher.Invoke(() => tbkFinances.Foreground = Brushes.Green, DispatcherPriority.Background);
                             tbkFinances.Dispatcher.Invoke(() => tbkFinances.Text = LanguageResource.LanguageResource.Done, DispatcherPriority.Background);
-                            string cntMigraCompledtedAt = _migrationService.GetFinamceMigrationCompletedAt().ToString("dd.MM.yyyy"); //mg_32
+                            string cntMigraCompledtedAt = _migrationService.GetFinamceMigrationCompletedAt().ToString("dd.MM.yyyy");
                             btnFinances.Dispatcher.Invoke(() => btnFinances.Background = (Brush)converter.ConvertFromString("#dddddd"), DispatcherPriority.Background);
                             btnFinances.Dispatcher.Invoke(() => btnFinances.Foreground = (Brush)converter.ConvertFromString("#303030"), DispatcherPriority.Background);
                             splFinancesStatus.Dispatcher.Invoke(() => splFinancesStatus.Background = (Brush)converter.ConvertFromString("#B6D7A8"), DispatcherPriority.Background);
@@ -1134,7 +1092,7 @@ namespace ClientApp.View
                             tbkFinancesSuccess.Dispatcher.Invoke(() => tbkFinancesSuccess.Foreground = Brushes.Green, DispatcherPriority.Background);
                             tbkFinancesSuccess.Dispatcher.Invoke(() => tbkFinancesSuccess.Text = LanguageResource.LanguageResource.CompletedOn + " " + cntMigraCompledtedAt, DispatcherPriority.Background);
                         }
-                        if (_migrationService.GetFinanceMigrationStatus() == 23 || _migrationService.GetFinanceMigrationStatus() == 27) // In Progress - Further, mg_33 - upto 30
+                        if (_migrationService.GetFinanceMigrationStatus() == 23 || _migrationService.GetFinanceMigrationStatus() == 27) // In Progress - Further, upto 30
                         {
                             if (getRowdata == 1 && SelectAndEnable == 1)
                             {
@@ -1161,7 +1119,7 @@ namespace ClientApp.View
 
                         if (_migrationService.GetFinanceMigrationStatus() > 22)
                         {
-                            // In Progress - mg_33 - outside 23 until 30
+                            // In Progress - outside 23 until 30
                             DateTime cntMgrStartedat = _migrationService.GetFinamceMigrationStartedAt();
                             string cntMgrStartedatdt = cntMgrStartedat.ToString("dd.MM.yyyy");
                             if (cntMgrStartedat.Year < 2020 || cntMgrStartedatdt.Trim().Length == 0)
@@ -1182,7 +1140,7 @@ namespace ClientApp.View
                         }
                     }
                 }
-                catch (Exception) //<20>
+                catch (Exception)
                 {
                 }
             }
@@ -1190,7 +1148,7 @@ namespace ClientApp.View
         /// <summary>
         /// Sets the workflow status of finances
         /// </summary>
-        private void SetFinancesWorkFlowStatus() //<14>
+        private void SetFinancesWorkFlowStatus()
         {
             if (financeClubDTOList != null && financeClubDTOList.Count > 0)
             {
@@ -1283,13 +1241,13 @@ namespace ClientApp.View
         }
 
         /// <summary>
-        /// Displays the data in the contacts datagrid - <10>
+        /// Displays the data in the contacts datagrid
         /// </summary>
         private void DisplayContactsData()
         {
-            if (_migrationService.GetContactMigrationStatus() >= 10) // In Progress - mg_34 - outside 11 until 18
+            if (_migrationService.GetContactMigrationStatus() >= 10) // In Progress - outside 11 until 18
             {
-                try //<10>
+                try
                 {
                     if (contactClubDTOList != null && contactClubDTOList.Count > 0)
                     {
@@ -1300,14 +1258,13 @@ namespace ClientApp.View
                             {
                                 foreach (ClubIDDTO clubIDDTO in contactClubDTOList)
                                 {
-                                    //<mg_1>
                                     string result = string.Empty;
                                     try
                                     {
                                         result = _migrationService.GetFileNameForSendingContacts(clubIDDTO.cm_mandate_id);
-                                        log.Debug("The db name is - " + result); // <63>
+                                        log.Debug("The db name is - " + result);
                                     }
-                                    catch (Exception exp) // <63>
+                                    catch (Exception exp)
                                     {
                                         log.Debug("Contacts Export ::  Contact file excpetion " + exp.Message);
                                     }
@@ -1317,13 +1274,13 @@ namespace ClientApp.View
                                         {
                                             try
                                             {
-                                                string extention = Path.GetExtension(result);  // <mg_4> file extention check
-                                                int isTableexist = _migrationService.IsTableAvailable(result, "Customer"); // mg_3 -- add new function to check table or not in database
+                                                string extention = Path.GetExtension(result);  // file extention check
+                                                int isTableexist = _migrationService.IsTableAvailable(result, "Customer"); // add new function to check table or not in database
 
 
                                                 if (!string.Equals(extention, ".sqlite"))
                                                 {
-                                                    notfound++;// mg_6 - incorrect extention, no table
+                                                    notfound++;// incorrect extention, no table
                                                     clubIDDTO.CustomerCount = 0;
                                                     clubIDDTO.migration_uploadedat = LanguageResource.LanguageResource.IncorrectFileStatus;
                                                     log.Error("Contacts Export :: Display Contact -- Incorrect file extension " + clubIDDTO.Clubtitle);
@@ -1331,16 +1288,15 @@ namespace ClientApp.View
 
                                                 else if (isTableexist < 1)
                                                 {
-                                                    notfound++;// mg_7 - wrong table
+                                                    notfound++;// wrong table
                                                     clubIDDTO.CustomerCount = 0;
                                                     clubIDDTO.migration_uploadedat = LanguageResource.LanguageResource.IncorrectDbStatus;
                                                     log.Error("Contacts Export :: Display Contact -- Table not found" + clubIDDTO.Clubtitle);
                                                 }
-                                                else // mg_7
+                                                else
                                                 {
 
                                                     clubIDDTO.CustomerCount = _migrationService.GetCountOfCcustomers(result);
-                                                    //<migrationUploadedat>
                                                     if (clubIDDTO.migration_type != null && clubIDDTO.migration_uploadedat != null)
                                                     {
                                                         DateTime uploadDate = Convert.ToDateTime(clubIDDTO.migration_uploadedat);
@@ -1352,7 +1308,7 @@ namespace ClientApp.View
                                                     //</migrationUploadedat>
                                                 }
                                             }
-                                            catch (Exception ex) //<10>
+                                            catch (Exception ex)
                                             {
                                                 notfound = notfound + 1;
                                                 clubIDDTO.CustomerCount = 0;
@@ -1361,7 +1317,7 @@ namespace ClientApp.View
                                                 log.Error("Contacts Export :: File not found for and the exception is ..." + ex.Message);
                                             }
                                         }
-                                        else // mg_2
+                                        else
                                         {
                                             string path = Settings.EnvironMentVariables.APPPath + "\\Migrations\\contact\\";
                                             DirectoryInfo d = new DirectoryInfo(path);
@@ -1370,14 +1326,14 @@ namespace ClientApp.View
                                                 FileInfo[] Filename = d.GetFiles(clubIDDTO.cm_mandate_id + ".*"); //Getting Text files
                                                 if (Filename.Length > 0)
                                                 {
-                                                    notfound++; // mg_5 a - incorrect extention, file found
+                                                    notfound++; // incorrect extention, file found
                                                     clubIDDTO.CustomerCount = 0;
                                                     clubIDDTO.migration_uploadedat = LanguageResource.LanguageResource.IncorrectExtension;
                                                     log.Error("Contacts Export :: Display Contact -- Incorrect file extension " + clubIDDTO.Clubtitle);
                                                 }
                                                 else
                                                 {
-                                                    notfound = notfound + 1;// mg_5 b - file not found, right file extention
+                                                    notfound = notfound + 1;// file not found, right file extention
                                                     clubIDDTO.CustomerCount = 0;
                                                     clubIDDTO.migration_uploadedat = LanguageResource.LanguageResource.FileNotFoundStatus;
                                                     log.Error("Contacts Export :: Display Contact -- File Not found " + clubIDDTO.Clubtitle);
@@ -1385,7 +1341,7 @@ namespace ClientApp.View
                                             }
                                             else
                                             {
-                                                notfound = notfound + 1;// mg_5 b - no data & no file
+                                                notfound = notfound + 1;// no data & no file
                                                 clubIDDTO.CustomerCount = 0;
                                                 clubIDDTO.migration_uploadedat = LanguageResource.LanguageResource.FileNotFoundStatus;
                                                 log.Error("Contacts Export :: Contacts Directory not created " + clubIDDTO.Clubtitle);
@@ -1414,10 +1370,10 @@ namespace ClientApp.View
                                     }).ToList();
                                 });
                             }
-                        }); //<12>
+                        });
                     }
                 }
-                catch (Exception ex) //<10>
+                catch (Exception ex)
                 {
                     log.Error(ex, "Cotacts Migration Display Failed!");
                 }
@@ -1459,7 +1415,7 @@ namespace ClientApp.View
 
         }
         /// <summary>
-        /// Displays the data in the finances datagrid - <14>
+        /// Displays the data in the finances datagrid
         /// </summary>
         private void DisplayFinancesData()
         {
@@ -1467,7 +1423,7 @@ namespace ClientApp.View
             if (_migrationService.GetFinanceMigrationStatus() >= 22)
             {
 
-                try //<14>
+                try
                 {
                     if (financeClubDTOList != null && financeClubDTOList.Count > 0)
                     {
@@ -1477,7 +1433,6 @@ namespace ClientApp.View
                             {
                                 foreach (ClubIDDTO clubIDDTO in financeClubDTOList)
                                 {
-                                    //<64>
                                     string result = string.Empty;
                                     try
                                     {
@@ -1514,7 +1469,6 @@ namespace ClientApp.View
                                         {
                                             try
                                             {
-                                                //<migrationUploadedat>
                                                 if (clubIDDTO.migration_type != null && clubIDDTO.migration_uploadedat != null)
                                                 {
                                                     DateTime uploadDate = Convert.ToDateTime(clubIDDTO.migration_uploadedat);
@@ -1525,7 +1479,7 @@ namespace ClientApp.View
                                                     clubIDDTO.migration_uploadedat = LanguageResource.LanguageResource.NeverStatus;
                                                 //</migrationUploadedat>
                                             }
-                                            catch (Exception ex) //<10>
+                                            catch (Exception ex)
                                             {
                                                 clubIDDTO.CustomerCount = 0;
                                                 clubIDDTO.migration_uploadedat = "File Not Found";
@@ -1534,7 +1488,7 @@ namespace ClientApp.View
                                                 checkboxVal = checkboxVal + 1;
                                             }
                                         }
-                                        else // mg_2
+                                        else
                                         {
                                             clubIDDTO.CustomerCount = 0;
                                             clubIDDTO.migration_uploadedat = "File Not Found";
@@ -1566,10 +1520,10 @@ namespace ClientApp.View
                                     }).ToList();
                                 });
                             }
-                        }); //<14>
+                        });
                     }
                 }
-                catch (Exception ex) //<14>
+                catch (Exception ex)
                 {
                     log.Error(ex, "Finances Migration Display Failed!");
                 }
@@ -1614,7 +1568,7 @@ namespace ClientApp.View
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void chkSelectContacts_Click(object sender, RoutedEventArgs e) //<10>
+        private void chkSelectContacts_Click(object sender, RoutedEventArgs e)
         {
             if (dtgContacts.Items.Count > 0)
             {
@@ -1644,7 +1598,7 @@ namespace ClientApp.View
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void chkSelectFinances_Click(object sender, RoutedEventArgs e) //<10>
+        private void chkSelectFinances_Click(object sender, RoutedEventArgs e)
         {
 
             if (dtgFinances.Items.Count > 0)
@@ -1669,7 +1623,7 @@ namespace ClientApp.View
                     }
                 }
             }
-        }//<05>
+        }
 
         /// <summary>
         /// navigate to email id
@@ -1682,14 +1636,12 @@ namespace ClientApp.View
             {
                 Process.Start("mailto:" + e.Uri.ToString());
             }
-            //<06>
             catch (Exception exp)
             {
                 log.Error(exp, "Migration: Support Email Navigation");
             }
         }
 
-        // <104_1>
         /// <summary>
         /// Launch or regain focus of cddf external url
         /// </summary>
@@ -1920,7 +1872,6 @@ namespace ClientApp.View
             }
         }
 
-        //<11>
         /// <summary>
         /// Migrate the data for contact
         /// </summary>
@@ -1944,7 +1895,7 @@ namespace ClientApp.View
 
                 this.Dispatcher.BeginInvoke(new Action(() =>
                 {
-                    CheckForUpdation(); //<Update> -  <Update version check once again click submit>
+                    CheckForUpdation(); // Update version check once again click submit
                 }), DispatcherPriority.Background);
 
                 var firstCol = dtgContacts.Columns.OfType<DataGridTemplateColumn>().FirstOrDefault(c => c.DisplayIndex == 0);//Total Column
@@ -1998,9 +1949,9 @@ namespace ClientApp.View
                 if (!string.IsNullOrEmpty(success))
                 {
                     _migrationService.GetMigrationData(appVersion);
-                    mandateIdDTOList = _migrationService.GetMandateClubData(); // Contact Club Data <60>
-                    contactClubDTOList = _migrationService.GetContactMigrationData(); // Contact Club Data <27>
-                    financeClubDTOList = _migrationService.GetFinanceMigrationData(); // Finance Club Data - payment <30>
+                    mandateIdDTOList = _migrationService.GetMandateClubData(); // Contact Club Data
+                    contactClubDTOList = _migrationService.GetContactMigrationData(); // Contact Club Data
+                    financeClubDTOList = _migrationService.GetFinanceMigrationData(); // Finance Club Data - payment
                     SetContactsWorkFlowStatus();
                     DisplayContactsData();
                     DisplayFinancesData();
@@ -2053,7 +2004,7 @@ namespace ClientApp.View
 
                 this.Dispatcher.BeginInvoke(new Action(() =>
                 {
-                    CheckForUpdation(); //<Update> -  <Update version check once again click submit>
+                    CheckForUpdation(); // Update version check once again click submit
 
                 }), DispatcherPriority.Background);
 
@@ -2107,9 +2058,9 @@ namespace ClientApp.View
                 if (!string.IsNullOrEmpty(success))
                 {
                     _migrationService.GetMigrationData(appVersion);
-                    mandateIdDTOList = _migrationService.GetMandateClubData(); // Contact Club Data <60>
-                    contactClubDTOList = _migrationService.GetContactMigrationData(); // Contact Club Data <27>
-                    financeClubDTOList = _migrationService.GetFinanceMigrationData(); // Finance Club Data - payment <30>
+                    mandateIdDTOList = _migrationService.GetMandateClubData(); // Contact Club Data
+                    contactClubDTOList = _migrationService.GetContactMigrationData(); // Contact Club Data
+                    financeClubDTOList = _migrationService.GetFinanceMigrationData(); // Finance Club Data - payment
                     SetFinanceWorkflowEx();
                     DisplayContactsData();
                     DisplayFinancesData();
@@ -2136,23 +2087,22 @@ namespace ClientApp.View
                 }), DispatcherPriority.Background);
             }
         }
-        //<11>
 
         private void ContactsDataMigration(IProgress<int> progress, int index)
         {
             try
             {
-                _migrationService.SetMigrationStatusInDb(contactClubDTOList[index].CMClubID, 12); //mg_35
+                _migrationService.SetMigrationStatusInDb(contactClubDTOList[index].CMClubID, 12);
 
                 Parallel.Invoke(() => SendContactsDataFile(index), () => ProgressUpdate(progress));
 
 
 
-                _migrationService.SetMigrationStatusInDb(contactClubDTOList[index].CMClubID, 13); //mg_36
+                _migrationService.SetMigrationStatusInDb(contactClubDTOList[index].CMClubID, 13);
                                                                                                   //Getting Result
-                if (result != null) //mg_38
+                if (result != null)
                 {
-                    if (result != null && result.Status.ToString() == "success") //mg_39
+                    if (result != null && result.Status.ToString() == "success")
                     {
                         for (int i = 61; i <= 100; i++)
                         {
@@ -2160,34 +2110,34 @@ namespace ClientApp.View
                             progress.Report(i);
                         }
                         IApplicationState appState = NinjectBootstrapper.kernel.Get<IApplicationState>();
-                        log.Info("Contact data successfully exported to server for " + contactClubDTOList[index].Clubtitle);//<104>
-                        _migrationService.SetMigrationStatusInDb(contactClubDTOList[index].CMClubID, 14);//mg_40
+                        log.Info("Contact data successfully exported to server for " + contactClubDTOList[index].Clubtitle);
+                        _migrationService.SetMigrationStatusInDb(contactClubDTOList[index].CMClubID, 14);
                         _migrationService.CheckandFinalizeContactMigration(14, 14);
 
                         if (!string.IsNullOrEmpty(success))
                             success += ", ";
                         success += contactClubDTOList[index].Clubtitle;
                     }
-                    else //mg_42
+                    else
                     {
                         progress.Report(0);
                         log.Error("Contact data exported to server failed for " + contactClubDTOList[index].Clubtitle);
-                        _migrationService.SetMigrationStatusInDb(contactClubDTOList[index].CMClubID, 15);//mg_43
+                        _migrationService.SetMigrationStatusInDb(contactClubDTOList[index].CMClubID, 15);
                         if (!string.IsNullOrEmpty(failed))
                             failed += ", ";
                         failed += contactClubDTOList[index].Clubtitle;
-                        _migrationService.UpdateClientAppContactMigrationStatus(0, 11); // <65>
+                        _migrationService.UpdateClientAppContactMigrationStatus(0, 11);
                     }
                 }
-                else //mg_42
+                else
                 {
                     progress.Report(0);
                     log.Error("Contact data exported to server failed for " + contactClubDTOList[index].Clubtitle);
-                    _migrationService.SetMigrationStatusInDb(contactClubDTOList[index].CMClubID, 15);//mg_43
+                    _migrationService.SetMigrationStatusInDb(contactClubDTOList[index].CMClubID, 15);
                     if (!string.IsNullOrEmpty(failed))
                         failed += ", ";
                     failed += contactClubDTOList[index].Clubtitle;
-                    _migrationService.UpdateClientAppContactMigrationStatus(0, 11); // <65>
+                    _migrationService.UpdateClientAppContactMigrationStatus(0, 11);
 
                     Enable_DisableContactButton();
                 }
@@ -2196,8 +2146,8 @@ namespace ClientApp.View
             {
                 log.Error("Contact data exported to server failed because of an exception " + contactClubDTOList[index].Clubtitle);
                 log.Error("Contact data exported to server failed exception :; " + ex.Message);
-                _migrationService.SetMigrationStatusInDb(contactClubDTOList[index].CMClubID, 15);//mg_43
-                _migrationService.UpdateClientAppContactMigrationStatus(0, 11); // <65>
+                _migrationService.SetMigrationStatusInDb(contactClubDTOList[index].CMClubID, 15);
+                _migrationService.UpdateClientAppContactMigrationStatus(0, 11);
                 progress.Report(0);
             }
 
@@ -2206,13 +2156,13 @@ namespace ClientApp.View
 
         private void FinancesDataMigration(IProgress<int> progress, int index)
         {
-            _migrationService.SetFinanceMigrationStatusInDb(financeClubDTOList[index].CMClubID, 24); // mg_41
+            _migrationService.SetFinanceMigrationStatusInDb(financeClubDTOList[index].CMClubID, 24);
             try
             {
                 //Start Working Threads in Parallel
                 Parallel.Invoke(() => SendFinancesDataFile(index), () => ProgressUpdate(progress));
 
-                _migrationService.SetFinanceMigrationStatusInDb(financeClubDTOList[index].CMClubID, 25); // mg_43
+                _migrationService.SetFinanceMigrationStatusInDb(financeClubDTOList[index].CMClubID, 25);
                 //Getting Result
                 if (result != null)
                 {
@@ -2224,8 +2174,8 @@ namespace ClientApp.View
                             progress.Report(i);
                         }
                         IApplicationState appState = NinjectBootstrapper.kernel.Get<IApplicationState>();
-                        log.Info("Finance data successfully exported to server for " + financeClubDTOList[index].Clubtitle); //<104>
-                        _migrationService.SetFinanceMigrationStatusInDb(financeClubDTOList[index].CMClubID, 26);//mg_44
+                        log.Info("Finance data successfully exported to server for " + financeClubDTOList[index].Clubtitle);
+                        _migrationService.SetFinanceMigrationStatusInDb(financeClubDTOList[index].CMClubID, 26);
                         _migrationService.CheckandFinalizeFinanceMigration(26, 26);
 
                         if (!string.IsNullOrEmpty(success))
@@ -2236,11 +2186,11 @@ namespace ClientApp.View
                     {
                         progress.Report(0);
                         log.Error("Finance data exported to server failed for " + financeClubDTOList[index].Clubtitle);
-                        _migrationService.SetFinanceMigrationStatusInDb(financeClubDTOList[index].CMClubID, 27);//mg_46
+                        _migrationService.SetFinanceMigrationStatusInDb(financeClubDTOList[index].CMClubID, 27);
                         if (!string.IsNullOrEmpty(failed))
                             failed += ", ";
                         failed += financeClubDTOList[index].Clubtitle;
-                        _migrationService.UpdateClientAppFinanceMigrationStatus(0, 23); // <65>
+                        _migrationService.UpdateClientAppFinanceMigrationStatus(0, 23);
                     }
 
                 }
@@ -2248,11 +2198,11 @@ namespace ClientApp.View
                 {
                     progress.Report(0);
                     log.Error("Finance data exported to server failed for " + financeClubDTOList[index].Clubtitle);
-                    _migrationService.SetFinanceMigrationStatusInDb(financeClubDTOList[index].CMClubID, 27);//mg_46
+                    _migrationService.SetFinanceMigrationStatusInDb(financeClubDTOList[index].CMClubID, 27);
                     if (!string.IsNullOrEmpty(failed))
                         failed += ", ";
                     failed += financeClubDTOList[index].Clubtitle;
-                    _migrationService.UpdateClientAppFinanceMigrationStatus(0, 23); // <65>
+                    _migrationService.UpdateClientAppFinanceMigrationStatus(0, 23);
                 }
 
             }
@@ -2262,7 +2212,7 @@ namespace ClientApp.View
                 log.Error("Finance data exported to server failed because of an exception " + financeClubDTOList[index].Clubtitle);
                 log.Error("Finance data exported to server failed exception :; " + ex.Message);
                 _migrationService.SetFinanceMigrationStatusInDb(financeClubDTOList[index].CMClubID, 27);
-                _migrationService.UpdateClientAppFinanceMigrationStatus(0, 23); // <65>
+                _migrationService.UpdateClientAppFinanceMigrationStatus(0, 23);
                 progress.Report(0);
             }
         }
@@ -2272,7 +2222,7 @@ namespace ClientApp.View
             try
             {
                 result = _migrationService.SendContactsDataFile(contactClubDTOList[index].CMClubID, contactClubDTOList[index].cm_mandate_id, appVersion).Result;
-                if (result == null) // <64>
+                if (result == null)
                 {
                     failed = " ";
                     _serverDataService.ResetUpdatedTime();
@@ -2301,7 +2251,7 @@ namespace ClientApp.View
         }
 
         /// <summary>
-        /// ProgressUpdate - <11>
+        /// ProgressUpdate
         /// </summary>
         /// <param name="progress"></param>
         private void ProgressUpdate(IProgress<int> progress)
@@ -2391,7 +2341,6 @@ namespace ClientApp.View
         /// <param name="e"></param>
         private void tabMigration_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            //<173>
             if (e.Source.GetType().Name != "TabControl")
             {
             }
