@@ -46,14 +46,14 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Services.DownloadService
 
 				foreach (MergeDto mergeDto in mergeDtos.Where((MergeDto d) => d.MergeOperation == MergeOperations.KeepLocalDB || d.MergeOperation == MergeOperations.TakeFromRemoteDB))
 				{
-					Customer customer = mergeDto.CloudObject as Customer;
-					Customer customer2 = mergeDto.LocalObject as Customer;
-					if (customer == null && customer2 == null)
+					Customer cloudCustomer = mergeDto.CloudObject as Customer;
+					Customer localCustomer = mergeDto.LocalObject as Customer;
+					if (cloudCustomer == null && localCustomer == null)
 					{
 						continue;
 					}
 
-					Guid guid = ((customer2 != null) ? customer2.Id : customer.Id);
+					Guid guid = ((localCustomer != null) ? localCustomer.Id : cloudCustomer.Id);
 					list.Add(new SynchronizationConfirmationDTO
 					{
 						MakerId = guid,
@@ -85,36 +85,36 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Services.DownloadService
 						continue;
 					}
 
-					if (customer2 != null && customer != null)
+					if (localCustomer != null && cloudCustomer != null)
 					{
 						// Taking the remote version settles the local edit, so its dirty marker is
 						// removed with the others after the loop.
-						deletedObjectsLocal.Add(customer2.Id);
-						customer.CopyPropertiesTo(customer2, true);
+						deletedObjectsLocal.Add(localCustomer.Id);
+						cloudCustomer.CopyPropertiesTo(localCustomer, true);
 						// A missing or non-positive MEM marks the customer as still dirty in
 						// DirtyObjectManager.
-						if (!customer2.MEM.HasValue || customer2.MEM.Value <= 0)
+						if (!localCustomer.MEM.HasValue || localCustomer.MEM.Value <= 0)
 						{
-							DirtyObjectManager.IdsOfDirtyCustomers.Add(customer2.Id);
+							DirtyObjectManager.IdsOfDirtyCustomers.Add(localCustomer.Id);
 						}
 
-						customerRepository.Update(customer2);
+						customerRepository.Update(localCustomer);
 					}
-					else if (customer != null)
+					else if (cloudCustomer != null)
 					{
 						// A remote change beats a local delete. The stale dirty entry for the
 						// deleted record is cleared, and AddOrUpdate recreates the row.
 						if (mergeDto.ChangeType == ChangeTypes.ConflictDeletedInLocalDB)
 						{
-							deletedObjectsLocal.Add(customer.Id);
+							deletedObjectsLocal.Add(cloudCustomer.Id);
 						}
 
-						if (!customer.MEM.HasValue || customer.MEM.Value <= 0)
+						if (!cloudCustomer.MEM.HasValue || cloudCustomer.MEM.Value <= 0)
 						{
-							DirtyObjectManager.IdsOfDirtyCustomers.Add(customer.Id);
+							DirtyObjectManager.IdsOfDirtyCustomers.Add(cloudCustomer.Id);
 						}
 
-						customerRepository.AddOrUpdate(customer);
+						customerRepository.AddOrUpdate(cloudCustomer);
 					}
 				}
 
@@ -195,35 +195,35 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Services.DownloadService
 				Dictionary<Guid, Customer> customersFromLocalDbByMakerIds = ToDictionary(GetModifiedOrNewCustomersFromLocalDB(ForceSyncAllObjects, deletedIdsLocal));
 				foreach (MemberSyncDto dtoObject in DownloadedObjects)
 				{
-					Customer customer = TryGetLocallyModifiedObject(dtoObject, customersFromLocalDbByMakerIds);
+					Customer localCustomer = TryGetLocallyModifiedObject(dtoObject, customersFromLocalDbByMakerIds);
 					// Builds the cloud customer with local reverse lookups for member type,
 					// salutation, fee and function. A null result skips the record.
-					Customer customer2 = dtoObject.ToCustomer(releatedReverseLookupTables.MemberTypeIdLookup, releatedReverseLookupTables.SalutationIdLookup, releatedReverseLookupTables.FeeIdLookup, releatedReverseLookupTables.FunctionIdLookup);
-					if (customer2 == null)
+					Customer cloudCustomer = dtoObject.ToCustomer(releatedReverseLookupTables.MemberTypeIdLookup, releatedReverseLookupTables.SalutationIdLookup, releatedReverseLookupTables.FeeIdLookup, releatedReverseLookupTables.FunctionIdLookup);
+					if (cloudCustomer == null)
 					{
 						continue;
 					}
 
-					string text = customer2.ToDisplayText();
+					string text = cloudCustomer.ToDisplayText();
 					if (string.IsNullOrWhiteSpace(text))
 					{
 						// Falls back to the local record's text when the cloud one is blank, so
 						// the merge list has a label.
-						text = ((customer != null) ? customer.ToDisplayText() : string.Empty);
+						text = ((localCustomer != null) ? localCustomer.ToDisplayText() : string.Empty);
 					}
 
 					// MemberSyncOperation is read with .Value, so a download without it throws
 					// here.
 					ChangeTypes changeTypes = dtoObject.MemberSyncOperation.Value.ToChangeTypes();
-					if (customer != null)
+					if (localCustomer != null)
 					{
 						// Local copy exists: a remote delete becomes ConflictDeletedInRemoteDB,
 						// and any property difference becomes Conflict. Identical records keep the
 						// remote change type, except that a forced full sync marks them
 						// ForceConflict.
-						changeTypes = ((changeTypes != ChangeTypes.DeletedRemoteDB) ? ((dtoObject.MemberSyncOperation.Value != Sellaza.Welletro.Mitabex.Service.DataContracts.Synchronization.MemberSyncOperation.Deleted && customer2.HaveSameProperties(customer, false)) ? ((!ForceSyncAllObjects) ? changeTypes : ChangeTypes.ForceConflict) : ChangeTypes.Conflict) : ChangeTypes.ConflictDeletedInRemoteDB);
+						changeTypes = ((changeTypes != ChangeTypes.DeletedRemoteDB) ? ((dtoObject.MemberSyncOperation.Value != Sellaza.Welletro.Mitabex.Service.DataContracts.Synchronization.MemberSyncOperation.Deleted && cloudCustomer.HaveSameProperties(localCustomer, false)) ? ((!ForceSyncAllObjects) ? changeTypes : ChangeTypes.ForceConflict) : ChangeTypes.Conflict) : ChangeTypes.ConflictDeletedInRemoteDB);
 					}
-					else if (deletedIdsLocal.Contains(customer2.Id))
+					else if (deletedIdsLocal.Contains(cloudCustomer.Id))
 					{
 						if (changeTypes == ChangeTypes.DeletedRemoteDB)
 						{
@@ -235,15 +235,15 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Services.DownloadService
 
 					MergeDto mergeDto = new MergeDto
 					{
-						CloudObject = customer2,
-						LocalObject = customer,
+						CloudObject = cloudCustomer,
+						LocalObject = localCustomer,
 						Id = dtoObject.Member.Id,
 						NovaId = dtoObject.Member.Id,
 						DisplayText = (string.IsNullOrEmpty(text) ? string.Empty : text),
 						ObjectType = ObjectType,
 						ChangeType = changeTypes,
 						MergeOperation = changeTypes.ToDownloadMergeOperation(),
-						Differences = ((changeTypes == ChangeTypes.Conflict && customer != null) ? customer.GetDifferences(customer2, false) : null)
+						Differences = ((changeTypes == ChangeTypes.Conflict && localCustomer != null) ? localCustomer.GetDifferences(cloudCustomer, false) : null)
 					};
 					list.Add(mergeDto);
 				}
