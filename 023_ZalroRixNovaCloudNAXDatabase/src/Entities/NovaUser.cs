@@ -55,9 +55,9 @@ namespace ZalroRix.NovaCloud.NAXDatabase.Entities
         /// </summary>
         protected override System.Collections.Generic.HashSet<string> GetExcludedProperties(bool excludeProperties)
         {
-            System.Collections.Generic.HashSet<string> hashSet2 = base.GetExcludedProperties(excludeProperties);
-            hashSet2.Add("CreationDate");
-            return hashSet2;
+            System.Collections.Generic.HashSet<string> hashSet = base.GetExcludedProperties(excludeProperties);
+            hashSet.Add("CreationDate");
+            return hashSet;
         }
     }
 }
