@@ -1780,25 +1780,25 @@ namespace ClientApp.View
                     IVersionControlService versionState = NinjectBootstrapper.GetConfiguredKernel().Get<IVersionControlService>();
                     //Check for version data table in app db
                     string query = "SELECT count(name) FROM sqlite_master WHERE type='table' AND name='fg_seltedor_meta'";
-                    int result1 = versionState.IsTableAvailable(query);
-                    bool result2 = false;
+                    int isTableExist = versionState.IsTableAvailable(query);
+                    bool dbUpdated = false;
                     Version serverDBVersion = new Version(result.db_version);
                     //if table available
-                    if (result1 > 0)
+                    if (isTableExist > 0)
                     {
                         Version localDBVersion = new Version(versionState.GetDbVersion());
                         if (serverDBVersion.CompareTo(localDBVersion) == 1)
                         {
-                            result2 = true;
+                            dbUpdated = true;
                             List<string> QueryFromServer = result.db_query;
                             foreach (string Query in QueryFromServer)
                             {
                                 try
                                 {
                                     string[] multiQuery = Query.Split(';');
-                                    foreach (var query1 in multiQuery)
+                                    foreach (var singleQuery in multiQuery)
                                     {
-                                        var result3 = versionState.ExecuteQueryFromServer(query1);
+                                        versionState.ExecuteQueryFromServer(singleQuery);
                                     }
                                 }
                                 catch (Exception ex)
@@ -1818,16 +1818,16 @@ namespace ClientApp.View
 
                         if (serverDBVersion.CompareTo(localDBVersion) == 1)
                         {
-                            result2 = true;
+                            dbUpdated = true;
                             List<string> QueryFromServer = result.db_query;
                             foreach (string Query in QueryFromServer)
                             {
                                 try
                                 {
                                     string[] multiQuery = Query.Split(';');
-                                    foreach (var query1 in multiQuery)
+                                    foreach (var singleQuery in multiQuery)
                                     {
-                                        int result3 = versionState.ExecuteQueryFromServer(query1);
+                                        versionState.ExecuteQueryFromServer(singleQuery);
                                     }
                                 }
                                 catch (Exception ex)
@@ -1844,12 +1844,12 @@ namespace ClientApp.View
                     Version localVersion = Assembly.GetExecutingAssembly().GetName().Version;
                     EnvironMentVariables.AppVersion = serverVersion.ToString();
                     //Update fg_seltedor_meta table
-                    string dbVersion1 = result.db_version;
-                    string query11 = " delete from fg_seltedor_meta where param = 'db_version'";
-                    string query12 = " insert into fg_seltedor_meta (param,value) values ('db_version','" + dbVersion1 + "')";
-                    IVersionControlService versionState1 = NinjectBootstrapper.GetConfiguredKernel().Get<IVersionControlService>();
-                    int result4 = versionState1.ExecuteQueryFromServer(query11);
-                    versionState1.ExecuteQueryFromServer(query12);
+                    string dbVersion = result.db_version;
+                    string deleteQuery = " delete from fg_seltedor_meta where param = 'db_version'";
+                    string insertQuery = " insert into fg_seltedor_meta (param,value) values ('db_version','" + dbVersion + "')";
+                    IVersionControlService versionControlService = NinjectBootstrapper.GetConfiguredKernel().Get<IVersionControlService>();
+                    versionControlService.ExecuteQueryFromServer(deleteQuery);
+                    versionControlService.ExecuteQueryFromServer(insertQuery);
                     //If server version is greater than local version, call updation process
                     if (serverVersion.CompareTo(localVersion) == 1)
                     {
