@@ -410,14 +410,14 @@ namespace ClientApp.View
                         xmlVersionPath = Directory.GetParent(cmdArgs[0])?.ToString() + "\\VersionData.xml";
                     else
                         xmlVersionPath = "./VersionData.xml";
-                    IVersionControlService ImportService = NinjectBootstrapper.GetConfiguredKernel().Get<IVersionControlService>();
+                    IVersionControlService versionState = NinjectBootstrapper.GetConfiguredKernel().Get<IVersionControlService>();
                     string q = "SELECT count(name) FROM sqlite_master WHERE type='table' AND name='fg_seltedor_meta'";
-                    int count = ImportService.IsTableAvailable(q);
+                    int count = versionState.IsTableAvailable(q);
                     bool flag = false;
                     System.Version serverVersion = new System.Version(versionDetails.db_version);
                     if (count > 0)
                     {
-                        System.Version localdb_version = new System.Version(ImportService.GetDbVersion());
+                        System.Version localdb_version = new System.Version(versionState.GetDbVersion());
 
                         if (serverVersion.CompareTo(localdb_version) == 1)
                         {
@@ -431,7 +431,7 @@ namespace ClientApp.View
                                     string[] val = qry.Split(';');
                                     foreach (string strqry in val)
                                     {
-                                        int id = ImportService.ExecuteQueryFromServer(strqry);
+                                        int id = versionState.ExecuteQueryFromServer(strqry);
                                     }
                                 }
                                 catch (Exception ex)
@@ -444,10 +444,10 @@ namespace ClientApp.View
                     }
                     else if (File.Exists(xmlVersionPath))
                     {
-                        string file1 = File.ReadAllText(xmlVersionPath);
-                        XmlDocument doc1 = new XmlDocument();
-                        doc1.LoadXml(file1);
-                        System.Version localdb_version = new System.Version(doc1.SelectSingleNode("Version/Db_Version").InnerText);
+                        string xmlText = File.ReadAllText(xmlVersionPath);
+                        XmlDocument xmlDocument = new XmlDocument();
+                        xmlDocument.LoadXml(xmlText);
+                        System.Version localdb_version = new System.Version(xmlDocument.SelectSingleNode("Version/Db_Version").InnerText);
                         if (serverVersion.CompareTo(localdb_version) == 1)
                         {
                             flag = true;
@@ -459,7 +459,7 @@ namespace ClientApp.View
                                     string[] val = qry.Split(';');
                                     foreach (string strqry in val)
                                     {
-                                        int id = ImportService.ExecuteQueryFromServer(strqry);
+                                        int id = versionState.ExecuteQueryFromServer(strqry);
                                     }
                                 }
                                 catch (Exception ex)
@@ -479,9 +479,9 @@ namespace ClientApp.View
                     string deletequery = " delete from fg_seltedor_meta where param = 'db_version'";
                     string addquery = " insert into fg_seltedor_meta (param,value) values ('db_version','" + param.Replace("'", "''") + "')";
 
-                    IVersionControlService ImportService1 = NinjectBootstrapper.GetConfiguredKernel().Get<IVersionControlService>();
-                    int delid = ImportService1.ExecuteQueryFromServer(deletequery);
-                    int addid = ImportService1.ExecuteQueryFromServer(addquery);
+                    IVersionControlService versionControlService = NinjectBootstrapper.GetConfiguredKernel().Get<IVersionControlService>();
+                    versionControlService.ExecuteQueryFromServer(deletequery);
+                    versionControlService.ExecuteQueryFromServer(addquery);
 
 
                     if (serverAppVersion.CompareTo(clientAppVersion) == 1)
@@ -524,12 +524,12 @@ namespace ClientApp.View
         }
         private string GetLocalDBVersion()
         {
-            IVersionControlService ImportService = NinjectBootstrapper.GetConfiguredKernel().Get<IVersionControlService>();
+            IVersionControlService versionState = NinjectBootstrapper.GetConfiguredKernel().Get<IVersionControlService>();
             string q = "SELECT count(name) FROM sqlite_master WHERE type='table' AND name='fg_seltedor_meta'";
-            int count = ImportService.IsTableAvailable(q);
+            int count = versionState.IsTableAvailable(q);
             if (count > 0)
             {
-                return ImportService.GetDbVersion();
+                return versionState.GetDbVersion();
             }
             else
             {
@@ -539,10 +539,10 @@ namespace ClientApp.View
                     file = Directory.GetParent(cmdArgs[0])?.ToString() + "\\VersionData.xml";
                 else
                     file = "./VersionData.xml";
-                string file1 = File.ReadAllText(file);
-                XmlDocument doc1 = new XmlDocument();
-                doc1.LoadXml(file1);
-                string localdb_version = doc1.SelectSingleNode("Version/Db_Version").InnerText;
+                string xmlText = File.ReadAllText(file);
+                XmlDocument xmlDocument = new XmlDocument();
+                xmlDocument.LoadXml(xmlText);
+                string localdb_version = xmlDocument.SelectSingleNode("Version/Db_Version").InnerText;
                 return localdb_version;
             }
 
