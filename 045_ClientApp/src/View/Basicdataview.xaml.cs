@@ -213,18 +213,15 @@ namespace ClientApp.View
             switch (language)
             {
                 case "en":
-                    var uri = new Uri("https://portal.example/?lang=en");
-                    wbrLanreLor.Navigate(uri);
+                    wbrLanreLor.Navigate(new Uri("https://portal.example/?lang=en"));
                     break;
 
                 case "fr":
-                    var uri1 = new Uri("https://portal.example/?lang=fr");
-                    wbrLanreLor.Navigate(uri1);
+                    wbrLanreLor.Navigate(new Uri("https://portal.example/?lang=fr"));
                     break;
 
                 case "de":
-                    var uri2 = new Uri("https://portal.example/?lang=de");
-                    wbrLanreLor.Navigate(uri2);
+                    wbrLanreLor.Navigate(new Uri("https://portal.example/?lang=de"));
                     break;
             }
         }
