@@ -461,7 +461,7 @@ namespace ClientApp.View
                     string del = " delete from fg_seltedor_meta where param = 'db_version'";
                     string ins = " insert into fg_seltedor_meta (param,value) values ('db_version','" + param + "')";
                     IVersionControlService iversionControlService = NinjectBootstrapper.GetConfiguredKernel().Get<IVersionControlService>();
-                    int status1 = iversionControlService.ExecuteQueryFromServer(del);
+                    iversionControlService.ExecuteQueryFromServer(del);
                     iversionControlService.ExecuteQueryFromServer(ins);
 
                     if (serverApp.CompareTo(clientApp) == 1)
