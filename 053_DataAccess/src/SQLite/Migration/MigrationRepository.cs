@@ -565,17 +565,17 @@ namespace DataAccess.SQLite.Migration
                 // Every subfolder of the finance folder is zipped and then deleted, not only the
                 // one for this mandator.
                 string[] directories = Directory.GetDirectories(env_path);
-                foreach (string directory1 in directories)
+                foreach (string subDirectory in directories)
                 {
                     // parentDirectory is never read.
-                    string parentDirectory = System.IO.Path.GetFileName(System.IO.Path.GetDirectoryName(directory1));
-                    DirectoryInfo diinfo = new DirectoryInfo(directory1);
+                    string parentDirectory = System.IO.Path.GetFileName(System.IO.Path.GetDirectoryName(subDirectory));
+                    DirectoryInfo diinfo = new DirectoryInfo(subDirectory);
                     string temp_directory = diinfo.Name;
                     string zippathname = env_path + @"/" + temp_directory + ".zip";
-                    ZipFile.CreateFromDirectory(directory1, zippathname);
+                    ZipFile.CreateFromDirectory(subDirectory, zippathname);
                     // Deleting after zipping stops a later run from copying into a stale folder or
                     // zipping it again.
-                    Directory.Delete(directory1, true);
+                    Directory.Delete(subDirectory, true);
                 }
                 return "success";
             }
