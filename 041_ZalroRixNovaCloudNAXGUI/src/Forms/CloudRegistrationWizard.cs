@@ -304,10 +304,10 @@ namespace ZalroRix.NovaCloud.NAXGUI.Forms
                     _webShopEmailAddress = null;
                     registrationTypeControl.RegistrationType = RegistrationType;
                     // Every type except New makes the three input controls read only.
-                    var b = RegistrationType != CloudRegistrationTypes.New;
-                    contactControl.ReadOnly = b;
-                    registrationInfoControl.ReadOnly = b;
-                    registrationTypeControl.ReadOnly = b;
+                    var readOnly = RegistrationType != CloudRegistrationTypes.New;
+                    contactControl.ReadOnly = readOnly;
+                    registrationInfoControl.ReadOnly = readOnly;
+                    registrationTypeControl.ReadOnly = readOnly;
                 }
             }
         }
