@@ -376,7 +376,7 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Services
             get
             {
                 // Integer division: 100 / 6 gives 16, so six steps reach 96 rather than 100.
-                return (int)((100 / PaymentServiceModifiedObjectsDownloadService.NR_OF_SUB_STEPS));
+                return 100 / PaymentServiceModifiedObjectsDownloadService.NR_OF_SUB_STEPS;
             }
         }
     }
