@@ -357,7 +357,7 @@ namespace SELLAZA.DataMigration.Utils
                     Level = (int)item.STUFE,
                     State = (int)item.STATE,
                     Type = (int)item.TYP,
-                    IsCapitalAccount = (int)(item.KAPITAL ? 1 : 0)
+                    IsCapitalAccount = item.KAPITAL ? 1 : 0
                 };
 
                 list.Add(newrecord);
