@@ -502,8 +502,7 @@ namespace DataAccess.External.Core
             returnVal.Status = "205";
             return returnVal;
         }
-    external.Model.MigrateDataServerOutput result = JsonConvert.DeserializeObject<external.Model.MigrateDataServerOutput>(response.Content);
-    return result;
+    return JsonConvert.DeserializeObject<external.Model.MigrateDataServerOutput>(response.Content);
 
     }
 
@@ -549,8 +548,7 @@ namespace DataAccess.External.Core
                 }
                 else
                 {
-                    external.Model.MigrateDataServerOutput result = JsonConvert.DeserializeObject<external.Model.MigrateDataServerOutput>(response.Content);
-                    return result;
+                    return JsonConvert.DeserializeObject<external.Model.MigrateDataServerOutput>(response.Content);
                 }
             }
             // Reached when every attempt got 401 or no attempt was made.

@@ -43,8 +43,7 @@ namespace DataAccess.SQLite.RegistrationDataAccess
                 " INNER JOIN fg_seltedor_club_address D on D.id = A.address_id" +
                 " WHERE B.is_deleted = 0" +
                 " and A.id = " + cmClubId.ToString() + "; ";
-            var list = _databaseHelper.GetFirstorDefault(query, MapRegistrationDetails);
-            return list;
+            return _databaseHelper.GetFirstorDefault(query, MapRegistrationDetails);
         }
 
         public RegistrationDetailDataModel GetLinkedClubContactDetails(int cmClubId)
@@ -66,8 +65,7 @@ namespace DataAccess.SQLite.RegistrationDataAccess
                 " INNER JOIN fg_seltedor_mandator F on F.id = E.mandator_id" +
                 " WHERE B.is_deleted = 0" +
                 " and A.id = " + cmClubId.ToString() + ";";
-            var list = _databaseHelper.GetFirstorDefault(query, MapRegistrationDetails);
-            return list;
+            return _databaseHelper.GetFirstorDefault(query, MapRegistrationDetails);
         }
 
         public List<ClubIDDataModel> GetClubIDsfromDB()
