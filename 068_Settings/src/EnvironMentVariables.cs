@@ -53,8 +53,7 @@ namespace Settings
             // Apply config           
             LogManager.Configuration = config;
 
-            var _logger = LogManager.GetLogger(LoggerName);
-            return _logger;
+            return LogManager.GetLogger(LoggerName);
         }
 
         
