@@ -34,8 +34,7 @@ namespace ClientApp.View
 
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            bool NUpdateStatus = ((String)value == LanguageResource.LanguageResource.NeverStatus);
-            return NUpdateStatus;
+            return ((String)value == LanguageResource.LanguageResource.NeverStatus);
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
@@ -338,8 +337,7 @@ namespace ClientApp.View
                 versionDetailsDTO.app_version="1.0.0.0";
                 versionDetailsDTO.db_version="1.0";
 
-                ServerVersionDTO clientResp = versionState.GetVersionData(versionDetailsDTO,appVersion);
-                return clientResp;
+                return versionState.GetVersionData(versionDetailsDTO,appVersion);
             }
             catch (Exception ex)
             {
