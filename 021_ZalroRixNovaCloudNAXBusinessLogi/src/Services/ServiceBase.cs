@@ -74,8 +74,7 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Services
             get
             {
                 // Resolved by name, using the empty string as the name.
-                var unitOfWork = ServiceLocator.Resolve<IPersistenceService>().Resolve<INaxAccessDBUnitOfWork>(string.Empty);
-                return unitOfWork;
+                return ServiceLocator.Resolve<IPersistenceService>().Resolve<INaxAccessDBUnitOfWork>(string.Empty);
             }
         }
 
