@@ -40,8 +40,7 @@ namespace ZalroRix.NovaCloud.NAXDatabase.Persistence
             try
             {
                 DbConnection connection = conFactory.GetJetConnection(databasePath);
-                NaxAccessDbContext context = new NaxAccessDbContext(connection);
-                return context;
+                return new NaxAccessDbContext(connection);
             }
             catch (JetProviderNotInstalledException)
             {
