@@ -38,17 +38,17 @@ namespace SELLAZA.ZaldaZo.DB
         /// </summary>
         Dictionary<String, int> statuses = new Dictionary<string, int>
         {
-            {String.Empty, 0},
-            {"virgin", 1},
-            {"get_first_contact", 2},
-            {"contactme_done", 3},            
-            {"contact_data_exported", 10},
-            {"migra_contacts_done", 17},
-            {"migra_contacts_cancelled", 18},     
-            {"finance_data_exported", 22},
-            {"migra_finance_done", 29},
-            {"migra_finance_done_success", 31},
-            {"migra_finance_cancelled", 30}
+            {String.Empty, FGStatuses.None},
+            {"virgin", FGStatuses.Virgin},
+            {"get_first_contact", FGStatuses.GetFirstContact},
+            {"contactme_done", FGStatuses.ContactMeDone},            
+            {"contact_data_exported", FGStatuses.ContactsDataExported},
+            {"migra_contacts_done", FGStatuses.ContactsMigrationDoneSuccess},
+            {"migra_contacts_cancelled", FGStatuses.ContactsMigrationCancelled},     
+            {"finance_data_exported", FGStatuses.FinanceDataExported},
+            {"migra_finance_done", FGStatuses.FinanceMigrationDone},
+            {"migra_finance_done_success", FGStatuses.FinanceMigrationDoneSuccess},
+            {"migra_finance_cancelled", FGStatuses.FinanceMigrationCancelled}
         };
 
         private String connectionString = String.Empty;
@@ -204,7 +204,7 @@ namespace SELLAZA.ZaldaZo.DB
                     // as finished.
                     if ((contactsStatus != null && !String.IsNullOrEmpty(contactsStatus.Status)) || (financeStatus != null && !String.IsNullOrEmpty(financeStatus.Status)))
                     {
-                        return 3;
+                        return FGStatuses.ContactMeDone;
                     }
                     else
                     {
