@@ -29,7 +29,7 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Enums
         Error,
         Unknown,
 
-        // The names the registration wizard (041) uses; a wizard with no next page goes to the closing page.
+        // The names the registration wizard (NAXGUI) uses; a wizard with no next page goes to the closing page.
         ContactInformation = ContactInfo,
         PayMakerInformation = RegistrationInfo,
         DeregistrationPage = Deregistration,

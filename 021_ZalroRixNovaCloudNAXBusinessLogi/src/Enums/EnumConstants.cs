@@ -39,7 +39,7 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Enums
         Recovery,
         Deregistration,
 
-        // The names the registration wizard (041) uses.
+        // The names the registration wizard (NAXGUI) uses.
         New = InitialRegistration,
         Update = Recovery,
         Deregister = Deregistration
@@ -103,7 +103,7 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Enums
         NoWebShopEmailAddress,
         UnknownError,
 
-        // The names the wizards (041) use.
+        // The names the wizards (NAXGUI) use.
         None = Ok,
         NoError = Ok,
         Success = Ok,
@@ -135,7 +135,7 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Enums
         Recovery,
         Deregistration,
 
-        // The names the service registration (021, 041) uses.
+        // The names the service registration (NAXBusinessLogic, NAXGUI) uses.
         None = InitialRegistration,
         Register = InitialRegistration,
         Registration = InitialRegistration,
@@ -160,7 +160,7 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Enums
         RemoteChangesOnlyLocalAllData,
         All,
 
-        // The names the synchronisation wizard (041) uses.
+        // The names the synchronisation wizard (NAXGUI) uses.
         Default = ChangesOnly,
         RemoteChangesOnlyLocalChangesOnly = ChangesOnly,
         RemoteAllDataLocalAllData = All
@@ -202,7 +202,7 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Enums
         JetProviderNotInstalledError,
         UnknownError,
 
-        // The names the synchronisation wizard (041) uses.
+        // The names the synchronisation wizard (NAXGUI) uses.
         Success = Ok,
         NovaJetProviderNotInstalled = JetProviderNotInstalledError,
         ACCESS_JET_PROVIDER_NOT_INSTALLED = JetProviderNotInstalledError,

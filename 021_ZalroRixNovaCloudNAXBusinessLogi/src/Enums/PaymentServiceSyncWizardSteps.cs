@@ -107,7 +107,7 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Enums
         Error,
         Unknown,
 
-        // The names the synchronisation wizard (041) uses.
+        // The names the synchronisation wizard (NAXGUI) uses.
         SynchronizationProgressPage = Progress,
         SynchronizationDownloadPage = Download,
         SynchronizationUploadPage = Upload,

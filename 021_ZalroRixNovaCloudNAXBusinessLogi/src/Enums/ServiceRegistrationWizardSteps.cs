@@ -24,7 +24,7 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Enums
         Error,
         Unknown,
 
-        // The names the service registration wizard (041) uses.
+        // The names the service registration wizard (NAXGUI) uses.
         ErrorReporting = Error,
         CloseWizard = Unknown,
         NoStep = Unknown

@@ -10,7 +10,7 @@ namespace ZalroRix.NovaCloud.NAXDatabase.Enums
         Modified,
         AddOrModified,
 
-        // The names NovaCloud (021) uses for the recorded operations.
+        // The names NovaCloud (NAXBusinessLogic) uses for the recorded operations.
         INSERT = Added,
         UPDATE = Modified,
         DELETE = Deleted,

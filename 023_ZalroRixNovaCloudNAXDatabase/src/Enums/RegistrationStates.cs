@@ -8,7 +8,7 @@ namespace ZalroRix.NovaCloud.NAXDatabase.Enums
         Initial,
         RegistrationConfirmed,
 
-        // The names NovaCloud (021, 041) uses: pending until the cloud accepted the registration.
+        // The names NovaCloud (NAXBusinessLogic, NAXGUI) uses: pending until the cloud accepted the registration.
         RegistrationPending = Initial,
         Active = RegistrationConfirmed,
         Accepted = RegistrationConfirmed,

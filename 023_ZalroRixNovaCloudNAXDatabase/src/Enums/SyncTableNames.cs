@@ -16,7 +16,7 @@ namespace ZalroRix.NovaCloud.NAXDatabase.Enums
         EDocFile,
         Customer,
 
-        // Tables NovaCloud (021) clears on a service deregistration that no change is recorded for.
+        // Tables NovaCloud (NAXBusinessLogic) clears on a service deregistration that no change is recorded for.
         SyncMandator,
         SyncIdTranslation,
         SyncInvoice,

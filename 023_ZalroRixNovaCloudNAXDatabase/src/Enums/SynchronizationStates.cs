@@ -20,7 +20,7 @@ namespace ZalroRix.NovaCloud.NAXDatabase.Enums
         /// </summary>
         PartialSuccessAndStateUpdated,
 
-        // The names NovaCloud (021) uses for these states.
+        // The names NovaCloud (NAXBusinessLogic) uses for these states.
         Undefined = Initial,
         DownloadToBL = Download,
         Downloading = Download,
