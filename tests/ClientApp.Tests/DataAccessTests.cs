@@ -15,7 +15,7 @@ using Xunit;
 namespace ClientApp.Tests
 {
     /// <summary>
-    /// 053's SQLite repositories over an intermediate database of the shape 072 writes.
+    /// DataAccess's SQLite repositories over an intermediate database of the shape ZalmeRo writes.
     /// </summary>
     public class DataAccessTests
     {

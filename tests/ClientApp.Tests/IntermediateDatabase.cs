@@ -5,7 +5,7 @@ using System.IO;
 namespace ClientApp.Tests
 {
     /// <summary>
-    /// A temporary intermediate database with the tables PaymentStudio (072 ZalmeRo) creates, and
+    /// A temporary intermediate database with the tables PaymentStudio (ZalmeRo) creates, and
     /// the rows it writes when it hands the club data over: one client app row with its contact and
     /// address, and the mandators. Points Settings.EnvironMentVariables at it.
     /// </summary>
@@ -57,7 +57,7 @@ CREATE TABLE fg_seltedor_meta (param TEXT, value TEXT);";
         public string FilePath { get; private set; }
 
         /// <summary>
-        /// The hand-over as 072 writes it: contact and address of the client, the client app row
+        /// The hand-over as ZalmeRo writes it: contact and address of the client, the client app row
         /// (workflow status 1, contact me) and two mandators.
         /// </summary>
         public void WriteHandOver()

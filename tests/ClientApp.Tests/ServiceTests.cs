@@ -17,7 +17,7 @@ using Xunit;
 namespace ClientApp.Tests
 {
     /// <summary>
-    /// 067's services, resolved as the views resolve them, against a local intermediate server.
+    /// Applications' services, resolved as the views resolve them, against a local intermediate server.
     /// </summary>
     public class ServiceTests
     {
