@@ -12,7 +12,7 @@ using SqliteCustomer = SELLAZA.DataMigration.DB.Customer;
 namespace ZalmeRo.Tests
 {
     /// <summary>
-    /// 036 maps a contact row of the old Access database into its SQLite entity and stores it in a
+    /// SELLAZA.DataMigration maps a contact row of the old Access database into its SQLite entity and stores it in a
     /// contacts database made from its own script.
     /// </summary>
     public class ContactMigrationTests

@@ -15,9 +15,9 @@ using ZalroRix.Shared.DAL.Tests;
 namespace ZalmeRo.Tests
 {
     /// <summary>
-    /// 072 creates the intermediate database fgcrlx_migration.db3 in the user data folder (beside
+    /// ZalmeRo creates the intermediate database fgcrlx_migration.db3 in the user data folder (beside
     /// the user data databases of the test), writes the base data and the status, and ClientApp's
-    /// data access (053) reads the same file.
+    /// data access (DataAccess) reads the same file.
     /// </summary>
     public class IntermediateDatabaseTests : IDisposable
     {
