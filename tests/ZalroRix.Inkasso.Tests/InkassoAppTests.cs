@@ -19,7 +19,7 @@ using UserLanguage = ZalroRix.Shared.Core.Constants.UserLanguage;
 namespace ZalroRix.Inkasso.Tests
 {
     /// <summary>
-    /// 042's start as App.OnStartup runs it (without its window), then its two order lists on the database it prepared.
+    /// InkassoApp's start as App.OnStartup runs it (without its window), then its two order lists on the database it prepared.
     /// PrepareDatabase itself names WPF's MessageBox, which Mono does not have: its migration step is run as it runs it.
     /// </summary>
     public class InkassoAppFixture

@@ -15,7 +15,7 @@ using ZalroRix.Shared.Core.StructuredAddress;
 namespace ZalroRix.Inkasso.Tests
 {
     /// <summary>
-    /// 030 through its own classes: the migration manager creates and upgrades Inkasso.sqlite, the repository stores the LSV data.
+    /// InkassoDatabase through its own classes: the migration manager creates and upgrades Inkasso.sqlite, the repository stores the LSV data.
     /// </summary>
     public class InkassoDatabaseTests
     {
