@@ -56,8 +56,7 @@ namespace Sellaza.Welletro.Core.Service.DataContracts
         public override int GetHashCode()
         {
             // With no own members, the hash is exactly the PersonDTO hash.
-            int hash = base.GetHashCode();
-            return hash;
+            return base.GetHashCode();
         }
 
         #endregion
