@@ -51,8 +51,7 @@ namespace Sellaza.Welletro.MasterData.Service.DataContracts
 
         public override int GetHashCode()
         {
-            int hash = base.GetHashCode();
-            return hash;
+            return base.GetHashCode();
         }
 
         #endregion
