@@ -82,8 +82,7 @@ namespace Sellaza.Welletro.Common.Service
 		{
 			try
 			{
-				var decryptedBytes = Decrypt(dataToDecrypt);
-				return decryptedBytes;
+				return Decrypt(dataToDecrypt);
 			}
 			catch
 			{

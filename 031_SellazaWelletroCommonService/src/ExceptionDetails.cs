@@ -15,8 +15,7 @@ namespace Sellaza.Welletro.Common.Service
 		{
 			if (exception == null) return String.Empty;
 			var xml = new ExceptionXElement(exception, false, crypt);
-			var result = xml.ToString();
-			return result;
+			return xml.ToString();
 		}
 
 		public static string ToText(this ExceptionDetail exception, bool showStackTrace = true)

@@ -124,8 +124,7 @@ namespace Sellaza.Welletro.Common.Service
         public static string GetAddress(string email, string displayName)
         {
             // Example: GetAddress(email, "Sales") gives "Sales <email>".
-            string result = $"{displayName} <{email}>";
-            return result;
+            return $"{displayName} <{email}>";
         }
     }
 }

@@ -21,8 +21,7 @@ namespace Sellaza.Welletro.Common.Service
                 string extraLoggingData = null,
                 params object[] extraLoggingArguments)
         {
-            Exception newEx = Exceptions.StandardFaultException(ex, ServiceContext.Logger, log, framesUp, memberName, sourceFilePath, sourceLineNumber, extraLoggingData, extraLoggingArguments);
-            return newEx;
+            return Exceptions.StandardFaultException(ex, ServiceContext.Logger, log, framesUp, memberName, sourceFilePath, sourceLineNumber, extraLoggingData, extraLoggingArguments);
         }
 
         public ServiceContext<T> ServiceContext { get => serviceContext; set => serviceContext = value; }
