@@ -306,8 +306,7 @@ namespace WelleTro.SELLAZAUpdate.Shared
         /// <returns>Die SystemNews.</returns>
         public SystemNews GetSystemNews()
         {
-            var systemNews = new SystemNews(xmlDoc.DocumentElement);
-            return systemNews;
+            return new SystemNews(xmlDoc.DocumentElement);
         }
 
         /// <summary>
