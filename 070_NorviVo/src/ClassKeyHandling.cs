@@ -759,8 +759,7 @@ namespace NorviVo
             // either case.
             if (hex.Length > 2 || hex.Length <= 0)
                 throw new ArgumentException("hex must be 1 or 2 characters in length");
-            byte newByte = byte.Parse(hex, System.Globalization.NumberStyles.HexNumber);
-            return newByte;
+            return byte.Parse(hex, System.Globalization.NumberStyles.HexNumber);
         }
 
 
