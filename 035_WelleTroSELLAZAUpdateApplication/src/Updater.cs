@@ -170,14 +170,12 @@ namespace WelleTro.SELLAZAUpdate.ApplicationUpdater
           WriteLog("SELLAZAApplicationUpdater: Process file " + file + ".", EventLogEntryType.Information);
           if (file.EndsWith(".zip", StringComparison.InvariantCultureIgnoreCase))
           {
-            bool ok = InstallZipFile(file);
-            if (!ok)
+            if (!InstallZipFile(file))
               return;
           }
           else if (file.EndsWith(".msi", StringComparison.InvariantCultureIgnoreCase) || file.EndsWith(".msp", StringComparison.InvariantCultureIgnoreCase))
           {
-            bool ok = InstallMsiFile(file);
-            if (!ok)
+            if (!InstallMsiFile(file))
               return;
           }
           progressDlg.AddPercentageDone(progessPartSize);
