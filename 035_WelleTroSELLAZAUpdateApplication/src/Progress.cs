@@ -11,8 +11,8 @@ namespace WelleTro.SELLAZAUpdate.ApplicationUpdater
   public class Progress : Form
   {
     private readonly BackgroundWorker worker = new BackgroundWorker();
-    private readonly Label label1 = new Label { Location = new Point(12, 12), Size = new Size(460, 34) };
-    private readonly Label label2 = new Label { Location = new Point(12, 50), Size = new Size(460, 34) };
+    private readonly Label actionLabel = new Label { Location = new Point(12, 12), Size = new Size(460, 34) };
+    private readonly Label detailLabel = new Label { Location = new Point(12, 50), Size = new Size(460, 34) };
     private readonly ProgressBar progressBar = new ProgressBar { Location = new Point(12, 90), Size = new Size(460, 20) };
 
     public Progress(DoWorkEventHandler doWork)
@@ -22,7 +22,7 @@ namespace WelleTro.SELLAZAUpdate.ApplicationUpdater
       ControlBox = false;
       StartPosition = FormStartPosition.CenterScreen;
       ClientSize = new Size(484, 122);
-      Controls.AddRange(new Control[] { label1, label2, progressBar });
+      Controls.AddRange(new Control[] { actionLabel, detailLabel, progressBar });
 
       worker.DoWork += doWork;
       worker.RunWorkerCompleted += (sender, e) =>
@@ -34,14 +34,14 @@ namespace WelleTro.SELLAZAUpdate.ApplicationUpdater
 
     public Exception ActionException { get; private set; }
 
-    public string Text1
+    public string ActionText
     {
-      set { Invoke((MethodInvoker)(() => label1.Text = value)); }
+      set { Invoke((MethodInvoker)(() => actionLabel.Text = value)); }
     }
 
-    public string Text2
+    public string DetailText
     {
-      set { Invoke((MethodInvoker)(() => label2.Text = value)); }
+      set { Invoke((MethodInvoker)(() => detailLabel.Text = value)); }
     }
 
     public void AddPercentageDone(int percent)

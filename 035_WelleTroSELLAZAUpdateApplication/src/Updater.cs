@@ -115,7 +115,7 @@ namespace WelleTro.SELLAZAUpdate.ApplicationUpdater
         Assembly assembly = Assembly.GetEntryAssembly();
         Version version = (assembly != null) ? assembly.GetName().Version : (Version)null;
 
-        progressDlg.Text1 = string.Format("Starting SELLAZAApplicationUpdater. Version: {0}", version);
+        progressDlg.ActionText = string.Format("Starting SELLAZAApplicationUpdater. Version: {0}", version);
         WriteLog("Starting SELLAZAApplicationUpdater", EventLogEntryType.Information);
         WriteLog("SourceFolder: " + sourceFolder, EventLogEntryType.Information);
         WriteLog("DestinationFolder: " + destinationFolder, EventLogEntryType.Information);
@@ -130,7 +130,7 @@ namespace WelleTro.SELLAZAUpdate.ApplicationUpdater
         {
           string msg = string.Format(Strings.STILL_RUNNING, DateTime.Now, applicationName);
           WriteLog(msg, EventLogEntryType.Information);
-          progressDlg.Text1 = msg;
+          progressDlg.ActionText = msg;
 
           ++i;
           if (i > 10) // Question every 10 seconds
@@ -222,7 +222,7 @@ namespace WelleTro.SELLAZAUpdate.ApplicationUpdater
 
     private bool InstallMsiFile(string file)
     {
-      progressDlg.Text1 = string.Format(Strings.INSTALL_MSI, file);
+      progressDlg.ActionText = string.Format(Strings.INSTALL_MSI, file);
 
       // Build the installation command-line string
       WriteLog("Install " + file, EventLogEntryType.Information);
@@ -303,9 +303,9 @@ namespace WelleTro.SELLAZAUpdate.ApplicationUpdater
         {
           if (!disableBackup)
           {
-            progressDlg.Text1 = Strings.BACKUP;
+            progressDlg.ActionText = Strings.BACKUP;
             string str = string.Format(Strings.BACKUP_DETAILS, destinationFolder, backupFolder, versionNumber);
-            progressDlg.Text2 = str;
+            progressDlg.DetailText = str;
             WriteLog(str, EventLogEntryType.Information);
             bool success = Backup(zip, backupFolder, destinationFolder, versionNumber);
             if (!success)
@@ -313,14 +313,14 @@ namespace WelleTro.SELLAZAUpdate.ApplicationUpdater
               Restore();
               return false;
             }
-            progressDlg.Text1 = Strings.BACKUP_FINISHED;
-            progressDlg.Text2 = String.Empty;
+            progressDlg.ActionText = Strings.BACKUP_FINISHED;
+            progressDlg.DetailText = String.Empty;
             WriteLog("Backup finished. Success:" + success, EventLogEntryType.Information);
           }
 
 
-          progressDlg.Text1 = string.Format(Strings.COPY, file);
-          progressDlg.Text2 = string.Format(Strings.TO, destinationFolder);
+          progressDlg.ActionText = string.Format(Strings.COPY, file);
+          progressDlg.DetailText = string.Format(Strings.TO, destinationFolder);
 
           if (!ExecuteCommands(zip, PreInstallCommandFile))
             return false;
