@@ -304,9 +304,9 @@ namespace WelleTro.SELLAZAUpdate.ApplicationUpdater
           if (!disableBackup)
           {
             progressDlg.ActionText = Strings.BACKUP;
-            string str = string.Format(Strings.BACKUP_DETAILS, destinationFolder, backupFolder, versionNumber);
-            progressDlg.DetailText = str;
-            WriteLog(str, EventLogEntryType.Information);
+            string backupDetails = string.Format(Strings.BACKUP_DETAILS, destinationFolder, backupFolder, versionNumber);
+            progressDlg.DetailText = backupDetails;
+            WriteLog(backupDetails, EventLogEntryType.Information);
             bool success = Backup(zip, backupFolder, destinationFolder, versionNumber);
             if (!success)
             {
