@@ -81,7 +81,7 @@ namespace Sellaza.Welletro.MakerConnector.Service.DataContracts
         [EnumMember]
         AddOrModified = 3,
 
-        // The names NovaCloud (021) uses for these operations; aliases, not part of the data contract.
+        // The names NovaCloud (NAXBusinessLogic) uses for these operations; aliases, not part of the data contract.
         Add = Added, AddedRemoteDB = Added, Create = Added,
         Modify = Modified, ModifiedRemoteDB = Modified, Update = Modified,
         AddOrModify = AddOrModified, AddedOrModifiedRemoteDB = AddOrModified,
@@ -128,7 +128,7 @@ namespace Sellaza.Welletro.MakerConnector.Service.DataContracts
         [EnumMember]
         Customer = 7,
 
-        // The names NovaCloud (021) uses for these object types; aliases, not part of the data contract.
+        // The names NovaCloud (NAXBusinessLogic) uses for these object types; aliases, not part of the data contract.
         None = Unknown, NovaUser = User, NovaUserPermission = Permission, UserPermission = Permission, UserPermissions = Permission,
         NovaPermission = Permission, PermissionDTO = Permission, PAYMENTS = Payment, File = Payment, FileLine = Payment,
         Transaction = AccountTransaction, AccountTransactions = AccountTransaction, NovaCustomer = Customer, AddressData = Customer
@@ -281,7 +281,7 @@ namespace Sellaza.Welletro.MakerConnector.Service.DataContracts
         [EnumMember]
         SERVER_ErrorAdminUserSyncDisabled = 29,
 
-        // The names NovaCloud (021, 041) uses for these codes; aliases, not part of the data contract.
+        // The names NovaCloud (NAXBusinessLogic, NAXGUI) uses for these codes; aliases, not part of the data contract.
         OK = Success, OKCommit = Success, RegistrationSucceeded = Success, NO_DATA_IN_INTERFACE = Success, NoData = Success,
         NoErrorDownloadLimitWarning = Success, WrongCredentials = InvalidCredentials, CantFindRegistrationForMandatorId = CantFindRegistration,
         DuplicateMandatorDescription = DuplicatedMandatorDescription, RegistrationExists = CloudRegistrationAlreadyExists,
@@ -309,7 +309,7 @@ namespace Sellaza.Welletro.MakerConnector.Service.DataContracts
         [EnumMember]
         NAXLoyalty = 3,
 
-        // The names NovaCloud (021, 041) uses for these services; aliases, not part of the data contract.
+        // The names NovaCloud (NAXBusinessLogic, NAXGUI) uses for these services; aliases, not part of the data contract.
         Undefined = None, NotSet = None, Insight = None,
         AddressService = Address, ADDRESS = Address, CCMAAddressService = Address,
         PaymentService = Payment, WEB = Payment, Nova = Payment, PayMaker = Payment, NaxMeta = Payment, PostFinanceCheckout = Payment,
@@ -328,7 +328,7 @@ namespace Sellaza.Welletro.MakerConnector.Service.DataContracts
         [EnumMember]
         All = 1,
 
-        // The names NovaCloud (021) uses: the regular sync asks for the changes of a period, the forced one for everything.
+        // The names NovaCloud (NAXBusinessLogic) uses: the regular sync asks for the changes of a period, the forced one for everything.
         Default = ModificationsMadeBetween, Normal = ModificationsMadeBetween, Regular = ModificationsMadeBetween,
         NoOptions = ModificationsMadeBetween, SimpleSync = ModificationsMadeBetween,
         synchronize = ModificationsMadeBetween,
