@@ -13,7 +13,7 @@ namespace Sellaza.Welletro.Mitabex.Service.DataContracts.Common {
         [EnumMember]
         AuthorizationError,
 
-        // The names NovaCloud (021) uses for these codes; aliases, not part of the data contract.
+        // The names NovaCloud (NAXBusinessLogic) uses for these codes; aliases, not part of the data contract.
         OK = Success, Ok = Success, NoError = Success, WrongCredentials = AuthorizationError, InvalidAbsender = RequestParameterError
     }
 }

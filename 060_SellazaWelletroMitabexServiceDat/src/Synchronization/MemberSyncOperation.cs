@@ -20,7 +20,7 @@ namespace Sellaza.Welletro.Mitabex.Service.DataContracts.Synchronization {
         [EnumMember]
         IsAddedModified,
 
-        // The names NovaCloud (021) uses for these operations; aliases, not part of the data contract. An upload of the
+        // The names NovaCloud (NAXBusinessLogic) uses for these operations; aliases, not part of the data contract. An upload of the
         // related tables sends each entry as added or modified.
         Add = IsAdded, AddedMember = IsAdded, Modify = IsModified, ModifiedMember = IsModified, Delete = IsDeleted, Deleted = IsDeleted,
         AddOrModify = IsAddedModified, AddedOrModifiedMember = IsAddedModified, Upsert = IsAddedModified, Upload = IsAddedModified,
