@@ -16,7 +16,7 @@ namespace Sellaza.Welletro.Common.Tests
             Assert.Equal(Periodicities.mt, EnumHelperCore.ToPeriodicities("MT", null, false));
             Assert.Equal(ArrangementLifecycleStates.Suspended, EnumHelperCore.ToArrangementLifecycleStates(" suspended ", null, false));
             Assert.Equal(Operations.Create | Operations.Update, EnumHelperCore.ToOperation("Create, Update", null, false));
-            // 029's own rewrite of the reply names happens before the base helper parses.
+            // Core.Service.DataContracts' own rewrite of the reply names happens before the base helper parses.
             Assert.Equal(OrderLifecycleStates.Transmitted, EnumHelperCore.ToOrderLifecycleStates("TransmittedNak", null, false));
             Assert.Equal(ExecStateDTO.Done, EnumHelperValnerel.ToExecStateDTO("Done", null, false));
         }
@@ -57,7 +57,7 @@ namespace Sellaza.Welletro.Common.Tests
             user.FirstName = "Anna";
             user.Name = "anna";
 
-            // 062's metadata contracts call NotifyPropertyChanged() without a name.
+            // Valnerel.DataContracts' metadata contracts call NotifyPropertyChanged() without a name.
             var item = new MetaDataStringDTO();
             item.PropertyName = "Iban";
             item.PropertyChanged += record;
