@@ -193,7 +193,7 @@ namespace NorviVo
                             // Only bank codes 1, 9000 and 230 get the finer pain.008 types, which
                             // are read from the file. Every other bank keeps plain pain008 from
                             // the line above.
-                            if (bc == 1 || bc == 9000 || bc == 230) // COMPAT-FIX Bug #1521; these old banks want encrypted container too; needed with 130 and 129
+                            if (bc == 1 || bc == 9000 || bc == 230) // these old banks want encrypted container too; needed with 130 and 129
                             {
                                 // The type string comes from the file itself. The switch below
                                 // compares exact strings, so any value it does not list, including
@@ -254,12 +254,12 @@ namespace NorviVo
                                         dataType = DataType.pain001_003_03_cct;  // "old" behaviour. pain001_xc otherwise!
                                     }
                                     break;
-                                case 761: // Raiffeisen bank until v2.x needs V2 pain.001... Bug fix #1506 see changes also 20200324
+                                case 761: // Raiffeisen bank until v2.x needs V2 pain.001...
                                 case 769:
-                                case 781: // Raiffeisen bank until v2.x needs V2 pain.001... Bug fix #1506 see changes also 20200324
+                                case 781: // Raiffeisen bank until v2.x needs V2 pain.001...
                                 case 784:
                                 case 788:
-                                case 8710: // Raiffeisen bank until v2.x needs V2 pain.001... Bug fix #1506 see changes also 20200324
+                                case 8710: // Raiffeisen bank until v2.x needs V2 pain.001...
                                     // For this group of banks the file's own version decides the
                                     // type. Version 001.001.02 is rejected outright. The exception
                                     // is caught below and its message becomes the job result.
