@@ -42,52 +42,52 @@ namespace NorviVo
         /// </summary>
         private int ParseEbicsKeyManagementResponse()
         {
-            XmlNodeList elementsByTagName1 = this.responseDoc.GetElementsByTagName("header", this.ebicsNameSpace);
+            XmlNodeList headerNodes = this.responseDoc.GetElementsByTagName("header", this.ebicsNameSpace);
             // A count other than one throws, so a duplicated element fails as well as a missing
             // one.
-            if (elementsByTagName1 == null || elementsByTagName1.Count != 1)
+            if (headerNodes == null || headerNodes.Count != 1)
                 throw new Exception("Node <header> not found.");
-            XmlNodeList elementsByTagName2 = ((XmlElement)elementsByTagName1[0]).GetElementsByTagName("ReturnCode", this.ebicsNameSpace);
-            if (elementsByTagName2 == null || elementsByTagName2.Count != 1)
+            XmlNodeList headerReturnCodeNodes = ((XmlElement)headerNodes[0]).GetElementsByTagName("ReturnCode", this.ebicsNameSpace);
+            if (headerReturnCodeNodes == null || headerReturnCodeNodes.Count != 1)
                 throw new Exception("Node <ReturnCode> (in <header>) not found.");
-            string innerText1 = elementsByTagName2[0].InnerText;
-            XmlNodeList elementsByTagName3 = ((XmlElement)elementsByTagName1[0]).GetElementsByTagName("ReportText", this.ebicsNameSpace);
-            if (elementsByTagName3 == null || elementsByTagName3.Count != 1)
+            string headerReturnCode = headerReturnCodeNodes[0].InnerText;
+            XmlNodeList reportTextNodes = ((XmlElement)headerNodes[0]).GetElementsByTagName("ReportText", this.ebicsNameSpace);
+            if (reportTextNodes == null || reportTextNodes.Count != 1)
                 throw new Exception("Node <ReportText> (in <header>) not found.");
-            string innerText2 = elementsByTagName3[0].InnerText;
-            XmlNodeList elementsByTagName4 = this.responseDoc.GetElementsByTagName("body", this.ebicsNameSpace);
-            if (elementsByTagName4 == null || elementsByTagName4.Count != 1)
+            string reportText = reportTextNodes[0].InnerText;
+            XmlNodeList bodyNodes = this.responseDoc.GetElementsByTagName("body", this.ebicsNameSpace);
+            if (bodyNodes == null || bodyNodes.Count != 1)
                 throw new Exception("Node <body>) not found.");
-            XmlElement xmlElement1 = (XmlElement)elementsByTagName4[0];
-            XmlNodeList elementsByTagName5 = xmlElement1.GetElementsByTagName("ReturnCode", this.ebicsNameSpace);
-            if (elementsByTagName5 == null || elementsByTagName5.Count != 1)
+            XmlElement body = (XmlElement)bodyNodes[0];
+            XmlNodeList bodyReturnCodeNodes = body.GetElementsByTagName("ReturnCode", this.ebicsNameSpace);
+            if (bodyReturnCodeNodes == null || bodyReturnCodeNodes.Count != 1)
                 throw new Exception("Node <ReturnCode> (in <body>) not found.");
-            string innerText3 = elementsByTagName5[0].InnerText;
-            XmlNodeList elementsByTagName6 = xmlElement1.GetElementsByTagName("TransactionKey", this.ebicsNameSpace);
-            if (elementsByTagName6 == null || elementsByTagName6.Count != 1)
+            string bodyReturnCode = bodyReturnCodeNodes[0].InnerText;
+            XmlNodeList transactionKeyNodes = body.GetElementsByTagName("TransactionKey", this.ebicsNameSpace);
+            if (transactionKeyNodes == null || transactionKeyNodes.Count != 1)
                 throw new Exception("Node <TransactionKey> not found.");
-            byte[] num = Convert.FromBase64String(elementsByTagName6[0].InnerText);
-            XmlNodeList elementsByTagName7 = xmlElement1.GetElementsByTagName("EncryptionPubKeyDigest", this.ebicsNameSpace);
-            if (elementsByTagName7 == null || elementsByTagName7.Count != 1)
+            byte[] encryptedTransactionKey = Convert.FromBase64String(transactionKeyNodes[0].InnerText);
+            XmlNodeList digestNodes = body.GetElementsByTagName("EncryptionPubKeyDigest", this.ebicsNameSpace);
+            if (digestNodes == null || digestNodes.Count != 1)
                 throw new Exception("Node <EncryptionPubKeyDigest> not found.");
-            XmlElement xmlElement2 = (XmlElement)elementsByTagName7[0];
-            string innerText4 = xmlElement2.InnerText;
-            string attribute1 = xmlElement2.GetAttribute("Algorithm");
-            string attribute2 = xmlElement2.GetAttribute("Version");
+            XmlElement digestElement = (XmlElement)digestNodes[0];
+            string receivedDigest = digestElement.InnerText;
+            string digestAlgorithm = digestElement.GetAttribute("Algorithm");
+            string digestVersion = digestElement.GetAttribute("Version");
             // Only version E002 is accepted, in any letter case. The algorithm must match
             // EbicsDigestMethod, also without regard to case.
-            if (attribute2.ToUpper() != "E002")
-                throw new Exception(string.Format("Invalid Digest Version (received: {0}, expected: {1}", (object)attribute2, (object)"E002"));
-            if (attribute1.ToLower() != this.EbicsDigestMethod.ToLower())
-                throw new Exception(string.Format("Invalid Digest Algorithm (received: {0}, expected: {1}", (object)attribute1, (object)this.EbicsDigestMethod));
+            if (digestVersion.ToUpper() != "E002")
+                throw new Exception(string.Format("Invalid Digest Version (received: {0}, expected: {1}", (object)digestVersion, (object)"E002"));
+            if (digestAlgorithm.ToLower() != this.EbicsDigestMethod.ToLower())
+                throw new Exception(string.Format("Invalid Digest Algorithm (received: {0}, expected: {1}", (object)digestAlgorithm, (object)this.EbicsDigestMethod));
             string modulusString = this.configUser.keysHiaCryp.GetModulusString(false);
             string exponentString = this.configUser.keysHiaCryp.GetExponentString(false);
             // The digest is recomputed from the user's own encryption public key, the same key
             // whose private half decrypts the transaction key below.
-            string str = this.CreateHash(exponentString, modulusString);
+            string expectedDigest = this.CreateHash(exponentString, modulusString);
             // This runs before the private key is used. A mismatch means the reply was not
             // encrypted for the key this client holds, so nothing is decrypted.
-            if (innerText4 != str)
+            if (receivedDigest != expectedDigest)
                 throw new Exception("Invalid EncryptionPubKeyDigest");
             bool fDOAEP = false;
             // ExportParameters(true) includes the private RSA parts, which are needed to decrypt
@@ -95,24 +95,24 @@ namespace NorviVo
             RSAParameters parameters = this.configUser.keysHiaCryp.RsaKeys.ExportParameters(true);
             RijndaelManaged rijndaelManaged = new RijndaelManaged();
             // The IV must be 16 bytes, one AES block. The array is used as created.
-            byte[] numArray = new byte[16];
-            rijndaelManaged.IV = numArray;
-            rijndaelManaged.Key = this.RsaDecrypt(num, parameters, fDOAEP);
-            XmlNodeList elementsByTagName8 = xmlElement1.GetElementsByTagName("OrderData", this.ebicsNameSpace);
-            if (elementsByTagName8 == null || elementsByTagName8.Count != 1)
+            byte[] iv = new byte[16];
+            rijndaelManaged.IV = iv;
+            rijndaelManaged.Key = this.RsaDecrypt(encryptedTransactionKey, parameters, fDOAEP);
+            XmlNodeList orderDataNodes = body.GetElementsByTagName("OrderData", this.ebicsNameSpace);
+            if (orderDataNodes == null || orderDataNodes.Count != 1)
                 throw new Exception("Node <OrderData> not found.");
-            string innerText5 = elementsByTagName8[0].InnerText;
+            string orderData = orderDataNodes[0].InnerText;
             // The decrypted bytes are zlib data, so they are inflated only after decryption.
-            string str1 = Ionic.Zlib.ZlibStream.UncompressString(this.DecryptToBytesAes(Convert.FromBase64String(innerText5), rijndaelManaged.Key, rijndaelManaged.IV));
+            string xmlFragment = Ionic.Zlib.ZlibStream.UncompressString(this.DecryptToBytesAes(Convert.FromBase64String(orderData), rijndaelManaged.Key, rijndaelManaged.IV));
             // This is stored before the import, so the fragment is still readable if the import
             // throws.
-            this.theXmlFragment = str1;
+            this.theXmlFragment = xmlFragment;
             // This is a string comparison. For example, "H004" sorts before "H005" and takes the
             // raw key path, while "H005" and later take the certificate path.
             if (this.ebicsVersion.CompareTo("H005") < 0)
-                this.ParseAndImportBankKeys(str1);
+                this.ParseAndImportBankKeys(xmlFragment);
             else
-                this.ParseAndImportBankCertificates(str1);
+                this.ParseAndImportBankCertificates(xmlFragment);
             return 0;
         }
 
@@ -125,46 +125,46 @@ namespace NorviVo
             XmlDocument xmlDocument = new XmlDocument();
             xmlDocument.LoadXml(xmlFragment);
             // GetElementsByTagName searches at any depth. Only the first match is used.
-            XmlNodeList elementsByTagName1 = xmlDocument.GetElementsByTagName("AuthenticationPubKeyInfo", this.ebicsNameSpace);
-            if (elementsByTagName1.Count <= 0)
+            XmlNodeList authKeyInfoNodes = xmlDocument.GetElementsByTagName("AuthenticationPubKeyInfo", this.ebicsNameSpace);
+            if (authKeyInfoNodes.Count <= 0)
                 throw new Exception("Node <AuthenticationPubKeyInfo> not found.");
-            XmlElement xmlElement1 = (XmlElement)elementsByTagName1[0];
-            XmlNodeList elementsByTagName2 = xmlDocument.GetElementsByTagName("EncryptionPubKeyInfo", this.ebicsNameSpace);
-            if (elementsByTagName2.Count <= 0)
+            XmlElement authKeyInfo = (XmlElement)authKeyInfoNodes[0];
+            XmlNodeList cryptKeyInfoNodes = xmlDocument.GetElementsByTagName("EncryptionPubKeyInfo", this.ebicsNameSpace);
+            if (cryptKeyInfoNodes.Count <= 0)
                 throw new Exception("Node <EncryptionPubKeyInfo> not found.");
-            XmlElement xmlElement2 = (XmlElement)elementsByTagName2[0];
+            XmlElement cryptKeyInfo = (XmlElement)cryptKeyInfoNodes[0];
             // A new row stays detached until AddDataTablePartnerKeysRow. Returning early therefore
             // leaves the table unchanged.
             DataSetClientConfig.DataTablePartnerKeysRow tablePartnerKeysRow = this.configUser.dataSetClientConfig.DataTablePartnerKeys.NewDataTablePartnerKeysRow();
-            XmlNodeList elementsByTagName3 = xmlDocument.GetElementsByTagName("HostID", this.ebicsNameSpace);
-            if (elementsByTagName3.Count <= 0)
+            XmlNodeList hostIdNodes = xmlDocument.GetElementsByTagName("HostID", this.ebicsNameSpace);
+            if (hostIdNodes.Count <= 0)
                 throw new Exception("Node <HostID> not found.");
-            tablePartnerKeysRow.HostID = elementsByTagName3[0].InnerText;
+            tablePartnerKeysRow.HostID = hostIdNodes[0].InnerText;
             // Modulus and Exponent sit in the XML-DSig namespace, not in the EBICS namespace.
-            XmlNodeList elementsByTagName4 = xmlElement1.GetElementsByTagName("Modulus", "http://www.w3.org/2000/09/xmldsig#");
-            if (elementsByTagName4.Count <= 0)
+            XmlNodeList authModulusNodes = authKeyInfo.GetElementsByTagName("Modulus", "http://www.w3.org/2000/09/xmldsig#");
+            if (authModulusNodes.Count <= 0)
                 throw new Exception("Node <AuthenticationPubKeyInfo/Modulus> not found.");
-            tablePartnerKeysRow.ModulusAuthB64 = elementsByTagName4[0].InnerText;
-            XmlNodeList elementsByTagName5 = xmlElement1.GetElementsByTagName("Exponent", "http://www.w3.org/2000/09/xmldsig#");
-            if (elementsByTagName5.Count <= 0)
+            tablePartnerKeysRow.ModulusAuthB64 = authModulusNodes[0].InnerText;
+            XmlNodeList authExponentNodes = authKeyInfo.GetElementsByTagName("Exponent", "http://www.w3.org/2000/09/xmldsig#");
+            if (authExponentNodes.Count <= 0)
                 throw new Exception("Node <AuthenticationPubKeyInfo/Exponent> not found.");
-            tablePartnerKeysRow.ExponentAuthB64 = elementsByTagName5[0].InnerText;
-            XmlNodeList elementsByTagName6 = xmlElement1.GetElementsByTagName("AuthenticationVersion", this.ebicsNameSpace);
-            if (elementsByTagName6.Count <= 0)
+            tablePartnerKeysRow.ExponentAuthB64 = authExponentNodes[0].InnerText;
+            XmlNodeList authVersionNodes = authKeyInfo.GetElementsByTagName("AuthenticationVersion", this.ebicsNameSpace);
+            if (authVersionNodes.Count <= 0)
                 throw new Exception("Node <AuthenticationVersion> not found.");
-            tablePartnerKeysRow.VersionAuth = elementsByTagName6[0].InnerText;
-            XmlNodeList elementsByTagName7 = xmlElement2.GetElementsByTagName("Modulus", "http://www.w3.org/2000/09/xmldsig#");
-            if (elementsByTagName7.Count <= 0)
+            tablePartnerKeysRow.VersionAuth = authVersionNodes[0].InnerText;
+            XmlNodeList cryptModulusNodes = cryptKeyInfo.GetElementsByTagName("Modulus", "http://www.w3.org/2000/09/xmldsig#");
+            if (cryptModulusNodes.Count <= 0)
                 throw new Exception("Node <EncryptionPubKeyInfo/Modulus> not found.");
-            tablePartnerKeysRow.ModulusCryptB64 = elementsByTagName7[0].InnerText;
-            XmlNodeList elementsByTagName8 = xmlElement2.GetElementsByTagName("Exponent", "http://www.w3.org/2000/09/xmldsig#");
-            if (elementsByTagName8.Count <= 0)
+            tablePartnerKeysRow.ModulusCryptB64 = cryptModulusNodes[0].InnerText;
+            XmlNodeList cryptExponentNodes = cryptKeyInfo.GetElementsByTagName("Exponent", "http://www.w3.org/2000/09/xmldsig#");
+            if (cryptExponentNodes.Count <= 0)
                 throw new Exception("Node <EncryptionPubKeyInfo/Exponent> not found.");
-            tablePartnerKeysRow.ExponentCryptB64 = elementsByTagName8[0].InnerText;
-            XmlNodeList elementsByTagName9 = xmlElement2.GetElementsByTagName("EncryptionVersion", this.ebicsNameSpace);
-            if (elementsByTagName9.Count <= 0)
+            tablePartnerKeysRow.ExponentCryptB64 = cryptExponentNodes[0].InnerText;
+            XmlNodeList cryptVersionNodes = cryptKeyInfo.GetElementsByTagName("EncryptionVersion", this.ebicsNameSpace);
+            if (cryptVersionNodes.Count <= 0)
                 throw new Exception("Node <EncryptionPubKeyInfo> not found.");
-            tablePartnerKeysRow.VersionCrypt = elementsByTagName9[0].InnerText;
+            tablePartnerKeysRow.VersionCrypt = cryptVersionNodes[0].InnerText;
             // Keys arrive unaccepted and with no acceptance time. They wait for the user's
             // explicit acceptance.
             tablePartnerKeysRow.Accepted = false;
@@ -172,8 +172,8 @@ namespace NorviVo
             tablePartnerKeysRow.SetTsAccesptedNull();
             // A duplicate is a row with the same HostID, authentication version and encryption
             // version.
-            DataSetClientConfig.DataTablePartnerKeysRow[] array = this.configUser.dataSetClientConfig.DataTablePartnerKeys.Where<DataSetClientConfig.DataTablePartnerKeysRow>((Func<DataSetClientConfig.DataTablePartnerKeysRow, bool>)(k => k.HostID == tablePartnerKeysRow.HostID && k.VersionAuth == tablePartnerKeysRow.VersionAuth && k.VersionCrypt == tablePartnerKeysRow.VersionCrypt)).ToArray<DataSetClientConfig.DataTablePartnerKeysRow>();
-            if (((IEnumerable<DataSetClientConfig.DataTablePartnerKeysRow>)array).Count<DataSetClientConfig.DataTablePartnerKeysRow>() > 0)
+            DataSetClientConfig.DataTablePartnerKeysRow[] existingKeys = this.configUser.dataSetClientConfig.DataTablePartnerKeys.Where<DataSetClientConfig.DataTablePartnerKeysRow>((Func<DataSetClientConfig.DataTablePartnerKeysRow, bool>)(k => k.HostID == tablePartnerKeysRow.HostID && k.VersionAuth == tablePartnerKeysRow.VersionAuth && k.VersionCrypt == tablePartnerKeysRow.VersionCrypt)).ToArray<DataSetClientConfig.DataTablePartnerKeysRow>();
+            if (((IEnumerable<DataSetClientConfig.DataTablePartnerKeysRow>)existingKeys).Count<DataSetClientConfig.DataTablePartnerKeysRow>() > 0)
             {
                 // If the user answers No, the method returns and nothing is deleted, added or
                 // saved.
@@ -181,11 +181,11 @@ namespace NorviVo
                     return;
                 // Linked certificate rows are deleted before their owner row, and only for the
                 // first match. Ids are compared after trimming.
-                if (!array[0].IsSelfSignedCertAuthIdNull())
-                    this.configUser.dataSetClientConfig.DataTableSelfSignedCerts.Where<DataSetClientConfig.DataTableSelfSignedCertsRow>((Func<DataSetClientConfig.DataTableSelfSignedCertsRow, bool>)(cert => cert.Id.Trim() == array[0].SelfSignedCertAuthId.Trim())).FirstOrDefault<DataSetClientConfig.DataTableSelfSignedCertsRow>()?.Delete();
-                if (!array[0].IsSelfSignedCertCryptIdNull())
-                    this.configUser.dataSetClientConfig.DataTableSelfSignedCerts.Where<DataSetClientConfig.DataTableSelfSignedCertsRow>((Func<DataSetClientConfig.DataTableSelfSignedCertsRow, bool>)(cert => cert.Id.Trim() == array[0].SelfSignedCertCryptId.Trim())).FirstOrDefault<DataSetClientConfig.DataTableSelfSignedCertsRow>()?.Delete();
-                array[0].Delete();
+                if (!existingKeys[0].IsSelfSignedCertAuthIdNull())
+                    this.configUser.dataSetClientConfig.DataTableSelfSignedCerts.Where<DataSetClientConfig.DataTableSelfSignedCertsRow>((Func<DataSetClientConfig.DataTableSelfSignedCertsRow, bool>)(cert => cert.Id.Trim() == existingKeys[0].SelfSignedCertAuthId.Trim())).FirstOrDefault<DataSetClientConfig.DataTableSelfSignedCertsRow>()?.Delete();
+                if (!existingKeys[0].IsSelfSignedCertCryptIdNull())
+                    this.configUser.dataSetClientConfig.DataTableSelfSignedCerts.Where<DataSetClientConfig.DataTableSelfSignedCertsRow>((Func<DataSetClientConfig.DataTableSelfSignedCertsRow, bool>)(cert => cert.Id.Trim() == existingKeys[0].SelfSignedCertCryptId.Trim())).FirstOrDefault<DataSetClientConfig.DataTableSelfSignedCertsRow>()?.Delete();
+                existingKeys[0].Delete();
             }
             // This path has no certificates, so both certificate links stay null.
             tablePartnerKeysRow.SetSelfSignedCertAuthIdNull();
@@ -203,51 +203,51 @@ namespace NorviVo
         {
             XmlDocument xmlDocument = new XmlDocument();
             xmlDocument.LoadXml(xmlFragment);
-            XmlNodeList elementsByTagName1 = xmlDocument.GetElementsByTagName("AuthenticationPubKeyInfo", this.ebicsNameSpace);
-            if (elementsByTagName1.Count <= 0)
+            XmlNodeList authKeyInfoNodes = xmlDocument.GetElementsByTagName("AuthenticationPubKeyInfo", this.ebicsNameSpace);
+            if (authKeyInfoNodes.Count <= 0)
                 throw new Exception("Node <AuthenticationPubKeyInfo> not found.");
-            XmlElement baseNode1 = (XmlElement)elementsByTagName1[0];
-            XmlNodeList elementsByTagName2 = xmlDocument.GetElementsByTagName("EncryptionPubKeyInfo", this.ebicsNameSpace);
-            if (elementsByTagName2.Count <= 0)
+            XmlElement authKeyInfo = (XmlElement)authKeyInfoNodes[0];
+            XmlNodeList cryptKeyInfoNodes = xmlDocument.GetElementsByTagName("EncryptionPubKeyInfo", this.ebicsNameSpace);
+            if (cryptKeyInfoNodes.Count <= 0)
                 throw new Exception("Node <EncryptionPubKeyInfo> not found.");
-            XmlElement baseNode2 = (XmlElement)elementsByTagName2[0];
+            XmlElement cryptKeyInfo = (XmlElement)cryptKeyInfoNodes[0];
             DataSetClientConfig.DataTablePartnerKeysRow tablePartnerKeysRow = this.configUser.dataSetClientConfig.DataTablePartnerKeys.NewDataTablePartnerKeysRow();
-            XmlNodeList elementsByTagName3 = xmlDocument.GetElementsByTagName("HostID", this.ebicsNameSpace);
-            if (elementsByTagName3.Count <= 0)
+            XmlNodeList hostIdNodes = xmlDocument.GetElementsByTagName("HostID", this.ebicsNameSpace);
+            if (hostIdNodes.Count <= 0)
                 throw new Exception("Node <HostID> not found.");
-            tablePartnerKeysRow.HostID = elementsByTagName3[0].InnerText;
-            X509DataDto x509DataDto1 = ClassResponseTypeHpbData.ParseX509Data(baseNode1, "AuthenticationPubKeyInfo");
-            tablePartnerKeysRow.ModulusAuthB64 = x509DataDto1.RsaModulusB64;
-            tablePartnerKeysRow.ExponentAuthB64 = x509DataDto1.RsaExponentB64;
-            XmlNodeList elementsByTagName4 = baseNode1.GetElementsByTagName("AuthenticationVersion", this.ebicsNameSpace);
-            if (elementsByTagName4.Count <= 0)
+            tablePartnerKeysRow.HostID = hostIdNodes[0].InnerText;
+            X509DataDto authX509Data = ClassResponseTypeHpbData.ParseX509Data(authKeyInfo, "AuthenticationPubKeyInfo");
+            tablePartnerKeysRow.ModulusAuthB64 = authX509Data.RsaModulusB64;
+            tablePartnerKeysRow.ExponentAuthB64 = authX509Data.RsaExponentB64;
+            XmlNodeList authVersionNodes = authKeyInfo.GetElementsByTagName("AuthenticationVersion", this.ebicsNameSpace);
+            if (authVersionNodes.Count <= 0)
                 throw new Exception("Node <AuthenticationVersion> not found.");
-            tablePartnerKeysRow.VersionAuth = elementsByTagName4[0].InnerText;
-            X509DataDto x509DataDto2 = ClassResponseTypeHpbData.ParseX509Data(baseNode2, "EncryptionPubKeyInfo");
-            tablePartnerKeysRow.ModulusCryptB64 = x509DataDto2.RsaModulusB64;
-            tablePartnerKeysRow.ExponentCryptB64 = x509DataDto2.RsaExponentB64;
-            XmlNodeList elementsByTagName5 = baseNode2.GetElementsByTagName("EncryptionVersion", this.ebicsNameSpace);
-            if (elementsByTagName5.Count <= 0)
+            tablePartnerKeysRow.VersionAuth = authVersionNodes[0].InnerText;
+            X509DataDto cryptX509Data = ClassResponseTypeHpbData.ParseX509Data(cryptKeyInfo, "EncryptionPubKeyInfo");
+            tablePartnerKeysRow.ModulusCryptB64 = cryptX509Data.RsaModulusB64;
+            tablePartnerKeysRow.ExponentCryptB64 = cryptX509Data.RsaExponentB64;
+            XmlNodeList cryptVersionNodes = cryptKeyInfo.GetElementsByTagName("EncryptionVersion", this.ebicsNameSpace);
+            if (cryptVersionNodes.Count <= 0)
                 throw new Exception("Node <EncryptionPubKeyInfo> not found.");
-            tablePartnerKeysRow.VersionCrypt = elementsByTagName5[0].InnerText;
+            tablePartnerKeysRow.VersionCrypt = cryptVersionNodes[0].InnerText;
             tablePartnerKeysRow.Accepted = false;
             tablePartnerKeysRow.TsReceived = DateTime.Now;
             tablePartnerKeysRow.SetTsAccesptedNull();
-            DataSetClientConfig.DataTablePartnerKeysRow[] array = this.configUser.dataSetClientConfig.DataTablePartnerKeys.Where<DataSetClientConfig.DataTablePartnerKeysRow>((Func<DataSetClientConfig.DataTablePartnerKeysRow, bool>)(k => k.HostID == tablePartnerKeysRow.HostID && k.VersionAuth == tablePartnerKeysRow.VersionAuth && k.VersionCrypt == tablePartnerKeysRow.VersionCrypt)).ToArray<DataSetClientConfig.DataTablePartnerKeysRow>();
-            if (((IEnumerable<DataSetClientConfig.DataTablePartnerKeysRow>)array).Count<DataSetClientConfig.DataTablePartnerKeysRow>() > 0)
+            DataSetClientConfig.DataTablePartnerKeysRow[] existingKeys = this.configUser.dataSetClientConfig.DataTablePartnerKeys.Where<DataSetClientConfig.DataTablePartnerKeysRow>((Func<DataSetClientConfig.DataTablePartnerKeysRow, bool>)(k => k.HostID == tablePartnerKeysRow.HostID && k.VersionAuth == tablePartnerKeysRow.VersionAuth && k.VersionCrypt == tablePartnerKeysRow.VersionCrypt)).ToArray<DataSetClientConfig.DataTablePartnerKeysRow>();
+            if (((IEnumerable<DataSetClientConfig.DataTablePartnerKeysRow>)existingKeys).Count<DataSetClientConfig.DataTablePartnerKeysRow>() > 0)
             {
                 if (DialogResult.Yes != MessageBox.Show(string.Format("Public Keys of '{0}' already exists.\r\n\r\nOverwrite the existring keys?", (object)tablePartnerKeysRow.HostID), "Existring Public Keys", MessageBoxButtons.YesNo, MessageBoxIcon.Question))
                     return;
-                if (!array[0].IsSelfSignedCertAuthIdNull())
-                    this.configUser.dataSetClientConfig.DataTableSelfSignedCerts.Where<DataSetClientConfig.DataTableSelfSignedCertsRow>((Func<DataSetClientConfig.DataTableSelfSignedCertsRow, bool>)(cert => cert.Id.Trim() == array[0].SelfSignedCertAuthId.Trim())).FirstOrDefault<DataSetClientConfig.DataTableSelfSignedCertsRow>()?.Delete();
-                if (!array[0].IsSelfSignedCertCryptIdNull())
-                    this.configUser.dataSetClientConfig.DataTableSelfSignedCerts.Where<DataSetClientConfig.DataTableSelfSignedCertsRow>((Func<DataSetClientConfig.DataTableSelfSignedCertsRow, bool>)(cert => cert.Id.Trim() == array[0].SelfSignedCertCryptId.Trim())).FirstOrDefault<DataSetClientConfig.DataTableSelfSignedCertsRow>()?.Delete();
-                array[0].Delete();
+                if (!existingKeys[0].IsSelfSignedCertAuthIdNull())
+                    this.configUser.dataSetClientConfig.DataTableSelfSignedCerts.Where<DataSetClientConfig.DataTableSelfSignedCertsRow>((Func<DataSetClientConfig.DataTableSelfSignedCertsRow, bool>)(cert => cert.Id.Trim() == existingKeys[0].SelfSignedCertAuthId.Trim())).FirstOrDefault<DataSetClientConfig.DataTableSelfSignedCertsRow>()?.Delete();
+                if (!existingKeys[0].IsSelfSignedCertCryptIdNull())
+                    this.configUser.dataSetClientConfig.DataTableSelfSignedCerts.Where<DataSetClientConfig.DataTableSelfSignedCertsRow>((Func<DataSetClientConfig.DataTableSelfSignedCertsRow, bool>)(cert => cert.Id.Trim() == existingKeys[0].SelfSignedCertCryptId.Trim())).FirstOrDefault<DataSetClientConfig.DataTableSelfSignedCertsRow>()?.Delete();
+                existingKeys[0].Delete();
             }
             // Certificate rows are created only after the overwrite prompt, so answering No leaves
             // no unlinked certificate rows.
-            tablePartnerKeysRow.SelfSignedCertAuthId = this.CreateSelfSignedCertEntry(x509DataDto1);
-            tablePartnerKeysRow.SelfSignedCertCryptId = this.CreateSelfSignedCertEntry(x509DataDto2);
+            tablePartnerKeysRow.SelfSignedCertAuthId = this.CreateSelfSignedCertEntry(authX509Data);
+            tablePartnerKeysRow.SelfSignedCertCryptId = this.CreateSelfSignedCertEntry(cryptX509Data);
             this.configUser.dataSetClientConfig.DataTablePartnerKeys.AddDataTablePartnerKeysRow(tablePartnerKeysRow);
             this.configUser.SaveConfigData();
         }
@@ -278,35 +278,35 @@ namespace NorviVo
         /// </summary>
         private static X509DataDto ParseX509Data(XmlElement baseNode, string baseNodeName)
         {
-            XmlNodeList elementsByTagName1 = baseNode.GetElementsByTagName("X509Data", "http://www.w3.org/2000/09/xmldsig#");
-            if (elementsByTagName1.Count <= 0)
+            XmlNodeList x509DataNodes = baseNode.GetElementsByTagName("X509Data", "http://www.w3.org/2000/09/xmldsig#");
+            if (x509DataNodes.Count <= 0)
                 throw new Exception("Node <" + baseNodeName + "/X509Data> not found.");
-            XmlElement xmlElement = elementsByTagName1[0] as XmlElement;
-            XmlNodeList elementsByTagName2 = xmlElement.GetElementsByTagName("X509IssuerSerial", "http://www.w3.org/2000/09/xmldsig#");
-            XmlElement baseNode2 = elementsByTagName2.Count > 0 ? elementsByTagName2[0] as XmlElement : (XmlElement)null;
+            XmlElement x509DataElement = x509DataNodes[0] as XmlElement;
+            XmlNodeList issuerSerialNodes = x509DataElement.GetElementsByTagName("X509IssuerSerial", "http://www.w3.org/2000/09/xmldsig#");
+            XmlElement issuerSerial = issuerSerialNodes.Count > 0 ? issuerSerialNodes[0] as XmlElement : (XmlElement)null;
             X509DataDto x509DataDto = new X509DataDto();
-            if (baseNode2 != null)
+            if (issuerSerial != null)
             {
-                XmlNodeList elementsByTagName3 = baseNode2.GetElementsByTagName("X509IssuerName", "http://www.w3.org/2000/09/xmldsig#");
-                x509DataDto.IssuerName = elementsByTagName3.Count <= 0 ? (string)null : elementsByTagName3[0].InnerText;
-                XmlNodeList elementsByTagName4 = baseNode2.GetElementsByTagName("X509SerialNumber", "http://www.w3.org/2000/09/xmldsig#");
-                x509DataDto.SerialNumberDec = elementsByTagName4.Count <= 0 ? (string)null : elementsByTagName4[0].InnerText;
+                XmlNodeList issuerNameNodes = issuerSerial.GetElementsByTagName("X509IssuerName", "http://www.w3.org/2000/09/xmldsig#");
+                x509DataDto.IssuerName = issuerNameNodes.Count <= 0 ? (string)null : issuerNameNodes[0].InnerText;
+                XmlNodeList serialNumberNodes = issuerSerial.GetElementsByTagName("X509SerialNumber", "http://www.w3.org/2000/09/xmldsig#");
+                x509DataDto.SerialNumberDec = serialNumberNodes.Count <= 0 ? (string)null : serialNumberNodes[0].InnerText;
             }
             else
             {
                 x509DataDto.IssuerName = (string)null;
                 x509DataDto.SerialNumberDec = (string)null;
             }
-            XmlNodeList elementsByTagName5 = xmlElement.GetElementsByTagName("X509SKI", "http://www.w3.org/2000/09/xmldsig#");
-            x509DataDto.SKI = elementsByTagName5.Count <= 0 ? (string)null : elementsByTagName5[0].InnerText;
-            XmlNodeList elementsByTagName6 = xmlElement.GetElementsByTagName("X509SubjectName", "http://www.w3.org/2000/09/xmldsig#");
-            x509DataDto.Subject = elementsByTagName6.Count <= 0 ? (string)null : elementsByTagName6[0].InnerText;
-            XmlNodeList elementsByTagName7 = xmlElement.GetElementsByTagName("X509Certificate", "http://www.w3.org/2000/09/xmldsig#");
-            if (elementsByTagName7.Count <= 0)
+            XmlNodeList skiNodes = x509DataElement.GetElementsByTagName("X509SKI", "http://www.w3.org/2000/09/xmldsig#");
+            x509DataDto.SKI = skiNodes.Count <= 0 ? (string)null : skiNodes[0].InnerText;
+            XmlNodeList subjectNameNodes = x509DataElement.GetElementsByTagName("X509SubjectName", "http://www.w3.org/2000/09/xmldsig#");
+            x509DataDto.Subject = subjectNameNodes.Count <= 0 ? (string)null : subjectNameNodes[0].InnerText;
+            XmlNodeList certificateNodes = x509DataElement.GetElementsByTagName("X509Certificate", "http://www.w3.org/2000/09/xmldsig#");
+            if (certificateNodes.Count <= 0)
                 throw new Exception("Node <" + baseNodeName + "/X509Data/X509Certificate> not found.");
-            x509DataDto.CertRawDataB64 = elementsByTagName7[0].InnerText;
-            XmlNodeList elementsByTagName8 = xmlElement.GetElementsByTagName("X509CRL", "http://www.w3.org/2000/09/xmldsig#");
-            x509DataDto.CRL = elementsByTagName8.Count <= 0 ? (string)null : elementsByTagName8[0].InnerText;
+            x509DataDto.CertRawDataB64 = certificateNodes[0].InnerText;
+            XmlNodeList crlNodes = x509DataElement.GetElementsByTagName("X509CRL", "http://www.w3.org/2000/09/xmldsig#");
+            x509DataDto.CRL = crlNodes.Count <= 0 ? (string)null : crlNodes[0].InnerText;
             // Fills in the key, validity, PEM and hash fields from the certificate bytes.
             ClassResponseTypeHpbData.ExportRsaKeys(ref x509DataDto);
             return x509DataDto;
@@ -318,23 +318,23 @@ namespace NorviVo
         /// </summary>
         private static void ExportRsaKeys(ref X509DataDto x509Data)
         {
-            X509Certificate2 certificate2 = new X509Certificate2(Convert.FromBase64String(x509Data.CertRawDataB64));
+            X509Certificate2 certificate = new X509Certificate2(Convert.FromBase64String(x509Data.CertRawDataB64));
             // Re-encoding RawData replaces the received Base64, including any line breaks, with
             // one continuous string.
-            x509Data.CertRawDataB64 = Convert.ToBase64String(certificate2.RawData);
+            x509Data.CertRawDataB64 = Convert.ToBase64String(certificate.RawData);
             // A certificate whose key is not RSA fails on this cast.
-            RSAParameters parameters = ((RSACryptoServiceProvider)certificate2.PublicKey.Key).ExportParameters(false);
+            RSAParameters parameters = ((RSACryptoServiceProvider)certificate.PublicKey.Key).ExportParameters(false);
             x509Data.RsaModulusB64 = Convert.ToBase64String(parameters.Modulus);
             x509Data.RsaExponentB64 = Convert.ToBase64String(parameters.Exponent);
-            x509Data.CertDerB64 = ClassResponseTypeHpbData.ExportDER2String(certificate2, true);
-            x509Data.NotBefore = certificate2.NotBefore;
-            x509Data.NotAfter = certificate2.NotAfter;
+            x509Data.CertDerB64 = ClassResponseTypeHpbData.ExportDER2String(certificate, true);
+            x509Data.NotBefore = certificate.NotBefore;
+            x509Data.NotAfter = certificate.NotAfter;
             byte[] hash;
             using (SHA256 shA256 = new SHA256Managed())
             {
                 // The SHA-256 is computed over the DER bytes. The 32-byte hash becomes 44 Base64
                 // characters.
-                hash = shA256.ComputeHash(certificate2.RawData);
+                hash = shA256.ComputeHash(certificate.RawData);
                 shA256.Clear();
             }
             x509Data.RawHashB64 = Convert.ToBase64String(hash);
