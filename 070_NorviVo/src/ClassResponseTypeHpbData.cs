@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
@@ -32,7 +31,7 @@ namespace NorviVo
         {
             if (this.responseDoc.DocumentElement.LocalName.ToLower() == "ebicskeymanagementresponse")
                 return this.ParseEbicsKeyManagementResponse();
-            throw new Exception(string.Format("Unknown Root-Element <{0}>", (object)this.responseDoc.DocumentElement.LocalName));
+            throw new Exception(string.Format("Unknown Root-Element <{0}>", this.responseDoc.DocumentElement.LocalName));
         }
 
         /// <summary>
@@ -77,9 +76,9 @@ namespace NorviVo
             // Only version E002 is accepted, in any letter case. The algorithm must match
             // EbicsDigestMethod, also without regard to case.
             if (digestVersion.ToUpper() != "E002")
-                throw new Exception(string.Format("Invalid Digest Version (received: {0}, expected: {1}", (object)digestVersion, (object)"E002"));
+                throw new Exception(string.Format("Invalid Digest Version (received: {0}, expected: {1}", digestVersion, "E002"));
             if (digestAlgorithm.ToLower() != this.EbicsDigestMethod.ToLower())
-                throw new Exception(string.Format("Invalid Digest Algorithm (received: {0}, expected: {1}", (object)digestAlgorithm, (object)this.EbicsDigestMethod));
+                throw new Exception(string.Format("Invalid Digest Algorithm (received: {0}, expected: {1}", digestAlgorithm, this.EbicsDigestMethod));
             string modulusString = this.configUser.keysHiaCryp.GetModulusString(false);
             string exponentString = this.configUser.keysHiaCryp.GetExponentString(false);
             // The digest is recomputed from the user's own encryption public key, the same key
@@ -172,19 +171,19 @@ namespace NorviVo
             tablePartnerKeysRow.SetTsAccesptedNull();
             // A duplicate is a row with the same HostID, authentication version and encryption
             // version.
-            DataSetClientConfig.DataTablePartnerKeysRow[] existingKeys = this.configUser.dataSetClientConfig.DataTablePartnerKeys.Where<DataSetClientConfig.DataTablePartnerKeysRow>((Func<DataSetClientConfig.DataTablePartnerKeysRow, bool>)(k => k.HostID == tablePartnerKeysRow.HostID && k.VersionAuth == tablePartnerKeysRow.VersionAuth && k.VersionCrypt == tablePartnerKeysRow.VersionCrypt)).ToArray<DataSetClientConfig.DataTablePartnerKeysRow>();
-            if (((IEnumerable<DataSetClientConfig.DataTablePartnerKeysRow>)existingKeys).Count<DataSetClientConfig.DataTablePartnerKeysRow>() > 0)
+            DataSetClientConfig.DataTablePartnerKeysRow[] existingKeys = this.configUser.dataSetClientConfig.DataTablePartnerKeys.Where<DataSetClientConfig.DataTablePartnerKeysRow>(k => k.HostID == tablePartnerKeysRow.HostID && k.VersionAuth == tablePartnerKeysRow.VersionAuth && k.VersionCrypt == tablePartnerKeysRow.VersionCrypt).ToArray<DataSetClientConfig.DataTablePartnerKeysRow>();
+            if (existingKeys.Count<DataSetClientConfig.DataTablePartnerKeysRow>() > 0)
             {
                 // If the user answers No, the method returns and nothing is deleted, added or
                 // saved.
-                if (DialogResult.Yes != MessageBox.Show(string.Format("Public Keys of '{0}' already exists.\r\n\r\nOverwrite the existring keys?", (object)tablePartnerKeysRow.HostID), "Existring Public Keys", MessageBoxButtons.YesNo, MessageBoxIcon.Question))
+                if (DialogResult.Yes != MessageBox.Show(string.Format("Public Keys of '{0}' already exists.\r\n\r\nOverwrite the existring keys?", tablePartnerKeysRow.HostID), "Existring Public Keys", MessageBoxButtons.YesNo, MessageBoxIcon.Question))
                     return;
                 // Linked certificate rows are deleted before their owner row, and only for the
                 // first match. Ids are compared after trimming.
                 if (!existingKeys[0].IsSelfSignedCertAuthIdNull())
-                    this.configUser.dataSetClientConfig.DataTableSelfSignedCerts.Where<DataSetClientConfig.DataTableSelfSignedCertsRow>((Func<DataSetClientConfig.DataTableSelfSignedCertsRow, bool>)(cert => cert.Id.Trim() == existingKeys[0].SelfSignedCertAuthId.Trim())).FirstOrDefault<DataSetClientConfig.DataTableSelfSignedCertsRow>()?.Delete();
+                    this.configUser.dataSetClientConfig.DataTableSelfSignedCerts.Where<DataSetClientConfig.DataTableSelfSignedCertsRow>(cert => cert.Id.Trim() == existingKeys[0].SelfSignedCertAuthId.Trim()).FirstOrDefault<DataSetClientConfig.DataTableSelfSignedCertsRow>()?.Delete();
                 if (!existingKeys[0].IsSelfSignedCertCryptIdNull())
-                    this.configUser.dataSetClientConfig.DataTableSelfSignedCerts.Where<DataSetClientConfig.DataTableSelfSignedCertsRow>((Func<DataSetClientConfig.DataTableSelfSignedCertsRow, bool>)(cert => cert.Id.Trim() == existingKeys[0].SelfSignedCertCryptId.Trim())).FirstOrDefault<DataSetClientConfig.DataTableSelfSignedCertsRow>()?.Delete();
+                    this.configUser.dataSetClientConfig.DataTableSelfSignedCerts.Where<DataSetClientConfig.DataTableSelfSignedCertsRow>(cert => cert.Id.Trim() == existingKeys[0].SelfSignedCertCryptId.Trim()).FirstOrDefault<DataSetClientConfig.DataTableSelfSignedCertsRow>()?.Delete();
                 existingKeys[0].Delete();
             }
             // This path has no certificates, so both certificate links stay null.
@@ -233,15 +232,15 @@ namespace NorviVo
             tablePartnerKeysRow.Accepted = false;
             tablePartnerKeysRow.TsReceived = DateTime.Now;
             tablePartnerKeysRow.SetTsAccesptedNull();
-            DataSetClientConfig.DataTablePartnerKeysRow[] existingKeys = this.configUser.dataSetClientConfig.DataTablePartnerKeys.Where<DataSetClientConfig.DataTablePartnerKeysRow>((Func<DataSetClientConfig.DataTablePartnerKeysRow, bool>)(k => k.HostID == tablePartnerKeysRow.HostID && k.VersionAuth == tablePartnerKeysRow.VersionAuth && k.VersionCrypt == tablePartnerKeysRow.VersionCrypt)).ToArray<DataSetClientConfig.DataTablePartnerKeysRow>();
-            if (((IEnumerable<DataSetClientConfig.DataTablePartnerKeysRow>)existingKeys).Count<DataSetClientConfig.DataTablePartnerKeysRow>() > 0)
+            DataSetClientConfig.DataTablePartnerKeysRow[] existingKeys = this.configUser.dataSetClientConfig.DataTablePartnerKeys.Where<DataSetClientConfig.DataTablePartnerKeysRow>(k => k.HostID == tablePartnerKeysRow.HostID && k.VersionAuth == tablePartnerKeysRow.VersionAuth && k.VersionCrypt == tablePartnerKeysRow.VersionCrypt).ToArray<DataSetClientConfig.DataTablePartnerKeysRow>();
+            if (existingKeys.Count<DataSetClientConfig.DataTablePartnerKeysRow>() > 0)
             {
-                if (DialogResult.Yes != MessageBox.Show(string.Format("Public Keys of '{0}' already exists.\r\n\r\nOverwrite the existring keys?", (object)tablePartnerKeysRow.HostID), "Existring Public Keys", MessageBoxButtons.YesNo, MessageBoxIcon.Question))
+                if (DialogResult.Yes != MessageBox.Show(string.Format("Public Keys of '{0}' already exists.\r\n\r\nOverwrite the existring keys?", tablePartnerKeysRow.HostID), "Existring Public Keys", MessageBoxButtons.YesNo, MessageBoxIcon.Question))
                     return;
                 if (!existingKeys[0].IsSelfSignedCertAuthIdNull())
-                    this.configUser.dataSetClientConfig.DataTableSelfSignedCerts.Where<DataSetClientConfig.DataTableSelfSignedCertsRow>((Func<DataSetClientConfig.DataTableSelfSignedCertsRow, bool>)(cert => cert.Id.Trim() == existingKeys[0].SelfSignedCertAuthId.Trim())).FirstOrDefault<DataSetClientConfig.DataTableSelfSignedCertsRow>()?.Delete();
+                    this.configUser.dataSetClientConfig.DataTableSelfSignedCerts.Where<DataSetClientConfig.DataTableSelfSignedCertsRow>(cert => cert.Id.Trim() == existingKeys[0].SelfSignedCertAuthId.Trim()).FirstOrDefault<DataSetClientConfig.DataTableSelfSignedCertsRow>()?.Delete();
                 if (!existingKeys[0].IsSelfSignedCertCryptIdNull())
-                    this.configUser.dataSetClientConfig.DataTableSelfSignedCerts.Where<DataSetClientConfig.DataTableSelfSignedCertsRow>((Func<DataSetClientConfig.DataTableSelfSignedCertsRow, bool>)(cert => cert.Id.Trim() == existingKeys[0].SelfSignedCertCryptId.Trim())).FirstOrDefault<DataSetClientConfig.DataTableSelfSignedCertsRow>()?.Delete();
+                    this.configUser.dataSetClientConfig.DataTableSelfSignedCerts.Where<DataSetClientConfig.DataTableSelfSignedCertsRow>(cert => cert.Id.Trim() == existingKeys[0].SelfSignedCertCryptId.Trim()).FirstOrDefault<DataSetClientConfig.DataTableSelfSignedCertsRow>()?.Delete();
                 existingKeys[0].Delete();
             }
             // Certificate rows are created only after the overwrite prompt, so answering No leaves
@@ -283,30 +282,30 @@ namespace NorviVo
                 throw new Exception("Node <" + baseNodeName + "/X509Data> not found.");
             XmlElement x509DataElement = x509DataNodes[0] as XmlElement;
             XmlNodeList issuerSerialNodes = x509DataElement.GetElementsByTagName("X509IssuerSerial", "http://www.w3.org/2000/09/xmldsig#");
-            XmlElement issuerSerial = issuerSerialNodes.Count > 0 ? issuerSerialNodes[0] as XmlElement : (XmlElement)null;
+            XmlElement issuerSerial = issuerSerialNodes.Count > 0 ? issuerSerialNodes[0] as XmlElement : null;
             X509DataDto x509DataDto = new X509DataDto();
             if (issuerSerial != null)
             {
                 XmlNodeList issuerNameNodes = issuerSerial.GetElementsByTagName("X509IssuerName", "http://www.w3.org/2000/09/xmldsig#");
-                x509DataDto.IssuerName = issuerNameNodes.Count <= 0 ? (string)null : issuerNameNodes[0].InnerText;
+                x509DataDto.IssuerName = issuerNameNodes.Count <= 0 ? null : issuerNameNodes[0].InnerText;
                 XmlNodeList serialNumberNodes = issuerSerial.GetElementsByTagName("X509SerialNumber", "http://www.w3.org/2000/09/xmldsig#");
-                x509DataDto.SerialNumberDec = serialNumberNodes.Count <= 0 ? (string)null : serialNumberNodes[0].InnerText;
+                x509DataDto.SerialNumberDec = serialNumberNodes.Count <= 0 ? null : serialNumberNodes[0].InnerText;
             }
             else
             {
-                x509DataDto.IssuerName = (string)null;
-                x509DataDto.SerialNumberDec = (string)null;
+                x509DataDto.IssuerName = null;
+                x509DataDto.SerialNumberDec = null;
             }
             XmlNodeList skiNodes = x509DataElement.GetElementsByTagName("X509SKI", "http://www.w3.org/2000/09/xmldsig#");
-            x509DataDto.SKI = skiNodes.Count <= 0 ? (string)null : skiNodes[0].InnerText;
+            x509DataDto.SKI = skiNodes.Count <= 0 ? null : skiNodes[0].InnerText;
             XmlNodeList subjectNameNodes = x509DataElement.GetElementsByTagName("X509SubjectName", "http://www.w3.org/2000/09/xmldsig#");
-            x509DataDto.Subject = subjectNameNodes.Count <= 0 ? (string)null : subjectNameNodes[0].InnerText;
+            x509DataDto.Subject = subjectNameNodes.Count <= 0 ? null : subjectNameNodes[0].InnerText;
             XmlNodeList certificateNodes = x509DataElement.GetElementsByTagName("X509Certificate", "http://www.w3.org/2000/09/xmldsig#");
             if (certificateNodes.Count <= 0)
                 throw new Exception("Node <" + baseNodeName + "/X509Data/X509Certificate> not found.");
             x509DataDto.CertRawDataB64 = certificateNodes[0].InnerText;
             XmlNodeList crlNodes = x509DataElement.GetElementsByTagName("X509CRL", "http://www.w3.org/2000/09/xmldsig#");
-            x509DataDto.CRL = crlNodes.Count <= 0 ? (string)null : crlNodes[0].InnerText;
+            x509DataDto.CRL = crlNodes.Count <= 0 ? null : crlNodes[0].InnerText;
             // Fills in the key, validity, PEM and hash fields from the certificate bytes.
             ClassResponseTypeHpbData.ExportRsaKeys(ref x509DataDto);
             return x509DataDto;
