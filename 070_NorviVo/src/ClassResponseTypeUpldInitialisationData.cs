@@ -45,68 +45,68 @@ namespace NorviVo
 
         private int ParseEbicsResponse()
         {
-            XmlNodeList elementsByTagName1 = this.responseDoc.GetElementsByTagName("header", this.ebicsNameSpace);
-            if (elementsByTagName1 == null || elementsByTagName1.Count != 1)
+            XmlNodeList headerNodes = this.responseDoc.GetElementsByTagName("header", this.ebicsNameSpace);
+            if (headerNodes == null || headerNodes.Count != 1)
                 throw new Exception("Node <header> not found.");
-            XmlElement xmlElement1 = (XmlElement)elementsByTagName1[0];
-            XmlNodeList elementsByTagName2 = xmlElement1.GetElementsByTagName("ReturnCode", this.ebicsNameSpace);
-            if (elementsByTagName2 == null || elementsByTagName2.Count != 1)
+            XmlElement header = (XmlElement)headerNodes[0];
+            XmlNodeList headerReturnCodeNodes = header.GetElementsByTagName("ReturnCode", this.ebicsNameSpace);
+            if (headerReturnCodeNodes == null || headerReturnCodeNodes.Count != 1)
                 throw new Exception("Node <ReturnCode> (in <header>) not found.");
-            this.resultHeaderReturnCode = elementsByTagName2[0].InnerText;
-            XmlNodeList elementsByTagName3 = xmlElement1.GetElementsByTagName("TransactionPhase", this.ebicsNameSpace);
-            if (elementsByTagName3 == null || elementsByTagName3.Count != 1)
+            this.resultHeaderReturnCode = headerReturnCodeNodes[0].InnerText;
+            XmlNodeList transactionPhaseNodes = header.GetElementsByTagName("TransactionPhase", this.ebicsNameSpace);
+            if (transactionPhaseNodes == null || transactionPhaseNodes.Count != 1)
                 throw new Exception("Node <TransactionPhase> (in <header>) not found.");
-            string innerText = elementsByTagName3[0].InnerText;
-            XmlNodeList elementsByTagName4 = this.responseDoc.GetElementsByTagName("body", this.ebicsNameSpace);
-            if (elementsByTagName4 == null || elementsByTagName4.Count != 1)
+            string transactionPhase = transactionPhaseNodes[0].InnerText;
+            XmlNodeList bodyNodes = this.responseDoc.GetElementsByTagName("body", this.ebicsNameSpace);
+            if (bodyNodes == null || bodyNodes.Count != 1)
                 throw new Exception("Node <body>) not found.");
-            XmlNodeList elementsByTagName5 = ((XmlElement)elementsByTagName4[0]).GetElementsByTagName("ReturnCode", this.ebicsNameSpace);
-            if (elementsByTagName5 == null || elementsByTagName5.Count != 1)
+            XmlNodeList bodyReturnCodeNodes = ((XmlElement)bodyNodes[0]).GetElementsByTagName("ReturnCode", this.ebicsNameSpace);
+            if (bodyReturnCodeNodes == null || bodyReturnCodeNodes.Count != 1)
                 throw new Exception("Node <ReturnCode> (in <body>) not found.");
-            this.resultBodyReturnCode = elementsByTagName5[0].InnerText;
-            bool flag = false;
+            this.resultBodyReturnCode = bodyReturnCodeNodes[0].InnerText;
+            bool segmentNumberMissing = false;
             // The segment number is read only in the Transfer phase.
-            if (innerText == "Transfer")
+            if (transactionPhase == "Transfer")
             {
-                XmlNodeList elementsByTagName6 = xmlElement1.GetElementsByTagName("SegmentNumber", this.ebicsNameSpace);
-                if (elementsByTagName6 == null || elementsByTagName6.Count != 1)
+                XmlNodeList segmentNumberNodes = header.GetElementsByTagName("SegmentNumber", this.ebicsNameSpace);
+                if (segmentNumberNodes == null || segmentNumberNodes.Count != 1)
                 {
                     // A missing SegmentNumber is an error only when both return codes are
                     // "000000". A reply that reports a failure may omit it.
                     if (this.resultHeaderReturnCode == "000000" && this.resultBodyReturnCode == "000000")
                         throw new Exception("Node <SegmentNumber> (in <header>) not found.");
-                    flag = true;
+                    segmentNumberMissing = true;
                 }
                 else
-                    this.confirmedUploadSegmentNr = Convert.ToInt32(elementsByTagName6[0].InnerText);
-                if (!flag)
+                    this.confirmedUploadSegmentNr = Convert.ToInt32(segmentNumberNodes[0].InnerText);
+                if (!segmentNumberMissing)
                 {
-                    XmlElement xmlElement2 = (XmlElement)elementsByTagName6[0];
-                    if (!xmlElement2.HasAttribute("lastSegment"))
+                    XmlElement segmentNumber = (XmlElement)segmentNumberNodes[0];
+                    if (!segmentNumber.HasAttribute("lastSegment"))
                         throw new Exception("Attribue 'lastSegment' in node <SegmentNumber> (in <header>) not found.");
                     // Only the exact lowercase "true" sets the flag. "True" or "1" give false.
-                    this.isLastSegment = new bool?(xmlElement2.GetAttribute("lastSegment") == "true");
+                    this.isLastSegment = new bool?(segmentNumber.GetAttribute("lastSegment") == "true");
                 }
             }
-            XmlNodeList elementsByTagName7 = xmlElement1.GetElementsByTagName("ReportText", this.ebicsNameSpace);
-            if (elementsByTagName7 == null || elementsByTagName7.Count != 1)
+            XmlNodeList reportTextNodes = header.GetElementsByTagName("ReportText", this.ebicsNameSpace);
+            if (reportTextNodes == null || reportTextNodes.Count != 1)
                 throw new Exception("Node <ReportText> (in <header>) not found.");
-            this.resultHeaderReportText = elementsByTagName7[0].InnerText;
-            XmlNodeList elementsByTagName8 = xmlElement1.GetElementsByTagName("TransactionID", this.ebicsNameSpace);
+            this.resultHeaderReportText = reportTextNodes[0].InnerText;
+            XmlNodeList transactionIdNodes = header.GetElementsByTagName("TransactionID", this.ebicsNameSpace);
             // Without a TransactionID, the transaction phase is also reported as empty, even
             // though it was read above.
-            if (elementsByTagName8 == null || elementsByTagName8.Count == 0)
+            if (transactionIdNodes == null || transactionIdNodes.Count == 0)
             {
                 this.resultTransactionId = string.Empty;
             }
             else
             {
-                this.resultTransactionId = elementsByTagName8[0].InnerText;
-                XmlNodeList elementsByTagName9 = xmlElement1.GetElementsByTagName("TransactionPhase", this.ebicsNameSpace);
-                if (elementsByTagName9 == null || elementsByTagName9.Count == 0)
+                this.resultTransactionId = transactionIdNodes[0].InnerText;
+                XmlNodeList reportedPhaseNodes = header.GetElementsByTagName("TransactionPhase", this.ebicsNameSpace);
+                if (reportedPhaseNodes == null || reportedPhaseNodes.Count == 0)
                     this.resultTransactionPhase = string.Empty;
                 else
-                    this.resultTransactionPhase = elementsByTagName9[0].InnerText;
+                    this.resultTransactionPhase = reportedPhaseNodes[0].InnerText;
             }
             // Always returns 0 when it returns. A malformed reply throws instead.
             return 0;
