@@ -40,7 +40,7 @@ namespace NorviVo
             // other root throws.
             if (this.responseDoc.DocumentElement.LocalName.ToLower() == "ebicsresponse")
                 return this.ParseEbicsResponse();
-            throw new Exception(string.Format("Unknown Root-Element <{0}>", (object)this.responseDoc.DocumentElement.LocalName));
+            throw new Exception(string.Format("Unknown Root-Element <{0}>", this.responseDoc.DocumentElement.LocalName));
         }
 
         private int ParseEbicsResponse()
