@@ -742,14 +742,14 @@ namespace NorviVo
         {
             int numChar;
             int numA = Convert.ToInt32('A');
-            int num1 = Convert.ToInt32('0');
+            int num0 = Convert.ToInt32('0');
             // Upper-casing first lets 'a' to 'f' pass the 'A' range check, which covers A plus
             // six, exclusive.
             c = Char.ToUpper(c);
             numChar = Convert.ToInt32(c);
             if (numChar >= numA && numChar < (numA + 6))
                 return true;
-            if (numChar >= num1 && numChar < (num1 + 10))
+            if (numChar >= num0 && numChar < (num0 + 10))
                 return true;
             return false;
         }
