@@ -111,11 +111,9 @@ namespace UpdateApp
                     foreach (string newPath in Directory.GetFiles(UpdatesDirectoryPath, "*.*",
                         SearchOption.AllDirectories))
                     {
-                        var x = newPath;
                         // The path is mapped by substring replacement, which works because
                         // UpdatesDirectoryPath ends in "\" just as Title does.
-                        var y = newPath.Replace(UpdatesDirectoryPath, Title);
-                        File.Copy(newPath, y, true);
+                        File.Copy(newPath, newPath.Replace(UpdatesDirectoryPath, Title), true);
                     }
 
                     using (StreamWriter logger_File = new StreamWriter(Updater_path, true))
