@@ -15,7 +15,7 @@ namespace UpdateApp
         private static void Main(string[] args)
         {
 
-            string ClientAppPath = string.Empty;
+            string DocumentsPath = string.Empty;
             try
             {
 
@@ -40,39 +40,39 @@ namespace UpdateApp
                 var APIVersion = CommandLineArgs[2];
                 var DBVersion = CommandLineArgs[3];
 
-                var appName = CommandLineArgs[4];
-                var port = CommandLineArgs[5];
-                var NetworkDebug = CommandLineArgs[6];
-                ClientAppPath = CommandLineArgs[7];
+                var errorLog = CommandLineArgs[4];
+                var debug = CommandLineArgs[5];
+                var Language = CommandLineArgs[6];
+                DocumentsPath = CommandLineArgs[7];
                 var IsDbRepairRequired = CommandLineArgs[8];
                 var UpdaterVersion = CommandLineArgs[9];
-                var Title = CommandLineArgs[10];
+                var ClientAppFolder = CommandLineArgs[10];
 
-                // A title with spaces arrives as one argument with "__^^__" between the words,
+                // A folder with spaces arrives as one argument with "__^^__" between the words,
                 // e.g. "My__^^__App" becomes "My App".
-                Title = Title.Replace("__^^__", " ");
+                ClientAppFolder = ClientAppFolder.Replace("__^^__", " ");
 
                 // appArgs is built before the path is trimmed, so the client is restarted with the
-                // raw form of ClientAppPath, "=" prefix included, quoted so that a path with spaces stays one argument.
-                string appArgs = appName + " " + port + " " + NetworkDebug + " \"" + ClientAppPath.TrimEnd('\\') + "\"";
+                // raw form of DocumentsPath, "=" prefix included, quoted so that a path with spaces stays one argument.
+                string appArgs = errorLog + " " + debug + " " + Language + " \"" + DocumentsPath.TrimEnd('\\') + "\"";
 
-                Title += @"\";
-                string formatclientAppPath_var_11 = ClientAppPath;
-                string Clientformat_val1 = string.Empty;
+                ClientAppFolder += @"\";
+                string documentsPathArgument = DocumentsPath;
+                string documentsPathValue = string.Empty;
                 // A value such as "path=C:\App" keeps only the part after the first "=", here
                 // "C:\App"; any later "=" segments are dropped.
-                if (formatclientAppPath_var_11.Contains("="))
+                if (documentsPathArgument.Contains("="))
                 {
-                    string[] strArr = formatclientAppPath_var_11.Split('=');
-                    Clientformat_val1 = strArr[1];
+                    string[] strArr = documentsPathArgument.Split('=');
+                    documentsPathValue = strArr[1];
                 }
                 else
                 {
-                    Clientformat_val1 = formatclientAppPath_var_11;
+                    documentsPathValue = documentsPathArgument;
                 }
-                ClientAppPath = Clientformat_val1;
+                DocumentsPath = documentsPathValue;
 
-                String Updater_path = ClientAppPath + @"\ClientApp_NewVersion\Log.txt";
+                String Updater_path = DocumentsPath + @"\ClientApp_NewVersion\Log.txt";
 
                 // Both branches append one line; File.CreateText is used only when the log does
                 // not exist yet.
@@ -95,25 +95,25 @@ namespace UpdateApp
                 }
 
                 // The staging folder is named after the new app version, e.g. "1.2.0" gives
-                // ClientAppPath\ClientApp_NewVersion\1.2.0\.
-                var UpdatesDirectoryPath = ClientAppPath + @"\ClientApp_NewVersion\" + AppVersion + @"\";
+                // DocumentsPath\ClientApp_NewVersion\1.2.0\.
+                var UpdatesDirectoryPath = DocumentsPath + @"\ClientApp_NewVersion\" + AppVersion + @"\";
 
                 //copy contents from new version source folder destination folder
-                if (Directory.Exists(Title))
+                if (Directory.Exists(ClientAppFolder))
                 {
                     // Directories are created before files are copied because File.Copy does not
                     // create missing parent folders.
                     foreach (string dirPath in Directory.GetDirectories(UpdatesDirectoryPath,
                         "*", SearchOption.AllDirectories))
-                        Directory.CreateDirectory(dirPath.Replace(UpdatesDirectoryPath, Title));
+                        Directory.CreateDirectory(dirPath.Replace(UpdatesDirectoryPath, ClientAppFolder));
 
                     //Copy all the files & Replaces any files with the same name
                     foreach (string newPath in Directory.GetFiles(UpdatesDirectoryPath, "*.*",
                         SearchOption.AllDirectories))
                     {
                         // The path is mapped by substring replacement, which works because
-                        // UpdatesDirectoryPath ends in "\" just as Title does.
-                        File.Copy(newPath, newPath.Replace(UpdatesDirectoryPath, Title), true);
+                        // UpdatesDirectoryPath ends in "\" just as ClientAppFolder does.
+                        File.Copy(newPath, newPath.Replace(UpdatesDirectoryPath, ClientAppFolder), true);
                     }
 
                     using (StreamWriter logger_File = new StreamWriter(Updater_path, true))
@@ -128,8 +128,8 @@ namespace UpdateApp
                 {
                     logger_File.WriteLine(DateTime.Now + ": Updated VersionData.xml...");
                 }
-                if (File.Exists(Title + @"//Versiondata.xml"))
-                    File.Delete(Title + @"//Versiondata.xml");
+                if (File.Exists(ClientAppFolder + @"//Versiondata.xml"))
+                    File.Delete(ClientAppFolder + @"//Versiondata.xml");
 
                 string errMessage = string.Empty;
 
@@ -137,7 +137,7 @@ namespace UpdateApp
                 // not restarted.
                 if (IsDbRepairRequired == "true")
                 {
-                    string DataSource = ClientAppPath + @"\fgcrlx_migration.db3";
+                    string DataSource = DocumentsPath + @"\fgcrlx_migration.db3";
 
                     if (PerformRepair(ref errMessage, DataSource, DBVersion) == false)
                     {
@@ -158,20 +158,20 @@ namespace UpdateApp
                     updateStatus.latest_updater_version = UpdaterVersion;
                     updateStatus.status = "OKAY";
 
-                    WriteUpdateLog(ClientAppPath, updateStatus);
+                    WriteUpdateLog(DocumentsPath, updateStatus);
 
                     return;
 
                 }
 
-                if (File.Exists(Title + @"\VersionData.xml"))
-                    File.Delete(Title + @"\VersionData.xml");
+                if (File.Exists(ClientAppFolder + @"\VersionData.xml"))
+                    File.Delete(ClientAppFolder + @"\VersionData.xml");
 
                 Process clientAppProcess = new Process();
 
-                clientAppProcess.StartInfo.FileName = Title + @"\ClientApp.exe";
+                clientAppProcess.StartInfo.FileName = ClientAppFolder + @"\ClientApp.exe";
                 // The folder without the trailing backslash added above: Mono starts no child in a folder written so.
-                clientAppProcess.StartInfo.WorkingDirectory = Title.TrimEnd('\\');
+                clientAppProcess.StartInfo.WorkingDirectory = ClientAppFolder.TrimEnd('\\');
                 clientAppProcess.StartInfo.Arguments = appArgs;
                 clientAppProcess.Start();
 
@@ -190,7 +190,7 @@ namespace UpdateApp
                 updateStatus.last_updatedat = DateTime.Now.ToString();
                 updateStatus.status = "FAILED";
 
-                WriteUpdateLog(ClientAppPath, updateStatus);
+                WriteUpdateLog(DocumentsPath, updateStatus);
             }
 
         }
