@@ -279,7 +279,7 @@ namespace ZalroRix.PaymentComponents.PCHousehold.Classes
                 AccountParameterItem ci = creditLimitList[x];
                 AccountParameter parameter = null;
                 decimal val = 0;
-                bool flag = false;
+                bool parsed = false;
 
                 // An empty id, or an id with no stored record, leads to a new record for the
                 // account.
@@ -323,11 +323,11 @@ namespace ZalroRix.PaymentComponents.PCHousehold.Classes
                 }
                 else
                 {
-                    bool.TryParse(ci.Checked, out flag);
-                    parameter.Checked = flag;
+                    bool.TryParse(ci.Checked, out parsed);
+                    parameter.Checked = parsed;
 
-                    bool.TryParse(ci.IsTargetAccount, out flag);
-                    parameter.IsTargetAccount = flag;
+                    bool.TryParse(ci.IsTargetAccount, out parsed);
+                    parameter.IsTargetAccount = parsed;
 
                     if (ci.UpperBasicAmount != null)
                     {
