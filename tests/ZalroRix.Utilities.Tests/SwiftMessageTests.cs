@@ -71,5 +71,11 @@ namespace ZalroRix.Utilities.Tests
             Assert.Contains("1100.00", balanceError.errorText);
             Assert.False(accounts.HasErrors());
         }
+
+        [Fact]
+        public void BookingDateThatIsNotANumberExpandsToNothing()
+        {
+            Assert.Null(ZalroRix.Utilities.SwiftMessage.Common.SwiftMessageText.ExpandBookingDate("03AB", "260301"));
+        }
     }
 }

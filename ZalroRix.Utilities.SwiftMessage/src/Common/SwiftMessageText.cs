@@ -410,14 +410,14 @@ namespace ZalroRix.Utilities.SwiftMessage.Common
                     if (string.IsNullOrEmpty(result))
                     {
                         // This runs even when ValidateDate failed, so text that is not a number
-                        // can throw here; it is not caught.
-                        int year = int.Parse(valutaDate.Substring(0, 2));
-                        year = DateTimeEx.ExpandYear(year);
-
-                        int month = int.Parse(bookingDate.Substring(0, 2));
-                        int day = int.Parse(bookingDate.Substring(2, 2));
+                        // throws inside the try and leaves the result null.
                         try
                         {
+                            int year = int.Parse(valutaDate.Substring(0, 2));
+                            year = DateTimeEx.ExpandYear(year);
+
+                            int month = int.Parse(bookingDate.Substring(0, 2));
+                            int day = int.Parse(bookingDate.Substring(2, 2));
                             DateTime time = new DateTime(year, month, day);
                             result = time.ToString("yyMMdd");
                         }
