@@ -199,11 +199,10 @@ namespace ZalroRix.Shared.DAL.DalShared.Migration
 
                 using (var sqliteConnection = new SQLiteConnection(DalDBManager.GetConnectionString(this.kindOfDb, DbOpenMode.ReadWrite, checkForeignKeys, true)))
                 {
-                    sqliteConnection.Open();
-
-                    // NEWID is registered on this connection before the scripts run, because they
-                    // may call it.
+                    // NEWID is registered before the connection opens, so the scripts that may
+                    // call it find it on this connection.
                     NEWID.Register();
+                    sqliteConnection.Open();
 
                     using (var sqliteTransaction = sqliteConnection.BeginTransaction())
                     {

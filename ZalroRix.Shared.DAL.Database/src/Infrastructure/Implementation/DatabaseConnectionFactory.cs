@@ -72,11 +72,11 @@ namespace ZalroRix.Shared.DAL.Database.Infrastructure.Implementation
 
                 // GUIDs as binary, as the entities of DalUserData write them.
                 var con = new SQLiteConnection(DalDBManager.GetConnectionString(dbKind, readOnly ? Core.DbOpenMode.ReadOnly : Core.DbOpenMode.ReadWrite, true, true));
-                con.Open();
-                // Registered after Open, on every call, so the collation and NEWID function are
+                // Registered before Open, on every call, so the collation and NEWID function are
                 // there for queries on this connection.
                 UnaccentedCollation.Register();
                 NEWID.Register();
+                con.Open();
                 return con;
             }
             catch (Exception ex)
