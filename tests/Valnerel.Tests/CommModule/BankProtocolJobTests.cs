@@ -1,13 +1,19 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
 using System.Text;
 using System.Threading.Tasks;
 using Sellaza.Welletro.Valnerel.CommModule.Common.IO;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols;
+using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.BriritorOfx;
+using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.BriritorOfx.Version211.Login;
+using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.BriritorOfx.Version211.SessionTypes.DTA;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.EvvizaNet;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.Common.IO;
+using Sellaza.Welletro.Valnerel.CommModule.Jobs.BriritorOfx.Version211.SessionTypes;
+using Sellaza.Welletro.Valnerel.CommModule.Jobs.BriritorOfx.Version211.SessionTypes.DTA;
 using Sellaza.Welletro.Valnerel.CommModule.Jobs.EFinance.SessionTypes;
 using Sellaza.Welletro.Valnerel.CommModule.Jobs.EvvizaNet.Login;
 using Sellaza.Welletro.Valnerel.CommModule.Jobs.EvvizaNet.Login.CalcLogin;
@@ -21,7 +27,7 @@ using Xunit;
 namespace Valnerel.Tests.CommModule
 {
     /// <summary>
-    /// The EvvizaNet login steps and the e-finance upload body, with stand-ins for the platform.
+    /// The EvvizaNet login steps, the e-finance upload body and the Briritor upload log, with stand-ins for the platform.
     /// </summary>
     public class BankProtocolJobTests
     {
@@ -72,6 +78,42 @@ namespace Valnerel.Tests.CommModule
 
             // The body is sent encoded as ISO-8859-1.
             Assert.Contains("Müller AG, Zürich", await new Upload(platform).Send(file));
+        }
+
+        private class DtaUpload : DtaUploadHandler
+        {
+            public DtaUpload(XHelperManager files, IHelperManager http, IValnerelLogManager log, BriritorOfxParams p)
+                : base(null, files, log, LogType.LogByBatchLogId, p, new SessionSharedData()) { SpecificPlatform = http; }
+
+            public Task<string> Send(OfxDtaUploadRequest request) => Post2BankTask("g", request);
+        }
+
+        [Fact]
+        public async Task BriritorDtaUpload_LogsNeitherTheSignOnNorThePaymentFile()
+        {
+            var http = new Stub(typeof(IHttpWebRequest), () => Task.FromResult<XHttpWebResponse>(null)).GetTransparentProxy();
+            var platform = (IHelperManager)new Stub(typeof(IHelperManager), () => http).GetTransparentProxy();
+            string root = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(root);
+            try
+            {
+                string batchLog = Path.Combine(root, "batch.log");
+                var p = new BriritorOfxParams { Url = "https://bank.example/ofx/", LanguageCode = "deu" };
+                var request = new OfxDtaUploadRequest { SignOnMsgsRqV1 = new SignonRequestMessageSetV1("4711-0815", p, false),
+                    BriritorDtaMsgsRqV1 = new BRIRITOR_DTAMSGSRQV1 { DtaUlTrnRq = new BRIRITOR_DTAULTRNRQ { DtaUlRq = new BRIRITOR_DTAULRQ { DtaFileContent = "UGF5bWVudA==" } } } };
+
+                // The DTA and the pain.001 upload log the post, but not the contract number nor the file.
+                var files = new XHelperManager(root);
+                await new DtaUpload(files, platform, new ValnerelLogManager(files, batchLog), p).Send(request);
+                string text = File.ReadAllText(batchLog);
+                Assert.Contains("https://bank.example/ofx/", text);
+                Assert.DoesNotContain("4711-0815", text);
+                Assert.DoesNotContain("UGF5bWVudA==", text);
+            }
+            finally
+            {
+                Directory.Delete(root, true);
+            }
         }
     }
 }

@@ -337,14 +337,14 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.BriritorOfx.Version211
         private async Task<string> Post2Bank(string logGuid, OfxAccountInfoRequest request)
         {
             string httpBody = XmlUtil.Serialize(request, Encoding.UTF8);
-            // The full request body is written to the info log.
+            // The request body holds the sign-on element, so it is logged masked; empty stays empty.
             await ValnerelLogger.InfoTask(LogType,
                  "POST Url = \"{0}\" HttpProxy = \"{1}\" HttpProxyUser = \"{2}\" UserAgent = \"{3}\" RequestMessage = \"{4}\"",
                  string.IsNullOrEmpty(_briritorOfxParams.RedirectUrl) ? _briritorOfxParams.Url : _briritorOfxParams.RedirectUrl,
                  _briritorOfxParams.HttpProxy ?? string.Empty, 
                  _briritorOfxParams.HttpProxyUser ?? string.Empty, 
                  _briritorOfxParams.UserAgent ?? string.Empty,  
-                 httpBody);
+                 string.IsNullOrEmpty(httpBody) ? string.Empty : "*****");
 
             // Credentials are attached only when a proxy user is configured. The password is
             // passed as it stands, even when empty.
@@ -566,7 +566,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.BriritorOfx.Version211
                 logGuid,
                 string.IsNullOrEmpty(_briritorOfxParams.RedirectUrl) ? _briritorOfxParams.Url : _briritorOfxParams.RedirectUrl,
                 _briritorOfxParams.HttpProxy, _briritorOfxParams.HttpProxyUser,
-                httpBody);
+                string.IsNullOrEmpty(httpBody) ? string.Empty : "*****");
 
             // The statement post sends no proxy credentials and always uses the fixed
             // BriritorOfxConstants user agent, whatever UserAgent is configured.

@@ -472,7 +472,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.BriritorOfx.Version211.Sessi
                                      string.IsNullOrEmpty(_briritorOfxParams.RedirectUrl) ? _briritorOfxParams.Url : _briritorOfxParams.RedirectUrl,
                                     _briritorOfxParams.HttpProxy,
                                     _briritorOfxParams.HttpProxyUser,
-                                    httpBody);
+                                    string.IsNullOrEmpty(httpBody) ? string.Empty : "*****");
 
             // A non-empty RedirectUrl takes precedence over Url, both here and in the log line
             // above. Automatic redirects are off, and no timeout is set here.
@@ -659,7 +659,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.BriritorOfx.Version211.Sessi
                                      string.IsNullOrEmpty(_briritorOfxParams.RedirectUrl) ? _briritorOfxParams.Url : _briritorOfxParams.RedirectUrl,
                                     _briritorOfxParams.HttpProxy,
                                     _briritorOfxParams.HttpProxyUser,
-                                    httpBody);
+                                    string.IsNullOrEmpty(httpBody) ? string.Empty : "*****");
 
             XHttpWebRequestPar par = new XHttpWebRequestPar()
             {

@@ -426,7 +426,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.BriritorOfx.Version211.Sessi
             string httpBody = XmlUtil.Serialize<OfxBesrFileListRequest>(request, Encoding.UTF8);
 
             await ValnerelLogger.InfoTask(LogType, "LogGuid = \"{0}\" Url = \"{1}\" HttpProxy = \"{2}\" HttpProxyUser = \"{3}\" RequestMessage = \"{4}\"", logGuid,
-                    (String.IsNullOrEmpty(_briritorOfxParams.RedirectUrl)) ? _briritorOfxParams.Url : _briritorOfxParams.RedirectUrl, _briritorOfxParams.HttpProxy, _briritorOfxParams.HttpProxyUser, httpBody);
+                    (String.IsNullOrEmpty(_briritorOfxParams.RedirectUrl)) ? _briritorOfxParams.Url : _briritorOfxParams.RedirectUrl, _briritorOfxParams.HttpProxy, _briritorOfxParams.HttpProxyUser, string.IsNullOrEmpty(httpBody) ? string.Empty : "*****");
 
             XHttpWebRequestPar xReq = new XHttpWebRequestPar()
             {
@@ -608,7 +608,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.BriritorOfx.Version211.Sessi
             string httpBody = XmlUtil.Serialize<OfxBesrDownloadRequest>(request, Encoding.UTF8);
 
             await ValnerelLogger.InfoTask(LogType, "LogGuid = \"{0}\" Url = \"{1}\" HttpProxy = \"{2}\" HttpProxyUser = \"{3}\" RequestMessage = \"{4}\"", logGuid,
-                (String.IsNullOrEmpty(_briritorOfxParams.RedirectUrl)) ? _briritorOfxParams.Url : _briritorOfxParams.RedirectUrl, _briritorOfxParams.HttpProxy, _briritorOfxParams.HttpProxyUser, httpBody);
+                (String.IsNullOrEmpty(_briritorOfxParams.RedirectUrl)) ? _briritorOfxParams.Url : _briritorOfxParams.RedirectUrl, _briritorOfxParams.HttpProxy, _briritorOfxParams.HttpProxyUser, string.IsNullOrEmpty(httpBody) ? string.Empty : "*****");
 
             XHttpWebRequestPar xReq = new XHttpWebRequestPar()
             {

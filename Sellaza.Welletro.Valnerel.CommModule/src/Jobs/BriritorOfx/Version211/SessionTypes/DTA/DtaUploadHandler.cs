@@ -244,10 +244,10 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.BriritorOfx.Version211.Sessi
 
         protected virtual async Task<string> Post2BankTask(string logGuid, string requestContent)
         {
-            // The logged request contains the full serialized request, including the sign-on
-            // element and the Base64 file content.
+            // The request holds the sign-on element and the Base64 file content, so it is logged
+            // masked; empty stays empty.
             await ValnerelLogger.InfoTask(LogType, "POST Url = \"{0}\" HttpProxy = \"{1}\" HttpProxyUser = \"{2}\" RequestMessage = \"{3}\"",
-                _url, _briritorOfxParams.HttpProxy, _briritorOfxParams.HttpProxyUser, requestContent);
+                _url, _briritorOfxParams.HttpProxy, _briritorOfxParams.HttpProxyUser, string.IsNullOrEmpty(requestContent) ? string.Empty : "*****");
 
             var xRequest = new XHttpWebRequestPar()
             {
