@@ -23,7 +23,7 @@ namespace Sellaza.Welletro.ServiceSecurity
         {
             try
             {
-                //will be checked by service token first, otherwise by token id
+                //the service token's token id is checked first, otherwise the token id; both by the system token service
                 string tokenId = string.Empty;
                 string svcToken = string.Empty;
                 gfs.ServiceToken<sad.UserTokenDTO> userToken = null;
@@ -49,7 +49,8 @@ namespace Sellaza.Welletro.ServiceSecurity
 				            {
                                 lock (authSer)
                                 {
-                                    userToken = (gfs.ServiceToken<sad.UserTokenDTO>)authSer.ReadObject(reader);
+                                    // unsigned: only its token id is taken, and confirmed below like the TokenId header
+                                    tokenId = ((gfs.ServiceToken<sad.UserTokenDTO>)authSer.ReadObject(reader)).InnerToken?.Token;
                                 }
 				            }
                         }
@@ -62,7 +63,8 @@ namespace Sellaza.Welletro.ServiceSecurity
 
                 if (userToken == null)
                 {
-                    tokenId = httpRequest.Headers["TokenId"];
+                    if (string.IsNullOrEmpty(tokenId))
+                        tokenId = httpRequest.Headers["TokenId"];
                     if (tokenId == null)
                     {
                         var incomingMessageHeaders = OperationContext.Current.IncomingMessageHeaders;
