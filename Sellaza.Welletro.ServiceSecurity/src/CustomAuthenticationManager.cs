@@ -101,7 +101,8 @@ namespace Sellaza.Welletro.ServiceSecurity
                 }
 
                 var identity = new GenericIdentity(userToken.InnerToken.IdentityName, "Custom");
-                identity.AddClaim(new Claim(ClaimTypes.Role, "Admin"));
+                if (userToken.InnerToken.IsSystemAdmin)
+                    identity.AddClaim(new Claim(ClaimTypes.Role, "Admin"));
                 var incomingMessage = new CustomPrincipal(identity);
                 message.Properties["Principal"] = incomingMessage;
                 OperationContext.Current.IncomingMessageProperties.Add("token", userToken);
