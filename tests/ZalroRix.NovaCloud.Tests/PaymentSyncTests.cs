@@ -8,6 +8,10 @@ using ZalroRix.NovaCloud.NAXBusinessLogic.Interfaces;
 using ZalroRix.NovaCloud.NAXBusinessLogic.Interfaces.DownloadService;
 using ZalroRix.NovaCloud.NAXBusinessLogic.Interfaces.UploadService;
 using ZalroRix.NovaCloud.NAXBusinessLogic.Services;
+using ZalroRix.NovaCloud.NAXDatabase.Entities;
+using ZalroRix.NovaCloud.NAXDatabase.Enums;
+using ZalroRix.NovaCloud.NAXDatabase.Interfaces;
+using ZalroRix.Shared.DAL.Database.Infrastructure.Interface;
 using ZalroRix.Shared.Core;
 using ZalroRix.Shared.DAL.DalUserData;
 using ZalroRix.Shared.GUI.Forms;
@@ -49,6 +53,33 @@ namespace ZalroRix.NovaCloud.Tests
             Assert.Equal(SynchronizationServiceErrorCodes.Ok, download.DownloadModifiedObjects(task));
             var merge = Assert.Single(download.MergeDtosByObjectType[ObjectType.Payment]);
             Assert.Equal(ChangeTypes.Conflict, merge.ChangeType);
+        }
+
+        /// <summary>
+        /// Loading the payment service's changes drops the changes recorded since the run began, but only its own:
+        /// one the address service recorded meanwhile stays for the address service's run.
+        /// </summary>
+        [Fact]
+        public void Loading_the_payment_changes_keeps_what_the_address_service_recorded_meanwhile()
+        {
+            var locator = new NovaServiceLocator("tests");
+            var addressChange = new NovaCloudChangeTracking
+            {
+                Id = Guid.NewGuid(), ObjectId = Guid.NewGuid(), MandatorId = environment.MandatorId, UserId = UserContext.Instance.UserId,
+                TableName = SyncTableNames.NovaUser.ToString(), ServiceType = ServiceType.Address, DatabaseOperation = DatabaseOperations.Added
+            };
+            using (var unitOfWork = locator.Resolve<IPersistenceService>().Resolve<INaxUnitOfWork>())
+            {
+                unitOfWork.NovaCloudSynMetas.Add(addressChange);
+                unitOfWork.Save();
+            }
+
+            var upload = locator.Resolve<ISyncServiceLocator>().Resolve<IPaymentServiceModifiedObjectsUploadService>(DateTime.Now.AddMinutes(-1), false,
+                locator.Resolve<INovaCloudSyncHistoryService>(), ServiceType.Payment);
+            upload.LoadModifiedObjects(new TaskInfo());
+
+            using (var unitOfWork = locator.Resolve<IPersistenceService>().Resolve<INaxUnitOfWork>())
+                Assert.Contains(unitOfWork.NovaCloudSynMetas.FindByTableName(SyncTableNames.NovaUser, ServiceType.Address), m => m.Id == addressChange.Id);
         }
 
         private sealed class TaskInfo : ITaskInfo

@@ -32,6 +32,7 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Services
 
         private DateTime TimeStamp { get; set; }
         private bool ForceSyncAllObjects { get; set; }
+        private ServiceType ServiceType { get; set; }
         private INovaUserPermissionUploadService NovaUserPermissionUploadService { get; set; }
         private INovaUserUploadService NovaUserUploadService { get; set; }
         private IAccountUploadService AccountUploadService { get; set; }
@@ -44,6 +45,7 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Services
             this.HistoryService = historyService;
             TimeStamp = timeStamp;
             ForceSyncAllObjects = forceSyncAllObjects;
+            ServiceType = serviceType;
             // A type is added only when it has changes, so UploadModifiedObjects skips types with
             // no entry.
             MergeDtosByObjectType = new Dictionary<ObjectType, List<MergeDto>>();
@@ -79,7 +81,7 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Services
                     // Removes sync metadata created after this run started. The one-second offsets
                     // exclude entries written exactly at the timestamp and include entries written
                     // in the current second.
-                    unitOfWork.NovaCloudSynMetas.DeleteByCreationRange(SyncTableNames.All, TimeStamp.AddSeconds(1), DateTime.Now.AddSeconds(1), -1, ServiceType.Insight);
+                    unitOfWork.NovaCloudSynMetas.DeleteByCreationRange(SyncTableNames.All, TimeStamp.AddSeconds(1), DateTime.Now.AddSeconds(1), -1, ServiceType);
                     unitOfWork.Save();
                 }
 
