@@ -168,38 +168,31 @@ namespace ZalroRix.Shared.DAL.DalUserData
             }
         }
 
-        /// <summary>
-        /// FirstTime has its own include check on "FirstTime", but it reads and writes LastPer.
-        /// When both are sent, the later setter wins on LastPer.
-        /// </summary>
         public System.DateTime? FirstTime
         {
             get
             {
                 if (IncludeColumn("FirstTime"))
-                    return this.Entity.LastPer;
+                    return this.Entity.FirstTime;
                 return null;
             }
             set
             {
-                this.Entity.LastPer = value;
+                this.Entity.FirstTime = value;
             }
         }
 
-        /// <summary>
-        /// LastTime has its own include check on "LastTime", but it reads and writes NextPer.
-        /// </summary>
         public System.DateTime? LastTime
         {
             get
             {
                 if (IncludeColumn("LastTime"))
-                    return this.Entity.NextPer;
+                    return this.Entity.LastTime;
                 return null;
             }
             set
             {
-                this.Entity.NextPer = value;
+                this.Entity.LastTime = value;
             }
         }
 

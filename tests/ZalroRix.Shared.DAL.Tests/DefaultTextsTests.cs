@@ -73,6 +73,22 @@ namespace ZalroRix.Shared.DAL.Tests
         }
 
         [Fact]
+        public void A_standing_order_stub_carries_its_first_and_last_time_apart_from_the_periods()
+        {
+            var order = new StandingOrder();
+            order.LastPer = new DateTime(2024, 1, 31);
+            order.NextPer = new DateTime(2024, 2, 29);
+            order.FirstTime = new DateTime(2023, 1, 31);
+            order.LastTime = new DateTime(2025, 12, 31);
+
+            StandingOrder copy = RoundTrip(new StandingOrderProxyStub(order));
+            Assert.Equal(order.LastPer, copy.LastPer);
+            Assert.Equal(order.NextPer, copy.NextPer);
+            Assert.Equal(order.FirstTime, copy.FirstTime);
+            Assert.Equal(order.LastTime, copy.LastTime);
+        }
+
+        [Fact]
         public void SetProperty_with_null_clears_the_mandator()
         {
             var category = new MainCategory();
