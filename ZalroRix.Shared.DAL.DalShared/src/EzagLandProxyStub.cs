@@ -144,7 +144,7 @@ namespace ZalroRix.Shared.DAL.DalShared
             set { this.TheRowState = value; }
         }
 
-        List<string> ModifiedColumns
+        public List<string> ModifiedColumns
         {
             get { return this.Entity.es.ModifiedColumns; }
             // The setter appends to the existing list rather than replacing it, so repeated

@@ -263,7 +263,7 @@ public class TBFinanceLinksProxyStub
 	/// The setter appends to the existing list rather than replacing it, so assigning twice leaves
 	/// duplicate names.
 	/// </summary>
-	private System.Collections.Generic.List<System.String> ModifiedColumns
+	public System.Collections.Generic.List<System.String> ModifiedColumns
 	{
 		get
 		{

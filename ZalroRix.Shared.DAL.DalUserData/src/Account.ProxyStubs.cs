@@ -442,7 +442,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
         /// The setter appends to the entity's list rather than replacing it, so assigning twice
         /// keeps the earlier names as well.
         /// </summary>
-        private List<string> ModifiedColumns
+        public List<string> ModifiedColumns
         {
             set { this.Entity.es.ModifiedColumns.AddRange(value); }
             get { return this.Entity.es.ModifiedColumns; }

@@ -263,7 +263,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		/// The setter adds to the existing list instead of replacing it, so assigning duplicates
 		/// repeats columns.
 		/// </summary>
-		private System.Collections.Generic.List<string> ModifiedColumns
+		public System.Collections.Generic.List<string> ModifiedColumns
 		{
 			get
 			{

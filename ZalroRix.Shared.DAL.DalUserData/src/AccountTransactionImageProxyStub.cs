@@ -213,7 +213,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			}
 		}
 
-        private List<String> ModifiedColumns
+        public List<String> ModifiedColumns
         {
             get
             {

@@ -663,10 +663,10 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		}
 
 		/// <summary>
-		/// Private, so XmlSerializer never writes it. The setter appends to the entity's list
+		/// Public, so XmlSerializer carries it. The setter appends to the entity's list
 		/// rather than replacing it.
 		/// </summary>
-		private System.Collections.Generic.List<string> ModifiedColumns
+		public System.Collections.Generic.List<string> ModifiedColumns
 		{
 			get { return this.Entity.es.ModifiedColumns; }
 			set { this.Entity.es.ModifiedColumns.AddRange(value); }

@@ -365,7 +365,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		/// Setter appends rather than replaces, so applying it twice duplicates column names in the
 		/// list.
 		/// </summary>
-		private System.Collections.Generic.List<string> ModifiedColumns
+		public System.Collections.Generic.List<string> ModifiedColumns
 		{
 			get
 			{ 

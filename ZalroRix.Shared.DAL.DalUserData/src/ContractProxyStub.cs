@@ -223,7 +223,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			set { TheRowState = value;}
 		}
 		
-		private List<string> ModifiedColumns
+		public List<string> ModifiedColumns
 		{
 			get { return this.Entity.es.ModifiedColumns; }
 			// Adds to the existing list and does not replace it; a null value throws.

@@ -1128,7 +1128,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		/// The setter appends to the entity's list and never replaces it, so repeated assignment
 		/// accumulates duplicates.
 		/// </summary>
-		private System.Collections.Generic.List<string> ModifiedColumns
+		public System.Collections.Generic.List<string> ModifiedColumns
 		{ 
 			get
 			{

@@ -206,7 +206,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		/// <summary>
 		/// Gets or sets the entity's modified column list.
 		/// </summary>
-		private List<string> ModifiedColumns
+		public List<string> ModifiedColumns
 		{
 			get
 			{

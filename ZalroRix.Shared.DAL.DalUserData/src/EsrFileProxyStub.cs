@@ -285,7 +285,7 @@ public string esRowState
 
 #region ModifiedColumns
 
-	private List<string> ModifiedColumns
+	public List<string> ModifiedColumns
 	{
 		get
 		{

@@ -127,7 +127,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		/// The setter appends rather than replaces, so assigning the same list twice leaves
 		/// duplicate column names.
 		/// </summary>
-		List<string>  ModifiedColumns
+		public List<string>  ModifiedColumns
 		{
 			get
 			{

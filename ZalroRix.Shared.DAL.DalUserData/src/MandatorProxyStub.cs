@@ -353,7 +353,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			}
 		}
 		
-		private System.Collections.Generic.List<System.String> ModifiedColumns
+		public System.Collections.Generic.List<System.String> ModifiedColumns
 		{			
 			get 
 			{

@@ -271,7 +271,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		/// <summary>
 		/// Gets a List of strings of modified column names.
 		/// </summary>
-		private System.Collections.Generic.List<string> ModifiedColumns
+		public System.Collections.Generic.List<string> ModifiedColumns
 		{
 			get
 			{

@@ -275,7 +275,7 @@ public class Pain001FileProxyStub
 		}
 	}	
 	
-    private List<string> ModifiedColumns
+    public List<string> ModifiedColumns
     {
         get
         {

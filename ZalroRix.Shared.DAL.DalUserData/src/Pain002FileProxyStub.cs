@@ -134,7 +134,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			set { this.TheRowState = value; }
 		}
 
-        private List<string> ModifiedColumns
+        public List<string> ModifiedColumns
         {
             get
             {

@@ -181,7 +181,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				this.TheRowState = value;
 			}
 		}
-		private System.Collections.Generic.List<string> ModifiedColumns
+		public System.Collections.Generic.List<string> ModifiedColumns
 		{
 			get { return this.Entity.es.ModifiedColumns; }
 			set { this.Entity.es.ModifiedColumns.AddRange(value); }

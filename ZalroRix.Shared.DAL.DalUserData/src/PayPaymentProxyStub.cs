@@ -253,7 +253,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		}
 		
         
-		private List<string> ModifiedColumns
+		public List<string> ModifiedColumns
 		{
 			get
 			{

@@ -213,7 +213,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 	    /// <summary>
 	    /// Gets/Sets the ModifiedColumns collection.
 	    /// </summary>
-        private List<string> ModifiedColumns
+        public List<string> ModifiedColumns
 		{
 			get
 			{

@@ -1021,7 +1021,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
         /// <summary>
         /// Used internally to retrieved columns that have been marked as dirty.
         /// </summary>
-        List<string> ModifiedColumns
+        public List<string> ModifiedColumns
         {
             get { return this.Entity.es.ModifiedColumns; }
             // Names are appended to the existing list and never replace it, so any earlier entries

@@ -187,7 +187,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			}
 		}
 
-		private List<string> ModifiedColumns
+		public List<string> ModifiedColumns
 		{
 			get
 			{

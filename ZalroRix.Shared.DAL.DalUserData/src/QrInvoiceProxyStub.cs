@@ -334,7 +334,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		/// <summary>
 		/// The setter appends to the existing list rather than replacing it.
 		/// </summary>
-		private System.Collections.Generic.List<string> ModifiedColumns
+		public System.Collections.Generic.List<string> ModifiedColumns
 		{
 			get
 			{

@@ -141,7 +141,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			}
 		}
 
-		private List<string> ModifiedColumns
+		public List<string> ModifiedColumns
 		{
 			get { return this.Entity.es.ModifiedColumns; }
 			// The setter appends to the existing list rather than replacing it.

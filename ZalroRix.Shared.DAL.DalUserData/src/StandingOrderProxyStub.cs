@@ -850,7 +850,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
         /// <summary>
         /// The setter appends to the entity's existing list instead of replacing it.
         /// </summary>
-        private List<string> ModifiedColumns
+        public List<string> ModifiedColumns
         {
             get
             {

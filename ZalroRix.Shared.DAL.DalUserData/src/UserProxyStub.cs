@@ -290,7 +290,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		/// <summary>
 		/// Used internally.
 		/// </summary>
-		private List<String> ModifiedColumns
+		public List<String> ModifiedColumns
 		{
 			get
 			{

@@ -136,7 +136,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			}
 		}
 
-		private List<string> ModifiedColumns
+		public List<string> ModifiedColumns
 		{
 			get
 			{

@@ -201,10 +201,10 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		}
 
 		/// <summary>
-		/// This private member is not serialized by XmlSerializer, and the setter appends to the
+		/// Public, so XmlSerializer carries it; the setter appends to the
 		/// list rather than replacing it.
 		/// </summary>
-		private List<string> ModifiedColumns
+		public List<string> ModifiedColumns
 		{
 			get
 			{

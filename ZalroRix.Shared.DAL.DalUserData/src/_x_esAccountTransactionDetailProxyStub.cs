@@ -166,7 +166,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
         /// The setter appends to the existing list instead of replacing it, so an import
         /// accumulates names.
         /// </summary>
-        private List<string> ModifiedColumns
+        public List<string> ModifiedColumns
         {
             get {return this.Entity.es.ModifiedColumns; }
             set {this.Entity.es.ModifiedColumns.AddRange(value);}  

@@ -810,7 +810,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		/// <summary>
 		/// Used internally by EntitySpaces.
 		/// </summary>
-		private List<string> ModifiedColumns
+		public List<string> ModifiedColumns
 		{
 			get { return Entity.es.ModifiedColumns; }
 			// The setter appends to the entity's existing list rather than replacing it, so

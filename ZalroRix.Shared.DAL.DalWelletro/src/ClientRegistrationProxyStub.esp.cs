@@ -152,7 +152,7 @@ namespace ZalroRix.Shared.DAL.DalWelletro
 		}
 		#endregion
 		#region ModifiedColumns
-		private List<string>	ModifiedColumns
+		public List<string>	ModifiedColumns
 		{
 			get
 			{

@@ -73,6 +73,26 @@ namespace ZalroRix.Shared.DAL.Tests
         }
 
         [Fact]
+        public void A_payment_list_sent_with_its_changed_columns_only_clears_a_flag_set_to_null()
+        {
+            var list = new PaymentList(KindOfDB.UserData, DbOpenMode.ReadWrite);
+            list.AddNew();
+            list.PaymentListId = Guid.NewGuid();
+            list.Name = "Löhne";
+            list.MandatorId = 1;
+            list.Flag = 2;
+            list.Save();
+            list.Flag = null;
+
+            PaymentList copy = RoundTrip(new PaymentListProxyStub(list, true));
+            ZalroRix.Shared.DAL.DalShared.DalDBManager.SetConnectionString(copy.es.Connection, KindOfDB.UserData, DbOpenMode.ReadWrite);
+            copy.Save();
+            var stored = new PaymentList(KindOfDB.UserData);
+            Assert.True(stored.LoadByPrimaryKey(list.PaymentListId.Value));
+            Assert.Null(stored.Flag);
+        }
+
+        [Fact]
         public void A_standing_order_stub_carries_its_first_and_last_time_apart_from_the_periods()
         {
             var order = new StandingOrder();
