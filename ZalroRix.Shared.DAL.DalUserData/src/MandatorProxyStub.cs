@@ -55,7 +55,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		}
 
 		/// <summary>
-		/// With dirtyColumnsOnly set, every getter except MandatorId returns null (or Guid.Empty)
+		/// With dirtyColumnsOnly set, every getter except MandatorId returns null
 		/// unless that column appears in ModifiedColumns, which keeps serialized payloads down to
 		/// changed values.
 		/// </summary>
@@ -317,16 +317,14 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			}
 		}
 		
-		public Guid Id
+		public Guid? Id
 		{
 			get
 			{
-				// Reads Id.Value, so this throws when the column is included but the entity's Id
-				// is null. Guid.Empty is returned only when the column is excluded.
 				if(IncludeColumn("Id"))
-					return this.Entity.Id.Value;
+					return this.Entity.Id;
 				else
-					return Guid.Empty;
+					return null;
 			}
 			
 			set

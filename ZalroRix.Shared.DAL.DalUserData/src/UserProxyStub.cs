@@ -198,18 +198,16 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		/// <summary>
 		/// Maps to User.Id
 		/// </summary>
-		public System.Guid Id
+		public System.Nullable<System.Guid> Id
 		{
 			get
 			{
 				if(this.IncludeColumn(UserMetadata.ColumnNames.Id))
 				{
-					// This throws when the entity's Id is null. Excluded columns give Guid.Empty
-					// rather than null.
-					return this.Entity.Id.Value;
+					return this.Entity.Id;
 				}
 
-				return Guid.Empty;
+				return null;
 			}
 			set { this.Entity.Id = value; }
 		}
@@ -257,15 +255,14 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			{
 				if(this.IncludeColumn(UserMetadata.ColumnNames.OTPWOptions))
 				{
-					// The enum is cast to Int32 for serialization. An excluded column yields 0,
-					// not null, so a reader cannot tell "excluded" apart from options 0.
+					// The enum is cast to Int32 for serialization.
 					return (System.Int32)this.Entity.OTPWOptions;
 				}
 
-				return 0;			
+				return null;			
 			}
-			// This throws on a null value, because .Value is read before the cast to the enum.
-			set { this.Entity.OTPWOptions = (ZalroRix.Shared.Core.OnetimePasswordOptions)value.Value; }
+			// A null value, sent when the column is left out, keeps the entity's options.
+			set { if (value.HasValue) this.Entity.OTPWOptions = (ZalroRix.Shared.Core.OnetimePasswordOptions)value.Value; }
 		}
 		
 		#endregion	

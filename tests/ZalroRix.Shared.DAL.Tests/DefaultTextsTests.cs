@@ -109,6 +109,25 @@ namespace ZalroRix.Shared.DAL.Tests
         }
 
         [Fact]
+        public void A_user_sent_with_its_changed_columns_only_keeps_its_id_and_one_time_password_options()
+        {
+            var user = new User(KindOfDB.MasterDB, DbOpenMode.ReadWrite);
+            user.Name = "Muster";
+            user.Id = Guid.NewGuid();
+            user.OTPWOptions = OnetimePasswordOptions.Login;
+            user.Save();
+            user.Description = "Buchhaltung";
+
+            User copy = RoundTrip(new UserProxyStub(user, true));
+            ZalroRix.Shared.DAL.DalShared.DalDBManager.SetConnectionString(copy.es.Connection, KindOfDB.MasterDB, DbOpenMode.ReadWrite);
+            copy.Save();
+            User stored = User.Load(user.UserId.Value);
+            Assert.Equal("Buchhaltung", stored.Description);
+            Assert.Equal(user.Id, stored.Id);
+            Assert.Equal(OnetimePasswordOptions.Login, stored.OTPWOptions);
+        }
+
+        [Fact]
         public void SetProperty_with_null_clears_the_mandator()
         {
             var category = new MainCategory();
