@@ -618,7 +618,7 @@ namespace ZalroRix.Shared.DAL.DalShared
 
         #region Data Properties
 
-        private List<string> ModifiedColumns
+        public List<string> ModifiedColumns
         {
             get { return this.Entity.es.ModifiedColumns; }
             // The setter appends to the existing list instead of replacing it, so columns already

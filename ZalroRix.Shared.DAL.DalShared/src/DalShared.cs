@@ -576,7 +576,7 @@ namespace ZalroRix.Shared.DAL.DalShared
 			set { TheRowState = value; }
 		}
 
-		private List<string> ModifiedColumns
+		public List<string> ModifiedColumns
 		{
 			get { return this.Entity.es.ModifiedColumns; }
 			// The setter adds to the existing list instead of replacing it, so deserializing twice

@@ -184,7 +184,7 @@ namespace ZalroRix.Shared.DAL.DalShared
 			}
 		}
 						
-		private List<string> ModifiedColumns
+		public List<string> ModifiedColumns
 		{
 			get { return this.Entity.es.ModifiedColumns; }
 			// Adds to the existing list rather than replacing it, so names already recorded are

@@ -561,7 +561,7 @@ namespace ZalroRix.Shared.DAL.DalShared
 		/// The setter appends to the entity's existing list rather than replacing it, so names
 		/// already present stay and repeats are added again.
 		/// </summary>
-		private List<String> ModifiedColumns
+		public List<String> ModifiedColumns
 		{
 			get
 			{

@@ -313,7 +313,7 @@ namespace ZalroRix.Shared.DAL.DalShared
 			set { this.TheRowState = value; }
 		}
 
-		private List<string> ModifiedColumns
+		public List<string> ModifiedColumns
 		{
 			get { return this.Entity.es.ModifiedColumns; }
 			// The setter appends to the existing list and does not replace it, so assigning the

@@ -119,7 +119,7 @@ namespace ZalroRix.Shared.DAL.DalShared
 			}
 		}
 
-		List<string> ModifiedColumns
+		public List<string> ModifiedColumns
 		{
 			get
 			{

@@ -308,7 +308,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		/// <summary>
 		///  Used internally by DataBinding and Xml Serialization
 		/// </summary>
-		private List<string> ModifiedColumns
+		public List<string> ModifiedColumns
 		{
 			get { return this.Entity.es.ModifiedColumns; }
 			// The setter appends to the entity's existing list and does not replace it. Setting it

@@ -134,7 +134,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		}
 
 		#region ModifiedColumns
-		private List<string> ModifiedColumns
+		public List<string> ModifiedColumns
 		{
 			get { return this.Entity.es.ModifiedColumns; }
 			// The setter appends rather than replaces, so deserializing twice onto the same entity

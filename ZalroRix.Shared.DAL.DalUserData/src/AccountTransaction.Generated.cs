@@ -791,7 +791,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			}
 		}
 
-		private List<string> ModifiedColumns
+		public List<string> ModifiedColumns
 		{
 			get
 			{

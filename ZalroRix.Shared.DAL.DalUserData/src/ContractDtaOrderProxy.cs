@@ -151,7 +151,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 
 		#region Private Properties
 
-		private List<string> ModifiedColumns
+		public List<string> ModifiedColumns
         {
 			get
 			{

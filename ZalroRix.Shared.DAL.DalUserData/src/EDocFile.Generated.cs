@@ -797,7 +797,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		
 		#region Private Helpers
 		
-		private List<string> ModifiedColumns
+		public List<string> ModifiedColumns
 		{
 			get { return this.Entity.es.ModifiedColumns; }
 			// The setter appends to the entity's list rather than replacing it.

@@ -220,7 +220,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			set { this.TheRowState = value; }
 		}
 		
-		private List<string> ModifiedColumns
+		public List<string> ModifiedColumns
 		{
 			get { return this.Entity.es.ModifiedColumns; }
 			// Assigning adds to the existing modified list rather than replacing it.

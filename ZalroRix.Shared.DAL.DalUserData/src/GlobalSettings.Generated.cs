@@ -168,7 +168,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		/// Returns an Entity's Modified Columns
 		/// </summary>
 		/// <value>The Modified Columns.</value>
-		private List<string> ModifiedColumns
+		public List<string> ModifiedColumns
 		{
 			get
 			{ 

@@ -192,7 +192,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		/// Gets or sets the associated esEntity.ModifiedColumns property. This is used for Serialization.
 		/// </summary>
 		/// <value>An esEntity ModifiedColumns object.</value>
-		private System.Collections.Generic.List<string> ModifiedColumns
+		public System.Collections.Generic.List<string> ModifiedColumns
 		{
 			get
 			{

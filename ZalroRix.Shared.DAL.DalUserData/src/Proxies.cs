@@ -1074,7 +1074,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		/// The setter appends to the entity's existing list rather than replacing it, so assigning
 		/// the same names twice leaves duplicates.
 		/// </summary>
-		private List<string> ModifiedColumns
+		public List<string> ModifiedColumns
 		{
 			get
 			{

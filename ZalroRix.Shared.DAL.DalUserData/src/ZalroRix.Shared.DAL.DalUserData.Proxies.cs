@@ -138,7 +138,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			}
 		}
 		
-		private List<string> ModifiedColumns
+		public List<string> ModifiedColumns
 		{
 			get
 			{
@@ -1073,7 +1073,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			}
 		}
 		
-		private List<string> ModifiedColumns
+		public List<string> ModifiedColumns
 		{
 			get
 			{

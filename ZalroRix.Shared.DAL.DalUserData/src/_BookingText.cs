@@ -545,7 +545,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		
 		#region Collections and ExtraColumns
 
-        private List<string> ModifiedColumns
+        public List<string> ModifiedColumns
         {
             get
             {

@@ -205,7 +205,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		/// The setter appends to the existing list rather than replacing it, so names already
 		/// present stay and duplicates are possible.
 		/// </summary>
-		private System.Collections.Generic.List<string> ModifiedColumns
+		public System.Collections.Generic.List<string> ModifiedColumns
         {
             get
             {

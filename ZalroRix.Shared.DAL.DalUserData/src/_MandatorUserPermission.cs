@@ -121,7 +121,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			}
 		}
 
-		private System.Collections.Generic.List<string> ModifiedColumns
+		public System.Collections.Generic.List<string> ModifiedColumns
 		{
 			get
 			{

@@ -597,7 +597,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 
 		#region Private Methods
 		
-		private List<string> ModifiedColumns
+		public List<string> ModifiedColumns
 		{
 			get
 			{

@@ -613,7 +613,7 @@ namespace ZalroRix.Shared.DAL.DalWelletro
 
 		#region Collections Property
 		
-		private List<String> ModifiedColumns
+		public List<String> ModifiedColumns
 		{
 			get	{ return this.Entity.es.ModifiedColumns; }
 			// Setting appends to the existing list rather than replacing it, so duplicates are
