@@ -142,6 +142,41 @@ namespace ZalroRix.PaymentComponents.PCPayments.Tests
             Assert.True(payment.DueDate >= DateTime.Today);
         }
 
+        /// <summary>Another account of the mandator, as the account dialog saves it.</summary>
+        private Guid AddOwnAccount(string iban, DebitAccountType type, string clearing, string currency)
+        {
+            Guid account = Account.InsertAccount(KindOfDB.UserData, iban, type, "", clearing, currency + "-Konto",
+                new Shared.Core.StructuredAddress.StructuredAddress { Name = "Muster AG", StreetName = "Bahnhofstrasse", BuildingNumber = "1", PostCode = "8001", TownName = "Zuerich", CountryCode = "CH" }, currency, "");
+            AccountPerMandator.BindAccountPerMandator(account, data.MandatorId, true);
+            return account;
+        }
+
+        [Fact]
+        public void Standing_order_transfer_keeps_the_clearing_number_of_the_beneficiary_account()
+        {
+            // A monthly transfer to the mandator's savings account at another bank (clearing 762), opened and confirmed.
+            AddOwnAccount("CH9300762011623852957", DebitAccountType.Bank, "762", "CHF");
+            Guid id = StandingOrder.UpdateStandingOrder(new StandingOrderCreateOrUpdateParam
+            {
+                PaymentType = Constants.PaymentType.AccountTransfer, AccountId = data.DebitAccount, Amount = 300m, Currency = "CHF",
+                BenAccount = "CH9300762011623852957", BankBC = 762, Description = "Sparen", Active = true, FirstTime = DateTime.Today,
+                Period = Period.MONTHLY, Flags = 0, Abroad = false,
+                BeneficiaryAddress = new Shared.Core.StructuredAddress.StructuredAddress { Name = "Muster AG", TownName = "Zuerich", PostCode = "8001", CountryCode = "CH" },
+            });
+            Dialogs.UseThisThread();
+
+            using (var dlg = new DlgStandingOrderAccountTransfer(id, Guid.Empty))
+            {
+                dlg.Show();
+                Dialogs.Find<GlassButton>(dlg, "btnOK").PerformClick();
+                Assert.Equal(DialogResult.OK, dlg.DialogResult);
+            }
+
+            StandingOrder order = StandingOrder.Get(id);
+            Assert.True(order.Query.Load());
+            Assert.Equal(762, order.BankBC);
+        }
+
         [Theory]
         [InlineData("2026-01-31", "2026-03-01", "2026-03-31")]
         [InlineData("2026-01-31", "2026-04-05", "2026-04-30")]

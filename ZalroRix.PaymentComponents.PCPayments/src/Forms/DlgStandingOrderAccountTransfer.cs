@@ -258,7 +258,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
         createParam.Bookingtext = cbBookingtexts1.Text;
         createParam.Amount = StringEx.ToDecimal(tbBetrag1.Text, 0.0m);
         createParam.BenAccount = IBANFunc.TransferFormat(tbBankkonto.Text);
-        createParam.BankBC = StringEx.ToInteger(debitAccount.Bc);
+        createParam.BankBC = StringEx.ToInteger(lblBCNumber.Text);
         createParam.Message = tbMessage.Text;
         createParam.Currency = currency;
         createParam.Flags = (int)paymentFlag;
