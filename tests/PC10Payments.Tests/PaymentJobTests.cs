@@ -12,6 +12,7 @@ using ZalroRix.PaymentComponents.PCAccounts.Forms;
 using ZalroRix.Shared.Core;
 using ZalroRix.Shared.DAL.DalUserData;
 using ZalroRix.Shared.GUI.Controls;
+using ZalroRix.Shared.GUI.Controls.TextBoxes;
 
 namespace ZalroRix.PaymentComponents.PCPayments.Tests
 {
@@ -175,6 +176,30 @@ namespace ZalroRix.PaymentComponents.PCPayments.Tests
             StandingOrder order = StandingOrder.Get(id);
             Assert.True(order.Query.Load());
             Assert.Equal(762, order.BankBC);
+        }
+
+        [Fact]
+        public void Wir_standing_order_dialog_on_a_payment_list_entry_saves_the_entry()
+        {
+            Guid wir = AddOwnAccount("CH5608391000012345678", DebitAccountType.WIR, "8391", "CHW");
+            Guid list = PaymentList.UpdateList(Guid.Empty, "Monatsende", "", "", "", false);
+            Guid item = PaymentListItem.UpdatwelleTro(Guid.Empty, list, Constants.PaymentType.WIR, wir, null, "Miete", null,
+                new Shared.Core.StructuredAddress.StructuredAddress { Name = "Hans Meier", TownName = "Bern", PostCode = "3000", CountryCode = "CH" },
+                "WIR-ESR", "", "", "", "CHW", "100", "", "", PaymentFlag.None, false, "", "", "", "");
+            Dialogs.UseThisThread();
+
+            using (var dlg = new DlgStandingOrderWIR(item, list))
+            {
+                dlg.Show();
+                Dialogs.Find<TBBetrag>(dlg, "tbBetrag1").Betrag = 250;
+                Dialogs.Find<GlassButton>(dlg, "btnOK").PerformClick();
+                Assert.Equal(DialogResult.OK, dlg.DialogResult);
+                Assert.Equal(item, dlg.AffectedDSN);
+            }
+
+            var saved = new PaymentListItem(KindOfDB.UserData);
+            Assert.True(saved.LoadByPrimaryKey(item));
+            Assert.Equal(250m, saved.Amount);
         }
 
         [Theory]

@@ -247,8 +247,8 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
       currency = GetCurrency();
 
       PerformanceLog("btnOK_Click", "Before saving payment");
-      // In payment-list mode nothing is saved here, so affectedDSN keeps its earlier value and the
-      // checks below work with that.
+      // In payment-list mode the list item opened (modifiedStandingOrderId) is saved instead of a
+      // standing order.
       if (!PaymentListMode)
       {
         StandingOrderCreateOrUpdateParam createParam = new StandingOrderCreateOrUpdateParam();
@@ -265,6 +265,13 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
         createParam.Abroad = false;
         UpdateStandingOrderParam(createParam);
         affectedDSN = StandingOrder.UpdateStandingOrder(createParam);
+      }
+      else
+      {
+        affectedDSN = PaymentListItem.UpdatwelleTro(modifiedStandingOrderId, PaymentListId, paymentType, debitAccountId, null, cbBookingtexts1.Text,
+          null, _beneficiaryAddress, IBANFunc.TransferFormat(tbBankkonto.Text), lblBCNumber.Text, string.Empty, string.Empty, currency, tbBetrag1.Text,
+          string.Empty, tbMessage.Text, paymentFlag, false, string.Empty, string.Empty,
+          chbFibu.Checked ? fibudata.lGegenkonto.ToString() : string.Empty, chbFibu.Checked ? fibudata.lSplitkonto[0].ToString() : string.Empty);
       }
       PerformanceLog("btnOK_Click", "Saving payment done");
 

@@ -216,8 +216,16 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
 				this.UpdateStandingOrderParam(standingOrderCreateOrUpdateParam);
 				this.affectedDSN = StandingOrder.UpdateStandingOrder(standingOrderCreateOrUpdateParam);
 			}
-			// In payment list mode nothing is saved here, so affectedDSN must already have been
-			// set elsewhere. An empty Guid is treated as a failed save.
+			else
+			{
+				// In payment list mode the list item opened (modifiedStandingOrderId) is saved.
+				this.affectedDSN = PaymentListItem.UpdatwelleTro(this.modifiedStandingOrderId, base.PaymentListId, paymentType, selectedAccountId, null,
+					this.cbBookingtexts1.Text, this._bankAddress, this._beneficiaryAddress, IBANFunc.TransferFormat(benAccount), bankClearing, account,
+					string.Empty, this.radioButton1.Checked ? "CHF" : "EUR", this.tbBetrag1.Text, string.Empty, this.tbMessage.Text, paymentFlag, false,
+					string.Empty, string.Empty,
+					chbFibu.Checked ? fibudata.lGegenkonto.ToString() : string.Empty, chbFibu.Checked ? fibudata.lSplitkonto[0].ToString() : string.Empty);
+			}
+			// An empty Guid is treated as a failed save.
 			if (this.affectedDSN == Guid.Empty)
 			{
 				MessageBox.Show(string.Format("{0}\n{1}", Strings.String5, UserContext.Instance.LastErrorMessage), null, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);

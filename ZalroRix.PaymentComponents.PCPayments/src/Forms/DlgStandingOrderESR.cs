@@ -312,9 +312,18 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
 
 				this.affectedDSN = StandingOrder.UpdateStandingOrder(param);
 			}
+			else
+			{
+				// In payment list mode the list item opened (modifiedStandingOrderId) is saved; the
+				// reference only when one was typed, as Validate lets it be empty there.
+				this.affectedDSN = PaymentListItem.UpdatwelleTro(this.modifiedStandingOrderId, this.PaymentListId, paymentType, selectedAccountID, null,
+					cbBookingtexts1.Text, _bankAddress, _beneficiaryAddress, tbesrTeilnehmer1.TransferFormat(), string.Empty, string.Empty, string.Empty,
+					currency, tbBetrag1.Text, tbReferenz1.Text.Trim().Length > 0 ? tbReferenz1.TransferFormat(tbesrTeilnehmer1.Text) : string.Empty,
+					string.Empty, checkBoxUseInBalance.Checked ? PaymentFlag.UseInBalance : PaymentFlag.None, false, string.Empty, string.Empty,
+					chbFibu.Checked ? fibudata.lGegenkonto.ToString() : string.Empty, chbFibu.Checked ? fibudata.lSplitkonto[0].ToString() : string.Empty);
+			}
 
-			// In payment list mode nothing is saved above, so this check uses whatever value
-			// affectedDSN already holds. An empty id stops the dialog with the last error message.
+			// An empty id stops the dialog with the last error message.
 			if (this.affectedDSN == Guid.Empty)
 			{
 				MessageBox.Show(string.Format("{0}\n{1}", Strings.String5, UserContext.Instance.LastErrorMessage), null, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);

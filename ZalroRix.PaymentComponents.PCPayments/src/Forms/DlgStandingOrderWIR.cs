@@ -232,9 +232,18 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
 
                 affectedDSN = StandingOrder.UpdateStandingOrder(par);
             }
+            else
+            {
+                // In payment-list mode the entry is the list item opened (modifiedStandingOrderId),
+                // written to its list as DlgWIR writes one.
+                affectedDSN = PaymentListItem.UpdatwelleTro(modifiedStandingOrderId, PaymentListId, PaymentType.WIR, debitAccountId, null,
+                    cbBookingtexts1.Text, null, _beneficiaryAddress, "WIR-ESR", string.Empty, string.Empty, string.Empty, this.GetCurrency(),
+                    tbBetrag1.Text, tbReferenz1.Text.Trim().Length > 0 ? tbReferenz1.TransferFormat(String.Empty) : string.Empty, string.Empty,
+                    checkBoxUseInBalance.Checked ? PaymentFlag.BalanceIsToBeUsed : PaymentFlag.None, false, string.Empty, string.Empty,
+                    chbFibu.Checked ? fibudata.lGegenkonto.ToString() : string.Empty, chbFibu.Checked ? fibudata.lSplitkonto[0].ToString() : string.Empty);
+            }
 
-            // In payment-list mode no standing order is written here, so affectedDSN keeps
-            // whatever value it had before; saving goes on only if that value is not empty.
+            // An empty id means the standing order or the list item was not saved.
             if (affectedDSN == Guid.Empty)
             {
                 MessageBox.Show(string.Format("{0}\n{1}", Strings.String5, UserContext.Instance.LastErrorMessage), null, MessageBoxButtons.OK, MessageBoxIcon.Warning);
