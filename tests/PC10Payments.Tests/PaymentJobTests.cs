@@ -153,6 +153,30 @@ namespace ZalroRix.PaymentComponents.PCPayments.Tests
         }
 
         [Fact]
+        public void Debit_account_search_of_a_domestic_standing_order_leaves_out_euro_accounts()
+        {
+            // A euro account with a Swiss IBAN; the orange-slip standing order offers domestic debit accounts only.
+            AddOwnAccount("CH0900483012345678011", DebitAccountType.EuroAccount, "483", "EUR");
+            Dialogs.UseThisThread();
+            string[] listed = null;
+            dialogs.On<PCPayments.Forms.DlgSelectDebitAccount>(select =>
+            {
+                listed = Dialogs.Find<DataListView>(select, "listViewDataSet").Items.Cast<ListViewItem>()
+                    .Select(i => string.Join(" ", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text))).ToArray();
+                select.DialogResult = DialogResult.Cancel;
+            });
+
+            using (var dlg = new DlgStandingOrderESR(PaymentsData.DebitIban, "", 0, "CHF", Guid.Empty, "", "", false))
+            {
+                dlg.Show();
+                Dialogs.Find<Button>(dlg, "btnSelectDebitAccount").PerformClick();
+            }
+
+            Assert.Contains(listed, l => l.Contains("CH63 0048 3012 3456 7800 9"));
+            Assert.DoesNotContain(listed, l => l.Contains("CH09 0048 3012 3456 7801 1"));
+        }
+
+        [Fact]
         public void Standing_order_transfer_keeps_the_clearing_number_of_the_beneficiary_account()
         {
             // A monthly transfer to the mandator's savings account at another bank (clearing 762), opened and confirmed.

@@ -176,8 +176,9 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
 
                 case DebitAccountType.NoSepaNoInternational:
                     acct.Where(acct.Type != (int)DebitAccountType.Cash);
+                    acct.Where(acct.Type != (int)DebitAccountType.EuroAccount);
                     // Both Like terms are joined by OR into one condition, so any number starting
-                    // with LI or CH passes, together with the type condition above.
+                    // with LI or CH passes, together with the type conditions above.
                     acct.Where(acct.Number.Like("LI%") | acct.Number.Like("CH%"));
                     break;
             }
