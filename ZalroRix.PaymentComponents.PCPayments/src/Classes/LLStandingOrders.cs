@@ -116,6 +116,10 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
           }
 
           ll1.Fields.Add("TypeImage", imageList.Images[imageIndex]);
+          // A standing order carries no approvers: the approver fields the designer offers print
+          // empty.
+          ll1.Fields.Add("Visum1", string.Empty);
+          ll1.Fields.Add("Visum2", string.Empty);
 
           // Blank or whitespace-only address lines print as empty text rather than as their raw
           // value.
