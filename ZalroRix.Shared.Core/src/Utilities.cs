@@ -424,6 +424,48 @@ namespace ZalroRix.Shared.Core
             }
         }
 
+        /// <summary>
+        /// The stored form of a user password: 16 random salt bytes followed by 20 bytes of PBKDF2 (HMAC-SHA256,
+        /// 100000 rounds) over the password, as 48 Base64 characters (the User table's PasswordHash holds 50).
+        /// </summary>
+        public static string GetPasswordHashString(string password)
+        {
+            byte[] salt = new byte[16];
+            using (var rng = new RNGCryptoServiceProvider())
+            {
+                rng.GetBytes(salt);
+            }
+            return Convert.ToBase64String(salt.Concat(GetPasswordHash(password, salt)).ToArray());
+        }
+
+        /// <summary>
+        /// Whether the password gives the stored hash: the form of GetPasswordHashString, or the unsalted
+        /// GetMd5HashString (32 characters) that user databases of older versions hold.
+        /// </summary>
+        public static bool VerifyPasswordHash(string password, string passwordHash)
+        {
+            if (passwordHash == null || passwordHash.Length != 48)
+            {
+                return GetMd5HashString(password) == passwordHash;
+            }
+            byte[] stored = Convert.FromBase64String(passwordHash);
+            byte[] hash = GetPasswordHash(password, stored.Take(16).ToArray());
+            int difference = 0;
+            for (int i = 0; i < hash.Length; i++)
+            {
+                difference |= hash[i] ^ stored[16 + i];
+            }
+            return difference == 0;
+        }
+
+        private static byte[] GetPasswordHash(string password, byte[] salt)
+        {
+            using (var pbkdf2 = new Rfc2898DeriveBytes(password, salt, 100000, HashAlgorithmName.SHA256))
+            {
+                return pbkdf2.GetBytes(20);
+            }
+        }
+
 
         public static void MoveSelectedListBoxItems(ListBox lbSource, ListBox lbDest)
         {

@@ -110,6 +110,28 @@ namespace ZalroRix.Shared.GUI.Tests
             Assert.Equal("Geheim!1", UserContext.Instance.UserPassword);
         }
 
+        /// <summary>The salted hash a password gets now logs in, and so does the MD5 hash of an older version's user database.</summary>
+        [Fact]
+        public void Login_accepts_the_salted_password_hash_and_the_md5_hash_of_older_user_databases()
+        {
+            int userId = AddUserWithMandator("anna", "Geheim!1");
+            foreach (string hash in new[] { ZalroRix.Shared.Core.Utilities.GetPasswordHashString("Geheim!1"), ZalroRix.Shared.Core.Utilities.GetMd5HashString("Geheim!1") })
+            {
+                User user = User.Load(userId, DbOpenMode.ReadWrite);
+                user.PasswordHash = hash;
+                user.Save();
+                UserContext.Instance.UserName = null;
+
+                using (var dlg = new DlgLoginUser(false, true))
+                using (new DialogScript((typeof(DlgLoginUser), f => { Type(f, "textBox1", "anna"); Type(f, "textBox2", "Geheim!1"); Click(f, "btnOK"); })))
+                {
+                    Assert.Equal(DialogResult.OK, dlg.ShowDialog());
+                }
+
+                Assert.Equal("anna", UserContext.Instance.UserName);
+            }
+        }
+
         [Fact]
         public void Mandator_choice_makes_the_chosen_mandator_the_current_one()
         {

@@ -261,13 +261,8 @@ namespace ZalroRix.Shared.GUI.Forms
 		private bool ValidateUserPassword(string passwordHash, string password)
 		{	// check for correct password ...
 
-			string passwordHashInput = string.Empty;
-			if (!string.IsNullOrEmpty(password))
-			{
-				passwordHashInput = Utilities.GetMd5HashString(password);
-			}
-
-			if (passwordHashInput != passwordHash)
+			// an empty password matches only an empty hash; any other is checked against the salted form, or the MD5 of older user databases
+			if (string.IsNullOrEmpty(password) ? passwordHash.Length != 0 : ! Utilities.VerifyPasswordHash(password, passwordHash))
 			{
 				return false;
 			}
