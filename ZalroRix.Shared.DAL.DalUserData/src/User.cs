@@ -76,7 +76,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
                 user.Description = strDescription;
                     
                 if (bResetPassword)
-                    user.PasswordHash = strPW.Trim().Length == 0 ? null : Utilities.GetMd5HashString(strPW.Trim());
+                    user.PasswordHash = strPW.Trim().Length == 0 ? null : Utilities.GetPasswordHashString(strPW.Trim());
 
                 user.Type = isAdmin ? 1 : 0;
 
@@ -99,7 +99,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
                 user.AddNew();
                 user.Name = strName;
                 user.Description = strDescription;
-                user.PasswordHash = strPW.Trim().Length == 0 ? null : Utilities.GetMd5HashString(strPW.Trim());
+                user.PasswordHash = strPW.Trim().Length == 0 ? null : Utilities.GetPasswordHashString(strPW.Trim());
                 user.Type = isAdmin ? 1 : 0;
                 user.Id = Guid.NewGuid();
                 user.Save();
@@ -291,7 +291,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
                 if (!user.LoadByPrimaryKey(userId))
                     return false;
 
-                user.PasswordHash = password.Length == 0 ? null : Utilities.GetMd5HashString(password);
+                user.PasswordHash = password.Length == 0 ? null : Utilities.GetPasswordHashString(password);
                 user.Save();
 
                 return true;

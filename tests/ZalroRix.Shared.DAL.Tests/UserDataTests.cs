@@ -111,6 +111,18 @@ namespace ZalroRix.Shared.DAL.Tests
             Assert.Null(Payment.Get(paymentId));
         }
 
+        /// <summary>A password is stored salted: two users given the same one get different hashes, and each one checks.</summary>
+        [Fact]
+        public void The_same_password_is_stored_as_a_different_salted_hash_for_each_user()
+        {
+            Assert.True(User.InsertUser("anna", string.Empty, "Geheim!1", false) > 0);
+            Assert.True(User.SetUserPassword(User.InsertUser("bert", string.Empty, string.Empty, false), "Geheim!1"));
+            string anna = User.GetPasswordHashFromUsername("anna"), bert = User.GetPasswordHashFromUsername("bert");
+
+            Assert.NotEqual(anna, bert);
+            Assert.True(Utilities.VerifyPasswordHash("Geheim!1", anna) && Utilities.VerifyPasswordHash("Geheim!1", bert));
+        }
+
         /// <summary>A statement names the account by its Swiss IBAN, while the account is stored with its clearing and formatted number.</summary>
         [Fact]
         public void A_swiss_iban_finds_the_account_stored_with_clearing_and_formatted_number()

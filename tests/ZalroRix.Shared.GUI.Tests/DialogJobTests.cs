@@ -179,7 +179,7 @@ namespace ZalroRix.Shared.GUI.Tests
             }
 
             Assert.True(keptOpen);
-            Assert.Equal(ZalroRix.Shared.Core.Utilities.GetMd5HashString("Neu!2345"), User.GetPasswordHashFromUsername("anna"));
+            Assert.True(ZalroRix.Shared.Core.Utilities.VerifyPasswordHash("Neu!2345", User.GetPasswordHashFromUsername("anna")));
         }
 
         [Fact]
