@@ -1795,9 +1795,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				{
 					// use Linq to order the collection
 					PaymentCollection ordered = new PaymentCollection();
-					// Sorted newest due date first. The ordered collection has no connection
+					// Sorted earliest due date first. The ordered collection has no connection
 					// settings of its own and is only used for reading.
-					foreach (Payment p in payments.OrderByDescending(p => p.DueDate))
+					foreach (Payment p in payments.OrderBy(p => p.DueDate))
 					{
 						ordered.Add(p);
 					}

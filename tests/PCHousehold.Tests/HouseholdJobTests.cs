@@ -133,6 +133,36 @@ namespace ZalroRix.PaymentComponents.PCHousehold.Tests
         }
 
         [Fact]
+        public void Liquidity_pane_counts_each_future_payment_from_its_own_due_day_on()
+        {
+            // Two payments of the private account marked for the balance forecast, as the payment dialogs save them.
+            foreach (var due in new[] { Tuple.Create(DateTime.Today, 300m), Tuple.Create(DateTime.Today.AddMonths(1), 500m) })
+            {
+                var payment = new Payment(KindOfDB.UserData, DbOpenMode.ReadWrite);
+                payment.AddNew();
+                payment.PaymentId = Guid.NewGuid();
+                payment.PaymentType = (short)Constants.PaymentType.AccountTransfer;
+                payment.Flag = (int)PaymentFlag.UseInHousehold;
+                payment.AccountId = data.Private;
+                payment.BenAccount = "CH4431999123000889012";
+                payment.Currency = "CHF";
+                payment.Abroad = false;
+                payment.MandatorId = UserContext.Instance.CurrentMandatorId;
+                payment.Amount = due.Item2;
+                payment.DueDate = due.Item1;
+                payment.Save();
+            }
+
+            Select("NodeLiquidity");
+
+            RadChartView chart = Find<LiquidityView>(view, "liquidityView1").Controls.OfType<RadChartView>().Single();
+            var planning = chart.Series[2].DataPoints.Cast<CategoricalDataPoint>().Select(p => p.Value).ToList();
+            // Between the two due days only the first payment is gone; the chart ends after the second.
+            Assert.Contains(-300, planning);
+            Assert.Equal(-800, planning.Last());
+        }
+
+        [Fact]
         public void Cash_pooling_transfers_the_excess_over_the_upper_amount_to_the_target_account()
         {
             // The limits as the dialog stores them: the savings account is the target.
