@@ -211,12 +211,12 @@ namespace ZalroRix.NovaCloud.NAXBusinessLogic.Services.DownloadService
                         ChangeTypes changeType = accountTransactionDto.Operation.ToChangeTypes();
                         if (localAccountTransaction != null)
                         {
-                            // A remote delete of a locally changed record becomes a Conflict. A
+                            // A remote delete of a locally changed record becomes ConflictDeletedInRemoteDB. A
                             // non-delete with identical properties keeps the remote change type,
                             // or becomes NoChange under a forced sync. Any
                             // property difference becomes
                             // ModifiedWithNoNovaPayLinkInTheTransactionDetails.
-                            changeType = changeType == ChangeTypes.DeletedRemoteDB ? ChangeTypes.Conflict :
+                            changeType = changeType == ChangeTypes.DeletedRemoteDB ? ChangeTypes.ConflictDeletedInRemoteDB :
                                 (accountTransactionDto.Operation != DatabaseOperationType.Delete &&
                                     cloudAccountTransaction.HaveSameProperties(localAccountTransaction)) ?
                                         (ForceSyncAllObjects ? ChangeTypes.NoChange : changeType) : ChangeTypes.ModifiedWithNoNovaPayLinkInTheTransactionDetails;
