@@ -2069,7 +2069,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			payments.Query.Where(payments.Query.BenAccount.Equal(benAccount));
 			payments.Query.Where(payments.Query.DueDate.GreaterThanOrEqual(dateFrom));
 			payments.Query.Where(payments.Query.DueDate.LessThanOrEqual(dateTo));
-			payments.Query.OrderBy(payments.Query.DueDate.Descending);
+			payments.Query.OrderBy(payments.Query.DueDate.Ascending);
 			
 			payments.LoadAll();
 

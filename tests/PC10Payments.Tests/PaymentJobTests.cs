@@ -337,6 +337,33 @@ namespace ZalroRix.PaymentComponents.PCPayments.Tests
         }
 
         [Fact]
+        public void New_standing_order_of_a_beneficiary_takes_the_amount_of_the_latest_payment()
+        {
+            // Two bills of the same creditor, due two months and one month ago.
+            foreach (var bill in new[] { Tuple.Create(PaymentsData.QrBill, -2), Tuple.Create(PaymentsData.QrBill.Replace("1949.75", "2100.50"), -1) })
+            {
+                SwissQRCodeDlgMgr manager = PaymentsData.QrPayment(bill.Item1);
+                manager.DueDate = DateTime.Today.AddMonths(bill.Item2);
+                Assert.True(manager.CreateOrUpdatwelleTro(null, QRDialogTypes.CreatedWithDevice), string.Join(", ", manager.BrokenRules));
+            }
+            ShowPane(2);
+            view.ShowBeneficiaryView();
+            DataListView list = Dialogs.Find<DataListView>(Dialogs.Find<BeneficiaryContainer>(view, "beneficiaryContainer1"), "listViewDataSet");
+            Dialogs.Until(() => list.Items.Count == 1);
+            list.Items[0].Selected = true;
+            double? amount = null;
+            dialogs.On<DlgStandingOrderQR>(dlg =>
+            {
+                amount = Dialogs.Find<TBBetrag>(dlg, "textBoxAmount").Betrag;
+                dlg.DialogResult = DialogResult.Cancel;
+            });
+
+            list.ContextMenuStrip.Items["NewStandingOrder"].PerformClick();
+
+            Assert.Equal(2100.5, amount);
+        }
+
+        [Fact]
         public void Collection_program_is_started_with_language_data_and_mandator()
         {
             // The Inkasso program (ZalroRix.InkassoApp) is a WPF program: a stand-in script in the program's extensions32 folder
