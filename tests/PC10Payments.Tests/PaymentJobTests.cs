@@ -177,6 +177,27 @@ namespace ZalroRix.PaymentComponents.PCPayments.Tests
         }
 
         [Fact]
+        public void Orange_slip_standing_order_is_saved_in_francs()
+        {
+            // A scanned orange slip in CHF to postal account 01-162-8, the payee and a description typed in, confirmed.
+            Dialogs.UseThisThread();
+            Guid id;
+            using (var dlg = new DlgStandingOrderESR(PaymentsData.DebitIban, "010001628", 120, "CHF", Guid.Empty, "210000000003139471430009017", "", false))
+            {
+                dlg.Show();
+                Dialogs.Find<TBAddress>(dlg, "plzAddress1").Address = new Shared.Core.StructuredAddress.StructuredAddress { Name = "Hans Meier", TownName = "Bern", PostCode = "3000", CountryCode = "CH" };
+                Dialogs.Find<TextBox>(dlg, "tbDescription").Text = "Miete";
+                Dialogs.Find<GlassButton>(dlg, "btnOK").PerformClick();
+                Assert.Equal(DialogResult.OK, dlg.DialogResult);
+                id = dlg.AffectedDSN;
+            }
+
+            StandingOrder order = StandingOrder.Get(id);
+            Assert.True(order.Query.Load());
+            Assert.Equal("CHF", order.Currency);
+        }
+
+        [Fact]
         public void Standing_order_transfer_keeps_the_clearing_number_of_the_beneficiary_account()
         {
             // A monthly transfer to the mandator's savings account at another bank (clearing 762), opened and confirmed.

@@ -248,7 +248,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
 
 		protected override string GetCurrency()
 		{
-			return GetCurrency(this.lblCurrency.Text);
+			return GetCurrency(this.radioButton1.Checked ? "CHF" : "EUR");
 		}
 
 		private void btnOK_Click(object sender, EventArgs e)
@@ -576,8 +576,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
 				this.radioButton2.Checked = vwA.Currency != "CHF";
 
 				// Setting Checked in code does not raise Click, so the handler is called directly
-				// to bring lblCurrency in line. GetCurrency reads the currency from that label's
-				// text.
+				// to bring lblCurrency in line.
 				radioButton1_Click(null, null);
 
 				this.tbBetrag1.Betrag = Convert.ToDouble(vwA.Amount);
@@ -613,8 +612,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
 				this.radioButton1.Checked = vwA.Currency == "CHF";
 				this.radioButton2.Checked = vwA.Currency != "CHF";
 
-				// Keeps lblCurrency in step with the radio buttons, because GetCurrency reads the
-				// label.
+				// Keeps lblCurrency in step with the radio buttons.
 				radioButton1_Click(null, null);
 
 				this.tbBetrag1.Betrag = Convert.ToDouble(vwA.Amount);
@@ -633,8 +631,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
 				this.tbesrTeilnehmer1.Text = ESRFunc.DisplayFormatTN(ebp.BenAccount);
 				this.radioButton1.Checked = ebp.Currency == "CHF";
 				this.radioButton2.Checked = ebp.Currency != "CHF";
-				// Keeps lblCurrency in step with the radio buttons, because GetCurrency reads the
-				// label.
+				// Keeps lblCurrency in step with the radio buttons.
 				radioButton1_Click(null, null);
 				this.tbBetrag1.Betrag = Convert.ToDouble(ebp.Amount);
 				this.tbReferenz1.Text = ESRFunc.DisplayFormatRN(ebp.ComReference);
