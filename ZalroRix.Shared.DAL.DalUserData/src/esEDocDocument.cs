@@ -586,7 +586,14 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					entity.DocumentType = Convert.ToInt32(value);
+					if (value == null)
+					{
+						entity.DocumentType = null;
+					}
+					else
+					{
+						entity.DocumentType = Convert.ToInt32(value);
+					}
 				}
 			}
 
@@ -599,9 +606,16 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					// Convert.ToBoolean accepts only "True" or "False" in any case; other text
-					// throws, and null gives false.
-					entity.ReadState = Convert.ToBoolean(value);
+					// Null clears the flag; Convert.ToBoolean accepts only "True" or "False" in
+					// any case, and other text throws.
+					if (value == null)
+					{
+						entity.ReadState = null;
+					}
+					else
+					{
+						entity.ReadState = Convert.ToBoolean(value);
+					}
 				}
 			}
 
@@ -635,7 +649,14 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					entity.Language = Convert.ToInt32(value);
+					if (value == null)
+					{
+						entity.Language = null;
+					}
+					else
+					{
+						entity.Language = Convert.ToInt32(value);
+					}
 				}
 			}
 
@@ -648,7 +669,14 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					entity.FileType = Convert.ToInt32(value);
+					if (value == null)
+					{
+						entity.FileType = null;
+					}
+					else
+					{
+						entity.FileType = Convert.ToInt32(value);
+					}
 				}
 			}
 

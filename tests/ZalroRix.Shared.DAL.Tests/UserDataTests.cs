@@ -205,5 +205,18 @@ namespace ZalroRix.Shared.DAL.Tests
             Assert.Contains("100.00", qrCode);
             Assert.DoesNotContain("1949.75", qrCode);
         }
+
+        /// <summary>A null given to SetProperty clears an eDocument's number and flag columns instead of storing 0 or false.</summary>
+        [Fact]
+        public void SetProperty_with_null_clears_the_document_type_and_read_state()
+        {
+            var document = new EDocDocument { DocumentType = 3, ReadState = true };
+            document.SetProperty("DocumentType", null);
+            document.SetProperty("ReadState", null);
+
+            Assert.Null(document.DocumentType);
+            Assert.Null(document.ReadState);
+        }
+
     }
 }
