@@ -391,8 +391,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			}
 			else if (value == null || value is System.String)
 			{				
-				// Null also lands here, so each converter below sees a null string. Some
-				// converters turn null into a null value. Others throw, as noted on each one.
+				// Null also lands here, so each converter below sees a null string and turns
+				// it into a null value.
 				switch (name)
 				{
 					case "CategoryRouleId": this.str().CategoryRouleId = (string)value; break;							
@@ -539,9 +539,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{	
-					// new Guid throws ArgumentNullException for null and FormatException for
-					// malformed text. A null string therefore cannot clear this column.
-					entity.CategoryRouleId = new System.Nullable<System.Guid>(new System.Guid(value));
+					// A null string clears the key. new Guid throws FormatException for
+					// malformed text.
+					entity.CategoryRouleId = value == null ? (System.Nullable<System.Guid>)null : new System.Nullable<System.Guid>(new System.Guid(value));
 				}
 			}
 			
@@ -583,8 +583,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{	
-					// As with AccountId and CategoryId, a null string clears the cost centre.
-					// Only the CategoryRouleId converter throws for null.
+					// As with the other Guid columns, a null string clears the cost centre.
 					entity.CostCenterId = value == null ? (System.Nullable<System.Guid>)null : new System.Nullable<System.Guid>(new System.Guid(value));
 				}
 			}

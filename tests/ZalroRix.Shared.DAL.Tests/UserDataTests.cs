@@ -218,5 +218,14 @@ namespace ZalroRix.Shared.DAL.Tests
             Assert.Null(document.ReadState);
         }
 
+        /// <summary>A null given to SetProperty clears a category rule view's key as it clears its other Guid columns.</summary>
+        [Fact]
+        public void SetProperty_with_null_clears_the_category_rule_key()
+        {
+            var roule = new VWCategoryRoule { CategoryRouleId = Guid.NewGuid() };
+            roule.SetProperty("CategoryRouleId", null);
+
+            Assert.Null(roule.CategoryRouleId);
+        }
     }
 }
