@@ -170,9 +170,9 @@ namespace Sellaza.Welletro.Common.Service
 			}
 			catch
 			{
-				return true;
+				return false;
 			}
-			return false;
+			return true;
 		}
 
 		public bool IsDataEncrypted(byte[] dataToDecrypt)
@@ -184,9 +184,9 @@ namespace Sellaza.Welletro.Common.Service
 			}
 			catch
 			{
-				return true;
+				return false;
 			}
-			return false;
+			return true;
 		}
 
 		public static ICryptographer Default

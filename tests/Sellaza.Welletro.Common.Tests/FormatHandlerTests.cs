@@ -105,6 +105,16 @@ namespace Sellaza.Welletro.Common.Tests
                 File.Delete(path);
             }
         }
+
+        [Fact]
+        public void CryptographerTellsItsOwnCipherTextFromPlainText()
+        {
+            var cryptographer = new Cryptographer("password", "salt-value");
+            Assert.True(cryptographer.IsDataEncrypted(cryptographer.Encrypt("Kontoauszug")));
+            Assert.False(cryptographer.IsDataEncrypted("Kontoauszug"));
+            Assert.True(cryptographer.IsDataEncrypted(cryptographer.Encrypt(Encoding.UTF8.GetBytes("Kontoauszug"))));
+            Assert.False(cryptographer.IsDataEncrypted(Encoding.UTF8.GetBytes("Kontoauszug")));
+        }
     }
 
     public class DataContractTests
