@@ -97,7 +97,7 @@ namespace Sellaza.Welletro.Common.Service
 
         public virtual void Event(string message)
         {
-            TrackerHelper.SendTrackerMessage(message, "", "Error", moduleName, "", 0, null, "", loggerContext, null, correlationId);
+            TrackerHelper.SendTrackerMessage(message, "", "Event", moduleName, "", 0, null, "", loggerContext, null, correlationId);
         }
 
 
