@@ -48,7 +48,7 @@ namespace ComClients.Tests
                 Assert.Contains("<application>SELLAZA-TEST</application><language>it</language><userid>user</userid><password>" + Md5Hex("secret") + "</password><encryption_type>md5</encryption_type>", body);
                 Assert.Contains("<product>1001</product>", body);
                 Assert.Contains("<file_type>png</file_type><print_zone>2</print_zone>", body);
-                Assert.Contains("<sender><organization>Muster AG</organization><lastname>Sender GmbH</lastname><street>Seeweg 2</street><zip>3000</zip><city>Bern</city></sender>", body);
+                Assert.Contains("<sender><organization>Sender GmbH</organization><lastname>Sender GmbH</lastname><street>Seeweg 2</street><zip>3000</zip><city>Bern</city></sender>", body);
                 Assert.Contains("<title>Herr</title><firstname>Hans</firstname><lastname>Meier</lastname><organization>Muster AG</organization>", body);
                 Assert.Contains("<city>Zürich</city><reference>K-42</reference>", body);
             }

@@ -178,9 +178,9 @@ namespace WebStampInterface
 
                     //sender
                     request.sender = new wsws_sender_address();
-                    // The sender organization is taken from the recipient's firma, not from a
-                    // sender field; both sender name fields are cut to 30 characters.
-                    request.sender.organization = StringWithMaxLength(firma, 30);
+                    // The sender organization is the sender's own name, not the recipient's
+                    // firma; both sender name fields are cut to 30 characters.
+                    request.sender.organization = StringWithMaxLength(senderName, 30);
                     request.sender.lastname = StringWithMaxLength(senderName, 30);
                     request.sender.street = senderStrasse;
                     request.sender.zip = senderPLZ;
