@@ -1,13 +1,16 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Applications.DTO.Registration;
 using Applications.DTO.Version;
+using Applications.Services;
 using Applications.Services.AuthTokenGeneration;
 using Applications.Services.Registration;
 using Applications.Services.ServerData;
 using Applications.Services.VersionControl.Contract;
 using ClientApp.NinjectModules;
 using DataAccess.External.Contract;
+using DataAccess.Model;
 using DataAccess.SQLite.Common;
 using DataAccess.SQLite.Status;
 using Infrastructure.Cache.Contract;
@@ -109,6 +112,26 @@ namespace ClientApp.Tests
                 var serverData = service.IsServerDataChanged(AppVersion);
 
                 Assert.Equal(3, serverData.client.workflow_status_id);
+            }
+        }
+
+        /// <summary>
+        /// The club-manager configuration sent to the correction endpoint comes back with the server's status.
+        /// </summary>
+        [Fact]
+        public void ClubManagerConfigurationSendReturnsTheServerStatus()
+        {
+            var kernel = KernelWithToken();
+            Func<string, string, Tuple<int, string>> answer = (request, body) => request == "POST /" + AppVersion + "/v1correction"
+                ? Tuple.Create(200, "{\"status\":\"success\"}")
+                : null;
+            using (var server = new IntermediateServerFake(answer))
+            {
+                var config = new CMDTO { license_id = "lic-1", installation_id = "inst-1", club = new List<Mandants> { new Mandants { cm_mandate_id = "7", title = "Junioren" } } };
+                var result = kernel.Get<IBasicDataService>().SendBasciCMDetails(AppVersion, config).Result;
+
+                Assert.Equal("success", result.Status);
+                Assert.Contains(server.Requests, r => r.Item1 == "POST /" + AppVersion + "/v1correction" && r.Item2.Contains("\"title\":\"Junioren\""));
             }
         }
     }

@@ -72,14 +72,14 @@ namespace Applications.Services.BasicData
         }
 
         /// <summary>
-        /// The send is started but not awaited, and the method always returns null, so the caller
-        /// never sees the server status.
+        /// The send is awaited and the server status mapped as in SaveBasicDetailsList; a failed
+        /// send faults the returned task.
         /// </summary>
         public async Task<ErrorHandlerDTO> SendBasciCMDetails(string appVersion, CMDTO CMConfig)
         {
             string token = _tokenGeneratorService.GenerateAuthenticationToken(appVersion);
-            var status = _lanrelorIntermediateServerClient.SendBasciCMDetails(appVersion, CMConfig, token);
-            return null;
+            var status = await _lanrelorIntermediateServerClient.SendBasciCMDetails(appVersion, CMConfig, token).ConfigureAwait(false);
+            return MapStatus(status);
         }
 
         public List<CountryDTO> GetCountryListWithLanguage()

@@ -77,8 +77,8 @@ namespace DataAccess.External.LanrelorIntermediateServer
         }
 
         /// <summary>
-        /// Posts the mandator list to the correction endpoint and always returns null, whatever the
-        /// server answers.
+        /// Posts the mandator list to the correction endpoint and returns the server's answer
+        /// mapped as for the contact list.
         /// </summary>
         public async Task<ContactDetailsOutput> SendBasciCMDetails(string appVersion, CMDTO CMBasics, string token)
         {
@@ -86,7 +86,7 @@ namespace DataAccess.External.LanrelorIntermediateServer
             log.Debug("Submitting Data");
             var contactResponse = await _externalProvider.PostWithErrorResponseAsync(contactApiRelativeUrl, token, CMBasics).ConfigureAwait(false);
 
-            return null;
+            return Map(contactResponse);
         }
         private void WriteLogEx(string message)
         {
