@@ -19,6 +19,7 @@ using Sellaza.Welletro.Valnerel.CommModule.Jobs.EvvizaNet.Login;
 using Sellaza.Welletro.Valnerel.CommModule.Jobs.EvvizaNet.Login.CalcLogin;
 using Sellaza.Welletro.Valnerel.CommModule.Jobs.EvvizaNet.Login.SmsLogin;
 using Sellaza.Welletro.Valnerel.DataContracts;
+using Sellaza.Welletro.Valnerel.InternalContracts;
 using XHelper;
 using XHelper.ServiceContracts;
 using XHelper.ServiceContracts.Data;
@@ -45,18 +46,20 @@ namespace Valnerel.Tests.CommModule
         }
 
         /// <summary>
-        /// Answers every call with what the given function returns.
+        /// Answers every call with what the given function returns for it.
         /// </summary>
         private class Stub : RealProxy
         {
-            private readonly Func<object> _answer;
+            private readonly Func<IMethodCallMessage, object> _answer;
 
-            public Stub(Type type, Func<object> answer) : base(type) { _answer = answer; }
+            public Stub(Type type, Func<object> answer) : this(type, call => answer()) { }
+
+            public Stub(Type type, Func<IMethodCallMessage, object> answer) : base(type) { _answer = answer; }
 
             public override IMessage Invoke(IMessage msg)
             {
                 var call = (IMethodCallMessage)msg;
-                return new ReturnMessage(_answer(), null, 0, call.LogicalCallContext, call);
+                return new ReturnMessage(_answer(call), null, 0, call.LogicalCallContext, call);
             }
         }
 
@@ -86,6 +89,33 @@ namespace Valnerel.Tests.CommModule
                 : base(null, files, log, LogType.LogByBatchLogId, p, new SessionSharedData()) { SpecificPlatform = http; }
 
             public Task<string> Send(OfxDtaUploadRequest request) => Post2BankTask("g", request);
+        }
+
+        private class DtaFileUpload : DtaUploadHandler
+        {
+            public string Sent;
+
+            public DtaFileUpload(IValnerelIntraService intra, XHelperManager platform, BriritorOfxParams p)
+                : base(intra, platform, new ValnerelLogManager(platform), LogType.Application, p, new SessionSharedData { GetTransactionId = n => n.ToString() }) { }
+
+            protected override Task<string> Post2BankTask(string logGuid, string requestContent)
+            {
+                Sent = requestContent;
+                throw new InvalidOperationException("No bank here");
+            }
+        }
+
+        [Fact]
+        public async Task BriritorDtaUpload_SendsALatin1FileUnchanged()
+        {
+            byte[] file = Encoding.GetEncoding("ISO-8859-1").GetBytes("Müller AG, Zürich");
+            var intra = (IValnerelIntraService)new Stub(typeof(IValnerelIntraService), call => call.MethodName == "GetFileInfo"
+                ? (object)Task.FromResult(new FileInfoDTO { OriginalFileSize = file.Length }) : Task.FromResult(file)).GetTransparentProxy();
+            var handler = new DtaFileUpload(intra, new XHelperManager(), new BriritorOfxParams { Url = "https://bank.example/ofx/", LanguageCode = "deu" });
+
+            // The request carries the DTA file's own bytes in Base64.
+            await handler.DoUploadTask("g", new ContractDetailDTO { Number = "4711" }, new BatchLogItemDTO { FileIds = new List<Guid> { Guid.NewGuid() } });
+            Assert.Contains(Convert.ToBase64String(file), handler.Sent);
         }
 
         [Fact]

@@ -158,10 +158,10 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.BriritorOfx.Version211.Sessi
             // same file name.
             uploadRequest.BriritorDtaMsgsRqV1.DtaUlTrnRq.DtaUlRq.DtaFileName = DateTime.Now.ToString("yyMMddHHmmss");
 
-            // The bytes are decoded as UTF-8 and encoded again before Base64. Invalid UTF-8
-            // sequences become replacement characters at this point.
-            string sFileContent = Encoding.UTF8.GetString(fileInfoExt.ContentBytes, 0, fileInfoExt.ContentBytes.Length);
-            byte[] buffer = System.Text.Encoding.UTF8.GetBytes(sFileContent);
+            // The bytes are decoded as ISO-8859-1 and encoded again before Base64. This maps every
+            // byte to one character and back, so the file is sent byte for byte in any encoding.
+            string sFileContent = Encoding.GetEncoding("ISO-8859-1").GetString(fileInfoExt.ContentBytes, 0, fileInfoExt.ContentBytes.Length);
+            byte[] buffer = System.Text.Encoding.GetEncoding("ISO-8859-1").GetBytes(sFileContent);
             uploadRequest.BriritorDtaMsgsRqV1.DtaUlTrnRq.DtaUlRq.DtaFileContent = Convert.ToBase64String(buffer);
 
             // The Base64 alphabet has no '<', '>' or '\\', so these replacements never change the
