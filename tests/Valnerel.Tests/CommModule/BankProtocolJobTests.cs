@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Net;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
 using System.Text;
@@ -18,6 +19,7 @@ using Sellaza.Welletro.Valnerel.CommModule.Jobs.EFinance.SessionTypes;
 using Sellaza.Welletro.Valnerel.CommModule.Jobs.EvvizaNet.Login;
 using Sellaza.Welletro.Valnerel.CommModule.Jobs.EvvizaNet.Login.CalcLogin;
 using Sellaza.Welletro.Valnerel.CommModule.Jobs.EvvizaNet.Login.SmsLogin;
+using DocumentDownloadHandler = Sellaza.Welletro.Valnerel.CommModule.Jobs.EvvizaNet.SessionTypes.DocumentDownloadHandler;
 using Sellaza.Welletro.Valnerel.DataContracts;
 using Sellaza.Welletro.Valnerel.InternalContracts;
 using XHelper;
@@ -48,7 +50,7 @@ namespace Valnerel.Tests.CommModule
         /// <summary>
         /// Answers every call with what the given function returns for it.
         /// </summary>
-        private class Stub : RealProxy
+        internal class Stub : RealProxy
         {
             private readonly Func<IMethodCallMessage, object> _answer;
 
@@ -60,6 +62,47 @@ namespace Valnerel.Tests.CommModule
             {
                 var call = (IMethodCallMessage)msg;
                 return new ReturnMessage(_answer(call), null, 0, call.LogicalCallContext, call);
+            }
+        }
+
+        /// <summary>
+        /// The machine's own platform, whose bank server gives the given answers in turn.
+        /// </summary>
+        internal static IHelperManager Bank(params XHttpWebResponse[] answers)
+        {
+            var platform = new XHelperManager();
+            var queue = new Queue<XHttpWebResponse>(answers);
+            var http = new Stub(typeof(IHttpWebRequest), () => Task.FromResult(queue.Dequeue())).GetTransparentProxy();
+            return (IHelperManager)new Stub(typeof(IHelperManager), call => call.MethodName == "get_HttpWebRequest" ? http : call.MethodBase.Invoke(platform, call.Args)).GetTransparentProxy();
+        }
+
+        /// <summary>
+        /// The service's file store, whose new files all get the given path.
+        /// </summary>
+        internal static IValnerelIntraService Files(string path, Func<IMethodCallMessage, object> other = null) => (IValnerelIntraService)new Stub(typeof(IValnerelIntraService),
+            call => call.MethodName == "CreateEmptyFile" ? Task.FromResult(Guid.NewGuid()) : call.MethodName == "GetFilePath" ? Task.FromResult(path) : other?.Invoke(call) ?? Task.FromResult(0)).GetTransparentProxy();
+
+        [Fact]
+        public async Task EvvizaNetDocumentDownload_WhenALaterChunkFails_ReportsTheError()
+        {
+            string root = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(root);
+            try
+            {
+                var platform = Bank(new XHttpWebResponse { StatusCode = HttpStatusCode.OK, XmlData = "{\"content\":\"UEsFBgAAAAAAAAAAAAAAAAAAAAAAAA==\",\"link\":[{\"@href\":\"/ack/1\"}]}" },
+                    new XHttpWebResponse { StatusCode = HttpStatusCode.OK, XmlData = "{\"@href\":\"https://bank.example/chunk/2\"}" },
+                    new XHttpWebResponse { StatusCode = (HttpStatusCode)550, XmlData = "{\"id\":\"5\",\"message\":\"Chunk lost\"}" });
+                var handler = new DocumentDownloadHandler(Files(Path.Combine(root, "MT940.txt")), platform, new ValnerelLogManager(new XHelperManager()), LogType.Application,
+                    new BatchLogDTO(), new EvvizaParams { Url = "bank.example", Encoding = "ISO-8859-1" }, null, null, "MT_940");
+
+                // The first chunk came, the second did not: the download ends in the bank's error.
+                ExeResult result = await handler.ExecuteTask("g", new ContractDetailDTO(), new BatchLogItemDTO { Type = SessionTypeDTO.MT940 });
+                Assert.Equal(ExeStatus.IspFatalError, result.Status);
+                Assert.Equal(5, result.Result.ResultCode);
+            }
+            finally
+            {
+                Directory.Delete(root, true);
             }
         }
 

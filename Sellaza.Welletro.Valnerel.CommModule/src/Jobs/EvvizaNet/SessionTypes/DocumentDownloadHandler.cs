@@ -189,9 +189,10 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.EvvizaNet.SessionTypes
             }
 
             // Chunks are appended as base64 text and decoded only once here, because a chunk
-            // boundary need not fall on a four-character base64 group. With no chunk received, the
-            // result built in the loop is returned unchanged.
-            if (_fileContent.Length != 0)
+            // boundary need not fall on a four-character base64 group. With no chunk received, or
+            // when a later chunk or ack failed fatally, the result built in the loop is returned
+            // unchanged and no truncated file is written.
+            if (_fileContent.Length != 0 && fullResult_.Status != ExeStatus.IspFatalError)
             {
                 var fileContent_ = Convert.FromBase64String(_fileContent.ToString());
 
@@ -232,8 +233,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.EvvizaNet.SessionTypes
 
                 await _specificPlatform.FileManager.DeleteFileTask(tmpArchiveFile_, false);
 
-                // Any received content marks the whole run as successful and overrides an error
-                // status set by a later failing chunk or ack.
+                // Content received to the end marks the whole run as successful.
                 fullResult_.Status = ExeStatus.IspContinue;
                 fullResult_.Result.ResultCode = 200;
                 fullResult_.Result.ResultDescription = "All data downloaded";
