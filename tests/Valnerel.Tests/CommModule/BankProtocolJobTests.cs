@@ -12,6 +12,7 @@ using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.BriritorOfx;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.BriritorOfx.Version211.Login;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.BriritorOfx.Version211.SessionTypes.DTA;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.EvvizaNet;
+using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.Finnova;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.Common.IO;
 using Sellaza.Welletro.Valnerel.CommModule.Jobs.BriritorOfx.Version211.SessionTypes;
 using Sellaza.Welletro.Valnerel.CommModule.Jobs.BriritorOfx.Version211.SessionTypes.DTA;
@@ -19,6 +20,7 @@ using Sellaza.Welletro.Valnerel.CommModule.Jobs.EFinance.SessionTypes;
 using Sellaza.Welletro.Valnerel.CommModule.Jobs.EvvizaNet.Login;
 using Sellaza.Welletro.Valnerel.CommModule.Jobs.EvvizaNet.Login.CalcLogin;
 using Sellaza.Welletro.Valnerel.CommModule.Jobs.EvvizaNet.Login.SmsLogin;
+using EDocDownloadHandler = Sellaza.Welletro.Valnerel.CommModule.Jobs.Finnova.SessionTypes.EDocDownloadHandler;
 using DocumentDownloadHandler = Sellaza.Welletro.Valnerel.CommModule.Jobs.EvvizaNet.SessionTypes.DocumentDownloadHandler;
 using Sellaza.Welletro.Valnerel.DataContracts;
 using Sellaza.Welletro.Valnerel.InternalContracts;
@@ -66,13 +68,18 @@ namespace Valnerel.Tests.CommModule
         }
 
         /// <summary>
-        /// The machine's own platform, whose bank server gives the given answers in turn.
+        /// The machine's own platform, whose bank server gives the given answers in turn, then none.
         /// </summary>
-        internal static IHelperManager Bank(params XHttpWebResponse[] answers)
+        internal static IHelperManager Bank(params XHttpWebResponse[] answers) => Bank(new List<string>(), answers);
+
+        /// <summary>
+        /// As above, noting the address of every request.
+        /// </summary>
+        internal static IHelperManager Bank(List<string> urls, params XHttpWebResponse[] answers)
         {
             var platform = new XHelperManager();
             var queue = new Queue<XHttpWebResponse>(answers);
-            var http = new Stub(typeof(IHttpWebRequest), () => Task.FromResult(queue.Dequeue())).GetTransparentProxy();
+            var http = new Stub(typeof(IHttpWebRequest), call => { urls.Add(((XHttpWebRequestPar)call.Args[0]).Url); return Task.FromResult(queue.Count > 0 ? queue.Dequeue() : null); }).GetTransparentProxy();
             return (IHelperManager)new Stub(typeof(IHelperManager), call => call.MethodName == "get_HttpWebRequest" ? http : call.MethodBase.Invoke(platform, call.Args)).GetTransparentProxy();
         }
 
@@ -104,6 +111,29 @@ namespace Valnerel.Tests.CommModule
             {
                 Directory.Delete(root, true);
             }
+        }
+
+        private class EDocDownload : EDocDownloadHandler
+        {
+            public EDocDownload(IHelperManager platform)
+                : base(platform, null, new ValnerelLogManager(new XHelperManager()), LogType.Application, new FinnovaParams { Url = "bank.example", BankShortName = "BK" }) { }
+
+            public Task<CommResponse> Answer(string xml) => GetDownloadResponse("g", xml, SessionTypeDTO.EdocFilesDownload, "4711");
+        }
+
+        [Fact]
+        public async Task FinnovaEDocDownload_ConfirmsOnlyANamedDocument_AndFailsWithTheConfirmation()
+        {
+            var urls = new List<string>();
+
+            // A document without its name is not confirmed, so the bank keeps it.
+            await new EDocDownload(Bank(urls)).Answer("<STATUS>I0000</STATUS><FILE>JVBERi0=</FILE>");
+            Assert.Empty(urls);
+
+            // A named document whose confirmation fails is not taken as downloaded.
+            CommResponse response = await new EDocDownload(Bank(new XHttpWebResponse { XmlData = "<STATUS>E0042</STATUS><ERR_MSG>Nicht quittiert</ERR_MSG>" }))
+                .Answer("<STATUS>I0000</STATUS><FILENAME>Avis.pdf</FILENAME><FILE>JVBERi0=</FILE>");
+            Assert.Equal(42, response.Result.ResultCode);
         }
 
         private class Upload : BaseUploadHandler

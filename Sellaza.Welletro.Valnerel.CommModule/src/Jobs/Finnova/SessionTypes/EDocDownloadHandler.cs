@@ -77,12 +77,14 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Finnova.SessionTypes
                         sb.Append("</FILE>");
 
                         downloadResponse.Data = sb.ToString();
+
+                        // Only a document with its name is confirmed; the confirmation result
+                        // replaces the download result, so a failed confirmation fails the download.
+                        var confirmResult = await Confirm(logGuid);
+                        downloadResponse.Result.ResultCode = confirmResult.Result.ResultCode;
+                        downloadResponse.Result.ResultDescription = confirmResult.Result.ResultDescription;
                     }
                 }
-
-                // Confirms even when no FILE or FILENAME was found, and ignores the result of the
-                // confirmation.
-                await Confirm(logGuid);
             }
             else if (errMsg.IndexOf("Die Kontonummer") >= 0 && errMsg.IndexOf("ist ungültig") >= 0)
             {
