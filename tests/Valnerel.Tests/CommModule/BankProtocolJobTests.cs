@@ -84,10 +84,10 @@ namespace Valnerel.Tests.CommModule
         }
 
         /// <summary>
-        /// The service's file store, whose new files all get the given path.
+        /// The service's file store, whose new empty files all get the given path.
         /// </summary>
         internal static IValnerelIntraService Files(string path, Func<IMethodCallMessage, object> other = null) => (IValnerelIntraService)new Stub(typeof(IValnerelIntraService),
-            call => call.MethodName == "CreateEmptyFile" ? Task.FromResult(Guid.NewGuid()) : call.MethodName == "GetFilePath" ? Task.FromResult(path) : other?.Invoke(call) ?? Task.FromResult(0)).GetTransparentProxy();
+            call => call.MethodName == "CreateEmptyFile" ? Task.Run(() => { File.WriteAllBytes(path, new byte[0]); return Guid.NewGuid(); }) : call.MethodName == "GetFilePath" ? Task.FromResult(path) : other?.Invoke(call) ?? Task.FromResult(0)).GetTransparentProxy();
 
         [Fact]
         public async Task EvvizaNetDocumentDownload_WhenALaterChunkFails_ReportsTheError()

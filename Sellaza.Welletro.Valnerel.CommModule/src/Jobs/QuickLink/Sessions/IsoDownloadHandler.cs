@@ -110,8 +110,8 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.QuickLink.Sessions
             else
                 documentContent = JsonConvert.DeserializeObject<EsrDownloadResponse>(jsonPayload).besr_datei_inhalt;
 
-            // Blocks on the async call. It returns null when the content was a zip archive that
-            // has already been stored or written to disk.
+            // Blocks on the async call. For a zip archive that has already been stored or written
+            // to disk it returns the target file as it now is, so the caller keeps it.
             return processContentData(documentContent, fullPath).Result;
         }
 
@@ -140,8 +140,10 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.QuickLink.Sessions
         }
 
         /// <summary>
-        /// Returns the decoded bytes, or null when they form a zip archive. Throws FormatException
-        /// if the input is not valid Base64.
+        /// Returns the decoded bytes, or, when they form a zip archive, the target file's content
+        /// after the archive was handled: empty when it was stored with the batch log item, the
+        /// list of extracted files when it was written to disk. Throws FormatException if the
+        /// input is not valid Base64.
         /// </summary>
         protected async Task<byte[]> processContentData(string base64FileResponse, string filePath)
         {
@@ -155,7 +157,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.QuickLink.Sessions
                 if (!await _valnerelIntraService.StoreZipContent2BatchLogItem(
                     zippedContent, _batchLogDto.ContractId, batchLogItemId, null, null, null, null, _documentType, FilePurposeDTO.BankResult).ConfigureAwait(true))
                     _specificPlatform.FileCompression.WriteArchiveContentsToFile(zippedContent, filePath, true);
-                return null;
+                return await _specificPlatform.FileManager.ReadAllBytes(filePath);
             }
             return zippedContent;
         }
