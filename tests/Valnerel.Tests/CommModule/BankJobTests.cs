@@ -7,6 +7,7 @@ using Sellaza.Welletro.Valnerel.CommModule;
 using Sellaza.Welletro.Valnerel.CommModule.Common.IO;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.Sobaco;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.Common.IO;
+using Sellaza.Welletro.Valnerel.CommModule.Jobs.MiroTroBanking;
 using Sellaza.Welletro.Valnerel.DataContracts;
 using Sellaza.Welletro.Valnerel.InternalContracts;
 using XHelper;
@@ -65,6 +66,15 @@ namespace Valnerel.Tests.CommModule
             var sobaco = new Sellaza.Welletro.Valnerel.CommModule.Jobs.Sobaco.Sobaco(platform, new ValnerelLogManager(platform), LogType.Application, null, new SobacoParams(), new ContractDetailDTO());
 
             Assert.True(await sobaco.IsLoginRequiredTask());
+        }
+
+        [Fact]
+        public async Task MiroTroBanking_FirstSetData_BuildsTheBankParameters()
+        {
+            var platform = new XHelperManager();
+            var job = new MiroTroBankingMTanJob(platform, new MiroTroBankingStandardContractDTO());
+
+            Assert.Null(await Record.ExceptionAsync(() => job.SetData(null, new ValnerelLogManager(platform), new BatchLogDTO(), new BatchLogItemDTO(), new ContractDetailDTO { BankId = "444" }, "de", LogType.Application)));
         }
     }
 }

@@ -38,11 +38,12 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.MiroTroBanking
             // The base call must run first: GetSellazaEbankingParams reads ContractDetailDto,
             // ValnerelLogger and LogType, which it sets up.
             await base.SetData(valnerelIntraService, valnerelLogger, batchLog, batchLogItem, contractDetailDto, languageCode, logType);
+            // GetSellazaEbankingParams reads the proxy data, so it is loaded before it.
+            _proxySettings = new ProxySettings(SpecificPlatform);
             // The parameters are built once here, and every handler and the login object of a
             // derived job is handed this same instance.
             SellazaEbankingParams = await GetSellazaEbankingParams(GetSwCode(), GetSwVersion());
             FileManager = new FileManager(SpecificPlatform, valnerelIntraService, valnerelLogger, logType);
-            _proxySettings = new ProxySettings(SpecificPlatform);
         }
 
         internal override string GetSwCode()
