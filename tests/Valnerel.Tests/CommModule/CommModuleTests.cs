@@ -21,6 +21,8 @@ using Sellaza.Welletro.Valnerel.InternalContracts;
 using XHelper;
 using XHelper.Crypto;
 using Xunit;
+using FinnovaProtocol = Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.Finnova;
+using FinnovaTypes = Sellaza.Welletro.Valnerel.CommModule.Jobs.Finnova.SessionTypes;
 
 namespace Valnerel.Tests.CommModule
 {
@@ -140,6 +142,18 @@ namespace Valnerel.Tests.CommModule
             {
                 Directory.Delete(root, true);
             }
+        }
+
+        [Fact]
+        public async Task FinnovaDtaCheck_RejectedStandingOrder_KeepsTheFile()
+        {
+            var log = new ValnerelLogManager(new XHelperManager());
+            string dta = "\r\n01" + new string('0', 46) + "828" + "00" + "PAYMENT-REF-0001" + "\r\n";
+            var errors = new List<FinnovaProtocol.ErrPaym> { new FinnovaProtocol.ErrPaym { PaymExtlRefNr = "PAYMENT-REF-0001" } };
+
+            string corrected = await new FinnovaTypes.DtaChecker(log, LogType.Application).DoCorrection(new FinnovaTypes.HolidayCalendar(log, LogType.Application), dta, errors);
+
+            Assert.Equal(dta, corrected);
         }
     }
 }

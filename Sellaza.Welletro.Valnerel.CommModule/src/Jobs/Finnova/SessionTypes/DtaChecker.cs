@@ -110,8 +110,8 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Finnova.SessionTypes
         }
 
         /// <summary>
-        /// Returns an empty string for record types it does not recognise, which the caller then
-        /// sends as the next upload body.
+        /// Returns the content unchanged for record types whose date it does not move, so
+        /// corrections already made are kept.
         /// </summary>
         private Task<string> ReplaceValuta(
             HolidayCalendar calendar,
@@ -154,7 +154,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Finnova.SessionTypes
             }
 
             // Codes 828, 829 and 831, and any unknown code, keep offset 0, so no date is changed.
-            if (wValValuta == 0) return Task.FromResult(String.Empty);
+            if (wValValuta == 0) return Task.FromResult(dtaContent);
 
             // Dates are six characters in yyMMdd form at a fixed offset: 2 for 826/827, 93 for
             // 830/832/836, 103 for 837.
