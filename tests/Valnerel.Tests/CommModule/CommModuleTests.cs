@@ -23,6 +23,8 @@ using XHelper.Crypto;
 using Xunit;
 using FinnovaProtocol = Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.Finnova;
 using FinnovaTypes = Sellaza.Welletro.Valnerel.CommModule.Jobs.Finnova.SessionTypes;
+using MiroTroProtocol = Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.MiroTroBanking;
+using MiroTroTypes = Sellaza.Welletro.Valnerel.CommModule.Jobs.MiroTroBanking.SessionTypes;
 
 namespace Valnerel.Tests.CommModule
 {
@@ -152,6 +154,18 @@ namespace Valnerel.Tests.CommModule
             var errors = new List<FinnovaProtocol.ErrPaym> { new FinnovaProtocol.ErrPaym { PaymExtlRefNr = "PAYMENT-REF-0001" } };
 
             string corrected = await new FinnovaTypes.DtaChecker(log, LogType.Application).DoCorrection(new FinnovaTypes.HolidayCalendar(log, LogType.Application), dta, errors);
+
+            Assert.Equal(dta, corrected);
+        }
+
+        [Fact]
+        public async Task MiroTroDtaCheck_RejectedCreditRecord_KeepsTheFile()
+        {
+            var log = new ValnerelLogManager(new XHelperManager());
+            string dta = "\r\n01" + new string('0', 46) + "831" + "00" + "PAYMENT-REF-0001" + "\r\n";
+            var errors = new List<MiroTroProtocol.ErrPaym> { new MiroTroProtocol.ErrPaym { PaymExtlRefNr = "PAYMENT-REF-0001" } };
+
+            string corrected = await new MiroTroTypes.DtaChecker(log, LogType.Application).DoCorrection(new MiroTroTypes.HolidayCalendar(log, LogType.Application), dta, errors);
 
             Assert.Equal(dta, corrected);
         }

@@ -86,7 +86,8 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.MiroTroBanking.SessionTypes
         private Task<string> ReplaceValuta(HolidayCalendar calendar, int selectedRowIndx, string dtaContent, ErrPaym err)
         {
             // The three-digit code at offset 48 picks the value date column. For codes 828, 829
-            // and 831, or when parsing fails, nothing is replaced and an empty string is returned.
+            // and 831, or when parsing fails, nothing is replaced and the content is returned
+            // unchanged.
             string swiftPmtCode = dtaContent.Substring(selectedRowIndx + 48, 3);
             int swiftCode = 0;
             int.TryParse(swiftPmtCode, out swiftCode);
@@ -115,7 +116,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.MiroTroBanking.SessionTypes
             }
 
             if (startValutaIndx == 0)
-                return Task.FromResult(String.Empty);
+                return Task.FromResult(dtaContent);
 
             // The date is six characters long, in yyMMdd form. The new date must also be six
             // characters so the following offsets stay valid.
