@@ -147,15 +147,25 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// A binary description is the 72-byte base followed by a 4-byte field at offset 72 and a
-    /// length at offset 76. This assignment copies both fields as they are, so target and source
-    /// end up with the same value at offset 72.
+    /// A binary description is the 72-byte base followed by the pointer to its own buffer at
+    /// offset 72 and the buffer's length at offset 76. Like the copy, this assignment gives the
+    /// target its own buffer of the source's length; the target's old buffer is freed only after
+    /// the bytes are copied, so assigning an object to itself copies from a live buffer.
     /// </summary>
     internal static unsafe MetaDataBinary* AssignBinary(MetaDataBinary* target, MetaDataBinary* source)
     {
         AssignMetaDataBase((MetaDataBase*)target, (MetaDataBase*)source);
-        *(int*)((byte*)target + 72) = *(int*)((byte*)source + 72);
+        void* oldBuffer = *(void**)((byte*)target + 72);
+        void* buffer = null;
+        if (*(void**)((byte*)source + 72) != null)
+        {
+            uint size = (uint)(*(int*)((byte*)source + 76));
+            buffer = Allocate(size);
+            CopyMemoryChecked(buffer, size, *(void**)((byte*)source + 72), size);
+        }
+        *(void**)((byte*)target + 72) = buffer;
         *(int*)((byte*)target + 76) = *(int*)((byte*)source + 76);
+        FreeMemory(oldBuffer);
         return target;
     }
 
