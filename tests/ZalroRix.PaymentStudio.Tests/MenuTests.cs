@@ -3,7 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
+using ZalroRix.PaymentComponents.PCPayments;
+using ZalroRix.PaymentComponents.PCPayments.Forms;
+using ZalroRix.PaymentComponents.PCSearch.Managers;
 using ZalroRix.PaymentStudio.Favorit;
+using ZalroRix.Shared.Core;
 using ZalroRix.Shared.Core.BankHolidays;
 using ZalroRix.Shared.DAL.DalUserData;
 using ZalroRix.Shared.DAL.DalUserData.Extensions;
@@ -67,6 +71,32 @@ namespace ZalroRix.PaymentStudio.Tests
             }
         }
 
+        [Fact]
+        public void The_new_account_transfer_favourite_shows_the_payments_pane_and_opens_the_transfer_there()
+        {
+            using (var manager = new FavoriteMenuItemManager())
+                manager.Save(new HashSet<string> { "FavoriteMenuItemNewAccountTransfer" });
+
+            using (var form = new PanesForm())
+            using (var dialogs = new global::Tests.Shared.Dialogs())
+            {
+                var menu = new MenuStrip();
+                var favourites = new ToolStripMenuItem("Favoriten");
+                menu.Items.Add(favourites);
+                form.Controls.Add(menu);
+                FavoriteMenuItemManager.Configure(favourites);
+                form.Show();
+                bool transferOpened = false;
+                dialogs.On<DlgAccountTransfer>(dlg => { transferOpened = true; dlg.DialogResult = DialogResult.Cancel; });
+
+                favourites.ShowDropDown();
+                favourites.DropDownItems[0].PerformClick();
+                Assert.Equal(new[] { "PAYMENTS" }, form.PanesShown);
+                Assert.True(transferOpened);
+                Assert.Empty(dialogs.Messages);
+            }
+        }
+
         /// <summary>The main window as the favourites see it: the mandator switch they call.</summary>
         private class SelectorForm : Form, IMandatorSelector
         {
@@ -79,6 +109,29 @@ namespace ZalroRix.PaymentStudio.Tests
             public void SwitchMandator()
             {
                 MandatorSwitches++;
+            }
+        }
+
+        /// <summary>The main window as the favourites see it: the payments pane, and the panes its buttons show.</summary>
+        private class PanesForm : Form, IPaymentComponentManager
+        {
+            private readonly PaymentButton payments = new PaymentButton(new ZalroRix.Shared.GUI.Controls.NavigationPane.NavigateBar());
+
+            public readonly List<string> PanesShown = new List<string>();
+
+            public PanesForm()
+            {
+                PaymentComponentsManager.Instance = new PaymentComponentsManager(this);
+            }
+
+            public IPaymentComponent FindPaymentComponentByNavigateButtonKey(string navigateButtonKey) => navigateButtonKey == "PAYMENTS" ? payments : null;
+
+            public ZalroRix.Shared.GUI.Controls.NavigationPane.NavigateBarButton FindNavigateButtonByKey(string navigateButtonKey) => null;
+
+            public bool PerformNavigateButtonClickByKey(string navigateButtonKey)
+            {
+                PanesShown.Add(navigateButtonKey);
+                return true;
             }
         }
     }

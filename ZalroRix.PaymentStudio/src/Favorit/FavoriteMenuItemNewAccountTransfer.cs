@@ -10,8 +10,8 @@ using ZalroRix.Shared.DAL.DalUserData;
 namespace ZalroRix.PaymentStudio.Favorit
 {
 	/// <summary>
-	/// Favourite shortcut for a new account transfer. It switches to the accounts view but checks
-	/// and uses the payment button's pending container.
+	/// Favourite shortcut for a new account transfer. It switches to the payments view and uses the
+	/// payment button's pending container.
 	/// </summary>
 	internal class FavoriteMenuItemNewAccountTransfer : FavoriteMenuItemBase
 	{
@@ -46,7 +46,7 @@ namespace ZalroRix.PaymentStudio.Favorit
 
 		protected override void ClickHandler(object sender, EventArgs e)
 		{
-			if (PaymentComponentsManager.Instance.SwitchToAccountsView())
+			if (PaymentComponentsManager.Instance.SwitchToPaymentsView())
 			{
 				var paymentButton = PaymentComponentsManager.Instance.PaymentButton;
 				if (paymentButton != null && paymentButton.PaymentView != null &&
@@ -64,7 +64,7 @@ namespace ZalroRix.PaymentStudio.Favorit
 			else
 			{
 				// ReSharper disable once LocalizableElement
-				throw new Exception("Could not switch to Account View");
+				throw new Exception("Could not switch to Payment View");
 			}
 		}
 
