@@ -123,7 +123,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Finnova.SessionTypes
             string pmtSttusText = dtaContent.Substring(selectedRowIndx + 48, 3);
             int pmtSttusRs = 0;
 
-            // A non-numeric type code parses as 0 and falls through to the empty-result path.
+            // A non-numeric type code parses as 0 and falls through to the unchanged-content path.
             int.TryParse(pmtSttusText, out pmtSttusRs);
 
             int wValValuta = 0;
