@@ -22,6 +22,8 @@ using Sellaza.Welletro.Valnerel.CommModule.Jobs.EvvizaNet.Login.CalcLogin;
 using Sellaza.Welletro.Valnerel.CommModule.Jobs.EvvizaNet.Login.SmsLogin;
 using EDocDownloadHandler = Sellaza.Welletro.Valnerel.CommModule.Jobs.Finnova.SessionTypes.EDocDownloadHandler;
 using DocumentDownloadHandler = Sellaza.Welletro.Valnerel.CommModule.Jobs.EvvizaNet.SessionTypes.DocumentDownloadHandler;
+using SobacoDtaUploadHandler = Sellaza.Welletro.Valnerel.CommModule.Jobs.Sobaco.SessionTypes.DtaUploadHandler;
+using Sobaco = Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.Sobaco;
 using Sellaza.Welletro.Valnerel.DataContracts;
 using Sellaza.Welletro.Valnerel.InternalContracts;
 using XHelper;
@@ -189,6 +191,23 @@ namespace Valnerel.Tests.CommModule
             // The request carries the DTA file's own bytes in Base64.
             await handler.DoUploadTask("g", new ContractDetailDTO { Number = "4711" }, new BatchLogItemDTO { FileIds = new List<Guid> { Guid.NewGuid() } });
             Assert.Contains(Convert.ToBase64String(file), handler.Sent);
+        }
+
+        [Fact]
+        public async Task SobacoDtaUpload_SendsALatin1FileUnchanged()
+        {
+            byte[] file = Encoding.GetEncoding("ISO-8859-1").GetBytes("Müller AG, Zürich");
+            byte[] body = null;
+            var http = new Stub(typeof(IHttpWebRequest), call => { var r = (XHttpWebRequestPar)call.Args[0]; body = r.RequestEncoding.GetBytes(r.Message); return Task.FromResult<XHttpWebResponse>(null); }).GetTransparentProxy();
+            var intra = (IValnerelIntraService)new Stub(typeof(IValnerelIntraService), call => call.MethodName == "GetFileInfo"
+                ? (object)Task.FromResult(new FileInfoDTO { OriginalFileSize = file.Length, OriginalPath = "pay.dta" }) : Task.FromResult(file)).GetTransparentProxy();
+            var log = new ValnerelLogManager(new XHelperManager());
+            var handler = new SobacoDtaUploadHandler(null, (IHelperManager)new Stub(typeof(IHelperManager), () => http).GetTransparentProxy(), log, LogType.Application,
+                new FileManager(new XHelperManager(), intra, log, LogType.Application), new Sobaco.SobacoParams { Url = "bank.example" }, new Sobaco.SessionSharedData());
+
+            // The multipart body goes to the bank with the DTA file's own bytes.
+            await handler.ExecuteTask("g", new ContractDetailDTO(), new BatchLogItemDTO { FileIds = new List<Guid> { Guid.NewGuid() } });
+            Assert.Contains("Müller AG, Zürich", Encoding.GetEncoding("ISO-8859-1").GetString(body));
         }
 
         [Fact]

@@ -44,7 +44,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Sobaco
                     Timeout = null,
                     ContentType = contentType,
                     Message = httpBody,
-                    RequestEncoding = Encoding.UTF8,
+                    RequestEncoding = Encoding.GetEncoding("ISO-8859-1"),
                     ResponseEncoding = Encoding.UTF8,
                     UserAgent = Constants.UserAgent,
                     Accept = "*/*",

@@ -1,5 +1,6 @@
 using System.IO;
 using System.Net.Http;
+using System.Text;
 using System.Threading.Tasks;
 using Sellaza.Welletro.Valnerel.CommModule.Common.IO;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols;
@@ -126,7 +127,9 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Sobaco.SessionTypes
 
             multipartContent.Add(streamContent, "dtaFile", mainFn);
 
-            return await multipartContent.ReadAsStringAsync();
+            // The body is read as ISO-8859-1, the request encoding in PostTask, so the file bytes
+            // go out unchanged.
+            return Encoding.GetEncoding("ISO-8859-1").GetString(await multipartContent.ReadAsByteArrayAsync());
         }
 
         public bool SetSessionInactive { get { return false; } }
