@@ -870,13 +870,22 @@ internal partial class Module1 {
         return (PartnerProtocol**)((int)size + (nint)_Dest);
     }
     /// <summary>
-    /// Copies the base fields, then the data pointer and length as plain integers. The target ends
-    /// up sharing the source's buffer, unlike CopyTo.
+    /// Copies the base fields, then gives the target its own array of the source's length, as CopyTo
+    /// does. The target's old array is deleted only after the copy, so assigning an object to itself
+    /// copies from a live array.
     /// </summary>
     internal static unsafe MetaDataBinary* Assign(MetaDataBinary* target, MetaDataBinary* source) {
         Assign((MetaDataBase*)target, (MetaDataBase*)source);
-        *(int*)((nint)target + 72) = *(int*)((nint)source + 72);
+        void* old = (void*)*(int*)((nint)target + 72);
+        void* data = null;
+        if (*(int*)((nint)source + 72) != 0) {
+            uint size = (uint)(*(int*)((nint)source + 76));
+            data = NewArray(size);
+            SafeCopyMemory(data, size, (void*)*(int*)((nint)source + 72), size);
+        }
+        *(int*)((nint)target + 72) = (int)data;
         *(int*)((nint)target + 76) = *(int*)((nint)source + 76);
+        DeleteArray(old);
         return target;
     }
     internal static unsafe MetaDataChoice* Assign(MetaDataChoice* target, MetaDataChoice* source) {
