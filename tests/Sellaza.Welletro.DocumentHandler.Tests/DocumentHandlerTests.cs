@@ -168,6 +168,27 @@ namespace Sellaza.Welletro.DocumentHandler.Tests
             Assert.Contains(read.Errors, e => e.Code == "E1008");
         }
 
+        [Fact]
+        public void Pain001De_BatchUltimateDebtorAndChargeBearer_ReachTransactionsWithoutTheirOwn()
+        {
+            const string xml = @"<?xml version=""1.0"" encoding=""UTF-8""?>
+<Document xmlns=""urn:iso:std:iso:20022:tech:xsd:pain.001.003.03""><CstmrCdtTrfInitn>
+  <GrpHdr><MsgId>MSG-1</MsgId><CreDtTm>2026-12-01T10:00:00</CreDtTm><NbOfTxs>1</NbOfTxs></GrpHdr>
+  <PmtInf><PmtInfId>PMT-1</PmtInfId><PmtMtd>TRF</PmtMtd><ReqdExctnDt>2026-12-14</ReqdExctnDt><Dbtr><Nm>Muster AG</Nm></Dbtr>
+    <UltmtDbtr><Nm>Muster Holding</Nm></UltmtDbtr><ChrgBr>DEBT</ChrgBr>
+    <CdtTrfTxInf><PmtId><EndToEndId>E2E-1</EndToEndId></PmtId><Amt><InstdAmt Ccy=""EUR"">100.25</InstdAmt></Amt>
+      <Cdtr><Nm>Lieferant GmbH</Nm></Cdtr><CdtrAcct><Id><IBAN>DE89370400440532013000</IBAN></Id></CdtrAcct></CdtTrfTxInf>
+  </PmtInf></CstmrCdtTrfInitn></Document>";
+            var recorder = new Recorder();
+
+            ReaderFactory.GetReaderPayment(FileFormat.PAIN001_DE, recorder).ReadStream(Text(xml), true);
+
+            Assert.Empty(recorder.Errors);
+            var payment = Assert.Single(recorder.Payments);
+            Assert.Equal("Muster Holding", payment.UltimateDebitor?.Name);
+            Assert.Equal(Enums.Expenses.Our, payment.ChargeBearer);
+        }
+
         internal const string Camt053 = @"<?xml version=""1.0"" encoding=""UTF-8""?>
 <Document xmlns=""urn:iso:std:iso:20022:tech:xsd:camt.053.001.04"">
   <BkToCstmrStmt>

@@ -355,6 +355,10 @@ namespace Sellaza.Welletro.DocumentHandler.DocReaderImpl
             batch.DebitorAgent = GetAgent(XmlTextHelper.GetXElement(xElem, "DbtrAgt"));
 
             batch.ChargesAccount = GetAccountNumber(XmlTextHelper.GetXElement(xElem, "ChrgsAcct"));
+            batch.UltimateDebitor = GetParty(XmlTextHelper.GetXElement(xElem, "UltmtDbtr"));
+            str = XmlTextHelper.GetXmlValue(xElem, "ChrgBr");
+            if (!str.IsNullOrWhiteSpace())
+                batch.ChargeBearer = GetExpenses(str);
 
             // The totals are summed over all transactions before the Batch callback, so a batch
             // whose stated NbOfTxs or CtrlSum does not match is rejected by CheckTotals before any
