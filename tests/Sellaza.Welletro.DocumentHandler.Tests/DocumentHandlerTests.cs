@@ -169,6 +169,21 @@ namespace Sellaza.Welletro.DocumentHandler.Tests
         }
 
         [Fact]
+        public void Pain001_CreditorBirthDateAndPlace_ReadBack()
+        {
+            var payment = CreditTransfer("CH9300762011623852957", 100.25m);
+            payment.Creditor.Id = new PrivateIdentification { BirthDate = new DateTime(1980, 5, 17), CityOfBirth = "Bern", CountryOfBirth = "CH" };
+
+            var read = Read(WritePain001(100.25m, payment));
+
+            Assert.Empty(read.Errors);
+            var id = Assert.IsType<PrivateIdentification>(Assert.Single(read.Payments).Creditor.Id);
+            Assert.Equal(new DateTime(1980, 5, 17), id.BirthDate);
+            Assert.Equal("Bern", id.CityOfBirth);
+            Assert.Equal("CH", id.CountryOfBirth);
+        }
+
+        [Fact]
         public void Pain001De_BatchUltimateDebtorAndChargeBearer_ReachTransactionsWithoutTheirOwn()
         {
             const string xml = @"<?xml version=""1.0"" encoding=""UTF-8""?>

@@ -1326,7 +1326,11 @@ namespace Sellaza.Welletro.DocumentHandler.DocWriterImpl
             // used.
             if (id.BirthDate != DateTime.MinValue)
             {
-                elem.Add(new XElement("DtAndPlcOfBirth", id.BirthDate));
+                XElement birth = new XElement("DtAndPlcOfBirth", new XElement("BirthDt", id.BirthDate.ToString("yyyy-MM-dd")));
+                if (!id.ProvinceOfBirth.IsNullOrWhiteSpace()) { birth.Add(new XElement("PrvcOfBirth", id.ProvinceOfBirth.ConvertToIso20022().Cut(35))); }
+                if (!id.CityOfBirth.IsNullOrWhiteSpace()) { birth.Add(new XElement("CityOfBirth", id.CityOfBirth.ConvertToIso20022().Cut(35))); }
+                if (!id.CountryOfBirth.IsNullOrWhiteSpace()) { birth.Add(new XElement("CtryOfBirth", id.CountryOfBirth.ConvertToIso20022())); }
+                elem.Add(birth);
             }
             else
             {
