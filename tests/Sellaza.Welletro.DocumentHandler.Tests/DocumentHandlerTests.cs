@@ -32,6 +32,7 @@ namespace Sellaza.Welletro.DocumentHandler.Tests
         public readonly List<Attachment> Attachments = new List<Attachment>();
         public readonly List<TransactionDirectDebit> Invoices = new List<TransactionDirectDebit>();
         public readonly List<Error> Errors = new List<Error>();
+        public readonly List<StatementDocument> StatementDocuments = new List<StatementDocument>();
         public Total ReadTotal;
         public IsrTotalRecord IsrTotal;
         public bool Ended;
@@ -61,7 +62,7 @@ namespace Sellaza.Welletro.DocumentHandler.Tests
         public void WriteIdentifierDocument(string value) { }
         public void WriteIdentifierTransaction(string value) { }
 
-        public void Document(StatementDocument d, byte[] header, byte[] trailer) { }
+        public void Document(StatementDocument d, byte[] header, byte[] trailer) => StatementDocuments.Add(d);
         public void Statement(AccountStatement sta, byte[] data) => Statements.Add(sta);
         public void AccountReport(AccountStatement rpt, byte[] data) => Statements.Add(rpt);
         public void CreditDebitNotification(AccountStatement n, byte[] data) => Statements.Add(n);
@@ -256,6 +257,19 @@ namespace Sellaza.Welletro.DocumentHandler.Tests
             Assert.Empty(read.Errors);
             Assert.Single(read.Statements);
             Assert.Equal(75.25m, Assert.Single(read.Movements).Amount);
+        }
+
+        [Fact]
+        public void StatementCollector_NotificationFile_ForwardsItsDocument()
+        {
+            var recorder = new Recorder();
+            var collector = (IStatementCallbacks)Activator.CreateInstance(
+                typeof(ReaderFactory).Assembly.GetType("Sellaza.Welletro.DocumentHandler.Helper.StatementCollector"), recorder);
+
+            ReaderFactory.GetReaderStatement(FileFormat.CAMT054, collector).ReadStream(Text(Camt054), true);
+
+            Assert.Single(recorder.StatementDocuments);
+            Assert.Single(recorder.Statements);
         }
 
         [Fact]

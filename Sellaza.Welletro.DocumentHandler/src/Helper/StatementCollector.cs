@@ -192,12 +192,14 @@ namespace Sellaza.Welletro.DocumentHandler.Helper
 		public void AccountReport(Iso20022.AccountStatement rpt, byte[] data)
 		{
 			collect = false;
+			ForwardDocument();
 			inner?.AccountReport(rpt, data);
 		}
 
 		public void CreditDebitNotification(Iso20022.AccountStatement n, byte[] data)
 		{
 			collect = false;
+			ForwardDocument();
 			inner?.CreditDebitNotification(n, data);
 		}
 
@@ -226,6 +228,24 @@ namespace Sellaza.Welletro.DocumentHandler.Helper
 				skippedDocument = d;
 				skippedDocHeader = header;
 				skippedDocTrailer = trailer;
+			}
+		}
+
+		/// <summary>
+		/// Reports and notifications are not buffered: their document goes to inner before them,
+		/// unless a buffered statement still holds it.
+		/// </summary>
+		private void ForwardDocument()
+		{
+			if (currentStatement == null && currentDocument != null)
+			{
+				inner?.Document(currentDocument, currentDocHeader, currentDocTrailer);
+				currentDocument = skippedDocument;
+				currentDocHeader = skippedDocHeader;
+				currentDocTrailer = skippedDocTrailer;
+				skippedDocument = null;
+				skippedDocHeader = null;
+				skippedDocTrailer = null;
 			}
 		}
 
