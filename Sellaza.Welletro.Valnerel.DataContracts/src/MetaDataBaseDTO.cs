@@ -177,7 +177,7 @@ namespace Sellaza.Welletro.Valnerel.DataContracts
 
         /// <summary>
         /// DependsOn is copied into a new list so the clone can change it without touching the
-        /// source; null stays null. InfoText is not copied.
+        /// source; null stays null.
         /// </summary>
         public void CopyTo(MetaDataBaseDTO tgt)
         {
@@ -195,6 +195,7 @@ namespace Sellaza.Welletro.Valnerel.DataContracts
             tgt.Label = Label;
             tgt.PropertyName = PropertyName;
             tgt.ValidationError = ValidationError;
+            tgt.InfoText = InfoText;
         }
         #endregion
 

@@ -67,6 +67,14 @@ namespace Sellaza.Welletro.Common.Tests
         }
 
         [Fact]
+        public void MetaDataClone_KeepsInfoText()
+        {
+            var item = new MetaDataStringDTO { InfoText = "IBAN des Kontos" };
+
+            Assert.Equal("IBAN des Kontos", item.Clone().InfoText);
+        }
+
+        [Fact]
         public void FileFormat_NamesOfOneFormatShareAValue_InsideTheSchemaValidationRange()
         {
             // Checker, reader factory, schema validation and callers name one format differently.
