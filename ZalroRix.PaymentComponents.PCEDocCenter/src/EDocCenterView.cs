@@ -1761,8 +1761,8 @@ namespace ZalroRix.PaymentComponents.PCEDocCenter {
                 if (!saveSpaceInfoImport.SaveSpaceCancledByUser) {
                     // Imports from files and folders use clearing number "1".
                     String ValnerelClearingNo = Constants.constPostFinanceValnerelClearingNo;
-                    EnableGui(false);
                     if (UserContext.Instance.IsEnabled(Feature.eCampt054)) {
+                        EnableGui(false);
                         // When a folder is imported automatically, the statement message is
                         // suppressed.
                         if (path != null) EsrV11Export.ShowMessage = false;
@@ -1785,8 +1785,8 @@ namespace ZalroRix.PaymentComponents.PCEDocCenter {
                 SaveSpaceInfoImport saveSpaceInfoImport = new SaveSpaceInfoImport();
                 if (!saveSpaceInfoImport.SaveSpaceCancledByUser) {
                     String ValnerelClearingNo = Constants.constPostFinanceValnerelClearingNo;
-                    EnableGui(false);
                     if (UserContext.Instance.IsEnabled(Feature.eCampt054)) {
+                        EnableGui(false);
                         ShowProgressBar(Strings.FilesAccountStatements, 0, 100);
                         EDocImportRequestBag eDocImportRequestBag = new EDocImportRequestBag(eDocImport, importPathFileNames, saveSpaceInfoImport);
                         EDocAccountStatementRequestBag eDocAccountStatementRequestBag = new EDocAccountStatementRequestBag(ValnerelClearingNo, importPathFileNames, null, eDocImport, saveSpaceInfoImport, eDocImportRequestBag);

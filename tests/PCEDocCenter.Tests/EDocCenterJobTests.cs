@@ -82,6 +82,24 @@ namespace ZalroRix.PaymentComponents.PCEDocCenter.Tests
         }
 
         [Fact]
+        public void Without_the_e_document_licence_files_in_the_import_folder_leave_the_pane_usable()
+        {
+            using (var data = new EDocData())
+            using (var nav = Pane())
+            {
+                UserContext.Instance.SetEnabled(Feature.EDocumentCenter, false);
+                string importFolder = UserContext.Instance.ExportPath + "\\EDocs";
+                Directory.CreateDirectory(importFolder);
+                File.WriteAllBytes(Path.Combine(importFolder, EDocData.PdfName("deb")), EDocData.Pdf());
+
+                EventCenter.FirePCComponentSwitched("EDOCCENTER");
+
+                Assert.True(View(nav).Enabled);
+                Assert.Empty(EDocData.Documents());
+            }
+        }
+
+        [Fact]
         public void Downloaded_documents_are_filed_under_their_bank_and_copied_into_the_storage_folder()
         {
             using (var data = new EDocData())
