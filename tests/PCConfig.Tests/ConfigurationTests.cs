@@ -107,6 +107,20 @@ namespace PCConfig.Tests
             Assert.Equal(0, Mandator.CountSQLServerMandators());
         }
 
+        [Fact]
+        public void Saving_another_mandator_keeps_the_accounting_link_of_the_active_one()
+        {
+            // The active mandator is linked to the accounting, as the login reads it from its row.
+            UserContext.Instance.CurrentMandatorFibuType = 1;
+            DlgMandator dlg = new DlgMandator(0);
+            dlg.PrepareAddEntity();
+            Control<TextBox>(dlg, "tbMandant").Text = "Verein Muster";
+            Click(dlg, "btnOk_Click");
+
+            Assert.Equal(DialogResult.OK, dlg.DialogResult);
+            Assert.Equal(1, UserContext.Instance.CurrentMandatorFibuType);
+        }
+
         /// <summary>The grid row the user changed, as the property grid hands it to its handler.</summary>
         internal class ChangedRow : GridItem
         {

@@ -674,8 +674,6 @@ namespace ZalroRix.PaymentComponents.PCConfig.Forms
 					logoutFromWinFibu = true;
 				}
 
-				UserContext.Instance.CurrentMandatorFibuType = nFibuType;
-
 				// Type is 1 for a SQL Server database and 0 for the local one (Mandator: 0=MSAccess,1=MS-SQL),
 				// and is passed to both Insert and Update.
 				int type = (UserContext.Instance.UsedDatabase == UsedDatabase.SQLServer) ? 1 : 0;
@@ -736,6 +734,11 @@ namespace ZalroRix.PaymentComponents.PCConfig.Forms
 				// Nothing is committed unless this line is reached; any earlier return or
 				// exception rolls back all writes in the scope.
 				scope.Complete();
+				if (this.mandatorID == UserContext.Instance.CurrentMandatorId)
+				{
+					UserContext.Instance.CurrentMandatorFibuType = nFibuType;
+				}
+
 				return true;
 			}
 		}
