@@ -9,11 +9,13 @@ using System.Threading.Tasks;
 using Sellaza.Welletro.Valnerel.CommModule.Common.IO;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.BriritorOfx;
+using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.BriritorOfx.Version211.Accounts.Comm;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.BriritorOfx.Version211.Login;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.BriritorOfx.Version211.SessionTypes.DTA;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.EvvizaNet;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.Finnova;
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.Common.IO;
+using Sellaza.Welletro.Valnerel.CommModule.Jobs.BriritorOfx.Version211;
 using Sellaza.Welletro.Valnerel.CommModule.Jobs.BriritorOfx.Version211.SessionTypes;
 using Sellaza.Welletro.Valnerel.CommModule.Jobs.BriritorOfx.Version211.SessionTypes.DTA;
 using Sellaza.Welletro.Valnerel.CommModule.Jobs.EFinance.SessionTypes;
@@ -191,6 +193,21 @@ namespace Valnerel.Tests.CommModule
             // The request carries the DTA file's own bytes in Base64.
             await handler.DoUploadTask("g", new ContractDetailDTO { Number = "4711" }, new BatchLogItemDTO { FileIds = new List<Guid> { Guid.NewGuid() } });
             Assert.Contains(Convert.ToBase64String(file), handler.Sent);
+        }
+
+        [Fact]
+        public async Task BriritorStatements_ErrorInTheStatementTransaction_FailsAndKeepsLastDay()
+        {
+            string account = Guid.NewGuid().ToString("N");
+            var platform = Bank(new XHttpWebResponse { XmlData = "<OFX><SIGNONMSGSRSV1><SONRS><STATUS><CODE>0</CODE><SEVERITY>INFO</SEVERITY></STATUS></SONRS></SIGNONMSGSRSV1>" +
+                "<BANKMSGSRSV1><STMTTRNRS><TRNUID>1</TRNUID><STATUS><CODE>2000</CODE><SEVERITY>ERROR</SEVERITY><MESSAGE>General error</MESSAGE></STATUS></STMTTRNRS></BANKMSGSRSV1></OFX>" });
+            var manager = new AccountManager(null, platform, new ValnerelLogManager(new XHelperManager()), LogType.Application, "4711",
+                new SessionSharedData { GetTransactionId = n => n.ToString() }, new BriritorOfxParams { Url = "https://bank.example/ofx/", LanguageCode = "deu" });
+
+            // The bank took the sign-on but refused the statement: the run fails and asks for the same range next time.
+            AccountStatementResult result = await manager.GetTransactions(SessionTypeDTO.MT940, account, "8307");
+            Assert.Equal(2000, result.Result.ResultCode);
+            Assert.Null(platform.ConfigManager.GetProfileValue("B8307_K" + account, "LastDay", null, ".\\BriritorPhoenix.Ini"));
         }
 
         [Fact]

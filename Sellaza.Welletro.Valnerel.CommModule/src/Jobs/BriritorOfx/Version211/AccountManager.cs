@@ -413,8 +413,8 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.BriritorOfx.Version211
         }
 
         /// <summary>
-        /// For statements only the sign-on status is checked. No status inside BANKMSGSRSV1 is
-        /// inspected here. Code 99 means the structure could not be read.
+        /// For statements the sign-on status is checked, then the status of each statement
+        /// transaction inside BANKMSGSRSV1. Code 99 means the structure could not be read.
         /// </summary>
         private Result GetResult(OfxAccountStatementResponse response)
         {
@@ -470,6 +470,16 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.BriritorOfx.Version211
                 res.ResultDescription = 
                     (string.IsNullOrEmpty(response.SignOnMsgsRsV1.SignOnResponse.Status.Severity) ? string.Empty : response.SignOnMsgsRsV1.SignOnResponse.Status.Severity + ": ") +
                     response.SignOnMsgsRsV1.SignOnResponse.Status.Message;
+            }
+
+            // After a successful sign-on the first statement transaction whose code is not 0 gives
+            // the result (99 when the code is not an integer), so a refused range is not taken as
+            // downloaded.
+            foreach (StatementTransactionResponse trnRs in response.BankMsgsRsV1.StmtTrnRsList ?? new List<StatementTransactionResponse>())
+            {
+                if (res.ResultCode != 0 || trnRs.Status == null || (int.TryParse(trnRs.Status.Code, out parsedInt) && parsedInt == 0)) continue;
+                res.ResultCode = parsedInt != 0 ? parsedInt : 99;
+                res.ResultDescription = (string.IsNullOrEmpty(trnRs.Status.Severity) ? string.Empty : trnRs.Status.Severity + ": ") + trnRs.Status.Message;
             }
 
             return res;
