@@ -469,8 +469,8 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs
             {
                 // Order: create the record, resolve its path, write the content, attach the id,
                 // call UpdateFile, save the item. UpdateFile runs only after the content is on
-                // disk. If a step throws, the steps already done stay in place, for example a
-                // created record that is never attached.
+                // disk. If a step throws or the write fails, the steps already done stay in
+                // place, for example a created record that is never attached.
                 Guid fileId = await ValnerelIntraService.CreateEmptyFile(
                                         ContractDetailDto.Id,
                                         BatchLogItemDto.Id,
@@ -478,7 +478,8 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs
                                         extension, prp);
 
                 string archivedFileName = await ValnerelIntraService.GetFilePath(fileId);
-                await SpecificPlatform.FileManager.Write(archivedFileName, fileContent);
+                if (!await SpecificPlatform.FileManager.Write(archivedFileName, fileContent))
+                    throw new Exception("The content is NOT written!");
 
                 BatchLogItemDto.FileIds.Add(fileId);
                 await ValnerelIntraService.UpdateFile(fileId);

@@ -147,6 +147,23 @@ namespace Valnerel.Tests.CommModule
         }
 
         [Fact]
+        public async Task AddFile2BatchLogItem_ContentNotWritten_FailsWithoutLinkingTheFile()
+        {
+            string missing = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"), "resp.txt");
+            var calls = new List<string>();
+            var intra = (IValnerelIntraService)new BankProtocolJobTests.Stub(typeof(IValnerelIntraService), call => { calls.Add(call.MethodName);
+                return call.MethodName == "CreateEmptyFile" ? Task.FromResult(Guid.NewGuid()) : call.MethodName == "GetFilePath" ? (object)Task.FromResult(missing) : Task.FromResult(0); }).GetTransparentProxy();
+            var platform = new XHelperManager();
+            var item = new BatchLogItemDTO { FileIds = new List<Guid>() };
+
+            // The service's path cannot be written: the file is neither linked nor saved, and the caller is told.
+            Assert.False(await new FileManager(platform, intra, new ValnerelLogManager(platform), LogType.Application)
+                .AddFile2BatchLogItem(item, new ContractDetailDTO(), "resp.txt", "<Response/>", "AUTO.PTK.OFX", FilePurposeDTO.Response));
+            Assert.Empty(item.FileIds);
+            Assert.DoesNotContain("SaveBatchLogItem", calls);
+        }
+
+        [Fact]
         public async Task FinnovaDtaCheck_RejectedStandingOrder_KeepsTheFile()
         {
             var log = new ValnerelLogManager(new XHelperManager());

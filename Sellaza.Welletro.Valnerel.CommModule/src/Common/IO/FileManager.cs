@@ -669,8 +669,8 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Common.IO
 
         /// <summary>
         /// Registers a new file with the service, writes the content to the path it assigns, then
-        /// links the file to the batch log item and saves the item. Any exception is logged and
-        /// gives false.
+        /// links the file to the batch log item and saves the item. A failed write or any
+        /// exception is logged and gives false.
         /// </summary>
         public async Task<bool> AddFile2BatchLogItem(BatchLogItemDTO batchLogItem, ContractDetailDTO contractDetail,
                                                      string fileName, string fileContent, string fileType, FilePurposeDTO prp)
@@ -690,12 +690,13 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Common.IO
                 var targetFile = await _valnerelIntra.GetFilePath(fileId);
                 await _valnerelLogger.DebugTask(_logType, $"ValnerelIntraService.GetFilePath returned: FilePath = \"{targetFile}\"");
                 await _valnerelLogger.DebugTask(_logType,"Write file content");
-                // A failed write is only logged; the file is still added to the batch log and
-                // saved, so the method can return true for a file whose content was not written.
+                // A failed write is logged and gives false; the file is then neither added to the
+                // batch log nor saved.
                 if (!await _fileManager.Write(targetFile, fileContent))
                 {
                     await _valnerelLogger.ErrorTask(_logType,
                                                "Error in FileManager.AddFile2BatchLogItem: The content is NOT written!");
+                    return false;
                 }
                 // Add the file to the batch log.
                 batchLogItem.FileIds.Add(fileId);
