@@ -1,8 +1,12 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.Data.SQLite;
 using System.IO;
+using System.Reflection;
 using System.Resources;
 using SELLAZA.DataMigration.DB.AccessDb.Finance.SQliteDb;
+using SELLAZA.DataMigration.Entities;
 using SELLAZA.DataMigration.Entities.Mapper;
 using SELLAZA.DataMigration.Utils;
 using Xunit;
@@ -61,6 +65,30 @@ namespace ZalmeRo.Tests
                 SQLiteConnection.ClearAllPools();
                 File.Delete(file);
             }
+        }
+
+        /// <summary>
+        /// An unbooked invoice of one ledger goes into that ledger's database only; one naming no ledger present goes into each.
+        /// </summary>
+        [Fact]
+        public void UnbookedInvoiceGoesIntoItsOwnLedgerOnly()
+        {
+            Type masterType = typeof(FinanceMigrator).Assembly.GetType("SELLAZA.DataMigration.Entities.DocumentMaster");
+            object invoice = Activator.CreateInstance(masterType, true);
+            masterType.GetProperty("FIBU").SetValue(invoice, "Verein2019");
+            var documents = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(masterType));
+            documents.Add(invoice);
+
+            var migrator = new FinanceMigrator(new MigrationSettings(), new ContactEntitiesMapper(new ContactsTypeConverter()));
+            MethodInfo populate = typeof(FinanceMigrator).GetMethod("PopulateInvoice", BindingFlags.NonPublic | BindingFlags.Instance);
+            Func<string, int> invoicesOf = ledger => ((IList)populate.Invoke(migrator, new object[]
+                { documents, new List<DocumentText>(), new List<TBJournal>(), new List<CustomerTitle>(), ledger, new HashSet<int?>(),
+                  new List<string> { "Verein2019.WinFIBU.mdb", "Verein2020.WinFIBU.mdb" } })).Count;
+
+            Assert.Equal(1, invoicesOf("Verein2019"));
+            Assert.Equal(0, invoicesOf("Verein2020"));
+            masterType.GetProperty("FIBU").SetValue(invoice, "OFF");
+            Assert.Equal(1, invoicesOf("Verein2020"));
         }
     }
 }

@@ -121,7 +121,7 @@ namespace SELLAZA.DataMigration.Utils
                     List<FGSelteDorFinancialInstitution> financialInstitution = this.PopulateFinancialInstitution(eSRConfig);
                     // Must run before the item and dunning population below, which read the
                     // invoiceIds it fills.
-                    List<FGSelteDorInvoice> invoice = this.PopulateInvoice(documentMaster, documentText, journalsRows, customerTitle, Path.GetFileName(fibuDatabase).Replace(".WinFIBU.mdb", string.Empty), invoiceIds);
+                    List<FGSelteDorInvoice> invoice = this.PopulateInvoice(documentMaster, documentText, journalsRows, customerTitle, Path.GetFileName(fibuDatabase).Replace(".WinFIBU.mdb", string.Empty), invoiceIds, fibuDatabases);
                     // Unlike invoices, fiscal years get the full file name, still ending in
                     // ".WinFIBU.mdb".
                     List<FGSelteDorFiscalYear> FGSelteDorFiscalYear = this.PopulateFiscalYear(periodRows, Path.GetFileName(fibuDatabase));
@@ -389,7 +389,7 @@ namespace SELLAZA.DataMigration.Utils
             return list;
         }
 
-        private List<FGSelteDorInvoice> PopulateInvoice(List<DocumentMaster> documentMaster, List<DocumentText> documentText, List<TBJournal> tBJournal, List<CustomerTitle> customerTitle, string databaseName, HashSet<int?> invoices)
+        private List<FGSelteDorInvoice> PopulateInvoice(List<DocumentMaster> documentMaster, List<DocumentText> documentText, List<TBJournal> tBJournal, List<CustomerTitle> customerTitle, string databaseName, HashSet<int?> invoices, List<string> fibuDatabases)
         {
             var list = new List<FGSelteDorInvoice>();
             
@@ -397,7 +397,7 @@ namespace SELLAZA.DataMigration.Utils
             {
                 // Invoices of every ledger are read once from wfadata20.mdb; this filter decides
                 // which of them belong to the current ledger.
-                int? journalId = this.CalculateJournalId(item, tBJournal, databaseName);
+                int? journalId = this.CalculateJournalId(item, tBJournal, databaseName, fibuDatabases);
 
                 // A null or -1 result skips the invoice, and its DSN is then not added to
                 // invoices.
@@ -502,13 +502,13 @@ namespace SELLAZA.DataMigration.Utils
             return result;
         }
 
-        private int? CalculateJournalId(DocumentMaster item, List<TBJournal> tBJournal, string databaseName)
+        private int? CalculateJournalId(DocumentMaster item, List<TBJournal> tBJournal, string databaseName, List<string> fibuDatabases)
         {
             // Returns -1 to skip the invoice, 0 to keep it without a journal link, or the matched
-            // journal DSN. Example: BUCHUNG 0 in another ledger stays 0 and is kept, because the
-            // later check against databaseName does not reset it.
+            // journal DSN. Example: BUCHUNG 0 in another ledger present stays -1 and is skipped; an
+            // unbooked invoice whose FIBU names no ledger present is kept, in every ledger.
             int? resultId = -1;
-            if (item.BUCHUNG == 0 || !item.DSN_Periode.HasValue)
+            if ((item.BUCHUNG == 0 || !item.DSN_Periode.HasValue) && !fibuDatabases.Any(f => Path.GetFileName(f).Replace(".WinFIBU.mdb", string.Empty) == item.FIBU))
             {
                 resultId = 0;
             }
