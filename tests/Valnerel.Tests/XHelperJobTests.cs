@@ -2,12 +2,14 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.Http;
 using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using XHelper;
 using XHelper.Avaloq;
+using XHelper.Avaloq.Commands;
 using XHelper.ServiceContracts;
 using XHelper.ServiceContracts.Data;
 using Xunit;
@@ -151,6 +153,26 @@ namespace Valnerel.Tests
             {
                 File.Delete(file);
             }
+        }
+
+        private class FileResponse : HttpMessageHandler
+        {
+            protected override Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
+            {
+                var content = new ByteArrayContent(Encoding.UTF8.GetBytes("<Document/>"));
+                content.Headers.ContentDisposition = new System.Net.Http.Headers.ContentDispositionHeaderValue("attachment") { FileName = Guid.NewGuid() + ".xml" };
+                return Task.FromResult(new HttpResponseMessage(HttpStatusCode.OK) { Content = content });
+            }
+        }
+
+        [Fact]
+        public async Task AvaloqIsoDownload_Dev2WithoutDownloadPath_ReturnsTheFile()
+        {
+            var command = new DownloadCommand(true) { Command = "CAMT053", COMMAND_URL = "http://bank.example/offlinetool/download/CAMT053",
+                                                      Logger = _platform.LogManager.GetLogger("test") };
+            var result = await command.ExecuteCommand(new HttpClient(new FileResponse()));
+            Assert.Equal(200, result.StatusCode);
+            Assert.Equal("<Document/>", Encoding.UTF8.GetString(result.FileList.Single().Content));
         }
     }
 }

@@ -232,7 +232,8 @@ namespace XHelper.Avaloq.Commands
                         this.processEDocuments(filePath);
                     else if (isDocumentISOFile(this.Command))
                     {
-                        if (UseDev2Logic)
+                        // Dev2 writes the file list to DownloadPath; without one the files go into the result.
+                        if (UseDev2Logic && !string.IsNullOrEmpty(this.DownloadPath))
                         { // Dev2 code
                             this.processISOFilesDownloadDev2(this.DownloadPath, filePath);
                         }
