@@ -9,7 +9,9 @@ using Sellaza.Welletro.DocumentHandler.DocReaderImpl;
 using Sellaza.Welletro.DocumentHandler.Helper;
 using Sellaza.Welletro.DocumentHandler.Payments;
 using Xunit;
+using ZalroRix.Shared.FinancialBusinessFunctions.CWSPayNet;
 using ZalroRix.Shared.FinancialBusinessFunctions.ImportExport;
+using ZalroRix.Shared.FinancialBusinessFunctions.PayNet;
 
 namespace ZalroRix.Shared.FinancialBusinessFunctions.Tests
 {
@@ -86,6 +88,19 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.Tests
             handler.Payment(CreditTransfer(ImportTests.Iban2, 100.25m), null);
 
             Assert.ThrowsAny<Exception>(() => handler.Total(new Total { NumberOfTransactions = 1, TotalAmount = 999m }, null));
+        }
+
+        [Fact]
+        public void PayNet_shipment_whose_content_cannot_be_fetched_has_an_unknown_status()
+        {
+            // nothing listens on port 1: the content call fails
+            var payNet = new PayNetCSPConnectionRequest { ServiceUrl = "http://127.0.0.1:1/DWS" };
+            payNet.connection.list = new[] { new ShipmentListMsgReplyShipment { ShipmentID = "S1" } };
+
+            Assert.True(payNet.getShipmentListStatus(new Authorization(), 0));
+            Assert.Equal("-1", payNet.MessageGetShipmentListStatus);
+            Assert.NotEmpty(payNet.getContent(out string xml, "S1", "T1", new Authorization()).Message);
+            Assert.Equal("", xml);
         }
     }
 }

@@ -138,7 +138,11 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.PayNet
 
                     XmlDocument doc = new XmlDocument();
                     doc.XmlResolver = null;
-                    doc.LoadXml(content);
+                    // content that could not be fetched leaves the document empty: the status stays "-1"
+                    if (content.Length > 0)
+                    {
+                        doc.LoadXml(content);
+                    }
                     XmlNodeList nl = doc.GetElementsByTagName("Code");
                     MessageGetShipmentListStatus = "-1";
                     if(nl.Count>0)
@@ -201,6 +205,9 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.PayNet
             {
                 string msg = "Couldn't get xml";
                 LogManager.Instance.WriteLogMsg(LogManager.LogLevel.Error, LogManager.LogType.Exception, msg, ex);   
+
+                cuxServiceResponse.Code = -1;
+                cuxServiceResponse.Message = ex.Message;
             }
             return cuxServiceResponse;
         }
