@@ -86,7 +86,15 @@ namespace ZalroRix.Shared.Core
 						int minute = SafeParse(dateTimeString.Substring(10, 2));
 						int second = SafeParse(dateTimeString.Substring(12, 2));
 
-						return new DateTime(year, month, day, hour, minute, second);
+						try
+						{
+							return new DateTime(year, month, day, hour, minute, second);
+						}
+						catch (ArgumentOutOfRangeException)
+						{
+							// несуществующая дата или время (например, месяц 13) - как незаданное значение
+							return null;
+						}
 					}
 				}
 			}
