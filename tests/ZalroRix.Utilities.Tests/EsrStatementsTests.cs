@@ -66,6 +66,24 @@ namespace ZalroRix.Utilities.Tests
         }
 
         [Fact]
+        public void IpiDebitEntryIsNoCredit()
+        {
+            string entry = "<Entry><Indicator>{0}</Indicator><EntryAmount currencyCode=\"CHF\">12.50</EntryAmount><EntryDate><Date>260315</Date></EntryDate><ValueDate><Date>260315</Date></ValueDate>"
+                + "<NotInterestEntry xsi:type=\"Transfer\"><TransferID>T{0}</TransferID><TransferReason>11</TransferReason></NotInterestEntry></Entry>";
+            string file = "<Document xmlns=\"urn:ipi\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\"><Advices><Advice><AdviceDate><Date>260315</Date></AdviceDate>"
+                + "<AdvicedAccount><AccountID><IBAN_Identifier>CH9300762011623852957</IBAN_Identifier></AccountID><Currency>CHF</Currency>"
+                + string.Format(entry, "Credit") + string.Format(entry, "Debit") + "</AdvicedAccount></Advice></Advices></Document>";
+
+            XmlDocument xml;
+            string errorMessage;
+            Assert.True(Convert(file, out xml, out errorMessage), errorMessage);
+
+            Assert.Equal("IpiXml", xml.SelectSingleNode("/Data/TransactionType/File/@Type").Value);
+            Assert.Equal(new[] { "ISR credit", "ISR reversal" }, Texts(xml, "/Data/TransactionType/File/Account/Transactions/Transaction/TransactionDescription"));
+            Assert.Equal(new[] { "0.00" }, Texts(xml, "/Data/TransactionType/File/Account/Transactions/Total/Amount"));
+        }
+
+        [Fact]
         public void WrongCheckDigitOrShortRecordRejectsTheFile()
         {
             XmlDocument xml;

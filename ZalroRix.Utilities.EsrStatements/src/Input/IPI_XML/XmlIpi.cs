@@ -259,6 +259,12 @@ namespace ZalroRix.Utilities.EsrStatements.Input.IPI_XML
                 esrCreditTransaction.rejectCode = null;
                 esrCreditTransaction.feesInpayment = new Amount(XmlFunctions.GetSingleNodeText(xmlNodeEntry,
                     xmlNamespaceManager, XPath_NodeFeesInpayment, XmlFunctions.NodeType.EsrCustomerNo, ref parseErrors));
+                // A debit is a reversal: its amount and fees count negative, as the V11 reader's reversals do.
+                if (transactionType == TransactionTypeDebit)
+                {
+                    esrCreditTransaction.amount = new Amount(-esrCreditTransaction.amount.value);
+                    esrCreditTransaction.feesInpayment = new Amount(-esrCreditTransaction.feesInpayment.value);
+                }
                 esrCreditTransaction.transactionCode = null;
                 esrCreditTransaction.origin = null;
                 esrCreditTransaction.deliveryType = null;
@@ -283,7 +289,7 @@ namespace ZalroRix.Utilities.EsrStatements.Input.IPI_XML
             }
             else if (transactionType == TransactionTypeDebit)
             {
-                transactionDescription = Resource1.EsrRecordType_EsrCredit;
+                transactionDescription = Resource1.EsrRecordType_EsrStorno;
             }
             else
             {
