@@ -325,6 +325,34 @@ namespace ZalroRix.PaymentComponents.PCPayments.Tests
         }
 
         [Fact]
+        public void Dta_file_takes_a_payment_without_flag()
+        {
+            // A transfer saved as DlgAccountTransfer saves it, its flag then empty (the column allows null).
+            data.AddAccount("CH3600483012345678010", "", "483", "Sparkonto", null);
+            Guid id = Payment.UpdatwelleTro(Guid.Empty, Constants.PaymentType.AccountTransfer, data.DebitAccount, null, DateTime.Today,
+                null, "", "500", new Shared.Core.StructuredAddress.StructuredAddress { Name = "Muster AG", TownName = "Zuerich", PostCode = "8001", CountryCode = "CH" },
+                "CH3600483012345678010", "483", "Uebertrag", "CHF", null, "", "", PaymentFlag.Default, "", "", false, "", "", 0, 0, "");
+            var payment = new Payment(KindOfDB.UserData, DbOpenMode.ReadWrite);
+            Assert.True(payment.LoadByPrimaryKey(id));
+            payment.Flag = null;
+            payment.Save();
+            // Queued for its bank as the transfer queues the selected payments.
+            var queued = new PayPayment(KindOfDB.User, DbOpenMode.ReadWrite);
+            queued.AddNew();
+            queued.PaymentId = id;
+            queued.PayDueDate = DateTime.Today;
+            queued.PayTechBankName = string.Empty;
+            queued.PayValnerelClearingNo = "483";
+            queued.Save();
+            var args = new object[] { "483", null, new MemoryStream(), null };
+
+            typeof(DtaProtocol).Assembly.GetType("ZalroRix.PaymentComponents.PCPayments.Classes.DTAFunction")
+                .GetMethod("BuildDTAStreamByDocumentHandler").Invoke(null, args);
+
+            Assert.Single(((System.Data.DataTable)args[3]).Rows);
+        }
+
+        [Fact]
         public void Pending_list_prints_its_payments()
         {
             SaveQrBill(PaymentsData.QrBill);

@@ -124,18 +124,18 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
                     transaction.DebitorPaymentInstruction = new PaymentInstruction { IsStructured = false, Value = payment.BankInstruction };
 
                 transaction.ChargeBearer = Expenses.Benificiare;
-                // The cast throws when Flag is null. Checks are done in order: bit 16 makes the
+                // A null Flag counts as no bit set. Checks are done in order: bit 16 makes the
                 // sender pay, bit 8 the supplier, bit 32 shares the charges, and no bit makes them
                 // transferable. Bit 16 wins if several are set, so Flag 24 yields BorneBySender.
-                if (((int)payment.Flag & 16) == 16)
+                if (((payment.Flag ?? 0) & 16) == 16)
                 {
                     transaction.ChargeBearer = Expenses.Our;
                 }
-                else if (((int)payment.Flag & 8) == 8)
+                else if (((payment.Flag ?? 0) & 8) == 8)
                 {
                     transaction.ChargeBearer = Expenses.Benificiare;
                 }
-                else if (((int)payment.Flag & 32) == 32)
+                else if (((payment.Flag ?? 0) & 32) == 32)
                 {
                     transaction.ChargeBearer = Expenses.Shared;
                 }
