@@ -1,6 +1,9 @@
 using System;
+using System.Collections;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Text;
 using System.Windows.Forms;
 using Tests.Shared;
 using Xunit;
@@ -350,6 +353,26 @@ namespace ZalroRix.PaymentComponents.PCPayments.Tests
                 .GetMethod("BuildDTAStreamByDocumentHandler").Invoke(null, args);
 
             Assert.Single(((System.Data.DataTable)args[3]).Rows);
+        }
+
+        [Fact]
+        public void Bank_status_report_keeps_the_cents_of_a_large_amount()
+        {
+            // A pain.002 with the status of one transaction of 12,345,678.91 francs, read as the status download reads it.
+            string xml = @"<?xml version=""1.0"" encoding=""UTF-8""?>
+<Document xmlns=""http://www.six-interbank-clearing.com/de/pain.002.001.03.ch.02.xsd""><CstmrPmtStsRpt>
+<GrpHdr><MsgId>STS-1</MsgId><CreDtTm>2026-12-03T09:00:00</CreDtTm></GrpHdr>
+<OrgnlGrpInfAndSts><OrgnlMsgId>MSG-1</OrgnlMsgId><OrgnlMsgNmId>pain.001.001.03.ch.02</OrgnlMsgNmId><GrpSts>PART</GrpSts></OrgnlGrpInfAndSts>
+<OrgnlPmtInfAndSts><OrgnlPmtInfId>PMT-1</OrgnlPmtInfId><TxInfAndSts><OrgnlInstrId>INSTR-1</OrgnlInstrId><OrgnlEndToEndId>E2E-1</OrgnlEndToEndId><TxSts>RJCT</TxSts>
+<OrgnlTxRef><Amt><InstdAmt Ccy=""CHF"">12345678.91</InstdAmt></Amt></OrgnlTxRef></TxInfAndSts></OrgnlPmtInfAndSts>
+</CstmrPmtStsRpt></Document>";
+            object Field(object o, string name) => o.GetType().GetField(name).GetValue(o);
+
+            object pain002 = typeof(DtaProtocol).Assembly.GetType("ZalroRix.PaymentComponents.PCPayments.Classes.Pain002")
+                .GetMethod("GetPain002", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { Encoding.UTF8.GetBytes(xml) });
+
+            object transaction = ((IList)Field(((IList)Field(pain002, "ListOriginalPaymentInformationAndStatus"))[0], "ListTransactionInformationAndStatus"))[0];
+            Assert.Contains("12345678.91", Field(transaction, "OriginalTransactionReference").ToString());
         }
 
         [Fact]

@@ -663,14 +663,12 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
                 // is present, amount and currency stay unset.
                 if (trxReport.InstructedAmount != null)
                 {
-                    // A float keeps about seven significant digits, so for example 12345678.91
-                    // becomes 12345679.
-                    origTrxRef.Amount = (float)trxReport.InstructedAmount.Amount;
+                    origTrxRef.Amount = trxReport.InstructedAmount.Amount;
                     origTrxRef.Currency = trxReport.InstructedAmount.Currency;
                 }
                 else if (trxReport.EquivalentAmount != null)
                 {
-                    origTrxRef.Amount = (float)trxReport.EquivalentAmount.Amount;
+                    origTrxRef.Amount = trxReport.EquivalentAmount.Amount;
                     origTrxRef.Currency = trxReport.EquivalentAmount.Currency;
                 }
                 origTrxRef.InterbankSettlementDate = trxReport.InterbankSettlementDate;

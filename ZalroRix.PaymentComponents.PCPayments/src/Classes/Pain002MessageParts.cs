@@ -223,11 +223,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
    /// </summary>
    internal class Pain002OriginalTransactionReference {
       public string InterbankSettlementAmount;
-      /// <summary>
-      /// A float keeps about seven significant digits, so 12345678.91 may come back as 12345679.00
-      /// when formatted with F2.
-      /// </summary>
-      public float? Amount;
+      public decimal? Amount;
       public string Currency;
       public DateTime? InterbankSettlementDate;
       public DateTime? RequestedCollectionDate;
@@ -271,13 +267,13 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
       /// <summary>
       /// Empty or null text gives null without logging; only text that fails to parse is logged.
       /// </summary>
-      private float? GetAmount(string amountText) {
-         float? resultAmount = null;
+      private decimal? GetAmount(string amountText) {
+         decimal? resultAmount = null;
          if (!String.IsNullOrEmpty(amountText)) {
             try {
-               // float.Parse uses the invariant culture, so "12.50" in the XML parses the same way
+               // decimal.Parse uses the invariant culture, so "12.50" in the XML parses the same way
                // on a machine whose decimal separator is a comma.
-               resultAmount = float.Parse(amountText, CultureInfo.InvariantCulture);
+               resultAmount = decimal.Parse(amountText, CultureInfo.InvariantCulture);
             }
             catch (Exception ex) {
                resultAmount = null;
@@ -378,7 +374,7 @@ namespace ZalroRix.PaymentComponents.PCPayments.Classes
          }
       }
 
-      private void AddText(ref StringBuilder summaryText, string field, float? value) {
+      private void AddText(ref StringBuilder summaryText, string field, decimal? value) {
          string addText = null;
          if (value != null) {
             // Always two decimals with the decimal-point format from Constants, e.g. 1234.5 gives
