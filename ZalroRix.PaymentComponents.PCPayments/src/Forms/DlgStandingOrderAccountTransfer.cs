@@ -615,6 +615,8 @@ namespace ZalroRix.PaymentComponents.PCPayments.Forms
             return false;
           case IBANToolInterface.IBANToolResponse.IbanConv_NotConverted: ShowBalloonMessage(Strings.String55, tbBankkonto);
             return false;
+          case IBANToolInterface.IBANToolResponse.IbanConv_NativePZBad: ShowBalloonMessage(Strings.String112, tbBankkonto);
+            return false;
         }
       }
       else
