@@ -23,6 +23,8 @@ using Sellaza.Welletro.Valnerel.CommModule.Jobs.EvvizaNet.Login;
 using Sellaza.Welletro.Valnerel.CommModule.Jobs.EvvizaNet.Login.CalcLogin;
 using Sellaza.Welletro.Valnerel.CommModule.Jobs.EvvizaNet.Login.SmsLogin;
 using EDocDownloadHandler = Sellaza.Welletro.Valnerel.CommModule.Jobs.Finnova.SessionTypes.EDocDownloadHandler;
+using DxiHttpManager = Sellaza.Welletro.Valnerel.CommModule.Jobs.DirectNet.DxiHttpManager;
+using DxiLoginManager = Sellaza.Welletro.Valnerel.CommModule.Jobs.DirectNet.DxiLoginManager;
 using DocumentDownloadHandler = Sellaza.Welletro.Valnerel.CommModule.Jobs.EvvizaNet.SessionTypes.DocumentDownloadHandler;
 using SobacoDtaUploadHandler = Sellaza.Welletro.Valnerel.CommModule.Jobs.Sobaco.SessionTypes.DtaUploadHandler;
 using Sobaco = Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.Sobaco;
@@ -115,6 +117,23 @@ namespace Valnerel.Tests.CommModule
             {
                 Directory.Delete(root, true);
             }
+        }
+
+        [Fact]
+        public async Task DirectNetInitialPasswordChange_SendsTheNewPassword()
+        {
+            string body = null;
+            var http = new Stub(typeof(IHttpWebRequest), call => { body = ((XHttpWebRequestPar)call.Args[0]).Message; return Task.FromResult<XHttpWebResponse>(null); }).GetTransparentProxy();
+            var platform = (IHelperManager)new Stub(typeof(IHelperManager), () => http).GetTransparentProxy();
+            var log = new ValnerelLogManager(new XHelperManager());
+            var login = new DxiLoginManager("de", "app", "1", new DxiHttpManager(platform, log, (string)null, null, LogType.Application), null, log, platform, LogType.Application,
+                new BatchLogDTO(), new ContractDetailDTO(), null);
+
+            // The new password goes to the bank twice, in Base64 as the login sends the password.
+            await login.ChangeInitialPasswordTask("Neu-12345", 1);
+            string pwd64 = Convert.ToBase64String(Encoding.UTF8.GetBytes("Neu-12345"));
+            Assert.Contains("<NewPassword1>" + pwd64 + "</NewPassword1>", WebUtility.UrlDecode(body));
+            Assert.Contains("<NewPassword2>" + pwd64 + "</NewPassword2>", WebUtility.UrlDecode(body));
         }
 
         private class EDocDownload : EDocDownloadHandler

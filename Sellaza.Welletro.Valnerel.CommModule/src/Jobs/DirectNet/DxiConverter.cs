@@ -84,15 +84,15 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.DirectNet
         }
 
         /// <summary>
-        /// The initial password change sends no parameters beyond the common header and content
-        /// fields.
+        /// Puts the new password in both NewPassword1 and NewPassword2 exactly as passed, so, as
+        /// for the sign-in, any encoding must already be applied by the caller.
         /// </summary>
-        public static LoginChangeInitialPasswordRequest GetLoginChangeInitialPasswordRequest(string languageCode, string vendorApp, string vendorVersion, string transactionId)
+        public static LoginChangeInitialPasswordRequest GetLoginChangeInitialPasswordRequest(string languageCode, string vendorApp, string vendorVersion, string transactionId, string newPwd64)
         {
             var ret = new LoginChangeInitialPasswordRequest()
             {
                 Header = { Language = languageCode, VendorApp = vendorApp, VendorAppVersion = vendorVersion.Length > 10 ? vendorVersion.Substring(0, 10) : vendorVersion },
-                RequestContent = { ClientTimestamp = DateTime.Now.ToString("yyyy.MM.dd HH:mm:ss", CultureInfo.InvariantCulture), TransactionId = transactionId, Transaction = "DxiLoginChangeInitialPassword" }
+                RequestContent = { ClientTimestamp = DateTime.Now.ToString("yyyy.MM.dd HH:mm:ss", CultureInfo.InvariantCulture), TransactionId = transactionId, Transaction = "DxiLoginChangeInitialPassword", LoginRequestParams = { NewPassword1 = newPwd64, NewPassword2 = newPwd64 } }
             };
 
             return ret;

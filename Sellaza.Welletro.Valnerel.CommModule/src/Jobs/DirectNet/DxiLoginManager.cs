@@ -248,8 +248,8 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.DirectNet
 		}
 
 		/// <summary>
-		/// Same length rule and code 999 as the login step. The new password itself is not passed
-		/// into the request built below.
+		/// Same length rule and code 999 as the login step. The new password is sent as Base64 of
+		/// its UTF-8 bytes, as the login step sends the password.
 		/// </summary>
 		public async Task<DxiResponse<List<ContractCollection>>> ChangeInitialPasswordTask(string newPassword, int transactionIdCounter)
 		{
@@ -265,7 +265,7 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.DirectNet
 				return changeInitialPwdResponse;
 			}
 			string value = GetTransactionId("4714", transactionIdCounter);
-			LoginChangeInitialPasswordRequest request = DxiConverter.GetLoginChangeInitialPasswordRequest(_languageCode, _vendorApp, _vendorVersion, value);
+			LoginChangeInitialPasswordRequest request = DxiConverter.GetLoginChangeInitialPasswordRequest(_languageCode, _vendorApp, _vendorVersion, value, Convert.ToBase64String(Encoding.UTF8.GetBytes(newPassword)));
 			DxiRequest request2 = new DxiRequest
 			{
 				LogGuid = logGuid,
