@@ -102,14 +102,16 @@ namespace Valnerel.Tests.CommModule
             Directory.CreateDirectory(root);
             try
             {
-                var platform = Bank(new XHttpWebResponse { StatusCode = HttpStatusCode.OK, XmlData = "{\"content\":\"UEsFBgAAAAAAAAAAAAAAAAAAAAAAAA==\",\"link\":[{\"@href\":\"/ack/1\"}]}" },
-                    new XHttpWebResponse { StatusCode = HttpStatusCode.OK, XmlData = "{\"@href\":\"https://bank.example/chunk/2\"}" },
+                var urls = new List<string>();
+                var platform = Bank(urls, new XHttpWebResponse { StatusCode = HttpStatusCode.OK, XmlData = "{\"content\":\"UEsFBgAAAAAAAAAAAAAAAAAAAAAAAA==\",\"link\":[{\"@href\":\"/ack/1\"}]}" },
+                    new XHttpWebResponse { StatusCode = HttpStatusCode.OK, XmlData = "{\"@href\":\"/chunk/2\"}" },
                     new XHttpWebResponse { StatusCode = (HttpStatusCode)550, XmlData = "{\"id\":\"5\",\"message\":\"Chunk lost\"}" });
                 var handler = new DocumentDownloadHandler(Files(Path.Combine(root, "MT940.txt")), platform, new ValnerelLogManager(new XHelperManager()), LogType.Application,
                     new BatchLogDTO(), new EvvizaParams { Url = "bank.example", Encoding = "ISO-8859-1" }, null, null, "MT_940");
 
-                // The first chunk came, the second did not: the download ends in the bank's error.
+                // The first chunk came, the second (asked at the bank's host) did not: the download ends in the bank's error.
                 ExeResult result = await handler.ExecuteTask("g", new ContractDetailDTO(), new BatchLogItemDTO { Type = SessionTypeDTO.MT940 });
+                Assert.Equal("https://bank.example/chunk/2", urls[2]);
                 Assert.Equal(ExeStatus.IspFatalError, result.Status);
                 Assert.Equal(5, result.Result.ResultCode);
             }

@@ -159,10 +159,10 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.EvvizaNet.SessionTypes
 
                         if (ackResponse_.ExeResult.Status == ExeStatus.IspContinue)
                         {
-                            // The ack reply's Message carries the href returned by the server, and
-                            // it is used as the full request URL for the next chunk in place of
-                            // the default download URL.
-                            downloadResponse_ = await DownloadFileTask(logGuid, fileInfo_, ackResponse_.ExeResult.BankResponse.Message);
+                            // The ack reply's Message carries the href returned by the server; as
+                            // for the ack, it is appended to the configured host, and that URL
+                            // replaces the default download URL for the next chunk.
+                            downloadResponse_ = await DownloadFileTask(logGuid, fileInfo_, string.Format("https://{0}{1}", _sellazaParams.Url, ackResponse_.ExeResult.BankResponse.Message));
                             transactionStatus_ = downloadResponse_.ExeResult.BankResponse.Code;
                         }
                         else
