@@ -23,11 +23,13 @@ using Sellaza.Welletro.Valnerel.CommModule.Jobs.EvvizaNet.Login;
 using Sellaza.Welletro.Valnerel.CommModule.Jobs.EvvizaNet.Login.CalcLogin;
 using Sellaza.Welletro.Valnerel.CommModule.Jobs.EvvizaNet.Login.SmsLogin;
 using EDocDownloadHandler = Sellaza.Welletro.Valnerel.CommModule.Jobs.Finnova.SessionTypes.EDocDownloadHandler;
+using OnBaLogin = Sellaza.Welletro.Valnerel.CommModule.Jobs.Finnova.Login.OnBaLogin;
 using DxiHttpManager = Sellaza.Welletro.Valnerel.CommModule.Jobs.DirectNet.DxiHttpManager;
 using DxiLoginManager = Sellaza.Welletro.Valnerel.CommModule.Jobs.DirectNet.DxiLoginManager;
 using DocumentDownloadHandler = Sellaza.Welletro.Valnerel.CommModule.Jobs.EvvizaNet.SessionTypes.DocumentDownloadHandler;
 using SobacoDtaUploadHandler = Sellaza.Welletro.Valnerel.CommModule.Jobs.Sobaco.SessionTypes.DtaUploadHandler;
 using Sobaco = Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.Sobaco;
+using Sellaza.Welletro.Common.DataContracts;
 using Sellaza.Welletro.Valnerel.DataContracts;
 using Sellaza.Welletro.Valnerel.InternalContracts;
 using XHelper;
@@ -136,6 +138,29 @@ namespace Valnerel.Tests.CommModule
             string pwd64 = Convert.ToBase64String(Encoding.UTF8.GetBytes("Neu-12345"));
             Assert.Contains("<NewPassword1>" + pwd64 + "</NewPassword1>", WebUtility.UrlDecode(body));
             Assert.Contains("<NewPassword2>" + pwd64 + "</NewPassword2>", WebUtility.UrlDecode(body));
+        }
+
+        [Fact]
+        public async Task FinnovaPhotoTanLogin_WritesThePictureAsSent()
+        {
+            string root = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(root);
+            try
+            {
+                string path = Path.Combine(root, "PhotoTan.Png");
+                byte[] png = { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A, 0xFF, 0x00 };
+                var platform = Bank(new XHttpWebResponse { XmlData = "<STATUS>I0000</STATUS><TOKENTYPE>O</TOKENTYPE><CHALLENGE>" + Convert.ToBase64String(png) + "</CHALLENGE>" });
+                var intra = Files(path, call => call.MethodName == "GetAttachedFilesByTag" ? Task.FromResult<ListResult<FileInfoDTO>>(null) : null);
+                var login = new OnBaLogin(intra, new ValnerelLogManager(new XHelperManager()), LogType.Application, platform, new FinnovaParams { Url = "bank.example", BankShortName = "BK" }, "de");
+
+                // The bank asks for a photo TAN; no dialog answers here, so the login stops at the code, after the picture was written.
+                await Record.ExceptionAsync(() => login.LoginTask("g", "secret1", new ContractDetailDTO { Number = "4711" }, new BatchLogDTO(), new BatchLogItemDTO()));
+                Assert.Equal(png, File.ReadAllBytes(path));
+            }
+            finally
+            {
+                Directory.Delete(root, true);
+            }
         }
 
         private class EDocDownload : EDocDownloadHandler

@@ -338,9 +338,8 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Finnova.Login
                                     new object[] { logGuid, imageFullPath });
 
             var imageData = Convert.FromBase64String(challenge);
-            var imageDataAsString = Encoding.UTF8.GetString(imageData, 0, imageData.Length);
             var fileManager = new FileManager(SpecificPlatform, ValnerelIntra, ValnerelLogger, LogType);
-            var isWritten = await fileManager.Write2File(imageFullPath, imageDataAsString);
+            var isWritten = await fileManager.Write2File(imageFullPath, imageData);
 
             await
                 ValnerelLogger.DebugTask(LogType,
