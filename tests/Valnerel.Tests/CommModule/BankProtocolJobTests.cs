@@ -23,6 +23,7 @@ using Sellaza.Welletro.Valnerel.CommModule.Jobs.EvvizaNet.Login;
 using Sellaza.Welletro.Valnerel.CommModule.Jobs.EvvizaNet.Login.CalcLogin;
 using Sellaza.Welletro.Valnerel.CommModule.Jobs.EvvizaNet.Login.SmsLogin;
 using EDocDownloadHandler = Sellaza.Welletro.Valnerel.CommModule.Jobs.Finnova.SessionTypes.EDocDownloadHandler;
+using CAMTDownloader = Sellaza.Welletro.Valnerel.CommModule.Jobs.Finnova.SessionTypes.CAMTDownloader;
 using OnBaLogin = Sellaza.Welletro.Valnerel.CommModule.Jobs.Finnova.Login.OnBaLogin;
 using DxiHttpManager = Sellaza.Welletro.Valnerel.CommModule.Jobs.DirectNet.DxiHttpManager;
 using DxiLoginManager = Sellaza.Welletro.Valnerel.CommModule.Jobs.DirectNet.DxiLoginManager;
@@ -156,6 +157,39 @@ namespace Valnerel.Tests.CommModule
                 // The bank asks for a photo TAN; no dialog answers here, so the login stops at the code, after the picture was written.
                 await Record.ExceptionAsync(() => login.LoginTask("g", "secret1", new ContractDetailDTO { Number = "4711" }, new BatchLogDTO(), new BatchLogItemDTO()));
                 Assert.Equal(png, File.ReadAllBytes(path));
+            }
+            finally
+            {
+                Directory.Delete(root, true);
+            }
+        }
+
+        [Fact]
+        public async Task FinnovaCamt054Get_DownloadsTheAccountsOfTheOverview()
+        {
+            string root = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(root);
+            try
+            {
+                string path = Path.Combine(root, "camt054.xml");
+                var ini = new Dictionary<string, string>();
+                var config = new Stub(typeof(IConfigManager), call =>
+                {
+                    string key = call.Args[0] + "|" + call.Args[1];
+                    if (call.MethodName == "WriteProfileValue") { ini[key] = (string)call.Args[2]; return null; }
+                    return ini.TryGetValue(key, out var value) ? value : call.Args[2];
+                }).GetTransparentProxy();
+                var bank = Bank(new XHttpWebResponse { XmlData = "<STATUS>I0000</STATUS><FILE>BK;Kontouebersicht\n2\n3\n4\n5\n6\nK;CH9300762011623852957;CHF</FILE>" },
+                    new XHttpWebResponse { XmlData = "<STATUS>I0000</STATUS><FILE><Document>camt.054</Document></FILE>" },
+                    new XHttpWebResponse { XmlData = "<STATUS>I0000</STATUS>" });
+                var platform = (IHelperManager)new Stub(typeof(IHelperManager), call => call.MethodName == "get_ConfigManager" ? config : call.MethodBase.Invoke(bank, call.Args)).GetTransparentProxy();
+                var handler = new CAMTDownloader(platform, Files(path), new ValnerelLogManager(new XHelperManager()), LogType.Application,
+                    new FinnovaParams { Url = "bank.example", BankShortName = "BK" }, "CAMT054GET");
+
+                // The overview lists one account: its statement is downloaded and written.
+                ExeResult result = await handler.ExecuteTask("g", new ContractDetailDTO { Number = "4711" }, new BatchLogItemDTO { Type = SessionTypeDTO.CAMT054GET });
+                Assert.Equal(ExeStatus.IspContinue, result.Status);
+                Assert.Contains("<Document>camt.054</Document>", File.ReadAllText(path));
             }
             finally
             {

@@ -309,6 +309,12 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Finnova.SessionTypes
                 case SessionTypeDTO.CAMT054:
                     valueSession = "CAMT054FILE";
                     break;
+                case SessionTypeDTO.CAMT052:
+                    valueSession = "CAMT052";
+                    break;
+                case SessionTypeDTO.CAMT054GET:
+                    valueSession = "CAMT054GET";
+                    break;
                 default:
                     return new CommResponse
                     {
