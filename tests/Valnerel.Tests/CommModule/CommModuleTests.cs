@@ -16,6 +16,7 @@ using Sellaza.Welletro.Valnerel.CommModule.Contracts.Common.IO;
 using Sellaza.Welletro.Valnerel.CommModule.Jobs.BriritorOfx.Version211.SessionTypes;
 using Sellaza.Welletro.Valnerel.CommModule.Jobs.DirectNet;
 using Sellaza.Welletro.Valnerel.CommModule.Jobs.QuickLink;
+using Sellaza.Welletro.Valnerel.CommModule.Jobs.TORLEVEX;
 using Sellaza.Welletro.Valnerel.DataContracts;
 using Sellaza.Welletro.Valnerel.InternalContracts;
 using XHelper;
@@ -185,6 +186,32 @@ namespace Valnerel.Tests.CommModule
             string corrected = await new MiroTroTypes.DtaChecker(log, LogType.Application).DoCorrection(new MiroTroTypes.HolidayCalendar(log, LogType.Application), dta, errors);
 
             Assert.Equal(dta, corrected);
+        }
+
+        [Fact]
+        public async Task TorlevexLogin_UserCancelsTheCredentialDialog_EndsWithoutLoggingIn()
+        {
+            var urls = new List<string>();
+            MetaXchangeDTO answer = null;
+            // The user presses Cancel in the dialog asking for the missing password.
+            var intra = (IValnerelIntraService)new BankProtocolJobTests.Stub(typeof(IValnerelIntraService), call => {
+                if (call.MethodName == "NeedUserInput")
+                {
+                    var buttons = (MetaDataButtonsDTO)call.Args[2];
+                    buttons.Data = buttons.Cancel;
+                    answer = new MetaXchangeDTO { MetaPage = (MetaDataPageDTO)call.Args[1], Buttons = buttons };
+                    return Task.FromResult(default(ExecStateDTO));
+                }
+                return call.MethodName == "GetUserInput" ? (object)Task.FromResult(answer) : Task.FromResult(0); }).GetTransparentProxy();
+            var contract = new TORLEVEXContractDTO(new ContractDetailDTO { BankId = "8800", Number = "4711", AuthMethod = new AuthenticationMethodDTO() });
+            var job = new TORLEVEXJob(BankProtocolJobTests.Bank(urls), contract);
+            var item = new BatchLogItemDTO();
+            await job.SetData(intra, new ValnerelLogManager(new XHelperManager()), new BatchLogDTO(), item, contract.Contract, "de", LogType.Application);
+
+            ExeResult result = await job.ExecLogin(item);
+
+            Assert.Equal(ExeStatus.IspTerminate, result.Status);
+            Assert.Empty(urls);
         }
     }
 }

@@ -117,9 +117,12 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.TORLEVEX
 
             if (string.IsNullOrEmpty(request.password) || string.IsNullOrEmpty(request.username))
             {
-                // The result is ignored, so if the user cancels, login is still attempted with the
-                // values left in the request.
-                await getUserCredentials(request, loginAttempt);
+                // If the user cancels, no login is attempted and the job ends as cancelled by the
+                // user.
+                if (!await getUserCredentials(request, loginAttempt))
+                {
+                    return await new CommResultsHandler(ValnerelLogger, LogType).processCanceledByUser();
+                }
             }
 
             // The provider is kept for LogoutTask; calling logout before any login dereferences
