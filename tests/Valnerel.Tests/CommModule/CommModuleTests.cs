@@ -213,5 +213,27 @@ namespace Valnerel.Tests.CommModule
             Assert.Equal(ExeStatus.IspTerminate, result.Status);
             Assert.Empty(urls);
         }
+
+        [Fact]
+        public async Task ConfirmReceivedFile_ServiceFailsToUpdateTheFile_ReportsAnError()
+        {
+            string path = Path.GetTempFileName();
+            try
+            {
+                File.WriteAllText(path, "<Document/>");
+                var intra = (IValnerelIntraService)new BankProtocolJobTests.Stub(typeof(IValnerelIntraService), call =>
+                    call.MethodName == "UpdateFile" ? Task.FromException(new IOException("The database is locked")) : Task.FromResult(0)).GetTransparentProxy();
+                var platform = new XHelperManager();
+
+                Result result = await new FileManager(platform, intra, new ValnerelLogManager(platform), LogType.Application)
+                    .ConfirmReceivedFile("g", new CommModuleFileInfo { FileId = Guid.NewGuid(), FullFilePath = path });
+
+                Assert.NotEqual(0, result.ResultCode);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
     }
 }

@@ -931,8 +931,8 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Common.IO
                                                     capturedException.SourceException,
                                                     "LogGuid = \"{0}\" Exception in FileManager.ConfirmReceivedFile: }",
                                                     logGuid);
-                // An exception leaves ResultCode at 0 and only fills the description, so callers
-                // must read the description, not the code, to see the failure.
+                // An exception gives result code 99, as a missing file does.
+                res.ResultCode = 99;
                 res.ResultDescription = $"LogGuid = \"{logGuid}\" Exception in FileManager.ConfirmReceivedFile: ExceptionMessage = \"{capturedException.SourceException.Message}\"";
             }
             return res;
