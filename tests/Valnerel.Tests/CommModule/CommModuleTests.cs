@@ -235,5 +235,21 @@ namespace Valnerel.Tests.CommModule
                 File.Delete(path);
             }
         }
+
+        [Fact]
+        public async Task DownloadedEDocuments_GetTheContractTypesExtension()
+        {
+            var formats = new List<string>();
+            var intra = (IValnerelIntraService)new BankProtocolJobTests.Stub(typeof(IValnerelIntraService), call => {
+                if (call.MethodName == "CreateEmptyFile") formats.Add((string)call.Args[6]);
+                return call.MethodName == "CreateEmptyFile" ? Task.FromResult(Guid.NewGuid()) : (object)Task.FromResult("Content.xml"); }).GetTransparentProxy();
+            var platform = new XHelperManager();
+
+            // The e-documents download of MiroTro e-banking stores the bank's content file.
+            await new FileManager(platform, intra, new ValnerelLogManager(platform), LogType.Application).CreateFile4DownloadedContentTask(
+                new ContractDetailDTO { Type = ContractTypeDTO.MiroTroBanking }, new BatchLogItemDTO { Type = SessionTypeDTO.EdocumentsDownload }, FilePurposeDTO.EbankingDownloadedCommonType);
+
+            Assert.Equal(new[] { "EDOC.CONTENT.SELLAZA" }, formats);
+        }
     }
 }

@@ -80,9 +80,13 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Common.IO
                     break;
                 case SessionTypeDTO.RcvDocLoc:
                     res.FileName = "Content.xml";
-                    res.FileExtension = "xml";
-                    // For this contract type the PDF name and extension replace the XML defaults
-                    // set just above.
+                    // Only contract types without their own document extension take the XML one.
+                    if (string.IsNullOrEmpty(res.FileExtension))
+                    {
+                        res.FileExtension = "xml";
+                    }
+                    // For this contract type the PDF name and extension replace the XML name and
+                    // the default extension.
                     if (contractDetail.Type == ContractTypeDTO.Avaloq)
                     {
                         res.FileName = "Content.pdf";
