@@ -15,6 +15,7 @@ using Sellaza.Welletro.Valnerel.CommModule.Contracts.BankProtocols.BriritorOfx.V
 using Sellaza.Welletro.Valnerel.CommModule.Contracts.Common.IO;
 using Sellaza.Welletro.Valnerel.CommModule.Jobs.BriritorOfx.Version211.SessionTypes;
 using Sellaza.Welletro.Valnerel.CommModule.Jobs.DirectNet;
+using Sellaza.Welletro.Valnerel.CommModule.Jobs.Ebics;
 using Sellaza.Welletro.Valnerel.CommModule.Jobs.QuickLink;
 using Sellaza.Welletro.Valnerel.CommModule.Jobs.TORLEVEX;
 using Sellaza.Welletro.Valnerel.DataContracts;
@@ -250,6 +251,26 @@ namespace Valnerel.Tests.CommModule
                 new ContractDetailDTO { Type = ContractTypeDTO.MiroTroBanking }, new BatchLogItemDTO { Type = SessionTypeDTO.EdocumentsDownload }, FilePurposeDTO.EbankingDownloadedCommonType);
 
             Assert.Equal(new[] { "EDOC.CONTENT.SELLAZA" }, formats);
+        }
+
+        [Fact]
+        public async Task EbicsHpb_StoredConfigurationWithoutTheClientKeys_NamesTheMissingKey()
+        {
+            var platform = new XHelperManager();
+            var intra = (IValnerelIntraService)new BankProtocolJobTests.Stub(typeof(IValnerelIntraService), () => Task.FromResult(0)).GetTransparentProxy();
+            var contract = new EbicsStandardContractDTO(new ContractDetailDTO { BankId = "8836", Number = "4711" }, "EBXHOST")
+            {
+                Url = "https://bank.example/ebics", PartnerId = "PARTNER1", UserId = "USER0001",
+                CryptoClientPrivateKey = "<DataSetClientConfig />", KeyLetterFileId = Guid.NewGuid()
+            };
+            var job = new EbicsStandardJob(platform, contract);
+            var item = new BatchLogItemDTO { Type = SessionTypeDTO.EbicsUploadHpb };
+            await job.SetData(intra, new ValnerelLogManager(platform), new BatchLogDTO(), item, contract.Contract, "de", LogType.Application);
+
+            await job.ExecuteBatchLogItem(item);
+
+            Assert.Equal(ItemExecStateDTO.Failed, item.State);
+            Assert.Contains("Cannot load '{RSA@INI}'", item.DetailInfo);
         }
     }
 }

@@ -136,8 +136,8 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Ebics
         }
 
         /// <summary>
-        /// Any load failure is swallowed, leaving the affected KeyHandling fields null or at their
-        /// previous value.
+        /// A load failure is thrown to the caller with the failing key's message inside, so no
+        /// request is built without the client keys.
         /// </summary>
         private void LoadMyRsaKeys()
         {
@@ -147,8 +147,9 @@ namespace Sellaza.Welletro.Valnerel.CommModule.Jobs.Ebics
                 LoadOneKey(ref KeysHiaAuth, "{RSA@HIA_AUTH}");
                 LoadOneKey(ref KeysHiaCryp, "{RSA@HIA_CRAPT}");
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                throw new Exception("Not possible to load the client keys!", ex);
             }
         }
 
