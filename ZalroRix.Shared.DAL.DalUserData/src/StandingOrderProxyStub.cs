@@ -533,8 +533,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
         }
 
         /// <summary>
-        /// The AddressType enum travels as its integer value. The setter casts value to int, so a
-        /// missing value (null) throws InvalidOperationException.
+        /// The AddressType enum travels as its integer value.
         /// </summary>
         public System.Int32? BenAddressType
         {
@@ -546,7 +545,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
             }
             set
             {
-                this.Entity.BenAddressType = (ZalroRix.Shared.Core.StructuredAddress.AddressType)(int)value;
+                // A null value, sent when the column is left out, keeps the entity's address type.
+                if (value.HasValue)
+                    this.Entity.BenAddressType = (ZalroRix.Shared.Core.StructuredAddress.AddressType)value.Value;
             }
         }
 
@@ -560,7 +561,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
             }
             set
             {
-                this.Entity.BankAddressType = (ZalroRix.Shared.Core.StructuredAddress.AddressType)(int)value;
+                if (value.HasValue)
+                    this.Entity.BankAddressType = (ZalroRix.Shared.Core.StructuredAddress.AddressType)value.Value;
             }
         }
 

@@ -932,9 +932,10 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				else
 					return null;
 			}
-			// Any integer arriving in XML is cast to AddressType without a range check, so a
-			// number with no named member is stored as is.
-			set { this.Entity.HolderAddressType = ( ZalroRix.Shared.Core.StructuredAddress.AddressType)value; }
+			// A null value, sent when the column is left out, keeps the entity's address type. Any
+			// integer arriving in XML is cast to AddressType without a range check, so a number with
+			// no named member is stored as is.
+			set { if (value.HasValue) this.Entity.HolderAddressType = ( ZalroRix.Shared.Core.StructuredAddress.AddressType)value.Value; }
 		}
 		/// <summary>
 		/// Mapped to column "BenAddressType" in the database.
@@ -948,7 +949,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				else
 					return null;
 			}
-			set { this.Entity.BenAddressType = ( ZalroRix.Shared.Core.StructuredAddress.AddressType)value; }
+			set { if (value.HasValue) this.Entity.BenAddressType = ( ZalroRix.Shared.Core.StructuredAddress.AddressType)value.Value; }
 		}
 		/// <summary>
 		/// Mapped to column "BankAddressType" in the database.
@@ -962,7 +963,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				else
 					return null;
 			}
-			set { this.Entity.BankAddressType = ( ZalroRix.Shared.Core.StructuredAddress.AddressType)value; }
+			set { if (value.HasValue) this.Entity.BankAddressType = ( ZalroRix.Shared.Core.StructuredAddress.AddressType)value.Value; }
 		}
 		/// <summary>
 		/// Mapped to column "BenName" in the database.

@@ -1,5 +1,7 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Xml.Serialization;
 using EntitySpaces.Interfaces;
 using Xunit;
 using ZalroRix.Shared.Core;
@@ -226,6 +228,22 @@ namespace ZalroRix.Shared.DAL.Tests
             roule.SetProperty("CategoryRouleId", null);
 
             Assert.Null(roule.CategoryRouleId);
+        }
+
+        /// <summary>A standing order sent with its changed columns only is read back although its address types were left out.</summary>
+        [Fact]
+        public void A_standing_order_sent_with_its_changed_columns_only_is_read_back_without_its_address_types()
+        {
+            var order = new StandingOrder();
+            order.BenAddressType = ZalroRix.Shared.Core.StructuredAddress.AddressType.Structured;
+            order.AcceptChanges();
+            order.BenName = "Muster AG";
+
+            var serializer = new XmlSerializer(typeof(StandingOrderProxyStub));
+            var xml = new StringWriter();
+            serializer.Serialize(xml, new StandingOrderProxyStub(order, true));
+            StandingOrder copy = (StandingOrderProxyStub)serializer.Deserialize(new StringReader(xml.ToString()));
+            Assert.Equal("Muster AG", copy.BenName);
         }
     }
 }
