@@ -870,7 +870,7 @@ namespace Sellaza.Welletro.Valnerel.Implementation.ProcessLogic
 
         /// <summary>
         /// Runs the batch only when it has a proxy contract. async void means callers cannot await
-        /// it, and an exception rethrown here is not returned to them.
+        /// it, so a failure is recorded on the batch and its items instead of being rethrown.
         /// </summary>
         protected async void ExecuteBatchLog(IValnerelCommService callingSvc, IEntityProvider entityProvider, IBatchLog batch)
         {
@@ -884,16 +884,19 @@ namespace Sellaza.Welletro.Valnerel.Implementation.ProcessLogic
                 }
                 catch
                 {
-                    // On any failure, marks the batch and all its items as failed and saves before
-                    // rethrowing, so the failed state is persisted.
-                    batch.State = ExecState.Failed;
+                    // On any failure, marks the batch and all its items as failed and saves, so the
+                    // failed state is persisted. The caller has not waited for the run and may have
+                    // disposed its entity provider, so the batch is read again through a provider
+                    // of its own; nothing could observe a rethrow from here.
+                    using (IEntityProvider failedProvider = _valnerelHelperFactory.GetEntityProvider())
+                    {
+                        failedProvider.BatchLogProvider.Get(batch.Id).State = ExecState.Failed;
 
-                    foreach (var item in entityProvider.BatchLogItemProvider.QueryByBatchLogId(batch.Id))
-                        item.State = ItemExecState.Failed;
+                        foreach (var item in failedProvider.BatchLogItemProvider.QueryByBatchLogId(batch.Id))
+                            item.State = ItemExecState.Failed;
 
-                    entityProvider.SaveChanges();
-
-                    throw;
+                        failedProvider.SaveChanges();
+                    }
                 }
             }
         }
