@@ -66,6 +66,25 @@ namespace ClientApp.Tests
         }
 
         /// <summary>
+        /// A server answer that offers modules but no packages keeps its modules: the registration screen lists them.
+        /// </summary>
+        [Fact]
+        public void ModulesWithoutPackagesAreKept()
+        {
+            var kernel = KernelWithToken();
+            Func<string, string, Tuple<int, string>> answer = (request, body) => request == "GET /" + AppVersion + "/_meta?lang=de"
+                ? Tuple.Create(200, "{\"message\":null,\"modules\":[{\"id\":4,\"name\":\"Finance\",\"price\":5,\"setup_price\":20}]}")
+                : null;
+            using (new IntermediateServerFake(answer))
+            {
+                PackagesAndModulesDTO packages = kernel.Get<IRegistrationSevice>().GetPackagesAndModules(AppVersion, "DE");
+
+                Assert.Equal("Finance", packages.Modules.Single().Name);
+                Assert.Empty(packages.Packages);
+            }
+        }
+
+        /// <summary>
         /// A refused registration (412) comes back as the server's message and the refused club
         /// identifiers, which the registration screen lists.
         /// </summary>

@@ -240,12 +240,12 @@ namespace Applications.Services.Registration
                             SetupPrice = x.Setup_Price
                         }).ToList(),
 
-                        Packages = packagesAndModules.Packages.Select(x => new PackageDTO {
+                        Packages = packagesAndModules.Packages?.Select(x => new PackageDTO {
                             Id = x.Id,
                             Name = x.Name,
                             Price = x.Price,
                             SetupPrice = x.Setup_Fee
-                        }).ToList()
+                        }).ToList() ?? new List<PackageDTO>()
                     };
                 }
                 else
