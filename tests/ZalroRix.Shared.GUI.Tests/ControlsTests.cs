@@ -67,6 +67,25 @@ namespace ZalroRix.Shared.GUI.Tests
             }
         }
 
+        [Fact]
+        public void TBBetragRaisesKeyPressForTheDialogsHandlerAndStillRefusesLetters()
+        {
+            using (TBBetrag box = new TBBetrag())
+            {
+                // as the QR dialogs subscribe their OnlyDecimal to the amount box
+                string seen = string.Empty;
+                box.KeyPress += (sender, e) => seen += e.KeyChar;
+                System.Reflection.MethodInfo wndProc = typeof(Control).GetMethod("WndProc", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+                foreach (char c in "1a2")
+                {
+                    wndProc.Invoke(box, new object[] { Message.Create(box.Handle, 0x0102 /* WM_CHAR */, (System.IntPtr)c, System.IntPtr.Zero) });
+                }
+
+                Assert.Equal("1a2", seen);
+                Assert.Equal("12", box.Text);
+            }
+        }
+
         private class Payment
         {
             public string Name { get; set; }

@@ -101,6 +101,7 @@ namespace ZalroRix.Shared.GUI.Controls.TextBoxes
             // can be shortened.
             if (String.IsNullOrEmpty(Text) || e.KeyChar == 8) // Allow backspace.
             {
+                base.OnKeyPress(e);
                 return;
             }
 

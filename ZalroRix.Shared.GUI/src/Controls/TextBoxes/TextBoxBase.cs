@@ -5,8 +5,8 @@ namespace ZalroRix.Shared.GUI.Controls.TextBoxes
 {
     /// <summary>
     /// Swallows Enter while IgnoreEnterKey is true. Derived boxes call base first and see Handled
-    /// set. base.OnKeyPress is not called here, so KeyPress subscribers on these boxes are not
-    /// raised.
+    /// set. base.OnKeyPress raises KeyPress first, so subscribers see every key and cannot let
+    /// Enter through.
     /// </summary>
     public class TextBoxBase : TextBox
     {
@@ -70,6 +70,7 @@ namespace ZalroRix.Shared.GUI.Controls.TextBoxes
 
         protected override void OnKeyPress(KeyPressEventArgs e)
         {
+            base.OnKeyPress(e);
             if      (i_IgnoreEnterKey && e.KeyChar == '\r')
             {
                 e.Handled = true;
