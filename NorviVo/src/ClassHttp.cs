@@ -81,12 +81,13 @@ namespace NorviVo
             m_objRequest = (HttpWebRequest)WebRequest
                             .Create(string.Format("{0}{1}", strPage, strVars));
             m_objRequest.Method = "GET";
-            m_objResponse = (HttpWebResponse)m_objRequest.GetResponse();
-            sr = new System.IO.StreamReader(m_objResponse.GetResponseStream());
-
-            responseText = new string(
-                                sr.ReadToEnd().ToCharArray()
-                            );
+            using (m_objResponse = (HttpWebResponse)m_objRequest.GetResponse())
+            using (sr = new System.IO.StreamReader(m_objResponse.GetResponseStream()))
+            {
+                responseText = new string(
+                                    sr.ReadToEnd().ToCharArray()
+                                );
+            }
         }
 
         /// <summary>
