@@ -282,6 +282,7 @@ namespace NorviVo
                         ClassLogger.WriteLog(msg, zvdfLog);
                     if (300 <= (int)response.StatusCode)
                     {
+                        response.Close();
                         throw new Exception(msg);
                     }
                 }
