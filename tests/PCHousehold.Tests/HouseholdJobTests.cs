@@ -163,6 +163,33 @@ namespace ZalroRix.PaymentComponents.PCHousehold.Tests
         }
 
         [Fact]
+        public void Liquidity_pane_keeps_a_due_payment_to_the_end_when_a_later_one_is_due_after_the_chart()
+        {
+            // Due today and in four months, after the chart's last month (the month after next).
+            foreach (var due in new[] { Tuple.Create(DateTime.Today, 300m), Tuple.Create(DateTime.Today.AddMonths(4), 500m) })
+            {
+                var payment = new Payment(KindOfDB.UserData, DbOpenMode.ReadWrite);
+                payment.AddNew();
+                payment.PaymentId = Guid.NewGuid();
+                payment.PaymentType = (short)Constants.PaymentType.AccountTransfer;
+                payment.Flag = (int)PaymentFlag.UseInHousehold;
+                payment.AccountId = data.Private;
+                payment.BenAccount = "CH4431999123000889012";
+                payment.Currency = "CHF";
+                payment.Abroad = false;
+                payment.MandatorId = UserContext.Instance.CurrentMandatorId;
+                payment.Amount = due.Item2;
+                payment.DueDate = due.Item1;
+                payment.Save();
+            }
+
+            Select("NodeLiquidity");
+
+            RadChartView chart = Find<LiquidityView>(view, "liquidityView1").Controls.OfType<RadChartView>().Single();
+            Assert.Equal(-300, chart.Series[2].DataPoints.Cast<CategoricalDataPoint>().Last().Value);
+        }
+
+        [Fact]
         public void Cash_pooling_transfers_the_excess_over_the_upper_amount_to_the_target_account()
         {
             // The limits as the dialog stores them: the savings account is the target.

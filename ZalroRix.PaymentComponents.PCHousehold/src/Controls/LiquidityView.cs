@@ -575,8 +575,8 @@ namespace ZalroRix.PaymentComponents.PCHousehold.Controls
 
 							val = valTemp.Value;
 							currentValue -= convertedVal;
+							rowSelector = rowSelectorNowIdx;
 						}
-						rowSelector = rowSelectorNowIdx;
 					}
 				}
 			}
@@ -713,8 +713,8 @@ namespace ZalroRix.PaymentComponents.PCHousehold.Controls
 
 							val = valTemp.Value;
 							currentValue += convertedVal;
+							rowSelector = rowSelectorNowIdx;
 						}
-						rowSelector = rowSelectorNowIdx;
 					}
 				}
 			}
