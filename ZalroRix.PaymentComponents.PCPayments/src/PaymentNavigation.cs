@@ -4,6 +4,7 @@ using ZalroRix.Shared.Core.Init;
 using ZalroRix.Shared.DAL.DalUserData;
 using ZalroRix.Shared.GUI.Controls.NavigationPane;
 using ZalroRix.Shared.GUI.Controls.Panels;
+using ZalroRix.Shared.GUI.Classes;
 using System;
 using System.ComponentModel;
 using System.Drawing;
@@ -216,8 +217,8 @@ namespace ZalroRix.PaymentComponents.PCPayments
 
         private void treeView1_DragDrop(object sender, DragEventArgs e)
         {
-            // Any exception, including a drop outside every node (GetNodeAt returns null), ends in
-            // the empty catch, so the drop then does nothing.
+            // Any exception, including a drop outside every node (GetNodeAt returns null) or data
+            // that is no id array, is shown to the user, and the drop changes nothing more.
             try
             {
                 // Determine from drag the target
@@ -262,9 +263,11 @@ namespace ZalroRix.PaymentComponents.PCPayments
                 {
                     if (node == "Archiv")
                     {
-                        // The Copy effect (Ctrl held) is passed as true, Move as false. The first
-                        // dragged id is then used for the archive refresh.
-                        Payment.ArchiveOrReactivatwelleTros(DateTime.Today, uniqueIdsFromDragDrop, e.Effect == DragDropEffects.Copy);
+                        // The Copy effect (Ctrl held) is passed as true, Move as false. A failure
+                        // is shown with its reason. The first dragged id is then used for the
+                        // archive refresh.
+                        if (!Payment.ArchiveOrReactivatwelleTros(DateTime.Today, uniqueIdsFromDragDrop, e.Effect == DragDropEffects.Copy))
+                            MessageBox.Show(string.Format("{0}\n{1}", Strings.String5, UserContext.Instance.LastErrorMessage), null, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 
                         MyPaymentContainer.RefreshArchive(uniqueIdFromDragDrop);
                         // Guid.Empty because the moved payments leave the pending list.
@@ -278,7 +281,10 @@ namespace ZalroRix.PaymentComponents.PCPayments
                     }
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                GuiUtilities.LogAndShowException(ex);
+            }
         }
 
         private void treeView1_DragOver(object sender, DragEventArgs e)

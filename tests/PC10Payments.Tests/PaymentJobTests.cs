@@ -469,6 +469,25 @@ namespace ZalroRix.PaymentComponents.PCPayments.Tests
         }
 
         [Fact]
+        public void Text_dropped_on_the_archive_node_is_reported_as_an_error()
+        {
+            // Text from another program dragged onto the archive node of the pane's tree; it holds no payment ids.
+            ShowPane(0);
+            TreeView tree = view.NavigatePanel.TvPayment;
+            System.Drawing.Rectangle node = tree.Nodes["Node0"].Nodes["Archiv"].Bounds;
+            System.Drawing.Point point = tree.PointToScreen(new System.Drawing.Point(node.X + 2, node.Y + node.Height / 2));
+            var drop = new DragEventArgs(new DataObject(DataFormats.Text, "Rechnung"), 0, point.X, point.Y, DragDropEffects.All, DragDropEffects.None);
+            bool reported = false;
+            dialogs.On<Shared.GUI.Forms.DlgErrorMessage>(dlg => { reported = true; dlg.Close(); });
+
+            typeof(Control).GetMethod("OnDragOver", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tree, new object[] { drop });
+            typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tree, new object[] { drop });
+
+            Assert.Equal(DragDropEffects.Move, drop.Effect);
+            Assert.True(reported);
+        }
+
+        [Fact]
         public void EBill_download_offers_the_contracts_for_the_bank_call()
         {
             ShowPane(0);
