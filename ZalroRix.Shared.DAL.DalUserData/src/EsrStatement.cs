@@ -337,12 +337,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 
                         Sellaza.Welletro.DocumentHandler.DataContracts.Iso20022.PaymentInformation paymentInformation = GetPaymentInfo(trxDetail);
 
-                        // Movements are matched to details by index only when both lists have the
-                        // same count; otherwise mov stays null.
-                        if (movementList.Count == movementDetailsList.Count)
-                        {
-                            mov = movementList[j];
-                        }
+                        // The readers pass each movement before its details, so the details belong
+                        // to the last movement ahead of them in items.
+                        mov = items.Take(items.IndexOf(movementDetailsList[j])).OfType<Movement>().Last();
 
                         var desc = BankTransactionCodesTranslation.GetByCode(trxDetail?.TrxCode?.DomainSubFamilyCode, language);
                         // Falls back to the parent transaction code when the detail's own code has

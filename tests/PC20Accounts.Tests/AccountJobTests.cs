@@ -223,6 +223,25 @@ namespace ZalroRix.PaymentComponents.PCAccounts.Tests
         }
 
         [Fact]
+        public void Qr_notification_with_an_entry_without_details_lists_its_qr_credit()
+        {
+            string file = Path.Combine(data.Folder, "avis.xml"), day = DateTime.Today.ToString("yyyy-MM-dd");
+            File.WriteAllText(file, @"<?xml version=""1.0"" encoding=""UTF-8""?>
+<Document xmlns=""urn:iso:std:iso:20022:tech:xsd:camt.054.001.04""><BkToCstmrDbtCdtNtfctn>
+  <GrpHdr><MsgId>N-1</MsgId><CreDtTm>" + day + @"T08:00:00</CreDtTm></GrpHdr><Ntfctn><Id>N-1</Id><CreDtTm>" + day + @"T08:00:00</CreDtTm>
+  <Acct><Id><IBAN>" + AccountsData.Iban + @"</IBAN></Id></Acct>
+  <Ntry><Amt Ccy=""CHF"">75.25</Amt><CdtDbtInd>CRDT</CdtDbtInd><Sts>BOOK</Sts><BookgDt><Dt>" + day + @"</Dt></BookgDt><ValDt><Dt>" + day + @"</Dt></ValDt><NtryRef>CH4431999123000889012</NtryRef><AcctSvcrRef>R-1</AcctSvcrRef>
+    <NtryDtls><TxDtls><Amt Ccy=""CHF"">75.25</Amt><CdtDbtInd>CRDT</CdtDbtInd>
+      <RmtInf><Strd><CdtrRefInf><Tp><CdOrPrtry><Prtry>QRR</Prtry></CdOrPrtry></Tp><Ref>000000000000000000012345676</Ref></CdtrRefInf></Strd></RmtInf></TxDtls></NtryDtls></Ntry>
+  <Ntry><Amt Ccy=""CHF"">1.20</Amt><CdtDbtInd>DBIT</CdtDbtInd><Sts>BOOK</Sts><BookgDt><Dt>" + day + @"</Dt></BookgDt><ValDt><Dt>" + day + @"</Dt></ValDt><AcctSvcrRef>R-2</AcctSvcrRef></Ntry>
+  </Ntfctn></BkToCstmrDbtCdtNtfctn></Document>");
+
+            Assert.True(Import.MT940(WorkCommand.MT940Import, file, out _));
+
+            Assert.Equal(new[] { 75.25m }, IsrCredits());
+        }
+
+        [Fact]
         public void Filter_dialog_cancelled_keeps_the_fibu_search_of_the_filter()
         {
             var filter = new StatementFilter { FibuSearchTextSet = true, FibuSearchText = "4711" };
