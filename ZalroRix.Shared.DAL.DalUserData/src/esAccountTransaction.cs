@@ -658,9 +658,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					// new Guid(null) throws ArgumentNullException, so the key cannot be cleared
-					// through the string path. Text not in a Guid format throws FormatException.
-					entity.AccountTransactionId = new System.Guid(value);
+					// Null or empty text clears the key. Text not in a Guid format throws
+					// FormatException.
+					entity.AccountTransactionId = string.IsNullOrEmpty(value) ? (System.Guid?)null : new System.Guid(value);
 				}
 			}
 			
@@ -674,9 +674,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					// As with the key, a null or malformed string throws here rather than clearing
-					// AccountId.
-					entity.AccountId = new System.Guid(value);
+					// As with the key, null or empty text clears AccountId and malformed text
+					// throws.
+					entity.AccountId = string.IsNullOrEmpty(value) ? (System.Guid?)null : new System.Guid(value);
 				}
 			}
 			
@@ -1171,9 +1171,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		{
 			if(this.Meta.Columns.FindByPropertyName(name) != null)
 			{
-				// Null takes this string path, so the esStrings setter decides what null means.
-				// For the Guid, date and Amount columns it reaches a constructor or Convert call,
-				// not a plain null assignment.
+				// Null takes this string path, so the esStrings setter decides what null means. For
+				// the Amount column it reaches a Convert call, not a plain null assignment.
 				if (value == null || value is System.String)
 				{
 					switch (name)

@@ -872,7 +872,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			{
 				// Null always takes the text path, so null is converted by the str() setters: for
 				// PaymentType it becomes 0, for Abroad false, and for MandatorId 0, while for
-				// BeneficiaryID it throws ArgumentNullException from the Guid constructor.
+				// BeneficiaryID it clears the key.
 				if(value == null || value is System.String)
 				{
 					// Use the strongly typed property
@@ -1064,9 +1064,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
                 }
                 set
                 {
-                    // The text must be a Guid in a format the Guid constructor accepts. Null
-                    // throws ArgumentNullException, and other text throws FormatException.
-                    entity.BeneficiaryID = new System.Nullable<System.Guid>(new System.Guid(value));
+                    // Null or empty text clears the key. Other text must be a Guid in a format the
+                    // Guid constructor accepts, or it throws FormatException.
+                    entity.BeneficiaryID = string.IsNullOrEmpty(value) ? (System.Nullable<System.Guid>)null : new System.Nullable<System.Guid>(new System.Guid(value));
                 }
             }
 

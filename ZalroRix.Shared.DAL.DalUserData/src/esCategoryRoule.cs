@@ -366,8 +366,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			if (this.Meta.Columns.FindByPropertyName(name) != null)
 			{
 				// Null and strings go through the string accessors, which parse the text into the
-				// column type; a null here reaches str(), so fields whose string setter does not
-				// allow null may throw.
+				// column type; a null here reaches str(), whose setters clear the column or store a
+				// default.
 				if (value == null || value is System.String)
 				{
 					switch (name)
@@ -554,9 +554,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					// new Guid(null) throws, so unlike CostCenterId this key cannot be cleared
-					// through its string form.
-					entity.CategoryRouleId = new System.Guid(value);
+					// Null or empty text clears the key.
+					entity.CategoryRouleId = string.IsNullOrEmpty(value) ? (System.Guid?)null : new System.Guid(value);
 				}
 			}
 				
@@ -570,7 +569,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					entity.AccountId = new System.Guid(value);
+					entity.AccountId = string.IsNullOrEmpty(value) ? (System.Guid?)null : new System.Guid(value);
 				}
 			}
 				
@@ -584,7 +583,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					entity.CategoryId = new System.Guid(value);
+					entity.CategoryId = string.IsNullOrEmpty(value) ? (System.Guid?)null : new System.Guid(value);
 				}
 			}
 				

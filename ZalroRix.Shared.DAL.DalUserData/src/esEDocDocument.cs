@@ -328,8 +328,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		{
 			if (this.Meta.Columns.FindByPropertyName(name) != null)
 			{
-				// Null takes this path too, so for columns whose string setter does not handle
-				// null, a null value throws instead of clearing.
+				// Null takes this path too, and each string setter clears its column for null.
 				if (value == null || value is System.String)
 				{
 					switch (name)
@@ -523,9 +522,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					// Throws on null or malformed text; there is no null branch here as there is
-					// for AccountId.
-					entity.DocumentId = new System.Guid(value);
+					// Null or empty text clears the key; malformed text throws.
+					entity.DocumentId = string.IsNullOrEmpty(value) ? (System.Nullable<System.Guid>)null : new System.Guid(value);
 				}
 			}
 
@@ -538,7 +536,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					entity.PackageId = new System.Guid(value);
+					entity.PackageId = string.IsNullOrEmpty(value) ? (System.Nullable<System.Guid>)null : new System.Guid(value);
 				}
 			}
 
@@ -573,7 +571,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					entity.NodeId = new System.Guid(value);
+					entity.NodeId = string.IsNullOrEmpty(value) ? (System.Nullable<System.Guid>)null : new System.Guid(value);
 				}
 			}
 

@@ -374,9 +374,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 						case "CMMandator": this.str().CMMandator = (string)value; break;
 						case "CMPassword": this.str().CMPassword = (string)value; break;
 						case "Type": this.str().Type = (string)value; break;
-						// The Id text must be in a format the Guid constructor accepts, or it
-						// throws.
-						case "Id": this.str().Id = new Guid((string)value); break;
+						// Null or empty text clears Id; other text must be in a format the Guid
+						// constructor accepts, or it throws.
+						case "Id": this.Id = string.IsNullOrEmpty((string)value) ? (Guid?)null : new Guid((string)value); break;
 					}
 				}
 				else

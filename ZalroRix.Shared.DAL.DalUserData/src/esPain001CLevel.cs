@@ -259,10 +259,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					// new Guid throws ArgumentNullException for null and FormatException for
-					// unparseable text. There is no null path here, unlike the getter, which
-					// returns an empty string for a null value.
-					entity.Pain001CLevelId = new System.Guid(value);
+					// Null or empty text, which the getter returns for a null value, clears the
+					// key. Unparseable text makes new Guid throw FormatException.
+					entity.Pain001CLevelId = string.IsNullOrEmpty(value) ? (System.Guid?)null : new System.Guid(value);
 				}
 			}
 				
@@ -276,7 +275,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					entity.Pain001BLevelId = new System.Guid(value);
+					entity.Pain001BLevelId = string.IsNullOrEmpty(value) ? (System.Guid?)null : new System.Guid(value);
 				}
 			}
 				

@@ -462,9 +462,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			
 				set
 				{
-					// Guid.Parse throws on null or malformed text, so unlike the nullable setters
-					// below this cannot clear the key.
-					entity.Pain002StatusId = System.Guid.Parse(value);
+					// Null or empty text clears the key; malformed text makes Guid.Parse throw.
+					entity.Pain002StatusId = string.IsNullOrEmpty(value) ? (System.Guid?)null : System.Guid.Parse(value);
 				}
 			}
 			

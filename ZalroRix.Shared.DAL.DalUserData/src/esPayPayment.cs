@@ -381,8 +381,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				}
 				set
 				{
-					// Text must be a valid Guid format; a null or malformed string throws here.
-					entity.PayPaymentId = new System.Guid(value);
+					// Null or empty text clears the key; other text must be a valid Guid format, or
+					// it throws here.
+					entity.PayPaymentId = string.IsNullOrEmpty(value) ? (System.Guid?)null : new System.Guid(value);
 				}
 			}
 			

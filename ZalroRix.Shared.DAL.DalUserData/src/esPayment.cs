@@ -1046,8 +1046,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				{
 					switch (name)
 					{
-						// PaymentId uses the Guid constructor, so null or malformed text throws
-						// here, and the exception aborts the rest of a SetProperties call.
+						// PaymentId uses the Guid constructor, so malformed text throws here, and
+						// the exception aborts the rest of a SetProperties call. Null or empty text
+						// clears the key.
 						case "PaymentId": this.str().PaymentId = (string)value; break;
 						case "AccountId": this.str().AccountId = (string)value; break;
 						case "CategoryId": this.str().CategoryId = (string)value; break;
@@ -1317,9 +1318,10 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-				    // The text must be a Guid in one of the formats the Guid constructor accepts,
-				    // such as "d" with hyphens or "n" without.
-				    entity.PaymentId = new System.Guid(value);
+				    // Null or empty text clears the key. Other text must be a Guid in one of the
+				    // formats the Guid constructor accepts, such as "d" with hyphens or "n"
+				    // without.
+				    entity.PaymentId = string.IsNullOrEmpty(value) ? (System.Guid?)null : new System.Guid(value);
 				}
 			}
 			#endregion

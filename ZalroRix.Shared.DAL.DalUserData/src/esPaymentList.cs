@@ -330,8 +330,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
                 {
                     switch (name)
                     {
-                        // The string converter calls new Guid(value), so null or badly formed text
-                        // throws here instead of clearing the key.
+                        // The string converter clears the key for null or empty text and calls new
+                        // Guid(value) for other text, so badly formed text throws here.
                         case "PaymentListId": this.str().PaymentListId = (string)value; break;
                         
                         case "Name": this.str().Name = (string)value; break;
@@ -436,7 +436,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				}
 				set
 				{
-					entity.PaymentListId = new System.Guid(value);
+					entity.PaymentListId = string.IsNullOrEmpty(value) ? (System.Nullable<System.Guid>)null : new System.Guid(value);
 				}
 			}
 			

@@ -1243,10 +1243,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					// The value must be text that Guid can parse. An empty string cannot be
-					// parsed, so the empty string that the getter returns for a null key cannot be
-					// written back.
-					entity.PaymentListItemId = new System.Guid(value);
+					// Null or empty text, which the getter returns for a null key, clears the key.
+					// Other text must be text that Guid can parse.
+					entity.PaymentListItemId = string.IsNullOrEmpty(value) ? (System.Nullable<System.Guid>)null : new System.Guid(value);
 				}
 			}
 			
@@ -1261,7 +1260,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					entity.PaymentListId = new System.Guid(value);
+					entity.PaymentListId = string.IsNullOrEmpty(value) ? (System.Nullable<System.Guid>)null : new System.Guid(value);
 				}
 			}
 			
@@ -1276,7 +1275,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					entity.AccountId = new System.Guid(value);
+					entity.AccountId = string.IsNullOrEmpty(value) ? (System.Nullable<System.Guid>)null : new System.Guid(value);
 				}
 			}
 			

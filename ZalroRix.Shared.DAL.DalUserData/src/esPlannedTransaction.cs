@@ -359,10 +359,11 @@ namespace ZalroRix.Shared.DAL.DalUserData
 					System.Nullable<System.Guid> data = entity.PlannedTransactionId;
 					return Convert.ToString(data);
 				}
-				// new Guid throws on null or malformed text, so this setter cannot clear the key.
+				// Null or empty text clears the key, as for AccountId; malformed text makes new Guid
+				// throw.
 				set
 				{
-					System.Guid guid = new System.Guid(value);
+					System.Guid? guid = String.IsNullOrEmpty(value) ? (System.Guid?)null : new System.Guid(value);
 					entity.PlannedTransactionId = guid;
 				}
 			}

@@ -383,9 +383,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					// Guid.Parse throws on null, so the key cannot be cleared through this text
-					// setter.
-					entity.PlannedTransactionDescriptionId = System.Guid.Parse(value);
+					// Null or empty text clears the key; other text must parse as a Guid.
+					entity.PlannedTransactionDescriptionId = string.IsNullOrEmpty(value) ? (System.Nullable<System.Guid>)null : System.Guid.Parse(value);
 				}
 			}
 			
@@ -399,7 +398,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					entity.PlannedTransactionId = System.Guid.Parse(value);
+					entity.PlannedTransactionId = string.IsNullOrEmpty(value) ? (System.Nullable<System.Guid>)null : System.Guid.Parse(value);
 				}
 			}
 			

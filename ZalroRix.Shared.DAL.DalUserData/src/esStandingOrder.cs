@@ -1286,10 +1286,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					// The text must be a parseable Guid. A null or malformed value makes the Guid
-					// constructor throw, so SetProperty("StandingOrderId", null) fails here
-					// instead of clearing the key.
-					entity.Id = new System.Guid(value);
+					// Null or empty text clears the key, so SetProperty("StandingOrderId", null)
+					// clears it. Malformed text makes the Guid constructor throw.
+					entity.Id = string.IsNullOrEmpty(value) ? (System.Nullable<System.Guid>)null : new System.Guid(value);
 				}
 			}
 			

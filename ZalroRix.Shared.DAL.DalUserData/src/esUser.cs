@@ -369,9 +369,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 								this.str().ResetPassword = (string)value; 
 					}
                 else if (name == "Id") { 
-								// new Guid throws ArgumentNullException on a null value and
-								// FormatException on malformed text.
-								this.str().Id = new Guid((string)value); 
+								// Null or empty text clears Id; malformed text makes new Guid
+								// throw FormatException.
+								this.Id = string.IsNullOrEmpty((string)value) ? (Guid?)null : new Guid((string)value); 
 					}
                 else if (name == "OTPWSecret") { 
 								this.str().OTPWSecret = (string)value; 

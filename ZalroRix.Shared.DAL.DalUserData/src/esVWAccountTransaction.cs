@@ -749,8 +749,8 @@ public virtual System.Int32? CMBookingId
 				{
 					switch (name)
 					{
-						// new Guid(null) throws, so null cannot be set here. A string that is not
-						// a valid Guid throws a FormatException.
+						// Null or empty text clears the key. A string that is not a valid Guid
+						// throws a FormatException.
 						case "AccountTransactionId": this.str().AccountTransactionId = (string)value; break;
 						// Null or empty text clears AccountId and the dates; date text is parsed
 						// with the current culture.
@@ -1054,9 +1054,9 @@ public virtual System.Int32? CMBookingId
 				
 				set
 				{
-					// Setting null throws ArgumentNullException, and setting text that is not a
+					// Setting null or empty text clears the key, and setting text that is not a
 					// valid Guid throws a FormatException.
-					this.entity.AccountTransactionId = new System.Guid(value);
+					this.entity.AccountTransactionId = string.IsNullOrEmpty(value) ? (System.Guid?)null : new System.Guid(value);
 				}
 			}
 			

@@ -1662,7 +1662,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				{
 					// The text is parsed with the Guid constructor. Text that is not a valid Guid
 					// throws a FormatException.
-					entity.PaymentId = new System.Guid(value);
+					entity.PaymentId = string.IsNullOrEmpty(value) ? (System.Guid?)null : new System.Guid(value);
 				}
 			}
 			

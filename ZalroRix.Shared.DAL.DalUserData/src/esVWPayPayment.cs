@@ -1624,13 +1624,13 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			{
 				// A null value always takes this text path, never the typed path below. For
 				// nullable targets the text setters turn null into a null column. For others, such
-				// as PayPaymentId or Type, null goes through Guid or Convert parsing instead.
+				// as Type, null goes through Convert parsing instead.
 				if (value == null || value is System.String)
 				{
 					switch (name)
 					{
-						// new Guid(null) throws, so a null PayPaymentId passed to SetProperty
-						// fails rather than clearing the column.
+						// Null or empty text clears PayPaymentId; malformed text throws from the
+						// Guid constructor.
 						case "PayPaymentId": this.str().PayPaymentId = (System.String)value; break;
 						case "PaymentId": this.str().PaymentId = (System.String)value; break;
 						// Convert.ToDateTime(null) returns DateTime.MinValue, so a null PayDueDate
@@ -1926,9 +1926,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					// This setter has no null check, so null or malformed text throws from the
-					// Guid constructor instead of clearing the id.
-					entity.PayPaymentId = new System.Guid((System.String)value);
+					// Null or empty text clears the id; malformed text throws from the Guid
+					// constructor.
+					entity.PayPaymentId = string.IsNullOrEmpty(value) ? (System.Guid?)null : new System.Guid((System.String)value);
 				}
 			}
 				
@@ -1942,9 +1942,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					// Like PayPaymentId, PaymentId has no null guard, so a null or badly formatted
+					// Like PayPaymentId, null or empty text clears PaymentId and a badly formatted
 					// value throws.
-					entity.PaymentId = new System.Guid((System.String)value);
+					entity.PaymentId = string.IsNullOrEmpty(value) ? (System.Guid?)null : new System.Guid((System.String)value);
 				}
 			}
 				

@@ -1939,7 +1939,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				{
 					// The text must be a Guid format that the Guid constructor accepts; otherwise
 					// it throws FormatException.
-					this.entity.PaymentId = new System.Guid(value);
+					this.entity.PaymentId = string.IsNullOrEmpty(value) ? (System.Nullable<System.Guid>)null : new System.Guid(value);
 				}
 			}
 			

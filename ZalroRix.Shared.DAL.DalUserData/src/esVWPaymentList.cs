@@ -341,8 +341,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					// new Guid throws on null or on text that is not a GUID.
-					entity.PaymentListId = new Guid(value);
+					// Null or empty text clears the key; new Guid throws on text that is not a
+					// GUID.
+					entity.PaymentListId = string.IsNullOrEmpty(value) ? (Guid?)null : new Guid(value);
 				}
 			}
 					

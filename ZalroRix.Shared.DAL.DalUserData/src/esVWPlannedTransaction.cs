@@ -440,8 +440,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-		  			// Needs a valid Guid string; null and malformed text throw.
-		  			entity.PlannedTransactionId = new System.Nullable<System.Guid>(new System.Guid(value));
+		  			// Null or empty text clears the key; other text must be a valid Guid string, or
+		  			// it throws.
+		  			entity.PlannedTransactionId = string.IsNullOrEmpty(value) ? (System.Nullable<System.Guid>)null : new System.Nullable<System.Guid>(new System.Guid(value));
 				}
 			}
 			

@@ -75,6 +75,18 @@ namespace ZalroRix.Shared.DAL.Tests
         }
 
         [Fact]
+        public void A_user_not_saved_yet_is_copied_without_an_id()
+        {
+            var user = new User { Name = "Muster", Description = "Buchhaltung" };
+            var copy = new User { Id = Guid.NewGuid() };
+
+            user.CopyValues(copy);
+
+            Assert.Null(copy.Id);
+            Assert.Equal("Buchhaltung", copy.Description);
+        }
+
+        [Fact]
         public void A_monthly_plan_with_a_full_first_date_falls_on_its_day()
         {
             Assert.Equal(new DateTime(2027, 2, 15), PlannedTransaction.CalcNextEvent(6, "20260115", new DateTime(2027, 2, 1)));
