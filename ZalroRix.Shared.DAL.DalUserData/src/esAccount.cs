@@ -974,7 +974,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				set
 				{
 					// This parses the text as a Guid. A malformed string throws a FormatException.
-					if(value == null)
+					if(string.IsNullOrEmpty(value))
 						this.entity.AccountId = null;
 					else
 						this.entity.AccountId = new System.Guid(value);

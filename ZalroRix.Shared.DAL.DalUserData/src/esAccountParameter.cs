@@ -464,16 +464,16 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				get
 				{
 					System.Nullable<System.Guid> data = entity.Id;
-					// Null maps to an empty string, but the setter treats only null as null;
-					// writing an empty string back does not clear the value.
+					// Null maps to an empty string, and the setter treats an empty string as null,
+					// so writing it back clears the value.
 					return (data == null) ? String.Empty : data.ToString();
 				}
 				
 				set
 				{
-					// new Guid throws FormatException for text that is not a Guid, including an
-					// empty string.
-					entity.Id = (value == null) ? (System.Nullable<System.Guid>)null : new System.Guid(value);
+					// Null or empty text clears the key; new Guid throws FormatException for other
+					// text that is not a Guid.
+					entity.Id = string.IsNullOrEmpty(value) ? (System.Nullable<System.Guid>)null : new System.Guid(value);
 				}
 			}
 			
@@ -487,7 +487,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					entity.AccountId = (value == null) ? (System.Nullable<System.Guid>)null : new System.Guid(value);
+					entity.AccountId = string.IsNullOrEmpty(value) ? (System.Nullable<System.Guid>)null : new System.Guid(value);
 				}
 			}
 			

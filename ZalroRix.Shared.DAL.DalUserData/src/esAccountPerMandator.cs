@@ -266,7 +266,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				set
 				{
 					// Null text clears the key; new Guid throws for badly formatted text.
-					if (value == null) entity.AccountPerMandatorId = null;
+					if (string.IsNullOrEmpty(value)) entity.AccountPerMandatorId = null;
 					else entity.AccountPerMandatorId = new Guid(value);
 				}
 			}
@@ -299,7 +299,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				set
 				{
 					// Null text maps back to a null key.
-					if (value == null) entity.AccountId = null;
+					if (string.IsNullOrEmpty(value)) entity.AccountId = null;
 					else entity.AccountId = new Guid(value);
 				}
 			}

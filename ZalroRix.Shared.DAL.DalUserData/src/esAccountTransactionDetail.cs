@@ -302,9 +302,10 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		}
 		
 		/// <summary>
-		/// String view of the entity. Getters return an empty string for null; setters map null to
-		/// null and otherwise parse with the current culture, so "1,5" as Amount is 1.5 under a
-		/// comma-decimal culture and malformed text throws FormatException.
+		/// String view of the entity. Getters return an empty string for null; setters map null, and
+		/// for the Guid columns an empty string, to null and otherwise parse with the current
+		/// culture, so "1,5" as Amount is 1.5 under a comma-decimal culture and malformed text
+		/// throws FormatException.
 		/// </summary>
 		sealed public class esStrings
 		{
@@ -323,9 +324,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					// Guid.Parse throws on an empty string, so callers must pass null, not "", to
-					// clear the key.
-					entity.AccountTransactionDetailId = value == null ? null : (System.Nullable<System.Guid>)System.Guid.Parse(value);
+					// Null or empty text clears the key; other text must parse as a Guid.
+					entity.AccountTransactionDetailId = string.IsNullOrEmpty(value) ? null : (System.Nullable<System.Guid>)System.Guid.Parse(value);
 				}
 			}
 
@@ -339,7 +339,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					entity.AccountTransactionId = value == null ? null : (System.Nullable<System.Guid>)System.Guid.Parse(value);
+					entity.AccountTransactionId = string.IsNullOrEmpty(value) ? null : (System.Nullable<System.Guid>)System.Guid.Parse(value);
 				}
 			}
 			

@@ -1075,15 +1075,15 @@ namespace ZalroRix.Shared.DAL.DalUserData
                 get
                 {
                     System.Nullable<System.Guid> data = entity.CategoryId;
-                    // An empty string stands for no category. Feeding it back to the setter throws
-                    // FormatException, so null must be used to clear the value.
+                    // An empty string stands for no category, and the setter clears the value for
+                    // it.
                     return data == null ? String.Empty : Convert.ToString(data);
                 }
                 set
                 {
-                    // Null clears the category, while an empty string throws FormatException from
-                    // the Guid constructor.
-                    entity.CategoryId = value == null ? null : new System.Nullable<System.Guid>(new System.Guid(value));
+                    // Null or empty text clears the category; other text must be a Guid, or the
+                    // Guid constructor throws FormatException.
+                    entity.CategoryId = string.IsNullOrEmpty(value) ? null : new System.Nullable<System.Guid>(new System.Guid(value));
                 }
             }
 

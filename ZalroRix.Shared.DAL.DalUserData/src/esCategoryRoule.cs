@@ -597,9 +597,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					// Null clears the cost centre; any other text must be a valid GUID or the
-					// constructor throws.
-					entity.CostCenterId = (value == null) ? (System.Guid?)null : new System.Guid(value);
+					// Null or empty text clears the cost centre; other text must be a valid GUID or
+					// the constructor throws.
+					entity.CostCenterId = string.IsNullOrEmpty(value) ? (System.Guid?)null : new System.Guid(value);
 				}
 			}
 				

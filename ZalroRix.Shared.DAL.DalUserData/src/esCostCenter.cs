@@ -140,7 +140,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				set
 				{
 					// Null clears the key; new Guid throws on malformed text.
-					if(value == null)
+					if(string.IsNullOrEmpty(value))
 						entity.CostCenterId = null;
 					else
 						entity.CostCenterId = new System.Nullable<System.Guid>(new System.Guid(value));

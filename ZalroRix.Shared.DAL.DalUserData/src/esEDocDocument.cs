@@ -551,7 +551,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					if (value == null)
+					if (string.IsNullOrEmpty(value))
 					{
 						entity.AccountId = null;
 					}

@@ -1502,9 +1502,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
                 
                 set
                 {
-                    // Like PaymentId, a null clears the key; an empty string makes the Guid
-                    // constructor throw.
-                    if(value == null)
+                    // Like PaymentId, null or an empty string clears the key; other text must be a
+                    // Guid, or the Guid constructor throws.
+                    if(string.IsNullOrEmpty(value))
                         entity.EbppPaymentId = null;
                     else
                         entity.EbppPaymentId = new System.Guid(value);
@@ -1516,14 +1516,14 @@ namespace ZalroRix.Shared.DAL.DalUserData
                 get
                 {
                     System.Guid? data = entity.PaymentId;
-                    // A null value reads as String.Empty, and the setter maps null back to null.
-                    // An empty string given to the setter still throws in the Guid constructor.
+                    // A null value reads as String.Empty, and the setter maps null or an empty
+                    // string back to null.
                     return data == null ? System.String.Empty : System.Convert.ToString(data);
                 }
                 
                 set
                 {
-                    if(value == null)
+                    if(string.IsNullOrEmpty(value))
                         entity.PaymentId = null;
                     else
                         entity.PaymentId = new System.Guid(value);

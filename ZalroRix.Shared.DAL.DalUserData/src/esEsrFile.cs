@@ -287,7 +287,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				{
 					// Setting null clears the value; malformed text throws from the Guid
 					// constructor, the same as from Convert for the other columns.
-					entity.EsrFileId = value == null ? null : new System.Nullable<System.Guid>(new System.Guid(value));
+					entity.EsrFileId = string.IsNullOrEmpty(value) ? null : new System.Nullable<System.Guid>(new System.Guid(value));
 				}
 			}
 			

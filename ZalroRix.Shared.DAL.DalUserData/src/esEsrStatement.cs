@@ -659,7 +659,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 	
 	/// <summary>
 	/// Getters return an empty string for null, so an empty string cannot be told apart from a
-	/// missing value; setters map null back to null and parse other text.
+	/// missing value; setters map null, and for the Guid columns an empty string, back to null
+	/// and parse other text.
 	/// </summary>
 	public sealed class esStrings
 	{
@@ -679,7 +680,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			
 			set
 			{
-				entity.EsrStatementId = value == null ? (System.Guid?)null : new System.Guid(value);
+				entity.EsrStatementId = string.IsNullOrEmpty(value) ? (System.Guid?)null : new System.Guid(value);
 			}
 		}
 		
@@ -693,7 +694,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			
 			set
 			{
-				entity.AccountId = value == null ? (System.Guid?)null : new System.Guid(value);
+				entity.AccountId = string.IsNullOrEmpty(value) ? (System.Guid?)null : new System.Guid(value);
 			}
 		}
 		
@@ -707,7 +708,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			
 			set
 			{
-				entity.EsrFileId = value == null ? (System.Guid?)null : new System.Guid(value);
+				entity.EsrFileId = string.IsNullOrEmpty(value) ? (System.Guid?)null : new System.Guid(value);
 			}
 		}
 		

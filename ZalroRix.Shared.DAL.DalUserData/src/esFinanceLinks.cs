@@ -210,9 +210,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 
 				set
 				{
-					// Guid.Parse throws FormatException on text that is not a GUID, and on empty
-					// text.
-					entity.LinkId = value == null ? null : new System.Nullable<System.Guid>(System.Guid.Parse(value));
+					// Null or empty text clears the key; Guid.Parse throws FormatException on other
+					// text that is not a GUID.
+					entity.LinkId = string.IsNullOrEmpty(value) ? null : new System.Nullable<System.Guid>(System.Guid.Parse(value));
 				}
 			}
 			

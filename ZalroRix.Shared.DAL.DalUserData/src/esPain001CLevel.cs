@@ -289,7 +289,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					entity.PaymentId = value == null ? (System.Guid?)null : new System.Guid(value);
+					entity.PaymentId = string.IsNullOrEmpty(value) ? (System.Guid?)null : new System.Guid(value);
 				}
 			}
 				

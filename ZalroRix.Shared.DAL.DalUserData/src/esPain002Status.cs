@@ -480,7 +480,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			
 				set
 				{
-					if (value == null)
+					if (string.IsNullOrEmpty(value))
 						entity.Pain001CLevelId = null;
 					else
 						entity.Pain001CLevelId = System.Guid.Parse(value);
@@ -562,9 +562,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			
 				set
 				{
-					// Null clears the foreign key; an empty string is not treated as null and
-					// makes Guid.Parse throw.
-					if (value == null)
+					// Null or an empty string clears the foreign key; other text must parse as a
+					// Guid, or Guid.Parse throws.
+					if (string.IsNullOrEmpty(value))
 						entity.Pain002FileId = null;
 					else
 						entity.Pain002FileId = System.Guid.Parse(value);

@@ -278,7 +278,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				set
 				{
 					// A string that is not in a Guid format makes new Guid throw FormatException.
-					entity.PainPerMandatorId = value == null ? (System.Guid?)null : new System.Guid(value);
+					entity.PainPerMandatorId = string.IsNullOrEmpty(value) ? (System.Guid?)null : new System.Guid(value);
 				}
 			}
 		

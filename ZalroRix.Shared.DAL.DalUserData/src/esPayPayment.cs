@@ -395,7 +395,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				}
 				set
 				{
-					if(value == null)
+					if(string.IsNullOrEmpty(value))
 						entity.PaymentId = null;
 					else
 						entity.PaymentId = new System.Guid(value);

@@ -1337,7 +1337,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				set
 				{
 					// The text must be a Guid in one of the formats the Guid constructor accepts.
-					entity.AccountId = value == null ? (System.Guid?) null : new System.Guid(value);
+					entity.AccountId = string.IsNullOrEmpty(value) ? (System.Guid?) null : new System.Guid(value);
 				}
 			}
 			#endregion
@@ -1357,9 +1357,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-				    // A null string clears the key. An empty or malformed string is passed to the
-				    // Guid constructor, which throws FormatException.
-				    entity.CategoryId = value == null ? (System.Guid?) null : new System.Guid(value);
+				    // A null or empty string clears the key. Malformed text is passed to the Guid
+				    // constructor, which throws FormatException.
+				    entity.CategoryId = string.IsNullOrEmpty(value) ? (System.Guid?) null : new System.Guid(value);
 				}
 			}
 			#endregion
@@ -1375,8 +1375,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-				    // A null string clears the list key. Other text must be a valid Guid.
-				    entity.PaymentListId = value == null ? (System.Guid?) null : new System.Guid(value);
+				    // A null or empty string clears the list key. Other text must be a valid Guid.
+				    entity.PaymentListId = string.IsNullOrEmpty(value) ? (System.Guid?) null : new System.Guid(value);
 				}
 			}
 			#endregion

@@ -1290,9 +1290,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					// Unlike the other key setters, this one maps null back to a null CategoryId.
-					// Any non-null text must still parse as a Guid.
-					entity.CategoryId = (value == null) ? (System.Nullable<System.Guid>)null : new System.Guid(value);
+					// Like the other key setters, this one maps null or empty text back to a null
+					// CategoryId. Other text must parse as a Guid.
+					entity.CategoryId = string.IsNullOrEmpty(value) ? (System.Nullable<System.Guid>)null : new System.Guid(value);
 				}
 			}
 			

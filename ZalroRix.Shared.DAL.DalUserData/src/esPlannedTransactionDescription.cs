@@ -408,14 +408,14 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				get
 				{
 					System.Nullable<System.Guid> data = entity.CategoryId;
-					// Null reads back as an empty string, but writing an empty string back throws
-					// in Guid.Parse; only null clears the value.
+					// Null reads back as an empty string, and writing an empty string back clears
+					// the value, as null does.
 					return data == null ? string.Empty : Convert.ToString(data);
 				}
 				
 				set
 				{
-					if (value == null)
+					if (string.IsNullOrEmpty(value))
 						entity.CategoryId = new System.Nullable<System.Guid>();
 					else
 						entity.CategoryId = System.Guid.Parse(value);
@@ -433,7 +433,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					if (value == null)
+					if (string.IsNullOrEmpty(value))
 						entity.CostCenterId = new System.Nullable<System.Guid>();
 					else
 						entity.CostCenterId = System.Guid.Parse(value);

@@ -1432,7 +1432,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 					// A null string clears AccountId; other text must parse as a Guid. Because this
 					// goes through the AccountId setter, a changed value also drops the cached
 					// Account reference.
-					if(value == null)
+					if(string.IsNullOrEmpty(value))
 						entity.AccountId = null;
 					else
 						entity.AccountId = new System.Guid(value);

@@ -275,9 +275,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					// Null clears the key. Any other value has to be valid Guid text or the Guid
-					// constructor throws.
-					entity.StandingOrderId = (value == null) ? null : (System.Guid?)new System.Guid(value);
+					// Null or empty text clears the key. Any other value has to be valid Guid text
+					// or the Guid constructor throws.
+					entity.StandingOrderId = string.IsNullOrEmpty(value) ? null : (System.Guid?)new System.Guid(value);
 				}
 			}
 						
@@ -291,7 +291,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					entity.PaymentId = (value == null) ? null : (System.Guid?)new System.Guid(value);
+					entity.PaymentId = string.IsNullOrEmpty(value) ? null : (System.Guid?)new System.Guid(value);
 				}
 			}
 			

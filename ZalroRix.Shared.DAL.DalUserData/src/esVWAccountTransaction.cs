@@ -1526,7 +1526,7 @@ public virtual System.Int32? CMBookingId
 				
 				set
 				{
-					if(value == null)
+					if(string.IsNullOrEmpty(value))
 						this.entity.Details = null;
 					else
 						this.entity.Details = new System.Guid(value);
@@ -1546,7 +1546,7 @@ public virtual System.Int32? CMBookingId
 				
 				set
 				{
-					if(value == null)
+					if(string.IsNullOrEmpty(value))
 						this.entity.AccountTransactionImageId = null;
 					else
 						this.entity.AccountTransactionImageId = new System.Guid(value);

@@ -482,7 +482,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					entity.AccountTransactionId = (System.Nullable<System.Guid>)(value == null ? (object)null : new Guid(value));
+					entity.AccountTransactionId = (System.Nullable<System.Guid>)(string.IsNullOrEmpty(value) ? (object)null : new Guid(value));
 				}
 			}
 			
@@ -497,7 +497,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					entity.AccountId = (System.Nullable<System.Guid>)(value == null ? (object)null : new Guid(value));
+					entity.AccountId = (System.Nullable<System.Guid>)(string.IsNullOrEmpty(value) ? (object)null : new Guid(value));
 				}
 			}
 			
@@ -698,9 +698,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					// Guid parsing accepts the usual forms, with or without dashes and braces. An
-					// empty or malformed string throws FormatException.
-					entity.AccountTransactionDescriptionId = (System.Nullable<System.Guid>)(value == null ? (object)null : new Guid(value));
+					// Null or empty text clears the value. Guid parsing accepts the usual forms,
+					// with or without dashes and braces; malformed text throws FormatException.
+					entity.AccountTransactionDescriptionId = (System.Nullable<System.Guid>)(string.IsNullOrEmpty(value) ? (object)null : new Guid(value));
 				}
 			}
 			
@@ -715,7 +715,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					entity.CategoryId = (System.Nullable<System.Guid>)(value == null ? (object)null : new Guid(value));
+					entity.CategoryId = (System.Nullable<System.Guid>)(string.IsNullOrEmpty(value) ? (object)null : new Guid(value));
 				}
 			}
 			
@@ -792,7 +792,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					entity.CostCenterId = (System.Nullable<System.Guid>)(value == null ? (object)null : new Guid(value));
+					entity.CostCenterId = (System.Nullable<System.Guid>)(string.IsNullOrEmpty(value) ? (object)null : new Guid(value));
 				}
 			}
 			

@@ -1675,10 +1675,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				}
 				set
 				{
-					// A null value clears the column, and any other text must be a valid Guid or
-					// the constructor throws. An empty string is not treated as null here and also
-					// throws.
-					if(value == null)
+					// A null or empty value clears the column, and any other text must be a valid
+					// Guid or the constructor throws.
+					if(string.IsNullOrEmpty(value))
 						entity.CategoryId = null;
 					else
 						entity.CategoryId = new System.Guid(value);
@@ -1694,8 +1693,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				}
 				set
 				{
-					// A null value clears the column. Any other text is parsed as a Guid.
-					if(value == null)
+					// A null or empty value clears the column. Any other text is parsed as a Guid.
+					if(string.IsNullOrEmpty(value))
 						entity.AccountId = null;
 					else
 						entity.AccountId = new System.Guid(value);
@@ -2237,7 +2236,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				}
 				set
 				{
-					if(value == null)
+					if(string.IsNullOrEmpty(value))
 						entity.EbppPaymentId = null;
 					else
 						entity.EbppPaymentId = new System.Guid(value);

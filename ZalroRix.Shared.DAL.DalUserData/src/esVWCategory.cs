@@ -260,9 +260,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				}
 				set
 				{
-					// new Guid throws FormatException on empty or malformed text, including the
-					// empty string the getter returns for null.
-					entity.CategoryId = value == null ? default(System.Guid?) : new System.Guid(value);
+					// Null or empty text, which the getter returns for null, clears the value; new
+					// Guid throws FormatException on malformed text.
+					entity.CategoryId = string.IsNullOrEmpty(value) ? default(System.Guid?) : new System.Guid(value);
 				}
 			}
 			#endregion
@@ -309,7 +309,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				}
 				set
 				{
-					entity.MainCategoryId = value == null ? default(System.Guid?) : new System.Guid(value);
+					entity.MainCategoryId = string.IsNullOrEmpty(value) ? default(System.Guid?) : new System.Guid(value);
 				}
 			}
 			#endregion

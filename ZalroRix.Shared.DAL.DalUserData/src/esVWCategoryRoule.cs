@@ -541,7 +541,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				{	
 					// A null string clears the key. new Guid throws FormatException for
 					// malformed text.
-					entity.CategoryRouleId = value == null ? (System.Nullable<System.Guid>)null : new System.Nullable<System.Guid>(new System.Guid(value));
+					entity.CategoryRouleId = string.IsNullOrEmpty(value) ? (System.Nullable<System.Guid>)null : new System.Nullable<System.Guid>(new System.Guid(value));
 				}
 			}
 			
@@ -555,7 +555,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{	
-					entity.AccountId = value == null ? (System.Nullable<System.Guid>)null : new System.Nullable<System.Guid>(new System.Guid(value));
+					entity.AccountId = string.IsNullOrEmpty(value) ? (System.Nullable<System.Guid>)null : new System.Nullable<System.Guid>(new System.Guid(value));
 				}
 			}
 			
@@ -569,7 +569,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{	
-					entity.CategoryId = value == null ? (System.Nullable<System.Guid>)null : new System.Nullable<System.Guid>(new System.Guid(value));
+					entity.CategoryId = string.IsNullOrEmpty(value) ? (System.Nullable<System.Guid>)null : new System.Nullable<System.Guid>(new System.Guid(value));
 				}
 			}
 			
@@ -584,7 +584,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				set
 				{	
 					// As with the other Guid columns, a null string clears the cost centre.
-					entity.CostCenterId = value == null ? (System.Nullable<System.Guid>)null : new System.Nullable<System.Guid>(new System.Guid(value));
+					entity.CostCenterId = string.IsNullOrEmpty(value) ? (System.Nullable<System.Guid>)null : new System.Nullable<System.Guid>(new System.Guid(value));
 				}
 			}
 			

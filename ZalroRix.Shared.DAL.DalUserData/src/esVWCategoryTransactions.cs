@@ -411,15 +411,15 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					if(value == null)
+					if(string.IsNullOrEmpty(value))
 					{
 						entity.CategoryId = null;
 						return;
 					}
 					else
 					{
-						// A non-null string must be a valid Guid format, or the Guid constructor
-						// throws FormatException. An empty string also throws.
+						// Other text must be a valid Guid format, or the Guid constructor throws
+						// FormatException.
 						entity.CategoryId = new System.Guid(value);
 					}
 				}
@@ -457,7 +457,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					if(value == null)
+					if(string.IsNullOrEmpty(value))
 					{
 						entity.MainCategoryId = null;
 						return;
@@ -599,7 +599,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					if(value == null)
+					if(string.IsNullOrEmpty(value))
 					{
 						entity.AccountTransactionId = null;
 						return;
@@ -670,7 +670,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					if(value == null)
+					if(string.IsNullOrEmpty(value))
 					{
 						entity.AccountId = null;
 						return;
@@ -714,7 +714,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					if(value == null)
+					if(string.IsNullOrEmpty(value))
 					{
 						entity.CostCenterId = null;
 						return;

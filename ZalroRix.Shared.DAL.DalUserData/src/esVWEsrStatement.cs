@@ -507,9 +507,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		}
 
 		/// <summary>
-		/// Text view of the entity. Getters turn null into an empty string. Setters turn null into
-		/// a null column and parse any other text, so an empty string is parsed rather than treated
-		/// as null.
+		/// Text view of the entity. Getters turn null into an empty string. Setters turn null, and
+		/// for the Guid columns an empty string, into a null column and parse any other text.
 		/// </summary>
 		public sealed class esStrings
 		{
@@ -531,9 +530,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					// new Guid throws FormatException on text that is not a Guid, including an
-					// empty string.
-					entity.EsrStatementId = value == null ? (System.Nullable<System.Guid>)null : new System.Guid(value);
+					// Null or empty text clears the key; new Guid throws FormatException on other
+					// text that is not a Guid.
+					entity.EsrStatementId = string.IsNullOrEmpty(value) ? (System.Nullable<System.Guid>)null : new System.Guid(value);
 				}
 			}
 			
@@ -548,7 +547,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					entity.AccountId = value == null ? (System.Nullable<System.Guid>)null : new System.Guid(value);
+					entity.AccountId = string.IsNullOrEmpty(value) ? (System.Nullable<System.Guid>)null : new System.Guid(value);
 				}
 			}
 			
@@ -563,7 +562,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					entity.EsrFileId = value == null ? (System.Nullable<System.Guid>)null : new System.Guid(value);
+					entity.EsrFileId = string.IsNullOrEmpty(value) ? (System.Nullable<System.Guid>)null : new System.Guid(value);
 				}
 			}
 			

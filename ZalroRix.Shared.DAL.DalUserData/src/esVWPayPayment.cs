@@ -2008,9 +2008,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					// A null value clears CategoryId. Any other text must be a valid Guid or the
-					// constructor throws.
-					entity.CategoryId = value == null ? null : (System.Guid?)(new System.Guid((System.String)value));
+					// A null or empty value clears CategoryId. Any other text must be a valid Guid
+					// or the constructor throws.
+					entity.CategoryId = string.IsNullOrEmpty(value) ? null : (System.Guid?)(new System.Guid((System.String)value));
 				}
 			}
 				

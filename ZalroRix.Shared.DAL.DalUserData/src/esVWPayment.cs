@@ -1953,9 +1953,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 	
 				set
 				{
-					// Null clears the column. Non-null text must parse as a Guid or it throws
-					// FormatException.
-					this.entity.CategoryId = value == null ? (System.Nullable<System.Guid>)null :  new System.Guid(value);
+					// Null or empty text clears the column. Other text must parse as a Guid or it
+					// throws FormatException.
+					this.entity.CategoryId = string.IsNullOrEmpty(value) ? (System.Nullable<System.Guid>)null :  new System.Guid(value);
 				}
 			}
 			
@@ -1969,7 +1969,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 	
 				set
 				{
-					this.entity.AccountId = value == null ? (System.Nullable<System.Guid>)null :  new System.Guid(value);
+					this.entity.AccountId = string.IsNullOrEmpty(value) ? (System.Nullable<System.Guid>)null :  new System.Guid(value);
 				}
 			}
 			
@@ -2516,8 +2516,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 	
 				set
 				{
-					// Null clears the column. Non-null text must parse as a Guid.
-					this.entity.EbppPaymentId = value == null ? (System.Nullable<System.Guid>)null :  new System.Guid(value);
+					// Null or empty text clears the column. Other text must parse as a Guid.
+					this.entity.EbppPaymentId = string.IsNullOrEmpty(value) ? (System.Nullable<System.Guid>)null :  new System.Guid(value);
 				}
 			}
 			

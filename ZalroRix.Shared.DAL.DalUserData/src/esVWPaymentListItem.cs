@@ -2059,7 +2059,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 
 					// new Guid accepts the standard text layouts, such as 32 hex digits with or
 					// without hyphens and braces. Other text throws FormatException.
-					set { entity.PaymentListItemId = value == null ? (System.Guid?)null : new System.Guid(value); }
+					set { entity.PaymentListItemId = string.IsNullOrEmpty(value) ? (System.Guid?)null : new System.Guid(value); }
 				}
 					
 				public System.String CategoryId
@@ -2072,9 +2072,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 
 					set
 					{
-						// A null text clears the column. Any other text must parse as a Guid or
-						// the set throws.
-						if (value == null)
+						// A null or empty text clears the column. Any other text must parse as a
+						// Guid or the set throws.
+						if (string.IsNullOrEmpty(value))
 							entity.CategoryId = null;
 						else
 							entity.CategoryId = new System.Guid(value);
@@ -2091,7 +2091,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 
 					set
 					{
-						if (value == null)
+						if (string.IsNullOrEmpty(value))
 							entity.AccountId = null;
 						else
 							entity.AccountId = new System.Guid(value);
@@ -2679,7 +2679,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 						return Convert.ToString(data);
 					}
 
-					set { entity.PaymentListId = value == null ? (System.Guid?)null : new System.Guid(value); }
+					set { entity.PaymentListId = string.IsNullOrEmpty(value) ? (System.Guid?)null : new System.Guid(value); }
 				}
 					
 				public System.String HolderName
