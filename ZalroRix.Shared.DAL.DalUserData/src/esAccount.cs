@@ -1084,7 +1084,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				{
 					// Convert.ToInt32 parses with the current culture, and text that is not an
 					// integer throws a FormatException.
-					if(value == null)
+					if(string.IsNullOrEmpty(value))
 						this.entity.Type = null;
 					else
 						this.entity.Type = Convert.ToInt32(value);
@@ -1241,7 +1241,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					if(value == null)
+					if(string.IsNullOrEmpty(value))
 						this.entity.Balance = null;
 					else
 						this.entity.Balance = System.Convert.ToDouble(value);

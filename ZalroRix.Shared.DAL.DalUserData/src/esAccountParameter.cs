@@ -503,7 +503,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				{
 					// Convert.ToDecimal parses with the current culture, so "1,5" and "1.5" read
 					// differently by locale, and bad text throws.
-					entity.CreditLimit = (value == null) ? (System.Nullable<System.Decimal>)null : System.Convert.ToDecimal(value);
+					entity.CreditLimit = string.IsNullOrEmpty(value) ? (System.Nullable<System.Decimal>)null : System.Convert.ToDecimal(value);
 				}
 			}
 			
@@ -517,7 +517,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					entity.InterestCredit = (value == null) ? (System.Nullable<System.Decimal>)null : System.Convert.ToDecimal(value);
+					entity.InterestCredit = string.IsNullOrEmpty(value) ? (System.Nullable<System.Decimal>)null : System.Convert.ToDecimal(value);
 				}
 			}
 			
@@ -531,7 +531,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					entity.InterestOverdraft = (value == null) ? (System.Nullable<System.Decimal>)null : System.Convert.ToDecimal(value);
+					entity.InterestOverdraft = string.IsNullOrEmpty(value) ? (System.Nullable<System.Decimal>)null : System.Convert.ToDecimal(value);
 				}
 			}
 			
@@ -575,7 +575,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					entity.UpperBasicAmount = (value == null) ? (System.Nullable<System.Decimal>)null : System.Convert.ToDecimal(value);
+					entity.UpperBasicAmount = string.IsNullOrEmpty(value) ? (System.Nullable<System.Decimal>)null : System.Convert.ToDecimal(value);
 				}
 			}
 			
@@ -589,7 +589,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					entity.SuggestedMovementAmount = (value == null) ? (System.Nullable<System.Decimal>)null : System.Convert.ToDecimal(value);
+					entity.SuggestedMovementAmount = string.IsNullOrEmpty(value) ? (System.Nullable<System.Decimal>)null : System.Convert.ToDecimal(value);
 				}
 			}
 			

@@ -864,17 +864,17 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				get
 				{
 					System.Decimal? data = entity.OpeningBalance;
-					// Null reads as an empty string here. Because the setter maps null back to
-					// null, this column can be cleared through the string path, unlike Amount.
+					// Null reads as an empty string here. Because the setter maps null or empty
+					// text back to null, this column can be cleared through the string path, unlike
+					// Amount.
 					if (!data.HasValue) return String.Empty;
 					return Convert.ToString(data);
 				}
 				
 				set
 				{
-					// Only null clears the value. An empty string is passed to Convert.ToDecimal
-					// and throws FormatException.
-					if (value == null) entity.OpeningBalance = null;
+					// Null or empty text clears the value.
+					if (string.IsNullOrEmpty(value)) entity.OpeningBalance = null;
 					else entity.OpeningBalance = Convert.ToDecimal(value);
 				}
 			}
@@ -890,9 +890,10 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					// An empty or non-numeric string throws FormatException. A value outside the
-					// Int32 range throws OverflowException.
-					if (value == null) entity.OpeningBalanceType = null;
+					// Null or empty text clears the value. A non-numeric string throws
+					// FormatException, and a value outside the Int32 range throws
+					// OverflowException.
+					if (string.IsNullOrEmpty(value)) entity.OpeningBalanceType = null;
 					else entity.OpeningBalanceType = Convert.ToInt32(value);
 				}
 			}
@@ -908,7 +909,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					if (value == null) entity.OpeningBalanceSource = null;
+					if (string.IsNullOrEmpty(value)) entity.OpeningBalanceSource = null;
 					else entity.OpeningBalanceSource = Convert.ToInt32(value);
 				}
 			}
@@ -924,7 +925,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					if (value == null) entity.ClosingBalance = null;
+					if (string.IsNullOrEmpty(value)) entity.ClosingBalance = null;
 					else entity.ClosingBalance = Convert.ToDecimal(value);
 				}
 			}
@@ -940,7 +941,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					if (value == null) entity.ClosingBalanceType = null;
+					if (string.IsNullOrEmpty(value)) entity.ClosingBalanceType = null;
 					else entity.ClosingBalanceType = Convert.ToInt32(value);
 				}
 			}
@@ -956,7 +957,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					if (value == null) entity.ClosingBalanceSource = null;
+					if (string.IsNullOrEmpty(value)) entity.ClosingBalanceSource = null;
 					else entity.ClosingBalanceSource = Convert.ToInt32(value);
 				}
 			}
@@ -988,7 +989,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					if (value == null) entity.TxIdIntraDay = null;
+					if (string.IsNullOrEmpty(value)) entity.TxIdIntraDay = null;
 					else entity.TxIdIntraDay = Convert.ToInt32(value);
 				}
 			}
@@ -1004,7 +1005,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					if (value == null) entity.BookingFlag = null;
+					if (string.IsNullOrEmpty(value)) entity.BookingFlag = null;
 					else entity.BookingFlag = Convert.ToInt32(value);
 				}
 			}
@@ -1104,7 +1105,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					if (value == null) entity.CMPeriodeId = null;
+					if (string.IsNullOrEmpty(value)) entity.CMPeriodeId = null;
 					else entity.CMPeriodeId = Convert.ToInt32(value);
 				}
 			}
@@ -1120,7 +1121,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					if (value == null) entity.CMBookingId = null;
+					if (string.IsNullOrEmpty(value)) entity.CMBookingId = null;
 					else entity.CMBookingId = Convert.ToInt32(value);
 				}
 			}
@@ -1171,8 +1172,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		{
 			if(this.Meta.Columns.FindByPropertyName(name) != null)
 			{
-				// Null takes this string path, so the esStrings setter decides what null means. For
-				// the Amount column it reaches a Convert call, not a plain null assignment.
+				// Null takes this string path, so the esStrings setter decides what null means.
+				// For BookingDate and Amount it reaches a Convert call, not a plain null
+				// assignment.
 				if (value == null || value is System.String)
 				{
 					switch (name)

@@ -303,9 +303,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 		
 		/// <summary>
 		/// String view of the entity. Getters return an empty string for null; setters map null, and
-		/// for the Guid columns an empty string, to null and otherwise parse with the current
-		/// culture, so "1,5" as Amount is 1.5 under a comma-decimal culture and malformed text
-		/// throws FormatException.
+		/// for the Guid and number columns an empty string, to null and otherwise parse with the
+		/// current culture, so "1,5" as Amount is 1.5 under a comma-decimal culture and malformed
+		/// text throws FormatException.
 		/// </summary>
 		sealed public class esStrings
 		{
@@ -369,7 +369,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				{
 					// Decimal.Parse uses the current culture; for example "12.50" parses to 12.50
 					// under en-US but throws under de-DE.
-					entity.Amount = value == null ? null : (System.Nullable<System.Decimal>)System.Decimal.Parse(value);
+					entity.Amount = string.IsNullOrEmpty(value) ? null : (System.Nullable<System.Decimal>)System.Decimal.Parse(value);
 				}
 			}
 			
@@ -397,7 +397,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					entity.DetailType = value == null ? null : (System.Nullable<System.Int32>)System.Int32.Parse(value);
+					entity.DetailType = string.IsNullOrEmpty(value) ? null : (System.Nullable<System.Int32>)System.Int32.Parse(value);
 				}
 			}
 			
@@ -411,7 +411,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					entity.Seq = value == null ? null : (System.Nullable<System.Int32>)System.Int32.Parse(value);
+					entity.Seq = string.IsNullOrEmpty(value) ? null : (System.Nullable<System.Int32>)System.Int32.Parse(value);
 				}
 			}
 			

@@ -872,7 +872,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			{
 				// Null always takes the text path, so null is converted by the str() setters: for
 				// PaymentType it becomes 0, for Abroad false, and for MandatorId 0, while for
-				// BeneficiaryID it clears the key.
+				// BeneficiaryID it clears the column.
 				if(value == null || value is System.String)
 				{
 					// Use the strongly typed property
@@ -1098,7 +1098,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
                 {
                     // Null text stores 0 rather than null, so the column can never be cleared
                     // through this view. Values outside -32768..32767 throw OverflowException.
-                    entity.PaymentType = value == null ? new System.Nullable<System.Int16>((short)0) : new System.Nullable<System.Int16>(Convert.ToInt16(value));
+                    entity.PaymentType = string.IsNullOrEmpty(value) ? new System.Nullable<System.Int16>((short)0) : new System.Nullable<System.Int16>(Convert.ToInt16(value));
                 }
             }
 
@@ -1206,7 +1206,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
                 {
                     // Null clears the value. Text must parse as an int, so "12a" throws
                     // FormatException.
-                    entity.BankBC = value == null ? null : new System.Nullable<System.Int32>(Convert.ToInt32(value));
+                    entity.BankBC = string.IsNullOrEmpty(value) ? null : new System.Nullable<System.Int32>(Convert.ToInt32(value));
                 }
             }
 
@@ -1352,14 +1352,14 @@ namespace ZalroRix.Shared.DAL.DalUserData
                 get
                 {
                     System.Nullable<System.Int32> data = entity.Flag;
-                    // A null flag is shown as an empty string, but the setter rejects an empty
-                    // string with FormatException.
+                    // A null flag is shown as an empty string, and the setter clears the flag for
+                    // an empty string.
                     return data == null ? String.Empty : Convert.ToString(data);
                 }
                 set
                 {
-                    // Null clears the flag. Other text must parse as an int.
-                    entity.Flag = value == null ? null : new System.Nullable<System.Int32>(Convert.ToInt32(value));
+                    // Null or empty text clears the flag. Other text must parse as an int.
+                    entity.Flag = string.IsNullOrEmpty(value) ? null : new System.Nullable<System.Int32>(Convert.ToInt32(value));
                 }
             }
 

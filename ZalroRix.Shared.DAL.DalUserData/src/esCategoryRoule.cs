@@ -663,7 +663,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				{
 					// Parsing uses the current culture, so "1,50" means 1.50 under a comma-decimal
 					// culture but 150 under an invariant or English one.
-					entity.Amount1 = (value == null) ? (System.Decimal?)null : Convert.ToDecimal(value);
+					entity.Amount1 = string.IsNullOrEmpty(value) ? (System.Decimal?)null : Convert.ToDecimal(value);
 				}
 			}
 				
@@ -677,7 +677,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					entity.Amount2 = (value == null) ? (System.Decimal?)null : Convert.ToDecimal(value);
+					entity.Amount2 = string.IsNullOrEmpty(value) ? (System.Decimal?)null : Convert.ToDecimal(value);
 				}
 			}
 				

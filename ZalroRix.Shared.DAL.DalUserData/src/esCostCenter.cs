@@ -176,7 +176,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				set
 				{
 					// Setting null clears the value; non-numeric text throws FormatException.
-					if(value == null)
+					if(string.IsNullOrEmpty(value))
 						entity.MandatorId = null;
 					else
 						entity.MandatorId = new System.Nullable<System.Int32>(System.Convert.ToInt32(value));

@@ -584,7 +584,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					if (value == null)
+					if (string.IsNullOrEmpty(value))
 					{
 						entity.DocumentType = null;
 					}
@@ -647,7 +647,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					if (value == null)
+					if (string.IsNullOrEmpty(value))
 					{
 						entity.Language = null;
 					}
@@ -667,7 +667,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					if (value == null)
+					if (string.IsNullOrEmpty(value))
 					{
 						entity.FileType = null;
 					}

@@ -1559,7 +1559,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
                 set
                 {
                     // A null clears DocType. A value such as "40000" overflows and throws.
-                    if(value == null)
+                    if(string.IsNullOrEmpty(value))
                         entity.DocType = null;
                     else
                         entity.DocType = System.Convert.ToInt16(value);
@@ -1577,7 +1577,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
                 set
                 {
                     // Like DocType, a null clears the field.
-                    if(value == null)
+                    if(string.IsNullOrEmpty(value))
                         entity.PaymentType = null;
                     else
                         entity.PaymentType = System.Convert.ToInt16(value);
@@ -1815,7 +1815,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
                 
                 set
                 {
-                    if(value == null)
+                    if(string.IsNullOrEmpty(value))
                         entity.BankBc = null;
                     else
                         entity.BankBc = System.Convert.ToInt32(value);
@@ -1869,7 +1869,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
                     // A null clears Amount. Parsing
                     // uses the current culture, so "1,50" and "1.50" can give different amounts
                     // depending on the thread culture.
-                    if(value == null)
+                    if(string.IsNullOrEmpty(value))
                         entity.Amount = null;
                     else
                         entity.Amount = System.Convert.ToDecimal(value);
@@ -2024,7 +2024,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
                 {
                     // A null clears the key, and setting it still clears the cached
                     // Mandator through the MandatorId setter.
-                    if(value == null)
+                    if(string.IsNullOrEmpty(value))
                         entity.MandatorId = null;
                     else
                         entity.MandatorId = System.Convert.ToInt32(value);

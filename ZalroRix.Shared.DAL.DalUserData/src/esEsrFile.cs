@@ -300,7 +300,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				}
 				set
 				{
-					entity.FileNumber = value == null ? null : new System.Nullable<System.Int32>(System.Convert.ToInt32(value));
+					entity.FileNumber = string.IsNullOrEmpty(value) ? null : new System.Nullable<System.Int32>(System.Convert.ToInt32(value));
 				}
 			}
 			
@@ -313,7 +313,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				}
 				set
 				{
-					entity.Type = value == null ? null : new System.Nullable<System.Int32>(System.Convert.ToInt32(value));
+					entity.Type = string.IsNullOrEmpty(value) ? null : new System.Nullable<System.Int32>(System.Convert.ToInt32(value));
 				}
 			}
 			
@@ -353,7 +353,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				}
 				set
 				{
-					entity.Count = value == null ? null : new System.Nullable<System.Int32>(System.Convert.ToInt32(value));
+					entity.Count = string.IsNullOrEmpty(value) ? null : new System.Nullable<System.Int32>(System.Convert.ToInt32(value));
 				}
 			}
 			

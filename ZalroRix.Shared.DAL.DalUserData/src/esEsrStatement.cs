@@ -659,8 +659,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 	
 	/// <summary>
 	/// Getters return an empty string for null, so an empty string cannot be told apart from a
-	/// missing value; setters map null, and for the Guid columns an empty string, back to null
-	/// and parse other text.
+	/// missing value; setters map null, and for the Guid and number columns an empty string, back
+	/// to null and parse other text.
 	/// </summary>
 	public sealed class esStrings
 	{
@@ -808,7 +808,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			{
 				// Parsing uses the current culture too, so "12.50" may fail or read differently on
 				// a machine whose decimal separator is a comma.
-				entity.Amount = value == null ? (System.Decimal?)null : Convert.ToDecimal(value);
+				entity.Amount = string.IsNullOrEmpty(value) ? (System.Decimal?)null : Convert.ToDecimal(value);
 			}
 		}
 		
@@ -892,7 +892,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			
 			set
 			{
-				entity.RejectCode = value == null ? (System.Int32?)null : Convert.ToInt32(value);
+				entity.RejectCode = string.IsNullOrEmpty(value) ? (System.Int32?)null : Convert.ToInt32(value);
 			}
 		}
 		
@@ -920,7 +920,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			
 			set
 			{
-				entity.FeesAmount = value == null ? (System.Decimal?)null : Convert.ToDecimal(value);
+				entity.FeesAmount = string.IsNullOrEmpty(value) ? (System.Decimal?)null : Convert.ToDecimal(value);
 			}
 		}			
 

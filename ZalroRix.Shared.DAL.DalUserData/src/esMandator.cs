@@ -633,7 +633,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				set
 				{
 					// A null text here stores null instead of parsing it.
-					entity.FIBUType = value == null ? null : new Nullable<System.Int32>(Convert.ToInt32(value));
+					entity.FIBUType = string.IsNullOrEmpty(value) ? null : new Nullable<System.Int32>(Convert.ToInt32(value));
 				}
 			}
 	
@@ -646,7 +646,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				}
 				set
 				{
-					entity.CMMandator = value == null ? null : new Nullable<System.Int32>(Convert.ToInt32(value));
+					entity.CMMandator = string.IsNullOrEmpty(value) ? null : new Nullable<System.Int32>(Convert.ToInt32(value));
 				}
 			}
 	
@@ -672,7 +672,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				}
 				set
 				{
-					entity.Type = value == null ? null : new Nullable<System.Int32>(Convert.ToInt32(value));
+					entity.Type = string.IsNullOrEmpty(value) ? null : new Nullable<System.Int32>(Convert.ToInt32(value));
 				}
 			}
 	

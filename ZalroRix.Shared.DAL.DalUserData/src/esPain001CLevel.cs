@@ -380,7 +380,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				{
 					// Setting null clears Amount. Unparseable text throws FormatException, and
 					// parsing uses the current culture.
-					entity.Amount = value == null ? (System.Decimal?)null : Convert.ToDecimal(value);
+					entity.Amount = string.IsNullOrEmpty(value) ? (System.Decimal?)null : Convert.ToDecimal(value);
 				}
 			}
 				

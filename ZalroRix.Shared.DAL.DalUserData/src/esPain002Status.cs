@@ -542,7 +542,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			
 				set
 				{
-					if (value == null)
+					if (string.IsNullOrEmpty(value))
 						entity.SELLAZAStatusFlag = null;
 					else
 						entity.SELLAZAStatusFlag = System.Convert.ToInt32(value);

@@ -306,7 +306,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					entity.MandatorId = value == null ? (System.Int32?)null : System.Convert.ToInt32(value);
+					entity.MandatorId = string.IsNullOrEmpty(value) ? (System.Int32?)null : System.Convert.ToInt32(value);
 				}
 			}
 		

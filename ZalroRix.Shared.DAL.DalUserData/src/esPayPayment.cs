@@ -490,7 +490,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				}
 				set
 				{
-					if(value == null)
+					if(string.IsNullOrEmpty(value))
 						entity.Flag1 = null;
 					else
 						entity.Flag1 = System.Convert.ToInt16(value);
@@ -506,7 +506,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				}
 				set
 				{
-					if(value == null)
+					if(string.IsNullOrEmpty(value))
 						entity.Flag2 = null;
 					else
 						entity.Flag2 = System.Convert.ToInt16(value);
@@ -522,7 +522,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				}
 				set
 				{
-					if(value == null)
+					if(string.IsNullOrEmpty(value))
 						entity.Flag3 = null;
 					else
 						entity.Flag3 = System.Convert.ToInt16(value);

@@ -1448,7 +1448,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				set
 				{
 					// A null string clears Amount. Other text is parsed with Convert.ToDecimal.
-					entity.Amount = value == null ? (System.Decimal?) null : System.Convert.ToDecimal(value);
+					entity.Amount = string.IsNullOrEmpty(value) ? (System.Decimal?) null : System.Convert.ToDecimal(value);
 				}
 			}
 			#endregion
@@ -1584,7 +1584,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				{
 				    // A null string clears BankBC. Other text must be a whole number within the
 				    // Int32 range.
-				    entity.BankBC = value == null ? (System.Int32?) null : System.Convert.ToInt32(value);
+				    entity.BankBC = string.IsNullOrEmpty(value) ? (System.Int32?) null : System.Convert.ToInt32(value);
 				}
 			}
 			#endregion
@@ -1786,7 +1786,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				{
 				    // A null string clears the column. Non-numeric text throws FormatException,
 				    // and values beyond the Int32 range throw OverflowException.
-				    entity.Flag = value == null ? (System.Int32?) null : System.Convert.ToInt32(value);
+				    entity.Flag = string.IsNullOrEmpty(value) ? (System.Int32?) null : System.Convert.ToInt32(value);
 				}
 			}
 			#endregion
@@ -1804,7 +1804,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				{
 				    // A null string clears the column. Other text must be a whole number within
 				    // the Int32 range.
-				    entity.VisumUser1 = value == null ? (System.Int32?) null : System.Convert.ToInt32(value);
+				    entity.VisumUser1 = string.IsNullOrEmpty(value) ? (System.Int32?) null : System.Convert.ToInt32(value);
 				}
 			}
 			#endregion
@@ -1822,7 +1822,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				{
 				    // A null string clears the column. Other text must be a whole number within
 				    // the Int32 range.
-				    entity.VisumUser2 = value == null ? (System.Int32?) null : System.Convert.ToInt32(value);
+				    entity.VisumUser2 = string.IsNullOrEmpty(value) ? (System.Int32?) null : System.Convert.ToInt32(value);
 				}
 			}
 			#endregion
@@ -1856,7 +1856,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				{
 				    // A null string clears the column. Other text must be a whole number within
 				    // the Int32 range.
-				    entity.CMPeriodeId = value == null ? (System.Int32?) null : System.Convert.ToInt32(value);
+				    entity.CMPeriodeId = string.IsNullOrEmpty(value) ? (System.Int32?) null : System.Convert.ToInt32(value);
 				}
 			}
 			#endregion
@@ -1874,7 +1874,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				{
 				    // A null string clears the column. Other text must be a whole number within
 				    // the Int32 range.
-				    entity.CMBookingId = value == null ? (System.Int32?) null : System.Convert.ToInt32(value);
+				    entity.CMBookingId = string.IsNullOrEmpty(value) ? (System.Int32?) null : System.Convert.ToInt32(value);
 				}
 			}
 			#endregion
@@ -1892,7 +1892,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				{
 				    // A null string clears the column. Other text must be a whole number within
 				    // the Int32 range.
-				    entity.SELLAZAStatusFlag = value == null ? (System.Int32?) null : System.Convert.ToInt32(value);
+				    entity.SELLAZAStatusFlag = string.IsNullOrEmpty(value) ? (System.Int32?) null : System.Convert.ToInt32(value);
 				}
 			}
 			#endregion
@@ -1902,8 +1902,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			{
 				get
 				{
-					// Convert.ToString renders a null MandatorId as an empty string. The setter,
-					// however, turns empty text into a FormatException, not back into null.
+					// Convert.ToString renders a null MandatorId as an empty string, and the setter
+					// turns empty text back into null.
 					return System.Convert.ToString(entity.MandatorId);
 				}
 				
@@ -1911,7 +1911,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				{
 					// A null string clears MandatorId. Other text is parsed with Convert.ToInt32,
 					// and a changed value also drops the cached Mandator.
-					entity.MandatorId = value == null ? (System.Int32?) null : System.Convert.ToInt32(value);
+					entity.MandatorId = string.IsNullOrEmpty(value) ? (System.Int32?) null : System.Convert.ToInt32(value);
 				}
 			}
 			#endregion

@@ -503,9 +503,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				}
 				set
 				{
-					// Null text clears Flag; any other text must parse as an integer, otherwise
-					// Convert.ToInt32 throws FormatException, so "" throws instead of clearing.
-					entity.Flag = value == null ? null : (System.Int32?)Convert.ToInt32(value);
+					// Null or empty text clears Flag; any other text must parse as an integer,
+					// otherwise Convert.ToInt32 throws FormatException.
+					entity.Flag = string.IsNullOrEmpty(value) ? null : (System.Int32?)Convert.ToInt32(value);
 				}
 			}
 			

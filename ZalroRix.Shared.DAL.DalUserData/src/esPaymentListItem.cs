@@ -1451,9 +1451,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					// Null maps to a null BankBC. Any other text must parse as Int32, so an empty
-					// string throws FormatException.
-					entity.BankBC = (value == null) ? (System.Nullable<System.Int32>)null : System.Convert.ToInt32(value);
+					// Null or empty text maps to a null BankBC. Any other text must parse as Int32.
+					entity.BankBC = string.IsNullOrEmpty(value) ? (System.Nullable<System.Int32>)null : System.Convert.ToInt32(value);
 				}
 			}
 			
@@ -1639,9 +1638,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					// Null maps to a null Flag. An empty string throws, because it is not a valid
-					// Int32.
-					entity.Flag = (value == null) ? (System.Nullable<System.Int32>)null : System.Convert.ToInt32(value);
+					// Null or empty text maps to a null Flag. Other text must be a valid Int32.
+					entity.Flag = string.IsNullOrEmpty(value) ? (System.Nullable<System.Int32>)null : System.Convert.ToInt32(value);
 				}
 			}
 			
@@ -1656,8 +1654,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					// Null maps to a null value. Other text must parse as Int32.
-					entity.QRManuallyCreated = (value == null) ? (System.Nullable<System.Int32>)null : System.Convert.ToInt32(value);
+					// Null or empty text maps to a null value. Other text must parse as Int32.
+					entity.QRManuallyCreated = string.IsNullOrEmpty(value) ? (System.Nullable<System.Int32>)null : System.Convert.ToInt32(value);
 				}
 			}
 			

@@ -399,7 +399,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				set
 				{
 					System.Nullable<System.Decimal> data;
-					data = (value == null) ? (System.Nullable<System.Decimal>)null : Convert.ToDecimal(value);
+					data = string.IsNullOrEmpty(value) ? (System.Nullable<System.Decimal>)null : Convert.ToDecimal(value);
 					entity.Amount = data;
 				}
 			}
@@ -415,7 +415,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				set
 				{
 					System.Nullable<System.Int32> data;
-					data = (value == null) ? (System.Nullable<System.Int32>)null : Convert.ToInt32(value);
+					data = string.IsNullOrEmpty(value) ? (System.Nullable<System.Int32>)null : Convert.ToInt32(value);
 					entity.Periode = data;
 				}
 			}
@@ -443,7 +443,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				set
 				{
 					System.Nullable<System.Int32> data;
-					if (value == null)
+					if (string.IsNullOrEmpty(value))
 					{
 						data = null;
 						entity.Flag = data;

@@ -500,7 +500,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					if (value == null)
+					if (string.IsNullOrEmpty(value))
 						entity.Amount = new System.Nullable<System.Decimal>();
 					else
 						entity.Amount = Convert.ToDecimal(value);

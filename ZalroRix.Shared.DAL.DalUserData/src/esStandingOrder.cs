@@ -1468,7 +1468,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 					// Convert.ToDecimal parses with the current culture. For example, "12,50" is
 					// 12.5 under a comma-decimal culture but 1250 under an invariant one. A null
 					// string clears Amount.
-					if(value == null)
+					if(string.IsNullOrEmpty(value))
 						entity.Amount = null;
 					else
 						entity.Amount = System.Convert.ToDecimal(value);
@@ -1588,7 +1588,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				{
 					// A null string clears BankBC to null. Convert.ToInt32 alone would turn null
 					// into 0 and store a bank code of zero.
-					if(value == null)
+					if(string.IsNullOrEmpty(value))
 						entity.BankBC = null;
 					else
 						entity.BankBC = System.Convert.ToInt32(value); 
@@ -1763,7 +1763,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				{
 					// A null string clears Flag to null, for the same reason as BankBC:
 					// Convert.ToInt32(null) would give 0.
-					if(value == null)
+					if(string.IsNullOrEmpty(value))
 						entity.Flag = null;
 					else
 						entity.Flag = System.Convert.ToInt32(value); 
@@ -1783,7 +1783,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				{
 					// As with BankBC and Flag, a null string clears MandatorId, and non-numeric
 					// text throws FormatException.
-					if(value == null)
+					if(string.IsNullOrEmpty(value))
 						entity.MandatorId = null;
 					else
 						entity.MandatorId = System.Convert.ToInt32(value);

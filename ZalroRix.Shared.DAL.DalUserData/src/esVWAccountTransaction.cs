@@ -1320,9 +1320,8 @@ public virtual System.Int32? CMBookingId
 				
 				set
 				{
-					// Empty text is not null, so Convert.ToDecimal("") throws a FormatException.
-					// Only null clears the balance.
-					if(value == null)
+					// Null or empty text clears the balance.
+					if(string.IsNullOrEmpty(value))
 						this.entity.OpeningBalance = null;
 					else
 						this.entity.OpeningBalance = System.Convert.ToDecimal(value);
@@ -1343,7 +1342,7 @@ public virtual System.Int32? CMBookingId
 				set
 				{
 					// Text that is not a whole number, or that is out of the Int32 range, throws.
-					if(value == null)
+					if(string.IsNullOrEmpty(value))
 						this.entity.OpeningBalanceType = null;
 					else
 						this.entity.OpeningBalanceType = System.Convert.ToInt32(value);
@@ -1363,7 +1362,7 @@ public virtual System.Int32? CMBookingId
 				
 				set
 				{
-					if(value == null)
+					if(string.IsNullOrEmpty(value))
 						this.entity.OpeningBalanceSource = null;
 					else
 						this.entity.OpeningBalanceSource = System.Convert.ToInt32(value);
@@ -1383,7 +1382,7 @@ public virtual System.Int32? CMBookingId
 				
 				set
 				{
-					if(value == null)
+					if(string.IsNullOrEmpty(value))
 						this.entity.ClosingBalance = null;
 					else
 						this.entity.ClosingBalance = System.Convert.ToDecimal(value);
@@ -1403,7 +1402,7 @@ public virtual System.Int32? CMBookingId
 				
 				set
 				{
-					if(value == null)
+					if(string.IsNullOrEmpty(value))
 						this.entity.ClosingBalanceType = null;
 					else
 						this.entity.ClosingBalanceType = System.Convert.ToInt32(value);
@@ -1423,7 +1422,7 @@ public virtual System.Int32? CMBookingId
 				
 				set
 				{
-					if(value == null)
+					if(string.IsNullOrEmpty(value))
 						this.entity.ClosingBalanceSource = null;
 					else
 						this.entity.ClosingBalanceSource = System.Convert.ToInt32(value);
@@ -1463,7 +1462,7 @@ public virtual System.Int32? CMBookingId
 				
 				set
 				{
-					if(value == null)
+					if(string.IsNullOrEmpty(value))
 						this.entity.TxIdIntraDay = null;
 					else
 						this.entity.TxIdIntraDay = System.Convert.ToInt32(value);
@@ -1483,7 +1482,7 @@ public virtual System.Int32? CMBookingId
 				
 				set
 				{
-					if(value == null)
+					if(string.IsNullOrEmpty(value))
 						this.entity.BookingFlag = null;
 					else
 						this.entity.BookingFlag = System.Convert.ToInt32(value);
@@ -1566,7 +1565,7 @@ public virtual System.Int32? CMBookingId
 				
 				set
 				{
-					if(value == null)
+					if(string.IsNullOrEmpty(value))
 						this.entity.SplitCount = null;
 					else
 						this.entity.SplitCount = System.Convert.ToInt32(value);
@@ -1686,7 +1685,7 @@ public virtual System.Int32? CMBookingId
 				
 				set
 				{
-					if(value == null)
+					if(string.IsNullOrEmpty(value))
 						this.entity.CMPeriodeId = null;
 					else
 						this.entity.CMPeriodeId = System.Convert.ToInt32(value);
@@ -1706,7 +1705,7 @@ public virtual System.Int32? CMBookingId
 				
 				set
 				{
-					if(value == null)
+					if(string.IsNullOrEmpty(value))
 						this.entity.CMBookingId = null;
 					else
 						this.entity.CMBookingId = System.Convert.ToInt32(value);

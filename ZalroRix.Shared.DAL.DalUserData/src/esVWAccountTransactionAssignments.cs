@@ -651,7 +651,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				{
 					// Convert.ToDecimal also uses the current culture. For example, "1,50" is 1.5
 					// under de-DE but 150 under en-US.
-					entity.Amount = (System.Nullable<System.Decimal>)(value == null ? (object)null : Convert.ToDecimal(value));
+					entity.Amount = (System.Nullable<System.Decimal>)(string.IsNullOrEmpty(value) ? (object)null : Convert.ToDecimal(value));
 				}
 			}
 			
@@ -666,9 +666,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					// A null string stores null. Any other text must parse as a whole Int32, so
-					// "12.0" or an empty string throws FormatException.
-					entity.TxIdIntraDay = (System.Nullable<System.Int32>)(value == null ? (object)null : Convert.ToInt32(value));
+					// A null or empty string stores null. Any other text must parse as a whole
+					// Int32, so "12.0" throws FormatException.
+					entity.TxIdIntraDay = (System.Nullable<System.Int32>)(string.IsNullOrEmpty(value) ? (object)null : Convert.ToInt32(value));
 				}
 			}
 			
@@ -683,7 +683,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					entity.BookingFlag = (System.Nullable<System.Int32>)(value == null ? (object)null : Convert.ToInt32(value));
+					entity.BookingFlag = (System.Nullable<System.Int32>)(string.IsNullOrEmpty(value) ? (object)null : Convert.ToInt32(value));
 				}
 			}
 			
@@ -730,7 +730,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					entity.Index = (System.Nullable<Int32>)(value == null ? (object)null : Convert.ToInt32(value));
+					entity.Index = (System.Nullable<Int32>)(string.IsNullOrEmpty(value) ? (object)null : Convert.ToInt32(value));
 				}
 			}
 			
@@ -745,7 +745,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					entity.Flag = (System.Nullable<Int32>)(value == null ? (object)null : Convert.ToInt32(value));
+					entity.Flag = (System.Nullable<Int32>)(string.IsNullOrEmpty(value) ? (object)null : Convert.ToInt32(value));
 				}
 			}
 			
@@ -777,7 +777,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					entity.CategoryAmount = (System.Nullable<System.Decimal>)(value == null ? (object)null : Convert.ToDecimal(value));
+					entity.CategoryAmount = (System.Nullable<System.Decimal>)(string.IsNullOrEmpty(value) ? (object)null : Convert.ToDecimal(value));
 				}
 			}
 			
@@ -822,7 +822,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					entity.SplitCount = (System.Nullable<Int32>)(value == null ? (object)null : Convert.ToInt32(value));
+					entity.SplitCount = (System.Nullable<Int32>)(string.IsNullOrEmpty(value) ? (object)null : Convert.ToInt32(value));
 				}
 			}
 			

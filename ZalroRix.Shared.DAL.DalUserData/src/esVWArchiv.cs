@@ -1967,7 +1967,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				set
 				{
 					// A null value clears the column. Other text must be a valid Int32.
-					if(value == null)
+					if(string.IsNullOrEmpty(value))
 						entity.BankBC = null;
 					else
 						entity.BankBC = System.Convert.ToInt32(value);
@@ -2130,7 +2130,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				{
 					// A null value clears the column. Other text is parsed as an Int32 and throws
 					// if the format or range is invalid.
-					if(value == null)
+					if(string.IsNullOrEmpty(value))
 						entity.Flag = null;
 					else
 						entity.Flag = System.Convert.ToInt32(value);
@@ -2172,7 +2172,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				}
 				set
 				{
-					if(value == null)
+					if(string.IsNullOrEmpty(value))
 						entity.CMPeriodeId = null;
 					else
 						entity.CMPeriodeId = System.Convert.ToInt32(value);
@@ -2188,7 +2188,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				}
 				set
 				{
-					if(value == null)
+					if(string.IsNullOrEmpty(value))
 						entity.CMBookingId = null;
 					else
 						entity.CMBookingId = System.Convert.ToInt32(value);
@@ -2204,7 +2204,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				}
 				set
 				{
-					if(value == null)
+					if(string.IsNullOrEmpty(value))
 						entity.VisumUser1 = null;
 					else
 						entity.VisumUser1 = System.Convert.ToInt32(value);
@@ -2220,7 +2220,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				}
 				set
 				{
-					if(value == null)
+					if(string.IsNullOrEmpty(value))
 						entity.VisumUser2 = null;
 					else
 						entity.VisumUser2 = System.Convert.ToInt32(value);
@@ -2253,7 +2253,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				set
 				{
 					// A null value clears the column. Other text must fit into an Int16.
-					if(value == null)
+					if(string.IsNullOrEmpty(value))
 						entity.DocType = null;
 					else
 						entity.DocType = System.Convert.ToInt16(value);
@@ -2373,7 +2373,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				}
 				set
 				{
-					if(value == null)
+					if(string.IsNullOrEmpty(value))
 						entity.SELLAZAStatusFlag = null;
 					else
 						entity.SELLAZAStatusFlag = System.Convert.ToInt32(value);

@@ -277,9 +277,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				}
 				set
 				{
-					// Convert.ToInt16 throws FormatException on empty text and OverflowException
+					// Null or empty text clears the type. Convert.ToInt16 throws OverflowException
 					// outside -32768..32767, so "40000" fails.
-					entity.Type = value == null ? default(System.Int16?) : System.Convert.ToInt16(value);
+					entity.Type = string.IsNullOrEmpty(value) ? default(System.Int16?) : System.Convert.ToInt16(value);
 				}
 			}
 			#endregion
@@ -294,7 +294,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				}
 				set
 				{
-					entity.SubType = value == null ? default(System.Int16?) : System.Convert.ToInt16(value);
+					entity.SubType = string.IsNullOrEmpty(value) ? default(System.Int16?) : System.Convert.ToInt16(value);
 				}
 			}
 			#endregion
@@ -358,7 +358,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				{
 					// Parsing follows the current culture, so "1,5" reads as 1.5 on a German
 					// locale but as 15 on an English one.
-					entity.Budget = value == null ? default(System.Decimal?) : System.Convert.ToDecimal(value);
+					entity.Budget = string.IsNullOrEmpty(value) ? default(System.Decimal?) : System.Convert.ToDecimal(value);
 				}
 			}
 			#endregion
@@ -373,7 +373,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				}
 				set
 				{
-					entity.BudgetPeriode = value == null ? default(System.Int32?) : System.Convert.ToInt32(value);
+					entity.BudgetPeriode = string.IsNullOrEmpty(value) ? default(System.Int32?) : System.Convert.ToInt32(value);
 				}
 			}
 			#endregion
@@ -403,7 +403,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				}
 				set
 				{
-					entity.MandatorId = value == null ? default(System.Int32?) : System.Convert.ToInt32(value);
+					entity.MandatorId = string.IsNullOrEmpty(value) ? default(System.Int32?) : System.Convert.ToInt32(value);
 				}
 			}
 			#endregion

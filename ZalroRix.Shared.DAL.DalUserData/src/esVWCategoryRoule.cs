@@ -615,7 +615,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				set
 				{	
 					// A null string clears the index. Non-numeric text throws FormatException.
-					entity.RouleIndex = value == null ? (System.Nullable<System.Int32>)null : new System.Nullable<System.Int32>(System.Convert.ToInt32(value));
+					entity.RouleIndex = string.IsNullOrEmpty(value) ? (System.Nullable<System.Int32>)null : new System.Nullable<System.Int32>(System.Convert.ToInt32(value));
 				}
 			}
 			
@@ -647,7 +647,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				{	
 					// Convert.ToDecimal parses with the current culture. "1,5" reads as 1.5 under
 					// a comma-decimal culture, but as 15 under an invariant or English culture.
-					entity.Amount1 = value == null ? (System.Nullable<System.Decimal>)null : new System.Nullable<System.Decimal>(System.Convert.ToDecimal(value));
+					entity.Amount1 = string.IsNullOrEmpty(value) ? (System.Nullable<System.Decimal>)null : new System.Nullable<System.Decimal>(System.Convert.ToDecimal(value));
 				}
 			}
 			
@@ -661,7 +661,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{	
-					entity.Amount2 = value == null ? (System.Nullable<System.Decimal>)null : new System.Nullable<System.Decimal>(System.Convert.ToDecimal(value));
+					entity.Amount2 = string.IsNullOrEmpty(value) ? (System.Nullable<System.Decimal>)null : new System.Nullable<System.Decimal>(System.Convert.ToDecimal(value));
 				}
 			}
 			
@@ -748,7 +748,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				{	
 					// A null string clears the column. Text outside the Int32 range throws
 					// OverflowException.
-					entity.AccountType = value == null ? (System.Nullable<System.Int32>)null : new System.Nullable<System.Int32>(System.Convert.ToInt32(value));
+					entity.AccountType = string.IsNullOrEmpty(value) ? (System.Nullable<System.Int32>)null : new System.Nullable<System.Int32>(System.Convert.ToInt32(value));
 				}
 			}
 			
@@ -792,7 +792,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				{	
 					// Int16 range is -32768 to 32767. Text such as "40000" throws
 					// OverflowException.
-					entity.Type = value == null ? (System.Nullable<System.Int16>)null : new System.Nullable<System.Int16>(System.Convert.ToInt16(value));
+					entity.Type = string.IsNullOrEmpty(value) ? (System.Nullable<System.Int16>)null : new System.Nullable<System.Int16>(System.Convert.ToInt16(value));
 				}
 			}
 			
@@ -821,7 +821,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				set
 				{	
 					// A null string clears the column.
-					entity.MandatorId = value == null ? (System.Nullable<System.Int32>)null : new System.Nullable<System.Int32>(System.Convert.ToInt32(value));
+					entity.MandatorId = string.IsNullOrEmpty(value) ? (System.Nullable<System.Int32>)null : new System.Nullable<System.Int32>(System.Convert.ToInt32(value));
 				}
 			}
 			

@@ -479,7 +479,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					if(value == null)
+					if(string.IsNullOrEmpty(value))
 					{
 						entity.Type = null;
 						return;
@@ -525,7 +525,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					entity.Index = value == null ? (System.Nullable<System.Int32>)null : Convert.ToInt32(value);
+					entity.Index = string.IsNullOrEmpty(value) ? (System.Nullable<System.Int32>)null : Convert.ToInt32(value);
 				}
 			}
 			
@@ -539,7 +539,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					entity.Flag = value == null ? (System.Nullable<System.Int32>)null : Convert.ToInt32(value);
+					entity.Flag = string.IsNullOrEmpty(value) ? (System.Nullable<System.Int32>)null : Convert.ToInt32(value);
 				}
 			}
 			
@@ -575,7 +575,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					if(value == null)
+					if(string.IsNullOrEmpty(value))
 					{
 						entity.Amount = null;
 						return;
@@ -758,7 +758,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					if(value == null)
+					if(string.IsNullOrEmpty(value))
 					{
 						entity.MandatorId = null;
 						return;

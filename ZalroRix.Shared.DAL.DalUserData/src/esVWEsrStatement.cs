@@ -508,7 +508,8 @@ namespace ZalroRix.Shared.DAL.DalUserData
 
 		/// <summary>
 		/// Text view of the entity. Getters turn null into an empty string. Setters turn null, and
-		/// for the Guid columns an empty string, into a null column and parse any other text.
+		/// for the Guid and number columns an empty string, into a null column and parse any other
+		/// text.
 		/// </summary>
 		public sealed class esStrings
 		{
@@ -669,9 +670,10 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					// Convert.ToDecimal parses with the current culture. Text written under one
-					// culture may fail or change value under another, and an empty string throws.
-					entity.Amount = value == null ? (System.Nullable<decimal>)null : System.Convert.ToDecimal(value);
+					// Null or empty text clears the amount. Convert.ToDecimal parses with the
+					// current culture, so text written under one culture may fail or change value
+					// under another.
+					entity.Amount = string.IsNullOrEmpty(value) ? (System.Nullable<decimal>)null : System.Convert.ToDecimal(value);
 				}
 			}
 			
@@ -767,7 +769,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				{
 					// Convert.ToInt32 throws on a decimal point, for example "1.0", and on values
 					// outside the Int32 range.
-					entity.RejectCode = value == null ? (System.Nullable<int>)null : System.Convert.ToInt32(value);
+					entity.RejectCode = string.IsNullOrEmpty(value) ? (System.Nullable<int>)null : System.Convert.ToInt32(value);
 				}
 			}
 			
@@ -797,7 +799,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					entity.FeesAmount = value == null ? (System.Nullable<decimal>)null : System.Convert.ToDecimal(value);
+					entity.FeesAmount = string.IsNullOrEmpty(value) ? (System.Nullable<decimal>)null : System.Convert.ToDecimal(value);
 				}
 			}
 			
@@ -812,7 +814,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					entity.FileNumber = value == null ? (System.Nullable<int>)null : System.Convert.ToInt32(value);
+					entity.FileNumber = string.IsNullOrEmpty(value) ? (System.Nullable<int>)null : System.Convert.ToInt32(value);
 				}
 			}
 			

@@ -1622,9 +1622,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 			}
 			else
 			{
-				// A null value always takes this text path, never the typed path below. For
-				// nullable targets the text setters turn null into a null column. For others, such
-				// as Type, null goes through Convert parsing instead.
+				// A null value always takes this text path, never the typed path below. The text
+				// setters of the Guid columns and most number columns turn null into a null column;
+				// others, such as Type or PayDueDate, pass null to Convert instead.
 				if (value == null || value is System.String)
 				{
 					switch (name)
@@ -2026,7 +2026,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				{
 					// For example, "7" stores 7. Text outside the Int16 range, such as "40000",
 					// throws an OverflowException.
-					entity.PaymentType = value == null ? null : (System.Int16?)Convert.ToInt16(value);
+					entity.PaymentType = string.IsNullOrEmpty(value) ? null : (System.Int16?)Convert.ToInt16(value);
 				}
 			}
 				
@@ -2193,7 +2193,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				{
 					// Text is parsed under the current culture, so "12.50" can fail or be misread
 					// where the comma is the decimal separator.
-					entity.Amount = value == null ? null : (System.Decimal?)Convert.ToDecimal(value);
+					entity.Amount = string.IsNullOrEmpty(value) ? null : (System.Decimal?)Convert.ToDecimal(value);
 				}
 			}
 				
@@ -2307,7 +2307,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				{
 					// A null value clears BankBC. Text outside the Int32 range throws an
 					// OverflowException.
-					entity.BankBC = value == null ? null : (System.Int32?)Convert.ToInt32(value);
+					entity.BankBC = string.IsNullOrEmpty(value) ? null : (System.Int32?)Convert.ToInt32(value);
 				}
 			}
 				
@@ -2478,7 +2478,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					entity.Flag = value == null ? null : (System.Int32?)Convert.ToInt32(value);
+					entity.Flag = string.IsNullOrEmpty(value) ? null : (System.Int32?)Convert.ToInt32(value);
 				}
 			}
 				
@@ -2506,7 +2506,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					entity.VisumUser1 = value == null ? null : (System.Int32?)Convert.ToInt32(value);
+					entity.VisumUser1 = string.IsNullOrEmpty(value) ? null : (System.Int32?)Convert.ToInt32(value);
 				}
 			}
 				
@@ -2520,7 +2520,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					entity.VisumUser2 = value == null ? null : (System.Int32?)Convert.ToInt32(value);
+					entity.VisumUser2 = string.IsNullOrEmpty(value) ? null : (System.Int32?)Convert.ToInt32(value);
 				}
 			}
 				
@@ -2548,7 +2548,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					entity.CMPeriodeId = value == null ? null : (System.Int32?)Convert.ToInt32(value);
+					entity.CMPeriodeId = string.IsNullOrEmpty(value) ? null : (System.Int32?)Convert.ToInt32(value);
 				}
 			}
 				
@@ -2562,7 +2562,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					entity.CMBookingId = value == null ? null : (System.Int32?)Convert.ToInt32(value);
+					entity.CMBookingId = string.IsNullOrEmpty(value) ? null : (System.Int32?)Convert.ToInt32(value);
 				}
 			}
 				
@@ -2634,7 +2634,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				set
 				{
 					// Text outside -32768 to 32767 throws an OverflowException.
-					entity.Flag1 = value == null ? null : (System.Int16?)Convert.ToInt16(value);
+					entity.Flag1 = string.IsNullOrEmpty(value) ? null : (System.Int16?)Convert.ToInt16(value);
 				}
 			}
 				
@@ -2648,7 +2648,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					entity.Flag2 = value == null ? null : (System.Int16?)Convert.ToInt16(value);
+					entity.Flag2 = string.IsNullOrEmpty(value) ? null : (System.Int16?)Convert.ToInt16(value);
 				}
 			}
 				
@@ -2662,7 +2662,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					entity.Flag3 = value == null ? null : (System.Int16?)Convert.ToInt16(value);
+					entity.Flag3 = string.IsNullOrEmpty(value) ? null : (System.Int16?)Convert.ToInt16(value);
 				}
 			}
 				

@@ -283,7 +283,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					if(value == null)
+					if(string.IsNullOrEmpty(value))
 						entity.Anzahl = null;
 					else
 						entity.Anzahl = Convert.ToInt32(value);
@@ -303,7 +303,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					if(value == null)
+					if(string.IsNullOrEmpty(value))
 						entity.Total = null;
 					else
 						entity.Total = Convert.ToDecimal(value);

@@ -2133,7 +2133,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				set
 				{
 					// Null clears the column.
-					this.entity.Amount = value == null ? (System.Nullable<System.Decimal>)null :  System.Convert.ToDecimal(value);
+					this.entity.Amount = string.IsNullOrEmpty(value) ? (System.Nullable<System.Decimal>)null :  System.Convert.ToDecimal(value);
 				}
 			}
 			
@@ -2247,7 +2247,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				{
 					// Null clears the column. Text outside the Int32 range throws
 					// OverflowException.
-					this.entity.BankBC = value == null ? (System.Nullable<System.Int32>)null :  System.Convert.ToInt32(value);
+					this.entity.BankBC = string.IsNullOrEmpty(value) ? (System.Nullable<System.Int32>)null :  System.Convert.ToInt32(value);
 				}
 			}
 			
@@ -2418,7 +2418,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 	
 				set
 				{
-					this.entity.Flag = value == null ? (System.Nullable<System.Int32>)null :  System.Convert.ToInt32(value);
+					this.entity.Flag = string.IsNullOrEmpty(value) ? (System.Nullable<System.Int32>)null :  System.Convert.ToInt32(value);
 				}
 			}
 			
@@ -2460,7 +2460,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 	
 				set
 				{
-					this.entity.CMPeriodeId = value == null ? (System.Nullable<System.Int32>)null :  System.Convert.ToInt32(value);
+					this.entity.CMPeriodeId = string.IsNullOrEmpty(value) ? (System.Nullable<System.Int32>)null :  System.Convert.ToInt32(value);
 				}
 			}
 			
@@ -2474,7 +2474,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 	
 				set
 				{
-					this.entity.CMBookingId = value == null ? (System.Nullable<System.Int32>)null :  System.Convert.ToInt32(value);
+					this.entity.CMBookingId = string.IsNullOrEmpty(value) ? (System.Nullable<System.Int32>)null :  System.Convert.ToInt32(value);
 				}
 			}
 			
@@ -2488,7 +2488,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 	
 				set
 				{
-					this.entity.VisumUser1 = value == null ? (System.Nullable<System.Int32>)null :  System.Convert.ToInt32(value);
+					this.entity.VisumUser1 = string.IsNullOrEmpty(value) ? (System.Nullable<System.Int32>)null :  System.Convert.ToInt32(value);
 				}
 			}
 			
@@ -2502,7 +2502,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 	
 				set
 				{
-					this.entity.VisumUser2 = value == null ? (System.Nullable<System.Int32>)null :  System.Convert.ToInt32(value);
+					this.entity.VisumUser2 = string.IsNullOrEmpty(value) ? (System.Nullable<System.Int32>)null :  System.Convert.ToInt32(value);
 				}
 			}
 			
@@ -2533,7 +2533,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				{
 					// Null clears the column. Text outside the range -32768 to 32767 throws
 					// OverflowException.
-					this.entity.DocType = value == null ? (System.Nullable<System.Int16>)null :  System.Convert.ToInt16(value);
+					this.entity.DocType = string.IsNullOrEmpty(value) ? (System.Nullable<System.Int16>)null :  System.Convert.ToInt16(value);
 				}
 			}
 			
@@ -2648,7 +2648,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				set
 				{
 					// Null clears the column.
-					this.entity.MandatorId = value == null ? (System.Nullable<System.Int32>)null :  System.Convert.ToInt32(value);
+					this.entity.MandatorId = string.IsNullOrEmpty(value) ? (System.Nullable<System.Int32>)null :  System.Convert.ToInt32(value);
 				}
 			}
 			

@@ -387,7 +387,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					if(value == null)
+					if(string.IsNullOrEmpty(value))
 						entity.Count = null;
 					else
 						entity.Count = Convert.ToInt32(value);
@@ -404,7 +404,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-					if(value == null)
+					if(string.IsNullOrEmpty(value))
 						entity.Amount = null;
 					else
 						entity.Amount = Convert.ToDecimal(value);

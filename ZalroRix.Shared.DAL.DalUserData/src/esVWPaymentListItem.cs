@@ -2144,7 +2144,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 
 					set
 					{
-						if (value == null)
+						if (string.IsNullOrEmpty(value))
 							entity.Type = null;
 						else
 							entity.Type = Convert.ToInt32(value);
@@ -2262,7 +2262,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 					}
 
 					// Null text clears the amount.
-					set { entity.Amount = value == null ? (System.Decimal?)null : Convert.ToDecimal(value); }
+					set { entity.Amount = string.IsNullOrEmpty(value) ? (System.Decimal?)null : Convert.ToDecimal(value); }
 				}
 					
 				public System.String BenAccount
@@ -2394,7 +2394,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 
 					set
 					{
-						if (value == null)
+						if (string.IsNullOrEmpty(value))
 							entity.BankBC = null;
 						else
 							entity.BankBC = Convert.ToInt32(value);
@@ -2592,7 +2592,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 
 					set
 					{
-						if (value == null)
+						if (string.IsNullOrEmpty(value))
 							entity.Flag = null;
 						else
 							entity.Flag = Convert.ToInt32(value);
@@ -2611,7 +2611,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 
 					set
 					{
-						if (value == null)
+						if (string.IsNullOrEmpty(value))
 							entity.QRManuallyCreated = null;
 						else
 							entity.QRManuallyCreated = Convert.ToInt32(value);

@@ -576,7 +576,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{   				
-					if (value == null)
+					if (string.IsNullOrEmpty(value))
 					{
 						entity.Type = null;
 					}
@@ -600,9 +600,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-		  			// Convert.ToDecimal of null gives 0, so a null string is stored as null before
-		  			// conversion.
-		  			entity.Amount = value == null ? null : new System.Nullable<System.Decimal>(System.Convert.ToDecimal(value));
+		  			// Convert.ToDecimal of null gives 0, so null or empty text is stored as null
+		  			// before conversion.
+		  			entity.Amount = string.IsNullOrEmpty(value) ? null : new System.Nullable<System.Decimal>(System.Convert.ToDecimal(value));
 				}
 			}
 			
@@ -617,8 +617,9 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{
-		  			// Convert.ToInt32 of null gives 0, so a null string is stored as null before conversion.
-		  			entity.Periode = value == null ? null : new System.Nullable<System.Int32>(System.Convert.ToInt32(value));
+		  			// Convert.ToInt32 of null gives 0, so null or empty text is stored as null
+		  			// before conversion.
+		  			entity.Periode = string.IsNullOrEmpty(value) ? null : new System.Nullable<System.Int32>(System.Convert.ToInt32(value));
 				}
 			}
 			
@@ -647,7 +648,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{   				
-					if (value == null)
+					if (string.IsNullOrEmpty(value))
 					{
 						entity.Flag = null;
 					}
@@ -668,7 +669,7 @@ namespace ZalroRix.Shared.DAL.DalUserData
 				
 				set
 				{   				
-					if (value == null)
+					if (string.IsNullOrEmpty(value))
 					{
 						entity.SplitCount = null;
 					}
