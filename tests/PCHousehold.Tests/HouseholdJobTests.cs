@@ -135,23 +135,7 @@ namespace ZalroRix.PaymentComponents.PCHousehold.Tests
         [Fact]
         public void Liquidity_pane_counts_each_future_payment_from_its_own_due_day_on()
         {
-            // Two payments of the private account marked for the balance forecast, as the payment dialogs save them.
-            foreach (var due in new[] { Tuple.Create(DateTime.Today, 300m), Tuple.Create(DateTime.Today.AddMonths(1), 500m) })
-            {
-                var payment = new Payment(KindOfDB.UserData, DbOpenMode.ReadWrite);
-                payment.AddNew();
-                payment.PaymentId = Guid.NewGuid();
-                payment.PaymentType = (short)Constants.PaymentType.AccountTransfer;
-                payment.Flag = (int)PaymentFlag.UseInHousehold;
-                payment.AccountId = data.Private;
-                payment.BenAccount = "CH4431999123000889012";
-                payment.Currency = "CHF";
-                payment.Abroad = false;
-                payment.MandatorId = UserContext.Instance.CurrentMandatorId;
-                payment.Amount = due.Item2;
-                payment.DueDate = due.Item1;
-                payment.Save();
-            }
+            SaveForecastPayments(DateTime.Today.AddMonths(1));
 
             Select("NodeLiquidity");
 
@@ -165,8 +149,19 @@ namespace ZalroRix.PaymentComponents.PCHousehold.Tests
         [Fact]
         public void Liquidity_pane_keeps_a_due_payment_to_the_end_when_a_later_one_is_due_after_the_chart()
         {
-            // Due today and in four months, after the chart's last month (the month after next).
-            foreach (var due in new[] { Tuple.Create(DateTime.Today, 300m), Tuple.Create(DateTime.Today.AddMonths(4), 500m) })
+            // The second one is due in four months, after the chart's last month (the month after next).
+            SaveForecastPayments(DateTime.Today.AddMonths(4));
+
+            Select("NodeLiquidity");
+
+            RadChartView chart = Find<LiquidityView>(view, "liquidityView1").Controls.OfType<RadChartView>().Single();
+            Assert.Equal(-300, chart.Series[2].DataPoints.Cast<CategoricalDataPoint>().Last().Value);
+        }
+
+        /// <summary>Two payments of the private account marked for the balance forecast, as the payment dialogs save them: 300 due today, 500 on the later day.</summary>
+        private void SaveForecastPayments(DateTime later)
+        {
+            foreach (var due in new[] { Tuple.Create(DateTime.Today, 300m), Tuple.Create(later, 500m) })
             {
                 var payment = new Payment(KindOfDB.UserData, DbOpenMode.ReadWrite);
                 payment.AddNew();
@@ -182,11 +177,6 @@ namespace ZalroRix.PaymentComponents.PCHousehold.Tests
                 payment.DueDate = due.Item1;
                 payment.Save();
             }
-
-            Select("NodeLiquidity");
-
-            RadChartView chart = Find<LiquidityView>(view, "liquidityView1").Controls.OfType<RadChartView>().Single();
-            Assert.Equal(-300, chart.Series[2].DataPoints.Cast<CategoricalDataPoint>().Last().Value);
         }
 
         [Fact]
