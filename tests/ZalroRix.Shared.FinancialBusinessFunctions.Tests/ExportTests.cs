@@ -93,6 +93,9 @@ namespace ZalroRix.Shared.FinancialBusinessFunctions.Tests
         [Fact]
         public void PayNet_shipment_whose_content_cannot_be_fetched_has_an_unknown_status()
         {
+            // Under Mono the web service client puts System.Web's configuration in place, after which the test host's own
+            // sections read as missing; the data layer's connection section is read first, as the program does at its start.
+            Assert.NotEmpty(EntitySpaces.Interfaces.esConfigSettings.ConnectionInfo.Default);
             // nothing listens on port 1: the content call fails
             var payNet = new PayNetCSPConnectionRequest { ServiceUrl = "http://127.0.0.1:1/DWS" };
             payNet.connection.list = new[] { new ShipmentListMsgReplyShipment { ShipmentID = "S1" } };
