@@ -308,7 +308,6 @@ namespace ZalroRix.Shared.DAL.DalUserData
             if (movementDetails == null || movementDetails.Count == 0) return false;
 
             var movementDetailsList = new List<MovementDetails>(items.OfType<MovementDetails>());
-            var movementList = new List<Movement>(items.OfType<Movement>());
 
             if (movementDetailsList.Count > 0)
             {
